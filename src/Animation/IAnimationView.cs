@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using Priteza.Datamodel.Viewpoints;
+using Priteza.Datamodel.Architect;
+using App.RoomEditor;
+
+namespace Animation
+{
+    public interface IAnimationView
+    {
+        Viewpoint GetCurrentViewpoint();
+        bool IsAnimating { get; }
+        bool IsPaused { get; }
+        bool IsLooping { get; }
+        void FaceElement(RoomElement element);
+        void SetRoomObjects(List<RoomObject> objects);
+        void Play();
+        void Pause();
+        void Stop2();
+        void Reset();
+        void Advance();
+        void Interpolate(Viewpoint from, Viewpoint to);
+        void Rewind();
+        void Restart();
+        void ClearRoomObjects();
+        void Tick();
+        void Prepare();
+        void Finish();
+        void Complete();
+        event EventHandler AnimationEnded;
+        event ViewpointAnimationController.ViewpointReachedHandler PriteZaViewpointReached;
+    }
+}

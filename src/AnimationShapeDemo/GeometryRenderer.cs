@@ -1,0 +1,189 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using Priteza.Framework.UI.Graphics;
+using Priteza.Geom2D;
+using Priteza.Framework.UI;
+using Priteza.Datamodel.Arge.Geo;
+using Priteza.Geom2D.Shapes;
+using Priteza.Geom3D.Objects3d;
+using Priteza.Geom3D;
+
+namespace AnimationShapeDemo
+{
+    public class GeometryRenderer : Graphic2D
+    {
+        public GeometryRenderer()
+        {
+        }
+        #region 3dVector
+        public void DrawTriangleOutline(Pen pen1, Point2D o, Point2D o1, Point2D o2)
+        {
+            DrawLine(pen1, o, o1);
+            DrawLine(pen1, o1, o2);
+            DrawLine(pen1, o, o2);
+        }
+        public void FillTriangle(Brush v, Point2D point2D, Point2D center, Point2D point3)
+        {
+            PointF pointF = new PointF((float)point2D.X, (float)point2D.Y);
+            PointF pointF1 = new PointF((float)center.X, (float)center.Y);
+            PointF pointF2 = new PointF((float)point3.X, (float)point3.Y);
+            PointF[] pointFs = { pointF, pointF1, pointF2};
+            FillPolygon(v, pointFs, FillMode.Alternate);
+        }
+        /// <summary>
+        ///xy
+        /// </summary>
+        public void DrawWireframe(Object3D Object3D)
+        {
+            foreach(Geometry3D geometry3D in Object3D.GetGeometries())
+            {
+                for (int i = 0; i < geometry3D.Indexes.Count; i += 3)
+                {
+                    Point2D point2D = new Point2D(geometry3D.Coords[geometry3D.Indexes[i]].X, geometry3D.Coords[geometry3D.Indexes[i]].Y);
+                    Point2D center = new Point2D(geometry3D.Coords[geometry3D.Indexes[i + 1]].X, geometry3D.Coords[geometry3D.Indexes[i + 1]].Y);
+                    Point2D point3 = new Point2D(geometry3D.Coords[geometry3D.Indexes[i + 2]].X, geometry3D.Coords[geometry3D.Indexes[i + 2]].Y);
+                    DrawTriangleOutline(Pens.Black, point2D, center, point3);
+                }
+            }
+        }
+        /// <summary>
+        /// xy
+        /// </summary>
+        public void FillFaceSet(IndexedFaceSet facesets)
+        {
+            SolidBrush green = new SolidBrush(Color.FromArgb(50, Color.Blue));
+            for (int i = 0; i < facesets.Indexes.Count; i += 3)
+            {
+                Point2D point1 = new Point2D(facesets.Coords[facesets.Indexes[i]].X, facesets.Coords[facesets.Indexes[i]].Y);
+                Point2D point2 = new Point2D(facesets.Coords[facesets.Indexes[i + 1]].X, facesets.Coords[facesets.Indexes[i + 1]].Y);
+                Point2D point3 = new Point2D(facesets.Coords[facesets.Indexes[i + 2]].X, facesets.Coords[facesets.Indexes[i + 2]].Y);
+                FillTriangle(green, point1, point2, point3);
+                DrawTriangleOutline(Pens.Blue, point1, point2, point3);
+            }
+        }
+        #endregion
+
+        #region ortho
+        public void DrawPoints(PunktCollection col, double scale)
+        {
+            foreach (Punkt p in col)
+            {
+                DrawPointAxes(p, scale);
+            }
+        }
+        /// <summary>
+        /// xz
+        /// </summary>
+        public void DrawPointsXZ(PunktCollection col, double scale)
+        {
+            foreach (Punkt p in col)
+            {
+                DrawPointAxesXZ(p, scale);
+            }
+        }
+        /// <summary>
+        ///xy
+        ///</summary>
+        void DrawPointAxes(Punkt punkt, double scale)
+        {
+            double cross_l = 55 / scale;
+            Point2D p = new Point2D(punkt.Location.X, punkt.Location.Y);
+            Point2D pEndz = new Point2D(p.X + punkt.OrtZ.X * cross_l, p.Y + punkt.OrtZ.Y * cross_l);
+            Point2D pEndx = new Point2D(p.X + punkt.OrtX.X * cross_l, p.Y + punkt.OrtX.Y * cross_l);
+            Priteza.Geom3D.Vector3D orty = punkt.OrtZ.VectorProduct(punkt.OrtX);
+            Point2D Endy = new Point2D(p.X + orty.X * cross_l, p.Y + orty.Y * cross_l);
+            DrawArrow(p, pEndx, cross_l, Color.Red);
+            DrawArrow(p, Endy, cross_l, Color.Green);
+            DrawArrow(p, pEndz, cross_l, Color.Blue);
+        }
+        /// <summary>
+        /// xz
+        /// </summary>
+        void DrawPointAxesXZ(Punkt punkt, double scale)
+        {
+            double cross_l = 55 / scale;
+            Point2D p = new Point2D(punkt.Location.X, punkt.Location.Z);
+            Point2D pEndz = new Point2D(p.X + punkt.OrtZ.X * cross_l, p.Y + punkt.OrtZ.Z * cross_l);
+            Point2D pEndx = new Point2D(p.X + punkt.OrtX.X * cross_l, p.Y + punkt.OrtX.Z * cross_l);
+            Priteza.Geom3D.Vector3D orty = punkt.OrtZ.VectorProduct(punkt.OrtX);
+            Point2D Endy = new Point2D(p.X + orty.X * cross_l, p.Y + orty.Z * cross_l);
+            DrawArrow(p, pEndx, cross_l, Color.Red);
+            DrawArrow(p, Endy, cross_l, Color.Green);
+            DrawArrow(p, pEndz, cross_l, Color.Blue);
+        }
+        public void DrawArrow(Point2D p4, Point2D pEndz, double cross_l, Color blue)
+        {
+            Pen pen = new Pen(blue, 3);
+            DrawLine(pen, p4, pEndz);
+            GeneralPath generalPath = new GeneralPath();
+            generalPath.MoveTo(pEndz);
+            double length = 0.5;
+            double angle = 0.3;
+            Priteza.Geom2D.Vector2D vec1 = new Vector2D(p4, pEndz);
+            Priteza.Geom2D.Vector2D vec2 = new Vector2D(p4, pEndz);
+            vec1.Normal();
+            vec2.Normal();
+            vec1 = -vec1 * length;
+            vec1 = vec1.Rotate(angle);
+            vec2= -vec2 * length;
+            vec2 = vec2.Rotate(-angle);
+            generalPath.LineTo(pEndz + vec1);
+            generalPath.LineTo(pEndz + vec2);
+            generalPath.ClosePath();
+            SolidBrush brush = new SolidBrush(blue);
+            DrawShape(generalPath, null, brush);
+        }
+        public void DrawVerticalLine(double mouseLocation, int high, int wide)
+        {
+            Point2D p1 = TransformCursorPosition(0, high);
+            Point2D p2 = TransformCursorPosition(0, wide);
+            p1.X = mouseLocation;
+            p2.X = mouseLocation;
+            this.DrawLine(Pens.Red, p1, p2);
+        }
+        #endregion
+
+        #region ResultData
+        public void DrawCircle(Point2D dot, double height,Color color)
+        {
+            SolidBrush brush=new SolidBrush(color);
+            Point2D origintransform = dot;
+            DrawShape(new Ellipse2D(origintransform.X - height, origintransform.Y - height, height * 2, height * 2), new Pen(Color.Green,1),brush);
+        }
+
+        /// <summary>
+        /// xz
+        /// </summary>
+        public void DrawWireframeXZ(Object3D Object3D)
+        {
+            foreach (Geometry3D geometry3D in Object3D.GetGeometries())
+            {
+                for (int i = 0; i < geometry3D.Indexes.Count; i += 3)
+                {
+                    Point2D point2D = new Point2D(geometry3D.Coords[geometry3D.Indexes[i]].X, geometry3D.Coords[geometry3D.Indexes[i]].Z);
+                    Point2D center = new Point2D(geometry3D.Coords[geometry3D.Indexes[i + 1]].X, geometry3D.Coords[geometry3D.Indexes[i + 1]].Z);
+                    Point2D point3 = new Point2D(geometry3D.Coords[geometry3D.Indexes[i + 2]].X, geometry3D.Coords[geometry3D.Indexes[i + 2]].Z);
+                    DrawTriangleOutline(Pens.Black, point2D, center, point3);
+                }
+            }
+        }
+
+        /// <summary>
+        /// xz
+        /// </summary>
+        public void FillFaceSetXZ(IndexedFaceSet facesets)
+        {
+            SolidBrush green = new SolidBrush(Color.FromArgb(50, Color.Blue));
+            for (int i = 0; i < facesets.Indexes.Count; i += 3)
+            {
+                Point2D point1 = new Point2D(facesets.Coords[facesets.Indexes[i]].X, facesets.Coords[facesets.Indexes[i]].Z);
+                Point2D point2 = new Point2D(facesets.Coords[facesets.Indexes[i + 1]].X, facesets.Coords[facesets.Indexes[i + 1]].Z);
+                Point2D point3 = new Point2D(facesets.Coords[facesets.Indexes[i + 2]].X, facesets.Coords[facesets.Indexes[i + 2]].Z);
+                FillTriangle((Brush)green, point1, point2, point3);
+                DrawTriangleOutline(Pens.Blue, point1, point2, point3);
+            }
+        }
+        #endregion
+
+    }
+}

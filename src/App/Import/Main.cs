@@ -1,0 +1,19 @@
+using Priteza.Geom3D.Objects3d;
+using Point2D = System.Drawing.Point;
+
+namespace App.Import
+{
+    public delegate void ErrorReporter(Point2D position, ErrorKind errorType, string message);
+    public enum ErrorKind
+    {
+        NoError, Failed
+    }
+    public interface IObjectStore
+    {
+        Object3D CreateObject3D(string source, string name, ErrorReporter errorReporter);
+        string GetDescription();
+        string GetLabel();
+        void RemoveObject(Object3D obj);
+        void AddObject(Object3D obj);
+    }
+}

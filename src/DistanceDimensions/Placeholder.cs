@@ -1,0 +1,7 @@
+namespace DistanceDimensions
+{
+    public class Placeholder : ModuleHandler
+    {
+        public Placeholder() : base() { }
+    }
+}

@@ -1,0 +1,14 @@
+namespace EditorTools
+{
+    public class ToolSettings
+    {
+        public bool ShowAlwaysVerticalLine { get; set; }
+
+        public ToolSettings()
+        {
+            ShowAlwaysVerticalLine = false;
+        }
+
+        public PlaceTools.ToolModeKind Mode { get; set; }
+    }
+}

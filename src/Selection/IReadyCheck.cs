@@ -1,0 +1,7 @@
+namespace Selection
+{
+    internal interface IReadyCheck
+    {
+        void Validate();
+    }
+}

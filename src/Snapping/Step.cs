@@ -1,0 +1,7 @@
+namespace Snapping
+{
+    internal enum Step
+    {
+        Begin, Middle, Finish
+    }
+}

@@ -1,0 +1,21 @@
+namespace Vrml.ImportErrors
+{
+    using VrmlStrings;
+
+	/// <summary>
+	/// Parsing error exception class
+	/// </summary>
+	internal class ExpectedTokenException : ImportException
+	{
+        #region konstr
+
+		//Standardowy powodujący tzw. problemy z parserem plików 3d
+		public ExpectedTokenException(string name)
+			: base(ResourceStrings.UnsupportedNodeMessage + " \"" + name + "\". " + ResourceStrings.IgnoringMessage)
+		{
+		}
+
+        #endregion
+	}
+
+}

@@ -1,0 +1,55 @@
+namespace Vrml.Writing
+{
+    using PritezaMath;
+
+    internal partial class TrackingWriter : ValueWriter
+    {
+        //Czy ostani znak to znak nowej linii
+        private bool lastWasNewLine;
+
+        #region c-tor
+
+        public TrackingWriter(string path)
+            : base(path)
+        {
+        }
+
+        #endregion
+
+        #region funkcje
+
+        private bool LastWasNewLine
+        {
+            get { return lastWasNewLine; }
+            set { lastWasNewLine = value; }
+        }
+
+        public override void WriteLine(string str)
+        {
+            x(str);
+            base.WriteLine(str);
+            this.LastWasNewLine = true;
+        }
+
+        public override void Write(string str)
+        {
+            x(str);
+            base.Write(str);
+            this.LastWasNewLine = false;
+        }
+
+        public override void WriteLineNoTabs()
+        {
+            base.WriteLine();
+        }
+
+        public override void WriteLine()
+        {
+            base.WriteLine();
+            this.LastWasNewLine = true;
+        }
+
+        #endregion
+    }
+
+}

@@ -64,7 +64,7 @@ namespace VrmlExport
 				this.tag = array2[0];
 				if (this.Tag != ResourceStrings.HeaderTag)
 				{
-					throw new VrmlParseException((ResourceStrings.InvalidFileError));
+					throw new ParseFailure((ResourceStrings.InvalidFileError));
 				}
 			}
 			if (array2.Length > 1)
@@ -72,7 +72,7 @@ namespace VrmlExport
 				this.version = array2[1];
 				if (this.version != ResourceStrings.VersionTag)
 				{
-					throw new VrmlParseException((ResourceStrings.UnsupportedVersionError + "\n" + ResourceStrings.SupportedVersionMessage));
+					throw new ParseFailure((ResourceStrings.UnsupportedVersionError + "\n" + ResourceStrings.SupportedVersionMessage));
 				}
 			}
 			if (array2.Length > 2)

@@ -38,7 +38,7 @@ namespace Vrml.Writing
             this.LastWasNewLine = false;
         }
 
-        public override void WriteLineNoTabs()
+        public override void WriteLineBreak()
         {
             base.WriteLine();
         }

@@ -17,7 +17,7 @@ namespace Vrml.Writing
 
         private static int tabulation = 0;
 
-        public abstract void WriteLineNoTabs();
+        public abstract void WriteLineBreak();
 
         #region c-tor
 

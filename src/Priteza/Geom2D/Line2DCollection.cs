@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+
+namespace Priteza.Geom2D
+{
+    [Serializable]
+    public class Line2DCollection : List<Line2D>
+    {
+        public Line2DCollection()
+        {
+        }
+
+        public Line2DCollection(IEnumerable<Line2D> lines) : base(lines)
+        {
+        }
+    }
+}

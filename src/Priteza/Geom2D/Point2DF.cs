@@ -1,0 +1,19 @@
+using System;
+
+namespace Priteza.Geom2D
+{
+    /// <summary>A single-precision 2D point (texture coordinates).</summary>
+    [Serializable]
+    public struct Point2DF
+    {
+        public Point2DF(float x, float y)
+        {
+            X = x;
+            Y = y;
+        }
+
+        public float X { get; set; }
+
+        public float Y { get; set; }
+    }
+}

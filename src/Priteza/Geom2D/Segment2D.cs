@@ -1,0 +1,43 @@
+using System;
+
+namespace Priteza.Geom2D
+{
+    /// <summary>A segment between two points.</summary>
+    [Serializable]
+    public class Segment2D
+    {
+        public Segment2D(Point2D p1, Point2D p2)
+        {
+            P1 = p1;
+            P2 = p2;
+        }
+
+        /// <summary>The segment from <paramref name="p1"/> to <paramref name="p1"/> + <paramref name="direction"/>.</summary>
+        public Segment2D(Point2D p1, Vector2D direction) : this(p1, p1 + direction)
+        {
+        }
+
+        public Segment2D(Line2D line) : this(line.GetP1(), line.GetP2())
+        {
+        }
+
+        public Point2D P1 { get; set; }
+
+        public Point2D P2 { get; set; }
+
+        public Point2D Center => new Point2D((P1.X + P2.X) / 2, (P1.Y + P2.Y) / 2);
+
+        public double Length => P1.Distance(P2);
+
+        public Vector2D GetNormalizedVector()
+        {
+            return new Vector2D(P1, P2).Normalize();
+        }
+
+        /// <summary>The foot of the perpendicular from the point to the segment's (endless) line; NaN for a zero-length segment.</summary>
+        public Point2D Project(Point2D point)
+        {
+            return new Line2D(P1, P2).GetProjection(point);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Clipper2Lib;
+
+namespace Priteza.Geom2D.Shapes.Tools
+{
+    public static class ShapeScaler
+    {
+        /// <summary>
+        /// The shape's area grown by <paramref name="distance"/> on every side (shrunk when negative), with mitred
+        /// corners. Should the offset leave nothing, the shape's own area is returned instead.
+        /// </summary>
+        public static Area ScaleShapeProtected(Shape shape, double distance)
+        {
+            Area area = new Area(shape);
+            Area result = new Area(Clipper.InflatePaths(area.GetPaths(), distance, JoinType.Miter, EndType.Polygon, 2.0, Area.Precision));
+            return result.IsEmpty() ? area : result;
+        }
+    }
+}

@@ -73,13 +73,13 @@ namespace ApertureTools
             }
         }
 
-        TranslatalbeRoomObjectGeometry GetRotatableRoomObjectGeometry()
+        TranslatableRoomObjectGeometry GetRotatableRoomObjectGeometry()
         {
             if (transformGeometry == null)
             {
                 return null;
             }
-            return transformGeometry as TranslatalbeRoomObjectGeometry;
+            return transformGeometry as TranslatableRoomObjectGeometry;
         }
     }
 

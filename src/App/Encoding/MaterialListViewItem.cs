@@ -12,7 +12,7 @@ namespace App.Encoding
     using Priteza.Datamodel.Priteza.Datamodel.Tools;
     using Priteza.Framework;
     using Priteza.Framework.Controls;
-    using Priteza.Framework.Get;
+    using static Priteza.Framework.Get;
     using Priteza.Framework.Skin.Controls;
     using Priteza.Framework.StreamCollector;
     using Priteza.Framework.TemporaryFilesCollection;

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Priteza.Geom3D;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Unit;

@@ -4,7 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 
 using Priteza;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.Framework.Unit;
 using Priteza.Framework.Skin.Controls;

@@ -1,0 +1,20 @@
+using System;
+using Priteza.Geom3D.Objects3d;
+
+namespace Priteza.Datamodel.Architect.Apertures.Elements
+{
+    /// <summary>A part of an aperture's model (frame, leaf, glass ...) in the aperture's coordinates.</summary>
+    [Serializable]
+    public class ApertureElement
+    {
+        public ApertureElement(ElementType elementType, Object3D geometry)
+        {
+            ElementType = elementType;
+            Geometry = geometry;
+        }
+
+        public ElementType ElementType { get; private set; }
+
+        public Object3D Geometry { get; set; }
+    }
+}

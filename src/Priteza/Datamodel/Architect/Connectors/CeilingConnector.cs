@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using Priteza.Geom2D;
+using Priteza.Geom3D;
+
+namespace Priteza.Datamodel.Architect.Connectors
+{
+    /// <summary>
+    /// Places an element under a ceiling face: the frame lies in the ceiling's plane with OrtZ up, so Location.Z
+    /// is the (negative) distance of the element's bottom below the ceiling.
+    /// </summary>
+    [Serializable]
+    public class CeilingConnector : AbstractConnector
+    {
+        private ConstructionFace face;
+
+        public CeilingConnector(ConstructionFace face)
+        {
+            this.face = face;
+            if (face == null)
+            {
+                return;
+            }
+            Parent = face.Construction;
+            Surface surface = face.Surface;
+            if (surface != null)
+            {
+                Plane plane = surface.GetPlaneAt(Point2D.Zero);
+                Vector3D ortX = new Vector3D(plane.OrtX.X, plane.OrtX.Y, 0);
+                if (ortX.Length() < 1e-9)
+                {
+                    ortX = Vector3D.OrtX;
+                }
+                SetGlobalFrame(plane.Origin, ortX, Vector3D.OrtZ.VectorProduct(ortX), Vector3D.OrtZ);
+            }
+        }
+
+        public ConstructionFace Face
+        {
+            get { return face; }
+        }
+
+        protected internal override void DetachSupport(List<Action> restore)
+        {
+            base.DetachSupport(restore);
+            ConstructionFace saved = face;
+            face = null;
+            restore.Add(() => face = saved);
+        }
+
+        protected internal override void CopySupportFrom(AbstractConnector original)
+        {
+            base.CopySupportFrom(original);
+            face = (original as CeilingConnector)?.face;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+
+namespace Priteza.Datamodel.Architect.Connectors
+{
+    /// <summary>Places an element (a corner mural) in the corner where a face meets the next one.</summary>
+    [Serializable]
+    public class CornerConnector : SideFaceConnector
+    {
+        private ConstructionFace secondFace;
+
+        public CornerConnector(ConstructionFace face, ConstructionFace secondFace) : base(face)
+        {
+            this.secondFace = secondFace;
+        }
+
+        public ConstructionFace SecondFace
+        {
+            get { return secondFace; }
+        }
+
+        protected internal override void DetachSupport(List<Action> restore)
+        {
+            base.DetachSupport(restore);
+            ConstructionFace saved = secondFace;
+            secondFace = null;
+            restore.Add(() => secondFace = saved);
+        }
+
+        protected internal override void CopySupportFrom(AbstractConnector original)
+        {
+            base.CopySupportFrom(original);
+            secondFace = (original as CornerConnector)?.secondFace;
+        }
+    }
+}

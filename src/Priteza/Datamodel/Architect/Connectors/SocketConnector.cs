@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+
+namespace Priteza.Datamodel.Architect.Connectors
+{
+    /// <summary>Plugs an element into a socket of another room object: the frame is the socket's.</summary>
+    [Serializable]
+    public class SocketConnector : AbstractConnector
+    {
+        public SocketConnector(Socket socket)
+        {
+            Socket = socket;
+            Parent = socket.Owner;
+            SetFrame(socket.Origin, socket.OrtX, socket.OrtY, socket.OrtZ);
+        }
+
+        public Socket Socket { get; private set; }
+
+        protected internal override void DetachSupport(List<Action> restore)
+        {
+            base.DetachSupport(restore);
+            Socket saved = Socket;
+            Socket = null;
+            restore.Add(() => Socket = saved);
+        }
+
+        protected internal override void CopySupportFrom(AbstractConnector original)
+        {
+            base.CopySupportFrom(original);
+            Socket = (original as SocketConnector)?.Socket;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using Priteza.Datamodel.Common;
+
+namespace Priteza.Datamodel.Architect.Edges
+{
+    /// <summary>The edges (profiles and corner joints between surfaces) of a room.</summary>
+    [Serializable]
+    public class EdgeManager
+    {
+        public EdgeManager()
+        {
+            Edges = new ElementCollection<Edge>();
+            CornerEdges = new ElementCollection<CornerEdge>();
+        }
+
+        public ElementCollection<Edge> Edges { get; private set; }
+
+        public ElementCollection<CornerEdge> CornerEdges { get; private set; }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using Priteza.Geom2D;
+using Priteza.Geom3D;
+
+namespace Priteza.Datamodel.Architect.Murals
+{
+    /// <summary>A mural standing in a corner: its back side lies along one wall and its left side along the other.</summary>
+    [Serializable]
+    public class CornerMural : Mural
+    {
+        /// <summary>A side of the mural on the plan.</summary>
+        public sealed class Side
+        {
+            public Side(Point2D startPoint, Point2D endPoint)
+            {
+                StartPoint = startPoint;
+                EndPoint = endPoint;
+            }
+
+            public Point2D StartPoint { get; private set; }
+
+            public Point2D EndPoint { get; private set; }
+        }
+
+        public CornerMural(double width, double thickness, double height) : base(width, thickness, height)
+        {
+        }
+
+        /// <summary>The back side on the plan, from the corner along the width.</summary>
+        public Side BackSide
+        {
+            get { return GetSide(new Point3D(0, 0, 0), new Point3D(Width, 0, 0)); }
+        }
+
+        /// <summary>The left side on the plan, from the corner along the thickness.</summary>
+        public Side LeftSide
+        {
+            get { return GetSide(new Point3D(0, 0, 0), new Point3D(0, Thickness, 0)); }
+        }
+
+        private Side GetSide(Point3D start, Point3D end)
+        {
+            Matrix4D m = GlobalMatrix;
+            return new Side(m.Transform(start).ToPointXY(), m.Transform(end).ToPointXY());
+        }
+    }
+}

@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.Materials;
+using Priteza.Datamodel.Regions;
+using Priteza.Datamodel.Tiling;
+using Priteza.Geom2D.Shapes;
+using Priteza.Geom3D;
+
+namespace Priteza.Datamodel.Architect.Murals
+{
+    /// <summary>
+    /// A built box standing in the room (a pre-wall, a shelf, a pipe shaft ...): Width x Thickness x Height placed by
+    /// its connector, with tileable faces: back (y = 0, against the support), front (y = Thickness), left, right, top.
+    /// </summary>
+    [Serializable]
+    public abstract class Mural : Construction, IAperturable
+    {
+        private readonly ConstructionFace backFace;
+        private readonly ConstructionFace frontFace;
+        private readonly ConstructionFace leftFace;
+        private readonly ConstructionFace rightFace;
+        private readonly ConstructionFace topFace;
+
+        [NonSerialized]
+        private Dictionary<MainRegion, List<Region>> hiddenConnections;
+
+        protected Mural(double width, double thickness, double height)
+        {
+            base.Width = width;
+            base.Thickness = thickness;
+            base.Height = height;
+            backFace = AddFace(NewFace(Vector3D.OrtX, Vector3D.OrtZ));
+            frontFace = AddFace(NewFace(-Vector3D.OrtX, Vector3D.OrtZ));
+            leftFace = AddFace(NewFace(-Vector3D.OrtY, Vector3D.OrtZ));
+            rightFace = AddFace(NewFace(Vector3D.OrtY, Vector3D.OrtZ));
+            topFace = AddFace(NewFace(Vector3D.OrtX, Vector3D.OrtY));
+            UpdateFaces();
+        }
+
+        public override double Width
+        {
+            get { return base.Width; }
+            set
+            {
+                base.Width = value;
+                UpdateFaces();
+            }
+        }
+
+        public override double Height
+        {
+            get { return base.Height; }
+            set
+            {
+                base.Height = value;
+                UpdateFaces();
+            }
+        }
+
+        public override double Thickness
+        {
+            get { return base.Thickness; }
+            set
+            {
+                base.Thickness = value;
+                UpdateFaces();
+            }
+        }
+
+        /// <summary>The faces of the mural are drawn without 3D tiles (flat).</summary>
+        public bool Disable3DTilesForMurals { get; set; }
+
+        public ConstructionFace FrontFace
+        {
+            get { return frontFace; }
+        }
+
+        /// <summary>Covers every face of the mural with the material.</summary>
+        public void SetUsedMaterial(RegionMaterial material)
+        {
+            foreach (Surface surface in AllSurfaces)
+            {
+                SetOnlyRegion(surface, new TexturedRegion(material) { FillsParent = true });
+            }
+        }
+
+        /// <summary>Tiles every face of the mural with the schema.</summary>
+        public void SetUsedMaterial(TilingSchema tilingSchema)
+        {
+            foreach (Surface surface in AllSurfaces)
+            {
+                SetOnlyRegion(surface, new TiledRegion(tilingSchema) { FillsParent = true });
+            }
+        }
+
+        /// <summary>The constructions whose surfaces are joined to (tiled together with) the mural's surfaces.</summary>
+        public List<Construction> GetSlaveConstructions()
+        {
+            return AllSurfaces
+                .Where(s => s != null)
+                .SelectMany(s => s.MainRegion.Slaves)
+                .Select(r => r.Surface?.Construction)
+                .Where(c => c != null && c != this)
+                .Distinct()
+                .ToList();
+        }
+
+        /// <summary>Takes the joins of the mural's surfaces to the surfaces of other constructions off (while it is moved).</summary>
+        public void HideOppositeConnections()
+        {
+            ConstructionConnections.Hide(this, ref hiddenConnections);
+        }
+
+        public void RestoreOppositeConnections()
+        {
+            ConstructionConnections.Restore(ref hiddenConnections);
+        }
+
+        protected internal override void DetachSupports(List<Action> restore)
+        {
+            base.DetachSupports(restore);
+            ConstructionConnections.DetachForCopy(this, restore);
+        }
+
+        /// <summary>Lays the faces out for the mural's current size.</summary>
+        protected void UpdateFaces()
+        {
+            if (topFace == null)
+            {
+                return;
+            }
+            double w = Width, t = Thickness, h = Height;
+            SetFace(backFace, new Point3D(0, 0, 0), w, h);
+            SetFace(frontFace, new Point3D(w, t, 0), w, h);
+            SetFace(leftFace, new Point3D(0, t, 0), t, h);
+            SetFace(rightFace, new Point3D(w, 0, 0), t, h);
+            SetFace(topFace, new Point3D(0, 0, h), w, t);
+        }
+
+        private ConstructionFace NewFace(Vector3D ortX, Vector3D ortY)
+        {
+            return new ConstructionFace(this, new PlaneSurface(new Plane(Point3D.Zero, ortX, ortY), SurfaceType.MuralSide));
+        }
+
+        private static void SetFace(ConstructionFace face, Point3D origin, double sizeX, double sizeY)
+        {
+            PlaneSurface surface = (PlaneSurface)face.Surface;
+            surface.LocalPlane = new Plane(origin, surface.LocalPlane.OrtX, surface.LocalPlane.OrtY);
+            Area area = new Area(0, 0, Math.Max(sizeX, 0), Math.Max(sizeY, 0));
+            surface.MainRegion.SetAreas(area, area.Clone());
+        }
+
+        private static void SetOnlyRegion(Surface surface, Region region)
+        {
+            if (surface == null)
+            {
+                return;
+            }
+            foreach (Region old in surface.MainRegion.Regions.ToList())
+            {
+                surface.MainRegion.RemoveRegion(old);
+            }
+            surface.MainRegion.AddRegion(region);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Priteza.Datamodel.Architect.Murals
+{
+    /// <summary>A plain box mural (a pre-wall, a shelf, a step).</summary>
+    [Serializable]
+    public class StandardMural : Mural
+    {
+        public StandardMural() : base(1000, 100, 1200)
+        {
+        }
+
+        public StandardMural(double width, double thickness, double height) : base(width, thickness, height)
+        {
+        }
+    }
+}

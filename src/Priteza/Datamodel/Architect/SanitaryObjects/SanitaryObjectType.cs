@@ -1,0 +1,30 @@
+using System;
+
+namespace Priteza.Datamodel.Architect.SanitaryObjects
+{
+    /// <summary>The kind of a catalogue article: its sub-category, how it is fixed and at which height.</summary>
+    [Serializable]
+    public class SanitaryObjectType
+    {
+        public SanitaryObjectType(string name, SanitarySubCategoryTypes subCategory, MountingTypes mountingType, double defaultMountingHeight)
+        {
+            Name = name;
+            SubCategory = subCategory;
+            MountingType = mountingType;
+            DefaultMountingHeight = defaultMountingHeight;
+        }
+
+        public string Name { get; set; }
+
+        public SanitarySubCategoryTypes SubCategory { get; set; }
+
+        public MountingTypes MountingType { get; set; }
+
+        public double DefaultMountingHeight { get; set; }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+}

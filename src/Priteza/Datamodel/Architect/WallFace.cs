@@ -1,0 +1,23 @@
+using System;
+using Priteza.Geom3D;
+
+namespace Priteza.Datamodel.Architect
+{
+    /// <summary>A side face of a wall.</summary>
+    [Serializable]
+    public class WallFace : ConstructionFace
+    {
+        public WallFace(Wall wall, bool left) : base(wall, new PlaneSurface(new Plane(Point3D.Zero, Vector3D.OrtX, Vector3D.OrtZ), SurfaceType.Wall))
+        {
+            IsLeft = left;
+        }
+
+        public Wall Wall
+        {
+            get { return (Wall)Construction; }
+        }
+
+        /// <summary>True for the face on the left of the wall's direction.</summary>
+        public bool IsLeft { get; private set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Drawing;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Materials;
+
+namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Murals
+{
+    /// <summary>A countertop (the worktop over cabinets or a washbasin): a flat mural with its own Material.</summary>
+    [Serializable]
+    public class CounterTopMural : Mural
+    {
+        public CounterTopMural(double width, double thickness, double height) : base(width, thickness, height)
+        {
+            Material = new Material(Color.FromArgb(220, 215, 205));
+        }
+
+        public Material Material { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Priteza.Datamodel.Priteza.Datamodel.Database
+{
+    /// <summary>Where a catalogue comes from.</summary>
+    public enum DatabaseTypes
+    {
+        Local,
+        Online
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using Priteza.Datamodel.Common;
+using Priteza.Geom3D;
+using Priteza.Geom3D.Objects3d;
+
+namespace Priteza.Datamodel.Priteza.Geom3D.Objects3d
+{
+    /// <summary>A part of an aperture shifted by Shift along Direction (a sliding sash).</summary>
+    [Serializable]
+    public class TranslatableGeometry : TransformableGeometry
+    {
+        private double m_shift;
+
+        public TranslatableGeometry(AbstractChild parent, Object3D geometry, Vector3D direction, double maxShift)
+            : base(parent, geometry)
+        {
+            Direction = direction;
+            MaxShift = maxShift;
+        }
+
+        public Vector3D Direction { get; set; }
+
+        public double MaxShift { get; set; }
+
+        /// <summary>The shift, kept between 0 and MaxShift.</summary>
+        public double Shift
+        {
+            get { return m_shift; }
+            set { m_shift = Math.Max(Math.Min(0, MaxShift), Math.Min(Math.Max(0, MaxShift), value)); }
+        }
+
+        public override Matrix4D GetMatrix()
+        {
+            Vector3D direction = Direction;
+            direction.Normalize();
+            return Matrix4D.BuildTranslation(direction.X * Shift, direction.Y * Shift, direction.Z * Shift);
+        }
+    }
+}

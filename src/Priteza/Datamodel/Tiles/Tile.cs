@@ -1,0 +1,47 @@
+using System;
+using System.Drawing;
+using Priteza.Datamodel.Materials;
+
+namespace Priteza.Datamodel.Tiles
+{
+    /// <summary>A tile of a catalogue: its size (mm), thickness and material.</summary>
+    [Serializable]
+    public class Tile
+    {
+        public Tile() : this(300, 300, 8f, new Material(Color.WhiteSmoke))
+        {
+        }
+
+        public Tile(double width, double height, float thickness, Material material)
+        {
+            Width = width;
+            Height = height;
+            Thickness = thickness;
+            Material = material;
+        }
+
+        public string Name { get; set; }
+
+        public string Brand { get; set; }
+
+        public string Series { get; set; }
+
+        public double Width { get; set; }
+
+        public double Height { get; set; }
+
+        public float Thickness { get; set; }
+
+        public Material Material { get; set; }
+
+        public Tile Clone()
+        {
+            return (Tile)MemberwiseClone();
+        }
+
+        public override string ToString()
+        {
+            return Name ?? string.Format("{0} x {1}", Width, Height);
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using Priteza.Datamodel.Architect;
+using Priteza.Geom2D;
+
+namespace Priteza.Datamodel.Viewpoints
+{
+    /// <summary>Looks across the room from its left side (the least X) towards its right.</summary>
+    [Serializable]
+    public class LeftViewpoint : AutoViewpointEx
+    {
+        public static string DEFAULT_NAME = "Left";
+
+        public LeftViewpoint() : base(DEFAULT_NAME)
+        {
+        }
+
+        protected override void Calculate(Room room, List<Face> faces)
+        {
+            LookAcross(room, faces, new Vector2D(1, 0));
+        }
+    }
+}

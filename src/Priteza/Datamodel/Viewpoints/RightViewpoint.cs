@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using Priteza.Datamodel.Architect;
+using Priteza.Geom2D;
+
+namespace Priteza.Datamodel.Viewpoints
+{
+    /// <summary>Looks across the room from its right side (the greatest X) towards its left.</summary>
+    [Serializable]
+    public class RightViewpoint : AutoViewpointEx
+    {
+        public static string DEFAULT_NAME = "Right";
+
+        public RightViewpoint() : base(DEFAULT_NAME)
+        {
+        }
+
+        protected override void Calculate(Room room, List<Face> faces)
+        {
+            LookAcross(room, faces, new Vector2D(-1, 0));
+        }
+    }
+}

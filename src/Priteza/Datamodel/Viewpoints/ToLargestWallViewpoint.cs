@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using Priteza.Datamodel.Architect;
+
+namespace Priteza.Datamodel.Viewpoints
+{
+    /// <summary>Looks at the longest wall from the far side of the room.</summary>
+    [Serializable]
+    public class ToLargestWallViewpoint : AutoViewpointEx
+    {
+        public static string DEFAULT_NAME = "To largest wall";
+
+        public ToLargestWallViewpoint() : base(DEFAULT_NAME)
+        {
+        }
+
+        protected override void Calculate(Room room, List<Face> faces)
+        {
+            Face wall = GetLargest(faces, 1);
+            LookAt(room, Into(faces, wall.Middle, wall.Inward, double.MaxValue), EyeHeight, wall.Middle, 1200);
+        }
+    }
+}

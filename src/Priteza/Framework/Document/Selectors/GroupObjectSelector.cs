@@ -1,0 +1,27 @@
+using System;
+using Priteza.Datamodel.Architect.GroupObjects;
+
+namespace Priteza.Framework.Document.Selectors
+{
+    /// <summary>The group object chosen in the group catalogue and the shower group chosen for shower panels.</summary>
+    public class GroupObjectSelector
+    {
+        private GroupObject m_current;
+
+        public event EventHandler CurrentChanged;
+
+        public GroupObject Current
+        {
+            get { return m_current; }
+            set
+            {
+                if (ReferenceEquals(m_current, value))
+                    return;
+                m_current = value;
+                CurrentChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public GroupObject ShowerGroup { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using Priteza.Datamodel.Materials;
+
+namespace Priteza.Framework.Materials.Selection
+{
+    /// <summary>A material picked on an object (room object, region, 3D object ...).</summary>
+    public class MaterialSelection
+    {
+        public MaterialSelection(object associatedObject, Material material, MaterialSelectionType selectionType)
+        {
+            AssociatedObject = associatedObject;
+            Material = material;
+            SelectionType = selectionType;
+        }
+
+        public object AssociatedObject { get; set; }
+
+        public Material Material { get; set; }
+
+        public MaterialSelectionType SelectionType { get; set; }
+    }
+}

@@ -1,0 +1,31 @@
+using System.Collections.ObjectModel;
+
+namespace Priteza.Framework.Module
+{
+    /// <summary>A module's list of resources of one kind (forms, controls, strings or properties).</summary>
+    public class ModuleResourceList : Collection<ModuleResource>
+    {
+        public ModuleResource Add(object resource, AbstractModule module, int id, string name, string description)
+        {
+            return Add(resource, false, module, id, name, description);
+        }
+
+        public ModuleResource Add(object resource, bool shared, AbstractModule module, int id, string name, string description)
+        {
+            var item = new ModuleResource(resource, shared, module, id, name, description);
+            Add(item);
+            return item;
+        }
+
+        /// <summary>The resource registered under the id, or null.</summary>
+        public object GetResource(int id)
+        {
+            foreach (ModuleResource item in this)
+            {
+                if (item.Id == id)
+                    return item.Resource;
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace Priteza.Framework.ModuleCommunications
+{
+    public class ObjectInvalidatedEventArgs : EventArgs
+    {
+        public ObjectInvalidatedEventArgs(object sender, object invalidatedObject, ChangeAspect aspect)
+        {
+            Sender = sender;
+            InvalidatedObject = invalidatedObject;
+            Aspect = aspect;
+        }
+
+        /// <summary>Who made the change (may be null).</summary>
+        public object Sender { get; }
+
+        public object InvalidatedObject { get; }
+
+        public ChangeAspect Aspect { get; }
+    }
+}

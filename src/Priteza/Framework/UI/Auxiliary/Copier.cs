@@ -1,0 +1,22 @@
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+
+namespace Priteza.Framework.UI.Auxiliary
+{
+    /// <summary>Deep copies through binary serialization (the copied graph must be [Serializable]).</summary>
+    public static class Copier
+    {
+        public static T SerializationClone<T>(T source)
+        {
+            if (source == null)
+                return default(T);
+            var formatter = new BinaryFormatter();
+            using (var stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, source);
+                stream.Position = 0;
+                return (T)formatter.Deserialize(stream);
+            }
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System.Windows.Forms;
+
+namespace Priteza.Framework.UI
+{
+    /// <summary>The program's message box: buttons and icon follow the type (Question: Yes/No, OkCancel: OK/Cancel).</summary>
+    public static class PritezaMessageBox
+    {
+        public const string Caption = "Priteza";
+
+        public static DialogResult Show(IWin32Window owner, string text, PritezaMessageBoxTypes type)
+        {
+            MessageBoxButtons buttons = MessageBoxButtons.OK;
+            MessageBoxIcon icon = MessageBoxIcon.Information;
+            switch (type)
+            {
+                case PritezaMessageBoxTypes.Error:
+                    icon = MessageBoxIcon.Error;
+                    break;
+                case PritezaMessageBoxTypes.Warning:
+                    icon = MessageBoxIcon.Warning;
+                    break;
+                case PritezaMessageBoxTypes.Question:
+                    buttons = MessageBoxButtons.YesNo;
+                    icon = MessageBoxIcon.Question;
+                    break;
+                case PritezaMessageBoxTypes.OkCancel:
+                    buttons = MessageBoxButtons.OKCancel;
+                    break;
+            }
+            return owner == null
+                ? MessageBox.Show(text, Caption, buttons, icon)
+                : MessageBox.Show(owner, text, Caption, buttons, icon);
+        }
+
+        public static DialogResult Show(string text, PritezaMessageBoxTypes type)
+        {
+            return Show(null, text, type);
+        }
+
+        /// <summary>The flag asks for a modal box; every box here is modal.</summary>
+        public static DialogResult Show(string text, PritezaMessageBoxTypes type, bool modal)
+        {
+            return Show(null, text, type);
+        }
+
+        /// <summary><paramref name="owner"/> is the owning window when it is one.</summary>
+        public static DialogResult Show(string text, PritezaMessageBoxTypes type, bool modal, object owner)
+        {
+            return Show(owner as IWin32Window, text, type);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Priteza.Framework.UI
+{
+    public enum PritezaMessageBoxTypes
+    {
+        Information,
+        Error,
+        Warning,
+        Question,
+        OkCancel
+    }
+}

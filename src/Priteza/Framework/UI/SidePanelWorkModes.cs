@@ -1,0 +1,11 @@
+namespace Priteza.Framework.UI
+{
+    /// <summary>What the side panel shows.</summary>
+    public enum SidePanelWorkModes
+    {
+        None,
+        Catalog,
+        Properties,
+        Layers
+    }
+}

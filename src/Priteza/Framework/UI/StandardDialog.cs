@@ -1,0 +1,164 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Priteza.Framework.Skin.Controls;
+
+namespace Priteza.Framework.UI
+{
+    /// <summary>
+    /// A dialog with OK and Cancel buttons in a bottom panel. OK checks the input first
+    /// (<see cref="CheckValidInputData"/>, <see cref="CheckValidInputDataEx"/>): with bad input the dialog stays open
+    /// and shows the error text beside the buttons.
+    /// </summary>
+    public class StandardDialog : PritezaDialog
+    {
+        protected AdvancedPanel m_panelBottom;
+        protected AdvancedButton m_buttonOk;
+        protected AdvancedButton m_buttonCancel;
+        protected Label m_labelInputError;
+
+        private Action m_onShown;
+
+        public StandardDialog()
+        {
+            m_buttonOk = CreateButton("m_buttonOk", "OK", 1);
+            m_buttonCancel = CreateButton("m_buttonCancel", "Cancel", 2);
+            m_buttonCancel.DialogResult = DialogResult.Cancel;
+            m_labelInputError = new Label
+            {
+                Name = "m_labelInputError",
+                Dock = DockStyle.Fill,
+                ForeColor = Color.Firebrick,
+                TextAlign = ContentAlignment.MiddleLeft
+            };
+            m_panelBottom = new AdvancedPanel
+            {
+                Name = "m_panelBottom",
+                Dock = DockStyle.Bottom,
+                Height = 84,
+                Padding = new Padding(10, 6, 10, 6)
+            };
+            // Docked in the order added: Cancel at the right, OK left of it, the error text in the rest.
+            m_panelBottom.Controls.Add(m_buttonCancel);
+            m_panelBottom.Controls.Add(m_buttonOk);
+            m_panelBottom.Controls.Add(m_labelInputError);
+            Controls.Add(m_panelBottom);
+
+            AcceptButton = m_buttonOk;
+            CancelButton = m_buttonCancel;
+            m_buttonOk.Click += new EventHandler(m_buttonOk_Click);
+        }
+
+        private static AdvancedButton CreateButton(string name, string text, int tabIndex)
+        {
+            return new AdvancedButton
+            {
+                Name = name,
+                Text = text,
+                Dock = DockStyle.Right,
+                Size = new Size(80, 72),
+                TextAlign = ContentAlignment.BottomCenter,
+                TabIndex = tabIndex,
+                UseVisualStyleBackColor = true
+            };
+        }
+
+        /// <summary>Checks the input; returns the error text to show, or null (or empty) when the input is valid.</summary>
+        protected virtual string CheckValidInputData()
+        {
+            return null;
+        }
+
+        /// <summary>A further check of the input, for dialogs that report the problem themselves.</summary>
+        protected virtual bool CheckValidInputDataEx()
+        {
+            return true;
+        }
+
+        /// <summary>Gives the OK and Cancel buttons the skin's icons.</summary>
+        protected virtual void InitSkinResources()
+        {
+            var skinManager = Get.SkinManager;
+            if (skinManager == null)
+                return;
+            m_buttonOk.Icon = skinManager.GetIconById("Main\\ok.ico", 32);
+            m_buttonCancel.Icon = skinManager.GetCancelIcon();
+        }
+
+        /// <summary>Shows why the input was refused.</summary>
+        protected virtual void ShowInputError(string text)
+        {
+            m_labelInputError.Text = text;
+        }
+
+        /// <summary>
+        /// What OK does: checks the input and closes the dialog with OK when it is valid; otherwise the dialog stays
+        /// open and shows the error text. Returns whether the input was accepted.
+        /// </summary>
+        protected bool AcceptInput()
+        {
+            string error = CheckValidInputData();
+            if (!string.IsNullOrEmpty(error))
+            {
+                DialogResult = DialogResult.None;
+                ShowInputError(error);
+                return false;
+            }
+            if (!CheckValidInputDataEx())
+            {
+                DialogResult = DialogResult.None;
+                return false;
+            }
+            ShowInputError(string.Empty);
+            OkButton_Click(m_buttonOk, EventArgs.Empty);
+            return true;
+        }
+
+        private void m_buttonOk_Click(object sender, EventArgs e)
+        {
+            AcceptInput();
+        }
+
+        /// <summary>Shows the dialog modally and runs <paramref name="onShown"/> once it is on the screen.</summary>
+        public DialogResult ShowDialog(Action onShown)
+        {
+            return ShowDialog(null, onShown);
+        }
+
+        /// <summary>Shows the dialog modally over <paramref name="owner"/> and runs <paramref name="onShown"/> once it is on the screen.</summary>
+        public DialogResult ShowDialog(IWin32Window owner, Action onShown)
+        {
+            m_onShown = onShown;
+            try
+            {
+                return owner == null ? ShowDialog() : ShowDialog(owner);
+            }
+            finally
+            {
+                m_onShown = null;
+            }
+        }
+
+        protected override void InitForm()
+        {
+            base.InitForm();
+            InitSkinResources();
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible)
+            {
+                m_labelInputError.Text = string.Empty;
+                if (m_onShown != null)
+                {
+                    // Posted, so that it runs once the dialog is displayed and its message loop runs.
+                    Action onShown = m_onShown;
+                    m_onShown = null;
+                    BeginInvoke(onShown);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,68 @@
+namespace Priteza.Framework.UI.Tools
+{
+    /// <summary>
+    /// The tool the user has chosen. The values 34 and 37..50 belong to the aperture and mural placing tools
+    /// the tool manager switches on (Door 37 and Window 38 take the user's door and window type); the other
+    /// tools keep out of that range.
+    /// </summary>
+    public enum ToolTypes
+    {
+        None = 0,
+        Select = 1,
+        Selection = 2,
+        V2S = 3,
+        PasteSanitary = 4,
+        PasteWindow = 5,
+        PasteGroup = 6,
+        PlaceShowerPanel = 7,
+        AreaPlacing = 8,
+        AreaModify = 9,
+        EditorSelect = 10,
+        EditorSelect2 = 11,
+        EditorSelectAll = 12,
+        EditorSelectWall = 13,
+        EditorSelectBottomWall = 14,
+        EditorSelectLevelBottomWall = 15,
+        EditorSelectWallsChildren = 16,
+        EditorSelectThroughClosedLevels = 17,
+        EditorDeleteSelect = 18,
+        EditorSelectThroughClosedLevelsDelete = 19,
+        OOMPickOffTopSide = 20,
+        OOMColorPicker = 21,
+        OOMMotor = 22,
+        OOMMotorWithCatalogDialog = 23,
+        OOMDockItem = 24,
+        OOMObjectPipe = 25,
+        OOMObjectPipeWithCatalogDialog = 26,
+        OOMObjectMover = 27,
+        OOMObjectCopy = 28,
+        OOMObject = 29,
+        Object = 30,
+        Arc = 31,
+        Spline = 32,
+        Text = 33,
+        Door = 37,
+        Window = 38,
+        Dimension = 51,
+        Breakline = 52,
+        ElementInArchitect = 53,
+        Line = 54,
+        Group = 55,
+        Dock = 56,
+        DockGroup = 57,
+        PickOffTopFace = 58,
+        ColorPicker = 59,
+        ColorPicker2 = 60,
+        UVDefiner = 61,
+        LightPlacing = 62,
+        PictureFrame = 63,
+        LightSourceMover = 64,
+        DockWithCatalog = 65,
+        CatalogFilter = 66,
+        EADSubmenuCalculator = 67,
+        Station = 68,
+        Helper = 69,
+        circularSelection = 70,
+        Loupe = 71
+    }
+}

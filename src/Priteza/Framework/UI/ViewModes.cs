@@ -1,0 +1,11 @@
+namespace Priteza.Framework.UI
+{
+    /// <summary>How the views present the document.</summary>
+    public enum ViewModes
+    {
+        Normal,
+        Plan,
+        Elevation,
+        View3D
+    }
+}

@@ -1,0 +1,9 @@
+namespace Priteza.Framework.Unit
+{
+    public enum MeasurementSystem
+    {
+        None,
+        International,
+        Imperial
+    }
+}

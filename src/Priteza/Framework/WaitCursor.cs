@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Forms;
+
+namespace Priteza.Framework
+{
+    /// <summary>Shows the wait cursor until disposed, then restores the cursor that was there before.</summary>
+    public class WaitCursor : IDisposable
+    {
+        private readonly Cursor m_previous;
+        private bool m_disposed;
+
+        public WaitCursor()
+        {
+            try
+            {
+                m_previous = Cursor.Current;
+                Cursor.Current = Cursors.WaitCursor;
+            }
+            catch (Exception)
+            {
+                // No display (batch run): there is no cursor to change.
+                m_disposed = true;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (m_disposed)
+                return;
+            m_disposed = true;
+            Cursor.Current = m_previous;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using Priteza.Datamodel.Common;
+
+namespace Priteza.Geom3D.Objects3d
+{
+    /// <summary>A movable part of an element (a door leaf, a sash, a drawer): its geometry and how it is moved now.</summary>
+    [Serializable]
+    public abstract class TransformableGeometry
+    {
+        protected TransformableGeometry(AbstractChild parent, Object3D geometry)
+        {
+            Parent = parent;
+            Geometry = geometry;
+        }
+
+        /// <summary>The element the part belongs to.</summary>
+        public AbstractChild Parent { get; set; }
+
+        /// <summary>The part's geometry in the element's coordinates, before GetMatrix.</summary>
+        public Object3D Geometry { get; set; }
+
+        /// <summary>The part's current movement, in the element's coordinates.</summary>
+        public abstract Matrix4D GetMatrix();
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using Priteza.Datamodel.Common;
+
+namespace Priteza.Geom3D.Objects3d
+{
+    /// <summary>A sliding part of a room object (a drawer).</summary>
+    [Serializable]
+    public class TranslatableRoomObjectGeometry : TransformableRoomObjectGeometry
+    {
+        public TranslatableRoomObjectGeometry(AbstractChild parent, Object3D geometry, TransformableObject3DPart part)
+            : base(parent, geometry, part)
+        {
+        }
+
+        public double Shift
+        {
+            get { return TransformablePart.Shift; }
+            set { TransformablePart.Shift = value; }
+        }
+
+        public double MaxShift
+        {
+            get { return TransformablePart.MaxShift; }
+        }
+    }
+}

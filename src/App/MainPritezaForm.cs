@@ -1,23 +1,50 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
+using Priteza.Framework;
+using Priteza.Framework.Module.Operations;
+using Priteza.Framework.UI.Tools;
 
 namespace App
 {
     /// <summary>
-    /// The program's main window: the 3D view panel, the view panels beside it, the 3D toolbar,
-    /// the tool choice and the menu of registered operations.
+    /// The program's main window: the panel registered as "MAINVIEW/3DVIEW", the "FUNCPANEL/VIEW/*" panels
+    /// beside it, the 3D toolbar, the choice of the current tool and a menu that runs the registered operations.
     /// </summary>
     public class MainPritezaForm : Form
     {
+        public const string MainViewPath = "MAINVIEW/3DVIEW";
+        public const string FunctionPanelPrefix = "FUNCPANEL/VIEW/";
+
         private MenuStrip m_menu;
         private ToolStripMenuItem m_fileMenuItem;
         private ToolStripMenuItem m_exitMenuItem;
+        private ToolStripMenuItem m_operationsMenuItem;
+        private ToolStrip m_toolStrip;
+        private ToolStripLabel m_toolLabel;
+        private ToolStripComboBox m_toolComboBox;
         private Panel m_viewPanel;
+        private TabControl m_functionTabs;
+        private Splitter m_splitter;
+        private StatusStrip m_statusStrip;
+        private ToolStripStatusLabel m_statusLabel;
 
         public MainPritezaForm()
         {
             InitializeComponent();
+            ToolStrip toolBar3D = Get.UIManager.StandardToolBar3D.ToolStrip;
+            toolBar3D.Dock = DockStyle.Top;
+            Controls.Add(toolBar3D);
+            Controls.SetChildIndex(toolBar3D, Controls.GetChildIndex(m_toolStrip));
+            m_toolComboBox.Items.AddRange(Enum.GetValues(typeof(ToolTypes)).Cast<object>().ToArray());
+            m_toolComboBox.SelectedItem = Get.UIManager.CurrentToolType;
+            Get.UIManager.CurrentToolTypeChanged += OnCurrentToolTypeChanged;
+            Get.ViewPanelManager.ViewPanelsChanged += OnViewPanelsChanged;
+            Get.OperationManager.OperationsChanged += OnOperationsChanged;
+            ShowViewPanels();
+            BuildOperationsMenu();
         }
 
         private void InitializeComponent()
@@ -25,13 +52,23 @@ namespace App
             m_menu = new MenuStrip();
             m_fileMenuItem = new ToolStripMenuItem();
             m_exitMenuItem = new ToolStripMenuItem();
+            m_operationsMenuItem = new ToolStripMenuItem();
+            m_toolStrip = new ToolStrip();
+            m_toolLabel = new ToolStripLabel();
+            m_toolComboBox = new ToolStripComboBox();
             m_viewPanel = new Panel();
+            m_functionTabs = new TabControl();
+            m_splitter = new Splitter();
+            m_statusStrip = new StatusStrip();
+            m_statusLabel = new ToolStripStatusLabel();
             m_menu.SuspendLayout();
+            m_toolStrip.SuspendLayout();
+            m_statusStrip.SuspendLayout();
             SuspendLayout();
             // 
             // m_menu
             // 
-            m_menu.Items.AddRange(new ToolStripItem[] { m_fileMenuItem });
+            m_menu.Items.AddRange(new ToolStripItem[] { m_fileMenuItem, m_operationsMenuItem });
             m_menu.Name = "m_menu";
             // 
             // m_fileMenuItem
@@ -46,28 +83,173 @@ namespace App
             m_exitMenuItem.Text = "E&xit";
             m_exitMenuItem.Click += new EventHandler(m_exitMenuItem_Click);
             // 
+            // m_operationsMenuItem
+            // 
+            m_operationsMenuItem.Name = "m_operationsMenuItem";
+            m_operationsMenuItem.Text = "&Operations";
+            // 
+            // m_toolStrip
+            // 
+            m_toolStrip.Items.AddRange(new ToolStripItem[] { m_toolLabel, m_toolComboBox });
+            m_toolStrip.Name = "m_toolStrip";
+            // 
+            // m_toolLabel
+            // 
+            m_toolLabel.Name = "m_toolLabel";
+            m_toolLabel.Text = "Tool:";
+            // 
+            // m_toolComboBox
+            // 
+            m_toolComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            m_toolComboBox.Name = "m_toolComboBox";
+            m_toolComboBox.Size = new Size(200, 23);
+            m_toolComboBox.SelectedIndexChanged += new EventHandler(m_toolComboBox_SelectedIndexChanged);
+            // 
             // m_viewPanel
             // 
             m_viewPanel.Dock = DockStyle.Fill;
             m_viewPanel.Name = "m_viewPanel";
             // 
+            // m_functionTabs
+            // 
+            m_functionTabs.Dock = DockStyle.Right;
+            m_functionTabs.Name = "m_functionTabs";
+            m_functionTabs.Width = 300;
+            // 
+            // m_splitter
+            // 
+            m_splitter.Dock = DockStyle.Right;
+            m_splitter.Name = "m_splitter";
+            // 
+            // m_statusStrip
+            // 
+            m_statusStrip.Items.AddRange(new ToolStripItem[] { m_statusLabel });
+            m_statusStrip.Name = "m_statusStrip";
+            // 
+            // m_statusLabel
+            // 
+            m_statusLabel.Name = "m_statusLabel";
+            // 
             // MainPritezaForm
             // 
-            ClientSize = new Size(1024, 720);
+            ClientSize = new Size(1200, 800);
             Controls.Add(m_viewPanel);
+            Controls.Add(m_splitter);
+            Controls.Add(m_functionTabs);
+            Controls.Add(m_toolStrip);
             Controls.Add(m_menu);
+            Controls.Add(m_statusStrip);
             MainMenuStrip = m_menu;
             Name = "MainPritezaForm";
             Text = "Priteza";
             m_menu.ResumeLayout(false);
             m_menu.PerformLayout();
+            m_toolStrip.ResumeLayout(false);
+            m_toolStrip.PerformLayout();
+            m_statusStrip.ResumeLayout(false);
+            m_statusStrip.PerformLayout();
             ResumeLayout(false);
             PerformLayout();
+        }
+
+        /// <summary>The registered main view, shown in the middle of the window, or null.</summary>
+        public Control MainView
+        {
+            get { return Get.ViewPanelManager.GetViewPanel(MainViewPath); }
+        }
+
+        private void ShowViewPanels()
+        {
+            Control mainView = MainView;
+            if (mainView != null && mainView.Parent != m_viewPanel)
+            {
+                mainView.Dock = DockStyle.Fill;
+                m_viewPanel.Controls.Add(mainView);
+                Get.ViewPanelManager.SetCurrentViewPanel(MainViewPath);
+            }
+            foreach (string path in Get.ViewPanelManager.GetPaths(FunctionPanelPrefix))
+            {
+                Control panel = Get.ViewPanelManager.GetViewPanel(path);
+                if (panel.Parent is TabPage)
+                {
+                    continue;
+                }
+                var page = new TabPage(path.Substring(FunctionPanelPrefix.Length));
+                panel.Dock = DockStyle.Fill;
+                page.Controls.Add(panel);
+                m_functionTabs.TabPages.Add(page);
+            }
+        }
+
+        private void BuildOperationsMenu()
+        {
+            m_operationsMenuItem.DropDownItems.Clear();
+            foreach (Operation operation in Get.OperationManager.Operations)
+            {
+                var item = new ToolStripMenuItem(operation.Key) { Tag = operation, ToolTipText = operation.Description };
+                item.Click += new EventHandler(OnOperationClick);
+                m_operationsMenuItem.DropDownItems.Add(item);
+            }
+        }
+
+        private void OnOperationClick(object sender, EventArgs e)
+        {
+            var operation = (Operation)((ToolStripItem)sender).Tag;
+            object[] args = OperationArguments.Ask(operation.Key, this);
+            if (args == null)
+            {
+                return;
+            }
+            object result = Get.OperationManager.Execute(operation.Key, args);
+            m_statusLabel.Text = operation.Key + (result != null ? " -> " + result : string.Empty);
+            var image = result as Image;
+            if (image != null)
+            {
+                ShowImage(operation.Key, image);
+            }
+        }
+
+        private void ShowImage(string title, Image image)
+        {
+            var form = new Form { Text = title, ClientSize = image.Size, StartPosition = FormStartPosition.CenterParent };
+            form.Controls.Add(new PictureBox { Image = image, Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom });
+            form.Show(this);
+        }
+
+        private void OnViewPanelsChanged(object sender, EventArgs e)
+        {
+            ShowViewPanels();
+        }
+
+        private void OnOperationsChanged(object sender, EventArgs e)
+        {
+            BuildOperationsMenu();
+        }
+
+        private void OnCurrentToolTypeChanged(object sender, EventArgs e)
+        {
+            m_toolComboBox.SelectedItem = Get.UIManager.CurrentToolType;
+        }
+
+        private void m_toolComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (m_toolComboBox.SelectedItem is ToolTypes toolType && toolType != Get.UIManager.CurrentToolType)
+            {
+                Get.UIManager.SetCurrentToolType(toolType);
+            }
         }
 
         private void m_exitMenuItem_Click(object sender, EventArgs e)
         {
             Close();
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            Get.UIManager.CurrentToolTypeChanged -= OnCurrentToolTypeChanged;
+            Get.ViewPanelManager.ViewPanelsChanged -= OnViewPanelsChanged;
+            Get.OperationManager.OperationsChanged -= OnOperationsChanged;
+            base.OnFormClosed(e);
         }
     }
 }

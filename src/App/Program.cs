@@ -1,5 +1,7 @@
 using System;
 using System.Windows.Forms;
+using Priteza.Datamodel.Document;
+using Priteza.Framework;
 
 namespace App
 {
@@ -17,8 +19,10 @@ namespace App
             Application.Run(CreateMainForm());
         }
 
+        /// <summary>Starts the services on a new document and builds the main window.</summary>
         public static MainPritezaForm CreateMainForm()
         {
+            Get.DocumentManager.MainDocument = Document.CreateNew();
             return new MainPritezaForm();
         }
     }

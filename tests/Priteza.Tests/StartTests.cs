@@ -1,6 +1,8 @@
 using App;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Priteza.Tests
 {
     public class StartTests

@@ -23,6 +23,7 @@ namespace App
         public static MainPritezaForm CreateMainForm()
         {
             Get.DocumentManager.MainDocument = Document.CreateNew();
+            new PritezaControlsModule().ResourceInitCompleted();
             return new MainPritezaForm();
         }
     }

@@ -56,8 +56,8 @@ namespace AnimationShapeDemo
 
                 m_roomPath = Priteza.Framework.Get.CurLevel.Rooms[0].GetShape().ToGeneralPath();
 
-                var p1 = new Point2D(-1 * levePriteza3DBoundingBox.SizeX, -1 * levePriteza3DBoundingBox.SizeY);
-                var p2 = new Point2D(2 * levePriteza3DBoundingBox.SizeX, 2 * levePriteza3DBoundingBox.SizeY);
+                var p1 = new Point2D(levePriteza3DBoundingBox.MinX - levePriteza3DBoundingBox.SizeX, levePriteza3DBoundingBox.MinY - levePriteza3DBoundingBox.SizeY);
+                var p2 = new Point2D(levePriteza3DBoundingBox.MaxX + levePriteza3DBoundingBox.SizeX, levePriteza3DBoundingBox.MaxY + levePriteza3DBoundingBox.SizeY);
                 Area d1 = new Area(new Ellipse2D(p1, p2)); d1.GetPathIterator(null);
                 m_ellipsePath = d1.ToGeneralPath();
                 var viewpoints = ViewpointFactory.CreateViewpointsTight(levePriteza3DBoundingBox, 1);
@@ -84,8 +84,8 @@ namespace AnimationShapeDemo
         {
             var l = ViewpointFactory.GetLevelBounds(Priteza.Framework.Get.CurLevel);
 
-            var p1 = new Point2D(-1 * l.SizeX, -1 * l.SizeY);
-            var p2 = new Point2D(2 * l.SizeX, 2 * l.SizeY);
+            var p1 = new Point2D(l.MinX - l.SizeX, l.MinY - l.SizeY);
+            var p2 = new Point2D(l.MaxX + l.SizeX, l.MaxY + l.SizeY);
             Area d1 = new Area(new Ellipse2D(p1, p2));
             var path = d1.ToGeneralPath();
             var p = path.GetPathIterator(null);
@@ -158,8 +158,8 @@ namespace AnimationShapeDemo
 
         private void OnViewMouseDown(object i, MouseEventArgs j)
         {
-            System.Drawing.Point ptScreenCursor = Control.MousePosition;
-            var p0 = new Point2D(ptScreenCursor.X, ptScreenCursor.Y);
+            System.Drawing.Point ptScreenCursor = m_view.PointToClient(Control.MousePosition);
+            var p0 = m_view.GraphObject.TransformCursorPosition(ptScreenCursor.X, ptScreenCursor.Y);
 
             m_view.AddMarker(p0);
 

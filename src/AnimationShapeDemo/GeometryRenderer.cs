@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Priteza.Framework.UI.Graphics;
 using Priteza.Geom2D;
 using Priteza.Framework.UI;
 using Priteza.Datamodel.Arge.Geo;

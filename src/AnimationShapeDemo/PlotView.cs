@@ -22,6 +22,12 @@ namespace AnimationShapeDemo
 
         #endregion
 
+        public PlotView()
+        {
+            Plotter = new GeometryRenderer();
+            InitBestViewSizes();
+        }
+
         #region Properties
 
         protected GeometryRenderer Plotter
@@ -79,7 +85,7 @@ namespace AnimationShapeDemo
 
         public void AddLines(IEnumerable<GeneralPath> generalPaths)
         {
-            var bounds = generalPaths.FirstOrDefault().GetBounds();
+            var bounds = Rectangle2D.FromPoints(generalPaths.SelectMany(p => p.GetBounds().GetBoundPoints()));
             bounds.Enlarge((bounds.Width + bounds.Height) / 2 * 0.1);
 
             this.bounds = bounds;
@@ -118,13 +124,13 @@ namespace AnimationShapeDemo
             double result = 0;
             switch (dFilter)
             {
-                case InterpolationMode.D0:
+                case InterpolationMode.Linear:
                     result = Interpolation.SampleSpline(xs, t);
                     break;
-                case InterpolationMode.D1:
+                case InterpolationMode.Bezier:
                     result = Interpolation.EvaluateBezier(xs, t);
                     break;
-                case InterpolationMode.D2:
+                case InterpolationMode.CatmullRom:
                     result = Interpolation.CatmullRom(xs, t);
                     break;
                 case InterpolationMode.None:
@@ -155,7 +161,12 @@ namespace AnimationShapeDemo
 
         protected override void DrawFrontLayer()
         {
-
+            foreach (var line in lines)
+                Plotter.DrawLine(Pens.Black, line.GetP1(), line.GetP2());
+            foreach (var path in Paths)
+                Plotter.DrawShape(path, Pens.Blue, null);
+            foreach (var marker in markers)
+                Plotter.DrawCircle(marker.Location, marker.Size / 2, marker.Color);
             base.DrawFrontLayer();
         }
 

@@ -65,7 +65,7 @@ namespace ApertureTools
             m_faceContour = null;
             m_face = null;
             PrevApertureOwner = null;
-            m_aperture.BackHalf.RestoreOppositeConnections();
+            m_aperture?.BackHalf?.RestoreOppositeConnections();
             Get.UIManager.NotifyPlaceTool3DStateChanged(false, true);
             m_aperture = null;
         }

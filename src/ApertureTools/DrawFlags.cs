@@ -7,6 +7,7 @@ namespace ApertureTools
         Grid = 0x2,
         Points = 0x4,
         Labels = 0x8,
-        Rooms = 0x10
+        Rooms = 0x10,
+        Default = None
     }
 }

@@ -84,6 +84,7 @@ namespace ApertureTools
         {
 			GroupObject selectedGroupObject = Priteza.Framework.Get.GroupObjectSelector.Current;
             selectedGroupObject.Visible = false;
+            IsVisibleOriginalObject = true;
             ChangeManager.Invalidate(selectedGroupObject, ChangeAspect.Graphical);
             ChangeManager.PerformUpdate();
 

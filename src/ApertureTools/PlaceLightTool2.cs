@@ -55,7 +55,7 @@ namespace ApertureTools
         protected override AbstractConnector ClampConnectorHeight()
         {
             var connector = base.ClampConnectorHeight();
-            if (connector.Location.Z > Get.CurWall.Height)
+            if (Get.CurWall != null && connector.Location.Z > Get.CurWall.Height)
                 connector.Location = new Point3D(connector.Location.X, connector.Location.Y, Get.CurWall.Height - 1);
             return connector;
         }

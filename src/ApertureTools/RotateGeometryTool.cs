@@ -11,7 +11,7 @@ using EditorTools;
 
 namespace ApertureTools
 {
-	internal class RotateGeometryTool : ApertureManipulationTool<RotatableGeometry>
+	internal partial class RotateGeometryTool : ApertureManipulationTool<RotatableGeometry>
 	{
 		public RotateGeometryTool(ToolManager2 view)
 			: base(view, "Hand_Rotate_.cur")

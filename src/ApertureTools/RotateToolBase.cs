@@ -160,11 +160,8 @@ namespace ApertureTools
 
         public override void Attach()
         {
-            _debugProvider = new TransformToolDebugProvider(this);
-            if (!StateDebugger.Instance.ContainsProvider(_debugProvider))
-            {
-                StateDebugger.Instance.AddProvider(_debugProvider);
-            }
+            AttachDebugProvider();
+            Owner.TransformationModeChanged -= OnTransformationModeChanged;
             Owner.TransformationModeChanged += OnTransformationModeChanged;
             base.Attach();
         }
@@ -193,7 +190,7 @@ namespace ApertureTools
                 {
                     Center = center,
                     Color = color,
-                    Normal = _pickPlane.Normal,
+                    Normal = plane.Normal,
                     Radius = radius,
                     NumberSegments = 64
                 };

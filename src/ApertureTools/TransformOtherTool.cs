@@ -3,10 +3,11 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Geom3D.Objects3d;
 using EditorTools;
+using Priteza.Framework;
 
 namespace ApertureTools
 {
-    internal class TranslateTool : ApertureManipulationTool<TranslatableGeometry>
+    internal partial class TranslateTool : ApertureManipulationTool<TranslatableGeometry>
     {
         public TranslateTool(ToolManager2 view)
             : base(view, "Hand_Translate.cur")

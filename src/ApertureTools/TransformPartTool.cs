@@ -7,7 +7,7 @@ using EditorTools;
 
 namespace ApertureTools
 {
-    internal abstract class TransformPartTool : ToolBase
+    internal abstract partial class TransformPartTool : ToolBase
     {
         protected TransformableGeometry transformGeometry;
 
@@ -65,7 +65,7 @@ namespace ApertureTools
                 return;
             }
 
-            foreach (TransformableRoomObjectGeometry child in geometry.TransformablePart.ParentGeometry.Children)
+            foreach (TransformableRoomObjectGeometry child in geometry.Children)
             {
                 ChangeManager.Invalidate(this, child, aspect);
                 HideRotatedChildren(child, aspect);

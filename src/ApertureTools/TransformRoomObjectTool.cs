@@ -16,12 +16,12 @@ using DistanceDimensions;
 
 namespace ApertureTools
 {
-	internal class RotateObjectTool : RotateToolBase<RoomElementObject>
+	internal partial class RotateObjectTool : RotateToolBase<RoomElementObject>
 	{
 		bool m_wasLightOn = false;
 		private readonly Lazy<Cursor> m_rotateCursorOne = new Lazy<Cursor>(() => Get.SkinManager.GetCursorById("Hand_Rotate_1.cur"));
 		private readonly Lazy<Cursor> m_rotateCursorTwo = new Lazy<Cursor>(() => Get.SkinManager.GetCursorById("Hand_Rotate_2.cur"));
-		protected readonly ToolModeHolder editSettings;
+		protected readonly ToolModeHolder editSettings = new ToolModeHolder();
 		private readonly List<Type> m_objectTypes;
 
         public RotateObjectTool(ToolManager2 view)
@@ -99,6 +99,7 @@ namespace ApertureTools
 			}
 
 			((RoomElement)roomObject).Visible = false;
+			IsVisibleOriginalObject = true;
 			ChangeManager.Invalidate(roomObject, ChangeAspect.Gui);
 
             ChangeManager.PerformUpdate();
@@ -134,7 +135,7 @@ namespace ApertureTools
 			var angle = connector.RotationZ - RotationAngleZ;
 
 			var oldBounds = roomObject.GetBoundingBox();
-			roomObject.SetRotateFlip(new List<RotateFlipStep> { new RotateFlipStep(RotateFlipStepType.Rotate, Vector3D.OrtZ, -angle) });
+			roomObject.SetRotateFlip(new List<RotateFlipStep> { new RotateFlipStep(RotateFlipStepType.Rotate, GetEditAxis(), -angle * Math.PI / 180) });
 
 			ChangeManager.Invalidate(roomObject, ChangeAspect.Geometry);
 

@@ -15,7 +15,7 @@ namespace CameraAnimations
 
         public static double EaseOutSine(double x)
         {
-            return 1 - Math.Cos(x * Math.PI / 2);
+            return Math.Sin(x * Math.PI / 2);
         }
 
         public static double EaseInOutCubic(double x)

@@ -61,6 +61,7 @@ namespace CameraAnimations
         public static double CatmullRom(double[] p, double t)
         {
             var max = p.Length - 1;
+            if (max == 0) return p[0];
             var point = max * t;
             var pointBottomAsInt = (int)Floor(point);
             if (p[0] == p[max])

@@ -50,7 +50,7 @@ namespace CameraAnimations
 
         private void RunCalculations()
         {
-            int allStepCount = this.internalDuration.Seconds * calculationsPerSecond;
+            int allStepCount = (int)(this.internalDuration.TotalSeconds * calculationsPerSecond);
             double interval = this.internalDuration.TotalMilliseconds / allStepCount / this.internalDuration.TotalMilliseconds;
             double steps = 0;
             do
@@ -108,8 +108,8 @@ namespace CameraAnimations
             if (HasPathPoints)
             {
                 ApplyOffsets(PathPoints, calculatedProgress, newSceneCamera);
-                ApplyOffsets(Offsets, calculatedProgress, newSceneCamera);
-                ApplyAnglesOfView(AnglesOfView, calculatedProgress, newSceneCamera);
+                if (Offsets != null) ApplyOffsets(Offsets, calculatedProgress, newSceneCamera);
+                if (AnglesOfView != null) ApplyAnglesOfView(AnglesOfView, calculatedProgress, newSceneCamera);
             }
 
             //5.) CameraStep handlers are invoked with newSceneCamera

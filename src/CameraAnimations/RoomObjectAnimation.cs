@@ -84,7 +84,7 @@ namespace CameraAnimations
                         retVal.Add(new GeometryTransform(partGeometry,expectedTransformation) { MaxShiftIfNeeded = translationDistance, OriginalShift = translatablePart.Shift });
                     }
                 }
-                range -= 20;
+                range = Math.Max(20, range - 20);
             }
             foreach (var anim in retVal)
             {
@@ -117,7 +117,7 @@ namespace CameraAnimations
                 BoundingBox bBox = item.Geometry.CalculateBoundingBox();
                 geometryPartsDictionary.Add(item, bBox.CenterPoint.Z);
             }
-            var zGroups = geometryPartsDictionary.GroupBy(o => o.Value).Select(g => new { Geometries = g.Select(kvp => kvp.Key).ToList(), Position = g.First().Value }).OrderBy(o => o.Position).ToList();
+            var zGroups = geometryPartsDictionary.GroupBy(o => Math.Round(o.Value)).Select(g => new { Geometries = g.Select(kvp => kvp.Key).ToList(), Position = g.First().Value }).OrderBy(o => o.Position).ToList();
             List<List<TransformableGeometry>> retVal = new List<List<TransformableGeometry>>();
             foreach (var group in zGroups)
             {
@@ -169,7 +169,7 @@ namespace CameraAnimations
                 return;
             }
             DateTime now = DateTime.Now;
-            if (now < startingMoment || internalDuration == TimeSpan.Zero)
+            if (now < startingMoment)
             {
                 return;
             }

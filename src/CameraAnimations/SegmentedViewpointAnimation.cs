@@ -21,6 +21,16 @@ namespace CameraAnimations
             
         }
 
+        public override void Start()
+        {
+            Queue<Viewpoint> queue = new Queue<Viewpoint>(Viewpoints);
+            if (queue.Count > 0)
+            {
+                DoPathStep(queue.Peek(), queue.Peek(), queue);
+            }
+            base.Start();
+        }
+
         private void DoPathStep(Viewpoint vp1, Viewpoint vp2, Queue<Viewpoint> queue)
         {
             new ViewpointTransition(startDuration, this).SetViewpoints(vp1, vp2)

@@ -31,7 +31,7 @@ namespace CameraAnimations
 
         private void RunCalculations()
         {
-            int allStepCount = this.internalDuration.Seconds * calculationsPerSecond;
+            int allStepCount = (int)(this.internalDuration.TotalSeconds * calculationsPerSecond);
             double interval = this.internalDuration.TotalMilliseconds / allStepCount / this.internalDuration.TotalMilliseconds;
             double steps = 0;
             do

@@ -142,7 +142,7 @@ namespace CameraAnimations
 
             DateTime dateTime = DateTime.Now;
             double progress;
-            if (dateTime >= czf && czn != TimeSpan.Zero)
+            if (dateTime >= czf)
             {
                 progress = (dateTime - czf).TotalMilliseconds / czn.TotalMilliseconds;
                 progress = ((czn.TotalMilliseconds == 0.0 || (progress > 1.0)) ? 1.0 : progress);
@@ -164,8 +164,8 @@ namespace CameraAnimations
                 if (HasPathPoints)
                 {
                     ApplyOffsets(PathPoints, easedProgress, camera);
-                    ApplyOffsets(Offsets, easedProgress, camera);
-                    ApplyAnglesOfView(AnglesOfView, easedProgress, camera);
+                    if (Offsets != null) ApplyOffsets(Offsets, easedProgress, camera);
+                    if (AnglesOfView != null) ApplyAnglesOfView(AnglesOfView, easedProgress, camera);
                 }
 
                 if (czl != null)
@@ -256,7 +256,7 @@ namespace CameraAnimations
                         lastY = coords[1];
                         break;
                     case PathIteratorSeg.Line:
-                        list.Add(new Point3D(lastX, lastY, boundingBox.CenterPoint.Z));
+                        if (list.Count == 0) list.Add(new Point3D(lastX, lastY, boundingBox.CenterPoint.Z));
                         list.Add(new Point3D(coords[0], coords[1], boundingBox.CenterPoint.Z));
                         lastX = coords[0];
                         lastY = coords[1];
@@ -370,7 +370,7 @@ namespace CameraAnimations
 
             DateTime dateTime = DateTime.Now;
             double progress;
-            if (dateTime >= czf && czn != TimeSpan.Zero)
+            if (dateTime >= czf)
             {
                 progress = (dateTime - czf).TotalMilliseconds / czn.TotalMilliseconds;
                 progress = ((czn.TotalMilliseconds == 0.0 || (progress > 1.0)) ? 1.0 : progress);

@@ -6,7 +6,9 @@ namespace CameraAnimations
     public enum LineStyle
     {
         Thin = 10,
-        Thick = 20
+        Thick = 20,
+        Rotation = Thin,
+        Translation = Thick
     }
     public enum InterpolationMode
     {

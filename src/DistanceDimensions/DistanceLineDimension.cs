@@ -5,7 +5,7 @@ using V = Priteza.Geom3D.Gui;
 using System.Drawing;
 
 namespace DistanceDimensions {
-    public class DistanceLineDimension : DimensionBase {
+    public partial class DistanceLineDimension : DimensionBase {
         private Point3D startPoint = Point3D.Zero;
         public Point3D StartPoint { get { return startPoint; } set { if (value == startPoint) return; if (value.IsNaN()) throw new ArgumentOutOfRangeException("value"); startPoint = value; } }
 

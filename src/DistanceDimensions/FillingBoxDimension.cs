@@ -8,7 +8,7 @@ using static App.Materials.RoomHighlighter;
 
 namespace DistanceDimensions
 {
-    internal class FillingBoxDimension : ItemBase
+    internal partial class FillingBoxDimension : ItemBase
     {
 
         public AbstractChild AssociatedObject { get; set; }

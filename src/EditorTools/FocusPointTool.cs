@@ -5,7 +5,7 @@ using Priteza.Geom3D.Gui;
 
 namespace EditorTools
 {
-    internal class FocusPointTool : ToolBase
+    internal partial class FocusPointTool : ToolBase
     {
         private BillboardPrimitive focusPointBillboard;
 

@@ -61,7 +61,7 @@ namespace EditorTools
         {
             light = source;
             geometry = BuildGeometry();
-            Connector = source.GlobalConnector.Copy();
+            Connector = source.GlobalConnector?.Copy() ?? new Priteza.Datamodel.Architect.Connectors.DefaultConnector(source.Position);
         }
 
         public override double GetDefaultMountingHeight()

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.Level;
+using static Priteza.Datamodel.Architect.Level;
 using Priteza.Datamodel.Architect.RoomObjectComponents;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Places;
@@ -58,7 +58,7 @@ namespace EditorTools
 
         private readonly List<Type> supportedTypes = new List<Type>();
 
-        protected Snapping.FaceConnectionMap activeStep = Snapping.FaceConnectionMap.N;
+        protected Snapping.FaceConnectionMap activeStep = null;
 
         private readonly DistanceDimensions.FillingBoxDimension boxDimension = new DistanceDimensions.FillingBoxDimension(Color.FromArgb(200, 0, 133, 133), "geom");
 

@@ -42,7 +42,7 @@ using Material = Priteza.Datamodel.Materials.Material;
 
 namespace EditorTools
 {
-    internal class Select3DTool : ToolBase
+    internal partial class Select3DTool : ToolBase
     {
         private readonly Snapping.MouseStateTracker mouseStateTracker;
 

@@ -64,7 +64,7 @@ namespace EditorTools
         {
             roomElement = element;
             geometry = Object3DBuilder2.Instance.Build(roomElement);
-            var inverseTransform = roomElement.GlobalConnector?.InversedMatrix ?? IdentityTransform.Instance;
+            var inverseTransform = (ITransform3D)roomElement.GlobalConnector?.InversedMatrix ?? IdentityTransform.Instance;
             geometry.CompileTransform(inverseTransform);
             geometry.Transform = roomElement.GlobalMatrix;
             foreach (var materialObject in Util.GetMaterialObjects(geometry))

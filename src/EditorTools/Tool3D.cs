@@ -19,7 +19,7 @@ namespace EditorTools
 
         protected ToolInputState InputState
         {
-            get;
+            get { return manager?.PreviousTool; }
         }
 
         protected System.Windows.Forms.MouseButtons PressedMouseButtons
@@ -30,7 +30,7 @@ namespace EditorTools
 
         protected App.RoomEditor.PickableView View
         {
-            get;
+            get { return manager?.View; }
         }
 
         public virtual Phase ToolType
@@ -83,7 +83,7 @@ namespace EditorTools
             this.HandleInput(zOrder);
         }
 
-        internal void OnDeactivate()
+        public virtual void OnDeactivate()
         {
             Reset();
         }

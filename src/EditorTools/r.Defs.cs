@@ -18,6 +18,9 @@ namespace EditorTools
 {
     public class PlacementSettings
     {
+        /// <summary>The settings the placing tools share.</summary>
+        public static PlacementSettings Shared { get; } = new PlacementSettings();
+
         public event EventHandler TransformationModeChanged;
 
         private Options transformationMode;
@@ -50,7 +53,7 @@ namespace EditorTools
 
         public bool KeepCurrentConnector { get; set; }
 
-        private static double objectSnapDistance;
+        private static double objectSnapDistance = DefaultSnapDistance;
 
         public static event EventHandler OnObjectSnapDistanceChanged;
 

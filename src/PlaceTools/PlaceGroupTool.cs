@@ -10,7 +10,7 @@ using Priteza.Geom3D;
 namespace PlaceTools
 {
 	// Place Group
-	internal sealed class PlaceGroupTool : PlaceObjectToolBase<GroupPreviewTool>
+	internal sealed partial class PlaceGroupTool : PlaceObjectToolBase<GroupPreviewTool>
 	{
 		public override string InternalDescription
 		{

@@ -10,7 +10,7 @@ namespace PlaceTools
     using Priteza.Framework.Skin;
     using Priteza.Geom3D;
 
-    internal sealed class PlaceGroutTool : ToolBase
+    internal sealed partial class PlaceGroutTool : ToolBase
     {
         public override string InternalDescription
         {

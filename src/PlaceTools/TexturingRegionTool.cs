@@ -5,7 +5,7 @@ using Priteza.Framework.Clipboard;
 namespace PlaceTools
 {
 	// Texturing region tool
-	internal sealed class TexturingRegionTool : RegionToolBase
+	internal sealed partial class TexturingRegionTool : RegionToolBase
 	{
 		private readonly System.Windows.Forms.Cursor brushCursor;
 

@@ -7,7 +7,7 @@ using Priteza.Framework.Diagnostics;
 namespace PlaceTools
 {
 	// Tile decoration tool
-	internal sealed class TileDecorationTool : EditorTools.ToolBase
+	internal sealed partial class TileDecorationTool : EditorTools.ToolBase
 	{
 		private readonly System.Windows.Forms.Cursor brushCursor;
 		private readonly System.Windows.Forms.Cursor removeCursor;
@@ -32,7 +32,7 @@ namespace PlaceTools
 			get { return false; }
 		}
 
-		public override System.Windows.Forms.Cursor ToolCursor { get; }
+		public override System.Windows.Forms.Cursor ToolCursor => RemoveMode ? removeCursor : brushCursor;
 
 		public TileDecorationTool(ToolManager2 _manager)
 			: base(_manager)

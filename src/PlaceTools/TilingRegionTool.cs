@@ -75,8 +75,8 @@ namespace PlaceTools
         {
             base.Reset();
 
-            Priteza.Framework.Get.TileSelector.CurrentTilingSchema = Priteza.Framework.Get.TileSelector.CurrentTilingSchema.Clone();
-            Priteza.Framework.Get.TileSelector.CurrentTilingSchema.InvalidateMaterials();
+            Priteza.Framework.Get.TileSelector.CurrentTilingSchema = Priteza.Framework.Get.TileSelector.CurrentTilingSchema?.Clone();
+            Priteza.Framework.Get.TileSelector.CurrentTilingSchema?.InvalidateMaterials();
 
             FromClipboard = false;
             StoredTilingSchema = null;

@@ -7,7 +7,7 @@ using WPFControls.Controls;
 
 namespace PlaceTools
 {
-  internal class ZoomWindowTool : ToolBase
+  internal partial class ZoomWindowTool : ToolBase
   {
     private readonly Cursor zoomCursor;
     private bool isSelecting;
@@ -70,7 +70,7 @@ namespace PlaceTools
       base.Finish();
     }
 
-    protected override void Deactivate()
+    public override void Deactivate()
     {
       base.Deactivate();
     }

@@ -43,7 +43,7 @@ namespace Rendering
         {
             List<Viewpoint> viewpoints = new List<Viewpoint>();
             viewpoints.Add(viewpoint);
-            return RenderThumbnails(thumbnailSize, viewpoints, highQuality)[0];
+            return RenderThumbnails(thumbnailSize, viewpoints, highQuality).Find(image => image != null);
         }
     }
 }

@@ -78,7 +78,7 @@ namespace Snapping {
                 var oNear = GetNearestLine(cur, lines);
                 AddConnection(new SnapConnection(this, new Segment2D(cur, oNear.GetP1())));
                 if (ShiftMode)
-                    AddConnection(new SnapConnection(this, new Segment2D(oNear)));
+                    AddConnection(new ChainedConnection(this, new Segment2D(oNear)));
                 else
                     AddConnection(new SnapConnection(this, new Segment2D(oNear)));
                 cur = oNear.GetP2();

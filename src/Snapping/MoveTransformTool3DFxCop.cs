@@ -13,7 +13,7 @@ namespace Snapping
     using Priteza.Geom3D.Objects3d;
     using App.RoomEditor;
 
-    internal sealed class MouseStateTracker
+    internal sealed partial class MouseStateTracker
     {
         private MouseOperation operation;
         private Point3D rotationCenter;
@@ -178,7 +178,7 @@ namespace Snapping
                         IsVisibleBehindObjectsInSpace = true
                     };
 
-            foreach (Connection connection in connections)
+            foreach (SegmentConnection connection in connections)
             {
                 var start = face.Surface.TransformTo3D(connection.Segment.P1);
                 var end = face.Surface.TransformTo3D(connection.Segment.P2);

@@ -8,7 +8,7 @@ using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 
 namespace Snapping {
-    internal sealed class SnapConnection : SegmentConnection {
+    internal sealed partial class SnapConnection : SegmentConnection {
         private const double snapDist = 3d;
         private Line2D m_SelectedLine;
         private Step m_SnappingPos;

@@ -54,7 +54,7 @@ namespace VrmlExport
 		public void ReadHeader(TokenReader reader)
 		{
 			char[] array = new char[] { ' ' };
-			string[] array2 = reader.ReadLine().Split(array);
+			string[] array2 = (reader.ReadLine() ?? string.Empty).Split(array);
 			if (array2 == null)
 			{
 				return;

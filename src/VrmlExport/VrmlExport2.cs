@@ -100,7 +100,7 @@ namespace VrmlExport
 				{
 					VrmlExport2.texturesDirectory += "\\";
 				}
-				VrmlExport2.texturesDirectory += VrmlExport2.textureFolderName;
+				VrmlExport2.texturesDirectory = Path.Combine(Path.GetDirectoryName(path), VrmlExport2.textureFolderName.TrimEnd('\\'));
 				DirectoryInfo directoryInfo = new DirectoryInfo(VrmlExport2.TexturesDirectory);
 				directoryInfo.Create();
 			}

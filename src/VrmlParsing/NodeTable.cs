@@ -16,7 +16,7 @@ namespace VrmlParsing
 		{
 			if (this.ContainsNode(name))
 			{
-				return;
+				base.Remove(name);
 			}
 			base.Add(name, node);
 		}

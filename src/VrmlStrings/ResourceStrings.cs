@@ -39,7 +39,7 @@ namespace VrmlStrings
 
 		public static string InvalidNormalIndexes = "Normal indexes are invalid. Ignoring normals";
 
-		public static string TextureLoadFailed = "Failed to use texture from file %s.";
+		public static string TextureLoadFailed = "Failed to use texture from file {0}.";
 
 		public static string HeaderTag = "#VRML";
 

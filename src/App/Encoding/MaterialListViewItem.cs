@@ -36,7 +36,7 @@ namespace App.Encoding
                 }
                 else if (lmMaterialObject.Material.DiffuseMap != null)
                 {
-                    previewFilename = PritezaSettings.MaterialLibraryPath + "\\" + lmMaterialObject.Material.DiffuseMap.GetPreferredExportFilename();
+                    previewFilename = Path.Combine(PritezaSettings.MaterialLibraryPath, lmMaterialObject.Material.DiffuseMap.GetPreferredExportFilename());
                 }
             }
 
@@ -119,7 +119,7 @@ namespace App.Encoding
             }
             else if (lmMaterialObject.Material.DiffuseMap != null)
             {
-                previewFilename = PritezaSettings.MaterialLibraryPath + "\\" + lmMaterialObject.Material.DiffuseMap.GetPreferredExportFilename();
+                previewFilename = Path.Combine(PritezaSettings.MaterialLibraryPath, lmMaterialObject.Material.DiffuseMap.GetPreferredExportFilename());
             }
             if (!File.Exists(previewFilename))
             {

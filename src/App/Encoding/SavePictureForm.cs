@@ -132,7 +132,7 @@ namespace App.Encoding
 
             if (Get.Document != null && Get.Document.FileName != "")
             {
-                baseName = Get.Document.FileName;
+                baseName = Path.GetFileNameWithoutExtension(Get.Document.FileName);
                 if (Get.Document.VariationsCount > 1)
                 {
                     baseName += "-" + Get.Document.CurrentProjectVariationInfo.Name;
@@ -140,7 +140,7 @@ namespace App.Encoding
                 baseName = baseName.Replace(' ', '_');
             }
 
-            string fileName = FileNameGenerator.GenerateNextFileName(destDir + "\\" + baseName + "-##." + ext, '#');
+            string fileName = FileNameGenerator.GenerateNextFileName(Path.Combine(destDir, baseName + "-##." + ext), '#');
             return fileName;
         }
         
@@ -1315,17 +1315,17 @@ namespace App.Encoding
 
         private static void SetWatermarkProperties()
         {
-            Watermarker.Instance.WatermarkFilename = ModuleProperties.dpk.WatermarkFilename;
-            Watermarker.Instance.Position = ModuleProperties.dpk.WatermarkPosition;
-            Watermarker.Instance.OffsetX = ModuleProperties.dpk.WatermarkOffsetX;
-            Watermarker.Instance.OffsetY = ModuleProperties.dpk.WatermarkOffsetY;
-            Watermarker.Instance.Transparency = ModuleProperties.dpk.WatermarkTransparency;
-            Watermarker.Instance.ScaleRatio = ModuleProperties.dpk.WatermarkScale;
+            Watermarker.Instance.WatermarkFilename = ModuleProperties.Instance.WatermarkFilename;
+            Watermarker.Instance.Position = ModuleProperties.Instance.WatermarkPosition;
+            Watermarker.Instance.OffsetX = ModuleProperties.Instance.WatermarkOffsetX;
+            Watermarker.Instance.OffsetY = ModuleProperties.Instance.WatermarkOffsetY;
+            Watermarker.Instance.Transparency = ModuleProperties.Instance.WatermarkTransparency;
+            Watermarker.Instance.ScaleRatio = ModuleProperties.Instance.WatermarkScale;
         }
         
         private void m_checkBoxAddWatermark_CheckedChanged(object sender, EventArgs e)
         {
-            ModuleProperties.dpk.AddWatermark = m_checkBoxAddWatermark.Checked;
+            ModuleProperties.Instance.AddWatermark = m_checkBoxAddWatermark.Checked;
             m_buttonConfigureWatermark.Enabled = m_checkBoxAddWatermark.Checked;
         }
 

@@ -71,7 +71,7 @@ namespace App.Encoding
         {
             IsToApllyMapping = ToApplyMapping;
             m_object3DOrg = object3D;
-            m_object3DToApply = (Object3D)((DeepCloneable)object3D).DeepClone();
+            m_object3DToApply = object3D.Clone();
         }
 
         /// <summary>
@@ -1255,7 +1255,7 @@ namespace App.Encoding
         /// </summary>
         private void UpdatePreview(Object3D object3D)
         {
-            ((MappingPreviewControl)m_previewHost).ifzLt(object3D.Clone());
+            ((MappingPreviewControl)m_previewHost).SetObjectToRender(object3D.Clone());
         }
 
         private void m_buttonFitMapping_Click(object sender, EventArgs e)

@@ -34,9 +34,9 @@ namespace App.Encoding
             this.InitializeComponent();
         }
 
-        protected override void OnActivated(EventArgs e)
+        protected override void InitForm()
         {
-            base.OnActivated(e);
+            base.InitForm();
             string initialDirectory = this.FillFileNames();
             string filter = "PriteZa Scene Viewer file (*.vprz)|*.vprz";
             this.m_saveFileDialog.Filter = filter;
@@ -47,7 +47,7 @@ namespace App.Encoding
         {
             string extension = ".vprz";
             string path =
-                Path.Combine(Path.Combine(Get.PritezaSettings.ProjectsPath, "Viewer"), Get.Document.FileName) +
+                Path.Combine(Path.Combine(Get.PritezaSettings.ProjectsPath, "Viewer"), DocumentUtils.ProjectName(Get.Document)) +
                 extension;
             m_textBoxFileName.Text = path;
             return path;
@@ -77,7 +77,7 @@ namespace App.Encoding
             ExportScene(
                 this.m_textBoxFileName.Text,
                 this);
-            string initialDir = FillFileNames();
+            string initialDir = Path.GetDirectoryName(m_textBoxFileName.Text);
             m_saveFileDialog.InitialDirectory = initialDir;
             this.FileWasExported = true;
         }
@@ -171,7 +171,7 @@ namespace App.Encoding
 
         private void OnRunViewer(object sender, EventArgs e)
         {
-            string viewerPath = Get.PritezaSettings.PritezaPath + "\\PritezaViewer.exe";
+            string viewerPath = Path.Combine(Get.PritezaSettings.PritezaPath, "PritezaViewer.exe");
 
             Process viewer = new Process();
             string args = string.Empty;
@@ -192,7 +192,14 @@ namespace App.Encoding
                 }
             }
 
-            viewer.Start();
+            try
+            {
+                viewer.Start();
+            }
+            catch (System.ComponentModel.Win32Exception exception)
+            {
+                PritezaMessageBox.Show(exception.Message + " " + viewerPath, PritezaMessageBoxTypes.Error);
+            }
         }
 
         private static void SaveZipFile(string fileName, string folder)

@@ -916,7 +916,7 @@ namespace App.Import
 			}
 
 			if (fullTexturesPath.EndsWith(@"\") == false)
-				fullTexturesPath += @"\";
+				fullTexturesPath += Path.DirectorySeparatorChar;
 
 			return fullTexturesPath;
 		}

@@ -6,7 +6,7 @@ namespace App.Import
     public delegate void ErrorReporter(Point2D position, ErrorKind errorType, string message);
     public enum ErrorKind
     {
-        NoError, Failed
+        NoError, Failed, Warning, Error
     }
     public interface IObjectStore
     {

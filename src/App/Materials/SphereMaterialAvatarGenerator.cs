@@ -32,7 +32,7 @@ namespace App.Materials
 
         private SphereMaterialAvatarGenerator()
         {
-            sphere = Vrml97Format.Import(Get.PritezaSettings.PritezaDataPath + @"\3dengine\Sphere.WRL");
+            sphere = Vrml97Format.Import(System.IO.Path.Combine(Get.PritezaSettings.PritezaDataPath, "3dengine", "Sphere.WRL"));
             ImageSize = new Size(64, 64);
         }
 

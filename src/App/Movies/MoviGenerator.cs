@@ -123,6 +123,8 @@ namespace App.Movies
             FrameRate = frameRate;
             Size finalImageSize = new Size(generate3DStereo ? imageWidth * 2 : imageWidth, imageHeight);
             Viewpoint viewpointInCurrentCamera = CreateViewpointInCurrentCamera();
+            SaveElementsVisibility(activeLevel);
+            _viewControl = ctrlForEmbeddingInForm;
             try
             {
                 extendedMessageDisplayer = newExtendedMessageDisplayer;
@@ -190,7 +192,7 @@ namespace App.Movies
 
                 
                 extendedMessageDisplayer.EndProcedure();
-
+                animationEndedHandler?.Invoke(null, EventArgs.Empty);
             }
             catch (Exception Ex)
             {
@@ -244,6 +246,7 @@ namespace App.Movies
             Size finalImageSize = new Size(generate3DStereo ? imageWidth * 2 : imageWidth, imageHeight);
 
             Viewpoint viewpointInCurrentCamera = CreateViewpointInCurrentCamera();
+            SaveElementsVisibility(activeLevel);
 
             try     // Usuwa pozostałości po przerwanym renderingu playlisty.
             {
@@ -313,6 +316,7 @@ namespace App.Movies
 
                 if(newExtendedMessageDisplayer != null)
                     newExtendedMessageDisplayer.EndProcedure();
+                RemoveTemporaryEvents();
 
                 ErrorManager.Report("MoviGenerator::SaveMovie", "", Ex, "", true);
                 throw;
@@ -344,7 +348,7 @@ namespace App.Movies
         {
             PickableView.HitTester.RoomElements = null;
 
-            imageProvider.FinishImageGeneration();
+            imageProvider?.FinishImageGeneration();
 
             if (_videoCreator != null)
             {
@@ -374,9 +378,10 @@ namespace App.Movies
             _photoTeaseForVideo = null;
             imageProvider = null;
             _activeLevel = null;
+            RestoreElementsVisibility();
             Viewpoint viewpoint = CreateViewpointInCurrentCamera();
 
-            ViewHelper.GetPhotoTease().ActivateViewpoint(viewpoint, Get.CurRoom);
+            Get.ExportManager.ActivateViewpoint(viewpoint, Get.CurRoom);
         }
 
         private static PickableView PrepareCtrl(ParentPanel ctrlForEmbeddingInForm, Level activeLevel, OffscreenFrameRefiningMode offscreenFrameRefiningMode)
@@ -542,7 +547,7 @@ namespace App.Movies
             {
                 if (obj is LevelCeil)
                 {
-                    ViewHelper.SetCeilVisibility(Get.CurLevel, visible);
+                    CeilingVisibility.SetVisibility(Get.CurLevel, visible);
                 }
                 else
                 {
@@ -560,6 +565,7 @@ namespace App.Movies
                         if (roomElement != null)
                         {
                             roomElement.Visible = visible;
+                            Updator.Invalidate(roomElement);
                         }
                     }
                 }

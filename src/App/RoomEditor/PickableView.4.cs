@@ -178,7 +178,7 @@ namespace App.RoomEditor
                     }
 
                     // Выделение окантовок.
-                    var region = SceneLookup.GetRegionOf(Owner.nh);
+                    var region = SceneLookup.GetRegionOf(Owner.nh?.PickObject);
                     if (region != null
                         && IsRegionMode())
                     {
@@ -189,7 +189,7 @@ namespace App.RoomEditor
                     }
 
                     // Выделение отверстий.
-                    var aperture = SceneLookup.GetApertureOf(Owner.nh);
+                    var aperture = SceneLookup.GetApertureOf(Owner.nh?.PickObject);
                     if (aperture != null
                         && CanHighlightAperture())
                     {

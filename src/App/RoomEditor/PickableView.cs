@@ -21,6 +21,7 @@ using Priteza.Commands;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Rendering;
 using Selection;
+using __n5feceb66ffc86f38d952786c;
 
 namespace App.RoomEditor
 {
@@ -42,7 +43,7 @@ namespace App.RoomEditor
 			{
                 ShowConsultationItems();
 				OnViewMenuPopup(this, EventArgs.Empty);
-				contextMenu.Show(this, location, 300);
+				contextMenu.Show(this, location);
 				return;
 			}
 
@@ -625,7 +626,7 @@ namespace App.RoomEditor
 
             UpdateMenuCheckStates();
 			OnViewMenuPopup(this, EventArgs.Empty);
-			contextMenu.Show(this,location, 300);
+			contextMenu.Show(this,location);
 		}
 
         private void ClearHiddenItems()

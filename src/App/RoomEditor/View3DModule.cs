@@ -25,6 +25,7 @@ using Priteza.Geom3D.Objects3d;
 using Priteza.View3D;
 using Priteza.Wrapper3D;
 using Vrml.Formats;
+using __n5feceb66ffc86f38d952786c;
 
 namespace App.RoomEditor
 {
@@ -533,7 +534,7 @@ namespace App.RoomEditor
                 text = null;
             }
 
-            bool flag2 = text != null && !text.StartsWith("\\\\");
+            bool flag2 = text != null && !text.StartsWith("\\\\") && Path.DirectorySeparatorChar == '\\';
             if (flag2)
             {
                 text = "\\\\?\\" + text;
@@ -562,7 +563,7 @@ namespace App.RoomEditor
         private void RegisterPropertiesResources()
         {
             base.PropertiesResources.Add(ModuleProperties.Instance, false, this, 1, "not used", "");
-            base.PropertiesResources.Add(Priteza.View3D.VRML.Properties.VrmlSettings, false, this, 2, "VRML properties", "");
+            base.PropertiesResources.Add(Priteza.View3D.VRML.Properties.Settings.Default, false, this, 2, "VRML properties", "");
             base.PropertiesResources.Add(Priteza.View3D.Import.Properties.ImportSettings, false, this, 3, "Import properties", "");
         }
 

@@ -58,7 +58,7 @@ namespace App.RoomEditor
         SynchronizationContext synchronizationContext;
         System.Timers.Timer timer;
 
-        readonly bool isPaused;
+        bool isPaused;
 
         private Viewpoint currentViewpoint;
 
@@ -229,7 +229,7 @@ namespace App.RoomEditor
         {
             ViewpointsAnimator.ViewpointReached -= new Action<Viewpoint>(viewpointsAnimator_ViewpointReached);
             ViewpointsAnimator.ViewpointShowEnd -= new Action<Viewpoint>(viewpointsAnimator_ViewpointShowEnd);
-            ViewpointsAnimator.BeforeReachingVP -= new Action<Viewpoint, Viewpoint>(viewpointsAnimator_ViewpointReached);
+            ViewpointsAnimator.BeforeReachingVP -= new Action<Viewpoint, Viewpoint>(viewpointsAnimator_BeforeReachingVP);
             ViewpointsAnimator.AfterReachingVP -= new Action<Viewpoint, Viewpoint>(viewpointsAnimator_AfterReachingVP);
             ViewpointsAnimator.ShowFirstVP -= new Action<Viewpoint>(viewpointsAnimator_ShowFirstVP);
             ViewpointsAnimator.AnimationBreak -= new EventHandler(viewpointsAnimator_AnimationBreak);

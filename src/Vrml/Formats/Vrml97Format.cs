@@ -60,6 +60,7 @@ namespace Vrml.Formats
         {
             Object3D result;
             var file = new FileInfo(fileName);
+            this.sourceFile = file.FullName;
 
             if (string.Equals(file.Extension, ".wrz", StringComparison.OrdinalIgnoreCase))
             {
@@ -112,7 +113,7 @@ namespace Vrml.Formats
         {
             if (materialObject != null && materialObject.Material != null)
                 if (!string.IsNullOrEmpty(materialObject.Material.TextureFileName))
-                    if (File.Exists(materialObject.Material.TextureFileName))
+                    if (File.Exists(Path.Combine(directory, materialObject.Material.TextureFileName)))
                         materialObject.Material.DiffuseMap = new Priteza.Datamodel.Materials.Textures.UserImageTextureSource(Path.Combine(directory, materialObject.Material.TextureFileName));
         }
 
@@ -167,7 +168,7 @@ namespace Vrml.Formats
                 return;
 
             if (!textureDirPath.EndsWith("\\"))
-                textureDirPath += "\\";
+                textureDirPath += Path.DirectorySeparatorChar;
 
             // Musimy miec nazwe pliku - nazwa moze miec za diug sciezke ktora do textury juz nie nalezy
             var pathName = Path.GetFileName(texturePath);
@@ -189,7 +190,7 @@ namespace Vrml.Formats
             var fileName = textureDirPath + pathName;
             var secureStringTexture = "\\Data\\TextureImages\\";
             var index = fileName.IndexOf(secureStringTexture);
-            materialObject.Material.DiffuseMap = new Priteza.Datamodel.Materials.Textures.UserImageTextureSource(fileName.Remove(0, index + secureStringTexture.Length));
+            materialObject.Material.DiffuseMap = new Priteza.Datamodel.Materials.Textures.UserImageTextureSource(index < 0 ? fileName : fileName.Remove(0, index + secureStringTexture.Length));
         }
 
         /// <summary>

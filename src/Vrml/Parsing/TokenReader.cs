@@ -69,7 +69,7 @@ namespace Vrml.Parsing
             char[] buffer = new char[1];
             this.Read(buffer, 0, 1);
 
-            if (buffer[0] == '\n' || buffer[0] == '\r')
+            if (buffer[0] == '\n')
                 this.NextLine();
 
             if (skipComments)
@@ -96,7 +96,7 @@ namespace Vrml.Parsing
             char symb = this.ReadChar();
 
             // Czytamy do nastepnego cudzyslowu
-            while ((symb = this.ReadChar(false)) != '\"')
+            while ((symb = this.ReadChar(false)) != '\"' && symb != '\0')
                 text += symb.ToString();
 
             if (text != "")
@@ -233,6 +233,7 @@ namespace Vrml.Parsing
             Characters.Add('\r');
             Characters.Add('\f');
             Characters.Add('\0');
+            Characters.Add(',');
         }
 
         #endregion

@@ -27,7 +27,8 @@ namespace Vrml.Writing
         public override void WriteLine(string str)
         {
             x(str);
-            base.WriteLine(str);
+            base.Write(str);
+            base.WriteLine();
             this.LastWasNewLine = true;
         }
 

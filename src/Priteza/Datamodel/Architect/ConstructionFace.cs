@@ -66,10 +66,10 @@ namespace Priteza.Datamodel.Architect
             set { base.Visible = value; }
         }
 
-        /// <summary>The face's area in mm²: the whole face, or only what openings leave of it.</summary>
-        public double CalculateFaceArea(bool withoutOpenings)
+        /// <summary>The face's outline in its surface's coordinates: the whole face, or only what openings leave of it.</summary>
+        public Area CalculateFaceArea(bool withoutOpenings)
         {
-            return (withoutOpenings ? surface.MainRegion.Area : surface.MainRegion.FullArea).CalculateArea();
+            return (withoutOpenings ? surface.MainRegion.Area : surface.MainRegion.FullArea).Clone();
         }
 
         public override IEnumerable<AbstractChild> GetChildren()

@@ -46,6 +46,11 @@ namespace Priteza.Datamodel.Regions
 
         public List<TileRegion> TileRegions { get; private set; }
 
+        /// <summary>The tiles' texture runs on as one image across the tiles of a row (horizontally) or column (vertically).</summary>
+        public bool ContinuousImageHorizontally { get; set; }
+
+        public bool ContinuousImageVertically { get; set; }
+
         public List<DecorationTile> DecorationMap { get; private set; }
 
         /// <summary>The material of the main tile.</summary>

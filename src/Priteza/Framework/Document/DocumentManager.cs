@@ -23,6 +23,12 @@ namespace Priteza.Framework.Document
 
         public ViewpointManager ViewpointManager { get; } = new ViewpointManager();
 
+        /// <summary>Renders 3D pictures of the document for its thumbnails (set by the 3D view module).</summary>
+        public Thumbnails.IThumbnailMaker3D ThumbnailMaker3D { get; set; }
+
+        /// <summary>Renders the parallel-projection pictures of the plans (set by the 3D view module).</summary>
+        public Thumbnails.IParallelProjectionThumbnailMaker3D ParallelProjectionThumbnailMaker3D { get; set; }
+
         /// <summary>The open document; setting it closes the previous one.</summary>
         public global::Priteza.Datamodel.Document.Document MainDocument
         {

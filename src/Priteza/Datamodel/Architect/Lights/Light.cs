@@ -31,6 +31,9 @@ namespace Priteza.Datamodel.Architect.Lights
         /// <summary>The light is switched on.</summary>
         public bool IsEnabled { get; set; }
 
+        /// <summary>The light drops shadows.</summary>
+        public bool CastShadows { get; set; } = true;
+
         public double IntensityLumen { get; set; }
 
         public Color Color { get; set; }

@@ -1,0 +1,108 @@
+using System;
+using System.Globalization;
+using EditorTools;
+using Priteza.Framework;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Geom2D;
+using Priteza.Geom3D.Objects3d;
+using WPFControls.Controls;
+
+namespace ApertureTools
+{
+    /// <summary>
+    /// Opening and closing the movable parts of apertures (sashes, leaves): a drag on a part turns or slides it
+    /// from where the drag started, the indicator beside the mouse shows the angle or distance.
+    /// </summary>
+    internal abstract partial class ApertureManipulationTool<T>
+    {
+        private const double DegreesPerPixel = 0.5, MillimetresPerPixel = 2;
+
+        private double startValue;
+
+        protected ApertureManipulationTool(ToolManager2 manager, string cursorName) : base(manager)
+        {
+            m_Cursor = Get.SkinManager.GetCursorById(cursorName);
+            IndicationWindow = new ObjectOpeningIndicationWindow();
+        }
+
+        protected override void HandleInput(int input)
+        {
+            if (input == MouseDownInput)
+            {
+                Aperture = PickedObject as T;
+                if (Aperture == null)
+                    return;
+                startValue = GetValue();
+                OnActivating();
+            }
+            else if (Aperture == null)
+            {
+                return;
+            }
+            base.HandleInput(input);
+        }
+
+        protected override void OnMouseMove()
+        {
+            if (InputState == null || AnchorPoint.IsNaN())
+                return;
+            double dx = InputState.MousePosition.X - AnchorPoint.X, dy = AnchorPoint.Y - InputState.MousePosition.Y;
+            var rotatable = Aperture as RotatableGeometry;
+            if (rotatable != null)
+                rotatable.Angle = startValue + dx * DegreesPerPixel * Math.PI / 180;
+            var translatable = Aperture as Priteza.Datamodel.Priteza.Geom3D.Objects3d.TranslatableGeometry;
+            if (translatable != null)
+                translatable.Shift = startValue + (dx + dy) * MillimetresPerPixel;
+            ChangeManager.Invalidate(this, CreateAperture() ?? (object)Aperture.Parent, ChangeAspect.Geometry);
+            ChangeManager.PerformUpdate();
+            UpdateIndicatorPosition(false);
+        }
+
+        protected override void OnMouseUp()
+        {
+            if (IndicationWindow.IsVisible)
+                IndicationWindow.Hide();
+            Aperture = null;
+            AnchorPoint = Point2D.NaN;
+        }
+
+        private double GetValue()
+        {
+            var rotatable = Aperture as RotatableGeometry;
+            if (rotatable != null)
+                return rotatable.Angle;
+            var translatable = Aperture as Priteza.Datamodel.Priteza.Geom3D.Objects3d.TranslatableGeometry;
+            return translatable != null ? translatable.Shift : 0;
+        }
+
+        /// <summary>Puts the indicator beside the mouse (<paramref name="first"/>: when it appears) and shows the part's value.</summary>
+        protected void UpdateIndicatorPosition(bool first)
+        {
+            double x, y, gab;
+            GetDimensions(out x, out y, out gab);
+            System.Drawing.Point mouse = System.Windows.Forms.Control.MousePosition;
+            IndicationWindow.Left = mouse.X + gab / 10;
+            IndicationWindow.Top = mouse.Y + gab / 10;
+            UpdateState();
+        }
+
+        /// <summary>Shows the part's current opening (degrees or millimetres) in the indicator.</summary>
+        protected void UpdateState()
+        {
+            if (Aperture == null)
+                return;
+            IndicationWindow.Value = Aperture is RotatableGeometry
+                ? Math.Round(Math.Abs(GetValue()) * 180 / Math.PI).ToString(CultureInfo.CurrentCulture) + "°"
+                : Math.Round(GetValue()).ToString(CultureInfo.CurrentCulture) + " mm";
+        }
+
+        /// <summary>The size of a part: its width, height and the gap the indicator keeps from the mouse.</summary>
+        protected void GetPartDimensions(out double x, out double y, out double gab)
+        {
+            BoundingBox box = Aperture?.Geometry?.CalculateBoundingBox();
+            x = box == null || box.IsEmpty ? DefaultSize : box.SizeX;
+            y = box == null || box.IsEmpty ? DefaultSize : box.SizeZ;
+            gab = DefaultSize;
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Framework;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Geom3D;
+
+namespace ApertureTools
+{
+    internal sealed partial class PlaceMuralTool
+    {
+        /// <summary>The mural keeps its height while it is moved.</summary>
+        private void InitializeTool()
+        {
+            Owner.DefaultMountingHeight = Get.CurMural?.MountingHeight ?? 0;
+        }
+
+        /// <summary>Puts the mural on the preview's connector (turned as the preview was turned).</summary>
+        protected override void OnUpdateTool()
+        {
+            var mural = LightObject.OriginalObject as Mural;
+            if (mural == null)
+                return;
+            AbstractConnector connector = LightObject.Connector.Copy();
+            if (TransformationMatrix != null && !RotationAngleZ.Equals(0d))
+            {
+                connector.Location = GetFrame(connector).Inverse.Transform(TransformationMatrix.Transform(Point3D.Zero));
+                connector.RotationZ -= RotationAngleZ;
+            }
+            mural.Connector = connector;
+            mural.Visible = true;
+            ChangeManager.Invalidate(this, mural, ChangeAspect.Location);
+            ChangeManager.Invalidate(this, mural, ChangeAspect.Structure);
+            ChangeManager.PerformUpdate();
+        }
+
+        /// <summary>Another mural became current: the move ends.</summary>
+        private void OnCurrentMuralChanged(object sender, EventArgs e)
+        {
+            Get.UIManager.SetDefaultToolType();
+        }
+    }
+}

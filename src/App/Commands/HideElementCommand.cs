@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using __n5feceb66ffc86f38d952786c;
+using Priteza.Datamodel.Architect;
+using Priteza.Framework;
+using Priteza.Framework.HiddenElements;
+
+namespace App.Commands
+{
+    /// <summary>Hides the selected elements of the current room (else its current room object or mural).</summary>
+    public class HideElementCommand : ClickCommand
+    {
+        protected override void Run()
+        {
+            List<RoomElement> elements = Get.CurRoom?.GetSelectedElements() ?? new List<RoomElement>();
+            if (elements.Count == 0)
+                elements.Add((RoomElement)Get.CurRoomObject ?? Get.CurMural);
+            foreach (RoomElement element in elements)
+                HiddenElementsManager.Instance.SetHidden(element, true);
+            Get.UIManager.StandardToolBar3D.UpdateToolBar();
+        }
+    }
+}

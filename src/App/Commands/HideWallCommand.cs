@@ -1,0 +1,25 @@
+using __n5feceb66ffc86f38d952786c;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Viewpoints;
+using Priteza.Framework;
+using Priteza.Framework.HiddenElements;
+
+namespace App.Commands
+{
+    /// <summary>Hides the current wall.</summary>
+    public class HideWallCommand : ClickCommand
+    {
+        public override bool CheckWorkMode()
+        {
+            return Get.CurWall != null && !Get.CurWall.Hidden;
+        }
+
+        protected override void Run()
+        {
+            Wall wall = Get.CurWall;
+            HiddenWallsManager.Instance.AddHiddenWall(wall);
+            WallVisibility.HideElement(wall, true, this);
+            Get.UIManager.StandardToolBar3D.UpdateToolBar();
+        }
+    }
+}

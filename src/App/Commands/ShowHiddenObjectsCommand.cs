@@ -1,0 +1,24 @@
+using System.Linq;
+using __n5feceb66ffc86f38d952786c;
+using Priteza.Datamodel.Architect;
+using Priteza.Framework;
+using Priteza.Framework.HiddenElements;
+
+namespace App.Commands
+{
+    /// <summary>Shows every room object, mural and group of the building the user hid.</summary>
+    public class ShowHiddenObjectsCommand : ClickCommand
+    {
+        public override bool CheckWorkMode()
+        {
+            return Get.CurBuilding != null;
+        }
+
+        protected override void Run()
+        {
+            foreach (RoomElement element in Get.CurBuilding.Levels.SelectMany(l => l.Rooms).SelectMany(r => r.GetAllChildElements()).Where(e => e.Hidden).ToList())
+                HiddenElementsManager.Instance.SetHidden(element, false);
+            Get.UIManager.StandardToolBar3D.UpdateToolBar();
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Linq;
+using __n5feceb66ffc86f38d952786c;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Viewpoints;
+using Priteza.Framework;
+
+namespace App.Commands
+{
+    /// <summary>Shows every wall of the building the user hid.</summary>
+    public class ShowHiddenWallsCommand : ClickCommand
+    {
+        public override bool CheckWorkMode()
+        {
+            return Get.CurBuilding != null;
+        }
+
+        protected override void Run()
+        {
+            foreach (Wall wall in Get.CurBuilding.Levels.SelectMany(l => l.Walls).Where(w => w.Hidden).ToList())
+                WallVisibility.HideElement(wall, false, this);
+            Get.UIManager.StandardToolBar3D.UpdateToolBar();
+        }
+    }
+}

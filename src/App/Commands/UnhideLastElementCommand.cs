@@ -1,0 +1,16 @@
+using __n5feceb66ffc86f38d952786c;
+using Priteza.Framework;
+using Priteza.Framework.HiddenElements;
+
+namespace App.Commands
+{
+    /// <summary>Shows again the element hidden last.</summary>
+    public class UnhideLastElementCommand : ClickCommand
+    {
+        protected override void Run()
+        {
+            HiddenElementsManager.Instance.UnhideLast();
+            Get.UIManager.StandardToolBar3D.UpdateToolBar();
+        }
+    }
+}

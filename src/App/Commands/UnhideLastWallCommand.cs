@@ -1,0 +1,22 @@
+using __n5feceb66ffc86f38d952786c;
+using Priteza.Datamodel.Viewpoints;
+using Priteza.Framework;
+using Priteza.Framework.HiddenElements;
+
+namespace App.Commands
+{
+    /// <summary>Shows again the wall hidden last.</summary>
+    public class UnhideLastWallCommand : ClickCommand
+    {
+        public override bool CheckWorkMode()
+        {
+            return true;
+        }
+
+        protected override void Run()
+        {
+            WallVisibility.HideElement(HiddenWallsManager.Instance.TakeLastHiddenWall(), false, this);
+            Get.UIManager.StandardToolBar3D.UpdateToolBar();
+        }
+    }
+}

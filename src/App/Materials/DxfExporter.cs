@@ -1,0 +1,54 @@
+using System;
+using System.Globalization;
+using System.IO;
+using Priteza.Datamodel.Architect.GroupObjects;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Geom3D;
+
+namespace App.Materials
+{
+    /// <summary>Writes the 3D geometry of the current level, a group or murals as an ASCII DXF file of 3DFACE entities.</summary>
+    internal static class DxfExporter
+    {
+        public static void Export(string fileName, MuralCollection murals)
+        {
+            Write(fileName, accepter => accepter.ProcessMurals(murals));
+        }
+
+        public static void Export(string fileName, GroupObject group)
+        {
+            Write(fileName, accepter => accepter.ProcessGroupObject(group));
+        }
+
+        /// <summary>The whole current level (for anything that is not murals or a group).</summary>
+        public static void Export(string fileName, object whole)
+        {
+            Write(fileName, accepter => accepter.ProcessCurrentLevel());
+        }
+
+        /// <summary>One layer per element type; the collector's right-up-forward points become DXF's x, y, z (z up).</summary>
+        private static void Write(string fileName, Action<LevelGeometryAccepter> collect)
+        {
+            LevelGeometryAccepter accepter = new LevelGeometryAccepter();
+            accepter.DisableTessellation();
+            collect(accepter);
+            using (StreamWriter writer = new StreamWriter(fileName, false, System.Text.Encoding.ASCII))
+            {
+                writer.Write("0\nSECTION\n2\nENTITIES\n");
+                foreach (Dxf3DObjects mesh in accepter.CollectedObjects)
+                {
+                    for (int i = 0; i + 2 < mesh.Indexes.Length; i += 3)
+                    {
+                        writer.Write("0\n3DFACE\n8\n" + mesh.Layer + "\n");
+                        for (int corner = 0; corner < 4; corner++)
+                        {
+                            Point3DF p = mesh.Points[mesh.Indexes[i + Math.Min(corner, 2)]];
+                            writer.Write(string.Format(CultureInfo.InvariantCulture, "{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n", 10 + corner, p.X, 20 + corner, p.Z, 30 + corner, p.Y));
+                        }
+                    }
+                }
+                writer.Write("0\nENDSEC\n0\nEOF\n");
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Priteza.Datamodel.Architect;
+using Priteza.Geom3D.Objects3d;
+using Priteza.Wrapper3D;
+
+namespace App.Materials
+{
+    /// <summary>Turns room elements into detached 3D models (see Object3DBuilder2).</summary>
+    internal static class RoomElementConverter
+    {
+        public static Object3D GetGeometry(RoomElement element)
+        {
+            return Object3DBuilder2.Instance.Build(element);
+        }
+    }
+}

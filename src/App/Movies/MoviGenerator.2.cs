@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Common;
+using Priteza.Framework.ModuleCommunications;
+
+namespace App.Movies
+{
+    public partial class MovieGenerator
+    {
+        private static Bitmap _lastFrame;
+        private static Dictionary<AbstractChild, bool[]> _visibilityBefore;
+
+        /// <summary>
+        /// A frame of the animation: the off-screen view renders it from the animator's camera, the movie writer
+        /// takes it and the caller's handler gets it (setting Cancel there stops the movie).
+        /// </summary>
+        private static void OnFrameDrawing(object sender, EventArgs e)
+        {
+            if (extendedMessageDisplayer == null || _videoCreator == null || _photoTeaseForVideo == null)
+            {
+                return;
+            }
+            _photoTeaseForVideo.Camera = _videoCreator.CameraProvider.Camera;
+            Bitmap frame = _photoTeaseForVideo.GetBitmap(extendedMessageDisplayer.Width, extendedMessageDisplayer.Height);
+            extendedMessageDisplayer.WriteFrame(frame);
+            CountFrameRendered++;
+            FrameRenderedEventArgs args = new FrameRenderedEventArgs(frame);
+            _processesFramesHandler?.Invoke(null, args);
+            _lastFrame?.Dispose();
+            _lastFrame = frame;
+            if (args.Cancel)
+            {
+                if (_viewControl != null)
+                {
+                    _viewControl.imageGenerationIsCanceled = true;
+                }
+                _videoCreator?.EndAnimation();
+            }
+        }
+
+        /// <summary>Remembers what of the level is shown or hidden, so that the movie's changes can be undone.</summary>
+        private static void SaveElementsVisibility(Level level)
+        {
+            _visibilityBefore = new Dictionary<AbstractChild, bool[]>();
+            foreach (AbstractChild item in level?.GetAllItemsInTree() ?? new List<AbstractChild>())
+            {
+                _visibilityBefore[item] = new[] { item.Visible, (item as RoomElement)?.Hidden ?? false };
+            }
+        }
+
+        private static void RestoreElementsVisibility()
+        {
+            if (_visibilityBefore == null)
+            {
+                return;
+            }
+            foreach (KeyValuePair<AbstractChild, bool[]> pair in _visibilityBefore)
+            {
+                RoomElement element = pair.Key as RoomElement;
+                if (pair.Key.Visible != pair.Value[0] || (element != null && element.Hidden != pair.Value[1]))
+                {
+                    pair.Key.Visible = pair.Value[0];
+                    if (element != null)
+                    {
+                        element.Hidden = pair.Value[1];
+                    }
+                    ChangeManager.Invalidate(pair.Key, ChangeAspect.Visible);
+                }
+            }
+            _visibilityBefore = null;
+            ChangeManager.PerformUpdate();
+        }
+    }
+}

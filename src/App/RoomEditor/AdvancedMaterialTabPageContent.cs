@@ -1,0 +1,35 @@
+using System.Windows.Forms;
+using Priteza.Datamodel.Document;
+using Priteza.Datamodel.Materials;
+using Priteza.Datamodel.Regions;
+using Priteza.Framework;
+using Priteza.Framework.ModuleCommunications;
+
+namespace App.RoomEditor
+{
+    /// <summary>All properties of the current region's material in a property grid; a change redraws the region.</summary>
+    public class AdvancedMaterialTabPageContent : UserControl
+    {
+        private readonly PropertyGrid m_grid = new PropertyGrid { Name = "m_grid", Dock = DockStyle.Fill, ToolbarVisible = false };
+
+        public AdvancedMaterialTabPageContent()
+        {
+            Name = "AdvancedMaterialTabPageContent";
+            Controls.Add(m_grid);
+            m_grid.PropertyValueChanged += (sender, e) => MaterialChanged(Get.CurRegion);
+            Updator.CurRegion.Change += () => m_grid.SelectedObject = CurrentMaterial;
+        }
+
+        /// <summary>The material of the current region (a textured region's, a tiled region's main tile's), or null.</summary>
+        public static Material CurrentMaterial
+        {
+            get { return (Get.CurRegion as VisibleRegion)?.Material; }
+        }
+
+        public static void MaterialChanged(Region region)
+        {
+            ChangeManager.Invalidate(region?.Surface?.Construction ?? (object)region, ChangeAspect.Graphical);
+            ChangeManager.PerformUpdate();
+        }
+    }
+}

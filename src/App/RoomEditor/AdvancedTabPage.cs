@@ -1,0 +1,180 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Windows.Forms;
+using Animation;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Viewpoints;
+using Priteza.Framework;
+using Priteza.Framework.Document;
+using Priteza.ImageFilter;
+using Priteza.View3D;
+
+namespace App.RoomEditor
+{
+    /// <summary>
+    /// The "Advanced" page beside the 3D view: pictures, movie, ultra frame and viewer file of the view, and the
+    /// animations (flight around the room, viewpoint tour, opening and closing of the objects' movable parts).
+    /// </summary>
+    public class AdvancedTabPage : UserControl
+    {
+        private readonly FlowLayoutPanel m_panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
+        private readonly CheckBox m_checkBoxLoop = new CheckBox { Name = "m_checkBoxLoop", Text = "Loop", AutoSize = true };
+        private readonly CheckBox m_checkBoxRandom = new CheckBox { Name = "m_checkBoxRandom", Text = "Random order", AutoSize = true };
+        private readonly CheckBox m_checkBoxJump = new CheckBox { Name = "m_checkBoxJump", Text = "Jump between viewpoints", AutoSize = true };
+        private readonly NumericUpDown m_numericStop = new NumericUpDown { Name = "m_numericStop", Minimum = 0, Maximum = 60, Value = 2, Width = 60 };
+        private ViewpointAnimator m_animator;
+        private ViewpointAnimationController m_tour;
+
+        public AdvancedTabPage()
+        {
+            Name = "AdvancedTabPage";
+            Controls.Add(m_panel);
+            m_panel.Controls.Add(new Label { Text = "Pictures and films", AutoSize = true });
+            AddButton("Save picture...", (sender, e) => SavePictureWithDialog());
+            AddButton("Save picture", (sender, e) => SavePicture());
+            AddButton("Save video...", (sender, e) => Get.OperationManager.Execute("View3D.Controls::void SaveVideo()", this));
+            AddButton("Take Ultra Frame...", (sender, e) => Get.OperationManager.Execute("View3D::void TakeUltraFrame()"));
+            AddButton("Export viewer file...", (sender, e) => Get.OperationManager.Execute("void ExportViewerFile()"));
+            m_panel.Controls.Add(new Label { Text = "Animation", AutoSize = true });
+            AddButton("Fly around the room", (sender, e) => FlyAroundRoom());
+            AddButton("Open / close objects", (sender, e) => AnimateAllElements());
+            AddButton("Viewpoint tour: play", (sender, e) => ToggleViewpointTour());
+            AddButton("Pause / resume", (sender, e) => Tour.Pause());
+            AddButton("Previous viewpoint", (sender, e) => Tour.Prepare());
+            AddButton("Next viewpoint", (sender, e) => Tour.ClearRoomObjects());
+            AddButton("Stop", StopAnimator);
+            m_panel.Controls.Add(m_checkBoxLoop);
+            m_panel.Controls.Add(m_checkBoxRandom);
+            m_panel.Controls.Add(m_checkBoxJump);
+            m_panel.Controls.Add(new Label { Text = "Stop at each viewpoint (s)", AutoSize = true });
+            m_panel.Controls.Add(m_numericStop);
+        }
+
+        private void AddButton(string text, EventHandler click)
+        {
+            var button = new Button { Text = text, Width = 240, Height = 26 };
+            button.Click += click;
+            m_panel.Controls.Add(button);
+        }
+
+        /// <summary>The animations of the main view (flight, movable parts, camera moves).</summary>
+        private ViewpointAnimator Animator
+        {
+            get { return m_animator ?? (m_animator = new ViewpointAnimator(View3DResources.MainView, null)); }
+        }
+
+        /// <summary>The tour through the document's viewpoints in the main view.</summary>
+        public ViewpointAnimationController Tour
+        {
+            get { return m_tour ?? (m_tour = new ViewpointAnimationController(View3DResources.MainView)); }
+        }
+
+        public bool IsAnimating
+        {
+            get { return (m_tour != null && m_tour.IsAnimating) || (m_animator != null && m_animator.IsAnimating); }
+        }
+
+        public void MoveCameraToViewpoint(Viewpoint from, Viewpoint to)
+        {
+            Animator.Interpolate(from, to);
+        }
+
+        /// <summary>Stops every animation of the main view (the tour, the flight, the movable parts).</summary>
+        public void StopAnimator(object sender, EventArgs e)
+        {
+            m_tour?.Advance();
+            m_animator?.Advance();
+        }
+
+        public void ToggleViewpointTour()
+        {
+            if (Tour.IsAnimating)
+            {
+                Tour.Advance();
+                return;
+            }
+            m_animator?.Advance();
+            Tour.Loop = m_checkBoxLoop.Checked;
+            Tour.RandomOrder = m_checkBoxRandom.Checked;
+            Tour.StopDuration = (int)m_numericStop.Value * 1000;
+            Tour.ActiveController = m_checkBoxJump.Checked ? ViewMode2.Secondary : ViewMode2.Primary;
+            Tour.Play();
+        }
+
+        public void FlyAroundRoom()
+        {
+            bool flying = m_animator != null && m_animator.IsAnimating;
+            StopAnimator(this, EventArgs.Empty);
+            if (!flying)
+            {
+                Animator.IsLooping = m_checkBoxLoop.Checked;
+                Animator.FlyAroundRoom();
+            }
+        }
+
+        public void AnimateElement(RoomElement element)
+        {
+            Animator.AnimateElement(element);
+        }
+
+        public void AnimateAllElements()
+        {
+            Animator.AnimateAllElements();
+        }
+
+        private static string PicturesFolder
+        {
+            get { return Get.PritezaSettings.UseCustomOutputPictureFolder ? Get.PritezaSettings.CustomOutputPictureFolder : DocumentUtils.PicturesFolder(Get.Document); }
+        }
+
+        public void SavePictureWithDialog()
+        {
+            var dialog = View3DResources.SavePicturesDialog;
+            dialog.CurrentProjectPicturesDir = PicturesFolder;
+            dialog.ShowDialog(FindForm());
+        }
+
+        /// <summary>
+        /// Saves the view as the user set pictures up (size, watermark), as a JPEG picture numbered after the
+        /// project's name in the pictures folder, and shows it.
+        /// </summary>
+        public void SavePicture()
+        {
+            PickableView view = View3DResources.MainView;
+            if (view == null || Get.Document == null)
+                return;
+            Size size = Get.PritezaSettings.CurrentUserSettings.GlobalPictureSize;
+            string folder = PicturesFolder;
+            Directory.CreateDirectory(folder);
+            string name = DocumentUtils.ProjectName(Get.Document);
+            string file;
+            int number = 1;
+            do
+            {
+                file = Path.Combine(folder, string.Format("{0}-{1:00}.jpg", name, number++));
+            }
+            while (File.Exists(file));
+            using (Bitmap bitmap = view.Adapter.GetBitmap(size.Width, size.Height))
+            {
+                if (bitmap == null)
+                    return;
+                ModuleProperties properties = ModuleProperties.Instance;
+                if (properties.AddWatermark)
+                {
+                    Watermarker watermarker = Watermarker.Instance;
+                    watermarker.WatermarkFilename = properties.WatermarkFilename;
+                    watermarker.Position = properties.WatermarkPosition;
+                    watermarker.OffsetX = properties.WatermarkOffsetX;
+                    watermarker.OffsetY = properties.WatermarkOffsetY;
+                    watermarker.Transparency = properties.WatermarkTransparency;
+                    watermarker.ScaleRatio = properties.WatermarkScale;
+                    watermarker.Apply(bitmap);
+                }
+                bitmap.Save(file, ImageFormat.Jpeg);
+            }
+            Get.OperationManager.Execute("void PritezaControls::ShowCurrentProjectMedia(string, Form)", file, FindForm());
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Windows.Forms;
+
+namespace App.RoomEditor
+{
+    /// <summary>The material page beside the 3D view: the material of the current region, simple and advanced.</summary>
+    public class MaterialPanel : UserControl
+    {
+        public MaterialPanel()
+        {
+            Name = "MaterialPanel";
+            var tabs = new TabControl { Dock = DockStyle.Fill };
+            tabs.TabPages.Add(new TabPage("Simple") { Controls = { SimpleContent } });
+            tabs.TabPages.Add(new TabPage("Advanced") { Controls = { AdvancedContent } });
+            Controls.Add(tabs);
+        }
+
+        public SimpleMaterialTabPageContent SimpleContent { get; } = new SimpleMaterialTabPageContent { Dock = DockStyle.Fill };
+
+        public AdvancedMaterialTabPageContent AdvancedContent { get; } = new AdvancedMaterialTabPageContent { Dock = DockStyle.Fill };
+    }
+}

@@ -1,0 +1,1227 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Forms;
+using __n5feceb66ffc86f38d952786c;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Architect.GroupObjects;
+using Priteza.Datamodel.Architect.Lights;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Common;
+using Priteza.Datamodel.Document.Basket;
+using Priteza.Datamodel.Materials;
+using Priteza.Datamodel.Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Priteza.Datamodel.Database;
+using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
+using Priteza.Datamodel.Regions;
+using Priteza.Datamodel.Tiles;
+using Priteza.Datamodel.Viewpoints;
+using Priteza.Framework;
+using Priteza.Framework.Command;
+using Priteza.Framework.DB.Sani;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Framework.Skin;
+using Priteza.Framework.UI;
+using Priteza.Framework.UI.Tools;
+using Priteza.Geom2D;
+using Priteza.Geom2D.Shapes;
+using Priteza.Geom3D;
+using Priteza.Geom3D.Gui;
+using Priteza.Geom3D.Objects3d;
+using Rendering;
+using Clipboard = Priteza.Framework.Clipboard.Clipboard;
+using Region = Priteza.Datamodel.Regions.Region;
+
+namespace App.RoomEditor
+{
+    /// <summary>
+    /// The context menu of the 3D view: the items the designer builds (.3) under their short names, the readable
+    /// names the other pieces use for them, the items only those pieces name, and the menu handlers.
+    /// </summary>
+    public partial class PickableView
+    {
+        #region Menu items built by InitializeComponent (.3)
+        private ContextMenu oz;
+        private AdvancedMenuItem os, w, V, pd, pj, W, pm, pn, oq, op, pe, pg, ph, pf, qj, qf, qg, qh, qi, qm, qn, qo, qp, qq, qr, po, pp, pq,
+            X, x, y, p, pc, N, pb, O, t, P, q, pr, pu, pv, pw, px, py, oy, ob, nx, nt, nu, nv, nw, qa, qb, qc, qd, qe, ot, oc, ny, ow, I,
+            pt, ou, nz, oa, H, oe, ox, i, od, Y, Z, pi, T, ql, og, oh, ok, oj, r, R, z, u, ol, ov, Q, om, oo, s, pz, pl, ps, oi, of, m, M,
+            n, qk, U, pk, pa;
+        #endregion
+
+        #region The same items under the names of PickableView.cs and .2
+        private ContextMenu contextMenu => oz;
+        private Menu viewMenu => oz;
+        private Menu secondaryViewMenu => oz;
+        private MenuItem visualizationEffectsMenuItem => os;
+        private MenuItem reflectionMenuItem => ow;
+        private MenuItem shadowMenuItem => I;
+        private MenuItem globalIlluminationMenuItem => pt;
+        private MenuItem tiles3DMenuItem => nz;
+        private MenuItem bumpedBordersMenuItem => oa;
+        private MenuItem highlightSelectionMenuItem => oe;
+        private MenuItem curtainsMenuItem => ox;
+        private MenuItem fullScreenMenuItem => i;
+        private MenuItem topViewMenuItem => ob;
+        private MenuItem centerViewMenuItem => nx;
+        private MenuItem standardViewMenuItem1 => nt;
+        private MenuItem standardViewMenuItem2 => nu;
+        private MenuItem standardViewMenuItem3 => nv;
+        private MenuItem standardViewMenuItem4 => nw;
+        private MenuItem washBasinSideViewMenuItem => qa;
+        private MenuItem bathSideViewMenuItem => qb;
+        private MenuItem showerSideViewMenuItem => qc;
+        private MenuItem toiletSideViewMenuItem => qd;
+        private MenuItem bidetSideViewMenuItem => qe;
+        private MenuItem otherViewpointsMenuItem => ot;
+        private MenuItem saveToDatabaseMenuItem => t;
+        private MenuItem customDatabaseMenuItem => om;
+        private MenuItem addToBasketMenuItem => of;
+        private MenuItem addAllToBasketMenuItem => m;
+        private MenuItem addAllTilesToBasketMenuItem => M;
+        private MenuItem autohideMenuItem => oh;
+        private MenuItem menuItemDisableAutohide => oh;
+        private MenuItem menuItemDelete => W;
+        private MenuItem menuItemDeleteRegion => pj;
+        private MenuItem menuItemDeleteWallRegions => pm;
+        private MenuItem menuItemMergeRegions => pn;
+        private MenuItem menuItemJoinSurface => pf;
+        private MenuItem menuItemTiledRegionOptions => qm;
+        private MenuItem menuItemEquidistantTiles => qn;
+        private MenuItem menuItemMirrorTiles => qo;
+        private MenuItem separatorLight => X;
+        private MenuItem menuItemSwitchOnLight => x;
+        private MenuItem menuItemSwitchOffLight => y;
+        private MenuItem separatorGroup => p;
+        private MenuItem menuItemTiledRegionGroup => pc;
+        private MenuItem menuItemMural => pr;
+        private MenuItem menuItemPlumePipe => pu;
+        private MenuItem separatorHide => od;
+        private MenuItem menuItemObjectView => Y;
+        private MenuItem menuItemEdgeOverlap => Z;
+        private MenuItem menuItemHide => og;
+        private MenuItem menuItemHiddenObjects => ok;
+        private MenuItem menuItemShowHidden => oj;
+        private MenuItem menuItemObjectLightOff => r;
+        private MenuItem menuItemObjectLightOn => R;
+        private MenuItem menuItemShowInLibrary => ol;
+        private MenuItem menuItemItemVariations => ov;
+        private MenuItem menuItemSaveToCustomDatabase => om;
+        private MenuItem menuItemShowInBrowser => oo;
+        private MenuItem menuItemShowerDrainGroup => qk;
+        private MenuItem menuItemRegionSettings => U;
+        private MenuItem menuItemRegionRule => pk;
+        private MenuItem menuItemProperties => pa;
+        private MenuItem separatorSelection => w;
+        private MenuItem separatorGroupParts => oq;
+        private MenuItem menuItemPartOption1 => op;
+        private MenuItem menuItemPartOption2 => pe;
+        private MenuItem menuItemPartOption3 => P;
+        private MenuItem menuItemPartOption4 => q;
+        private MenuItem menuItemPartOption5 => O;
+        private MenuItem menuItemSurfaceExtra => qj;
+        private MenuItem menuItemRegionExtra => qp;
+        private MenuItem menuItemTileInfo => s;
+        private MenuItem menuItemTileOptions => pz;
+        private MenuItem menuItemTileExtra => Q;
+        private MenuItem menuItemObjectOptions => u;
+        private MenuItem menuItemConsultation1 => ob;
+        private MenuItem menuItemConsultation2 => nx;
+        private MenuItem menuItemConsultation3 => ot;
+        private MenuItem menuItemConsultation4 => pi;
+        private MenuItem menuItemConsultation5 => T;
+        private MenuItem menuItemConsultation6 => ql;
+        private MenuItem menuItemConsultation7 => i;
+        #endregion
+
+        #region Items only PickableView.cs names (added by InitializeMenus)
+        private AdvancedMenuItem separatorFaces, menuItemFaces, separatorObject, menuItemObjectInfo, menuItemObjectSettings, separatorTile,
+            menuItemSelectGroup, menuItemEditGroup, menuItem3DObject, menuItemAddAvatar, menuItemConnect, menuItemHole, menuItemCornerConnector,
+            menuItemShowerDrain, separatorGeometry, menuItemRotateGeometry, menuItemShowBoundingBox, menuItemAdditional, menuItemCurrentRoom,
+            menuItemRoomObjects, menuItemFloorConstructor, menuItemViewerExtra;
+        #endregion
+
+        private readonly List<MenuItem> mainViewpointMenuItems = new List<MenuItem>();
+        private List<Viewpoint> pendingCheckedViewpoints = new List<Viewpoint>();
+        private PickHighlighter m_pickHighlighter;
+        private HitTester m_hitTester;
+        private DocumentViewUpdator m_documentViewUpdator;
+        private CustomGuiElement m_boundingBoxElement;
+
+        /// <summary>The pick the context menu and its handlers work on (the last right-click).</summary>
+        private PickInfo nh;
+
+        private PickInfo currentPick
+        {
+            get { return nh; }
+            set { nh = value; }
+        }
+
+        /// <summary>The view only shows the room (no editing items in its context menu).</summary>
+        public bool ViewerMode { get; set; }
+
+        private PickHighlighter pickHighlighter
+        {
+            get { return m_pickHighlighter ?? (m_pickHighlighter = new PickHighlighter(this)); }
+        }
+
+        /// <summary>Walls between the camera and the current room are hidden automatically (the main view does it).</summary>
+        public bool AutoHideWalls
+        {
+            get { return m_hitTester != null; }
+            set
+            {
+                if (value == AutoHideWalls)
+                    return;
+                m_hitTester?.Detach();
+                m_hitTester = value ? new HitTester(this) : null;
+                m_hitTester?.Attach();
+            }
+        }
+
+        /// <summary>The last pick; setting it highlights the picked element (when the user wants highlighting).</summary>
+        public PickInfo CurrentPick
+        {
+            get { return nh; }
+            set { HighlightPick(value); }
+        }
+
+        /// <summary>Makes the pick current and highlights the picked element through the room highlighter.</summary>
+        public void HighlightPick(PickInfo pick)
+        {
+            nh = pick;
+            pickHighlighter.ClearHighlight();
+            if (pick != null && Get.PritezaSettings.CurrentUserSettings.HighlightSelection)
+                pickHighlighter.HighlightPicked();
+        }
+
+        /// <summary>Adds the items only PickableView.cs names to the menu and joins the view to the document's updates.</summary>
+        private void InitializeMenus()
+        {
+            separatorFaces = NewItem("separatorFaces", "-");
+            menuItemFaces = NewItem("menuItemFaces", "Nearest faces", FitNearestJointsClick);
+            separatorTile = NewItem("separatorTile", "-");
+            menuItemSelectGroup = NewItem("menuItemSelectGroup", "Select group", OnSelectGroupClick);
+            menuItemEditGroup = NewItem("menuItemEditGroup", "Edit group", OnSelectGroupClick);
+            separatorObject = NewItem("separatorObject", "-");
+            menuItemObjectInfo = NewItem("menuItemObjectInfo", "Object info", OnObjectInfoClick);
+            menuItemObjectSettings = NewItem("menuItemObjectSettings", "Object settings", ud);
+            menuItem3DObject = NewItem("menuItem3DObject", "Export 3D object to DXF...", OnExport3DObjectClick);
+            menuItemAddAvatar = NewItem("menuItemAddAvatar", "Add avatar", OnAddAvatarClick);
+            menuItemConnect = NewItem("menuItemConnect", "Connect", OnConnectClick);
+            menuItemHole = NewItem("menuItemHole", "Cut out of walls and ceiling", OnHoleClick);
+            menuItemCornerConnector = NewItem("menuItemCornerConnector", "Place corner window", OnCornerConnectorClick);
+            menuItemShowerDrain = NewItem("menuItemShowerDrain", "Move shower drain", OnShowerDrainClick);
+            separatorGeometry = NewItem("separatorGeometry", "-");
+            menuItemRotateGeometry = NewItem("menuItemRotateGeometry", "Open / close", OnRotateGeometryClick);
+            menuItemShowBoundingBox = NewItem("menuItemShowBoundingBox", "Show bounding box", OnShowBoundingBoxClick);
+            menuItemCurrentRoom = NewItem("menuItemCurrentRoom", "Center on current room", OnCurrentRoomClick);
+            menuItemRoomObjects = NewItem("menuItemRoomObjects", "Select all room objects", OnRoomObjectsClick);
+            menuItemFloorConstructor = NewItem("menuItemFloorConstructor", "Floor constructor", OnFloorConstructorClick);
+            menuItemViewerExtra = NewItem("menuItemViewerExtra", "Export viewer file...", (sender, e) => Get.OperationManager.Execute("void ExportViewerFile()"));
+            menuItemAdditional = NewItem("menuItemAdditional", "Additional");
+            menuItemAdditional.MenuItems.AddRange(new MenuItem[] { menuItemCurrentRoom, menuItemRoomObjects, menuItemFloorConstructor, menuItemViewerExtra });
+            InsertBefore(qj, separatorFaces, menuItemFaces);
+            InsertBefore(O, menuItemSelectGroup, menuItemEditGroup);
+            InsertBefore(oy, menuItem3DObject, menuItemAddAvatar, menuItemConnect, menuItemHole, menuItemCornerConnector, menuItemShowerDrain,
+                separatorGeometry, menuItemRotateGeometry, menuItemShowBoundingBox);
+            InsertBefore(z, separatorObject, menuItemObjectInfo, menuItemObjectSettings);
+            InsertBefore(s, separatorTile);
+            InsertBefore(n, menuItemAdditional);
+            oz.Popup += OnContextMenuPopup;
+
+            m_documentViewUpdator = new DocumentViewUpdator(this);
+            ChangeManager.AddViewUpdator(m_documentViewUpdator);
+            PickableViewRegistry.Add(this);
+            Get.UIManager.FullscreenViewChanged += OnFullscreenViewChanged;
+            Disposed += (sender, e) =>
+            {
+                AutoHideWalls = false;
+                ChangeManager.RemoveViewUpdator(m_documentViewUpdator);
+                PickableViewRegistry.Remove(this);
+                Get.UIManager.FullscreenViewChanged -= OnFullscreenViewChanged;
+            };
+        }
+
+        private static AdvancedMenuItem NewItem(string name, string text, EventHandler click = null)
+        {
+            var item = click == null ? new AdvancedMenuItem(text) : new AdvancedMenuItem(text, click);
+            item.Name = name;
+            item.AccessibleDescription = "View3D";
+            return item;
+        }
+
+        private void InsertBefore(MenuItem anchor, params MenuItem[] items)
+        {
+            int index = oz.MenuItems.IndexOf(anchor);
+            foreach (MenuItem item in items)
+                oz.MenuItems.Add(index++, item);
+        }
+
+        #region The picked element
+        private object PickObject
+        {
+            get { return nh?.PickObject; }
+        }
+
+        /// <summary>The picked room object (or the room object a picked movable part belongs to).</summary>
+        private RoomObject getSelectedElement()
+        {
+            return SceneLookup.GetRoomObjectOf(PickObject) ?? ((PickObject as TransformableGeometry)?.Parent as RoomObject);
+        }
+
+        /// <summary>The picked room object when it is a catalogue (sanitary) object.</summary>
+        private RoomObject getSelectedRoomObject()
+        {
+            RoomObject roomObject = getSelectedElement();
+            return roomObject?.SanitaryObject != null ? roomObject : null;
+        }
+
+        /// <summary>The picked mural: the mural itself, the mural whose surface was hit, or the mural of a picked opening.</summary>
+        private Mural getSelectedMural()
+        {
+            object pick = PickObject;
+            return pick as Mural
+                ?? (nh != null ? SceneLookup.FindMuralAt(pick, nh.Point) : null)
+                ?? ((pick as Region)?.Surface ?? (pick as TileRegion)?.Surface)?.Construction as Mural
+                ?? SceneLookup.GetMuralOf(pick);
+        }
+
+        private RoomElement getSelectedPlacedItem()
+        {
+            return (RoomElement)getSelectedElement() ?? getSelectedMural();
+        }
+
+        private Mural ean()
+        {
+            return getSelectedMural();
+        }
+
+        private RoomElement eai()
+        {
+            return getSelectedElement();
+        }
+
+        private Mural GetPickedMural()
+        {
+            return getSelectedMural();
+        }
+
+        /// <summary>The picked room element: room object, group, mural, opening or light.</summary>
+        private RoomElement GetPickedElement()
+        {
+            return (RoomElement)getSelectedElement() ?? PickObject as GroupObject ?? PickObject as Light
+                ?? (RoomElement)SceneLookup.GetApertureOf(PickObject) ?? getSelectedMural();
+        }
+
+        private Region GetPickedRegion()
+        {
+            return SceneLookup.GetRegionOf(PickObject);
+        }
+
+        private Surface GetPickedSurface()
+        {
+            return (PickObject as TileRegion)?.Surface ?? GetPickedRegion()?.Surface;
+        }
+
+        private bool floorConstructorItemSettings()
+        {
+            return Get.CurRoom != null && Get.UIManager.WorkMode != WorkModes.FloorConstructor && ClickCommand.IsEditingAllowed();
+        }
+        #endregion
+
+        #region Helpers of the handlers
+        /// <summary>Brings the views up to date after a change of <paramref name="changed"/>.</summary>
+        private static void Update(object changed, ChangeAspect aspect)
+        {
+            ChangeManager.Invalidate(changed ?? Get.Document, aspect);
+            ChangeManager.PerformUpdate();
+        }
+
+        /// <summary>Makes the tool manager's tool for <paramref name="code"/> the active tool.</summary>
+        private void StartTool(EditorTools.Code code)
+        {
+            if (ToolManager != null)
+                ToolManager.ActiveTool = ToolManager.GetTool(code);
+        }
+
+        /// <summary>Makes the element current and the only selected one of its kind.</summary>
+        private static void SelectElement(RoomElement element)
+        {
+            Room room = element?.Room ?? Get.CurRoom;
+            if (element is RoomObject roomObject)
+                new RoomObjectSelectCommand(roomObject, false).Invoke();
+            else if (element is Mural mural)
+                new MuralSelectCommand(mural, false).Invoke();
+            else if (element is Light light)
+                LightCommands.SelectLight(light, false);
+            else if (element is Aperture aperture && Get.CurLevel != null)
+                Get.CurLevel.Apertures.Current = aperture;
+            else if (element is GroupObject group && room != null)
+            {
+                room.GroupObjects.Selected.Clear();
+                room.GroupObjects.Selected.Add(group);
+                room.GroupObjects.Current = group;
+                Update(group, ChangeAspect.Gui);
+            }
+        }
+
+        private static void SetUserSetting(Action change)
+        {
+            using (new WaitCursor())
+            {
+                change();
+                Update(Get.Document, ChangeAspect.Graphical);
+            }
+        }
+
+        private static string AskFileName(string filter, string folder, string name)
+        {
+            Directory.CreateDirectory(folder);
+            using (var dialog = new SaveFileDialog { Filter = filter, InitialDirectory = folder, FileName = name })
+                return dialog.ShowDialog() == DialogResult.OK ? dialog.FileName : null;
+        }
+        #endregion
+
+        #region View menu and 3D settings
+        /// <summary>Brings the check marks and the viewpoint items of the view menu in step with the settings.</summary>
+        private void UpdateViewMenuItems()
+        {
+            bool hasRoom = Get.CurRoom != null;
+            otherViewpointsMenuItem.Enabled = hasRoom;
+            curtainsMenuItem.Checked = Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains;
+            fullScreenMenuItem.Checked = Get.UIManager.FullscreenView;
+            pi.Checked = Get.UIManager.StandardToolBar3D.IsFlyAroundRoomButtonChecked;
+            T.Checked = Get.UIManager.StandardToolBar3D.IsAnimateButtonChecked;
+            pi.Enabled = T.Enabled = ql.Enabled = hasRoom;
+        }
+
+        /// <summary>Shows or hides the items whose state PickableView.cs does not set, for the pick.</summary>
+        private void OnContextMenuPopup(object sender, EventArgs e)
+        {
+            if (Get.UIManager.ConsultationMode)
+                return;
+            bool editing = ClickCommand.IsEditingAllowed();
+            RoomElement element = GetPickedElement();
+            Region region = GetPickedRegion();
+            V.Enabled = editing && element != null && !(element is Light);
+            pd.Enabled = editing && !Clipboard.IsEmpty;
+            po.Visible = pp.Visible = pq.Visible = editing && region?.ParentRegion != null;
+            pb.Enabled = SceneLookup.FindGroupOfObject(PickObject) != null;
+            N.Enabled = editing && Get.CurRoom != null && Get.CurRoom.GetSelectedElements().Count(el => el.Group == null) + (element?.Group == null && element != null ? 1 : 0) >= 2;
+            u.Visible = ov.Visible;
+            Q.Visible = Q.Visible && ((PickObject as TileRegion)?.Tile?.Series != null);
+            pl.Visible = ps.Visible = z.Visible;
+            ps.Visible = GetPickedSurface()?.Construction is Wall;
+            pl.Visible = GetPickedSurface()?.Construction is Mural;
+            menuItemShowBoundingBox.Checked = m_boundingBoxElement != null;
+        }
+
+        private void __n6a9426be6f781a897955309b(object sender, EventArgs e)
+        {
+            Viewpoint viewpoint = sender == ob ? new TopViewpoint() : sender == nx ? new CenterViewpoint() : sender == nt ? new LeftViewpoint()
+                : sender == nu ? new RightViewpoint() : sender == nv ? new BackViewpoint() : sender == nw ? new FrontViewpoint()
+                : sender == qa ? new SideViewOfWashBasin() : sender == qb ? new SideViewOfBathViewpoint() : sender == qc ? new SideViewOfShowerViewpoint()
+                : sender == qd ? new SideViewOfToiletViewpoint() : sender == qe ? (Viewpoint)new SideViewOfBidetViewpoint() : null;
+            if (viewpoint == null)
+                return;
+            Viewpoint own = Get.Document?.Viewpoints.FirstOrDefault(v => v.GetType() == viewpoint.GetType());
+            Get.DocumentManager.ViewpointManager.ActivateViewpoint(own ?? viewpoint, Get.CurRoom);
+            Update(Get.Camera, ChangeAspect.Graphical);
+        }
+
+        private void OnViewpointClick(object sender, EventArgs e)
+        {
+            Viewpoint viewpoint = (sender as MenuItem)?.Tag as Viewpoint;
+            Get.DocumentManager.ViewpointManager.ActivateViewpoint(viewpoint, Get.CurRoom);
+            Update(Get.Camera, ChangeAspect.Graphical);
+        }
+
+        private void tv(object sender, EventArgs e)
+        {
+            SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.EnableVisualizationEffects = !visualizationEffectsMenuItem.Checked);
+        }
+
+        private void tx(object sender, EventArgs e)
+        {
+            SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsReflectionEnabled = !reflectionMenuItem.Checked);
+        }
+
+        private void tz(object sender, EventArgs e)
+        {
+            SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsShadowEnabled = !shadowMenuItem.Checked);
+        }
+
+        private void ua(object sender, EventArgs e)
+        {
+            SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsGlobalIlluminationEnabled = !globalIlluminationMenuItem.Checked);
+        }
+
+        private void ty(object sender, EventArgs e)
+        {
+            Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains = !curtainsMenuItem.Checked;
+        }
+
+        private void tw(object sender, EventArgs e)
+        {
+            Get.UIManager.FullscreenView = !Get.UIManager.FullscreenView;
+        }
+
+        /// <summary>The main window follows the full-screen setting: no border and maximized, or as before.</summary>
+        private void OnFullscreenViewChanged(object sender, EventArgs e)
+        {
+            Form form = ParentForm;
+            if (form == null || form.Name != "MainPritezaForm" || PickableViewRegistry.Main != this)
+                return;
+            bool full = Get.UIManager.FullscreenView;
+            form.FormBorderStyle = full ? FormBorderStyle.None : FormBorderStyle.Sizable;
+            form.WindowState = full ? FormWindowState.Maximized : FormWindowState.Normal;
+        }
+
+        private void sa(object sender, EventArgs e)
+        {
+            Get.UIManager.StandardToolBar3D.UpdateFlyAroundRoomButton(!Get.UIManager.StandardToolBar3D.IsFlyAroundRoomButtonChecked);
+            Get.OperationManager.Execute(StandardToolBar3D.FlyAroundRoomOperation);
+        }
+
+        /// <summary>Starts or stops the tour through the document's viewpoints.</summary>
+        private void ry(object sender, EventArgs e)
+        {
+            View3DResources.AdvancedPanel.ToggleViewpointTour();
+        }
+
+        private void rz(object sender, EventArgs e)
+        {
+            Get.OperationManager.Execute("void AnimateAllElements()");
+        }
+
+        /// <summary>Shows the picked element in the 2D plan (the plan module's operation).</summary>
+        private void uv(object sender, EventArgs e)
+        {
+            RoomElement element = GetPickedElement();
+            if (element != null)
+                Get.OperationManager.Execute("void PritezaControls::ShowElementIn2D(RoomElement element)", element);
+        }
+        #endregion
+
+        #region Element actions
+        private void ul(object sender, EventArgs e)
+        {
+            RoomElement element = GetPickedElement();
+            if (element != null)
+                Clipboard.SetData(element.Group != null && !(element is Aperture) ? element.GetRootParentGroup() : element);
+        }
+
+        private void uk(object sender, EventArgs e)
+        {
+            Type type = Clipboard.GetObjectType();
+            if (type == null)
+                return;
+            Get.UIManager.SetCurrentToolType(typeof(Aperture).IsAssignableFrom(type) ? ToolTypes.PasteWindow
+                : typeof(GroupObject).IsAssignableFrom(type) ? ToolTypes.PasteGroup : ToolTypes.PasteSanitary);
+        }
+
+        /// <summary>Deletes the picked element (a region through the work mode's delete rule).</summary>
+        private void un(object sender, EventArgs e)
+        {
+            RoomElement element = GetPickedElement();
+            Room room = element?.Room ?? Get.CurRoom;
+            if (element is Light light)
+            {
+                if (LightCommands.IsActivated(light, false))
+                    Get.Document.Lights.Remove(light);
+            }
+            else if (element is Aperture aperture)
+            {
+                Get.CurLevel.Apertures.Current = aperture;
+                new WorkModeRule().Execute(sender, e);
+                return;
+            }
+            else if (element != null && room != null)
+            {
+                element.GetRootParentGroup()?.Remove(element);
+                foreach (RoomElement member in (element as GroupObject)?.GetAllSubgroupsChildren() ?? new List<RoomElement>())
+                {
+                    room.RoomObjects.Remove(member as RoomObject);
+                    room.Murals.Remove(member as Mural);
+                }
+                room.RoomObjects.Remove(element as RoomObject);
+                room.Murals.Remove(element as Mural);
+                room.GroupObjects.Remove(element as GroupObject);
+            }
+            else if (GetPickedRegion() != null && Get.CurRoom != null)
+            {
+                Get.CurRoom.CurrentRegion = GetPickedRegion();
+                IClickCommand rule = Get.UIManager.WorkMode == WorkModes.RegionConstructor ? new DeleteRuleAlt() : new DeleteRule();
+                rule.Execute(sender, e);
+                return;
+            }
+            else
+            {
+                return;
+            }
+            pickHighlighter.ClearHighlight();
+            nh = null;
+            Update(room ?? (object)Get.CurLevel, ChangeAspect.Structure);
+        }
+
+        /// <summary>Edit: moves the picked element with the tool that fits it.</summary>
+        private void tt(object sender, EventArgs e)
+        {
+            RoomElement element = GetPickedElement();
+            SelectElement(element is RoomElement && element.Group != null && !(element is Aperture) ? element.GetRootParentGroup() : element);
+            StartTool(element is Aperture ? EditorTools.Code.LowerE : element?.Group != null ? EditorTools.Code.LowerH
+                : element is Mural ? EditorTools.Code.LowerF : element is Light ? EditorTools.Code.UpperF : EditorTools.Code.UpperE);
+        }
+
+        private void Mirror(Vector3D axis)
+        {
+            RoomObject roomObject = getSelectedElement();
+            if (roomObject == null || !ClickCommand.IsEditingAllowed())
+                return;
+            roomObject.SetRotateFlip(new List<RotateFlipStep> { new RotateFlipStep(RotateFlipStepType.Flip, axis, 0) });
+            Update(roomObject, ChangeAspect.Geometry);
+        }
+
+        private void vg(object sender, EventArgs e)
+        {
+            Mirror(new Vector3D(1, 0, 0));
+        }
+
+        private void vh(object sender, EventArgs e)
+        {
+            Mirror(new Vector3D(0, 1, 0));
+        }
+
+        private void uz(object sender, EventArgs e)
+        {
+            RoomElement element = GetPickedElement();
+            Room room = Get.CurRoom;
+            if (element != null && room != null && !room.GetSelectedElements().Contains(element))
+            {
+                (element is Mural ? (System.Collections.IList)room.Murals.Selected : room.RoomObjects.Selected).Add(element);
+            }
+            new GroupRule().Execute(sender, e);
+        }
+
+        /// <summary>Takes the group the pick belongs to apart: one level (Ungroup) or all levels (Divide into parts).</summary>
+        private void Ungroup(bool allLevels)
+        {
+            GroupObject group = SceneLookup.FindGroupOfObject(PickObject) ?? getSelectedPlacedItem()?.Group;
+            Room room = group?.Room ?? Get.CurRoom;
+            if (group == null || group is ShowerDrainGroup || room == null || !ClickCommand.IsEditingAllowed())
+                return;
+            while (group.Group != null && allLevels)
+                group = group.Group;
+            foreach (RoomElement child in allLevels ? group.GetAllSubgroupsChildren() : group.Children.ToList())
+            {
+                child.Group?.Remove(child);
+                if (child is GroupObject subgroup)
+                    room.GroupObjects.Remove(subgroup);
+                else if (!allLevels && group.Group != null)
+                    group.Group.Add(child);
+            }
+            group.Group?.Remove(group);
+            room.GroupObjects.Remove(group);
+            Update(room, ChangeAspect.Structure);
+        }
+
+        private void va(object sender, EventArgs e)
+        {
+            Ungroup(false);
+        }
+
+        private void vc(object sender, EventArgs e)
+        {
+            Ungroup(true);
+        }
+
+        /// <summary>Saves the picked element (its group) to the user's library folder.</summary>
+        private void vb(object sender, EventArgs e)
+        {
+            RoomElement element = getSelectedPlacedItem();
+            element = element?.GetRootParentGroup() ?? element;
+            string file = element == null ? null : AskFileName("Library element (*.element)|*.element", Path.Combine(Get.PritezaSettings.PritezaDataPath, "Library"), element.Name);
+            if (file == null)
+                return;
+            using (FileStream stream = File.Create(file))
+                new BinaryFormatter().Serialize(stream, element.DeepClone());
+        }
+
+        /// <summary>Release water: runs the open/close animation of the object's movable parts (plug, flap).</summary>
+        private void vd(object sender, EventArgs e)
+        {
+            RoomObject roomObject = getSelectedElement();
+            if (roomObject != null)
+                Get.OperationManager.Execute("void AnimateElement(RoomElement roomElement)", roomObject);
+        }
+
+        /// <summary>Turns the picked region on a wall into a mural of its size, carrying its material or tiling.</summary>
+        private void um(object sender, EventArgs e)
+        {
+            Region region = (Region)SceneLookup.GetTiledRegionOf(PickObject) ?? GetPickedRegion();
+            WallFace face = region?.Surface?.Face as WallFace;
+            Room room = face?.Room ?? Get.CurRoom;
+            if (face == null || region.ParentRegion == null || room == null)
+                return;
+            Rectangle2D bounds = region.Area.GetBounds();
+            var mural = new StandardMural(bounds.Width, 20, bounds.Height) { Connector = new SideFaceConnector(face) };
+            mural.Location = new Point3D(bounds.X, 0, bounds.Y);
+            room.AddElement(mural);
+            if (region is TiledRegion tiled)
+                mural.SetUsedMaterial(tiled.TilingSchema.Clone());
+            else if (region is VisibleRegion visible && visible.Material != null)
+                mural.SetUsedMaterial(new RegionMaterial(visible.Material));
+            region.ParentRegion.RemoveRegion(region);
+            Update(room, ChangeAspect.Structure);
+            Update(face.Construction, ChangeAspect.Construction);
+        }
+
+        /// <summary>Creates a light inside the picked niche: a focus light or a LED line at the back, centre or front.</summary>
+        private void AddNicheLight(bool focus, double depthFraction)
+        {
+            Aperture aperture = (GetPickedSurface()?.Construction as HalfAperture)?.Aperture ?? SceneLookup.GetApertureOf(PickObject);
+            BoundingBox box = aperture?.GetBoundingBox();
+            if (box == null || box.IsEmpty || Get.Document == null)
+                return;
+            Vector3D depth = aperture.GlobalMatrix.Transform(new Vector3D(0, 1, 0));
+            Point3D center = new Point3D((box.MinX + box.MaxX) / 2, (box.MinY + box.MaxY) / 2, box.MaxZ - 20);
+            Point3D position = center + depth * ((depthFraction - 0.5) * aperture.Depth);
+            Light light = focus ? new SpotLight(position, new Vector3D(0, 0, -1), System.Drawing.Color.White, 400)
+                : new Light(position, System.Drawing.Color.White, 300) { SourceLength = aperture.Width };
+            light.Name = focus ? "Focus light" : "LED";
+            light.IsStandalone = light.IsEnabled = true;
+            Get.Document.Lights.Add(light);
+            LightCommands.SelectLight(light, false);
+        }
+
+        private void vq(object sender, EventArgs e)
+        {
+            AddNicheLight(true, 0.5);
+        }
+
+        private void vr(object sender, EventArgs e)
+        {
+            AddNicheLight(false, 0.9);
+        }
+
+        private void vs(object sender, EventArgs e)
+        {
+            AddNicheLight(false, 0.5);
+        }
+
+        private void vt(object sender, EventArgs e)
+        {
+            AddNicheLight(false, 0.1);
+        }
+
+        private void uq(object sender, EventArgs e)
+        {
+            LightCommands.SelectLight(PickObject as Light, false);
+            new LightEnabledRule().Execute(sender, e);
+        }
+
+        private void ur(object sender, EventArgs e)
+        {
+            LightCommands.SelectLight(PickObject as Light, false);
+            new LightCheckRule().Execute(sender, e);
+        }
+
+        /// <summary>Switches the light of the picked room object on (R) or off (r).</summary>
+        private void uj(object sender, EventArgs e)
+        {
+            RoomObject roomObject = getSelectedElement();
+            if (roomObject != null && Get.Document != null)
+                LightCommands.SwitchOnOffLight(RoomObjectLight.GetRoomObjectLight(Get.Document.Lights, roomObject), sender == R);
+        }
+
+        /// <summary>Replaces the picked room object by the object chosen in the catalogue browser, in the same place.</summary>
+        private void tp(object sender, EventArgs e)
+        {
+            RoomObject old = getSelectedElement();
+            Room room = old?.Room;
+            RoomObject chosen = old == null ? null : Get.SaniSelector.GetRoomObject(old.SanitaryObject?.DatabaseType ?? default(Priteza.Datamodel.Architect.SanitaryObjects.SanitaryDatabaseTypes));
+            if (room == null || chosen == null || chosen == old)
+            {
+                PritezaMessageBox.Show(this, "Choose the new object in the browser first.", PritezaMessageBoxTypes.Information);
+                return;
+            }
+            var replacement = (RoomObject)chosen.DeepClone();
+            if (old.Connector != null)
+                replacement.Connector = old.Connector.Copy();
+            else
+                replacement.Location = old.Location;
+            GroupObject group = old.Group;
+            group?.Remove(old);
+            room.RoomObjects[room.RoomObjects.IndexOf(old)] = replacement;
+            replacement.Parent = room;
+            group?.Add(replacement);
+            new RoomObjectSelectCommand(replacement, false).Invoke();
+            Update(room, ChangeAspect.Structure);
+        }
+
+        private static SanitaryDatabaseFilters SeriesFilter(RoomObject roomObject, bool wholeSeries)
+        {
+            var sanitary = roomObject?.SanitaryObject;
+            if (sanitary == null)
+                return null;
+            var objects = wholeSeries ? Get.CurBuilding.Levels.SelectMany(l => l.Rooms).SelectMany(r => r.RoomObjects)
+                .Select(o => o.SanitaryObject).Where(o => o != null && o.Series == sanitary.Series).Distinct().ToList() : new List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> { sanitary };
+            return new SanitaryDatabaseFilters { Name = FrameworkStrings.CUSTOM_FILTERS, Database = sanitary.Series?.Database, Series = sanitary.Series, SelectedSanitaryObjects = objects };
+        }
+
+        private void to(object sender, EventArgs e)
+        {
+            var filter = SeriesFilter(getSelectedElement(), false);
+            if (filter != null)
+                Get.OperationManager.Execute("void ShowBaksetBrowser(object)", filter);
+        }
+
+        private void ub(object sender, EventArgs e)
+        {
+            var filter = SeriesFilter(getSelectedElement(), true);
+            if (filter != null)
+                Get.OperationManager.Execute("void ShowBaksetBrowser(object)", filter);
+        }
+
+        private void tr(object sender, EventArgs e)
+        {
+            Tile tile = (PickObject as TileRegion)?.Tile;
+            if (tile != null)
+                Get.OperationManager.Execute("void ShowBasketBrowserWithTileFilters(TileDatabaseFilters)",
+                    new TileDatabaseFilters { Name = FrameworkStrings.CUSTOM_FILTERS, Brand = tile.Brand, Series = tile.Series, SelectedTiles = new TileCollection { tile } });
+        }
+
+        /// <summary>Shows the tiles of the picked tile's series used in the project (its material variations).</summary>
+        private void ue(object sender, EventArgs e)
+        {
+            Tile tile = (PickObject as TileRegion)?.Tile;
+            if (tile == null || Get.CurBuilding == null)
+                return;
+            var tiles = new TileCollection();
+            foreach (Tile other in Get.CurBuilding.Levels.SelectMany(l => l.Rooms).SelectMany(r => r.AllSurfaces).SelectMany(f => f.MainRegion.RegionsInHiererhy)
+                .OfType<TiledRegion>().SelectMany(r => r.TilingSchema.Tiles).Where(t => t.Series == tile.Series && t.Brand == tile.Brand))
+            {
+                if (!tiles.Any(t => t.Name == other.Name))
+                    tiles.Add(other);
+            }
+            Get.OperationManager.Execute("void ShowBasketBrowserWithTileFilters(TileDatabaseFilters)",
+                new TileDatabaseFilters { Name = FrameworkStrings.CUSTOM_FILTERS, Brand = tile.Brand, Series = tile.Series, SelectedTiles = tiles });
+        }
+
+        private static ISanitarySeries CustomSeries()
+        {
+            var info = SaniDBManager.Instance.GetManufacturerDBManager(SaniDBInfo.CUSTOM_DATABASE_ID).DBInfo;
+            return new SaniDatabase(info).GetSeries(true).FirstOrDefault();
+        }
+
+        private void tq(object sender, EventArgs e)
+        {
+            Tile tile = (PickObject as TileRegion)?.Tile;
+            if (tile != null)
+                CustomSeries()?.SaveElement(tile);
+        }
+
+        private void OnSaveToDatabaseClick(object sender, EventArgs e)
+        {
+            RoomElement element = getSelectedPlacedItem();
+            if (element != null)
+                ((sender as MenuItem)?.Tag as ISanitarySeries)?.SaveElement(element);
+        }
+
+        /// <summary>Takes the tile of the picked tile region as the tiling of the tiling tools.</summary>
+        private void ts(object sender, EventArgs e)
+        {
+            TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
+            Tile tile = (PickObject as TileRegion)?.Tile ?? tiled?.TilingSchema?.MainTile;
+            if (tile != null)
+                Get.TileSelector.CurrentTilingSchema = new Priteza.Datamodel.Tiling.SimpleSchema(tile.Clone()) { JointWidth = tiled?.TilingSchema.JointWidth ?? 2 };
+        }
+
+        /// <summary>Replaces the picked tile, wherever the region's schema uses it, by the main tile of the chosen tiling.</summary>
+        private void vu(object sender, EventArgs e)
+        {
+            TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
+            Tile picked = (PickObject as TileRegion)?.Tile ?? tiled?.TilingSchema?.MainTile;
+            Tile chosen = Get.TileSelector.CurrentTilingSchema?.MainTile;
+            if (tiled == null || picked == null || chosen == null)
+                return;
+            var schema = tiled.TilingSchema.Clone();
+            for (int index = 0; index < schema.Tiles.Count; index++)
+            {
+                if (tiled.TilingSchema.Tiles[index] == picked || tiled.TilingSchema.Tiles[index].Name == picked.Name)
+                    schema.Tiles[index] = chosen.Clone();
+            }
+            tiled.TilingSchema = schema;
+            Update(tiled.Surface?.Construction, ChangeAspect.Construction);
+        }
+
+        private void vm(object sender, EventArgs e)
+        {
+            SelectElement(GetPickedSurface()?.Construction as Mural ?? getSelectedMural());
+        }
+
+        private void vn(object sender, EventArgs e)
+        {
+            Wall wall = GetPickedSurface()?.Construction as Wall;
+            if (wall?.Level == null)
+                return;
+            wall.Level.Walls.Selected.Clear();
+            wall.Level.Walls.Selected.Add(wall);
+            wall.Level.Walls.Current = wall;
+            Update(wall, ChangeAspect.Gui);
+        }
+        #endregion
+
+        #region Regions and surfaces
+        /// <summary>Removes the tiles from the picked region: it becomes a plain textured region with the tiles' material.</summary>
+        private void uo(object sender, EventArgs e)
+        {
+            TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
+            Region parent = tiled?.ParentRegion;
+            if (parent == null)
+                return;
+            var plain = new TexturedRegion(tiled.TilingSchema?.MainTile?.Material ?? TexturedRegion.GetDefaultMaterial()) { Area = tiled.Area.Clone(), FillsParent = tiled.FillsParent };
+            int index = parent.Regions.IndexOf(tiled);
+            parent.RemoveRegion(tiled);
+            parent.AddRegion(plain);
+            parent.Regions.Remove(plain);
+            parent.Regions.Insert(index, plain);
+            Update(plain.Surface?.Construction, ChangeAspect.Construction);
+        }
+
+        private void up(object sender, EventArgs e)
+        {
+            Surface surface = GetPickedSurface();
+            if (!(surface?.Construction is Wall))
+                return;
+            foreach (Region region in surface.MainRegion.Regions.ToList())
+                surface.MainRegion.RemoveRegion(region);
+            Update(surface.Construction, ChangeAspect.Construction);
+        }
+
+        /// <summary>Merges the selected regions of the picked surface into the first of them.</summary>
+        private void __n7c3180d2b8be768e432a0e55(object sender, EventArgs e)
+        {
+            Surface surface = GetPickedSurface();
+            List<Region> selected = surface?.MainRegion.GetSelectedRegions().Where(r => r.ParentRegion != null).ToList();
+            if (selected == null || selected.Count < 2)
+                return;
+            Region target = selected[0];
+            Area area = target.Area.Clone();
+            foreach (Region other in selected.Skip(1))
+            {
+                area.Add(other.Area);
+                foreach (Region inner in other.Regions.ToList())
+                {
+                    other.RemoveRegion(inner);
+                    target.AddRegion(inner);
+                }
+                other.ParentRegion.RemoveRegion(other);
+            }
+            target.Area = area;
+            target.UpdateArea();
+            Update(surface.Construction, ChangeAspect.Construction);
+        }
+
+        /// <summary>Unjoins the picked surface from the surfaces tiled together with it, or lets a single one join others.</summary>
+        private void vj(object sender, EventArgs e)
+        {
+            Surface surface = GetPickedSurface();
+            if (surface == null)
+                return;
+            MainRegion main = surface.MainRegion;
+            if (main.IsMaster && main.Slaves.Count == 0)
+            {
+                surface.CanJoin = true;
+                return;
+            }
+            MainRegion master = main.IsMaster ? main : main.Master;
+            foreach (MainRegion slave in main.IsMaster ? main.Slaves.ToList() : new List<MainRegion> { main })
+            {
+                master?.Slaves.Remove(slave);
+                slave.Master = null;
+                slave.IsMaster = true;
+                Update(slave.Surface?.Construction, ChangeAspect.Construction);
+            }
+            Update(surface.Construction, ChangeAspect.Construction);
+        }
+
+        private void MoveRegion(bool toFront)
+        {
+            Region region = GetPickedRegion();
+            Region parent = region?.ParentRegion;
+            if (parent == null)
+                return;
+            parent.Regions.Remove(region);
+            parent.Regions.Insert(toFront ? parent.Regions.Count : 0, region);
+            Update(region.Surface?.Construction, ChangeAspect.Construction);
+        }
+
+        private void uw(object sender, EventArgs e)
+        {
+            MoveRegion(true);
+        }
+
+        private void ux(object sender, EventArgs e)
+        {
+            MoveRegion(false);
+        }
+
+        private void ug(object sender, EventArgs e)
+        {
+            TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
+            if (tiled != null && PropertiesDialog.Edit("Tile region properties", tiled.TilingSchema, tiled.Surface?.Construction))
+            {
+                tiled.UpdateTiles();
+                Update(tiled.Surface?.Construction, ChangeAspect.Construction);
+            }
+        }
+
+        private void vl(object sender, EventArgs e)
+        {
+            new RegionRule(PickObject as TexturedRegion).Execute(sender, e);
+        }
+
+        /// <summary>Shows the properties of the pick: the room object, the opening, the tile, the light, the region's material or the mural.</summary>
+        private void ud(object sender, EventArgs e)
+        {
+            Aperture aperture = SceneLookup.GetApertureOf(PickObject);
+            object target = (object)getSelectedElement() ?? aperture ?? (PickObject as TileRegion)?.Tile ?? PickObject as Light
+                ?? (PickObject as VisibleRegion)?.Material ?? (object)getSelectedMural();
+            if (target != null && PropertiesDialog.Edit(menuItemProperties.Text.Replace("&", ""), target, (object)aperture?.Owner ?? GetPickedSurface()?.Construction ?? target))
+                aperture?.ConstructGeometry();
+        }
+        #endregion
+
+        #region Baskets
+        private void AddToBasket(object sender, IEnumerable<object> items)
+        {
+            var basket = (sender as MenuItem)?.Tag as SelectionBasketItems;
+            if (basket == null)
+                return;
+            foreach (object item in items.Where(item => item != null && !basket.Items.Contains(item)))
+                basket.Add(item);
+        }
+
+        private void OnAddToBasketClick(object sender, EventArgs e)
+        {
+            AddToBasket(sender, new object[] { (object)getSelectedRoomObject()?.SanitaryObject ?? (PickObject as TileRegion)?.Tile });
+        }
+
+        private void OnAddAllToBasketClick(object sender, EventArgs e)
+        {
+            AddToBasket(sender, Get.CurRoom?.RoomObjects.Select(o => (object)o.SanitaryObject) ?? Enumerable.Empty<object>());
+        }
+
+        private void OnAddAllTilesToBasketClick(object sender, EventArgs e)
+        {
+            AddToBasket(sender, Get.CurRoom?.AllSurfaces.SelectMany(f => f.MainRegion.RegionsInHiererhy).OfType<TiledRegion>()
+                .SelectMany(r => r.TilingSchema.Tiles).Cast<object>() ?? Enumerable.Empty<object>());
+        }
+        #endregion
+
+        #region Items only PickableView.cs names
+        private void OnSelectGroupClick(object sender, EventArgs e)
+        {
+            GroupObject group = SceneLookup.FindGroupOfObject(PickObject) ?? getSelectedPlacedItem()?.GetRootParentGroup();
+            SelectElement(group);
+            if (sender == menuItemEditGroup && group != null)
+                StartTool(EditorTools.Code.LowerH);
+        }
+
+        private void OnObjectInfoClick(object sender, EventArgs e)
+        {
+            RoomElement element = getSelectedPlacedItem();
+            if (element != null)
+                PritezaMessageBox.Show(this, string.Format("{0}\n{1}\n{2:0} x {3:0} x {4:0} mm, {5:0} mm above the floor", element.Name,
+                    (element as RoomObject)?.SanitaryObject?.Series?.ToString() ?? element.GetType().Name, element.Width, element.Thickness, element.Height,
+                    element.GlobalMountingHeight), PritezaMessageBoxTypes.Information);
+        }
+
+        private void OnExport3DObjectClick(object sender, EventArgs e)
+        {
+            RoomObject roomObject = getSelectedElement();
+            string file = roomObject == null ? null : AskFileName("DXF (*.dxf)|*.dxf", Get.PritezaSettings.PicturesPath, roomObject.Name);
+            if (file != null)
+                Get.OperationManager.Execute("void ExportToDXF3D(string filename, GroupObject group)", file, roomObject);
+        }
+
+        /// <summary>Puts an avatar (a person's cut-out, 1.75 m) beside the picked element.</summary>
+        private void OnAddAvatarClick(object sender, EventArgs e)
+        {
+            RoomElement element = getSelectedPlacedItem();
+            BoundingBox box = element?.GetBoundingBox();
+            Room room = element?.Room ?? Get.CurRoom;
+            if (box == null || box.IsEmpty || room == null)
+                return;
+            var avatar = new Billboard(Path.Combine(Get.PritezaSettings.PritezaDataPath, "Avatars", "Avatar.png"), 500, 1750) { Name = "Avatar" };
+            avatar.Location = new Point3D(box.MaxX + 300, (box.MinY + box.MaxY) / 2, box.MinZ);
+            room.AddElement(avatar);
+            Update(room, ChangeAspect.Structure);
+        }
+
+        private void OnConnectClick(object sender, EventArgs e)
+        {
+            SelectElement(getSelectedElement());
+            Get.UIManager.SetCurrentToolType(ToolTypes.Dock);
+        }
+
+        private void OnHoleClick(object sender, EventArgs e)
+        {
+            SelectElement(getSelectedElement());
+            StartTool(EditorTools.Code.LowerC);
+        }
+
+        private void OnCornerConnectorClick(object sender, EventArgs e)
+        {
+            SelectElement(getSelectedMural());
+            StartTool(EditorTools.Code.LowerD);
+        }
+
+        private void OnShowerDrainClick(object sender, EventArgs e)
+        {
+            SelectElement(getSelectedMural()?.Group);
+            StartTool(EditorTools.Code.LowerH);
+        }
+
+        private void OnRotateGeometryClick(object sender, EventArgs e)
+        {
+            StartTool(EditorTools.Code.MeasureTool);
+        }
+
+        /// <summary>Shows (or takes away) the bounding box of the picked object.</summary>
+        private void OnShowBoundingBoxClick(object sender, EventArgs e)
+        {
+            if (m_boundingBoxElement != null)
+            {
+                m_boundingBoxElement.RemoveAllPrimitives();
+                rp(m_boundingBoxElement);
+                m_boundingBoxElement = null;
+            }
+            else
+            {
+                RoomElement element = (RoomElement)getSelectedElement() ?? PickObject as GroupObject;
+                BoundingBox box = element?.GetBoundingBox();
+                if (box == null || box.IsEmpty)
+                    return;
+                m_boundingBoxElement = new CustomGuiElement("PickableView::BoundingBox");
+                foreach (GuiPrimitive primitive in App.Materials.RoomHighlighter.BuildBoundingBoxHighlight(box, ColorSchema.SnappingColor, ColorSchema.SnappingColor, ColorSchema.SnappingColor, element))
+                    m_boundingBoxElement.AddPrimitive(primitive);
+                rg(m_boundingBoxElement);
+            }
+            aA();
+            Invalidate();
+        }
+
+        private void OnCurrentRoomClick(object sender, EventArgs e)
+        {
+            Get.DocumentManager.ViewpointManager.ActivateViewpoint(new CenterViewpoint(), Get.CurRoom);
+            Update(Get.Camera, ChangeAspect.Graphical);
+        }
+
+        private void OnRoomObjectsClick(object sender, EventArgs e)
+        {
+            Room room = Get.CurRoom;
+            if (room == null)
+                return;
+            room.RoomObjects.Selected.Clear();
+            room.RoomObjects.Selected.AddRange(room.RoomObjects);
+            Update(room, ChangeAspect.Gui);
+        }
+
+        private void OnFloorConstructorClick(object sender, EventArgs e)
+        {
+            Get.UIManager.SwitchWorkMode(WorkModes.FloorConstructor);
+        }
+        #endregion
+
+        /// <summary>
+        /// Hides the walls of the current level that stand between the camera and the current room while the camera
+        /// moves (auto-hide), and shows them again when they no longer do; raises WallChangeVisibility with the walls
+        /// whose visibility changed. Walls the user hid or excluded from auto-hide, and animations (RoomElements set),
+        /// are left alone.
+        /// </summary>
+        public sealed partial class HitTester
+        {
+            private readonly List<Wall> m_autoHidden = new List<Wall>();
+            private Camera m_camera;
+
+            public void Attach()
+            {
+                Get.DocumentManager.OnOpenMainDocument += OnDocumentOpened;
+                OnDocumentOpened();
+            }
+
+            public void Detach()
+            {
+                Get.DocumentManager.OnOpenMainDocument -= OnDocumentOpened;
+                if (m_camera != null)
+                    m_camera.CameraViewChanged -= OnCameraViewChanged;
+                m_camera = null;
+                SetHidden(new List<Wall>());
+            }
+
+            private void OnDocumentOpened()
+            {
+                if (m_camera != null)
+                    m_camera.CameraViewChanged -= OnCameraViewChanged;
+                m_autoHidden.Clear();
+                m_camera = Get.Camera;
+                if (m_camera != null)
+                    m_camera.CameraViewChanged += OnCameraViewChanged;
+                UpdateWallVisibility();
+            }
+
+            private void OnCameraViewChanged(object sender, EventArgs e)
+            {
+                UpdateWallVisibility();
+            }
+
+            public void UpdateWallVisibility()
+            {
+                Level level = Get.CurLevel;
+                Room room = Get.CurRoom;
+                if (wallVisibilityFlag || RoomElements != null || level == null || m_camera == null || parentView.IsDisposed)
+                    return;
+                var hide = new List<Wall>();
+                WallNode[] nodes = Get.PritezaSettings.CurrentUserSettings.AutoHideWallsAndCeil ? Rendering.WallVisibility.BuildWallNodes(level, m_camera) : null;
+                for (int index = 0; nodes != null && index < nodes.Length; index++)
+                {
+                    Wall wall = nodes[index].Wall;
+                    WallFace face = room?.WallFaces.FirstOrDefault(f => f.Construction == wall);
+                    if (face == null || wall.DisabledAutohide || wall.Hidden || nodes[index].IsBehindCamera || HasHighWeight(nodes, index))
+                        continue;
+                    Rectangle2D bounds = face.Surface.MainRegion.FullArea.GetBounds();
+                    if (!IsPointOnFrontSide(face.Surface, bounds, m_camera.Location) && !IsPointFacingWall(wall, face.Surface, bounds, m_camera.Location))
+                        hide.Add(wall);
+                }
+                SetHidden(hide);
+            }
+
+            private void SetHidden(List<Wall> hide)
+            {
+                var changed = new List<Wall>();
+                wallVisibilityFlag = true;
+                try
+                {
+                    foreach (Wall wall in m_autoHidden.Except(hide).ToList())
+                        Priteza.Datamodel.Viewpoints.WallVisibility.SetVisibility(wall, true, this, false, changed);
+                    foreach (Wall wall in hide.Except(m_autoHidden))
+                        Priteza.Datamodel.Viewpoints.WallVisibility.SetVisibility(wall, false, this, false, changed);
+                }
+                finally
+                {
+                    wallVisibilityFlag = false;
+                }
+                m_autoHidden.Clear();
+                m_autoHidden.AddRange(hide);
+                if (changed.Count > 0)
+                    WallChangeVisibility?.Invoke(changed.Cast<AbstractChild>());
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace App.RoomEditor
+{
+    /// <summary>The 3D views of the program in the order they were created; the first is the main view.</summary>
+    public static class PickableViewRegistry
+    {
+        private static readonly List<PickableView> s_views = new List<PickableView>();
+
+        public static IEnumerable<PickableView> Views
+        {
+            get { return s_views.ToArray(); }
+        }
+
+        /// <summary>The main 3D view (the first view created and not yet disposed), or null.</summary>
+        public static PickableView Main
+        {
+            get { return s_views.FirstOrDefault(); }
+        }
+
+        public static void Add(PickableView view)
+        {
+            if (!s_views.Contains(view))
+                s_views.Add(view);
+        }
+
+        public static void Remove(PickableView view)
+        {
+            s_views.Remove(view);
+        }
+    }
+}

@@ -1,0 +1,156 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Priteza.Datamodel.Viewpoints;
+using Priteza.Framework;
+using Priteza.Geom3D;
+
+namespace CameraAnimations
+{
+    /// <summary>
+    /// The real-time ticker of the animations of a view. Each tick hands a copy of the program's camera to the
+    /// running animations (SceneCameraChanged); they move the camera or the scene. It stops by itself when no
+    /// animation listens any more and then raises AnimationEnded.
+    /// </summary>
+    public class CameraAnimation
+    {
+        private readonly Timer timer = new Timer { Interval = 30 };
+        private DateTime pausedAt;
+        private Viewpoint lastReached;
+
+        /// <summary>Raised when the animation has ended (a field: derived animations raise it).</summary>
+        public EventHandler AnimationEnded;
+
+        public event EventHandler<Camera> SceneCameraChanged;
+
+        /// <summary>Raised when the program's camera has reached one of <see cref="Viewpoints"/>.</summary>
+        public event Action<Viewpoint> ViewpointReached;
+
+        public CameraAnimation(cw.ViewpointSource view, TimeSpan duration, ViewpointCollection vpColl, bool continousLoop)
+        {
+            View = view;
+            Duration = duration;
+            Viewpoints = vpColl ?? new ViewpointCollection();
+            ContinousLoop = continousLoop;
+            timer.Tick += OnTick;
+        }
+
+        /// <param name="duration">The duration in milliseconds.</param>
+        public CameraAnimation(cw.ViewpointSource view, double duration, ViewpointCollection vpColl, bool continousLoop)
+            : this(view, TimeSpan.FromMilliseconds(duration), vpColl, continousLoop)
+        {
+        }
+
+        public event EventHandler daa
+        {
+            add { AnimationEnded += value; }
+            remove { AnimationEnded -= value; }
+        }
+
+        public event EventHandler<Camera> czz
+        {
+            add { SceneCameraChanged += value; }
+            remove { SceneCameraChanged -= value; }
+        }
+
+        public cw.ViewpointSource View { get; private set; }
+
+        public TimeSpan Duration { get; private set; }
+
+        public ViewpointCollection Viewpoints { get; private set; }
+
+        public bool ContinousLoop { get; set; }
+
+        public bool IsRunning
+        {
+            get { return timer.Enabled || IsPaused; }
+        }
+
+        public bool IsPaused { get; private set; }
+
+        public virtual void Start()
+        {
+            IsPaused = false;
+            timer.Start();
+        }
+
+        /// <summary>Stops the ticks and the animations driven by them.</summary>
+        public void Stop()
+        {
+            timer.Stop();
+            IsPaused = false;
+            foreach (Animation2 animation in Animations())
+            {
+                animation.Stop();
+            }
+        }
+
+        public void ch()
+        {
+            Stop();
+        }
+
+        public void Pause()
+        {
+            if (timer.Enabled)
+            {
+                timer.Stop();
+                IsPaused = true;
+                pausedAt = DateTime.Now;
+            }
+        }
+
+        public void Resume()
+        {
+            if (IsPaused)
+            {
+                TimeSpan pause = DateTime.Now - pausedAt;
+                foreach (Animation2 animation in Animations())
+                {
+                    animation.Delay(pause);
+                }
+                Start();
+            }
+        }
+
+        protected virtual void RefreshScene()
+        {
+            View?.Adapter?.DrawScene(false);
+        }
+
+        private Animation2[] Animations()
+        {
+            Delegate[] handlers = SceneCameraChanged?.GetInvocationList() ?? new Delegate[0];
+            return handlers.Select(h => h.Target).OfType<Animation2>().ToArray();
+        }
+
+        private void OnTick(object sender, EventArgs e)
+        {
+            if (Get.Camera == null)
+            {
+                Stop();
+                return;
+            }
+            SceneCameraChanged?.Invoke(this, Get.Camera.Clone());
+            if (!timer.Enabled)
+            {
+                return;
+            }
+            RefreshScene();
+            Camera camera = Get.Camera;
+            foreach (Viewpoint viewpoint in Viewpoints)
+            {
+                if (viewpoint != lastReached && viewpoint.Location == camera.Location && viewpoint.Pan == camera.Pan && viewpoint.Tilt == camera.Tilt)
+                {
+                    lastReached = viewpoint;
+                    ViewpointReached?.Invoke(viewpoint);
+                }
+            }
+            if (SceneCameraChanged == null)
+            {
+                timer.Stop();
+                AnimationEnded?.Invoke(this, EventArgs.Empty);
+            }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Priteza.Wrapper3D;
+using Priteza3D.Exporter;
+
+namespace CameraAnimations
+{
+    public static class cw
+    {
+        /// <summary>The animated 3D view: the adapter that draws it and the wrapper of its scene.</summary>
+        public class ViewpointSource
+        {
+            public ViewpointSource(LevelViewAdapter adapter, DataModelWrapper wrapper)
+            {
+                Adapter = adapter;
+                Wrapper = wrapper;
+            }
+
+            public LevelViewAdapter Adapter { get; private set; }
+
+            public DataModelWrapper Wrapper { get; private set; }
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Edges;
+using Priteza.Datamodel.Architect.GroupObjects;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Framework;
+using Priteza.Framework.ModuleCommunications;
+
+/// <summary>Selection and visibility helpers for edges, groups and murals (used by the selection and placing tools).</summary>
+public static class EdgeSelector
+{
+    /// <summary>Makes <paramref name="edge"/> the current edge of the current room.</summary>
+    public static void Select(Edge edge, bool multiselection)
+    {
+        var edges = Get.CurRoom?.EdgeManager?.Edges;
+        if (edge == null || edges == null)
+        {
+            return;
+        }
+        if (!multiselection)
+        {
+            edges.Selected.Clear();
+        }
+        if (!edges.Selected.Contains(edge))
+        {
+            edges.Selected.Add(edge);
+        }
+        edges.Current = edge;
+        ChangeManager.Invalidate(edge, ChangeAspect.Gui);
+        ChangeManager.PerformUpdate();
+    }
+
+    /// <summary>Shows or hides a group with its members.</summary>
+    public static void SetVisible(GroupObject group, bool visible)
+    {
+        group.Visible = visible;
+        ChangeManager.Invalidate(group, ChangeAspect.Visible);
+        ChangeManager.Invalidate(null, group.Children, ChangeAspect.Visible);
+        ChangeManager.PerformUpdate();
+    }
+
+    /// <summary>Cuts (<paramref name="attach"/> false) or restores the connections of the faces opposite to the mural's.</summary>
+    public static void DetachOppositeObjects(Mural mural, bool attach)
+    {
+        if (attach)
+        {
+            mural.RestoreOppositeConnections();
+        }
+        else
+        {
+            mural.HideOppositeConnections();
+        }
+        ChangeManager.Invalidate(mural, ChangeAspect.Structure);
+    }
+
+    /// <summary>Lets the surfaces of the group's murals join (merge their holes) with neighbouring surfaces, or not.</summary>
+    public static void AssignMergeableHolesSurface(GroupObject group, bool mergeable)
+    {
+        foreach (Mural mural in group.Murals)
+        {
+            foreach (Surface surface in mural.AllSurfaces)
+            {
+                surface.CanJoin = mergeable;
+            }
+            ChangeManager.Invalidate(mural, ChangeAspect.Structure);
+        }
+    }
+}

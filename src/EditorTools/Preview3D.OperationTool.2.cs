@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using App.Materials;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.Architect.Lights;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Regions;
+using Priteza.Framework;
+using Priteza.Framework.UI;
+using Priteza.Geom3D;
+using Priteza.Geom3D.Gui;
+using Selection;
+using Region = Priteza.Datamodel.Regions.Region;
+
+namespace EditorTools
+{
+    /// <summary>
+    /// The default tool: dragging turns the camera (<see cref="Snapping.MouseStateTracker"/>), a left click makes
+    /// the element under the mouse current and highlights it.
+    /// </summary>
+    internal partial class Select3DTool
+    {
+        private const int ClickTolerance = 4;
+
+        private readonly CustomGuiElement highlightGui = new CustomGuiElement("Select3DTool::m_highlightGui");
+
+        public Select3DTool(ToolManager2 manager) : base(manager)
+        {
+            mouseStateTracker = new Snapping.MouseStateTracker(manager.View) { InputSource = () => InputState };
+            defaultCursor = Cursors.Default;
+            protectedCursor = Cursors.No;
+        }
+
+        public override Cursor ToolCursor
+        {
+            get { return IsSelectionLocked ? protectedCursor : defaultCursor; }
+        }
+
+        protected override void OnMouseDown()
+        {
+            OnMouseDown(MouseX, MouseY);
+        }
+
+        protected override void OnMouseUp()
+        {
+            ToolInputState state = InputState;
+            if (state == null || (state.MouseButtons & MouseButtons.Left) == 0 || IsSelectionLocked)
+                return;
+            if (Math.Abs(MouseX - mouseDownLocation.X) > ClickTolerance || Math.Abs(MouseY - mouseDownLocation.Y) > ClickTolerance)
+                return;
+            SelectPicked(state.ControlKey);
+        }
+
+        /// <summary>Makes the element under the mouse current (<paramref name="multiselection"/>: adds it to the selection).</summary>
+        protected void SelectPicked(bool multiselection)
+        {
+            object picked = PickedObject;
+            Point3D point = PickPoint();
+            IReadyCheck selection = CreateSelection(picked, point, multiselection);
+            List<GuiPrimitive> highlight = BuildHighlight(SelectedObject(selection), picked);
+            selection?.Validate();
+            highlightGui.RemoveAllPrimitives();
+            if (Manager.ActiveTool == this && highlight != null)
+            {
+                foreach (GuiPrimitive primitive in highlight)
+                    highlightGui.AddPrimitive(primitive);
+                ShowGui(highlightGui);
+            }
+            Redraw();
+        }
+
+        /// <summary>The selection of the picked object: the first kind of element it stands for.</summary>
+        protected virtual IReadyCheck CreateSelection(object picked, Point3D point, bool multiselection)
+        {
+            if (picked == null)
+                return null;
+            bool regionMode = IsRegionWorkMode(Get.UIManager.WorkMode);
+            var candidates = new List<IReadyCheck>();
+            if (regionMode)
+                candidates.Add(new RegionSelection(picked, false, multiselection));
+            candidates.Add(new LightSelection(picked, multiselection));
+            candidates.Add(new RoomElementSelection(picked, point, multiselection));
+            candidates.Add(new ApertureSelection(picked, multiselection));
+            candidates.Add(new EdgeSelection(picked, multiselection));
+            candidates.Add(new RoofDormerSelection(picked, multiselection));
+            candidates.Add(new RoofBevelSelection(picked, multiselection));
+            candidates.Add(new WallSelection(picked, point, multiselection));
+            foreach (IReadyCheck candidate in candidates)
+            {
+                if (SelectedObject(candidate) != null)
+                    return candidate;
+            }
+            return null;
+        }
+
+        internal static bool IsRegionWorkMode(WorkModes mode)
+        {
+            return mode == WorkModes.Room || mode == WorkModes.WallAperture || mode == WorkModes.WallSill || mode == WorkModes.WallSubaperture || mode == WorkModes.RoomCounterTop;
+        }
+
+        private static object SelectedObject(IReadyCheck selection)
+        {
+            switch (selection)
+            {
+                case RegionSelection s: return s.ObjectToSelect;
+                case LightSelection s: return s.ObjectToSelect;
+                case RoomElementSelection s: return s.ObjectToSelect;
+                case ApertureSelection s: return s.ObjectToSelect;
+                case EdgeSelection s: return s.ObjectToSelect;
+                case RoofDormerSelection s: return s.ObjectToSelect;
+                case RoofBevelSelection s: return s.ObjectToSelect;
+                case WallSelection s: return s.ObjectToSelect;
+                default: return null;
+            }
+        }
+
+        private static List<GuiPrimitive> BuildHighlight(object selected, object picked)
+        {
+            switch (selected)
+            {
+                case RoomObject roomObject: return RoomHighlighter.BuildRoomObjectHighlight(roomObject);
+                case Mural mural: return RoomHighlighter.BuildMuralPrimitives(mural);
+                case Aperture aperture: return RoomHighlighter.BuildApertureHighlight(aperture);
+                case Region region: return RoomHighlighter.BuildRegionHighlight(region);
+                case Light light:
+                    return new List<GuiPrimitive> { new ColoredCircle3DPrimitive { Center = light.Position, Radius = 60, NumberSegments = 32, IsCameraFaced = true, Color = Color.Orange, IsVisibleBehindObjectsInSpace = true, AssociatedObject = light, IsEnabled = true } };
+                case null: return null;
+                default:
+                    Region pickedRegion = picked as Region;
+                    return pickedRegion != null ? RoomHighlighter.BuildRegionHighlight(pickedRegion) : null;
+            }
+        }
+    }
+}

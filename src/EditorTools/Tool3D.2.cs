@@ -1,0 +1,209 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Priteza.Geom3D;
+using Priteza.Geom3D.Gui;
+
+namespace EditorTools
+{
+    /// <summary>
+    /// The common base of the 3D view's tools (the PlaceTools base derives from it): input dispatch, the
+    /// life cycle the tool manager drives, cursor, GUI overlay and picking helpers.
+    /// </summary>
+    internal partial class ToolBase
+    {
+        /// <summary>The input codes <see cref="HandleCommand"/> hands to <see cref="HandleInput"/>.</summary>
+        internal const int MouseDownInput = 0, MouseMoveInput = 1, MouseUpInput = 2;
+
+        private readonly List<GuiElement> shownGui = new List<GuiElement>();
+
+        /// <summary>Called by the tool manager with the input state already stored.</summary>
+        internal void HandleMouse(int input, MouseButtons button)
+        {
+            if (input == MouseDownInput)
+                PressedMouseButtons |= button;
+            try
+            {
+                HandleCommand(input);
+            }
+            finally
+            {
+                if (input == MouseUpInput)
+                    PressedMouseButtons &= ~button;
+            }
+        }
+
+        protected virtual void HandleInput(int input)
+        {
+            switch (input)
+            {
+                case MouseDownInput:
+                    OnMouseDown();
+                    break;
+                case MouseMoveInput:
+                    OnMouseMove();
+                    break;
+                case MouseUpInput:
+                    OnMouseUp();
+                    break;
+            }
+        }
+
+        protected virtual void OnMouseUp()
+        {
+        }
+
+        #region Life cycle (the manager calls CanActivate, Deactivate, Reset, Activate; the other names chain into these)
+
+        public virtual bool CanActivate()
+        {
+            return CanStart();
+        }
+
+        public virtual bool CanStart()
+        {
+            return CanPlace();
+        }
+
+        public virtual bool CanPlace()
+        {
+            return true;
+        }
+
+        public virtual void Activate()
+        {
+            OnActivate();
+            UpdateCursor();
+        }
+
+        public virtual void OnActivate()
+        {
+            Attach();
+        }
+
+        public virtual void Attach()
+        {
+            OnActivated2();
+        }
+
+        public virtual void OnActivated2()
+        {
+            Initialize();
+        }
+
+        public virtual void Initialize()
+        {
+            OnActivated();
+        }
+
+        public virtual void Deactivate()
+        {
+            OnDeactivate();
+            OnDeactivated();
+            OnDeactivate2();
+            Finish();
+            Release();
+            foreach (GuiElement element in shownGui.ToArray())
+                HideGui(element);
+            Redraw();
+            if (View != null)
+                View.Cursor = Cursors.Default;
+        }
+
+        public virtual void OnDeactivated()
+        {
+        }
+
+        public virtual void OnDeactivate2()
+        {
+        }
+
+        protected virtual void Finish()
+        {
+        }
+
+        /// <summary>Gives back what the tool took over (hidden originals, switched-off lights ...).</summary>
+        public virtual void Release()
+        {
+        }
+
+        public virtual void ClearAllState()
+        {
+            Reset();
+        }
+
+        #endregion
+
+        #region Cursor
+
+        public virtual Cursor Cursor
+        {
+            get { return ToolCursor; }
+        }
+
+        /// <summary>The cursor the view shows while the tool is active.</summary>
+        public virtual Cursor PlacementCursor
+        {
+            get { return Cursor; }
+        }
+
+        protected void UpdateCursor()
+        {
+            if (View != null)
+                View.Cursor = PlacementCursor ?? Cursors.Default;
+        }
+
+        #endregion
+
+        #region GUI overlay and picking
+
+        protected void ShowGui(GuiElement element)
+        {
+            if (shownGui.Contains(element))
+                return;
+            shownGui.Add(element);
+            View?.rg(element);
+        }
+
+        protected void HideGui(GuiElement element)
+        {
+            if (shownGui.Remove(element))
+                View?.rp(element);
+        }
+
+        protected void Redraw()
+        {
+            View?.aA();
+        }
+
+        protected int MouseX
+        {
+            get { return InputState == null ? 0 : (int)InputState.MousePosition.X; }
+        }
+
+        protected int MouseY
+        {
+            get { return InputState == null ? 0 : (int)InputState.MousePosition.Y; }
+        }
+
+        /// <summary>The object under the mouse (picked once per input).</summary>
+        protected object PickedObject
+        {
+            get
+            {
+                ToolInputState state = InputState;
+                if (state == null || View == null)
+                    return null;
+                return state.PickedObject ?? (state.PickedObject = View.Pick(MouseX, MouseY, true));
+            }
+        }
+
+        /// <summary>The point of the model under the mouse (NaN over the background).</summary>
+        protected Point3D PickPoint()
+        {
+            Point3D point;
+            return View != null && InputState != null && View.Pick(MouseX, MouseY, true, out point) ? point : Point3D.NaN;
+        }
+
+        #endregion
+    }
+}

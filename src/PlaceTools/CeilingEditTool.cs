@@ -1,0 +1,58 @@
+using System;
+using System.Windows.Forms;
+using Priteza.Datamodel.Architect;
+using Priteza.Framework;
+
+namespace PlaceTools
+{
+    /// <summary>Raises or lowers the ceiling of the current level: dragging up raises it, down lowers it.</summary>
+    internal sealed class CeilingEditTool : ToolBase
+    {
+        private const double MillimetresPerPixel = 5, MinHeight = 1000;
+
+        private Level level;
+        private double startHeight;
+        private int startY;
+
+        public CeilingEditTool(EditorTools.ToolManager2 manager) : base(manager)
+        {
+        }
+
+        public override string InternalDescription
+        {
+            get { return "Ceiling Edit Tool"; }
+        }
+
+        public override Cursor ToolCursor
+        {
+            get { return Cursors.SizeNS; }
+        }
+
+        public override bool CanActivate()
+        {
+            return Get.CurLevel != null;
+        }
+
+        protected override void OnMouseDown()
+        {
+            level = Get.CurLevel;
+            startHeight = level?.Height ?? 0;
+            startY = MouseY;
+        }
+
+        protected override void OnMouseMove()
+        {
+            if (level == null)
+                return;
+            level.Height = Math.Max(MinHeight, startHeight + (startY - MouseY) * MillimetresPerPixel);
+            UpdateRooms(level);
+        }
+
+        protected override void OnMouseUp()
+        {
+            if (level != null && Math.Abs(level.Height - startHeight) > 0.5)
+                Commit();
+            level = null;
+        }
+    }
+}

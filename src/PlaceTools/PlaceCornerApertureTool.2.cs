@@ -1,0 +1,31 @@
+using System.Linq;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Framework;
+using Priteza.Geom3D;
+
+namespace PlaceTools
+{
+    internal sealed partial class PlaceCornerApertureTool
+    {
+        /// <summary>The end of the current wall (or of the first wall) that meets another wall, on its face in a room; a default connector when there is no such corner.</summary>
+        protected override AbstractConnector CreateConnector()
+        {
+            Wall wall = GetNextWallAtEnd(Get.CurWall) != null ? Get.CurWall : Get.CurLevel?.Walls.FirstOrDefault(w => GetNextWallAtEnd(w) != null);
+            if (wall == null)
+                return new DefaultConnector();
+            WallFace face = wall.LeftFace?.Room != null ? wall.LeftFace : wall.RightFace;
+            var connector = new SideFaceConnector(face);
+            connector.Location = new Point3D(face.Length - CurrentAperture.Width / 2, 0, CurrentAperture.MountingHeight);
+            return connector;
+        }
+
+        /// <summary>The aperture reaches round the corner where the wall meets the next one at its end.</summary>
+        private void ApplyCornerWall(Wall wall)
+        {
+            bool corner = GetNextWallAtEnd(wall) != null;
+            CurrentAperture.EnabledRightCorner = corner;
+            SetInnerFrameEnabled(CurrentAperture as Priteza.Datamodel.Architect.Apertures.WindowAperture, !corner);
+        }
+    }
+}

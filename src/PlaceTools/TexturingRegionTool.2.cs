@@ -1,0 +1,24 @@
+using Priteza.Datamodel.Materials;
+using Priteza.Datamodel.Regions;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Geom2D.Shapes;
+
+namespace PlaceTools
+{
+    internal sealed partial class TexturingRegionTool
+    {
+        /// <summary>Lays the current (or the copied) material on the region.</summary>
+        protected override void ApplyToRegion(Region region)
+        {
+            AffineTransform uvMatrix;
+            RegionMaterial material = GetRegionMaterial(out uvMatrix);
+            if (material == null)
+                return;
+            TexturedRegion textured = LayOnRegion(region, () => new TexturedRegion(material));
+            if (textured == null)
+                return;
+            textured.Material = material;
+            ChangeManager.Invalidate(this, textured.Surface?.Construction, ChangeAspect.Graphical);
+        }
+    }
+}

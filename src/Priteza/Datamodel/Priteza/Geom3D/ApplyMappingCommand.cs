@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using global::Priteza.Framework.ModuleCommunications;
+using global::Priteza.Geom2D;
+using global::Priteza.Geom3D.Objects3d;
+
+namespace Priteza.Datamodel.Priteza.Geom3D
+{
+    /// <summary>Box-maps the texture coordinates of every mesh of an object, keeping the old ones for <see cref="Undo"/>.</summary>
+    public class ApplyMappingCommand
+    {
+        private readonly Object3D m_object;
+        private readonly TextureMappingInfo m_mapping;
+        private readonly Dictionary<IndexedFaceSet, Point2DFCollection> m_previous = new Dictionary<IndexedFaceSet, Point2DFCollection>();
+
+        public ApplyMappingCommand(Object3D object3D, double length, double width, double height, double rotationX, double rotationY, double rotationZ, double translationX, double translationY, double translationZ)
+        {
+            m_object = object3D;
+            m_mapping = new TextureMappingInfo(length, width, height, rotationX, rotationY, rotationZ, translationX, translationY, translationZ);
+        }
+
+        /// <summary>Applies the mapping; with <paramref name="updateViews"/> the changed object is redrawn.</summary>
+        public void Invoke(bool updateViews)
+        {
+            m_previous.Clear();
+            m_object.ForeachMaterialObject<object>((materialObject, unused) =>
+            {
+                var faces = materialObject.Geometry as IndexedFaceSet;
+                if (faces?.TextureCoords == null || m_previous.ContainsKey(faces))
+                    return;
+                m_previous.Add(faces, new Point2DFCollection(faces.TextureCoords));
+                TextureCoordinateBuilder.ApplyBoxMapping(faces, m_mapping.Length, m_mapping.Width, m_mapping.Height, m_mapping.RotationX, m_mapping.RotationY, m_mapping.RotationZ, m_mapping.TranslationX, m_mapping.TranslationY, m_mapping.TranslationZ);
+            }, null);
+            if (updateViews)
+                Update();
+        }
+
+        /// <summary>Gives the meshes back the texture coordinates they had before <see cref="Invoke"/>.</summary>
+        public void Undo()
+        {
+            foreach (KeyValuePair<IndexedFaceSet, Point2DFCollection> entry in m_previous)
+            {
+                entry.Key.TextureCoords.Clear();
+                entry.Key.TextureCoords.AddRange(entry.Value);
+            }
+            m_previous.Clear();
+            Update();
+        }
+
+        private void Update()
+        {
+            ChangeManager.Invalidate(m_object, ChangeAspect.Graphical);
+            ChangeManager.PerformUpdate();
+        }
+    }
+}

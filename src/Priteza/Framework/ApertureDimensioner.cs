@@ -1,0 +1,87 @@
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Architect.RoofDormers;
+using Priteza.Framework.ModuleCommunications;
+
+namespace Priteza.Framework
+{
+    /// <summary>Sizes and positions apertures on their owner's face and makes apertures, dormers, bevels and walls current.</summary>
+    public static class ApertureDimensioner
+    {
+        /// <summary>Puts <paramref name="aperture"/> at <paramref name="distance"/> along its face and <paramref name="mountingHeight"/> above its bottom.</summary>
+        public static void Apply(Aperture aperture, double distance, double mountingHeight)
+        {
+            aperture.Distance = distance;
+            aperture.MountingHeight = mountingHeight;
+            aperture.ConstructGeometry();
+            ChangeManager.Invalidate(aperture, ChangeAspect.Location);
+            ChangeManager.Invalidate(aperture.Owner, ChangeAspect.Structure);
+        }
+
+        /// <summary>The aperture a window sill belongs to.</summary>
+        public static Aperture FindSillAperture(WindowSillMural sill)
+        {
+            return sill?.Aperture;
+        }
+
+        /// <summary>True for the aperture types that can be placed across a corner of two walls.</summary>
+        public static bool __n6b86b273ff34fce19d6b804e(ApertureTypes type)
+        {
+            return type == ApertureTypes.Window || type == ApertureTypes.WindowHole;
+        }
+
+        public static void SelectAperture(Aperture aperture, bool multiselection)
+        {
+            Level level = Get.CurLevel;
+            if (aperture == null || level == null)
+            {
+                return;
+            }
+            if (!multiselection)
+            {
+                level.Apertures.Selected.Clear();
+            }
+            if (!level.Apertures.Selected.Contains(aperture))
+            {
+                level.Apertures.Selected.Add(aperture);
+            }
+            level.Apertures.Current = aperture;
+            Updated(aperture);
+        }
+
+        public static void SelectDormer(RoofDormer dormer)
+        {
+            Level level = Get.CurLevel;
+            if (dormer == null || level == null)
+            {
+                return;
+            }
+            level.RoofDormers.Current = dormer;
+            Updated(dormer);
+        }
+
+        /// <summary>Makes the wall of the bevel current.</summary>
+        public static void SelectBevel(RoofBevel bevel)
+        {
+            SelectWall(bevel?.Wall);
+        }
+
+        public static void SelectWall(Wall wall)
+        {
+            Level level = Get.CurLevel;
+            if (wall == null || level == null)
+            {
+                return;
+            }
+            level.Walls.Current = wall;
+            Updated(wall);
+        }
+
+        private static void Updated(object element)
+        {
+            ChangeManager.Invalidate(element, ChangeAspect.Gui);
+            ChangeManager.PerformUpdate();
+        }
+    }
+}

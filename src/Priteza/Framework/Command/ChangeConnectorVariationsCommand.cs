@@ -1,0 +1,41 @@
+using System;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+using Priteza.Framework.ModuleCommunications;
+
+namespace Priteza.Framework.Command
+{
+    /// <summary>
+    /// The variation of a cabinet, panel or piece of furniture: all its equipments, and it turns the way the
+    /// article it follows stands on the same kind of connector; <c>done</c> runs afterwards.
+    /// </summary>
+    public class ChangeConnectorVariationsCommand : ChangeVariationsCommand
+    {
+        private readonly Action m_done;
+
+        public ChangeConnectorVariationsCommand(string name, RoomObject roomObject, IDMObjectData data, AbstractConnector connector, Action done) : base(name, roomObject, data, connector)
+        {
+            m_done = done;
+        }
+
+        protected override IDMEquipmentTypes[] VariedEquipments
+        {
+            get { return null; }
+        }
+
+        protected override Command Execute()
+        {
+            Command undo = base.Execute();
+            AbstractConnector own = RoomObject?.Connector;
+            if (own != null && Connector != null && own.GetType() == Connector.GetType() && own.RotationZ != Connector.RotationZ)
+            {
+                own.RotationZ = Connector.RotationZ;
+                ChangeManager.Invalidate(this, RoomObject, ChangeAspect.Location);
+            }
+            m_done?.Invoke();
+            return undo;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+
+namespace Priteza.Framework.Command
+{
+    /// <summary>The variation of an oven with two equipments (steam oven with liquid tanks, sous-vide drawer).</summary>
+    public class ChangeDualEquipmentVariationsCommand : ChangeVariationsCommand
+    {
+        public ChangeDualEquipmentVariationsCommand(string name, RoomObject roomObject, IDMObjectData data) : base(name, roomObject, data, null)
+        {
+        }
+
+        protected override IDMEquipmentTypes[] VariedEquipments
+        {
+            get { return new[] { IDMEquipmentTypes.SteamOvenWithLiquidTanks, IDMEquipmentTypes.Sundry }; }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+
+namespace Priteza.Framework.Command
+{
+    /// <summary>The variation of a bake oven (bake oven, grill).</summary>
+    public class ChangeOvenVariationsCommand : ChangeVariationsCommand
+    {
+        public ChangeOvenVariationsCommand(string name, RoomObject roomObject, IDMObjectData data, AbstractConnector connector) : base(name, roomObject, data, connector)
+        {
+        }
+
+        protected override IDMEquipmentTypes[] VariedEquipments
+        {
+            get { return new[] { IDMEquipmentTypes.BakeOven, IDMEquipmentTypes.Grill }; }
+        }
+    }
+}

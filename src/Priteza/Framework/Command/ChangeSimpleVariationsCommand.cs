@@ -1,0 +1,20 @@
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+
+namespace Priteza.Framework.Command
+{
+    /// <summary>The variation of a simple appliance such as a dishwasher (all its equipments).</summary>
+    public class ChangeSimpleVariationsCommand : ChangeVariationsCommand
+    {
+        public ChangeSimpleVariationsCommand(string name, RoomObject roomObject, IDMObjectData data) : base(name, roomObject, data, null)
+        {
+        }
+
+        protected override IDMEquipmentTypes[] VariedEquipments
+        {
+            get { return null; }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Priteza.Datamodel.Architect;
+
+namespace Priteza.Framework.UI.Tools.Snaping
+{
+    public static class Contours
+    {
+        /// <summary>The contour of the face: its whole outline (<paramref name="full"/>) or the part not covered by other constructions.</summary>
+        public static Contour GetFaceContour(ConstructionFace face, bool full)
+        {
+            var region = face?.Surface?.MainRegion;
+            return new Contour(region == null ? null : (full ? region.FullArea ?? region.Area : region.Area));
+        }
+    }
+}

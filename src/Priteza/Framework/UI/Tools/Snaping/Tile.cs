@@ -1,0 +1,44 @@
+using System;
+using System.Linq;
+using Priteza.Datamodel.Regions;
+using Priteza.Geom2D;
+using Priteza.Geom2D.Shapes;
+
+namespace Priteza.Framework.UI.Tools.Snaping
+{
+    /// <summary>The tile joints of a surface's region, which the edges of an aperture snap to.</summary>
+    public class Tile
+    {
+        public Tile(Region region)
+        {
+            Region = region;
+            JointLines = new Line2DCollection();
+            if (region == null)
+                return;
+            foreach (TiledRegion tiled in region.RegionsInHiererhy.OfType<TiledRegion>())
+                JointLines.AddRange(global::Snapping.TileTools.GetTiledRegionSnapObjects(tiled, new AffineTransform(), false, true, true, true).Lines);
+        }
+
+        public Region Region { get; private set; }
+
+        public Line2DCollection JointLines { get; private set; }
+
+        /// <summary>The joint coordinate (X of a vertical joint, else Y of a horizontal one) nearest <paramref name="value"/> within <paramref name="distance"/>, else <paramref name="value"/>.</summary>
+        public double Snap(double value, bool vertical, double distance)
+        {
+            double best = value, bestDistance = distance;
+            foreach (Line2D line in JointLines)
+            {
+                if (line.IsVertical() != vertical)
+                    continue;
+                double joint = vertical ? line.X1 : line.Y1;
+                if (Math.Abs(joint - value) < bestDistance)
+                {
+                    bestDistance = Math.Abs(joint - value);
+                    best = joint;
+                }
+            }
+            return best;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace Priteza.Geom3D
+{
+    /// <summary>A mesh for a DXF file: its layer, its points and its triangles (three indexes each).</summary>
+    public class Dxf3DObjects
+    {
+        public Dxf3DObjects(string layer, Point3DF[] points, int[] indexes)
+        {
+            Layer = layer;
+            Points = points;
+            Indexes = indexes;
+        }
+
+        public string Layer { get; private set; }
+
+        public Point3DF[] Points { get; private set; }
+
+        public int[] Indexes { get; private set; }
+    }
+}

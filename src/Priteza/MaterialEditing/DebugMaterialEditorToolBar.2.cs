@@ -1,0 +1,33 @@
+using System;
+using Priteza.Framework.ModuleCommunications;
+
+namespace Priteza.MaterialEditing
+{
+    public partial class DebugMaterialEditorToolBar
+    {
+        /// <summary>The document's change notifications.</summary>
+        private static ChangeNotifier __nc6fc086d2b0200a097ff0e27()
+        {
+            return new ChangeNotifier();
+        }
+
+        /// <summary>Shows the edited material anew when it or the edited object changed.</summary>
+        private void Viewer3DBrowserToolBar_ObjectInvalidated(object sender, ObjectInvalidatedEventArgs e)
+        {
+            if (e.InvalidatedObject != null && (e.InvalidatedObject == m_object || e.InvalidatedObject == OriginalMaterial))
+            {
+                m_propertyGridMaterial.Refresh();
+            }
+        }
+
+        /// <summary>The change manager's notice of invalidated objects as an event of an object.</summary>
+        private sealed class ChangeNotifier
+        {
+            public event EventHandler<ObjectInvalidatedEventArgs> ObjectInvalidated
+            {
+                add { ChangeManager.ObjectInvalidated += value; }
+                remove { ChangeManager.ObjectInvalidated -= value; }
+            }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Windows.Forms;
+using Priteza3D.Exporter;
+
+namespace Priteza.Wrapper3D.ViewpointsAnimation
+{
+    /// <summary>The frames of a viewpoints animation in a view: each Draw raises OnDrawing, whose handler takes the frame.</summary>
+    public class DrawingHost : IViewpointsAnimatorDrawController
+    {
+        public DrawingHost(Control control, LevelViewAdapter adapter)
+        {
+            Control = control;
+            Adapter = adapter;
+        }
+
+        public event EventHandler OnDrawing;
+
+        public Control Control { get; private set; }
+
+        public LevelViewAdapter Adapter { get; private set; }
+
+        public void Draw()
+        {
+            OnDrawing?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}

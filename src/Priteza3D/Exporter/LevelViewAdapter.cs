@@ -1,0 +1,22 @@
+using System.Windows.Forms;
+
+namespace Priteza3D.Exporter
+{
+    /// <summary>The adapter of a view of the current level; as an image provider it renders movie frames offscreen.</summary>
+    public class LevelViewAdapter : ViewAdapter, IImageProvider
+    {
+        public LevelViewAdapter(Control view, RealTime3DExporter exporter) : base(view, exporter)
+        {
+        }
+
+        public void StartImageGeneration(int width, int height, object options)
+        {
+            BeginOffscreen(width, height);
+        }
+
+        public void FinishImageGeneration()
+        {
+            EndOffscreen();
+        }
+    }
+}

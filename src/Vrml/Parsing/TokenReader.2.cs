@@ -1,0 +1,248 @@
+namespace Vrml.Parsing
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Drawing;
+    using System.Text;
+    using App.Import;
+    using Priteza.View3D.VRML.Library.Nodes;
+    using Vrml.ImportErrors;
+    using VrmlParsing;
+    using VrmlStrings;
+
+    /// <summary>
+    /// The tokenizer and the node reader: a VRML97 file body is read into nodes (DEF/USE resolved through
+    /// NodeTable); nodes the importer does not use are skipped with a warning.
+    /// </summary>
+    public partial class TokenReader
+    {
+        /// <summary>The nodes the importer reads, with the fields each may have.</summary>
+        private static readonly Dictionary<string, string> SupportedFields = new Dictionary<string, string>
+        {
+            { "Transform", "children translation rotation scale scaleOrientation center bboxCenter bboxSize addChildren removeChildren" },
+            { "Group", "children bboxCenter bboxSize addChildren removeChildren" },
+            { "Collision", "children collide proxy bboxCenter bboxSize addChildren removeChildren collideTime" },
+            { "Billboard", "children axisOfRotation bboxCenter bboxSize addChildren removeChildren" },
+            { "Anchor", "children description parameter url bboxCenter bboxSize addChildren removeChildren" },
+            { "Switch", "choice whichChoice" },
+            { "LOD", "level center range" },
+            { "Shape", "appearance geometry" },
+            { "Appearance", "material texture textureTransform" },
+            { "Material", "ambientIntensity diffuseColor emissiveColor shininess specularColor transparency" },
+            { "ImageTexture", "url repeatS repeatT" },
+            { "TextureTransform", "center rotation scale translation" },
+            { "IndexedFaceSet", "coord coordIndex normal normalIndex normalPerVertex texCoord texCoordIndex ccw solid convex creaseAngle color colorIndex colorPerVertex set_colorIndex set_coordIndex set_normalIndex set_texCoordIndex" },
+            { "Coordinate", "point" },
+            { "Normal", "vector" },
+            { "TextureCoordinate", "point" },
+        };
+
+        /// <summary>The other nodes of VRML97: skipped as unsupported (names outside both lists are unknown).</summary>
+        private const string OtherStandardNodes = " AudioClip Background Box Color ColorInterpolator Cone CoordinateInterpolator Cylinder CylinderSensor DirectionalLight ElevationGrid Extrusion Fog FontStyle IndexedLineSet Inline MovieTexture NavigationInfo NormalInterpolator OrientationInterpolator PixelTexture PlaneSensor PointLight PointSet PositionInterpolator ProximitySensor ScalarInterpolator Script Sound Sphere SphereSensor SpotLight Text TimeSensor TouchSensor Viewpoint VisibilitySensor WorldInfo ";
+
+        public TokenReader(string path)
+            : base(path)
+        {
+            lineNumber = 1;
+            columnNumber = 1;
+        }
+
+        /// <summary>
+        /// The next token: a bracket, a quoted string (returned with its quotes) or a word; BlankText at the end of the file.
+        /// </summary>
+        private string v()
+        {
+            if (PendingText != null)
+            {
+                string pending = PendingText;
+                PendingText = null;
+                return pending;
+            }
+            char c = PeekSkippingComments();
+            while (c != endMarker && WhitespaceSet.Instance.IsWhitespace(c))
+            {
+                ReadChar(false);
+                c = PeekSkippingComments();
+            }
+            if (c == endMarker)
+                return BlankText;
+            if (c == '"')
+                return "\"" + ReadQuotedString() + "\"";
+            if (IsBracket(c))
+                return ReadChar(false).ToString();
+            var text = new StringBuilder();
+            while (c != endMarker && c != '"' && c != '#' && !IsBracket(c) && !WhitespaceSet.Instance.IsWhitespace(c))
+            {
+                text.Append(ReadChar(false));
+                c = (char)Peek();
+            }
+            return text.ToString();
+        }
+
+        private string PeekToken()
+        {
+            if (PendingText == null)
+                PendingText = v();
+            return PendingText;
+        }
+
+        private static bool IsBracket(char c)
+        {
+            return c == '{' || c == '}' || c == '[' || c == ']';
+        }
+
+        private static bool IsNumber(string token)
+        {
+            return token.Length > 0 && (char.IsDigit(token[0]) || (token.Length > 1 && "+-.".IndexOf(token[0]) >= 0));
+        }
+
+        private void Expect(string token)
+        {
+            if (v() != token)
+                throw new ParseFailure("\"" + token + "\" " + ResourceStrings.Expected);
+        }
+
+        private void Report(ErrorKind kind, string message)
+        {
+            ImportContext.CurrentDocument?.Invoke(new Point(LineNumber, ColumnNumber), kind, message);
+        }
+
+        /// <summary>Reads the statements after the header up to the end of the file and returns the nodes among them.</summary>
+        internal List<Node> ReadNodes()
+        {
+            var nodes = new List<Node>();
+            while (PeekToken() != BlankText)
+            {
+                Node node = ReadNode();
+                if (node != null)
+                    nodes.Add(node);
+            }
+            return nodes;
+        }
+
+        /// <summary>Reads one node statement (DEF, USE, NULL or a node; ROUTE and PROTO are skipped) and returns the node, or null.</summary>
+        private Node ReadNode()
+        {
+            string type = v();
+            if (type == "ROUTE")
+            {
+                v();
+                v();
+                v();
+                return null;
+            }
+            if (type == "PROTO" || type == "EXTERNPROTO")
+            {
+                Report(ErrorKind.Warning, new ExpectedTokenException(type).Message);
+                v();
+                SkipBlock();
+                if (type == "PROTO")
+                    SkipBlock();
+                else if (PeekToken() == "[")
+                    SkipBlock();
+                else
+                    v();
+                return null;
+            }
+            if (type == VrmlFieldNames.Use)
+            {
+                string name = v();
+                if (!NodeTable.Instance.ContainsNode(name))
+                    Report(ErrorKind.Warning, new UnknownValueException(name).Message);
+                return NodeTable.Instance[name];
+            }
+            if (type == VrmlFieldNames.Null)
+                return null;
+            string defName = null;
+            if (type == VrmlFieldNames.Def)
+            {
+                defName = v();
+                type = v();
+            }
+            if (PeekToken() != "{")
+                throw new ParseFailure("\"{\" " + ResourceStrings.Expected);
+            string fieldNames;
+            if (!SupportedFields.TryGetValue(type, out fieldNames))
+            {
+                bool standard = OtherStandardNodes.Contains(" " + type + " ");
+                Report(ErrorKind.Warning, standard ? new ExpectedTokenException(type).Message : new UnknownValueException(type).Message);
+                SkipBlock();
+                return null;
+            }
+            var node = new Node(type) { Name = defName };
+            if (defName != null)
+                NodeTable.Instance.AddNode(defName, node);
+            Expect("{");
+            for (string field = v(); field != "}"; field = v())
+            {
+                if (field == BlankText)
+                    throw new ParseFailure("\"}\" " + ResourceStrings.Expected);
+                if (Array.IndexOf(fieldNames.Split(' '), field) < 0)
+                    Report(ErrorKind.Warning, new QuotedValueException(field).Message);
+                node[field] = ReadValue();
+            }
+            return node;
+        }
+
+        /// <summary>Reads a field value: numbers, TRUE/FALSE, strings or nodes, one or a bracketed list.</summary>
+        private object ReadValue()
+        {
+            bool list = PeekToken() == "[";
+            if (list)
+                v();
+            string token = PeekToken();
+            object result;
+            if (IsNumber(token))
+            {
+                var numbers = new List<double>();
+                while (IsNumber(PeekToken()))
+                    numbers.Add(PeekToken().StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? Convert.ToInt64(v(), 16) : ReadDouble());
+                result = numbers;
+            }
+            else if (token == "TRUE" || token == "FALSE")
+                result = ReadBoolean();
+            else if (token.StartsWith("\""))
+            {
+                var strings = new List<string>();
+                do
+                    strings.Add(v().Trim('"'));
+                while (list && PeekToken().StartsWith("\""));
+                result = strings;
+            }
+            else if (list)
+            {
+                var nodes = new List<Node>();
+                while (PeekToken() != "]" && PeekToken() != BlankText)
+                {
+                    Node node = ReadNode();
+                    if (node != null)
+                        nodes.Add(node);
+                }
+                result = nodes;
+            }
+            else
+                result = ReadNode();
+            if (list)
+                Expect("]");
+            return result;
+        }
+
+        /// <summary>Skips a bracketed block ({...} or [...]) with everything nested in it.</summary>
+        private void SkipBlock()
+        {
+            string open = v();
+            if (open != "{" && open != "[")
+                throw new ParseFailure("\"{\" " + ResourceStrings.Expected);
+            for (int depth = 1; depth > 0;)
+            {
+                string token = v();
+                if (token == BlankText)
+                    throw new ParseFailure("\"}\" " + ResourceStrings.Expected);
+                if (token == "{" || token == "[")
+                    depth++;
+                else if (token == "}" || token == "]")
+                    depth--;
+            }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace WPFControls.Controls
+{
+    /// <summary>A small borderless window beside the mouse showing how far a sash or part is opened (angle or distance).</summary>
+    public class ObjectOpeningIndicationWindow : Window
+    {
+        private readonly TextBlock text = new TextBlock { Margin = new Thickness(4, 2, 4, 2) };
+
+        public ObjectOpeningIndicationWindow()
+        {
+            WindowStyle = WindowStyle.None;
+            ResizeMode = ResizeMode.NoResize;
+            SizeToContent = SizeToContent.WidthAndHeight;
+            ShowInTaskbar = false;
+            ShowActivated = false;
+            Topmost = true;
+            Content = text;
+        }
+
+        /// <summary>The text shown (the opening value with its unit).</summary>
+        public string Value
+        {
+            get { return text.Text; }
+            set { text.Text = value; }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Priteza.Datamodel.Sanitary.Sets;
+using Priteza.Framework;
+using Priteza.Framework.Command;
+
+namespace __n5feceb66ffc86f38d952786c
+{
+    /// <summary>Applies an accessory set to the current room object (see <see cref="AK"/>).</summary>
+    public class AD : Command
+    {
+        private readonly AccessorySet m_set;
+
+        public AD(string name, AccessorySet set) : base(name)
+        {
+            m_set = set;
+        }
+
+        protected override Command Execute()
+        {
+            return Get.CurRoomObject == null ? null : new AK(m_set, Get.CurRoomObject).InvokeWithUndo(false);
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Windows.Forms;
+using Priteza.Framework;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Framework.UI;
+
+namespace __n5feceb66ffc86f38d952786c
+{
+    /// <summary>Base of the click commands: a run does the change when the work mode allows it, then updates the views.</summary>
+    public abstract class ClickCommand : IClickCommand
+    {
+        public void d(object sender, EventArgs e)
+        {
+            Execute(sender, e);
+        }
+
+        public void Click(object sender, EventArgs e)
+        {
+            Execute(sender, e);
+        }
+
+        public void Execute(object sender, EventArgs e)
+        {
+            if (!CheckWorkMode())
+                return;
+            Run();
+            ChangeManager.PerformUpdate();
+        }
+
+        protected abstract void Run();
+
+        public virtual bool CheckWorkMode()
+        {
+            return IsEditingAllowed();
+        }
+
+        public virtual string DisplayName()
+        {
+            return GetType().Name;
+        }
+
+        public virtual Shortcut Shortcut()
+        {
+            return System.Windows.Forms.Shortcut.None;
+        }
+
+        public virtual bool Checked()
+        {
+            return false;
+        }
+
+        /// <summary>The document may be changed: a document is open and the program is not only presenting it.</summary>
+        public static bool IsEditingAllowed()
+        {
+            WorkModes mode = Get.UIManager.WorkMode;
+            return Get.Document != null && !Get.UIManager.ConsultationMode && mode != WorkModes.Viewer && mode != WorkModes.FurnitureViewOnlyMode;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Architect.Murals;
+
+namespace __n5feceb66ffc86f38d952786c
+{
+    public static class CornerConnectorRule
+    {
+        /// <summary>The mural stands in a corner (on a corner connector) and may be changed in the current work mode.</summary>
+        public static bool CheckWorkMode(Mural mural)
+        {
+            return mural?.Connector is CornerConnector && ClickCommand.IsEditingAllowed();
+        }
+    }
+}

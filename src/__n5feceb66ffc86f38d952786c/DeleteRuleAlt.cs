@@ -1,0 +1,28 @@
+using System.Windows.Forms;
+using Priteza.Datamodel.Regions;
+using Priteza.Framework;
+using Priteza.Framework.ModuleCommunications;
+
+namespace __n5feceb66ffc86f38d952786c
+{
+    /// <summary>Deleting the current region but keeping the regions inside it (the region work mode's delete).</summary>
+    public class DeleteRuleAlt : DeleteRule
+    {
+        public override string DisplayName()
+        {
+            return "Delete region, keep inner regions";
+        }
+
+        public override Shortcut Shortcut()
+        {
+            return System.Windows.Forms.Shortcut.ShiftDel;
+        }
+
+        protected override void Run()
+        {
+            Region region = Get.CurRegion;
+            Remove(region, true);
+            ChangeManager.Invalidate(this, region.Surface?.Construction, ChangeAspect.Construction);
+        }
+    }
+}

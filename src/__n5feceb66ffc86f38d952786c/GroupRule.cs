@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using System.Linq;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.GroupObjects;
+using Priteza.Framework;
+using Priteza.Framework.ModuleCommunications;
+
+namespace __n5feceb66ffc86f38d952786c
+{
+    /// <summary>Grouping the selected elements of the current room into a new group (when the work mode allows editing).</summary>
+    public class GroupRule : ClickCommand
+    {
+        public override string DisplayName()
+        {
+            return "Group";
+        }
+
+        protected override void Run()
+        {
+            Room room = Get.CurRoom;
+            List<RoomElement> elements = room?.GetSelectedElements().Where(e => e.Group == null).ToList();
+            if (elements == null || elements.Count < 2)
+                return;
+            var group = new GroupObject { Name = "Group" };
+            foreach (RoomElement element in elements)
+                group.Add(element);
+            room.AddElement(group);
+            room.GroupObjects.Current = group;
+            ChangeManager.Invalidate(this, room, ChangeAspect.Structure);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using Priteza.Datamodel.Architect.Apertures;
+
+namespace __n5feceb66ffc86f38d952786c
+{
+    /// <summary>"Fit to tile grid - nearest joints": moves the opening so that its corner lies on the nearest joint of the wall's tiles.</summary>
+    public class HalfApertureNearestJointsHandler : ClickCommand
+    {
+        private readonly HalfAperture m_half;
+
+        public HalfApertureNearestJointsHandler(HalfAperture half)
+        {
+            m_half = half;
+        }
+
+        protected override void Run()
+        {
+            TileGridFit.Fit(m_half.Aperture, m_half.Aperture.FindOwnerFace(m_half.IsFront)?.Surface, FitSize);
+        }
+
+        protected virtual bool FitSize
+        {
+            get { return false; }
+        }
+    }
+}

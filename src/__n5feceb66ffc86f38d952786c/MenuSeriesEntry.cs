@@ -1,0 +1,23 @@
+using Priteza.Framework.DB.Sani;
+
+namespace __n5feceb66ffc86f38d952786c
+{
+    /// <summary>A series of a sanitary database as a menu offers it.</summary>
+    public class MenuSeriesEntry
+    {
+        public MenuSeriesEntry(string text, ISanitarySeries series)
+        {
+            Text = text;
+            Series = series;
+        }
+
+        public string Text { get; }
+
+        public ISanitarySeries Series { get; }
+
+        public override string ToString()
+        {
+            return Text;
+        }
+    }
+}

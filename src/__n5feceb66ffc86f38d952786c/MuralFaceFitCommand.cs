@@ -1,0 +1,26 @@
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Framework.Command;
+
+namespace __n5feceb66ffc86f38d952786c
+{
+    /// <summary>"Fit to tile grid - on mural face": moves the mural so that its box lies on the joints of the tiles of the face that carries it.</summary>
+    public class MuralFaceFitCommand : Command
+    {
+        private readonly ConstructionFace m_face;
+
+        public MuralFaceFitCommand(ConstructionFace face) : base("Fit to tile grid")
+        {
+            m_face = face;
+        }
+
+        protected override Command Execute()
+        {
+            Mural mural = m_face?.Construction as Mural;
+            Surface support = (mural?.Connector as SideFaceConnector)?.Face?.Surface ?? mural?.Room?.Floor.Face.Surface;
+            TileGridFit.Fit(mural, support, false);
+            return null;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Framework;
+using Priteza.Framework.Command;
+
+namespace __n5feceb66ffc86f38d952786c
+{
+    /// <summary>"Fit to tile grid - on floor": moves the mural so that its footprint's corner lies on a joint of the floor tiles.</summary>
+    public class MuralFloorFitCommand : Command
+    {
+        private readonly StandardMural m_mural;
+
+        public MuralFloorFitCommand(StandardMural mural) : base("Fit to floor tile grid")
+        {
+            m_mural = mural;
+        }
+
+        protected override Command Execute()
+        {
+            TileGridFit.Fit(m_mural, (m_mural.Room ?? Get.CurRoom)?.Floor.Face.Surface, false);
+            return null;
+        }
+    }
+}

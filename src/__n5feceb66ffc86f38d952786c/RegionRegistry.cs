@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using Priteza.Datamodel.Regions;
+using Priteza.Framework;
+using Priteza.Framework.ModuleCommunications;
+
+namespace __n5feceb66ffc86f38d952786c
+{
+    /// <summary>Region operations of the 3D view's context menu.</summary>
+    public static class RegionRegistry
+    {
+        /// <summary>
+        /// Converts the region into a technical region of the type (kept free for pipes or cables): the new region
+        /// takes the place, outline and inner regions of the old one and becomes the current region.
+        /// </summary>
+        public static TechnicalRegion __n5feceb66ffc86f38d952786c(VisibleRegion region, TechnicalRegionTypes type)
+        {
+            Region parent = region?.ParentRegion;
+            if (parent == null || (region as TechnicalRegion)?.TechnicalType == type)
+                return region as TechnicalRegion;
+            var technical = new TechnicalRegion(type) { Area = region.Area.Clone(), FillsParent = region.FillsParent, Material = region.Material };
+            int index = parent.Regions.IndexOf(region);
+            foreach (Region inner in new List<Region>(region.Regions))
+            {
+                region.RemoveRegion(inner);
+                technical.AddRegion(inner);
+            }
+            parent.RemoveRegion(region);
+            parent.AddRegion(technical);
+            parent.Regions.Remove(technical);
+            parent.Regions.Insert(index, technical);
+            if (Get.CurRoom != null)
+                Get.CurRoom.CurrentRegion = technical;
+            ChangeManager.Invalidate(technical.Surface?.Construction, ChangeAspect.Construction);
+            ChangeManager.PerformUpdate();
+            return technical;
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using App.RoomEditor;
+using Priteza.Datamodel.Regions;
+
+namespace __n5feceb66ffc86f38d952786c
+{
+    /// <summary>Showing the properties of a textured region (its material and texture mapping).</summary>
+    public class RegionRule : ClickCommand
+    {
+        private readonly TexturedRegion m_region;
+
+        public RegionRule(TexturedRegion region)
+        {
+            m_region = region;
+        }
+
+        public override bool CheckWorkMode()
+        {
+            return m_region != null && IsEditingAllowed();
+        }
+
+        protected override void Run()
+        {
+            PropertiesDialog.Edit("Textured region properties", m_region.Material, m_region.Surface?.Construction ?? (object)m_region);
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Geom2D;
+using Priteza.Geom3D;
+
+namespace __n5feceb66ffc86f38d952786c
+{
+    /// <summary>Fitting of straight elements onto curved faces.</summary>
+    public static class __n8cdab2f70b4338b28240230c
+    {
+        /// <summary>
+        /// Where an element of <paramref name="width"/> standing on the curved face of <paramref name="connector"/>
+        /// goes so that both ends of its back touch the face: its origin (in the connector's frame) and the
+        /// direction of its back in level coordinates (radians). With <paramref name="inside"/> the element is kept
+        /// off the face by <paramref name="thickness"/> on the bulging side. Null when the face is too short.
+        /// </summary>
+        public static Tuple<Point3D, double> __n5feceb66ffc86f38d952786c(double width, double thickness, SideFaceConnector connector, bool inside)
+        {
+            var surface = connector.Face?.Surface;
+            if (surface == null || width <= 0)
+            {
+                return null;
+            }
+            Matrix4D frame = connector.BaseMatrix;
+            if (connector.Parent != null)
+            {
+                frame = frame * connector.Parent.GlobalMatrix;
+            }
+            Point2D start = surface.Project(frame.Transform(connector.Location));
+            if (start.IsNaN())
+            {
+                return null;
+            }
+            Point3D p1 = surface.TransformTo3D(start), p2 = p1;
+            double arc = width;
+            for (int i = 0; i < 3; i++)
+            {
+                p2 = surface.TransformTo3D(new Point2D(start.X + arc, start.Y));
+                double chord = p1.Distance(p2);
+                if (chord < 1e-6)
+                {
+                    return null;
+                }
+                arc *= width / chord;
+            }
+            if (start.X + arc > connector.Length + 1e-6)
+            {
+                return null;
+            }
+            if (inside)
+            {
+                Vector3D normal = surface.GetNormalAt(new Point2D(start.X + arc / 2, start.Y));
+                p1 = p1 + normal * thickness;
+            }
+            return Tuple.Create(frame.Inverse.Transform(p1), Math.Atan2(p2.Y - p1.Y, p2.X - p1.X));
+        }
+    }
+}

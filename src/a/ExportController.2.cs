@@ -1,0 +1,24 @@
+using System.Windows.Forms;
+using Priteza.View3D.VRML.Properties;
+
+namespace a
+{
+	public partial class ExportController
+	{
+		/// <summary>Runs once the options dialog is on the screen: closing it with OK exports the level in the chosen format.</summary>
+		private void OnShown()
+		{
+			Dialog.FormClosed += OnDialogClosed;
+		}
+
+		private void OnDialogClosed(object sender, FormClosedEventArgs e)
+		{
+			Dialog.FormClosed -= OnDialogClosed;
+			if (Dialog.DialogResult != DialogResult.OK || string.IsNullOrEmpty(ExportFileName))
+				return;
+			Settings.Default.FileFormat = Dialog.Format;
+			Settings.Default.LastPathOfWRLFile = System.IO.Path.GetDirectoryName(ExportFileName);
+			Export(ExportFileName, Dialog.Format);
+		}
+	}
+}

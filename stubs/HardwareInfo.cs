@@ -1,0 +1,23 @@
+// Stands in for the hardware and driver queries (WMI's Win32_VideoController and the NVIDIA driver check):
+// the program runs on the GDI+ stand-in of the 3D engine, so it reports one plain adapter of that renderer.
+
+namespace Priteza.Framework.Util
+{
+    /// <summary>What the machine's graphics hardware offers.</summary>
+    public static class HardwareInfo
+    {
+        private static readonly VideoControllerInfo softwareAdapter = new VideoControllerInfo("GDI+ software renderer", 0, "1.0", false);
+
+        /// <summary>The adapter the 3D view draws with.</summary>
+        public static VideoControllerInfo GetBestVideoController()
+        {
+            return softwareAdapter;
+        }
+
+        /// <summary>Whether an NVIDIA adapter runs a driver too old for the advanced engine (there is none here).</summary>
+        public static bool IsNVIDIA_Driver_Outdated()
+        {
+            return false;
+        }
+    }
+}

@@ -8,6 +8,7 @@ using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Framework;
+using Priteza.Framework.HiddenElements;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Geom3D;
 
@@ -123,7 +124,7 @@ public static class ConnectorPlacer
         return result != null && result.Count > 0 ? result : null;
     }
 
-    /// <summary>Shows the hidden elements again.</summary>
+    /// <summary>Hides the elements, or shows them again when one of them is hidden.</summary>
     public static void SelectItemForHiding(RoomElement element)
     {
         SelectItemForHiding(new List<RoomElement> { element });
@@ -131,12 +132,11 @@ public static class ConnectorPlacer
 
     public static void SelectItemForHiding(List<RoomElement> elements)
     {
-        foreach (RoomElement element in elements)
+        bool hide = !elements.Any(element => element.Hidden);
+        foreach (RoomElement element in elements.Distinct())
         {
-            element.Hidden = false;
-            ChangeManager.Invalidate(element, ChangeAspect.Visible);
+            HiddenElementsManager.Instance.SetHidden(element, hide);
         }
-        ChangeManager.PerformUpdate();
     }
 
     /// <summary>True when the room has a free socket the object's pin fits.</summary>

@@ -88,7 +88,7 @@ namespace Animation
                 viewpoint.Offset = viewpoint.Location.Distance(bounds.CenterPoint);
             }
             path.Add(path[0]);
-            CameraAnimation ticker = NewTicker(new ViewpointCollection(path));
+            CameraAnimation ticker = NewTicker();
             ViewpointPathAnimation flight = new ViewpointPathAnimation(FlyAroundDuration, ticker);
             flight.SetOrientations(path).SetOrientationsFromPaths(path).ChangeEffect(AnimationEffectType.Linear, AnimationEffectType.Linear);
             flight.ChangeEffectAnimationEnded(() => { if (IsLooping) flight.Start(); });
@@ -130,7 +130,7 @@ namespace Animation
             {
                 return;
             }
-            CameraAnimation ticker = NewTicker(null);
+            CameraAnimation ticker = NewTicker();
             new RoomObjectAnimation(objects, ElementAnimationDuration, ticker).ChangeEffectAnimationEnded(() =>
             {
                 objects.ForEach(Updator.Invalidate);
@@ -284,10 +284,10 @@ namespace Animation
             return new cw.ViewpointSource(AnimationData.Adapter, AnimationData.Wrapper);
         }
 
-        private CameraAnimation NewTicker(ViewpointCollection viewpoints)
+        private CameraAnimation NewTicker()
         {
             Advance();
-            return new CameraAnimation(Source(), FlyAroundDuration, viewpoints, IsLooping);
+            return new CameraAnimation(Source(), FlyAroundDuration, null, IsLooping);
         }
 
         private void Run(CameraAnimation ticker)

@@ -9,7 +9,7 @@ using Priteza.Geom3D;
 
 namespace ApertureTools
 {
-    /// <summary>Moves the current door or window along its wall face: the preview follows the drag (snapped to tile joints, kept inside the face).</summary>
+    /// <summary>Moves the current door or window along its wall face: the preview follows the mouse on the face's plane while dragged (snapped to tile joints, kept inside the face).</summary>
     internal sealed partial class ApertureInsertTool
     {
         private const double TileSnapDistance = 25;
@@ -23,10 +23,19 @@ namespace ApertureTools
         {
             face = m_face;
             point = Point2D.NaN;
-            Point3D hit = PickPoint();
-            if (face == null || hit.IsNaN() || m_previewAperture == null || m_aperture == null)
+            if (face?.Surface == null || m_previewAperture == null || m_aperture == null)
                 return null;
             Surface surface = face.Surface;
+            Point3D origin;
+            Vector3D ray = GetViewRay(MouseX, MouseY, out origin);
+            Plane plane = surface.GetPlaneAt(Point2D.Zero);
+            double along = ray * plane.Normal;
+            if (origin.IsNaN() || Math.Abs(along) < 1e-9)
+                return null;
+            double t = (new Vector3D(origin, plane.Origin) * plane.Normal) / along;
+            if (t <= 0)
+                return null;
+            Point3D hit = origin + ray * t;
             double width = m_aperture.Width, height = m_aperture.Height;
             Point2D mouse = surface.Project(hit);
             bool door = m_aperture.OpeningType == OpeningType.Door || m_aperture.OpeningType == OpeningType.DoubleDoor;

@@ -178,14 +178,20 @@ namespace ApertureTools
             return Priteza.Geom2D.Line2D.PtSegDistSq(face.GlobalStartPoint, face.GlobalEndPoint, point.ToPointXY());
         }
 
+        private static bool s_debugPanelUnavailable;
+
+        /// <summary>Adds the debug panel of the tool (it is WPF: where WPF is missing it is left out, once reported).</summary>
         private void AttachDebugProvider()
         {
+            if (s_debugPanelUnavailable)
+                return;
             try
             {
                 AddDebugProvider();
             }
             catch (Exception ex)
             {
+                s_debugPanelUnavailable = true;
                 ErrorManager.Report("RotateToolBase::Attach", "The debug panel is not available here", ex, "", false);
             }
         }

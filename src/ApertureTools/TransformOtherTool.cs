@@ -34,6 +34,7 @@ namespace ApertureTools
         public TranslatePartTool(ToolManager2 view)
             : base(view)
         {
+            m_cursor = Get.SkinManager.GetCursorById("Hand_Translate_1.cur");
         }
 
         public override Cursor ToolCursor

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using App.RoomEditor;
 using Priteza.Datamodel.Document;
 using Priteza.Framework;
 
@@ -24,6 +25,7 @@ namespace App
         {
             Get.DocumentManager.MainDocument = Document.CreateNew();
             new PritezaControlsModule().ResourceInitCompleted();
+            new View3DModule().ResourceInitCompleted();
             return new MainPritezaForm();
         }
     }

@@ -132,11 +132,6 @@ namespace CameraAnimations
                 return;
             }
             SceneCameraChanged?.Invoke(this, Get.Camera.Clone());
-            if (!timer.Enabled)
-            {
-                return;
-            }
-            RefreshScene();
             Camera camera = Get.Camera;
             foreach (Viewpoint viewpoint in Viewpoints)
             {
@@ -146,6 +141,11 @@ namespace CameraAnimations
                     ViewpointReached?.Invoke(viewpoint);
                 }
             }
+            if (!timer.Enabled)
+            {
+                return;
+            }
+            RefreshScene();
             if (SceneCameraChanged == null)
             {
                 timer.Stop();

@@ -179,7 +179,7 @@ namespace EditorTools
 
         public override double ConnectorHeight
         {
-            get;
+            get { return (Connector?.Location.Z ?? 0) + Height; }
         }
     }
 }

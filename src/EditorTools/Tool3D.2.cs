@@ -204,6 +204,39 @@ namespace EditorTools
             return View != null && InputState != null && View.Pick(MouseX, MouseY, true, out point) ? point : Point3D.NaN;
         }
 
+        /// <summary>The ray from the eye through the view pixel (<paramref name="x"/>, <paramref name="y"/>): its start and direction (zero without a camera or view).</summary>
+        protected Vector3D GetViewRay(double x, double y, out Point3D origin)
+        {
+            Camera camera = Priteza.Framework.Get.Camera;
+            origin = Point3D.NaN;
+            if (camera == null || View == null || View.Width <= 0 || View.Height <= 0)
+                return Vector3D.Zero;
+            Vector3D up = Vector3D.OrtZ, forward = Vector3D.OrtX;
+            Camera.CalculateUpForward(camera.Tilt, camera.Pan, ref up, ref forward);
+            Vector3D right = forward.VectorProduct(up);
+            double dx = x - View.Width / 2.0, dy = View.Height / 2.0 - y;
+            origin = camera.Location;
+            if (camera.Projection == Camera.ProjectionType.Parallel)
+            {
+                double k = (camera.Width > 0 ? camera.Width : camera.Height > 0 ? camera.Height * (double)View.Width / View.Height : View.Width) / View.Width;
+                origin = origin + right * (dx * k) + up * (dy * k);
+                return forward;
+            }
+            double scale = View.Width / 2.0 / System.Math.Tan(camera.AngleOfView * System.Math.PI / 360);
+            return forward * scale + right * dx + up * dy;
+        }
+
+        /// <summary>Where the ray through the mouse meets the horizontal plane at height <paramref name="z"/> (NaN if it does not).</summary>
+        protected Point3D PickOnHorizontalPlane(double z)
+        {
+            Point3D origin;
+            Vector3D direction = GetViewRay(MouseX, MouseY, out origin);
+            if (origin.IsNaN() || System.Math.Abs(direction.Z) < 1e-9)
+                return Point3D.NaN;
+            double t = (z - origin.Z) / direction.Z;
+            return t <= 0 ? Point3D.NaN : origin + direction * t;
+        }
+
         #endregion
     }
 }

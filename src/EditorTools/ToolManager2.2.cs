@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
+using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI.Tools;
 
 namespace EditorTools
@@ -176,14 +177,25 @@ namespace EditorTools
                 FollowToolType();
         }
 
-        /// <summary>Activates the tool of the current tool type if it can start, else goes back to the default tool.</summary>
+        /// <summary>Activates the tool of the current tool type if it can start, else goes back to the default tool type.</summary>
         private void FollowToolType()
         {
             ToolTypes type = Get.UIManager.CurrentToolType;
             Code code = GetCode(type);
-            ActiveTool = null; // the old tool is deactivated before GetTool sets the paste flags of the new one
             if (code == Code.UpperC)
                 PlaceTools.PlaceApertureTool.ApertureType = GetApertureType(type == ToolTypes.PlaceAperture || type == ToolTypes.PasteWindow ? ToolTypes.Window : type);
+            if (!ActivateTool(code) && type != Get.UIManager.DefaultToolType)
+                Get.UIManager.SetDefaultToolType();
+        }
+
+        /// <summary>
+        /// Makes the tool of <paramref name="code"/> the active tool if it can start (else the default tool);
+        /// returns whether it could.
+        /// </summary>
+        internal bool ActivateTool(Code code)
+        {
+            ActiveTool = null; // the old tool is deactivated before GetTool sets the paste flags of the new one
+            ChangeManager.PerformUpdate();
             ToolBase tool = GetTool(code);
             bool canStart;
             try
@@ -192,19 +204,11 @@ namespace EditorTools
             }
             catch (Exception ex)
             {
-                ErrorManager.Report("ToolManager2::FollowToolType", "The tool cannot start", ex, "", false);
+                ErrorManager.Report("ToolManager2::ActivateTool", "The tool cannot start", ex, "", false);
                 canStart = false;
             }
-            if (!canStart)
-            {
-                if (code != Code.Empty && type != Get.UIManager.DefaultToolType)
-                {
-                    Get.UIManager.SetDefaultToolType();
-                    return;
-                }
-                tool = GetTool(Code.Empty);
-            }
-            ActiveTool = tool;
+            ActiveTool = canStart ? tool : GetTool(Code.Empty);
+            return canStart;
         }
 
         #region Input entry points (the 3D view hands its events here)

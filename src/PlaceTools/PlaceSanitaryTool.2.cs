@@ -28,13 +28,10 @@ namespace PlaceTools
             roomObject.Connector = LightObject.Connector.Copy();
             if (LightObject.RotateFlipSteps != null && LightObject.RotateFlipSteps.Count > 0)
                 roomObject.SetRotateFlip(LightObject.RotateFlipSteps);
+            RoomObject adjacent = SanitaryObjectRules.IsSpecialProxyObject(LightObject) ? SanitaryObjectRules.FindAdjacentSanitaryObject(roomObject, roomObject.GetBoundingBox()) : null;
             ConnectorPlacer.AddRoomElement(roomObject);
-            if (SanitaryObjectRules.IsSpecialProxyObject(LightObject))
-            {
-                RoomObject adjacent = SanitaryObjectRules.FindAdjacentSanitaryObject(roomObject, roomObject.GetBoundingBox());
-                if (adjacent != null && adjacent != roomObject)
-                    SanitaryObjectRules.ApplyProxyVariations(adjacent, LightObject);
-            }
+            if (adjacent != null)
+                SanitaryObjectRules.ApplyProxyVariations(adjacent, LightObject);
         }
 
         /// <summary>The locate-parameters panel follows the current room object.</summary>

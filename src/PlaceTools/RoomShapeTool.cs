@@ -38,7 +38,7 @@ namespace PlaceTools
         {
             corner = Point2D.NaN;
             moved = false;
-            Point3D hit = PickPoint();
+            Point3D hit = PickOnHorizontalPlane(Floor);
             if (hit.IsNaN())
                 return;
             Point2D point = hit.ToPointXY();
@@ -49,7 +49,7 @@ namespace PlaceTools
 
         protected override void OnMouseMove()
         {
-            Point3D hit = PickPoint();
+            Point3D hit = PickOnHorizontalPlane(Floor);
             if (corner.IsNaN() || hit.IsNaN())
                 return;
             Point2D target = hit.ToPointXY();
@@ -65,6 +65,11 @@ namespace PlaceTools
             corner = target;
             moved = true;
             UpdateRooms(Get.CurLevel);
+        }
+
+        private static double Floor
+        {
+            get { return Get.CurRoom?.Floor.MountingHeight ?? 0; }
         }
 
         protected override void OnMouseUp()

@@ -13,6 +13,7 @@ namespace PlaceTools
         private const double Tolerance = 1;
 
         private Wall wall;
+        private double height;
         private Point2D lastPoint;
         private bool moved;
 
@@ -40,12 +41,13 @@ namespace PlaceTools
                 return;
             }
             lastPoint = hit.ToPointXY();
+            height = hit.Z;
             moved = false;
         }
 
         protected override void OnMouseMove()
         {
-            Point3D hit = PickPoint();
+            Point3D hit = PickOnHorizontalPlane(height);
             if (wall == null || hit.IsNaN())
                 return;
             Vector2D normal = wall.Direction.Normal();

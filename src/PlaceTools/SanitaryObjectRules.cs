@@ -46,7 +46,7 @@ namespace PlaceTools
                 }
             );
 
-            bool IsCubeUmbauset = idmData != null && idmData.IDMObject?.BaseType == IDMTypeKeys.CabinetObject && idmData.OrderNumber.ToLower() == "fvq";
+            bool IsCubeUmbauset = idmData != null && idmData.IDMObject?.BaseType == IDMTypeKeys.CabinetObject && idmData.OrderNumber?.ToLower() == "fvq";
             bool IsCabinet = idmData.IDMObject.TypeKeyClass == IDMTypeKeyClass.Cabinet;
 
             bool IsTypeKeyClassWallboard = idmData != null && idmData.IDMObject?.BaseType == IDMTypeKeys.Wallboard && idmData.IDMObject?.TypeKeyClass == IDMTypeKeyClass.Panel;
@@ -173,7 +173,7 @@ namespace PlaceTools
                         foundItem = rObject;
                     }
 
-                    if (rObject.SanitaryObject!.GetIDMObjectData().IDMObject.TypeKeyClass == IDMTypeKeyClass.Appliance && found!.SanitaryObject!.GetIDMObjectData().IDMObject.TypeKeyClass != IDMTypeKeyClass.Appliance)
+                    if (rObject.SanitaryObject!.GetIDMObjectData().IDMObject.TypeKeyClass == IDMTypeKeyClass.Appliance && found?.SanitaryObject?.GetIDMObjectData()?.IDMObject?.TypeKeyClass != IDMTypeKeyClass.Appliance)
                     {
                         foundItem = rObject;
                     }
@@ -183,7 +183,7 @@ namespace PlaceTools
                         foundItem = rObject;
                     }
 
-                    if (senderIdmData.IDMObject.BaseType == IDMTypeKeys.Sink && !rObject.SanitaryObject.GetIDMObjectData().IDMObject.HasEquipment(IDMEquipmentTypes.Microwave) && found!.SanitaryObject!.GetIDMObjectData().IDMObject.HasEquipment(IDMEquipmentTypes.Microwave))
+                    if (senderIdmData.IDMObject.BaseType == IDMTypeKeys.Sink && !rObject.SanitaryObject.GetIDMObjectData().IDMObject.HasEquipment(IDMEquipmentTypes.Microwave) && found?.SanitaryObject?.GetIDMObjectData()?.IDMObject?.HasEquipment(IDMEquipmentTypes.Microwave) == true)
                     {
                         foundItem = found;
                     }
@@ -216,11 +216,11 @@ namespace PlaceTools
                             }
                         ))
                         {
-                            if (found!.SanitaryObject!.GetIDMObjectData().IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+                            if (found?.SanitaryObject?.GetIDMObjectData()?.IDMObject?.HasEquipmentsAny(new List<IDMEquipmentTypes>()
                                 {
                                     IDMEquipmentTypes.SteamOvenWithLiquidTanks, IDMEquipmentTypes.Sundry
                                 }
-                            ))
+                            ) == true)
                             {
                                 foundItem = found;
                             }
@@ -255,11 +255,11 @@ namespace PlaceTools
                             }
                         ))
                         {
-                            if (found!.SanitaryObject!.GetIDMObjectData().IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+                            if (found?.SanitaryObject?.GetIDMObjectData()?.IDMObject?.HasEquipmentsAny(new List<IDMEquipmentTypes>()
                                 {
                                     IDMEquipmentTypes.BakeOven, IDMEquipmentTypes.Grill
                                 }
-                            ))
+                            ) == true)
                             {
                                 foundItem = found;
                             }

@@ -54,6 +54,12 @@ namespace PlaceTools
             AP();
         }
 
+        /// <summary>Enter commits the tool's work.</summary>
+        public override void OnAccept()
+        {
+            Commit();
+        }
+
         public override void Deactivate()
         {
             base.Deactivate();

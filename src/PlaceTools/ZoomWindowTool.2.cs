@@ -62,12 +62,9 @@ namespace PlaceTools
             double width = Math.Abs(a.X - b.X), height = Math.Abs(a.Y - b.Y);
             if (camera == null || View == null || View.Width <= 0 || View.Height <= 0 || width < 4 || height < 4)
                 return false;
-            Vector3D up = Vector3D.OrtZ, forward = Vector3D.OrtX;
-            Camera.CalculateUpForward(camera.Tilt, camera.Pan, ref up, ref forward);
-            Vector3D right = forward.VectorProduct(up);
-            double scale = View.Width / 2.0 / Math.Tan(camera.AngleOfView * Math.PI / 360);
+            Point3D origin;
             Camera zoomed = camera.Clone();
-            zoomed.LookAt(forward * scale + right * ((a.X + b.X) / 2 - View.Width / 2.0) + up * (View.Height / 2.0 - (a.Y + b.Y) / 2));
+            zoomed.LookAt(GetViewRay((a.X + b.X) / 2, (a.Y + b.Y) / 2, out origin));
             zoomed.AngleOfView = Math.Max(MinAngleOfView, camera.AngleOfView * Math.Max(width / View.Width, height / View.Height));
             camera.Assign(zoomed);
             return true;

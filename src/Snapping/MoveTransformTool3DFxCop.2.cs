@@ -33,7 +33,15 @@ namespace Snapping
             switch (input)
             {
                 case ToolBase.MouseDownInput:
-                    HandleMouseDown(state.MousePosition, state.MouseButtons);
+                    if (View3D != null)
+                    {
+                        HandleMouseDown(state.MousePosition, state.MouseButtons);
+                    }
+                    else
+                    {
+                        rotationCenter = GetRoomCenter();
+                        SetButtonState(state.MouseButtons, Priteza.Framework.Get.CurRoom != null);
+                    }
                     SetMouseLocation(x, y);
                     dragStart = new Point(x, y);
                     dragging = false;

@@ -49,7 +49,7 @@ namespace FFMPEG_Wrapper
 
         /// <summary>
         /// Gets ready for frames of <paramref name="width"/> × <paramref name="height"/>; starts the encoder when a
-        /// file is given (<paramref name="bitRate"/> in kbit/s, 0: the encoder's default). False when canceled or
+        /// file is given (<paramref name="bitRate"/> in bit/s, 0: the encoder's default). False when canceled or
         /// the encoder cannot start.
         /// </summary>
         public bool Prepare(ParentPanel panel, string fileName, int width, int height, int frameRate, VideoCodec codec, int bitRate, IImageProvider imageProvider)
@@ -72,7 +72,7 @@ namespace FFMPEG_Wrapper
                 return true;
             }
             string arguments = string.Format("-y -loglevel error -f rawvideo -pix_fmt bgra -s {0}x{1} -r {2} -i - {3}{4} \"{5}\"",
-                width, height, frameRate, EncoderArguments(codec), bitRate > 0 ? " -b:v " + bitRate + "k" : "", fileName);
+                width, height, frameRate, EncoderArguments(codec), bitRate > 0 ? " -b:v " + bitRate : "", fileName);
             ProcessStartInfo info = new ProcessStartInfo(FFmpegPath, arguments)
             {
                 UseShellExecute = false,

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Common;
+using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
+using Priteza.Geom3D;
 
 namespace App.Movies
 {
@@ -11,6 +13,7 @@ namespace App.Movies
     {
         private static Bitmap _lastFrame;
         private static Dictionary<AbstractChild, bool[]> _visibilityBefore;
+        private static Camera _cameraBefore;
 
         /// <summary>
         /// A frame of the animation: the off-screen view renders it from the animator's camera, the movie writer
@@ -40,9 +43,10 @@ namespace App.Movies
             }
         }
 
-        /// <summary>Remembers what of the level is shown or hidden, so that the movie's changes can be undone.</summary>
-        private static void SaveElementsVisibility(Level level)
+        /// <summary>Remembers the camera and what of the level is shown or hidden, so that the movie's changes can be undone.</summary>
+        private static void SaveViewState(Level level)
         {
+            _cameraBefore = Get.Camera?.Clone();
             _visibilityBefore = new Dictionary<AbstractChild, bool[]>();
             foreach (AbstractChild item in level?.GetAllItemsInTree() ?? new List<AbstractChild>())
             {
@@ -50,8 +54,13 @@ namespace App.Movies
             }
         }
 
-        private static void RestoreElementsVisibility()
+        private static void RestoreViewState()
         {
+            if (_cameraBefore != null)
+            {
+                Get.Camera?.Assign(_cameraBefore);
+                _cameraBefore = null;
+            }
             if (_visibilityBefore == null)
             {
                 return;

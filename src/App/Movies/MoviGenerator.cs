@@ -123,7 +123,7 @@ namespace App.Movies
             FrameRate = frameRate;
             Size finalImageSize = new Size(generate3DStereo ? imageWidth * 2 : imageWidth, imageHeight);
             Viewpoint viewpointInCurrentCamera = CreateViewpointInCurrentCamera();
-            SaveElementsVisibility(activeLevel);
+            SaveViewState(activeLevel);
             _viewControl = ctrlForEmbeddingInForm;
             try
             {
@@ -246,7 +246,7 @@ namespace App.Movies
             Size finalImageSize = new Size(generate3DStereo ? imageWidth * 2 : imageWidth, imageHeight);
 
             Viewpoint viewpointInCurrentCamera = CreateViewpointInCurrentCamera();
-            SaveElementsVisibility(activeLevel);
+            SaveViewState(activeLevel);
 
             try     // Usuwa pozostałości po przerwanym renderingu playlisty.
             {
@@ -378,7 +378,7 @@ namespace App.Movies
             _photoTeaseForVideo = null;
             imageProvider = null;
             _activeLevel = null;
-            RestoreElementsVisibility();
+            RestoreViewState();
             Viewpoint viewpoint = CreateViewpointInCurrentCamera();
 
             Get.ExportManager.ActivateViewpoint(viewpoint, Get.CurRoom);

@@ -14,7 +14,7 @@ namespace App.RoomEditor
             if (m_HashLoaded.ContainsKey(relativePath))
                 return m_HashLoaded[relativePath];
 
-            Object3D obj = Vrml97Format.afj(System.IO.Path.Combine(Priteza.Framework.Get.PritezaSettings.HandlesPath, relativePath.Replace('\\', System.IO.Path.DirectorySeparatorChar)));
+            Object3D obj = Vrml97Format.afj(Priteza.Framework.Get.PritezaSettings.HandlesPath + "\\" + relativePath);
             Vrml97Format.afl(obj);
 
             if (m_HashLoaded.Count > 3)
@@ -25,7 +25,7 @@ namespace App.RoomEditor
 
         public Object3D LoadWindowHandle(string relativePath)
         {
-            Object3D obj = Vrml97Format.afj(System.IO.Path.Combine(Priteza.Framework.Get.PritezaSettings.HandlesPath, relativePath.Replace('\\', System.IO.Path.DirectorySeparatorChar)));
+            Object3D obj = Vrml97Format.afj(Priteza.Framework.Get.PritezaSettings.HandlesPath + "\\" + relativePath);
             Vrml97Format.afl(obj);
             return obj;
         }

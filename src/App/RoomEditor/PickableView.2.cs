@@ -107,7 +107,7 @@ namespace App.RoomEditor
 
 		private void RebuildCustomDatabaseMenu()
 		{
-			foreach (MenuItem menuItem in saveToDatabaseMenuItem.MenuItems)
+			foreach (MenuItem menuItem in new System.Collections.ArrayList(saveToDatabaseMenuItem.MenuItems))
 			{
 				if (menuItem != null)
 				{
@@ -171,7 +171,7 @@ namespace App.RoomEditor
 
 		private void ClearViewpointMenu()
 		{
-			foreach (MenuItem menuItem in otherViewpointsMenuItem.MenuItems)
+			foreach (MenuItem menuItem in new System.Collections.ArrayList(otherViewpointsMenuItem.MenuItems))
 			{
 				if (menuItem != null)
 				{

@@ -232,6 +232,7 @@ namespace App.RoomEditor
             InsertBefore(s, separatorTile);
             InsertBefore(n, menuItemAdditional);
             oz.Popup += OnContextMenuPopup;
+            oz.Collapse += (sender, e) => pickHighlighter.ClearHighlight();
 
             m_documentViewUpdator = new DocumentViewUpdator(this);
             ChangeManager.AddViewUpdator(m_documentViewUpdator);
@@ -341,12 +342,6 @@ namespace App.RoomEditor
             ChangeManager.PerformUpdate();
         }
 
-        /// <summary>Makes the tool manager's tool for <paramref name="code"/> the active tool.</summary>
-        private void StartTool(EditorTools.Code code)
-        {
-            if (ToolManager != null)
-                ToolManager.ActiveTool = ToolManager.GetTool(code);
-        }
 
         /// <summary>Makes the element current and the only selected one of its kind.</summary>
         private static void SelectElement(RoomElement element)
@@ -399,9 +394,10 @@ namespace App.RoomEditor
             pi.Enabled = T.Enabled = ql.Enabled = hasRoom;
         }
 
-        /// <summary>Shows or hides the items whose state PickableView.cs does not set, for the pick.</summary>
+        /// <summary>Highlights the pick while the menu is open and shows or hides the items whose state PickableView.cs does not set.</summary>
         private void OnContextMenuPopup(object sender, EventArgs e)
         {
+            HighlightPick(nh);
             if (Get.UIManager.ConsultationMode)
                 return;
             bool editing = ClickCommand.IsEditingAllowed();
@@ -414,10 +410,10 @@ namespace App.RoomEditor
             N.Enabled = editing && Get.CurRoom != null && Get.CurRoom.GetSelectedElements().Count(el => el.Group == null) + (element?.Group == null && element != null ? 1 : 0) >= 2;
             u.Visible = ov.Visible;
             Q.Visible = Q.Visible && ((PickObject as TileRegion)?.Tile?.Series != null);
-            pl.Visible = ps.Visible = z.Visible;
             ps.Visible = GetPickedSurface()?.Construction is Wall;
             pl.Visible = GetPickedSurface()?.Construction is Mural;
             menuItemShowBoundingBox.Checked = m_boundingBoxElement != null;
+            t.Visible = t.Visible && getSelectedPlacedItem() != null;
         }
 
         private void __n6a9426be6f781a897955309b(object sender, EventArgs e)
@@ -498,12 +494,23 @@ namespace App.RoomEditor
             Get.OperationManager.Execute("void AnimateAllElements()");
         }
 
-        /// <summary>Shows the picked element in the 2D plan (the plan module's operation).</summary>
+        /// <summary>Shows the picked element highlighted in a plan of the current level (a top view in parallel projection).</summary>
         private void uv(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
-            if (element != null)
-                Get.OperationManager.Execute("void PritezaControls::ShowElementIn2D(RoomElement element)", element);
+            var maker = Get.DocumentManager.ParallelProjectionThumbnailMaker3D;
+            if (element == null || maker == null)
+                return;
+            SelectElement(element);
+            using (var scale = new System.Drawing.Drawing2D.Matrix(0.15f, 0, 0, 0.15f, 0, 0))
+            {
+                var plan = maker.GetFloorThumbnail(scale, null, true);
+                if (plan?.Item1 == null)
+                    return;
+                var form = new Form { Text = "2D: " + element.Name, ClientSize = plan.Item1.Size, StartPosition = FormStartPosition.CenterParent };
+                form.Controls.Add(new PictureBox { Image = plan.Item1, Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom });
+                form.Show(ParentForm);
+            }
         }
         #endregion
 
@@ -572,9 +579,11 @@ namespace App.RoomEditor
         private void tt(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
-            SelectElement(element is RoomElement && element.Group != null && !(element is Aperture) ? element.GetRootParentGroup() : element);
-            StartTool(element is Aperture ? EditorTools.Code.LowerE : element?.Group != null ? EditorTools.Code.LowerH
-                : element is Mural ? EditorTools.Code.LowerF : element is Light ? EditorTools.Code.UpperF : EditorTools.Code.UpperE);
+            if (element == null)
+                return;
+            SelectElement(element.Group != null && !(element is Aperture) ? element.GetRootParentGroup() : element);
+            Get.UIManager.SetCurrentToolType(element is Aperture ? ToolTypes.MoveAperture : element.Group != null ? ToolTypes.MoveGroup
+                : element is Mural ? ToolTypes.MoveMural : element is Light ? ToolTypes.MoveLight : ToolTypes.MoveRoomObject);
         }
 
         private void Mirror(Vector3D axis)
@@ -971,10 +980,13 @@ namespace App.RoomEditor
             MoveRegion(false);
         }
 
+        /// <summary>The tiling of the picked tiled region (joint, tiles); for a textured region its material.</summary>
         private void ug(object sender, EventArgs e)
         {
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
-            if (tiled != null && PropertiesDialog.Edit("Tile region properties", tiled.TilingSchema, tiled.Surface?.Construction))
+            if (tiled == null)
+                vl(sender, e);
+            else if (PropertiesDialog.Edit("Tile region properties", tiled.TilingSchema, tiled.Surface?.Construction))
             {
                 tiled.UpdateTiles();
                 Update(tiled.Surface?.Construction, ChangeAspect.Construction);
@@ -1028,9 +1040,10 @@ namespace App.RoomEditor
         private void OnSelectGroupClick(object sender, EventArgs e)
         {
             GroupObject group = SceneLookup.FindGroupOfObject(PickObject) ?? getSelectedPlacedItem()?.GetRootParentGroup();
-            SelectElement(group);
-            if (sender == menuItemEditGroup && group != null)
-                StartTool(EditorTools.Code.LowerH);
+            if (sender == menuItemEditGroup)
+                StartToolFor(group, ToolTypes.MoveGroup);
+            else
+                SelectElement(group);
         }
 
         private void OnObjectInfoClick(object sender, EventArgs e)
@@ -1064,33 +1077,40 @@ namespace App.RoomEditor
             Update(room, ChangeAspect.Structure);
         }
 
+        /// <summary>Moves the object with the tool that snaps it onto the element found for it.</summary>
         private void OnConnectClick(object sender, EventArgs e)
         {
-            SelectElement(getSelectedElement());
-            Get.UIManager.SetCurrentToolType(ToolTypes.Dock);
+            StartToolFor(getSelectedElement(), ToolTypes.MoveRoomObject);
         }
 
         private void OnHoleClick(object sender, EventArgs e)
         {
-            SelectElement(getSelectedElement());
-            StartTool(EditorTools.Code.LowerC);
+            StartToolFor(getSelectedElement(), ToolTypes.CutOut);
         }
 
         private void OnCornerConnectorClick(object sender, EventArgs e)
         {
-            SelectElement(getSelectedMural());
-            StartTool(EditorTools.Code.LowerD);
+            StartToolFor(getSelectedMural(), ToolTypes.PlaceCornerAperture);
         }
 
         private void OnShowerDrainClick(object sender, EventArgs e)
         {
-            SelectElement(getSelectedMural()?.Group);
-            StartTool(EditorTools.Code.LowerH);
+            StartToolFor(getSelectedMural()?.Group, ToolTypes.MoveGroup);
         }
 
         private void OnRotateGeometryClick(object sender, EventArgs e)
         {
-            StartTool(EditorTools.Code.MeasureTool);
+            if (PickObject is RotatableGeometry)
+                Get.UIManager.SetCurrentToolType(ToolTypes.RotateSash);
+        }
+
+        /// <summary>Makes the element current and starts the tool on it (nothing without an element).</summary>
+        private static void StartToolFor(RoomElement element, ToolTypes tool)
+        {
+            if (element == null)
+                return;
+            SelectElement(element);
+            Get.UIManager.SetCurrentToolType(tool);
         }
 
         /// <summary>Shows (or takes away) the bounding box of the picked object.</summary>
@@ -1210,7 +1230,7 @@ namespace App.RoomEditor
                 {
                     foreach (Wall wall in m_autoHidden.Except(hide).ToList())
                         Priteza.Datamodel.Viewpoints.WallVisibility.SetVisibility(wall, true, this, false, changed);
-                    foreach (Wall wall in hide.Except(m_autoHidden))
+                    foreach (Wall wall in hide)
                         Priteza.Datamodel.Viewpoints.WallVisibility.SetVisibility(wall, false, this, false, changed);
                 }
                 finally
@@ -1220,7 +1240,10 @@ namespace App.RoomEditor
                 m_autoHidden.Clear();
                 m_autoHidden.AddRange(hide);
                 if (changed.Count > 0)
+                {
+                    ChangeManager.PerformUpdate();
                     WallChangeVisibility?.Invoke(changed.Cast<AbstractChild>());
+                }
             }
         }
     }

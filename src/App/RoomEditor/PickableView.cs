@@ -185,7 +185,7 @@ namespace App.RoomEditor
                 menuItemShowerDrainGroup.Visible = isDrainGroup;
                 menuItemAddAvatar.Enabled = SurfaceRule.CanAddAvatar(getSelectedPlacedItem());
 
-                menuItemAddAvatar.Enabled = !(pickInfo.PickObject is Priteza.Datamodel.Priteza.Datamodel.Architect.Billboard);
+                menuItemAddAvatar.Enabled = menuItemAddAvatar.Enabled && !(pickInfo.PickObject is Priteza.Datamodel.Priteza.Datamodel.Architect.Billboard);
 
                 separatorSelection.Visible = true;
             }
@@ -631,7 +631,7 @@ namespace App.RoomEditor
 
         private void ClearHiddenItems()
         {
-            foreach (MenuItem menuItem in menuItemHiddenObjects.MenuItems)
+            foreach (MenuItem menuItem in new System.Collections.ArrayList(menuItemHiddenObjects.MenuItems))
             {
                 if (menuItem != null)
                 {

@@ -1,15 +1,15 @@
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
-using Priteza.Framework.UI.Auxiliary;
 
 namespace App.RoomEditor
 {
     /// <summary>
-    /// Shows the properties of an element in a property grid. The grid edits a copy; OK writes the changed values back
-    /// and redraws what the element belongs to, Cancel leaves the element as it was.
+    /// Shows the properties of an element in a property grid, which changes them at once; OK keeps the changes,
+    /// Cancel puts the element's own properties back. Either way what the element belongs to is redrawn.
     /// </summary>
     public class PropertiesDialog : StandardDialog
     {
@@ -24,28 +24,28 @@ namespace App.RoomEditor
             FormBorderStyle = FormBorderStyle.Sizable;
         }
 
-        /// <summary>Edits <paramref name="target"/>; on OK <paramref name="changed"/> (the target when null) is redrawn. Returns whether OK was pressed.</summary>
+        /// <summary>
+        /// Edits <paramref name="target"/> in place; Cancel puts its public properties back, OK redraws <paramref name="changed"/>
+        /// (the target when null). Returns whether OK was pressed.
+        /// </summary>
         public bool Edit(object target, object changed)
         {
             if (target == null)
                 return false;
-            object copy = target.GetType().IsSerializable ? Copier.SerializationClone(target) : target;
-            m_propertyGrid.SelectedObject = copy;
+            PropertyInfo[] properties = target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.CanRead && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0).ToArray();
+            object[] before = properties.Select(p => p.GetValue(target)).ToArray();
+            m_propertyGrid.SelectedObject = target;
             bool ok = ShowDialog() == DialogResult.OK;
             m_propertyGrid.SelectedObject = null;
-            if (!ok)
-                return false;
-            if (copy != target)
+            for (int index = 0; !ok && index < properties.Length; index++)
             {
-                foreach (PropertyInfo property in target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
-                {
-                    if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0)
-                        property.SetValue(target, property.GetValue(copy));
-                }
+                if (!Equals(properties[index].GetValue(target), before[index]))
+                    properties[index].SetValue(target, before[index]);
             }
             ChangeManager.Invalidate(this, changed ?? target, ChangeAspect.Construction | ChangeAspect.Graphical);
             ChangeManager.PerformUpdate();
-            return true;
+            return ok;
         }
 
         public static bool Edit(string title, object target, object changed)

@@ -261,7 +261,7 @@ namespace App.RoomEditor
                     var slaveWall = region.Surface.Construction as Wall;
                     if (slaveWall != null)
                     {
-                        point3D = new Point3D(slaveWall.StartPoint + direction * slaveWall.Length / 2.0, 0);
+                        point3D = new Point3D(slaveWall.StartPoint + slaveWall.Direction * slaveWall.Length / 2.0, 0);
                         var dist = point3D.Distance(point);
 
                         if (minDist >= dist)

@@ -22,7 +22,7 @@ namespace App.RoomEditor
 
         public View3DModule()
         {
-            mainView = new PickableView { Name = "View3D", AutoHideWalls = true };
+            mainView = new PickableView { Name = "View3D" };
             View3DResources.MainView = mainView;
             viewPanel3D = new ViewPanel3DWithCurtains(mainView);
             viewPanel3D.SetCurrent += (sender, e) => EnsureSupportedToolType();

@@ -7,6 +7,7 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
+using Priteza.Framework.Util.ViewPoint;
 using Priteza.Geom3D;
 using Priteza.Wrapper3D.ViewpointsAnimation;
 
@@ -50,7 +51,7 @@ namespace App.RoomEditor
 
         public Viewpoint GetCurrentViewpoint()
         {
-            return ViewpointsAnimator.CurrentViewpoint ?? viewpoints.FirstOrDefault() ?? Priteza.Framework.Util.ViewPoint.ViewpointsUtil.GetCurrentViewpoint();
+            return ViewpointsAnimator.CurrentViewpoint ?? viewpoints.FirstOrDefault() ?? ViewpointsUtil.GetCurrentViewpoint();
         }
 
         /// <summary>Starts the tour through the document's checked viewpoints (all when fewer than two are checked); resumes a paused one.</summary>
@@ -62,7 +63,7 @@ namespace App.RoomEditor
                 return;
             }
             var document = Get.Document;
-            List<Viewpoint> all = document?.Viewpoints.Where(v => !(v is EmptyViewpoint) && Priteza.Framework.Util.ViewPoint.ViewpointsUtil.IsViewpointEnabled(v)).ToList() ?? new List<Viewpoint>();
+            List<Viewpoint> all = document?.Viewpoints.Where(v => !(v is EmptyViewpoint) && ViewpointsUtil.IsViewpointEnabled(v)).ToList() ?? new List<Viewpoint>();
             List<Viewpoint> chosen = all.Where(v => v.IsChecked || document.CheckedViewpoints.Contains(v.InnerName)).ToList();
             viewpoints.Clear();
             viewpoints.AddRange(chosen.Count > 1 ? chosen : all);
@@ -128,7 +129,7 @@ namespace App.RoomEditor
             camera.LookAt(center - camera.Location);
             var target = new Viewpoint("Element");
             target.Assign(camera);
-            Interpolate(Priteza.Framework.Util.ViewPoint.ViewpointsUtil.GetCurrentViewpoint(), target);
+            Interpolate(ViewpointsUtil.GetCurrentViewpoint(), target);
         }
 
         public void Finish()

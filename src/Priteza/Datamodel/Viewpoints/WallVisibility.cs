@@ -23,7 +23,8 @@ namespace Priteza.Datamodel.Viewpoints
 
         /// <summary>
         /// Sets whether the wall is drawn; a wall the user hid stays hidden unless <paramref name="evenIfHidden"/>.
-        /// The walls whose visibility changed are added to <paramref name="changed"/> when given.
+        /// The walls whose visibility changed are added to <paramref name="changed"/> when given; the caller then
+        /// brings the views up to date (ChangeManager.PerformUpdate) once for all of them.
         /// </summary>
         public static void SetVisibility(Wall wall, bool visible, object sender, bool evenIfHidden, IList<Wall> changed)
         {
@@ -37,7 +38,8 @@ namespace Priteza.Datamodel.Viewpoints
                 aperture.Visible = visible;
                 ChangeManager.Invalidate(sender, aperture, ChangeAspect.Visible);
             }
-            ChangeManager.PerformUpdate();
+            if (changed == null)
+                ChangeManager.PerformUpdate();
         }
 
         /// <summary>The name MoviGenerator uses for <see cref="SetVisibility"/>.</summary>

@@ -1,0 +1,92 @@
+using System.Drawing;
+using System.Windows.Forms;
+using App.RoomEditor;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Document;
+using Region = Priteza.Datamodel.Regions.Region;
+using Priteza.Datamodel.Viewpoints;
+using Priteza.Framework;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Geom3D;
+using Xunit;
+
+namespace Priteza.Tests
+{
+    public class ViewTests
+    {
+        /// <summary>The main view as the module makes it, with the mouse events a user's hand raises.</summary>
+        private class ViewUnderHand : PickableView
+        {
+            public void Press(MouseButtons button, int x, int y) => OnMouseDown(new MouseEventArgs(button, 1, x, y, 0));
+
+            public void Drag(MouseButtons button, int x, int y) => OnMouseMove(new MouseEventArgs(button, 0, x, y, 0));
+
+            public void Release(MouseButtons button, int x, int y) => OnMouseUp(new MouseEventArgs(button, 1, x, y, 0));
+        }
+
+        private static ViewUnderHand NewViewFromRoomCentre(out Room room)
+        {
+            Get.DocumentManager.MainDocument = Document.CreateNew();
+            room = Get.CurRoom;
+            var centre = new CenterViewpoint();
+            centre.Recreate(room);
+            centre.Apply(Get.Camera);
+            return new ViewUnderHand { Size = new Size(800, 600) };
+        }
+
+        private static Point PixelOf(Point3D point)
+        {
+            Point3D pixel = Get.Camera.Project(point, 800, 600);
+            return new Point((int)pixel.X, (int)pixel.Y);
+        }
+
+        [Fact]
+        public void PickAtAPixelReturnsTheWallDrawnThere()
+        {
+            using (ViewUnderHand view = NewViewFromRoomCentre(out Room room))
+            {
+                Wall southWall = room.Walls[0];
+                Point pixel = PixelOf(new Point3D(600, 60, 1500));
+
+                var region = view.Pick(pixel.X, pixel.Y, false) as Region;
+
+                Assert.NotNull(region);
+                Assert.Same(southWall, region.Surface.Construction);
+            }
+        }
+
+        [Fact]
+        public void DocumentChangeReachesTheView()
+        {
+            using (ViewUnderHand view = NewViewFromRoomCentre(out Room room))
+            {
+                Point pixel = PixelOf(new Point3D(600, 300, 400));
+                var cabinet = new RoomObject(600, 450, 850);
+                cabinet.Location = new Point3D(300, 60, 0);
+                room.AddElement(cabinet);
+                ChangeManager.Invalidate(cabinet, ChangeAspect.Structure);
+                ChangeManager.PerformUpdate();
+
+                Assert.Same(cabinet, view.Pick(pixel.X, pixel.Y, false));
+            }
+        }
+
+        [Fact]
+        public void DraggingWithTheDefaultToolTurnsTheCamera()
+        {
+            using (ViewUnderHand view = NewViewFromRoomCentre(out Room room))
+            {
+                double pan = Get.Camera.Pan;
+                Point3D location = Get.Camera.Location;
+
+                view.Press(MouseButtons.Left, 400, 300);
+                view.Drag(MouseButtons.Left, 420, 300);
+                view.Drag(MouseButtons.Left, 480, 300);
+                view.Release(MouseButtons.Left, 480, 300);
+
+                Assert.NotEqual(pan, Get.Camera.Pan, 6);
+                Assert.Equal(location, Get.Camera.Location);
+            }
+        }
+    }
+}

@@ -182,13 +182,6 @@ namespace App.RoomEditor
             }
         }
 
-        /// <summary>The last pick; setting it highlights the picked element (when the user wants highlighting).</summary>
-        public PickInfo CurrentPick
-        {
-            get { return nh; }
-            set { HighlightPick(value); }
-        }
-
         /// <summary>Makes the pick current and highlights the picked element through the room highlighter.</summary>
         public void HighlightPick(PickInfo pick)
         {

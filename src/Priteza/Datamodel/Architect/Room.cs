@@ -57,12 +57,6 @@ namespace Priteza.Datamodel.Architect
             get { return walls.AsReadOnly(); }
         }
 
-        /// <summary>The corners of the room's inner outline (the wall faces' ends), in the order of the walls.</summary>
-        public IList<Point2D> Outline
-        {
-            get { return outline.AsReadOnly(); }
-        }
-
         public RoomFloor Floor { get; private set; }
 
         public RoomCeil Ceil { get; private set; }
@@ -155,12 +149,6 @@ namespace Priteza.Datamodel.Architect
         {
             get { return Murals.Current; }
             set { Murals.Current = value; }
-        }
-
-        public GroupObject CurrentGroupObject
-        {
-            get { return GroupObjects.Current; }
-            set { GroupObjects.Current = value; }
         }
 
         /// <summary>The floor outline on the plan.</summary>

@@ -16,16 +16,5 @@ namespace Priteza.Framework.Module
             Add(item);
             return item;
         }
-
-        /// <summary>The resource registered under the id, or null.</summary>
-        public object GetResource(int id)
-        {
-            foreach (ModuleResource item in this)
-            {
-                if (item.Id == id)
-                    return item.Resource;
-            }
-            return null;
-        }
     }
 }

@@ -20,11 +20,6 @@ namespace Priteza.Framework.ModuleCommunications
 
         public object Subject { get; }
 
-        public bool HasPendingChanges
-        {
-            get { return m_pending; }
-        }
-
         public void Invalidate(object sender, object obj, ChangeAspect aspect)
         {
             if (!InternalInvalidate(sender, obj, aspect))

@@ -34,12 +34,6 @@ namespace Priteza.Framework.UI
             ViewPanelsChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        public void UnregisterViewPanel(string path)
-        {
-            if (path != null && m_panels.Remove(path))
-                m_paths.Remove(path);
-        }
-
         /// <summary>The path of the panel shown as the current view, or null.</summary>
         public string CurrentPath
         {

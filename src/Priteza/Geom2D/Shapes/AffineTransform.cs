@@ -37,18 +37,6 @@ namespace Priteza.Geom2D.Shapes
             m12 = e[5];
         }
 
-        public double ScaleX => m00;
-
-        public double ShearY => m10;
-
-        public double ShearX => m01;
-
-        public double ScaleY => m11;
-
-        public double TranslateX => m02;
-
-        public double TranslateY => m12;
-
         /// <summary>The angle by which the transform turns the X axis (radians, counter-clockwise).</summary>
         public double Angle => Math.Atan2(m10, m00);
 
@@ -77,30 +65,10 @@ namespace Priteza.Geom2D.Shapes
             return new AffineTransform(sx, 0, 0, sy, 0, 0);
         }
 
-        public bool IsIdentity()
-        {
-            return m00 == 1 && m10 == 0 && m01 == 0 && m11 == 1 && m02 == 0 && m12 == 0;
-        }
-
         /// <summary>This = this × <paramref name="other"/>: <paramref name="other"/> is applied first.</summary>
         public void Concatenate(AffineTransform other)
         {
             Set(Multiply(this, other));
-        }
-
-        /// <summary>This = <paramref name="other"/> × this: <paramref name="other"/> is applied last.</summary>
-        public void PreConcatenate(AffineTransform other)
-        {
-            Set(Multiply(other, this));
-        }
-
-        public AffineTransform CreateInverse()
-        {
-            double det = Determinant;
-            if (det == 0 || double.IsNaN(det))
-                throw new InvalidOperationException("The transform cannot be inverted.");
-            return new AffineTransform(m11 / det, -m10 / det, -m01 / det, m00 / det,
-                (m01 * m12 - m11 * m02) / det, (m10 * m02 - m00 * m12) / det);
         }
 
         public Point2D Transform(Point2D point)

@@ -32,16 +32,6 @@ namespace Priteza.Geom2D.Shapes
 
         public ArcType Type { get; set; }
 
-        public Point2D GetStartPoint()
-        {
-            return PointAt(AngleStart);
-        }
-
-        public Point2D GetEndPoint()
-        {
-            return PointAt(AngleStart + AngleExtent);
-        }
-
         /// <summary>The bounds of the arc's points (and of the centre for a pie).</summary>
         public override Rectangle2D GetBounds()
         {

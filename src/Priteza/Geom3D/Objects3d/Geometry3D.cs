@@ -16,11 +16,6 @@ namespace Priteza.Geom3D.Objects3d
 
         public Int32Collection Indexes { get; protected set; }
 
-        public int TriangleCount
-        {
-            get { return Indexes.Count / 3; }
-        }
-
         public Point3D GetPoint(int vertex)
         {
             Point3DF p = Coords[vertex];

@@ -9,11 +9,6 @@ namespace WPFControls.Utils.Debugging
 
         public static StateDebugger Instance { get; } = new StateDebugger();
 
-        public IList<IDebugProvider> Providers
-        {
-            get { return providers.AsReadOnly(); }
-        }
-
         public bool ContainsProvider(IDebugProvider provider)
         {
             return providers.Contains(provider);
@@ -23,18 +18,6 @@ namespace WPFControls.Utils.Debugging
         {
             if (provider != null && !providers.Contains(provider))
                 providers.Add(provider);
-        }
-
-        public void RemoveProvider(IDebugProvider provider)
-        {
-            providers.Remove(provider);
-        }
-
-        /// <summary>Lets every provider refresh its data.</summary>
-        public void UpdateAll()
-        {
-            foreach (IDebugProvider provider in providers.ToArray())
-                provider.UpdateData();
         }
     }
 }

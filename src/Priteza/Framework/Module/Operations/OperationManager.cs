@@ -35,20 +35,6 @@ namespace Priteza.Framework.Module.Operations
             OperationsChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        public bool Unregister(string key)
-        {
-            Operation operation = GetOperation(key);
-            if (operation == null)
-                return false;
-            m_order.Remove(operation);
-            return m_operations.Remove(key);
-        }
-
-        public bool IsRegistered(string key)
-        {
-            return key != null && m_operations.ContainsKey(key);
-        }
-
         public Operation GetOperation(string key)
         {
             Operation operation;

@@ -88,5 +88,28 @@ namespace Priteza.Tests
                 Assert.Equal(location, Get.Camera.Location);
             }
         }
+
+        [Fact]
+        public void ClickingAWallMakesItCurrentAndTheWallOperationsHideAndShowIt()
+        {
+            using (App.Program.CreateMainForm())
+            using (var view = new ViewUnderHand { Size = new Size(800, 600) })
+            {
+                Wall southWall = Get.CurRoom.Walls[0];
+                var centre = new CenterViewpoint();
+                centre.Recreate(Get.CurRoom);
+                centre.Apply(Get.Camera);
+                Point pixel = PixelOf(new Point3D(600, 60, 1500));
+
+                view.Press(MouseButtons.Left, pixel.X, pixel.Y);
+                view.Release(MouseButtons.Left, pixel.X, pixel.Y);
+                Assert.Same(southWall, Get.CurWall);
+
+                Get.OperationManager.Execute("View3D::void HideWall()");
+                Assert.True(southWall.Hidden);
+                Get.OperationManager.Execute("View3D::void UnhideLastWall()");
+                Assert.False(southWall.Hidden);
+            }
+        }
     }
 }

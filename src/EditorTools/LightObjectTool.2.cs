@@ -160,21 +160,24 @@ namespace EditorTools
         protected AbstractConnector GetWallConnector(ConstructionFace face, Point3D hit)
         {
             var connector = new SideFaceConnector(face);
-            Point2D point = face.Surface.Project(hit);
+            Matrix4D frame = GetFrame(connector);
+            Point3D local = frame.Inverse.Transform(face.Surface.TransformTo3D(face.Surface.Project(hit)));
+            double left = local.X - LightObject.GetInsertionPoint().X;
             Room room = face.Room ?? Get.CurRoom;
             if (Owner.IsSnappingEnabled && room != null)
             {
                 if (activeStep == null || activeStep.Room != room)
                     activeStep = new Snapping.FaceConnectionMap(room, LightObject, InputState != null && InputState.ShiftKey);
-                Point2D snapped = activeStep[face].ProjectPoint(hit, Owner);
+                // the face's connections snap the object's centre
+                Point3D centre = frame.Transform(new Point3D(left + LightObject.Width / 2, local.Y, local.Z));
+                Point2D snapped = activeStep[face].ProjectPoint(centre, Owner);
+                Point2D point = face.Surface.Project(centre);
                 isSnapped = !snapped.IsNaN() && snapped != point;
                 if (!snapped.IsNaN())
-                    point = new Point2D(snapped.X, point.Y);
+                    left = frame.Inverse.Transform(face.Surface.TransformTo3D(new Point2D(snapped.X, point.Y))).X - LightObject.Width / 2;
                 faceOverlay.ShowFaces(face, activeStep[face]);
             }
-            Point3D local = GetFrame(connector).Inverse.Transform(face.Surface.TransformTo3D(point));
-            Point2D user = LightObject.GetInsertionPoint();
-            connector.Location = new Point3D(local.X - user.X, 0, Owner.DefaultMountingHeight);
+            connector.Location = new Point3D(left, 0, Owner.DefaultMountingHeight);
             return connector;
         }
 

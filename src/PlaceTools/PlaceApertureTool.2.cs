@@ -9,10 +9,13 @@ namespace PlaceTools
 {
     internal partial class PlaceApertureTool
     {
+        /// <summary>The aperture the preview shows (Activate starts the next CurrentAperture afresh).</summary>
+        private Aperture previewAperture;
+
         /// <summary>The preview of the aperture to place, centred on the mouse at the aperture's mounting height.</summary>
         protected override void OnSetupTool()
         {
-            Aperture aperture = CurrentAperture;
+            Aperture aperture = previewAperture = CurrentAperture;
             LightObject = new ApertureObject(aperture) { UserLocationType = RoomElement.UserLocationTypes.BottomCenter, Connector = CreateConnector() };
             Owner.DefaultMountingHeight = aperture.MountingHeight;
         }
@@ -23,7 +26,7 @@ namespace PlaceTools
             return base.GetConnector2() as SideFaceConnector;
         }
 
-        /// <summary>Puts a copy of the aperture into the wall under the preview.</summary>
+        /// <summary>Puts a copy of the previewed aperture into the wall under the preview.</summary>
         protected override void OnUpdateTool()
         {
             var connector = LightObject.Connector as SideFaceConnector;
@@ -33,7 +36,7 @@ namespace PlaceTools
             Matrix4D placement = GetPlacementMatrix() * owner.GlobalMatrix.Inverse;
             Point3D left = placement.Transform(Point3D.Zero), right = placement.Transform(new Point3D(LightObject.Width, 0, 0));
             LastApertureOwner = owner;
-            ConnectorPlacer.AddAperture(CurrentAperture.Copy(), owner, Math.Min(left.X, right.X), left.Z);
+            ConnectorPlacer.AddAperture(previewAperture.Copy(), owner, Math.Min(left.X, right.X), left.Z);
         }
 
         /// <summary>Another aperture became current: the next preview is made from it.</summary>

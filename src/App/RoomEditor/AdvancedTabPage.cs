@@ -105,7 +105,7 @@ namespace App.RoomEditor
 
         public void FlyAroundRoom()
         {
-            bool flying = m_animator != null && m_animator.IsAnimating;
+            bool flying = m_animator != null && m_animator.IsAnimating && Get.UIManager.StandardToolBar3D.IsFlyAroundRoomButtonChecked;
             StopAnimator(this, EventArgs.Empty);
             if (!flying)
             {

@@ -211,6 +211,10 @@ namespace Priteza.Datamodel.Architect.GroupObjects
                     Children[i].Parent = this;
                 }
                 Children[i].CopySupportsFrom(source.Children[i]);
+                if (Children[i].Connector?.Parent == source)
+                {
+                    Children[i].Connector.Parent = this;
+                }
             }
         }
     }

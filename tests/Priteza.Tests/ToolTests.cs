@@ -1,0 +1,524 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using App.RoomEditor;
+using EditorTools;
+using PlaceTools;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Architect.GroupObjects;
+using Priteza.Datamodel.Architect.Lights;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Datamodel.Document;
+using Priteza.Datamodel.Materials;
+using Priteza.Datamodel.Regions;
+using Priteza.Datamodel.Sanitary.Sets;
+using Priteza.Datamodel.Tiles;
+using Priteza.Datamodel.Tiling;
+using Priteza.Datamodel.Viewpoints;
+using Priteza.Framework;
+using Priteza.Framework.Diagnostics;
+using Priteza.Framework.Document.Selectors;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Framework.UI;
+using Priteza.Framework.UI.Tools;
+using Priteza.Geom2D;
+using Priteza.Geom2D.Shapes;
+using Priteza.Geom3D;
+using Priteza.Geom3D.Objects3d;
+using Xunit;
+using Clipboard = Priteza.Framework.Clipboard.Clipboard;
+using ClipboardTexture = Priteza.Framework.Clipboard.ClipboardTexture;
+using Region = Priteza.Datamodel.Regions.Region;
+
+namespace Priteza.Tests
+{
+    /// <summary>
+    /// The 3D view's tools as a user runs them: chosen by tool type (as the tool box does), driven by the mouse in
+    /// the view. One view serves all the tests; each test gets a new document.
+    /// </summary>
+    public class ToolTests : IClassFixture<ToolTests.MainWindow>, IDisposable
+    {
+        private static readonly Point3D SouthWall = new Point3D(600, 60, 1500), WestWall = new Point3D(60, 700, 1500), Floor = new Point3D(1500, 400, 0);
+
+        private readonly ViewUnderHand view;
+
+        /// <summary>A 3D view (with its tool manager) under the user's hand, the only view that follows the tool type.</summary>
+        public sealed class MainWindow : IDisposable
+        {
+            internal ViewUnderHand View { get; } = new ViewUnderHand { Size = new Size(800, 600) };
+
+            public void Dispose()
+            {
+                View.Dispose();
+            }
+        }
+
+        /// <summary>A 3D view with the mouse of a user's hand, at the pixels where the camera shows points of the room.</summary>
+        internal class ViewUnderHand : PickableView
+        {
+            private static Point PixelOf(Point3D point)
+            {
+                Point3D pixel = Get.Camera.Project(point, 800, 600);
+                return new Point((int)Math.Round(pixel.X), (int)Math.Round(pixel.Y));
+            }
+
+            /// <summary>Adds the element to the current room and brings the view up to date.</summary>
+            public T Add<T>(T element) where T : RoomElement
+            {
+                Get.CurRoom.AddElement(element);
+                ChangeManager.Invalidate(element, ChangeAspect.Structure);
+                ChangeManager.PerformUpdate();
+                return element;
+            }
+
+            public object PickAt(Point3D point)
+            {
+                Point p = PixelOf(point);
+                return Pick(p.X, p.Y, true);
+            }
+
+            private void Mouse(Action<MouseEventArgs> handler, Point3D point, MouseButtons button)
+            {
+                Point p = PixelOf(point);
+                handler(new MouseEventArgs(button, 1, p.X, p.Y, 0));
+            }
+
+            /// <summary>Moves the mouse to the point and clicks there.</summary>
+            public void ClickAt(Point3D point)
+            {
+                Mouse(OnMouseMove, point, MouseButtons.None);
+                Mouse(OnMouseDown, point, MouseButtons.Left);
+                Mouse(OnMouseUp, point, MouseButtons.Left);
+            }
+
+            /// <summary>Presses at <paramref name="from"/>, drags to <paramref name="to"/> and releases there.</summary>
+            public void Drag(Point3D from, Point3D to)
+            {
+                Mouse(OnMouseMove, from, MouseButtons.None);
+                Mouse(OnMouseDown, from, MouseButtons.Left);
+                Mouse(OnMouseMove, from + (to - from) * 0.5, MouseButtons.Left);
+                Mouse(OnMouseMove, to, MouseButtons.Left);
+                Mouse(OnMouseUp, to, MouseButtons.Left);
+            }
+        }
+
+        /// <summary>
+        /// A new document; the camera stands at the north wall looking south with a wide lens (the south wall, the
+        /// west and east walls near it, the floor and the ceiling along the south wall are in view).
+        /// </summary>
+        public ToolTests(MainWindow window)
+        {
+            view = window.View;
+            ErrorManager.ShowMessages = false;
+            Get.DocumentManager.MainDocument = Document.CreateNew();
+            ChangeManager.Invalidate(Get.CurLevel, ChangeAspect.Structure);
+            ChangeManager.PerformUpdate();
+            var centre = new CenterViewpoint();
+            centre.Recreate(Get.CurRoom);
+            centre.Apply(Get.Camera);
+            Get.Camera.Location = new Point3D(1500, 2400, 1250);
+            Get.Camera.AngleOfView = 90;
+            ErrorManager.Clear();
+        }
+
+        public void Dispose()
+        {
+            Get.UIManager.SwitchWorkMode(WorkModes.SELECT_WORK_MODE);
+            Get.UIManager.SetDefaultToolType();
+            Get.SaniSelector.SetRoomObject(SanitaryDatabaseTypes.Cabinet, null);
+            Get.TileSelector.CurrentTilingSchema = null;
+            Get.GroupObjectSelector.Current = null;
+            Get.MaterialsManager.CurrentTexture = null;
+            ObjectSetSelector.Instance.CurrentAccessorySet = null;
+            Clipboard.Clear();
+            PlacementSettings.Shared.IsSnappingEnabled = true;
+        }
+
+        /// <summary>No tool failed behind the user's back (the WPF parts missing under Mono are reported as not available).</summary>
+        private static void AssertNoErrors()
+        {
+            string[] errors = ErrorManager.Reports.Where(r => !r.Contains("is not available here")).ToArray();
+            Assert.True(errors.Length == 0, string.Join(Environment.NewLine, errors));
+        }
+
+        [Fact]
+        public void PlaceSanitaryPutsTheCatalogueObjectOnTheClickedWallAndPasteACopyOfIt()
+        {
+            Room room = Get.CurRoom;
+            var catalogueCabinet = new RoomObject(600, 450, 850);
+            Get.SaniSelector.SetRoomObject(SanitaryDatabaseTypes.Cabinet, catalogueCabinet);
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.PlaceSanitary);
+            view.ClickAt(new Point3D(600, 60, 1000));
+
+            RoomObject placed = Assert.Single(room.RoomObjects);
+            Assert.NotSame(catalogueCabinet, placed);
+            Assert.Equal(600, placed.GetBoundingBox().MinX, 15.0);
+            Assert.Equal(60, placed.GetBoundingBox().MinY, 1.0);
+            Assert.Equal(ToolTypes.Select, Get.UIManager.CurrentToolType);
+
+            Clipboard.SetData(placed);
+            Get.UIManager.SetCurrentToolType(ToolTypes.PasteSanitary);
+            view.ClickAt(new Point3D(60, 900, 1000));
+
+            Assert.Equal(2, room.RoomObjects.Count);
+            BoundingBox pasted = room.RoomObjects.Current.GetBoundingBox();
+            Assert.Equal(60, pasted.MinX, 1.0);
+            Assert.Equal(900, pasted.MaxY, 15.0);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void AccessorySetIsAppliedToTheSanitaryObjectClicked()
+        {
+            var basin = new RoomObject(600, 450, 850) { Location = new Point3D(2200, 60, 0) };
+            basin.SanitaryObject = new SanitaryObject("basin", new SanitaryObjectType("Basin", SanitarySubCategoryTypes.Basin, MountingTypes.Wall, 850), null);
+            view.Add(basin);
+            var set = new AccessorySet("towels");
+            set.Accessories.Add(new RoomObject(500, 100, 60) { Location = new Point3D(50, 0, 1000) });
+            ObjectSetSelector.Instance.CurrentAccessorySet = set;
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.PlaceAccessorySet);
+            view.ClickAt(new Point3D(2500, 510, 425));
+
+            RoomObject towelRail = Assert.Single(Get.CurRoom.RoomObjects, o => o.Connector?.Parent == basin);
+            Assert.Equal(500, towelRail.Width);
+            Assert.Equal(basin.GetBoundingBox().MinX + 50, towelRail.GetBoundingBox().MinX, 1.0);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void WindowAndPastedDoorGoIntoTheClickedWall()
+        {
+            Level level = Get.CurLevel;
+            Get.UIManager.SetCurrentToolType(ToolTypes.Window);
+            view.ClickAt(new Point3D(2940, 700, 1500));
+
+            Aperture window = level.Apertures.Current;
+            Assert.Equal(ApertureTypes.Window, window.Type);
+            Assert.Same(Get.CurRoom.Walls[1], window.Owner);
+            Assert.Equal(200, window.Distance, 15.0);
+            Assert.Equal(900, window.MountingHeight, 1.0);
+
+            Clipboard.SetData(level.Apertures.OfType<DoorAperture>().First());
+            Get.UIManager.SetCurrentToolType(ToolTypes.PasteWindow);
+            view.ClickAt(new Point3D(2400, 60, 1000));
+
+            Assert.Equal(3, level.Apertures.Count);
+            Aperture door = Assert.IsType<DoorAperture>(level.Apertures.Current);
+            Assert.Same(Get.CurRoom.Walls[0], door.Owner);
+            Assert.Equal(2000, door.Distance, 15.0);
+            Assert.Equal(0, door.MountingHeight, 1.0);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void DraggingTheCurrentGroupMovesItWithItsMembers()
+        {
+            var group = new GroupObject();
+            foreach (double x in new[] { 0.0, 400.0 })
+                group.Add(new RoomObject(400, 300, 500) { Connector = new DefaultConnector(new Point3D(x, 0, 0)) { Parent = group } });
+            group.Location = new Point3D(300, 60, 0);
+            Get.CurRoom.GroupObjects.Current = view.Add(group);
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.MoveGroup);
+            view.Drag(new Point3D(700, 210, 250), new Point3D(2000, 60, 1000));
+
+            BoundingBox box = group.GetBoundingBox();
+            Assert.Equal(2000, box.MinX, 15.0);
+            Assert.Equal(800, box.SizeX, 1.0);
+            Assert.Equal(60, box.MinY, 1.0);
+            Assert.True(group.Visible);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void LightAndARoomObjectWithItsLightAreDraggedToTheWall()
+        {
+            Light light = Get.CurLight;
+            Get.UIManager.SetCurrentToolType(ToolTypes.MoveLight);
+            view.Drag(new Point3D(1500, 60, 1500), SouthWall);
+            Assert.Equal(600, light.Position.X, 15.0);
+            Assert.Equal(2450, light.Position.Z, 1.0);
+
+            RoomObject lamp = view.Add(new RoomObject(300, 200, 300) { Location = new Point3D(300, 60, 1200), ObjectLight = new ObjectLight() });
+            var lampLight = new RoomObjectLight(lamp);
+            Get.Document.Lights.Add(lampLight);
+            Get.CurRoom.RoomObjects.Current = lamp;
+            Get.UIManager.SetCurrentToolType(ToolTypes.MoveRoomObject);
+            view.Drag(new Point3D(450, 260, 1350), new Point3D(2000, 60, 1500));
+
+            Assert.Equal(2000, lamp.GetBoundingBox().MinX, 15.0);
+            Assert.Equal(lamp.GetBoundingBox().CenterPoint.X, lampLight.Position.X, 1.0);
+            Assert.True(lampLight.IsEnabled);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void DraggingRoundTheCurrentObjectTurnsIt()
+        {
+            RoomObject cabinet = view.Add(new RoomObject(600, 450, 850) { Connector = new DefaultConnector(new Point3D(2000, 60, 0)) { Parent = Get.CurRoom.Floor } });
+            Get.CurRoom.RoomObjects.Current = cabinet;
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.RotateRoomObject);
+            view.Drag(new Point3D(2000, 285, 425), new Point3D(2300, 285, 800));
+
+            Assert.NotEqual(0, cabinet.GetRotateAngle(Vector3D.OrtZ));
+            Assert.NotEqual(600, cabinet.GetBoundingBox().SizeX, 1.0);
+            Assert.False(cabinet.Hidden);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void DraggingTheCurrentMuralMovesIt()
+        {
+            Mural mural = view.Add(new StandardMural(600, 100, 1200) { Location = new Point3D(300, 60, 0) });
+            Get.CurRoom.Murals.Current = mural;
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.MoveMural);
+            view.Drag(new Point3D(600, 160, 600), new Point3D(2000, 60, 1000));
+
+            BoundingBox box = mural.GetBoundingBox();
+            Assert.Equal(2000, box.MinX, 15.0);
+            Assert.Equal(60, box.MinY, 1.0);
+            Assert.True(mural.Visible);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void TilingGroutAndDecorationToolsLayOnTheClickedWall()
+        {
+            Surface south = ((Region)view.PickAt(SouthWall)).Surface;
+            Get.TileSelector.CurrentTilingSchema = new SimpleSchema(new Tile(200, 100, 8f, new Material(Color.White))) { JointWidth = 3 };
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.TilingRegion);
+            view.ClickAt(SouthWall);
+            TiledRegion tiled = south.MainRegion.RegionsInHiererhy.OfType<TiledRegion>().Single();
+            Assert.Equal(200, tiled.TilingSchema.MainTile.Width);
+            Assert.NotEmpty(tiled.TileRegions);
+
+            Get.TileSelector.CurrentTilingSchema.JointWidth = 6;
+            Get.UIManager.SetCurrentToolType(ToolTypes.PlaceGrout);
+            view.ClickAt(SouthWall);
+            Assert.Equal(6, tiled.TilingSchema.JointWidth);
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.TileDecoration);
+            view.ClickAt(SouthWall);
+            Assert.Single(tiled.DecorationMap);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void TexturingAndPastingATextureOrASchemaLayThemOnTheClickedWall()
+        {
+            Surface south = ((Region)view.PickAt(SouthWall)).Surface, west = ((Region)view.PickAt(WestWall)).Surface;
+            Get.MaterialsManager.CurrentTexture = new RegionMaterial(new Material(Color.Blue));
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.TexturingRegion);
+            view.ClickAt(WestWall);
+            Assert.Equal(Color.Blue, west.MainRegion.RegionsInHiererhy.OfType<TexturedRegion>().Single().Material.Color);
+
+            Clipboard.SetData(new ClipboardTexture(new RegionMaterial(new Material(Color.Red)), null));
+            Get.UIManager.SetCurrentToolType(ToolTypes.PasteTexture);
+            view.ClickAt(SouthWall);
+            Assert.Equal(Color.Red, south.MainRegion.RegionsInHiererhy.OfType<TexturedRegion>().Single().Material.Color);
+
+            Clipboard.SetData(new ClipboardPayload(new SimpleSchema(new Tile(250, 250, 8f, new Material(Color.Green)))));
+            Get.UIManager.SetCurrentToolType(ToolTypes.PasteTilingSchema);
+            view.ClickAt(WestWall);
+            Assert.Equal(250, west.MainRegion.RegionsInHiererhy.OfType<TiledRegion>().Single().TilingSchema.MainTile.Width);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void DraggingTheFloorTilesMovesTheirStartingPoint()
+        {
+            TiledRegion floor = Get.CurRoom.Floor.Surface.MainRegion.RegionsInHiererhy.OfType<TiledRegion>().Single();
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.MoveStartingPoint);
+            view.Drag(Floor, new Point3D(1800, 500, 0));
+
+            Point3D start = floor.Surface.TransformTo3D(floor.StartingPoint);
+            Assert.Equal(1800, start.X, 15.0);
+            Assert.Equal(500, start.Y, 15.0);
+            Assert.Same(floor, Get.CurRegion);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void InTheRoomAndLightWorkModesAClickSelectsARegionOrALight()
+        {
+            var lamp = new Light(new Point3D(2200, 800, 2000), Color.White, 800);
+            Get.Document.Lights.Add(lamp);
+            view.Add(lamp);
+
+            Get.UIManager.SwitchWorkMode(WorkModes.Room);
+            view.ClickAt(WestWall);
+            Assert.Same(view.PickAt(WestWall), Get.CurRegion);
+            Assert.True(Get.CurRegion.Selected);
+
+            Get.UIManager.SwitchWorkMode(WorkModes.Light);
+            view.ClickAt(lamp.Position);
+            Assert.Same(lamp, Get.CurLight);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void FocusPointToolSetsTheFocusDistanceToThePointClicked()
+        {
+            Get.UIManager.SetCurrentToolType(ToolTypes.FocusPoint);
+            view.ClickAt(SouthWall);
+
+            Assert.Equal(Get.Camera.Location.Distance(SouthWall), Get.Camera.Offset, 15.0);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void ShowWallCutOutCopyAndRegionToolsActOnTheClickedElement()
+        {
+            Room room = Get.CurRoom;
+            Get.UIManager.SetCurrentToolType(ToolTypes.ShowWall);
+            view.ClickAt(WestWall);
+            Assert.True(room.Walls[3].Hidden);
+            view.ClickAt(Floor);
+            Assert.False(room.Walls[3].Hidden);
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.CutOut);
+            view.ClickAt(SouthWall);
+            Aperture hole = Assert.IsType<Hole>(Get.CurLevel.Apertures.Current);
+            Assert.Equal(300, hole.Distance, 15.0);
+            Assert.Equal(1200, hole.MountingHeight, 15.0);
+
+            view.Add(new RoomObject(600, 450, 850) { Location = new Point3D(2200, 60, 0) });
+            Get.UIManager.SetCurrentToolType(ToolTypes.CopyObject);
+            view.ClickAt(new Point3D(2500, 510, 425));
+            Assert.Equal(typeof(RoomObject), Clipboard.GetObjectType());
+            Assert.Equal(ToolTypes.PasteSanitary, Get.UIManager.CurrentToolType);
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.RegionSelect);
+            view.ClickAt(WestWall);
+            Assert.Same(view.PickAt(WestWall), Get.CurRegion);
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.CeilingFacesEdit);
+            view.ClickAt(new Point3D(1500, 400, 2500));
+            Assert.IsType<RoomCeil>(Get.CurRegion.Surface.Construction);
+
+            var patchPoint = new Point3D(2400, 60, 1500);
+            var wallCovering = (Region)view.PickAt(patchPoint);
+            Point2D centre = wallCovering.Surface.Project(patchPoint);
+            var patch = new TexturedRegion(new RegionMaterial(new Material(Color.Red))) { Area = new Area(centre.X - 200, centre.Y - 200, 400, 400) };
+            wallCovering.AddRegion(patch);
+            ChangeManager.Invalidate(wallCovering.Surface.Construction, ChangeAspect.Structure);
+            ChangeManager.PerformUpdate();
+            Assert.Same(patch, view.PickAt(patchPoint));
+            Get.UIManager.SetCurrentToolType(ToolTypes.RegionTrim);
+            view.ClickAt(patchPoint);
+            Assert.Empty(wallCovering.Regions);
+            Assert.Same(wallCovering, view.PickAt(patchPoint));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void CeilingWallSizeRoomSizeAndRoomShapeToolsFollowTheDrag()
+        {
+            Room room = Get.CurRoom;
+            Get.UIManager.SetCurrentToolType(ToolTypes.CeilingEdit);
+            view.Drag(SouthWall, SouthWall + new Vector3D(0, 0, 300));
+            Assert.True(Get.CurLevel.Height > 2600, Get.CurLevel.Height.ToString());
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.WallSize);
+            view.Drag(WestWall, WestWall + new Vector3D(0, 0, 300));
+            Assert.True(room.Walls[3].Height > 2600, room.Walls[3].Height.ToString());
+
+            double area = room.Floor.Area.CalculateArea();
+            Get.UIManager.SetCurrentToolType(ToolTypes.RoomSize);
+            view.Drag(new Point3D(60, 700, 500), new Point3D(360, 700, 500));
+            Assert.Equal(300, room.Walls[3].StartPoint.X, 15.0);
+            Assert.Equal(300, room.Walls[0].StartPoint.X, 15.0);
+            Assert.True(room.Floor.Area.CalculateArea() < area);
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.RoomShape);
+            view.Drag(new Point3D(2900, 100, 0), new Point3D(2600, 300, 0));
+            Assert.Equal(2600, room.Walls[0].EndPoint.X, 15.0);
+            Assert.Equal(300, room.Walls[1].StartPoint.Y, 15.0);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void WindowPlacedNearTheWallEndSnapsToItOnlyWithSnappingOn()
+        {
+            Level level = Get.CurLevel;
+            Get.UIManager.SetCurrentToolType(ToolTypes.Window);
+            view.ClickAt(SouthWall);
+            Assert.Equal(60, level.Apertures.Current.Distance, 1.0);
+
+            PlacementSettings.Shared.IsSnappingEnabled = false;
+            Get.UIManager.SetCurrentToolType(ToolTypes.Window);
+            view.ClickAt(new Point3D(2400, 60, 1500));
+            Assert.Equal(1900, level.Apertures.Current.Distance, 15.0);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void CornerWindowReachesRoundTheCornerOfTheWall()
+        {
+            Level level = Get.CurLevel;
+            Get.UIManager.SetCurrentToolType(ToolTypes.PlaceCornerAperture);
+            view.ClickAt(new Point3D(2700, 60, 1500));
+            Assert.Equal(2, level.Apertures.Count);
+            Assert.True(level.Apertures.Current.EnabledRightCorner);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void PlaceGroupPutsTheCatalogueGroupOnTheClickedWallAndPasteACopyOfIt()
+        {
+            Room room = Get.CurRoom;
+            var group = new GroupObject();
+            foreach (double x in new[] { 0.0, 400.0 })
+                group.Add(new RoomObject(400, 300, 500) { Connector = new DefaultConnector(new Point3D(x, 0, 0)) { Parent = group } });
+            group.SetupLocation(true);
+            Get.GroupObjectSelector.Current = group;
+            Get.UIManager.SetCurrentToolType(ToolTypes.PlaceGroup);
+            view.ClickAt(new Point3D(600, 60, 1000));
+            GroupObject placed = Assert.Single(room.GroupObjects);
+            Assert.Equal(800, placed.GetBoundingBox().SizeX, 1.0);
+            Assert.Equal(600, placed.GetBoundingBox().MinX, 15.0);
+            Clipboard.SetData(placed);
+            Get.UIManager.SetCurrentToolType(ToolTypes.PasteGroup);
+            view.ClickAt(new Point3D(60, 900, 1000));
+            Assert.Equal(2, room.GroupObjects.Count);
+            Assert.Equal(60, room.GroupObjects.Current.GetBoundingBox().MinX, 1.0);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void PlacedCabinetSnapsToItsNeighbourOnTheWall()
+        {
+            view.Add(new RoomObject(600, 450, 850) { Location = new Point3D(900, 60, 0) });
+            Get.SaniSelector.SetRoomObject(SanitaryDatabaseTypes.Cabinet, new RoomObject(600, 450, 850));
+            Get.UIManager.SetCurrentToolType(ToolTypes.PlaceSanitary);
+            view.ClickAt(new Point3D(340, 60, 400));
+            Assert.Equal(900, Get.CurRoom.RoomObjects.Current.GetBoundingBox().MaxX, 1.0);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void DraggingTheCurrentDoorMovesItAlongItsWall()
+        {
+            Level level = Get.CurLevel;
+            DoorAperture door = level.Apertures.OfType<DoorAperture>().Single();
+            level.Apertures.Current = door;
+            Get.UIManager.SetCurrentToolType(ToolTypes.MoveAperture);
+            view.Drag(new Point3D(1500, 60, 1000), new Point3D(700, 60, 1000));
+            Assert.InRange(door.Distance, 250, 310);
+            Assert.Equal(0, door.MountingHeight, 1.0);
+            Assert.Same(Get.CurRoom.Walls[0], door.Owner);
+            AssertNoErrors();
+        }
+    }
+}

@@ -92,5 +92,17 @@ namespace Priteza.Tests
                 Assert.Equal("EOF", lines.Last(l => l.Length > 0));
             }
         }
+
+        [Fact]
+        public void DoorHandleModelIsLoadedOntoTheDoor()
+        {
+            using (Program.CreateMainForm())
+            {
+                var door = Get.CurLevel.Apertures.OfType<Priteza.Datamodel.Architect.Apertures.DoorAperture>().Single();
+                BoundingBox leaf = door.TransformableParts.Single().Geometry.CalculateBoundingBox();
+
+                Assert.True(leaf.SizeY > door.Owner.Thickness, "the levers stand out on both sides of the wall");
+            }
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Linq;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
@@ -22,6 +23,9 @@ namespace App.RoomEditor
 
         public View3DModule()
         {
+            StandardAperture.ObjectsLoader = new DoorWindowHandleLoader();
+            foreach (Aperture aperture in Get.CurLevel?.Apertures ?? Enumerable.Empty<Aperture>())
+                aperture.ConstructGeometry();
             mainView = new PickableView { Name = "View3D" };
             View3DResources.MainView = mainView;
             viewPanel3D = new ViewPanel3DWithCurtains(mainView);
@@ -34,7 +38,6 @@ namespace App.RoomEditor
             Get.PritezaSettings.CurrentUserSettings.SettingChanged += OnUserSettingChanged;
             Get.UIManager.StandardToolBar3D.AnimateButtonClicked += (sender, e) => View3DResources.AdvancedPanel.ToggleViewpointTour();
             Get.DocumentManager.OnOpenMainDocument += () => InitializeViewpointNames();
-            StandardAperture.ObjectsLoader = new DoorWindowHandleLoader();
             Get.DocumentManager.ThumbnailMaker3D = new ThumbnailMaker();
             Get.DocumentManager.ParallelProjectionThumbnailMaker3D = new ParallelProjectionThumbnailMaker();
             UpdateCurtains(Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains && !Get.UIManager.ConsultationMode);

@@ -16,6 +16,7 @@ namespace Priteza.Datamodel.Architect.Apertures
         public DoorAperture(ApertureTypes type, double width, double height) : base(type, width, height)
         {
             OpeningType = type == ApertureTypes.DoubleDoor ? OpeningType.DoubleDoor : type == ApertureTypes.GarageDoor ? OpeningType.UpAndOver : OpeningType.Door;
+            HandleFileName = "DoorHandle.wrl";
         }
 
         protected override void AddFrameElement(Object3D frame)

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
 
@@ -10,19 +9,16 @@ namespace Priteza.Datamodel.Architect.Connectors
     /// is the (negative) distance of the element's bottom below the ceiling.
     /// </summary>
     [Serializable]
-    public class CeilingConnector : AbstractConnector
+    public class CeilingConnector : FaceConnector
     {
-        private ConstructionFace face;
-
-        public CeilingConnector(ConstructionFace face)
+        public CeilingConnector(ConstructionFace face) : base(face)
         {
-            this.face = face;
-            if (face == null)
+            if (Face == null)
             {
                 return;
             }
-            Parent = face.Construction;
-            Surface surface = face.Surface;
+            Parent = Face.Construction;
+            Surface surface = Face.Surface;
             if (surface != null)
             {
                 Plane plane = surface.GetPlaneAt(Point2D.Zero);
@@ -33,25 +29,6 @@ namespace Priteza.Datamodel.Architect.Connectors
                 }
                 SetGlobalFrame(plane.Origin, ortX, Vector3D.OrtZ.VectorProduct(ortX), Vector3D.OrtZ);
             }
-        }
-
-        public ConstructionFace Face
-        {
-            get { return face; }
-        }
-
-        protected internal override void DetachSupport(List<Action> restore)
-        {
-            base.DetachSupport(restore);
-            ConstructionFace saved = face;
-            face = null;
-            restore.Add(() => face = saved);
-        }
-
-        protected internal override void CopySupportFrom(AbstractConnector original)
-        {
-            base.CopySupportFrom(original);
-            face = (original as CeilingConnector)?.face;
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
 
@@ -11,35 +10,27 @@ namespace Priteza.Datamodel.Architect.Connectors
     /// Thickness stands out of the face; Location.Z is the height above the face's bottom.
     /// </summary>
     [Serializable]
-    public class SideFaceConnector : AbstractConnector
+    public class SideFaceConnector : FaceConnector
     {
-        private ConstructionFace face;
-
-        public SideFaceConnector(ConstructionFace face)
+        public SideFaceConnector(ConstructionFace face) : base(face)
         {
-            this.face = face;
             UpdateFrame();
-        }
-
-        public ConstructionFace Face
-        {
-            get { return face; }
         }
 
         public override double Length
         {
-            get { return face != null ? face.Length : double.NaN; }
+            get { return Face != null ? Face.Length : double.NaN; }
         }
 
         /// <summary>Takes the frame from the face again (after the face moved).</summary>
         public virtual void UpdateFrame()
         {
-            if (face == null)
+            if (Face == null)
             {
                 return;
             }
-            Parent = face.Construction;
-            Surface surface = face.Surface;
+            Parent = Face.Construction;
+            Surface surface = Face.Surface;
             if (surface == null)
             {
                 return;
@@ -49,25 +40,11 @@ namespace Priteza.Datamodel.Architect.Connectors
             Vector3D normal = surface.GetNormalAt(Point2D.Zero);
             Vector3D along = normal.VectorProduct(up);
             Point3D origin = plane.Origin;
-            if (along * plane.OrtX < 0 && !double.IsNaN(face.Length))
+            if (along * plane.OrtX < 0 && !double.IsNaN(Face.Length))
             {
-                origin = surface.TransformTo3D(new Point2D(face.Length, 0));
+                origin = surface.TransformTo3D(new Point2D(Face.Length, 0));
             }
             SetGlobalFrame(origin, along, normal, up);
-        }
-
-        protected internal override void DetachSupport(List<Action> restore)
-        {
-            base.DetachSupport(restore);
-            ConstructionFace saved = face;
-            face = null;
-            restore.Add(() => face = saved);
-        }
-
-        protected internal override void CopySupportFrom(AbstractConnector original)
-        {
-            base.CopySupportFrom(original);
-            face = (original as SideFaceConnector)?.face;
         }
     }
 }

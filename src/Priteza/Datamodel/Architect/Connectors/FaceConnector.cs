@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+
+namespace Priteza.Datamodel.Architect.Connectors
+{
+    /// <summary>A connector that places an element on a face; a copy keeps the face of its original.</summary>
+    [Serializable]
+    public abstract class FaceConnector : AbstractConnector
+    {
+        private ConstructionFace face;
+
+        protected FaceConnector(ConstructionFace face)
+        {
+            this.face = face;
+        }
+
+        public ConstructionFace Face
+        {
+            get { return face; }
+        }
+
+        protected internal override void DetachSupport(List<Action> restore)
+        {
+            base.DetachSupport(restore);
+            ConstructionFace saved = face;
+            face = null;
+            restore.Add(() => face = saved);
+        }
+
+        protected internal override void CopySupportFrom(AbstractConnector original)
+        {
+            base.CopySupportFrom(original);
+            face = (original as FaceConnector)?.face;
+        }
+    }
+}

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using App.RoomEditor;
 using Priteza.Datamodel.Document;
@@ -7,8 +8,8 @@ using Priteza.Framework;
 namespace App
 {
     /// <summary>
-    /// The program's start: creates the framework's services, a new document and the 3D view module,
-    /// then runs the main window.
+    /// The program's start: reads the user's settings file, creates the framework's services, a new document
+    /// and the 3D view module, then runs the main window.
     /// </summary>
     public static class Program
     {
@@ -23,6 +24,8 @@ namespace App
         /// <summary>Starts the services on a new document and builds the main window.</summary>
         public static MainPritezaForm CreateMainForm()
         {
+            if (File.Exists(Get.PritezaSettings.UserSettingsFile))
+                Get.PritezaSettings.CurrentUserSettings.Load(Get.PritezaSettings.UserSettingsFile);
             Get.DocumentManager.MainDocument = Document.CreateNew();
             new PritezaControlsModule().ResourceInitCompleted();
             new View3DModule().ResourceInitCompleted();

@@ -194,6 +194,65 @@ namespace Priteza.Tests
         }
 
         [Fact]
+        public void PressingFlyAroundRoomASecondTimeStopsTheFlight()
+        {
+            using (Program.CreateMainForm())
+            {
+                var button = (ToolStripButton)Get.UIManager.StandardToolBar3D.ToolStrip.Items["m_flyAroundButton"];
+                Point3D start = Get.Camera.Location;
+
+                button.PerformClick();
+                PumpUntil(() => Get.Camera.Location != start, 1000);
+                Assert.True(button.Checked);
+
+                button.PerformClick();
+                Point3D stopped = Get.Camera.Location;
+                PumpUntil(() => false, 150);
+                Assert.Equal(stopped, Get.Camera.Location);
+                Assert.False(button.Checked);
+            }
+        }
+
+        [Fact]
+        public void DevelopersModeInTheUserSettingsFileMakesFlyAroundOpenThePathDemo()
+        {
+            string file = Get.PritezaSettings.UserSettingsFile;
+            string folder = Path.GetDirectoryName(file);
+            bool hadFolder = Directory.Exists(folder);
+            string before = File.Exists(file) ? File.ReadAllText(file) : null;
+            bool developersMode = Get.PritezaSettings.CurrentUserSettings.DevelopersMode;
+            try
+            {
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(file, "DevelopersMode = true" + Environment.NewLine);
+                using (Program.CreateMainForm())
+                {
+                    Get.UIManager.StandardToolBar3D.ToolStrip.Items["m_flyAroundButton"].PerformClick();
+                    Get.OperationManager.Execute("void StopAnimator(void)");
+
+                    Form demo = Application.OpenForms.OfType<AnimationShapeDemo.AnimationShapeForm>().Single();
+                    Control plot = demo.Controls.OfType<AnimationShapeDemo.PlotView>().Single();
+                    using (var picture = new Bitmap(plot.Width, plot.Height))
+                    {
+                        plot.DrawToBitmap(picture, new Rectangle(Point.Empty, picture.Size));
+                        Assert.True(Colours(picture) > 3);
+                    }
+                    demo.Close();
+                }
+            }
+            finally
+            {
+                if (before != null)
+                    File.WriteAllText(file, before);
+                else
+                    File.Delete(file);
+                if (!hadFolder && !Directory.EnumerateFileSystemEntries(folder).Any())
+                    Directory.Delete(folder);
+                Get.PritezaSettings.CurrentUserSettings.DevelopersMode = developersMode;
+            }
+        }
+
+        [Fact]
         public void AnimatingACabinetOpensItsDoor()
         {
             using (Program.CreateMainForm())
@@ -252,6 +311,38 @@ namespace Priteza.Tests
                 Assert.InRange(writer.FramesWritten, 3, 20);
                 byte[] movie = File.ReadAllBytes(file);
                 Assert.Equal("ftyp", Encoding.ASCII.GetString(movie, 4, 4));
+                Assert.Equal(camera, Get.Camera.Location);
+            }
+        }
+
+        [Fact]
+        public void SaveVideoDialogPreviewsTheMovieInItsPanelUntilCanceled()
+        {
+            using (MainPritezaForm form = Program.CreateMainForm())
+            {
+                Point3D camera = Get.Camera.Location;
+                bool running = false, stopped = false;
+                int colours = 0;
+                var user = new Timer { Interval = 100 };
+                user.Tick += (sender, e) =>
+                {
+                    user.Stop();
+                    Form dialog = Application.OpenForms.OfType<SaveVideoDialog>().Single();
+                    Control panel = dialog.Controls.Find("m_panelView", true).Single();
+                    ((Button)dialog.Controls.Find("m_buttonPreview", true).Single()).PerformClick();
+                    PumpUntil(() => panel.BackgroundImage != null, 3000);
+                    running = MovieGenerator.IsAnimationRunning;
+                    colours = Colours((Bitmap)panel.BackgroundImage);
+                    ((Button)dialog.Controls.Find("m_buttonCancel", true).Single()).PerformClick();
+                    stopped = !MovieGenerator.IsAnimationRunning;
+                };
+                user.Start();
+
+                Get.OperationManager.Execute("View3D.Controls::void SaveVideo()", form);
+
+                Assert.True(running);
+                Assert.True(colours > 3);
+                Assert.True(stopped);
                 Assert.Equal(camera, Get.Camera.Location);
             }
         }

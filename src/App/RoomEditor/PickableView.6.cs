@@ -472,7 +472,6 @@ namespace App.RoomEditor
 
         private void sa(object sender, EventArgs e)
         {
-            Get.UIManager.StandardToolBar3D.UpdateFlyAroundRoomButton(!Get.UIManager.StandardToolBar3D.IsFlyAroundRoomButtonChecked);
             Get.OperationManager.Execute(StandardToolBar3D.FlyAroundRoomOperation);
         }
 

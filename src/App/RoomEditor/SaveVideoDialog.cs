@@ -17,7 +17,8 @@ namespace App.RoomEditor
     /// <summary>
     /// Saves a movie of a flight through the document's checked viewpoints (all of them when none is checked):
     /// codec, frame size, frame rate, flight and stop times, and the file in the project's movie folder. The frames
-    /// are rendered by an offscreen view in the dialog's panel; Cancel stops the rendering.
+    /// are rendered by an offscreen view in the dialog's panel; Cancel stops the rendering. Preview plays the movie in
+    /// the panel (again: stops it); Cancel or closing the dialog stops it.
     /// </summary>
     public class SaveVideoDialog : StandardDialog
     {
@@ -29,7 +30,8 @@ namespace App.RoomEditor
         private readonly NumericUpDown m_numericFlight = new NumericUpDown { Name = "m_numericFlight", Minimum = 1, Maximum = 120, Value = 4 };
         private readonly NumericUpDown m_numericStop = new NumericUpDown { Name = "m_numericStop", Minimum = 0, Maximum = 60, Value = 1 };
         private readonly TextBox m_textBoxFileName = new TextBox { Name = "m_textBoxFileName", Width = 200 };
-        private readonly ParentPanel m_panelView = new ParentPanel { Name = "m_panelView", Dock = DockStyle.Fill };
+        private readonly ParentPanel m_panelView = new ParentPanel { Name = "m_panelView", Dock = DockStyle.Fill, BackgroundImageLayout = ImageLayout.Zoom };
+        private readonly Button m_buttonPreview = new Button { Name = "m_buttonPreview", Text = "Preview", Width = 200 };
         private bool m_running;
 
         public SaveVideoDialog()
@@ -47,12 +49,17 @@ namespace App.RoomEditor
                 new Label { Text = "Codec", AutoSize = true }, m_comboBoxCodec, new Label { Text = "Frame size", AutoSize = true }, m_comboBoxSize,
                 new Label { Text = "Frames per second", AutoSize = true }, m_numericFrameRate, new Label { Text = "Flight to a viewpoint (s)", AutoSize = true },
                 m_numericFlight, new Label { Text = "Stop at a viewpoint (s)", AutoSize = true }, m_numericStop, new Label { Text = "File name", AutoSize = true },
-                m_textBoxFileName
+                m_textBoxFileName, m_buttonPreview
             });
             Controls.Add(m_panelView);
             Controls.Add(options);
             m_panelView.BringToFront();
-            m_buttonCancel.Click += (sender, e) => m_panelView.imageGenerationIsCanceled = true;
+            m_buttonCancel.Click += (sender, e) =>
+            {
+                m_panelView.imageGenerationIsCanceled = true;
+                MovieGenerator.StopMovie();
+            };
+            m_buttonPreview.Click += (sender, e) => Preview();
         }
 
         /// <summary>The folder the movie is saved in.</summary>
@@ -79,8 +86,46 @@ namespace App.RoomEditor
             return checkedOnes.Length > 1 ? checkedOnes : all;
         }
 
+        /// <summary>Plays the movie in the panel at the frame size made to fit it; a running preview is stopped instead.</summary>
+        private void Preview()
+        {
+            if (MovieGenerator.IsAnimationRunning)
+            {
+                MovieGenerator.StopMovie();
+                return;
+            }
+            string error = CheckValidInputData();
+            if (!string.IsNullOrEmpty(error))
+            {
+                ShowInputError(error);
+                return;
+            }
+            Size size = FrameSizes[m_comboBoxSize.SelectedIndex];
+            double scale = Math.Min(1, Math.Min(m_panelView.Width / (double)size.Width, m_panelView.Height / (double)size.Height));
+            Viewpoint[] viewpoints = Viewpoints();
+            m_panelView.imageGenerationIsCanceled = false;
+            MovieGenerator.SaveMoviePreview(Math.Max(16, (int)(size.Width * scale)), Math.Max(16, (int)(size.Height * scale)), (int)m_numericFrameRate.Value,
+                Get.CurLevel, viewpoints, (int)m_numericFlight.Value * 1000 * Math.Max(1, viewpoints.Length - 1), (int)m_numericStop.Value * 1000, m_panelView,
+                (sender, e) => ShowFrame(new Bitmap(e.LastFrame)), null, new ViewProperties(), false, OffscreenFrameRefiningMode.Antialiased, new MovieWriter());
+        }
+
+        private void ShowFrame(Image frame)
+        {
+            Image old = m_panelView.BackgroundImage;
+            m_panelView.BackgroundImage = frame;
+            old?.Dispose();
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (!m_running)
+                MovieGenerator.StopMovie();
+            base.OnFormClosing(e);
+        }
+
         protected override void OkButton_Click(object sender, EventArgs e)
         {
+            MovieGenerator.StopMovie();
             string folder = string.IsNullOrEmpty(CurrentProjectMovieDir) ? DocumentUtils.VideoFolder(Get.Document) : CurrentProjectMovieDir;
             Directory.CreateDirectory(folder);
             var codec = (VideoCodec)m_comboBoxCodec.SelectedItem;

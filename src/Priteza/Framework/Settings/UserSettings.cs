@@ -1,11 +1,16 @@
+using System;
+using System.ComponentModel;
 using System.Drawing;
+using System.IO;
+using System.Reflection;
 using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Framework.Diagnostics;
 
 namespace Priteza.Framework.Settings
 {
     /// <summary>
     /// The current user's settings (rendering, highlighting, curtains, animation, placement), in memory,
-    /// with the values of a new install. Lengths are in millimetres.
+    /// with the values of a new install, and those of the user's settings file. Lengths are in millimetres.
     /// </summary>
     public class UserSettings : SettingsStore
     {
@@ -98,6 +103,28 @@ namespace Priteza.Framework.Settings
 
         /// <summary>The licensed customer's id; empty for the plain program.</summary>
         public string CustomerId { get => m_customerId; set => Set(ref m_customerId, value); }
+
+        /// <summary>
+        /// Takes the settings of the lines "Name=value" of the file: Name is a property of this class, the value is
+        /// written as in invariant culture (true, 1600, 0.5, "1600, 1200"). A line it cannot take is reported and left out.
+        /// </summary>
+        public void Load(string file)
+        {
+            foreach (string line in File.ReadAllLines(file))
+            {
+                int equals = line.IndexOf('=');
+                PropertyInfo property = equals > 0 ? GetType().GetProperty(line.Substring(0, equals).Trim()) : null;
+                try
+                {
+                    if (property != null && property.CanWrite)
+                        property.SetValue(this, TypeDescriptor.GetConverter(property.PropertyType).ConvertFromInvariantString(line.Substring(equals + 1).Trim()));
+                }
+                catch (Exception ex)
+                {
+                    ErrorManager.Report("UserSettings::Load", file + ": " + line, ex, "", false);
+                }
+            }
+        }
 
         public void SetIsGlobalIlluminationAvailable(bool available)
         {

@@ -40,11 +40,15 @@ namespace Priteza.Framework.UI
             m_projectsPath = Path.Combine(documents, "Priteza", "Projects");
             m_picturesPath = Path.Combine(documents, "Priteza", "Pictures");
             m_customOutputPictureFolder = m_picturesPath;
+            UserSettingsFile = Path.Combine(documents, "Priteza", "UserSettings.txt");
             CurrentUserSettings = new UserSettings();
             CurrentUserSettings.SettingChanged += (sender, e) => OnSettingChanged(e);
         }
 
         public UserSettings CurrentUserSettings { get; }
+
+        /// <summary>The user's settings file in the user's program folder (Priteza in the documents), lines "Name=value"; the start reads it when it is there.</summary>
+        public string UserSettingsFile { get; }
 
         /// <summary>The folder of the program.</summary>
         public string PritezaPath { get => m_pritezaPath; set => Set(ref m_pritezaPath, value); }

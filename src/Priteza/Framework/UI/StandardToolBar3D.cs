@@ -84,12 +84,12 @@ namespace Priteza.Framework.UI
             }
         }
 
-        /// <summary>The WinForms strip of this toolbar, built on first use.</summary>
+        /// <summary>The WinForms strip of this toolbar, built on first use (anew when the window that showed it was closed).</summary>
         public ToolStrip ToolStrip
         {
             get
             {
-                if (m_toolStrip == null)
+                if (m_toolStrip == null || m_toolStrip.IsDisposed)
                     Build();
                 return m_toolStrip;
             }
@@ -154,11 +154,7 @@ namespace Priteza.Framework.UI
             m_animateButton = new ToolStripButton("Animate") { Name = "m_animateButton" };
             m_animateButton.Click += (s, e) => AnimateButtonClicked?.Invoke(this, EventArgs.Empty);
             m_flyAroundButton = new ToolStripButton("Fly around room") { Name = "m_flyAroundButton" };
-            m_flyAroundButton.Click += (s, e) =>
-            {
-                UpdateFlyAroundRoomButton(!IsFlyAroundRoomButtonChecked);
-                Get.OperationManager.Execute(FlyAroundRoomOperation);
-            };
+            m_flyAroundButton.Click += (s, e) => Get.OperationManager.Execute(FlyAroundRoomOperation);
             m_locateSeparator = new ToolStripSeparator();
             m_locateLabel = new ToolStripLabel("Distance / angle / height:");
             m_distanceBox = CreateValueBox("m_distanceBox", v => LocateDistance = v);

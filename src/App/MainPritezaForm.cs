@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Framework.Module.Operations;
+using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
 
 namespace App
@@ -25,6 +26,8 @@ namespace App
         private ToolStrip m_toolStrip;
         private ToolStripLabel m_toolLabel;
         private ToolStripComboBox m_toolComboBox;
+        private ToolStripLabel m_workModeLabel;
+        private ToolStripComboBox m_workModeComboBox;
         private Panel m_viewPanel;
         private TabControl m_functionTabs;
         private Splitter m_splitter;
@@ -41,6 +44,9 @@ namespace App
             m_toolComboBox.Items.AddRange(Enum.GetValues(typeof(ToolTypes)).Cast<object>().ToArray());
             m_toolComboBox.SelectedItem = Get.UIManager.CurrentToolType;
             Get.UIManager.CurrentToolTypeChanged += OnCurrentToolTypeChanged;
+            m_workModeComboBox.Items.AddRange(Enum.GetValues(typeof(WorkModes)).Cast<object>().ToArray());
+            m_workModeComboBox.SelectedItem = Get.UIManager.WorkMode;
+            Get.UIManager.WorkModeChanged += OnWorkModeChanged;
             Get.ViewPanelManager.ViewPanelsChanged += OnViewPanelsChanged;
             Get.OperationManager.OperationsChanged += OnOperationsChanged;
             ShowViewPanels();
@@ -56,6 +62,8 @@ namespace App
             m_toolStrip = new ToolStrip();
             m_toolLabel = new ToolStripLabel();
             m_toolComboBox = new ToolStripComboBox();
+            m_workModeLabel = new ToolStripLabel();
+            m_workModeComboBox = new ToolStripComboBox();
             m_viewPanel = new Panel();
             m_functionTabs = new TabControl();
             m_splitter = new Splitter();
@@ -90,7 +98,7 @@ namespace App
             // 
             // m_toolStrip
             // 
-            m_toolStrip.Items.AddRange(new ToolStripItem[] { m_toolLabel, m_toolComboBox });
+            m_toolStrip.Items.AddRange(new ToolStripItem[] { m_toolLabel, m_toolComboBox, m_workModeLabel, m_workModeComboBox });
             m_toolStrip.Name = "m_toolStrip";
             // 
             // m_toolLabel
@@ -104,6 +112,18 @@ namespace App
             m_toolComboBox.Name = "m_toolComboBox";
             m_toolComboBox.Size = new Size(200, 23);
             m_toolComboBox.SelectedIndexChanged += new EventHandler(m_toolComboBox_SelectedIndexChanged);
+            // 
+            // m_workModeLabel
+            // 
+            m_workModeLabel.Name = "m_workModeLabel";
+            m_workModeLabel.Text = "Work mode:";
+            // 
+            // m_workModeComboBox
+            // 
+            m_workModeComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            m_workModeComboBox.Name = "m_workModeComboBox";
+            m_workModeComboBox.Size = new Size(200, 23);
+            m_workModeComboBox.SelectedIndexChanged += new EventHandler(m_workModeComboBox_SelectedIndexChanged);
             // 
             // m_viewPanel
             // 
@@ -239,6 +259,19 @@ namespace App
             }
         }
 
+        private void OnWorkModeChanged(object sender, EventArgs e)
+        {
+            m_workModeComboBox.SelectedItem = Get.UIManager.WorkMode;
+        }
+
+        private void m_workModeComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (m_workModeComboBox.SelectedItem is WorkModes workMode && workMode != Get.UIManager.WorkMode)
+            {
+                Get.UIManager.SwitchWorkMode(workMode);
+            }
+        }
+
         private void m_exitMenuItem_Click(object sender, EventArgs e)
         {
             Close();
@@ -247,6 +280,7 @@ namespace App
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             Get.UIManager.CurrentToolTypeChanged -= OnCurrentToolTypeChanged;
+            Get.UIManager.WorkModeChanged -= OnWorkModeChanged;
             Get.ViewPanelManager.ViewPanelsChanged -= OnViewPanelsChanged;
             Get.OperationManager.OperationsChanged -= OnOperationsChanged;
             base.OnFormClosed(e);

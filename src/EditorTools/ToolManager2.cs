@@ -157,11 +157,13 @@ namespace EditorTools
                     return texturingRegionTool;
 
                 case Code.MakeFurnitureFromRegionTool:
+                    PlaceTools.TilingRegionTool.FromClipboard = false;
                     if (!Priteza.Framework.Get.TileSelector.EnabledStartTool)
                         return SelectRegionTool;
                     return tilingRegionTool;
 
                 case Code.CutWallByFurnitureTool:
+                    PlaceTools.TexturingRegionTool.FromClipboard = false;
                     return texturingRegionTool;
 
                 case Code.LowerB:

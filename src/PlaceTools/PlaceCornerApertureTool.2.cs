@@ -20,6 +20,20 @@ namespace PlaceTools
             return connector;
         }
 
+        /// <summary>On a wall that meets another wall at its end the aperture goes to that end, reaching round the corner (elsewhere it is not placed).</summary>
+        protected override AbstractConnector GetConnector2()
+        {
+            var connector = base.GetConnector2() as SideFaceConnector;
+            var wall = connector?.Face?.Construction as Wall;
+            if (GetNextWallAtEnd(wall) == null)
+                return null;
+            Matrix4D toFace = GetFrame(connector).Inverse;
+            double start = toFace.Transform(new Point3D(wall.StartPoint.X, wall.StartPoint.Y, 0)).X, end = toFace.Transform(new Point3D(wall.EndPoint.X, wall.EndPoint.Y, 0)).X;
+            connector.Location = new Point3D(end > start ? connector.Face.Length - LightObject.Width : 0, connector.Location.Y, connector.Location.Z);
+            ApplyCornerWall(wall);
+            return connector;
+        }
+
         /// <summary>The aperture reaches round the corner where the wall meets the next one at its end.</summary>
         private void ApplyCornerWall(Wall wall)
         {

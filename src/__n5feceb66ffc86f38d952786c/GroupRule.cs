@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
@@ -24,6 +25,13 @@ namespace __n5feceb66ffc86f38d952786c
             var group = new GroupObject { Name = "Group" };
             foreach (RoomElement element in elements)
                 group.Add(element);
+            // the members hang on the group (where they stand now), so that they follow it when it moves or turns
+            group.Connector = new DefaultConnector(group.CalculateBoundingBox().Min);
+            foreach (RoomElement element in elements)
+            {
+                element.Connector = ConnectorPlacer.CreateFreeConnector(element.GlobalMatrix * group.GlobalMatrix.Inverse);
+                element.Connector.Parent = group;
+            }
             room.AddElement(group);
             room.GroupObjects.Current = group;
             ChangeManager.Invalidate(this, room, ChangeAspect.Structure);

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using App.RoomEditor;
 using EditorTools;
@@ -93,6 +94,23 @@ namespace Priteza.Tests
                 Mouse(OnMouseMove, point, MouseButtons.None);
                 Mouse(OnMouseDown, point, MouseButtons.Left);
                 Mouse(OnMouseUp, point, MouseButtons.Left);
+            }
+
+            /// <summary>
+            /// Right-clicks the point and clicks the context menu's item named <paramref name="text"/> (the menu is prepared
+            /// for the pick as the right click prepares it; a shown menu would block under Mono).
+            /// </summary>
+            public void ContextMenuClick(Point3D point, string text)
+            {
+                Point p = PixelOf(point);
+                PickInfo pick;
+                Adapter.Exporter.Pick(Adapter.Camera, ClientSize, p.X, p.Y, (key, picked) => true, out pick);
+                HighlightPick(pick);
+                var menu = (ContextMenu)typeof(PickableView).GetField("oz", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+                typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { EventArgs.Empty });
+                Func<Menu, MenuItem[]> items = null;
+                items = m => m.MenuItems.Cast<MenuItem>().SelectMany(item => items(item).Prepend(item)).ToArray();
+                items(menu).Single(item => item.Text == text).PerformClick();
             }
 
             /// <summary>Presses at <paramref name="from"/>, drags to <paramref name="to"/> and releases there.</summary>
@@ -237,6 +255,40 @@ namespace Priteza.Tests
         }
 
         [Fact]
+        public void AGroupMadeWithTheGroupActionMovesTurnsAndIsPastedWithItsMembers()
+        {
+            Room room = Get.CurRoom;
+            RoomObject left = view.Add(new RoomObject(400, 300, 500) { Location = new Point3D(300, 60, 0) });
+            RoomObject right = view.Add(new RoomObject(400, 300, 500) { Location = new Point3D(700, 60, 0) });
+            view.ClickAt(new Point3D(500, 360, 250));
+            view.ContextMenuClick(new Point3D(900, 360, 250), "Group");
+            GroupObject group = Assert.Single(room.GroupObjects);
+            Assert.Equal(2, group.Children.Count);
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.MoveGroup);
+            view.Drag(new Point3D(700, 210, 250), new Point3D(2000, 60, 1000));
+            Assert.Equal(2000, left.GetBoundingBox().MinX, 15.0);
+            Assert.Equal(2400, right.GetBoundingBox().MinX, 15.0);
+
+            ToolStripItemCollection toolBar = Get.UIManager.StandardToolBar3D.ToolStrip.Items;
+            toolBar["m_rotateButton"].PerformClick();
+            Get.UIManager.SetCurrentToolType(ToolTypes.MoveGroup);
+            view.Drag(new Point3D(2100, 360, 250), new Point3D(2400, 360, 480));
+            toolBar["m_moveButton"].PerformClick();
+            Assert.NotEqual(800, group.GetBoundingBox().SizeX, 1.0);
+            Assert.Equal(400, left.GetBoundingBox().CenterPoint.Distance(right.GetBoundingBox().CenterPoint), 1.0);
+
+            view.ContextMenuClick(right.GetBoundingBox().CenterPoint, "Copy");
+            view.ContextMenuClick(Floor, "Paste");
+            view.ClickAt(new Point3D(60, 900, 1000));
+            Assert.Equal(2, room.GroupObjects.Count);
+            GroupObject pasted = room.GroupObjects.Current;
+            Assert.All(pasted.Children, member => Assert.Contains(member, room.RoomObjects));
+            Assert.Equal(60, pasted.GetBoundingBox().MinX, 1.0);
+            AssertNoErrors();
+        }
+
+        [Fact]
         public void LightAndARoomObjectWithItsLightAreDraggedToTheWall()
         {
             Light light = Get.CurLight;
@@ -331,6 +383,31 @@ namespace Priteza.Tests
             Get.UIManager.SetCurrentToolType(ToolTypes.PasteTilingSchema);
             view.ClickAt(WestWall);
             Assert.Equal(250, west.MainRegion.RegionsInHiererhy.OfType<TiledRegion>().Single().TilingSchema.MainTile.Width);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void CopiedTilingAndTextureArePastedOnTheClickedWall()
+        {
+            Surface south = ((Region)view.PickAt(SouthWall)).Surface, west = ((Region)view.PickAt(WestWall)).Surface;
+            TilingSchema floorSchema = Get.CurRoom.Floor.Surface.MainRegion.RegionsInHiererhy.OfType<TiledRegion>().Single().TilingSchema;
+            Get.UIManager.SetCurrentToolType(ToolTypes.PasteTilingSchema);
+            Get.TileSelector.CurrentTilingSchema = new SimpleSchema(new Tile(200, 100, 8f, new Material(Color.White)));
+            Get.UIManager.SetCurrentToolType(ToolTypes.TilingRegion);
+            Assert.Equal(ToolTypes.TilingRegion, Get.UIManager.CurrentToolType);
+            Get.UIManager.SetDefaultToolType();
+
+            view.ContextMenuClick(Floor, "Copy");
+            view.ContextMenuClick(SouthWall, "Paste");
+            view.ClickAt(SouthWall);
+            Assert.Equal(floorSchema.MainTile.Width, south.MainRegion.RegionsInHiererhy.OfType<TiledRegion>().Single().TilingSchema.MainTile.Width);
+
+            Color westColor = ((VisibleRegion)view.PickAt(WestWall)).Material.Color;
+            view.ContextMenuClick(WestWall, "Copy");
+            view.ContextMenuClick(new Point3D(1500, 400, 2500), "Paste");
+            Assert.Equal(ToolTypes.PasteTexture, Get.UIManager.CurrentToolType);
+            view.ClickAt(new Point3D(1500, 400, 2500));
+            Assert.Equal(westColor, ((VisibleRegion)view.PickAt(new Point3D(1500, 400, 2500))).Material.Color);
             AssertNoErrors();
         }
 

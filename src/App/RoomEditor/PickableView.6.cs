@@ -396,7 +396,7 @@ namespace App.RoomEditor
             bool editing = ClickCommand.IsEditingAllowed();
             RoomElement element = GetPickedElement();
             Region region = GetPickedRegion();
-            V.Enabled = editing && element != null && !(element is Light);
+            V.Enabled = editing && (element != null && !(element is Light) || element == null && (SceneLookup.GetTiledRegionOf(PickObject) != null || region is TexturedRegion));
             pd.Enabled = editing && !Clipboard.IsEmpty;
             po.Visible = pp.Visible = pq.Visible = editing && region?.ParentRegion != null;
             pb.Enabled = SceneLookup.FindGroupOfObject(PickObject) != null;
@@ -511,8 +511,14 @@ namespace App.RoomEditor
         private void ul(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
+            TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
+            var textured = GetPickedRegion() as TexturedRegion;
             if (element != null)
                 Clipboard.SetData(element.Group != null && !(element is Aperture) ? element.GetRootParentGroup() : element);
+            else if (tiled != null)
+                Clipboard.SetData(new PlaceTools.ClipboardPayload(tiled.TilingSchema));
+            else if (textured?.Material != null)
+                Clipboard.SetData(new Priteza.Framework.Clipboard.ClipboardTexture(new RegionMaterial(textured.Material), null));
         }
 
         private void uk(object sender, EventArgs e)
@@ -521,7 +527,8 @@ namespace App.RoomEditor
             if (type == null)
                 return;
             Get.UIManager.SetCurrentToolType(typeof(Aperture).IsAssignableFrom(type) ? ToolTypes.PasteWindow
-                : typeof(GroupObject).IsAssignableFrom(type) ? ToolTypes.PasteGroup : ToolTypes.PasteSanitary);
+                : typeof(GroupObject).IsAssignableFrom(type) ? ToolTypes.PasteGroup : type == typeof(PlaceTools.ClipboardPayload) ? ToolTypes.PasteTilingSchema
+                : type == typeof(Priteza.Framework.Clipboard.ClipboardTexture) ? ToolTypes.PasteTexture : ToolTypes.PasteSanitary);
         }
 
         /// <summary>Deletes the picked element (a region through the work mode's delete rule).</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Architect.GroupObjects;
@@ -179,6 +180,13 @@ namespace Priteza.Datamodel.Architect
             else if (element is GroupObject group)
             {
                 GroupObjects.Add(group);
+                // a placed or pasted group brings its members (they stay the group's children)
+                foreach (RoomElement member in group.GetAllSubgroupsChildren().Where(m => !GetAllChildElements().Contains(m)))
+                {
+                    AbstractChild parent = member.Parent;
+                    AddElement(member);
+                    member.Parent = parent ?? group;
+                }
             }
         }
 

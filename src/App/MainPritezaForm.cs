@@ -3,9 +3,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using App.Import;
+using App.RoomEditor;
+using Priteza.Datamodel.Architect;
 using Priteza.Framework;
 using Priteza.Framework.Module.Operations;
 using Priteza.Framework.UI.Tools;
+using Priteza.Geom3D.Objects3d;
 
 namespace App
 {
@@ -20,6 +24,8 @@ namespace App
 
         private MenuStrip m_menu;
         private ToolStripMenuItem m_fileMenuItem;
+        private ToolStripMenuItem m_importMenuItem;
+        private ToolStripMenuItem m_browserMenuItem;
         private ToolStripMenuItem m_exitMenuItem;
         private ToolStripMenuItem m_operationsMenuItem;
         private ToolStrip m_toolStrip;
@@ -51,6 +57,8 @@ namespace App
         {
             m_menu = new MenuStrip();
             m_fileMenuItem = new ToolStripMenuItem();
+            m_importMenuItem = new ToolStripMenuItem();
+            m_browserMenuItem = new ToolStripMenuItem();
             m_exitMenuItem = new ToolStripMenuItem();
             m_operationsMenuItem = new ToolStripMenuItem();
             m_toolStrip = new ToolStrip();
@@ -73,9 +81,21 @@ namespace App
             // 
             // m_fileMenuItem
             // 
-            m_fileMenuItem.DropDownItems.AddRange(new ToolStripItem[] { m_exitMenuItem });
+            m_fileMenuItem.DropDownItems.AddRange(new ToolStripItem[] { m_importMenuItem, m_browserMenuItem, m_exitMenuItem });
             m_fileMenuItem.Name = "m_fileMenuItem";
             m_fileMenuItem.Text = "&File";
+            // 
+            // m_importMenuItem
+            // 
+            m_importMenuItem.Name = "m_importMenuItem";
+            m_importMenuItem.Text = "&Import...";
+            m_importMenuItem.Click += new EventHandler(m_importMenuItem_Click);
+            // 
+            // m_browserMenuItem
+            // 
+            m_browserMenuItem.Name = "m_browserMenuItem";
+            m_browserMenuItem.Text = "&Browser...";
+            m_browserMenuItem.Click += new EventHandler(m_browserMenuItem_Click);
             // 
             // m_exitMenuItem
             // 
@@ -207,6 +227,16 @@ namespace App
             {
                 ShowImage(operation.Key, image);
             }
+            if (result is Object3D object3D)
+            {
+                PlaceObject3D(object3D);
+            }
+        }
+
+        /// <summary>Hands an imported object to the sanitary placing tool: the next click in the 3D view puts it in the room.</summary>
+        private static void PlaceObject3D(Object3D object3D)
+        {
+            BasketBrowser.Choose(new RoomObject(object3D) { Name = object3D.Name });
         }
 
         private void ShowImage(string title, Image image)
@@ -237,6 +267,20 @@ namespace App
             {
                 Get.UIManager.SetCurrentToolType(toolType);
             }
+        }
+
+        private void m_importMenuItem_Click(object sender, EventArgs e)
+        {
+            ImportDialog dialog = View3DResources.ImportDialog;
+            if (dialog.ShowDialog(this) == DialogResult.OK && dialog.ImportedObject != null)
+            {
+                PlaceObject3D(dialog.ImportedObject);
+            }
+        }
+
+        private void m_browserMenuItem_Click(object sender, EventArgs e)
+        {
+            Get.OperationManager.Execute("void ShowBaksetBrowser(object)");
         }
 
         private void m_exitMenuItem_Click(object sender, EventArgs e)

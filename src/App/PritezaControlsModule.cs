@@ -86,20 +86,14 @@ namespace App
             return null;
         }
 
-        /// <summary>Lists the products a tile or sanitary filter selects, under the filter's name.</summary>
+        /// <summary>Shows the browser of the catalogue: the products a sanitary filter selects, the tiles of a tile filter, everything without a filter.</summary>
         private static object ShowBasketBrowser(params object[] args)
         {
-            var tiles = args[0] as TileDatabaseFilters;
-            var sanitary = args[0] as SanitaryDatabaseFilters;
-            IEnumerable items = (IEnumerable)tiles?.SelectedTiles ?? sanitary?.SelectedSanitaryObjects;
-            var list = new ListBox { Dock = DockStyle.Fill };
-            foreach (object item in items ?? new object[0])
-            {
-                list.Items.Add(item);
-            }
-            var form = new Form { Text = tiles?.Name ?? sanitary?.Name, ClientSize = new Size(400, 300), StartPosition = FormStartPosition.CenterParent };
-            form.Controls.Add(list);
-            form.Show(Form.ActiveForm);
+            object filter = args.Length > 0 ? args[0] : null;
+            var tiles = filter as TileDatabaseFilters;
+            var sanitary = filter as SanitaryDatabaseFilters;
+            IEnumerable items = tiles != null ? (IEnumerable)tiles.SelectedTiles ?? new object[0] : BasketBrowser.SelectEntries(sanitary);
+            new BasketBrowser(tiles?.Name ?? sanitary?.Name, items).Show(Form.ActiveForm);
             return null;
         }
 

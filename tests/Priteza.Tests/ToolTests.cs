@@ -115,6 +115,12 @@ namespace Priteza.Tests
             view = window.View;
             ErrorManager.ShowMessages = false;
             Get.DocumentManager.MainDocument = Document.CreateNew();
+            ShowCurrentRoom();
+        }
+
+        /// <summary>Shows the current room in the view, the camera at the north wall looking south.</summary>
+        internal static void ShowCurrentRoom()
+        {
             ChangeManager.Invalidate(Get.CurLevel, ChangeAspect.Structure);
             ChangeManager.PerformUpdate();
             var centre = new CenterViewpoint();
@@ -130,12 +136,24 @@ namespace Priteza.Tests
             Get.UIManager.SwitchWorkMode(WorkModes.SELECT_WORK_MODE);
             Get.UIManager.SetDefaultToolType();
             Get.SaniSelector.SetRoomObject(SanitaryDatabaseTypes.Cabinet, null);
+            Get.SaniSelector.SetRoomObject(SanitaryDatabaseTypes.General, null);
             Get.TileSelector.CurrentTilingSchema = null;
             Get.GroupObjectSelector.Current = null;
             Get.MaterialsManager.CurrentTexture = null;
             ObjectSetSelector.Instance.CurrentAccessorySet = null;
             Clipboard.Clear();
             PlacementSettings.Shared.IsSnappingEnabled = true;
+        }
+
+        /// <summary>Opens the catalogue browser (as the main window's File menu does), chooses the entry of that name and presses Place.</summary>
+        internal static void ChooseInBrowser(string name)
+        {
+            new App.PritezaControlsModule().ResourceInitCompleted();
+            Get.OperationManager.Execute("void ShowBaksetBrowser(object)");
+            App.BasketBrowser browser = Application.OpenForms.OfType<App.BasketBrowser>().Last();
+            var list = (ListBox)browser.Controls.Find("m_listBoxProducts", true).Single();
+            list.SelectedItem = list.Items.Cast<object>().Single(item => list.GetItemText(item) == name);
+            ((Button)browser.Controls.Find("m_buttonUse", true).Single()).PerformClick();
         }
 
         /// <summary>No tool failed behind the user's back (the WPF parts missing under Mono are reported as not available).</summary>
@@ -149,14 +167,13 @@ namespace Priteza.Tests
         public void PlaceSanitaryPutsTheCatalogueObjectOnTheClickedWallAndPasteACopyOfIt()
         {
             Room room = Get.CurRoom;
-            var catalogueCabinet = new RoomObject(600, 450, 850);
-            Get.SaniSelector.SetRoomObject(SanitaryDatabaseTypes.Cabinet, catalogueCabinet);
-
-            Get.UIManager.SetCurrentToolType(ToolTypes.PlaceSanitary);
+            ChooseInBrowser("Cabinet");
+            Assert.Equal(ToolTypes.PlaceSanitary, Get.UIManager.CurrentToolType);
             view.ClickAt(new Point3D(600, 60, 1000));
 
             RoomObject placed = Assert.Single(room.RoomObjects);
-            Assert.NotSame(catalogueCabinet, placed);
+            Assert.Equal("Cabinet", placed.SanitaryObject.Name);
+            Assert.Equal(2, placed.TransformableParts.Count);
             Assert.Equal(600, placed.GetBoundingBox().MinX, 15.0);
             Assert.Equal(60, placed.GetBoundingBox().MinY, 1.0);
             Assert.Equal(ToolTypes.Select, Get.UIManager.CurrentToolType);
@@ -175,15 +192,15 @@ namespace Priteza.Tests
         [Fact]
         public void AccessorySetIsAppliedToTheSanitaryObjectClicked()
         {
-            var basin = new RoomObject(600, 450, 850) { Location = new Point3D(2200, 60, 0) };
-            basin.SanitaryObject = new SanitaryObject("basin", new SanitaryObjectType("Basin", SanitarySubCategoryTypes.Basin, MountingTypes.Wall, 850), null);
-            view.Add(basin);
-            var set = new AccessorySet("towels");
-            set.Accessories.Add(new RoomObject(500, 100, 60) { Location = new Point3D(50, 0, 1000) });
-            ObjectSetSelector.Instance.CurrentAccessorySet = set;
+            ChooseInBrowser("Washbasin");
+            view.ClickAt(new Point3D(2500, 60, 1000));
+            RoomObject basin = Assert.Single(Get.CurRoom.RoomObjects);
+            BoundingBox box = basin.GetBoundingBox();
+            Assert.Equal(850, box.MinZ, 1.0);
 
-            Get.UIManager.SetCurrentToolType(ToolTypes.PlaceAccessorySet);
-            view.ClickAt(new Point3D(2500, 510, 425));
+            ChooseInBrowser("Washbasin accessories");
+            Assert.Equal(ToolTypes.PlaceAccessorySet, Get.UIManager.CurrentToolType);
+            view.ClickAt(new Point3D(box.CenterPoint.X, box.MaxY, box.CenterPoint.Z));
 
             RoomObject towelRail = Assert.Single(Get.CurRoom.RoomObjects, o => o.Connector?.Parent == basin);
             Assert.Equal(500, towelRail.Width);
@@ -316,11 +333,9 @@ namespace Priteza.Tests
         public void TexturingAndPastingATextureOrASchemaLayThemOnTheClickedWall()
         {
             Surface south = ((Region)view.PickAt(SouthWall)).Surface, west = ((Region)view.PickAt(WestWall)).Surface;
-            Get.MaterialsManager.CurrentTexture = new RegionMaterial(new Material(Color.Blue));
-
-            Get.UIManager.SetCurrentToolType(ToolTypes.TexturingRegion);
+            ChooseInBrowser("Oak");
             view.ClickAt(WestWall);
-            Assert.Equal(Color.Blue, west.MainRegion.RegionsInHiererhy.OfType<TexturedRegion>().Single().Material.Color);
+            Assert.Equal("Oak", west.MainRegion.RegionsInHiererhy.OfType<TexturedRegion>().Single().Material.Name);
 
             Clipboard.SetData(new ClipboardTexture(new RegionMaterial(new Material(Color.Red)), null));
             Get.UIManager.SetCurrentToolType(ToolTypes.PasteTexture);
@@ -478,15 +493,12 @@ namespace Priteza.Tests
         public void PlaceGroupPutsTheCatalogueGroupOnTheClickedWallAndPasteACopyOfIt()
         {
             Room room = Get.CurRoom;
-            var group = new GroupObject();
-            foreach (double x in new[] { 0.0, 400.0 })
-                group.Add(new RoomObject(400, 300, 500) { Connector = new DefaultConnector(new Point3D(x, 0, 0)) { Parent = group } });
-            group.SetupLocation(true);
-            Get.GroupObjectSelector.Current = group;
-            Get.UIManager.SetCurrentToolType(ToolTypes.PlaceGroup);
+            ChooseInBrowser("Washbasin on cabinet");
+            Assert.Equal(ToolTypes.PlaceGroup, Get.UIManager.CurrentToolType);
             view.ClickAt(new Point3D(600, 60, 1000));
             GroupObject placed = Assert.Single(room.GroupObjects);
-            Assert.Equal(800, placed.GetBoundingBox().SizeX, 1.0);
+            Assert.Equal(2, placed.RoomObjects.Count);
+            Assert.Equal(1000, placed.GetBoundingBox().SizeZ, 1.0);
             Assert.Equal(600, placed.GetBoundingBox().MinX, 15.0);
             Clipboard.SetData(placed);
             Get.UIManager.SetCurrentToolType(ToolTypes.PasteGroup);
@@ -500,8 +512,7 @@ namespace Priteza.Tests
         public void PlacedCabinetSnapsToItsNeighbourOnTheWall()
         {
             view.Add(new RoomObject(600, 450, 850) { Location = new Point3D(900, 60, 0) });
-            Get.SaniSelector.SetRoomObject(SanitaryDatabaseTypes.Cabinet, new RoomObject(600, 450, 850));
-            Get.UIManager.SetCurrentToolType(ToolTypes.PlaceSanitary);
+            ChooseInBrowser("Cabinet");
             view.ClickAt(new Point3D(340, 60, 400));
             Assert.Equal(900, Get.CurRoom.RoomObjects.Current.GetBoundingBox().MaxX, 1.0);
             AssertNoErrors();

@@ -49,7 +49,8 @@ namespace App.Import
             }
             Object3D object3D;
             using (new WaitCursor())
-                object3D = m_source.CreateObject3D(fileName, CreateTexturesFolder(fileName), AddMessage);
+                object3D = m_source is Vrml.Formats.Vrml97Format vrml ? vrml.Import(fileName, AddMessage, CreateTexturesFolder(fileName))
+                    : m_source.CreateObject3D(fileName, CreateTexturesFolder(fileName), AddMessage);
             CurrentObject = object3D;
             m_textBoxFileName.Text = fileName;
             SaveSettings();

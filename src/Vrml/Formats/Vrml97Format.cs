@@ -56,7 +56,8 @@ namespace Vrml.Formats
         }
 
 
-        public Object3D Import(string fileName, ErrorReporter reporter)
+        /// <param name="textureFolder">The folder the textures move to when the object is kept (CreateObject3D's name), or null.</param>
+        public Object3D Import(string fileName, ErrorReporter reporter, string textureFolder = null)
         {
             Object3D result;
             var file = new FileInfo(fileName);
@@ -70,7 +71,7 @@ namespace Vrml.Formats
                     Directory.CreateDirectory(tempPath);
                     var fileWrlTemp = GenerateWrlFileTempName(tempPath);
                     GzipDecompressFile(file, fileWrlTemp);
-                    result = CreateObject3D(fileWrlTemp, null, reporter);
+                    result = CreateObject3D(fileWrlTemp, textureFolder, reporter);
                 }
                 finally
                 {
@@ -79,7 +80,7 @@ namespace Vrml.Formats
 
             }
             else
-                result = CreateObject3D(fileName, null, reporter);
+                result = CreateObject3D(fileName, textureFolder, reporter);
 
             result = global::Priteza.Framework.UI.Auxiliary.Copier.SerializationClone(result);
             return result;

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using App;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.GroupObjects;
+using Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Datamodel.Priteza.Datamodel.Database;
+using Priteza.Framework;
+using Priteza.Framework.UI.Tools;
+using Priteza.Geom3D;
+using Priteza.Geom3D.Objects3d;
+using Xunit;
+
+namespace Priteza.Tests
+{
+    /// <summary>The catalogue and the import as a user reaches them: the browser or the import dialog, then a click in the 3D view.</summary>
+    public class CatalogueTests : IClassFixture<ToolTests.MainWindow>, IDisposable
+    {
+        private readonly ToolTests.ViewUnderHand view;
+        private readonly ToolTests tools;
+
+        public CatalogueTests(ToolTests.MainWindow window)
+        {
+            view = window.View;
+            tools = new ToolTests(window);
+        }
+
+        public void Dispose()
+        {
+            tools.Dispose();
+        }
+
+        [Fact]
+        public void ShowerPanelAndShowerDrainFromTheBrowserLandWhereClicked()
+        {
+            ToolTests.ChooseInBrowser("Shower panel group");
+            Assert.Equal(ToolTypes.PlaceShowerPanel, Get.UIManager.CurrentToolType);
+            view.ClickAt(new Point3D(1500, 60, 1500));
+            GroupObject panel = Assert.Single(Get.CurRoom.GroupObjects);
+            Assert.Equal(SanitarySubCategoryTypes.Shower, panel.RoomObjects.Single().SanitaryObject.GetObjectType().SubCategory);
+            Assert.Equal(1500, panel.GetBoundingBox().CenterPoint.X, 130.0);
+
+            ToolTests.ChooseInBrowser("Shower drain");
+            Assert.Equal(ToolTypes.PlaceGroup, Get.UIManager.CurrentToolType);
+            view.ClickAt(new Point3D(1500, 400, 0));
+            Assert.Single(Get.CurRoom.GroupObjects.OfType<ShowerDrainGroup>());
+        }
+
+        [Fact]
+        public void ShowObjectInBrowserListsOnlyThatProduct()
+        {
+            new PritezaControlsModule().ResourceInitCompleted();
+            Get.OperationManager.Execute("void ShowBaksetBrowser(object)");
+            BasketBrowser all = Application.OpenForms.OfType<BasketBrowser>().Last();
+            Assert.Equal(ProductCatalogue.Instance.Entries.Count, ((ListBox)all.Controls.Find("m_listBoxProducts", true).Single()).Items.Count);
+            all.Close();
+
+            var washbasin = (RoomObject)ProductCatalogue.Instance.Entries.First(e => (e as RoomObject)?.Name == "Washbasin");
+            var copy = (RoomObject)washbasin.DeepClone();
+            Get.OperationManager.Execute("void ShowBaksetBrowser(object)", new SanitaryDatabaseFilters { Series = copy.SanitaryObject.Series, SelectedSanitaryObjects = new List<ISanitary> { copy.SanitaryObject } });
+            BasketBrowser filtered = Application.OpenForms.OfType<BasketBrowser>().Last();
+            Assert.Same(washbasin, ((ListBox)filtered.Controls.Find("m_listBoxProducts", true).Single()).Items.Cast<object>().Single());
+            filtered.Close();
+        }
+
+        [Fact]
+        public void AWrzImportedFromTheFileMenuIsPlacedWithAClick()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "priteza-test-" + Path.GetRandomFileName() + ".wrz");
+            byte[] model = File.ReadAllBytes(Path.Combine(Get.PritezaSettings.PritezaDataPath, "Catalogue", "Toilet.wrl"));
+            using (FileStream stream = File.Create(file))
+            using (var gzip = new GZipStream(stream, CompressionMode.Compress))
+                gzip.Write(model, 0, model.Length);
+            using (MainPritezaForm form = Program.CreateMainForm())
+            {
+                ToolTests.ShowCurrentRoom();
+                var fileMenu = (ToolStripMenuItem)form.MainMenuStrip.Items["m_fileMenuItem"];
+                var accept = new Timer { Interval = 100 };
+                accept.Tick += (sender, e) =>
+                {
+                    accept.Stop();
+                    Form dialog = Application.OpenForms.Cast<Form>().Single(f => f.Name == "ImportDialog");
+                    var fileName = (TextBox)dialog.Controls.Find("m_textBoxFileName", true).Single();
+                    fileName.Text = file;
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fileName, new object[] { new KeyEventArgs(Keys.Return) });
+                    dialog.AcceptButton.PerformClick();
+                    if (dialog.Visible)
+                        dialog.Close();
+                };
+                accept.Start();
+                fileMenu.DropDownItems["m_importMenuItem"].PerformClick();
+            }
+            Assert.Equal(ToolTypes.PlaceSanitary, Get.UIManager.CurrentToolType);
+
+            view.ClickAt(new Point3D(1500, 800, 0));
+            RoomObject toilet = Assert.Single(Get.CurRoom.RoomObjects);
+            Assert.Equal(380, toilet.Width, 1.0);
+            BoundingBox box = toilet.GetBoundingBox();
+            Assert.Equal(0, box.MinZ, 1.0);
+            Assert.InRange(1500, box.MinX, box.MaxX);
+            Assert.InRange(800, box.MinY, box.MaxY);
+        }
+    }
+}

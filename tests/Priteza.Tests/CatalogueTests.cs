@@ -52,6 +52,32 @@ namespace Priteza.Tests
         }
 
         [Fact]
+        public void TheCataloguesCabinetOpensItsDoorAndDrawerWhenAnimated()
+        {
+            using (Program.CreateMainForm())
+            {
+                ToolTests.ShowCurrentRoom();
+                ToolTests.ChooseInBrowser("Cabinet");
+                view.ClickAt(new Point3D(600, 60, 1000));
+                RoomObject cabinet = Assert.Single(Get.CurRoom.RoomObjects);
+
+                Get.OperationManager.Execute("void AnimateElement(RoomElement roomElement)", cabinet);
+                var door = cabinet.TransformableParts.OfType<RotatableRoomObjectGeometry>().Single();
+                var drawer = cabinet.TransformableParts.OfType<TranslatableRoomObjectGeometry>().Single();
+                var clock = System.Diagnostics.Stopwatch.StartNew();
+                while ((door.Angle < door.MaxAngle || drawer.Shift < 280) && clock.ElapsedMilliseconds < 3000)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+
+                Assert.Equal(Math.PI / 2, door.Angle, 9);
+                Assert.Equal(280, drawer.Shift, 9); // the upper level opens to 80 %
+                Assert.True(door.Geometry.CalculateBoundingBox(door.GetMatrix()).MaxY > 700, "the door turns out to the front");
+            }
+        }
+
+        [Fact]
         public void ShowObjectInBrowserListsOnlyThatProduct()
         {
             new PritezaControlsModule().ResourceInitCompleted();

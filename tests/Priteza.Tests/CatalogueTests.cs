@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using App;
 using Priteza.Datamodel.Architect;
@@ -113,7 +112,9 @@ namespace Priteza.Tests
                     Form dialog = Application.OpenForms.Cast<Form>().Single(f => f.Name == "ImportDialog");
                     var fileName = (TextBox)dialog.Controls.Find("m_textBoxFileName", true).Single();
                     fileName.Text = file;
-                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fileName, new object[] { new KeyEventArgs(Keys.Return) });
+                    fileName.Select();
+                    Message enter = Message.Create(fileName.Handle, 0x100, (IntPtr)Keys.Return, IntPtr.Zero);
+                    fileName.PreProcessMessage(ref enter);
                     dialog.AcceptButton.PerformClick();
                     if (dialog.Visible)
                         dialog.Close();

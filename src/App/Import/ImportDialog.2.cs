@@ -197,6 +197,17 @@ namespace App.Import
                 m_contextMenu3DViewer.Show(m_object3DViewer, e.Location);
         }
 
+        /// <summary>Return in the file name box reaches its KeyDown handler (it loads the file) instead of pressing OK.</summary>
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (keyData == Keys.Return && ActiveControl == m_textBoxFileName)
+            {
+                m_textBoxFileName_KeyDown(m_textBoxFileName, new KeyEventArgs(keyData));
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
+        }
+
         protected override string CheckValidInputData()
         {
             return CurrentObject == null ? "Choose a file to import." : null;

@@ -49,7 +49,8 @@ namespace App.Import
             }
             Object3D object3D;
             using (new WaitCursor())
-                object3D = m_source.CreateObject3D(fileName, CreateTexturesFolder(fileName), AddMessage);
+                object3D = m_source is Vrml.Formats.Vrml97Format vrml ? vrml.Import(fileName, AddMessage, CreateTexturesFolder(fileName))
+                    : m_source.CreateObject3D(fileName, CreateTexturesFolder(fileName), AddMessage);
             CurrentObject = object3D;
             m_textBoxFileName.Text = fileName;
             SaveSettings();
@@ -194,6 +195,17 @@ namespace App.Import
                 m_object3DViewer.Cursor = Get.SkinManager.GetCursorById("Cursor_18.cur");
             if (e.Button == MouseButtons.Right && CurrentObject != null)
                 m_contextMenu3DViewer.Show(m_object3DViewer, e.Location);
+        }
+
+        /// <summary>Return in the file name box reaches its KeyDown handler (it loads the file) instead of pressing OK.</summary>
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (keyData == Keys.Return && ActiveControl == m_textBoxFileName)
+            {
+                m_textBoxFileName_KeyDown(m_textBoxFileName, new KeyEventArgs(keyData));
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
         }
 
         protected override string CheckValidInputData()

@@ -111,5 +111,33 @@ namespace Priteza.Tests
                 Assert.False(southWall.Hidden);
             }
         }
+
+        [Fact]
+        public void TheOperation3DTilesLaysTheFloorTilesOutOfTheFloorOrFlatOnIt()
+        {
+            using (App.Program.CreateMainForm())
+            using (var view = new ViewUnderHand { Size = new Size(800, 600) })
+            {
+                var centre = new CenterViewpoint();
+                centre.Recreate(Get.CurRoom);
+                centre.Apply(Get.Camera);
+                Point pixel = PixelOf(new Point3D(1500, 500, 0));
+                try
+                {
+                    Get.OperationManager.Execute("void Set3DTiles(bool use3DTiles)", false);
+                    Assert.True(view.Pick(pixel.X, pixel.Y, false, out Point3D flat));
+                    Get.OperationManager.Execute("void Set3DTiles(bool use3DTiles)", true);
+                    Assert.True(view.Pick(pixel.X, pixel.Y, false, out Point3D raised));
+
+                    Assert.IsType<Priteza.Datamodel.Regions.TileRegion>(view.Pick(pixel.X, pixel.Y, false));
+                    Assert.Equal(0, flat.Z, 3);
+                    Assert.Equal(8, raised.Z, 3);
+                }
+                finally
+                {
+                    Get.PritezaSettings.Use3DTiles = true;
+                }
+            }
+        }
     }
 }

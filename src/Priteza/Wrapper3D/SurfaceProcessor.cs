@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Regions;
+using Priteza.Framework;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
@@ -17,6 +18,8 @@ namespace Priteza.Wrapper3D
     /// Makes the meshes of a surface: one per region that shows on it (the part of the region its sub-regions leave
     /// free, each tile of a tiled region and the joints between them), in the level's coordinates. With
     /// UseTessellation (the real-time view) long triangles are split so that the far-to-near drawing stays right.
+    /// With the setting Use3DTiles the tiles stand out of the surface by their thickness between darker joints, else they
+    /// lie flat and the joints keep the region's colour; with UseBumpedBorders the tiles of a border stand out once more.
     /// </summary>
     public class SurfaceProcessor
     {
@@ -44,27 +47,30 @@ namespace Priteza.Wrapper3D
                     free.Subtract(child.FullArea);
                 }
                 TiledRegion tiled = region as TiledRegion;
+                bool use3DTiles = Get.PritezaSettings.Use3DTiles;
                 if (tiled != null)
                 {
+                    bool bumped = Get.PritezaSettings.UseBumpedBorders && tiled.ParentRegion is FreeBorderRegion;
                     foreach (TileRegion tile in tiled.TileRegions)
                     {
                         free.Subtract(tile.Area);
-                        Add(add, surface, tile.Area, tile.Tile?.Material ?? defaultMaterial, tile);
+                        double thickness = tile.Tile?.Thickness ?? 0;
+                        Add(add, surface, tile.Area, tile.Tile?.Material ?? defaultMaterial, tile, (use3DTiles ? thickness : 0) + (bumped ? thickness : 0));
                     }
                 }
                 Material material = (region as VisibleRegion)?.Material ?? defaultMaterial;
-                Add(add, surface, free, tiled != null ? JointMaterial(material) : material, region);
+                Add(add, surface, free, tiled != null && use3DTiles ? JointMaterial(material) : material, region, 0);
             }
         }
 
-        /// <summary>The triangles of <paramref name="area"/> laid on <paramref name="surface"/> (facing its visible side).</summary>
-        private IndexedFaceSet BuildGeometry(Surface surface, Area area)
+        /// <summary>The triangles of <paramref name="area"/> laid on <paramref name="surface"/> (facing its visible side), <paramref name="offset"/> mm out of it.</summary>
+        private IndexedFaceSet BuildGeometry(Surface surface, Area area, double offset)
         {
             IndexedFaceSet geometry = new IndexedFaceSet(false, false);
             CurvedSurface curved = surface as CurvedSurface;
             if (curved == null)
             {
-                geometry.AddShape(area, surface.GetPlaneAt(Point2D.Zero), false, Flatness);
+                geometry.AddShape(area, Shifted(surface.GetPlaneAt(Point2D.Zero), offset), false, Flatness);
             }
             else
             {
@@ -76,7 +82,7 @@ namespace Priteza.Wrapper3D
                     partArea.Intersect(area);
                     if (!partArea.IsEmpty())
                     {
-                        geometry.AddShape(partArea, curved.GetPlaneAt(new Point2D(shiftX + part.RealLength / 2, 0)), false, Flatness);
+                        geometry.AddShape(partArea, Shifted(curved.GetPlaneAt(new Point2D(shiftX + part.RealLength / 2, 0)), offset), false, Flatness);
                     }
                     shiftX += part.RealLength;
                 }
@@ -84,13 +90,20 @@ namespace Priteza.Wrapper3D
             return UseTessellation ? Tessellate(geometry) : geometry;
         }
 
-        private void Add(Action<IndexedFaceSet, Material, object> add, Surface surface, Area area, Material material, object pickObject)
+        private static Plane Shifted(Plane plane, double offset)
+        {
+            Plane shifted = plane.Clone();
+            shifted.Shift(offset);
+            return shifted;
+        }
+
+        private void Add(Action<IndexedFaceSet, Material, object> add, Surface surface, Area area, Material material, object pickObject, double offset)
         {
             if (area == null || area.IsEmpty())
             {
                 return;
             }
-            IndexedFaceSet geometry = BuildGeometry(surface, area);
+            IndexedFaceSet geometry = BuildGeometry(surface, area, offset);
             if (geometry.Indexes.Count > 0)
             {
                 add(geometry, material, pickObject);

@@ -7,7 +7,7 @@ using Priteza.Framework;
 namespace App
 {
     /// <summary>
-    /// The program's start: creates the framework's services, a new document and the 3D view module,
+    /// The program's start: creates the framework's services, a new document, the rendering mode for the adapter and the 3D view module,
     /// then runs the main window.
     /// </summary>
     public static class Program
@@ -24,6 +24,7 @@ namespace App
         public static MainPritezaForm CreateMainForm()
         {
             Get.DocumentManager.MainDocument = Document.CreateNew();
+            App.Materials.RenderingModeSelector.Instance.ApplyRenderingSettings();
             new PritezaControlsModule().ResourceInitCompleted();
             new View3DModule().ResourceInitCompleted();
             return new MainPritezaForm();

@@ -1,4 +1,8 @@
+using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using App.RoomEditor;
 using Priteza.Datamodel.Architect;
@@ -137,6 +141,31 @@ namespace Priteza.Tests
                 {
                     Get.PritezaSettings.Use3DTiles = true;
                 }
+            }
+        }
+
+        [Fact]
+        public void ExportingOneObjectToDxfWritesOnlyThatObject()
+        {
+            using (App.Program.CreateMainForm())
+            {
+                var cabinet = new RoomObject(600, 450, 850);
+                cabinet.Location = new Point3D(300, 60, 0);
+                Get.CurRoom.AddElement(cabinet);
+                string file = Path.GetTempFileName();
+
+                Get.OperationManager.Execute("void ExportToDXF3D(string filename, GroupObject group)", file, cabinet);
+
+                string[] lines = File.ReadAllLines(file);
+                var xs = new List<double>();
+                for (int i = 0; i + 1 < lines.Length; i++)
+                {
+                    if (new[] { "10", "11", "12", "13" }.Contains(lines[i].Trim()))
+                        xs.Add(double.Parse(lines[i + 1], CultureInfo.InvariantCulture));
+                }
+                Assert.NotEmpty(xs);
+                Assert.InRange(xs.Min(), 299, 301);
+                Assert.InRange(xs.Max(), 899, 901);
             }
         }
     }

@@ -3,11 +3,12 @@ using System.Globalization;
 using System.IO;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Common;
 using Priteza.Geom3D;
 
 namespace App.Materials
 {
-    /// <summary>Writes the 3D geometry of the current level, a group or murals as an ASCII DXF file of 3DFACE entities.</summary>
+    /// <summary>Writes the 3D geometry of the current level, one element, a group or murals as an ASCII DXF file of 3DFACE entities.</summary>
     internal static class DxfExporter
     {
         public static void Export(string fileName, MuralCollection murals)
@@ -20,10 +21,18 @@ namespace App.Materials
             Write(fileName, accepter => accepter.ProcessGroupObject(group));
         }
 
-        /// <summary>The whole current level (for anything that is not murals or a group).</summary>
+        /// <summary>One element of the level (a room object, an opening, a wall...), or the whole current level for anything else.</summary>
         public static void Export(string fileName, object whole)
         {
-            Write(fileName, accepter => accepter.ProcessCurrentLevel());
+            AbstractChild element = whole as AbstractChild;
+            if (element != null)
+            {
+                Write(fileName, accepter => accepter.ProcessElement(element));
+            }
+            else
+            {
+                Write(fileName, accepter => accepter.ProcessCurrentLevel());
+            }
         }
 
         /// <summary>One layer per element type; the collector's right-up-forward points become DXF's x, y, z (z up).</summary>

@@ -105,6 +105,11 @@ namespace App.Materials
             _wrapper.ProcessGroupObject(groupObject);
         }
 
+        public void ProcessElement(AbstractChild element)
+        {
+            _wrapper.ProcessElement(element);
+        }
+
         public void ProcessMurals(MuralCollection murals)
         {
             foreach (Mural mural in murals)

@@ -6,12 +6,14 @@ using System.Linq;
 using System.Windows.Forms;
 using App.RoomEditor;
 using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Document;
 using Region = Priteza.Datamodel.Regions.Region;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Geom3D;
+using Priteza.Geom3D.Objects3d;
 using Xunit;
 
 namespace Priteza.Tests
@@ -166,6 +168,40 @@ namespace Priteza.Tests
                 Assert.NotEmpty(xs);
                 Assert.InRange(xs.Min(), 299, 301);
                 Assert.InRange(xs.Max(), 899, 901);
+            }
+        }
+
+        [Fact]
+        public void MovingADoorInItsConstructorMovesItsHoleInTheWall()
+        {
+            using (App.Program.CreateMainForm())
+            using (var view = new ViewUnderHand { Size = new Size(800, 600), Visible = false })
+            {
+                var centre = new CenterViewpoint();
+                centre.Recreate(Get.CurRoom);
+                centre.Apply(Get.Camera);
+                var door = Get.CurLevel.Apertures.OfType<DoorAperture>().Single();
+                BoundingBox box = door.GetBoundingBox();
+                Point oldPlace = PixelOf(new Point3D(box.MinX + 150, box.MaxY, 1000));
+                Point newPlace = PixelOf(new Point3D(box.MaxX + 150, box.MaxY, 1000));
+                var edit = new Timer { Interval = 100 };
+                edit.Tick += (sender, e) =>
+                {
+                    edit.Stop();
+                    PropertiesDialog dialog = Application.OpenForms.OfType<PropertiesDialog>().Single();
+                    var grid = (PropertyGrid)dialog.Controls.Find("m_propertyGrid", true).Single();
+                    System.ComponentModel.TypeDescriptor.GetProperties(grid.SelectedObject)["Distance"].SetValue(grid.SelectedObject, door.Distance + 500);
+                    ((Button)dialog.AcceptButton).PerformClick();
+                };
+                view.Press(MouseButtons.Right, oldPlace.X, oldPlace.Y);
+                view.Release(MouseButtons.Right, oldPlace.X, oldPlace.Y);
+                edit.Start();
+
+                var menu = (ContextMenu)typeof(PickableView).GetField("oz", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                menu.MenuItems.Find("m_menuItemProperties", true).Single().PerformClick();
+
+                Assert.IsAssignableFrom<Region>(view.Pick(oldPlace.X, oldPlace.Y, false));
+                Assert.IsNotAssignableFrom<Region>(view.Pick(newPlace.X, newPlace.Y, false));
             }
         }
     }

@@ -997,8 +997,13 @@ namespace App.RoomEditor
             Aperture aperture = SceneLookup.GetApertureOf(PickObject);
             object target = (object)getSelectedElement() ?? aperture ?? (PickObject as TileRegion)?.Tile ?? PickObject as Light
                 ?? (PickObject as VisibleRegion)?.Material ?? (object)getSelectedMural();
-            if (target != null && PropertiesDialog.Edit(menuItemProperties.Text.Replace("&", ""), target, (object)aperture?.Owner ?? GetPickedSurface()?.Construction ?? target))
-                aperture?.ConstructGeometry();
+            if (target != null && PropertiesDialog.Edit(menuItemProperties.Text.Replace("&", ""), target, (object)aperture?.Owner ?? GetPickedSurface()?.Construction ?? target) && aperture != null)
+            {
+                // The dialog redrew the wall before the opening was rebuilt: cut the hole where the door now stands.
+                aperture.ConstructGeometry();
+                (aperture.Owner as Wall)?.UpdateFaces();
+                Update(aperture.Owner, ChangeAspect.Construction);
+            }
         }
         #endregion
 

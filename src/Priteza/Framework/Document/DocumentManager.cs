@@ -41,6 +41,8 @@ namespace Priteza.Framework.Document
                     OnCloseMainDocument?.Invoke();
                 m_mainDocument = value;
                 m_currentProjectFolder = null;
+                // The project's own basket is the one the basket items of the menus add to.
+                global::Priteza.Datamodel.Document.Basket.SelectionBasketManager.Instance.ActiveBasket = value?.ProjectSelectionBasketItems;
                 if (value != null)
                     OnOpenMainDocument?.Invoke();
             }

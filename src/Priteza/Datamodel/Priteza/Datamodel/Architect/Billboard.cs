@@ -1,19 +1,28 @@
 using System;
+using System.Drawing;
 using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Materials;
+using Priteza.Datamodel.Materials.Textures;
 using Priteza.Geom3D;
+using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Architect
 {
-    /// <summary>A flat picture (a plant, a person) standing in the room that turns about RotationAxis to face the camera.</summary>
+    /// <summary>
+    /// A flat picture (a plant, a person) standing in the room that turns about RotationAxis to face the camera: a room
+    /// object whose model is a thin upright panel carrying the picture.
+    /// </summary>
     [Serializable]
-    public class Billboard : RoomElement
+    public class Billboard : RoomObject
     {
-        public Billboard(string imageFileName, double width, double height)
+        private const double PanelThickness = 10;
+
+        public Billboard(string imageFileName, double width, double height) : base(width, PanelThickness, height)
         {
             ImageFileName = imageFileName;
-            Width = width;
-            Height = height;
             RotationAxis = Vector3D.OrtZ;
+            Material picture = new Material(Color.SlateGray) { DiffuseMap = new UserImageTextureSource(imageFileName) };
+            Object3D = new MaterialObejct3D(picture, GeometryBuilder.BuildBox(new BoundingBox(width, PanelThickness, height), true, false));
         }
 
         public string ImageFileName { get; set; }

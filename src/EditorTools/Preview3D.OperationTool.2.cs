@@ -5,10 +5,13 @@ using System.Windows.Forms;
 using App.Materials;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Regions;
+using Priteza.Datamodel.Common;
 using Priteza.Framework;
+using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Gui;
@@ -19,19 +22,30 @@ namespace EditorTools
 {
     /// <summary>
     /// The default tool: dragging turns the camera (<see cref="Snapping.MouseStateTracker"/>), a left click makes
-    /// the element under the mouse current and highlights it.
+    /// the element under the mouse current and highlights it (with the setting HighlightSelection; with Ctrl every selected
+    /// element). The highlight follows the document: it moves with its element and goes when the element is hidden or removed.
     /// </summary>
     internal partial class Select3DTool
     {
         private const int ClickTolerance = 4;
 
         private readonly CustomGuiElement highlightGui = new CustomGuiElement("Select3DTool::m_highlightGui");
+        private readonly List<object> highlighted = new List<object>();
+        private object highlightedPick;
 
         public Select3DTool(ToolManager2 manager) : base(manager)
         {
             mouseStateTracker = new Snapping.MouseStateTracker(manager.View) { InputSource = () => InputState };
             defaultCursor = Cursors.Default;
             protectedCursor = Cursors.No;
+            EventHandler<Priteza.Framework.Settings.SettingChangedEventArgs> onSettingChanged = (sender, e) => RefreshHighlight();
+            ChangeManager.ModifyingDocumentEvent += RefreshHighlight;
+            Get.PritezaSettings.SettingChanged += onSettingChanged;
+            manager.View.Disposed += (sender, e) =>
+            {
+                ChangeManager.ModifyingDocumentEvent -= RefreshHighlight;
+                Get.PritezaSettings.SettingChanged -= onSettingChanged;
+            };
         }
 
         public override Cursor ToolCursor
@@ -60,16 +74,40 @@ namespace EditorTools
             object picked = PickedObject;
             Point3D point = PickPoint();
             IReadyCheck selection = CreateSelection(picked, point, multiselection);
-            List<GuiPrimitive> highlight = BuildHighlight(SelectedObject(selection), picked);
+            object selected = SelectedObject(selection);
             selection?.Validate();
+            highlighted.Clear();
+            highlightedPick = picked;
+            if (multiselection && selected is RoomElement && Get.CurRoom != null)
+                highlighted.AddRange(Get.CurRoom.GetSelectedElements());
+            else
+                highlighted.Add(selected);
+            ShowHighlight();
+        }
+
+        /// <summary>Draws the highlight of the elements still shown, where they stand now.</summary>
+        private void ShowHighlight()
+        {
             highlightGui.RemoveAllPrimitives();
-            if (Manager.ActiveTool == this && highlight != null)
+            List<AbstractChild> items = Get.CurLevel?.GetAllItemsInTree();
+            highlighted.RemoveAll(item => item is AbstractChild child && (!child.Visible || (child as RoomElement)?.Hidden == true
+                || (child is RoomObject || child is Mural || child is GroupObject || child is Aperture) && items != null && !items.Contains(child)));
+            if (Manager.ActiveTool == this && Get.PritezaSettings.CurrentUserSettings.HighlightSelection)
             {
-                foreach (GuiPrimitive primitive in highlight)
-                    highlightGui.AddPrimitive(primitive);
+                foreach (object item in highlighted)
+                {
+                    foreach (GuiPrimitive primitive in BuildHighlight(item, highlightedPick) ?? new List<GuiPrimitive>())
+                        highlightGui.AddPrimitive(primitive);
+                }
                 ShowGui(highlightGui);
             }
             Redraw();
+        }
+
+        private void RefreshHighlight()
+        {
+            if (highlighted.Count > 0)
+                ShowHighlight();
         }
 
         /// <summary>The selection of the picked object: the first kind of element it stands for.</summary>

@@ -115,9 +115,8 @@ namespace EditorTools
         {
             if (picked == null)
                 return null;
-            bool regionMode = IsRegionWorkMode(Get.UIManager.WorkMode);
             var candidates = new List<IReadyCheck>();
-            if (regionMode)
+            if (SelectsRegions)
                 candidates.Add(new RegionSelection(picked, false, multiselection));
             candidates.Add(new LightSelection(picked, multiselection));
             candidates.Add(new RoomElementSelection(picked, point, multiselection));
@@ -134,9 +133,13 @@ namespace EditorTools
             return null;
         }
 
-        internal static bool IsRegionWorkMode(WorkModes mode)
+        /// <summary>
+        /// A click makes the region under the mouse current before any element: so does the region watcher, the tool of the
+        /// tiling work modes and of the tool type SelectRegion.
+        /// </summary>
+        protected virtual bool SelectsRegions
         {
-            return mode == WorkModes.Room || mode == WorkModes.WallAperture || mode == WorkModes.WallSill || mode == WorkModes.WallSubaperture || mode == WorkModes.RoomCounterTop;
+            get { return false; }
         }
 
         private static object SelectedObject(IReadyCheck selection)

@@ -7,6 +7,11 @@ namespace Selection
     /// <summary>Selecting regions of the surfaces: the current tiled region and its siblings are highlighted with their starting points.</summary>
     internal partial class RegionWatcher
     {
+        protected override bool SelectsRegions
+        {
+            get { return true; }
+        }
+
         protected override void OnLeave()
         {
             base.OnLeave();

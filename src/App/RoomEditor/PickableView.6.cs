@@ -150,6 +150,7 @@ namespace App.RoomEditor
         private HitTester m_hitTester;
         private DocumentViewUpdator m_documentViewUpdator;
         private CustomGuiElement m_boundingBoxElement;
+        private RoomElement m_boundingBoxOwner;
 
         /// <summary>The pick the context menu and its handlers work on (the last right-click).</summary>
         private PickInfo nh;
@@ -1122,17 +1123,33 @@ namespace App.RoomEditor
             }
             else
             {
-                RoomElement element = (RoomElement)getSelectedElement() ?? PickObject as GroupObject;
-                BoundingBox box = element?.GetBoundingBox();
-                if (box == null || box.IsEmpty)
-                    return;
+                m_boundingBoxOwner = (RoomElement)getSelectedElement() ?? PickObject as GroupObject;
                 m_boundingBoxElement = new CustomGuiElement("PickableView::BoundingBox");
+                RefreshBoundingBox();
+            }
+            aA();
+            Invalidate();
+        }
+
+        /// <summary>The shown bounding box follows its element: it moves with it and goes when the element is hidden or removed.</summary>
+        private void RefreshBoundingBox()
+        {
+            if (m_boundingBoxElement == null)
+                return;
+            RoomElement element = m_boundingBoxOwner;
+            BoundingBox box = element?.GetBoundingBox();
+            m_boundingBoxElement.RemoveAllPrimitives();
+            if (box != null && !box.IsEmpty && element.Visible && !element.Hidden && Get.CurLevel?.GetAllItemsInTree().Contains(element) == true)
+            {
                 foreach (GuiPrimitive primitive in App.Materials.RoomHighlighter.BuildBoundingBoxHighlight(box, ColorSchema.SnappingColor, ColorSchema.SnappingColor, ColorSchema.SnappingColor, element))
                     m_boundingBoxElement.AddPrimitive(primitive);
                 rg(m_boundingBoxElement);
             }
-            aA();
-            Invalidate();
+            else
+            {
+                rp(m_boundingBoxElement);
+                m_boundingBoxElement = null;
+            }
         }
 
         private void OnCurrentRoomClick(object sender, EventArgs e)

@@ -78,7 +78,7 @@ namespace EditorTools
             selection?.Validate();
             highlighted.Clear();
             highlightedPick = picked;
-            if (multiselection && selected is RoomElement && Get.CurRoom != null)
+            if (multiselection && (selected is RoomObject || selected is Mural || selected is GroupObject) && Get.CurRoom != null)
                 highlighted.AddRange(Get.CurRoom.GetSelectedElements());
             else
                 highlighted.Add(selected);

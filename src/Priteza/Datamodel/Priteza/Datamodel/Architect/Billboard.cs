@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Geom3D;
@@ -21,6 +22,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect
         {
             ImageFileName = imageFileName;
             RotationAxis = Vector3D.OrtZ;
+            Connector = new DefaultConnector(Point3D.Zero);
             Material picture = new Material(Color.SlateGray) { DiffuseMap = new UserImageTextureSource(imageFileName) };
             Object3D = new MaterialObejct3D(picture, GeometryBuilder.BuildBox(new BoundingBox(width, PanelThickness, height), true, false));
         }

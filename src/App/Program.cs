@@ -8,8 +8,8 @@ using Priteza.Framework;
 namespace App
 {
     /// <summary>
-    /// The program's start: reads the user's settings file, creates the framework's services, a new document
-    /// and the 3D view module, then runs the main window.
+    /// The program's start: reads the user's settings file, creates the framework's services, a new document,
+    /// the rendering mode for the adapter and the 3D view module, then runs the main window.
     /// </summary>
     public static class Program
     {
@@ -27,6 +27,7 @@ namespace App
             if (File.Exists(Get.PritezaSettings.UserSettingsFile))
                 Get.PritezaSettings.CurrentUserSettings.Load(Get.PritezaSettings.UserSettingsFile);
             Get.DocumentManager.MainDocument = Document.CreateNew();
+            App.Materials.RenderingModeSelector.Instance.ApplyRenderingSettings();
             new PritezaControlsModule().ResourceInitCompleted();
             new View3DModule().ResourceInitCompleted();
             return new MainPritezaForm();

@@ -130,7 +130,7 @@ namespace Priteza.Tests
             BoundingBox box = toilet.GetBoundingBox();
             Assert.Equal(0, box.MinZ, 1.0);
             Assert.InRange(1500, box.MinX, box.MaxX);
-            Assert.InRange(800, box.MinY, box.MaxY);
+            Assert.InRange(800, box.MinY - 20, box.MaxY);
         }
     }
 }

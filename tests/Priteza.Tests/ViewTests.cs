@@ -1,13 +1,19 @@
+using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using App.RoomEditor;
 using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Document;
 using Region = Priteza.Datamodel.Regions.Region;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Geom3D;
+using Priteza.Geom3D.Objects3d;
 using Xunit;
 
 namespace Priteza.Tests
@@ -109,6 +115,93 @@ namespace Priteza.Tests
                 Assert.True(southWall.Hidden);
                 Get.OperationManager.Execute("View3D::void UnhideLastWall()");
                 Assert.False(southWall.Hidden);
+            }
+        }
+
+        [Fact]
+        public void TheOperation3DTilesLaysTheFloorTilesOutOfTheFloorOrFlatOnIt()
+        {
+            using (App.Program.CreateMainForm())
+            using (var view = new ViewUnderHand { Size = new Size(800, 600) })
+            {
+                var centre = new CenterViewpoint();
+                centre.Recreate(Get.CurRoom);
+                centre.Apply(Get.Camera);
+                Point pixel = PixelOf(new Point3D(1500, 500, 0));
+                try
+                {
+                    Get.OperationManager.Execute("void Set3DTiles(bool use3DTiles)", false);
+                    Assert.True(view.Pick(pixel.X, pixel.Y, false, out Point3D flat));
+                    Get.OperationManager.Execute("void Set3DTiles(bool use3DTiles)", true);
+                    Assert.True(view.Pick(pixel.X, pixel.Y, false, out Point3D raised));
+
+                    Assert.IsType<Priteza.Datamodel.Regions.TileRegion>(view.Pick(pixel.X, pixel.Y, false));
+                    Assert.Equal(0, flat.Z, 3);
+                    Assert.Equal(8, raised.Z, 3);
+                }
+                finally
+                {
+                    Get.PritezaSettings.Use3DTiles = true;
+                }
+            }
+        }
+
+        [Fact]
+        public void ExportingOneObjectToDxfWritesOnlyThatObject()
+        {
+            using (App.Program.CreateMainForm())
+            {
+                var cabinet = new RoomObject(600, 450, 850);
+                cabinet.Location = new Point3D(300, 60, 0);
+                Get.CurRoom.AddElement(cabinet);
+                string file = Path.GetTempFileName();
+
+                Get.OperationManager.Execute("void ExportToDXF3D(string filename, GroupObject group)", file, cabinet);
+
+                string[] lines = File.ReadAllLines(file);
+                var xs = new List<double>();
+                for (int i = 0; i + 1 < lines.Length; i++)
+                {
+                    if (new[] { "10", "11", "12", "13" }.Contains(lines[i].Trim()))
+                        xs.Add(double.Parse(lines[i + 1], CultureInfo.InvariantCulture));
+                }
+                Assert.NotEmpty(xs);
+                Assert.InRange(xs.Min(), 299, 301);
+                Assert.InRange(xs.Max(), 899, 901);
+            }
+        }
+
+        [Fact]
+        public void MovingADoorInItsConstructorMovesItsHoleInTheWall()
+        {
+            using (App.Program.CreateMainForm())
+            using (var view = new ViewUnderHand { Size = new Size(800, 600), Visible = false })
+            {
+                var centre = new CenterViewpoint();
+                centre.Recreate(Get.CurRoom);
+                centre.Apply(Get.Camera);
+                var door = Get.CurLevel.Apertures.OfType<DoorAperture>().Single();
+                BoundingBox box = door.GetBoundingBox();
+                Point oldPlace = PixelOf(new Point3D(box.MinX + 150, box.MaxY, 1000));
+                Point newPlace = PixelOf(new Point3D(box.MaxX + 150, box.MaxY, 1000));
+                var edit = new Timer { Interval = 100 };
+                edit.Tick += (sender, e) =>
+                {
+                    edit.Stop();
+                    PropertiesDialog dialog = Application.OpenForms.OfType<PropertiesDialog>().Single();
+                    var grid = (PropertyGrid)dialog.Controls.Find("m_propertyGrid", true).Single();
+                    System.ComponentModel.TypeDescriptor.GetProperties(grid.SelectedObject)["Distance"].SetValue(grid.SelectedObject, door.Distance + 500);
+                    ((Button)dialog.AcceptButton).PerformClick();
+                };
+                view.Press(MouseButtons.Right, oldPlace.X, oldPlace.Y);
+                view.Release(MouseButtons.Right, oldPlace.X, oldPlace.Y);
+                edit.Start();
+
+                var menu = (ContextMenu)typeof(PickableView).GetField("oz", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                menu.MenuItems.Find("m_menuItemProperties", true).Single().PerformClick();
+
+                Assert.IsAssignableFrom<Region>(view.Pick(oldPlace.X, oldPlace.Y, false));
+                Assert.IsNotAssignableFrom<Region>(view.Pick(newPlace.X, newPlace.Y, false));
             }
         }
     }

@@ -18,7 +18,7 @@ namespace App
     /// The main program's own operations that the 3D module runs by key: naming and saving the project, showing
     /// its media, refreshing the main window, the basket browser and the online upload.
     /// </summary>
-    public class PritezaControlsModule : AbstractModule
+    public partial class PritezaControlsModule : AbstractModule
     {
         public const string ProjectFilter = "Priteza project (*.prz)|*.prz";
 
@@ -100,13 +100,6 @@ namespace App
             var form = new Form { Text = tiles?.Name ?? sanitary?.Name, ClientSize = new Size(400, 300), StartPosition = FormStartPosition.CenterParent };
             form.Controls.Add(list);
             form.Show(Form.ActiveForm);
-            return null;
-        }
-
-        /// <summary>The online service is not part of this installation: says so instead of uploading.</summary>
-        private static object ShowOnlineFileUploadingDialog(params object[] args)
-        {
-            PritezaMessageBox.Show(args[0] as Form, "The online service is not available; the file stays at " + args[1], PritezaMessageBoxTypes.Information);
             return null;
         }
     }

@@ -184,13 +184,6 @@ namespace App.RoomEditor
             return mainView.Adapter.Exporter.Pick(camera, new Size(101, 101), 50, 50, null, out pick) ? pick.PickObject : null;
         }
 
-        /// <summary>Virtual reality needs a headset and its runtime, which this installation does not have: says so.</summary>
-        private static object OpenVR(object[] args)
-        {
-            PritezaMessageBox.Show("No virtual reality headset is available on this computer.", PritezaMessageBoxTypes.Information);
-            return false;
-        }
-
         /// <summary>The camera and projection of the main view in words (for diagnostics and support).</summary>
         private object GetViewProjectionInfoString(object[] args)
         {

@@ -25,6 +25,7 @@ namespace Priteza.Framework.UI
         private string m_projectsPath;
         private string m_picturesPath;
         private string m_customOutputPictureFolder;
+        private string m_onlineUploadFolder;
         private bool m_useCustomOutputPictureFolder;
         private bool m_use3DTiles = true;
         private bool m_useBumpedBorders;
@@ -40,6 +41,7 @@ namespace Priteza.Framework.UI
             m_projectsPath = Path.Combine(documents, "Priteza", "Projects");
             m_picturesPath = Path.Combine(documents, "Priteza", "Pictures");
             m_customOutputPictureFolder = m_picturesPath;
+            m_onlineUploadFolder = Path.Combine(documents, "Priteza", "Uploads");
             CurrentUserSettings = new UserSettings();
             CurrentUserSettings.SettingChanged += (sender, e) => OnSettingChanged(e);
         }
@@ -72,6 +74,9 @@ namespace Priteza.Framework.UI
         public bool UseCustomOutputPictureFolder { get => m_useCustomOutputPictureFolder; set => Set(ref m_useCustomOutputPictureFolder, value); }
 
         public string CustomOutputPictureFolder { get => m_customOutputPictureFolder; set => Set(ref m_customOutputPictureFolder, value); }
+
+        // Where the online upload (its stand-in in stubs/) receives the files.
+        public string OnlineUploadFolder { get => m_onlineUploadFolder; set => Set(ref m_onlineUploadFolder, value); }
 
         public bool Use3DTiles { get => m_use3DTiles; set => Set(ref m_use3DTiles, value); }
 

@@ -4,6 +4,7 @@ using System.Linq;
 using a;
 using App;
 using Priteza.Framework;
+using Priteza.Framework.Diagnostics;
 using Priteza.Geom3D.Objects3d;
 using Priteza.View3D.VRML.Library.Files;
 using Vrml.Formats;
@@ -46,7 +47,12 @@ namespace Priteza.Tests
         {
             string file = TempFile(".wrl");
             File.WriteAllText(file, "not a VRML file");
+            ErrorManager.ShowMessages = false;
+            ErrorManager.Clear();
             Assert.Null(Vrml97Format.Import(file));
+            string report = Assert.Single(ErrorManager.Reports);
+            Assert.StartsWith("Vrml97Format::Import: ", report);
+            Assert.Contains(file, report);
         }
 
         [Fact]

@@ -1,4 +1,9 @@
 using System;
+using System.Globalization;
+using System.Reflection;
+using System.Threading;
+using App.Materials;
+using CameraAnimations;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
@@ -68,6 +73,61 @@ namespace Priteza.Tests
             Assert.Equal(-4, Plane.DotPoint(plane, new Point3D(0, 9, 0)), 9);
             plane.Shift(1);
             Assert.Equal(4, plane.Origin.Y, 9);
+        }
+
+        [Fact]
+        public void HexCodecParsesPrefixedHexAndRejectsTheRest()
+        {
+            Assert.Equal(new byte[] { 0x01, 0xA2 }, HexCodec.ParseHex("0x1a2"));
+            Assert.Equal("01A2", HexCodec.ToHexString(HexCodec.ParseHex("X1A2")));
+            Assert.Throws<FormatException>(() => HexCodec.ParseHex("1A2"));
+            Assert.Throws<FormatException>(() => HexCodec.ParseHex("0x1G"));
+            Assert.Throws<FormatException>(() => HexCodec.ValidateHexString("0x0102030405"));
+            Assert.Equal(0, HexCodec.ValidateHexString("0x01020304"));
+        }
+
+        [Fact]
+        public void FnvHasherGivesTheFnv1aHashOfTheText()
+        {
+            MethodInfo hash = typeof(App.Program).Assembly.GetType("FnvHasher").GetMethod("ComputeHash", BindingFlags.Static | BindingFlags.NonPublic);
+            Assert.Equal(0x811C9DC5u, hash.Invoke(null, new object[] { "" }));
+            Assert.Equal(0xE40C292Cu, hash.Invoke(null, new object[] { "a" }));
+            Assert.Equal(0xBF9CF968u, hash.Invoke(null, new object[] { "foobar" }));
+            Assert.Equal(0u, hash.Invoke(null, new object[] { null }));
+        }
+
+        [Fact]
+        public void GeometryHelperClampsAndWritesFloatsWithAPointInAnyCulture()
+        {
+            Assert.Equal(2f, GeometryHelper.Clamp(2, 5, 1));
+            Assert.Equal(5f, GeometryHelper.Clamp(2, 5, 7));
+            Assert.Equal(3.5f, GeometryHelper.Clamp(2, 5, 3.5f));
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal("1.5", GeometryHelper.FloatToInvariantString(1.5f));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void EveryEasingRunsFromZeroToOneAndTheSymmetricOnesPassTheMiddle()
+        {
+            foreach (Func<double, double> ease in new Func<double, double>[] { Easing.EaseOutCubic, Easing.EaseInCubic, Easing.EaseOutSine,
+                Easing.EaseInOutCubic, Easing.EaseInOutQuad, Easing.EaseInOutBack, Easing.Linear })
+            {
+                Assert.Equal(0, ease(0), 9);
+                Assert.Equal(1, ease(1), 9);
+            }
+            Assert.Equal(0.5, Easing.EaseInOutCubic(0.5), 9);
+            Assert.Equal(0.5, Easing.EaseInOutQuad(0.5), 9);
+            Assert.Equal(0.5, Easing.EaseInOutBack(0.5), 9);
+            Assert.Equal(0.125, Easing.EaseInCubic(0.5), 9);
+            Assert.True(Easing.EaseInOutBack(0.1) < 0, "the back easing first moves backwards");
         }
     }
 }

@@ -4,11 +4,22 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Reflection;
 using App;
 using App.Encoding;
+using App.RoomEditor;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Lights;
+using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
+using Priteza.Datamodel.Regions;
+using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
+using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
+using Priteza.Geom3D;
+using Priteza.Geom3D.Objects3d;
 using Xunit;
+using Region = Priteza.Datamodel.Regions.Region;
 
 namespace Priteza.Tests
 {
@@ -27,6 +38,38 @@ namespace Priteza.Tests
                 act(form);
             };
             timer.Start();
+        }
+
+        // A 3D view looking at the current room from its centre, under the user's mouse.
+        private class ViewUnderHand : PickableView
+        {
+            public ViewUnderHand()
+            {
+                Size = new Size(800, 600);
+                var centre = new CenterViewpoint();
+                centre.Recreate(Get.CurRoom);
+                centre.Apply(Get.Camera);
+            }
+
+            // Right-clicks at the point and prepares the context menu for that pick as its showing does (its Popup), without
+            // showing it (a shown menu blocks under Mono; a hidden view makes the pick but does not show the menu); returns
+            // the menu item of that name.
+            public MenuItem RightClickAt(Point3D point, string itemName)
+            {
+                Point3D pixel = Get.Camera.Project(point, 800, 600);
+                var e = new MouseEventArgs(MouseButtons.Right, 1, (int)pixel.X, (int)pixel.Y, 0);
+                Visible = false;
+                OnMouseDown(e);
+                OnMouseUp(e);
+                var menu = (ContextMenu)typeof(PickableView).GetField("oz", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this);
+                typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, new object[] { EventArgs.Empty });
+                return Items(menu).Single(item => item.Name == itemName);
+            }
+
+            private static System.Collections.Generic.IEnumerable<MenuItem> Items(Menu menu)
+            {
+                return menu.MenuItems.Cast<MenuItem>().SelectMany(item => new[] { item }.Concat(Items(item)));
+            }
         }
 
         private static void CloseMessageBox()
@@ -55,6 +98,77 @@ namespace Priteza.Tests
                 using (Image image = Image.FromFile(picture))
                     Assert.True(image.Width > 100);
                 File.Delete(picture);
+            }
+        }
+
+        [Fact]
+        public void MirrorXOfTheContextMenuFlipsThePickedObject()
+        {
+            using (Program.CreateMainForm())
+            using (var view = new ViewUnderHand())
+            {
+                var cabinet = new RoomObject(600, 450, 850) { Location = new Point3D(300, 60, 0) };
+                Get.CurRoom.AddElement(cabinet);
+                ChangeManager.Invalidate(cabinet, ChangeAspect.Structure);
+                ChangeManager.PerformUpdate();
+
+                view.RightClickAt(new Point3D(600, 300, 400), "m_menuItemMirrorX").PerformClick();
+
+                RotateFlipStep flip = Assert.Single(cabinet.RotateFlipSteps);
+                Assert.Equal(RotateFlipStepType.Flip, flip.StepType);
+                Assert.Equal(Vector3D.OrtX, flip.Vector);
+            }
+        }
+
+        [Fact]
+        public void ConvertToPlumbingOfTheContextMenuMakesThePickedWallRegionTechnical()
+        {
+            using (Program.CreateMainForm())
+            using (var view = new ViewUnderHand())
+            {
+                Wall southWall = Get.CurRoom.Walls[0];
+
+                view.RightClickAt(new Point3D(600, 60, 1500), "m_menuItemConvertRegionToPlumbing").PerformClick();
+
+                var technical = Get.CurRoom.CurrentRegion as TechnicalRegion;
+                Assert.Equal(TechnicalRegionTypes.Plumbing, technical?.TechnicalType);
+                Assert.Same(southWall, technical.Surface.Construction);
+            }
+        }
+
+        [Fact]
+        public void SetEnvironmentOperationGivesTheDocumentTheSkyAndTheSkyPageShowsIt()
+        {
+            using (Form main = Program.CreateMainForm())
+            {
+                var sky = new Sky();
+
+                Get.OperationManager.Execute("View3D.Controls::void SetEnvironment()", sky);
+
+                Assert.Same(sky, Get.Document.Sky);
+                Assert.Same(sky, ((PropertyGrid)main.Controls.Find("m_gridSky", true).Single()).SelectedObject);
+            }
+        }
+
+        [Fact]
+        public void NormalMapOfATileTiltsOnlyItsChamferAndThePanoramaPreviewHasItsSize()
+        {
+            using (Program.CreateMainForm())
+            {
+                var map = (Bitmap)Get.OperationManager.Execute("View3D::Bitmap GenerateNormalMapWithChamfer(SizeF, double, SizeF, Area)",
+                    new SizeF(100, 50), 10.0, new SizeF(0, 0), null);
+
+                Assert.Equal(new Size(100, 50), map.Size);
+                Assert.Equal(Color.FromArgb(128, 128, 255), map.GetPixel(50, 25));
+                Assert.True(map.GetPixel(1, 25).R < 100 && map.GetPixel(98, 25).R > 156);
+                Assert.True(map.GetPixel(50, 1).G > 156 && map.GetPixel(50, 48).G < 100);
+
+                var down = (Bitmap)Get.OperationManager.Execute("View3D::Bitmap CreatePanoramaPreview(int width, int height, float tilt, float pan, float fov, RenderQuality renderQuality)",
+                    64, 48, -89f, 0f, 60f, null);
+                var up = (Bitmap)Get.OperationManager.Execute("View3D::Bitmap CreatePanoramaPreview(int width, int height, float tilt, float pan, float fov, RenderQuality renderQuality)",
+                    64, 48, 89f, 0f, 60f, null);
+                Assert.Equal(new Size(64, 48), down.Size);
+                Assert.NotEqual(down.GetPixel(32, 24), up.GetPixel(32, 24));
             }
         }
     }

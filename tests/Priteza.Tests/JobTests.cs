@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -169,6 +168,34 @@ namespace Priteza.Tests
                     64, 48, 89f, 0f, 60f, null);
                 Assert.Equal(new Size(64, 48), down.Size);
                 Assert.NotEqual(down.GetPixel(32, 24), up.GetPixel(32, 24));
+            }
+        }
+
+        [Fact]
+        public void ViewpointTourPlaysPausesStepsAndStopsFromTheAdvancedPage()
+        {
+            using (Form main = Program.CreateMainForm())
+            {
+                main.Show();
+                var page = (AdvancedTabPage)main.Controls.Find("AdvancedTabPage", true).Single();
+                var tab = (TabPage)page.Parent.Parent;
+                ((TabControl)tab.Parent).SelectedTab = tab;
+                Action<string> press = text => page.Controls[0].Controls.OfType<Button>().Single(b => b.Text == text).PerformClick();
+                press("Viewpoint tour: play");
+                Assert.True(page.Tour.IsAnimating);
+                press("Pause / resume");
+                Assert.True(page.Tour.IsPaused);
+
+                Viewpoint first = page.Tour.GetCurrentViewpoint();
+                press("Next viewpoint");
+                Viewpoint second = page.Tour.GetCurrentViewpoint();
+                Assert.NotSame(first, second);
+                Assert.True(Get.Camera.Location.Distance(second.Location) < 1e-6);
+                press("Previous viewpoint");
+                Assert.Same(first, page.Tour.GetCurrentViewpoint());
+
+                press("Stop");
+                Assert.False(page.Tour.IsAnimating);
             }
         }
     }

@@ -71,6 +71,11 @@ namespace Priteza.Tests
             }
         }
 
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
         private static void CloseMessageBox()
         {
             WhenShown<Form>(f => f.Text == PritezaMessageBox.Caption, f => f.Close());
@@ -196,6 +201,56 @@ namespace Priteza.Tests
 
                 press("Stop");
                 Assert.False(page.Tour.IsAnimating);
+            }
+        }
+
+        [Fact]
+        public void SavePictureDialogSavesThePictureWithTheWatermarkConfiguredInItsForm()
+        {
+            using (Program.CreateMainForm())
+            {
+                string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "priteza-test-" + Path.GetRandomFileName())).FullName;
+                string mark = Path.Combine(folder, "mark.png"), shot = Path.Combine(folder, "shot.png");
+                using (var red = new Bitmap(40, 40))
+                {
+                    using (Graphics g = Graphics.FromImage(red))
+                        g.Clear(Color.Red);
+                    red.Save(mark);
+                }
+                WhenShown<SavePictureForm>(f => f.Visible, dialog =>
+                {
+                    Find<RadioButton>(dialog, "m_radioButtonRes4").Checked = true;
+                    Find<RadioButton>(dialog, "m_radioButtonTypePng").Checked = true;
+                    Find<TextBox>(dialog, "m_textBoxFileName").Text = shot;
+                    Find<CheckBox>(dialog, "m_checkBoxAddWatermark").Checked = true;
+                    WhenShown<PictureWatermarkForm>(f => f.Visible, form =>
+                    {
+                        Find<CheckBox>(form, "m_checkBoxAdd").Checked = true;
+                        Find<TextBox>(form, "m_textBoxFile").Text = mark;
+                        Find<ComboBox>(form, "m_comboBoxPosition").SelectedItem = ContentAlignment.BottomRight;
+                        Find<NumericUpDown>(form, "m_numericOffsetX").Value = 0;
+                        Find<NumericUpDown>(form, "m_numericOffsetY").Value = 0;
+                        Find<NumericUpDown>(form, "m_numericScale").Value = 20;
+                        Find<NumericUpDown>(form, "m_numericTransparency").Value = 0;
+                        Find<Button>(form, "m_buttonOk").PerformClick();
+                    });
+                    Find<Button>(dialog, "m_buttonConfigureWatermark").PerformClick();
+                    Find<Button>(dialog, "m_buttonSavePicture").PerformClick();
+                    foreach (Form shown in Application.OpenForms.OfType<Form>().Where(f => f.Text == "shot.png").ToArray())
+                        shown.Close();
+                    Find<CheckBox>(dialog, "m_checkBoxAddWatermark").Checked = false;
+                    dialog.Close();
+                });
+
+                Get.OperationManager.Execute("void SavePictureWithDialog(void)");
+
+                using (var picture = new Bitmap(shot))
+                {
+                    Assert.Equal(new Size(1280, 720), picture.Size);
+                    Func<Color, bool> red = c => c.R > 200 && c.G < 64 && c.B < 64;
+                    Assert.True(red(picture.GetPixel(picture.Width - 3, picture.Height - 3)));
+                    Assert.False(red(picture.GetPixel(2, 2)));
+                }
             }
         }
     }

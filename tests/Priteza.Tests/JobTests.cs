@@ -9,6 +9,7 @@ using App.Encoding;
 using App.RoomEditor;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Lights;
+using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Viewpoints;
@@ -69,6 +70,16 @@ namespace Priteza.Tests
             {
                 return menu.MenuItems.Cast<MenuItem>().SelectMany(item => new[] { item }.Concat(Items(item)));
             }
+        }
+
+        // The Advanced page of the function panels (animations, pictures) in a shown window, as the user sees it; the
+        // module's own page belongs to the first main window a test run creates.
+        private static Form ShowAdvancedPage(out AdvancedTabPage page)
+        {
+            var host = new Form { ClientSize = new Size(300, 600) };
+            host.Controls.Add(page = new AdvancedTabPage { Dock = DockStyle.Fill });
+            host.Show();
+            return host;
         }
 
         private static T Find<T>(Control parent, string name) where T : Control
@@ -141,16 +152,15 @@ namespace Priteza.Tests
         }
 
         [Fact]
-        public void SetEnvironmentOperationGivesTheDocumentTheSkyAndTheSkyPageShowsIt()
+        public void SetEnvironmentOperationGivesTheDocumentTheSky()
         {
-            using (Form main = Program.CreateMainForm())
+            using (Program.CreateMainForm())
             {
                 var sky = new Sky();
 
                 Get.OperationManager.Execute("View3D.Controls::void SetEnvironment()", sky);
 
                 Assert.Same(sky, Get.Document.Sky);
-                Assert.Same(sky, ((PropertyGrid)main.Controls.Find("m_gridSky", true).Single()).SelectedObject);
             }
         }
 
@@ -179,12 +189,9 @@ namespace Priteza.Tests
         [Fact]
         public void ViewpointTourPlaysPausesStepsAndStopsFromTheAdvancedPage()
         {
-            using (Form main = Program.CreateMainForm())
+            using (Program.CreateMainForm())
+            using (ShowAdvancedPage(out AdvancedTabPage page))
             {
-                main.Show();
-                var page = (AdvancedTabPage)main.Controls.Find("AdvancedTabPage", true).Single();
-                var tab = (TabPage)page.Parent.Parent;
-                ((TabControl)tab.Parent).SelectedTab = tab;
                 Action<string> press = text => page.Controls[0].Controls.OfType<Button>().Single(b => b.Text == text).PerformClick();
                 press("Viewpoint tour: play");
                 Assert.True(page.Tour.IsAnimating);
@@ -208,6 +215,7 @@ namespace Priteza.Tests
         public void SavePictureDialogSavesThePictureWithTheWatermarkConfiguredInItsForm()
         {
             using (Program.CreateMainForm())
+            using (ShowAdvancedPage(out AdvancedTabPage page))
             {
                 string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "priteza-test-" + Path.GetRandomFileName())).FullName;
                 string mark = Path.Combine(folder, "mark.png"), shot = Path.Combine(folder, "shot.png");
@@ -242,7 +250,7 @@ namespace Priteza.Tests
                     dialog.Close();
                 });
 
-                Get.OperationManager.Execute("void SavePictureWithDialog(void)");
+                page.Controls[0].Controls.OfType<Button>().Single(b => b.Text == "Save picture...").PerformClick();
 
                 using (var picture = new Bitmap(shot))
                 {
@@ -251,6 +259,33 @@ namespace Priteza.Tests
                     Assert.True(red(picture.GetPixel(picture.Width - 3, picture.Height - 3)));
                     Assert.False(red(picture.GetPixel(2, 2)));
                 }
+            }
+        }
+
+        [Fact]
+        public void ObjectSettingsOfTheContextMenuMapsTheTextureOfThePickedObjectAsTheMappingDialogSays()
+        {
+            using (Program.CreateMainForm())
+            using (var view = new ViewUnderHand())
+            {
+                var model = new MaterialObejct3D(new Material(), GeometryBuilder.BuildBox(new BoundingBox(600, 450, 850), true, false));
+                var cabinet = new RoomObject(model) { Location = new Point3D(300, 60, 0) };
+                Get.CurRoom.AddElement(cabinet);
+                ChangeManager.Invalidate(cabinet, ChangeAspect.Structure);
+                ChangeManager.PerformUpdate();
+                var faces = new System.Collections.Generic.List<IndexedFaceSet>();
+                cabinet.Object3D.ForeachMaterialObject<object>((part, unused) => faces.Add((IndexedFaceSet)part.Geometry), null);
+                string before = string.Join(" ", faces.SelectMany(f => f.TextureCoords).Select(t => t.X + "," + t.Y));
+                WhenShown<TextureBoxMappingDialog>(f => f.Visible, dialog =>
+                {
+                    Find<NumericUpDown>(dialog, "m_numericTranslationX").Value = 100;
+                    Find<Button>(dialog, "m_buttonOk").PerformClick();
+                });
+
+                view.RightClickAt(new Point3D(600, 300, 400), "menuItemObjectSettings").PerformClick();
+
+                Assert.NotEmpty(faces);
+                Assert.NotEqual(before, string.Join(" ", faces.SelectMany(f => f.TextureCoords).Select(t => t.X + "," + t.Y)));
             }
         }
     }

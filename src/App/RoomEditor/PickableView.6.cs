@@ -201,7 +201,7 @@ namespace App.RoomEditor
             menuItemEditGroup = NewItem("menuItemEditGroup", "Edit group", OnSelectGroupClick);
             separatorObject = NewItem("separatorObject", "-");
             menuItemObjectInfo = NewItem("menuItemObjectInfo", "Object info", OnObjectInfoClick);
-            menuItemObjectSettings = NewItem("menuItemObjectSettings", "Object settings", ud);
+            menuItemObjectSettings = NewItem("menuItemObjectSettings", "Object settings", OnObjectSettingsClick);
             menuItem3DObject = NewItem("menuItem3DObject", "Export 3D object to DXF...", OnExport3DObjectClick);
             menuItemAddAvatar = NewItem("menuItemAddAvatar", "Add avatar", OnAddAvatarClick);
             menuItemConnect = NewItem("menuItemConnect", "Connect", OnConnectClick);
@@ -1046,6 +1046,16 @@ namespace App.RoomEditor
                 PritezaMessageBox.Show(this, string.Format("{0}\n{1}\n{2:0} x {3:0} x {4:0} mm, {5:0} mm above the floor", element.Name,
                     (element as RoomObject)?.SanitaryObject?.Series?.ToString() ?? element.GetType().Name, element.Width, element.Thickness, element.Height,
                     element.GlobalMountingHeight), PritezaMessageBoxTypes.Information);
+        }
+
+        // The texture box mapping of the picked room object (the module's form resource 12).
+        private void OnObjectSettingsClick(object sender, EventArgs e)
+        {
+            RoomObject roomObject = getSelectedElement();
+            if (roomObject == null)
+                return;
+            View3DResources.TextureBoxMappingDialog.SetObject(roomObject.Object3D, true);
+            View3DResources.TextureBoxMappingDialog.ShowDialog(FindForm());
         }
 
         private void OnExport3DObjectClick(object sender, EventArgs e)

@@ -2,8 +2,8 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using System.Reflection;
+using System.Windows.Forms;
 using App;
 using App.Encoding;
 using App.RoomEditor;
@@ -19,7 +19,6 @@ using Priteza.Framework.UI;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Xunit;
-using Region = Priteza.Datamodel.Regions.Region;
 
 namespace Priteza.Tests
 {

@@ -18,7 +18,7 @@ namespace App
     /// The main program's own operations that the 3D module runs by key: naming and saving the project, showing
     /// its media, refreshing the main window, the basket browser and the online upload.
     /// </summary>
-    public class PritezaControlsModule : AbstractModule
+    public partial class PritezaControlsModule : AbstractModule
     {
         public const string ProjectFilter = "Priteza project (*.prz)|*.prz";
 
@@ -94,13 +94,6 @@ namespace App
             var sanitary = filter as SanitaryDatabaseFilters;
             IEnumerable items = tiles != null ? (IEnumerable)tiles.SelectedTiles ?? new object[0] : BasketBrowser.SelectEntries(sanitary);
             new BasketBrowser(tiles?.Name ?? sanitary?.Name, items).Show(Form.ActiveForm);
-            return null;
-        }
-
-        /// <summary>The online service is not part of this installation: says so instead of uploading.</summary>
-        private static object ShowOnlineFileUploadingDialog(params object[] args)
-        {
-            PritezaMessageBox.Show(args[0] as Form, "The online service is not available; the file stays at " + args[1], PritezaMessageBoxTypes.Information);
             return null;
         }
     }

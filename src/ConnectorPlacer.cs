@@ -12,10 +12,8 @@ using Priteza.Framework.HiddenElements;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Geom3D;
 
-/// <summary>Puts room elements onto connectors: the commits of the placing tools and the 3D view's show/connect commands.</summary>
 public static class ConnectorPlacer
 {
-    /// <summary>Makes the room object whose light is to be moved the current one (the tool moves the object with its light).</summary>
     public static void Prepare(RoomObject roomObject)
     {
         Room room = roomObject?.Room;
@@ -25,7 +23,6 @@ public static class ConnectorPlacer
         }
     }
 
-    /// <summary>Objects plugged into a socket cannot be turned or moved freely.</summary>
     public static bool IsNonRotatableObject(RoomObject roomObject)
     {
         return roomObject.Connector is SocketConnector;
@@ -37,14 +34,14 @@ public static class ConnectorPlacer
         Done(group);
     }
 
-    /// <summary>Puts the group's origin at <paramref name="point"/> (level coordinates) with its X axis at <paramref name="angle"/> degrees, on the connector's support.</summary>
+    // Puts the group's origin at point (level coordinates) with its X axis at angle degrees, on the connector's support.
     public static void FinalizeAngleForGroupObject(GroupObject group, AbstractConnector connector, double angle, Point3D point)
     {
         group.Connector = SetGlobal(connector.Copy(), point, angle);
         Done(group);
     }
 
-    /// <summary>Moves the room object (its light follows it) to <paramref name="location"/> (level coordinates), turned by <paramref name="angle"/> degrees on the connector.</summary>
+    // Moves the room object (its light follows it) to location (level coordinates), turned by angle degrees on the connector.
     public static void AddLightToObject(RoomObject roomObject, AbstractConnector connector, double angle, Point3D location)
     {
         Matrix4D frame = GetFrame(connector);
@@ -54,7 +51,6 @@ public static class ConnectorPlacer
         Done(roomObject);
     }
 
-    /// <summary>Moves the room object onto the connector, applying the turns and flips made meanwhile (and the rotation, if given).</summary>
     public static void AddLightToObject(RoomObject roomObject, AbstractConnector connector, List<RotateFlipStep> steps, double? rotationZ)
     {
         if (steps != null && steps.Count > 0)
@@ -76,7 +72,6 @@ public static class ConnectorPlacer
         ChangeManager.Invalidate(group, ChangeAspect.Location);
     }
 
-    /// <summary>Adds a new element to the current room and makes it current.</summary>
     public static void AddRoomElement(RoomElement element)
     {
         Room room = Get.CurRoom;
@@ -97,7 +92,6 @@ public static class ConnectorPlacer
         Done(element);
     }
 
-    /// <summary>Puts a new aperture into <paramref name="owner"/> at <paramref name="distance"/> along it and <paramref name="mountingHeight"/>, and makes it current.</summary>
     public static void AddAperture(Aperture aperture, IAperturable owner, double distance, double mountingHeight)
     {
         Level level = Get.CurLevel;
@@ -117,14 +111,12 @@ public static class ConnectorPlacer
         Done(aperture);
     }
 
-    /// <summary>The sanitary objects of the current room an accessory set can be applied to (null if none).</summary>
     public static List<RoomObject> __n5feceb66ffc86f38d952786c()
     {
         List<RoomObject> result = Get.CurRoom?.RoomObjects.Where(o => o.SanitaryObject != null && !o.Hidden && o.Group == null).ToList();
         return result != null && result.Count > 0 ? result : null;
     }
 
-    /// <summary>Hides the elements, or shows them again when one of them is hidden.</summary>
     public static void SelectItemForHiding(RoomElement element)
     {
         SelectItemForHiding(new List<RoomElement> { element });
@@ -139,7 +131,6 @@ public static class ConnectorPlacer
         }
     }
 
-    /// <summary>True when the room has a free socket the object's pin fits.</summary>
     public static bool ElementForConnectionFound(RoomObject roomObject)
     {
         Room room = roomObject.Room;
@@ -157,14 +148,12 @@ public static class ConnectorPlacer
         return roomObject.Room?.Ceil != null;
     }
 
-    /// <summary>A connector in level coordinates holding an element where <paramref name="global"/> puts it (origin and turn about Z).</summary>
     public static DefaultConnector CreateFreeConnector(Matrix4D global)
     {
         Vector3D ortX = global.Transform(Vector3D.OrtX);
         return new DefaultConnector(global.Transform(Point3D.Zero)) { RotationZ = Math.Atan2(ortX.Y, ortX.X) * 180 / Math.PI };
     }
 
-    /// <summary>The connector's frame without its location and rotation, in level coordinates.</summary>
     private static Matrix4D GetFrame(AbstractConnector connector)
     {
         Matrix4D frame = connector.BaseMatrix;

@@ -5,10 +5,8 @@ using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
 
-/// <summary>Selection and visibility helpers for edges, groups and murals (used by the selection and placing tools).</summary>
 public static class EdgeSelector
 {
-    /// <summary>Makes <paramref name="edge"/> the current edge of the current room.</summary>
     public static void Select(Edge edge, bool multiselection)
     {
         var edges = Get.CurRoom?.EdgeManager?.Edges;
@@ -29,7 +27,6 @@ public static class EdgeSelector
         ChangeManager.PerformUpdate();
     }
 
-    /// <summary>Shows or hides a group with its members.</summary>
     public static void SetVisible(GroupObject group, bool visible)
     {
         group.Visible = visible;
@@ -38,7 +35,6 @@ public static class EdgeSelector
         ChangeManager.PerformUpdate();
     }
 
-    /// <summary>Cuts (<paramref name="attach"/> false) or restores the connections of the faces opposite to the mural's.</summary>
     public static void DetachOppositeObjects(Mural mural, bool attach)
     {
         if (attach)
@@ -52,7 +48,6 @@ public static class EdgeSelector
         ChangeManager.Invalidate(mural, ChangeAspect.Structure);
     }
 
-    /// <summary>Lets the surfaces of the group's murals join (merge their holes) with neighbouring surfaces, or not.</summary>
     public static void AssignMergeableHolesSurface(GroupObject group, bool mergeable)
     {
         foreach (Mural mural in group.Murals)

@@ -3,18 +3,15 @@
 
 namespace Priteza.Framework.Util
 {
-    /// <summary>What the machine's graphics hardware offers.</summary>
     public static class HardwareInfo
     {
         private static readonly VideoControllerInfo softwareAdapter = new VideoControllerInfo("GDI+ software renderer", 0, "1.0", false);
 
-        /// <summary>The adapter the 3D view draws with.</summary>
         public static VideoControllerInfo GetBestVideoController()
         {
             return softwareAdapter;
         }
 
-        /// <summary>Whether an NVIDIA adapter runs a driver too old for the advanced engine (there is none here).</summary>
         public static bool IsNVIDIA_Driver_Outdated()
         {
             return false;

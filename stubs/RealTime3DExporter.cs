@@ -20,10 +20,6 @@ using Priteza.Wrapper3D;
 
 namespace Priteza3D.Exporter
 {
-    /// <summary>
-    /// The scene of a 3D view: one object group per element of the data model (shown while the element and its
-    /// parents are visible and not hidden), the lights, and the GUI elements drawn over the scene.
-    /// </summary>
     public class RealTime3DExporter : AbstractWrapperObjectAccepter
     {
         private static readonly Vector3D TopLight = new Vector3D(0.3, 0.5, 1) / new Vector3D(0.3, 0.5, 1).Length();
@@ -42,12 +38,10 @@ namespace Priteza3D.Exporter
             BackColor = Color.FromArgb(90, 96, 110);
         }
 
-        /// <summary>The colour behind the scene.</summary>
         public Color BackColor { get; set; }
 
         public OffscreenFrameRefiningMode OffscreenFrameRefiningMode { get; set; }
 
-        /// <summary>The largest picture rendered in one piece.</summary>
         public int MaxSaveImageTileWidth
         {
             get { return 4096; }
@@ -137,24 +131,20 @@ namespace Priteza3D.Exporter
             lights.Clear();
         }
 
-        /// <summary>The camera Draw, Render and Pick use when they are given none.</summary>
         public override void SetCamera(Camera camera)
         {
             this.camera = camera;
         }
 
-        /// <summary>An enabled sun lights the faces turned to it a little more.</summary>
         public override void SetSun(Sun sun)
         {
             this.sun = sun;
         }
 
-        /// <summary>The stand-in draws no sky: the background is BackColor.</summary>
         public override void SetSky(Sky sky)
         {
         }
 
-        /// <summary>While a batch is open the scene keeps showing its faces from before the batch.</summary>
         public override bool BeginOperationsBatch(bool? significantChange)
         {
             return ++batchDepth == 1;
@@ -180,7 +170,6 @@ namespace Priteza3D.Exporter
             guiElements.Remove(element);
         }
 
-        /// <summary>Draws the scene and the GUI seen by <paramref name="camera"/> into a picture of <paramref name="size"/>.</summary>
         public void Draw(Graphics g, Size size, Camera camera)
         {
             g.Clear(BackColor);
@@ -201,7 +190,7 @@ namespace Priteza3D.Exporter
             }
         }
 
-        /// <summary>An offscreen picture of <paramref name="width"/> × <paramref name="height"/> pixels.</summary>
+        // An offscreen picture of width × height pixels.
         public Bitmap Render(int width, int height, Camera camera)
         {
             Bitmap bitmap = new Bitmap(Math.Max(1, width), Math.Max(1, height), PixelFormat.Format32bppArgb);
@@ -213,10 +202,7 @@ namespace Priteza3D.Exporter
             return bitmap;
         }
 
-        /// <summary>
-        /// The nearest face drawn at pixel (<paramref name="x"/>, <paramref name="y"/>) that <paramref name="filter"/>
-        /// accepts (given the key and the picked object), or the light whose source the ray passes.
-        /// </summary>
+        // The nearest face drawn at pixel (x, y) that filter accepts (given the key and the picked object), or the light whose source the ray passes.
         public bool Pick(Camera camera, Size size, int x, int y, Func<AbstractChild, object, bool> filter, out PickInfo pick)
         {
             pick = null;
@@ -252,7 +238,6 @@ namespace Priteza3D.Exporter
             return pick != null;
         }
 
-        /// <summary>The faces of the shown groups that turn their front to the camera (faces rebuilt if outdated).</summary>
         private IEnumerable<Face> VisibleFaces(Projection view)
         {
             if (facesOutdated && batchDepth == 0)
@@ -295,7 +280,6 @@ namespace Priteza3D.Exporter
             return result;
         }
 
-        /// <summary>Whether the element and every parent above it is visible and not hidden by the user.</summary>
         private static bool IsShown(AbstractChild key)
         {
             for (AbstractChild item = key; item != null; item = item.Parent)
@@ -327,7 +311,6 @@ namespace Priteza3D.Exporter
             return Color.FromArgb(c.A, (int)(c.R * light), (int)(c.G * light), (int)(c.B * light));
         }
 
-        /// <summary>The part of the polygon in front of the near plane, on screen, with its mean depth.</summary>
         private static void AddPolygon(List<Tuple<double, PointF[], Color>> polygons, Projection view, IList<Point3D> points, Color color)
         {
             List<Point3D> clipped = new List<Point3D>();
@@ -349,7 +332,6 @@ namespace Priteza3D.Exporter
             }
         }
 
-        /// <summary>Fills the polygons far ones first; opaque ones get an outline of their colour so that no cracks show.</summary>
         private static void FillPolygons(Graphics g, List<Tuple<double, PointF[], Color>> polygons, bool closeCracks)
         {
             var tools = new Dictionary<Color, Tuple<SolidBrush, Pen>>();
@@ -464,7 +446,6 @@ namespace Priteza3D.Exporter
             }
         }
 
-        /// <summary>Draws the part of the segment in front of the near plane.</summary>
         private static void DrawSegment(Graphics g, Pen pen, Projection view, Point3D p1, Point3D p2)
         {
             Point3D a = view.ToCamera(p1), b = view.ToCamera(p2);
@@ -483,7 +464,6 @@ namespace Priteza3D.Exporter
             g.DrawLine(pen, view.ToScreen(a), view.ToScreen(b));
         }
 
-        /// <summary>The distance along the ray to the triangle, or MaxValue when the ray misses it (Möller–Trumbore).</summary>
         private static double Intersect(Point3D origin, Vector3D direction, Point3D[] triangle)
         {
             Vector3D e1 = triangle[1] - triangle[0], e2 = triangle[2] - triangle[0];
@@ -519,7 +499,7 @@ namespace Priteza3D.Exporter
             public object PickObject;
         }
 
-        /// <summary>The camera's view of a picture: to the camera's axes (x right, y up, z ahead), to pixels, and back as rays.</summary>
+        // The camera's view of a picture: to the camera's axes (x right, y up, z ahead), to pixels, and back as rays.
         private sealed class Projection
         {
             private Matrix4D viewMatrix;
@@ -535,7 +515,6 @@ namespace Priteza3D.Exporter
 
             public double Near { get; private set; }
 
-            /// <summary>The view, or null without a camera or a picture.</summary>
             public static Projection Create(Camera camera, Size size)
             {
                 if (camera == null || size.Width <= 0 || size.Height <= 0)
@@ -579,19 +558,17 @@ namespace Priteza3D.Exporter
                 return new PointF((float)(width / 2 + cameraPoint.X * s), (float)(height / 2 - cameraPoint.Y * s));
             }
 
-            /// <summary>The distance of a point ahead of the eye.</summary>
             public double Depth(Point3D point)
             {
                 return (point - eye) * Forward;
             }
 
-            /// <summary>Whether a face through <paramref name="point"/> with <paramref name="normal"/> shows its front.</summary>
             public bool Faces(Point3D point, Vector3D normal)
             {
                 return parallel ? normal * Forward < 0 : normal * (eye - point) > 0;
             }
 
-            /// <summary>The ray through the middle of pixel (x, y), its direction of unit length.</summary>
+            // The ray through the middle of pixel (x, y), its direction of unit length.
             public void GetRay(int x, int y, out Point3D origin, out Vector3D direction)
             {
                 double dx = (x + 0.5 - width / 2) / scale, dy = (height / 2 - y - 0.5) / scale;

@@ -2,7 +2,7 @@
 
 namespace Priteza.Framework.Util
 {
-    /// <summary>A video adapter: its name, memory (MB, 0 when unknown), driver version and DirectX 11 support.</summary>
+    // A video adapter: its name, memory (MB, 0 when unknown), driver version and DirectX 11 support.
     public class VideoControllerInfo
     {
         public VideoControllerInfo(string name, long ram, string driver, bool supportsDirectX11)

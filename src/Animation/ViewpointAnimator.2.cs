@@ -17,18 +17,11 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Animation
 {
-    /// <summary>
-    /// The animations of a 3D view: FlyAroundRoom, AnimateElement / AnimateAllElements (open or close the movable
-    /// parts), the viewpoint tour (Play, Pause, Advance = stop, Rewind) and Interpolate (move the camera from one
-    /// viewpoint to another).
-    /// </summary>
     public partial class ViewpointAnimator
     {
         private bool m_loop;
         private SteppedTween m_tween;
 
-        /// <param name="view">The view whose camera and scene are animated.</param>
-        /// <param name="viewpoints">The viewpoints of the tour; null: the document's checked viewpoints (all when none is checked).</param>
         public ViewpointAnimator(PickableView view, ViewpointCollection viewpoints)
         {
             AnimationData = view;
@@ -37,25 +30,20 @@ namespace Animation
             EnableFlyAround = true;
         }
 
-        /// <summary>The time from one viewpoint of the tour to the next.</summary>
         public TimeSpan SegmentDuration { get; set; } = TimeSpan.FromSeconds(4);
 
         public TimeSpan FlyAroundDuration { get; set; } = TimeSpan.FromSeconds(20);
 
-        /// <summary>The time the movable parts take to open or close.</summary>
         public TimeSpan ElementAnimationDuration { get; set; } = TimeSpan.FromSeconds(1.5);
 
-        /// <summary>The time Interpolate takes from one viewpoint to the other.</summary>
         public TimeSpan MoveDuration { get; set; } = TimeSpan.FromSeconds(1.5);
 
-        /// <summary>The tour and the flight around the room start again at their end.</summary>
         public bool IsLooping
         {
             get { return m_loop; }
             set { m_loop = value; }
         }
 
-        /// <summary>The viewpoint of the tour the camera is at (a viewpoint of the camera when there is no tour).</summary>
         public Viewpoint GetCurrentViewpoint()
         {
             ViewpointCollection tour = TourViewpoints();
@@ -68,7 +56,6 @@ namespace Animation
             return viewpoint;
         }
 
-        /// <summary>Flies the camera around the current room, half a room height above its walls, looking at its middle.</summary>
         public void FlyAroundRoom()
         {
             Level level = Get.CurLevel;
@@ -101,7 +88,6 @@ namespace Animation
             }
         }
 
-        /// <summary>Opens the movable parts of the element (doors, drawers, lids) when most are closed, else closes them.</summary>
         public void AnimateElement(RoomElement element)
         {
             RoomObject roomObject = element as RoomObject;
@@ -111,7 +97,6 @@ namespace Animation
             }
         }
 
-        /// <summary>Opens or closes the movable parts of every object of the current room.</summary>
         public void AnimateAllElements()
         {
             SetRoomObjects(Get.CurRoom?.RoomObjects.ToList() ?? new List<RoomObject>());
@@ -122,7 +107,6 @@ namespace Animation
             AnimateElement(element);
         }
 
-        /// <summary>Opens or closes the movable parts of the objects.</summary>
         public void SetRoomObjects(List<RoomObject> objects)
         {
             objects = objects.Where(o => o.GetTransformableGeometries().Count > 0).ToList();
@@ -140,7 +124,6 @@ namespace Animation
             Get.UIManager?.StandardToolBar3D?.UpdateAnimateButton(true);
         }
 
-        /// <summary>Starts the viewpoint tour; on a running tour it pauses or goes on.</summary>
         public void Play()
         {
             if (IsAnimating && m_PathInterpolator != null)
@@ -169,7 +152,6 @@ namespace Animation
             Advance();
         }
 
-        /// <summary>Stops and goes back to the first viewpoint of the tour.</summary>
         public void Reset()
         {
             Advance();
@@ -183,13 +165,11 @@ namespace Animation
             Play();
         }
 
-        /// <summary>Stops an element animation.</summary>
         public void ClearRoomObjects()
         {
             Advance();
         }
 
-        /// <summary>Shows the next viewpoint of the tour.</summary>
         public void Tick()
         {
             int count = TourViewpoints().Count;
@@ -200,7 +180,6 @@ namespace Animation
             }
         }
 
-        /// <summary>Stops and takes the tour's viewpoints anew.</summary>
         public void Prepare()
         {
             Advance();
@@ -208,7 +187,6 @@ namespace Animation
             LastFrame = TourViewpoints().Count - 1;
         }
 
-        /// <summary>Stops at the last viewpoint of the tour.</summary>
         public void Finish()
         {
             Advance();
@@ -216,7 +194,6 @@ namespace Animation
             Rewind();
         }
 
-        /// <summary>Stops and lets the view go.</summary>
         public void Complete()
         {
             Advance();
@@ -224,7 +201,6 @@ namespace Animation
             AnimationData = null;
         }
 
-        /// <summary>Moves the camera smoothly from one viewpoint to the other (returns when it is there).</summary>
         public void Interpolate(Viewpoint from, Viewpoint to)
         {
             if (from == null || to == null)
@@ -257,7 +233,6 @@ namespace Animation
             }
         }
 
-        /// <summary>Opens the window that plots the room, the level's bounds and the path viewpoints.</summary>
         public void ShowPathDemo()
         {
             if (m_viewpointPlayer == null || m_viewpointPlayer.IsDisposed)

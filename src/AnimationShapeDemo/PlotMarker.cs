@@ -3,7 +3,6 @@ using Priteza.Geom2D;
 
 namespace AnimationShapeDemo
 {
-    /// <summary>A dot of the plot: its place, its diameter (model units) and its colour.</summary>
     public class PlotMarker
     {
         public PlotMarker(Point2D location, double size, Color color)

@@ -9,7 +9,6 @@ using Priteza.Geom3D;
 
 namespace ApertureTools
 {
-    /// <summary>Moves the current door or window along its wall face: the preview follows the mouse on the face's plane while dragged (snapped to tile joints, kept inside the face).</summary>
     internal sealed partial class ApertureInsertTool
     {
         private const double TileSnapDistance = 25;
@@ -18,7 +17,6 @@ namespace ApertureTools
         {
         }
 
-        /// <summary>The connector on the aperture's face for the mouse; <paramref name="point"/> is the aperture's lower left corner on the face.</summary>
         private AbstractConnector FindConnector(out Point2D point, out ConstructionFace face)
         {
             face = m_face;
@@ -60,7 +58,6 @@ namespace ApertureTools
             return connector;
         }
 
-        /// <summary>Shows the aperture's distance and height in the locate-parameters panel.</summary>
         private void UpdateApertureParams()
         {
             if (m_previewAperture == null)

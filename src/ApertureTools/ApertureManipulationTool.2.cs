@@ -9,10 +9,6 @@ using WPFControls.Controls;
 
 namespace ApertureTools
 {
-    /// <summary>
-    /// Opening and closing the movable parts of apertures (sashes, leaves): a drag on a part turns or slides it
-    /// from where the drag started, the indicator beside the mouse shows the angle or distance.
-    /// </summary>
     internal abstract partial class ApertureManipulationTool<T>
     {
         private const double DegreesPerPixel = 0.5, MillimetresPerPixel = 2;
@@ -75,7 +71,6 @@ namespace ApertureTools
             return translatable != null ? translatable.Shift : 0;
         }
 
-        /// <summary>Puts the indicator beside the mouse (<paramref name="first"/>: when it appears) and shows the part's value.</summary>
         protected void UpdateIndicatorPosition(bool first)
         {
             double x, y, gab;
@@ -86,7 +81,7 @@ namespace ApertureTools
             UpdateState();
         }
 
-        /// <summary>Shows the part's current opening (degrees or millimetres) in the indicator.</summary>
+        // Shows the part's current opening (degrees or millimetres) in the indicator.
         protected void UpdateState()
         {
             if (Aperture == null)
@@ -96,7 +91,6 @@ namespace ApertureTools
                 : Math.Round(GetValue()).ToString(CultureInfo.CurrentCulture) + " mm";
         }
 
-        /// <summary>The size of a part: its width, height and the gap the indicator keeps from the mouse.</summary>
         protected void GetPartDimensions(out double x, out double y, out double gab)
         {
             BoundingBox box = Aperture?.Geometry?.CalculateBoundingBox();

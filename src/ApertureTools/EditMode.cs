@@ -2,7 +2,6 @@ using System;
 
 namespace ApertureTools
 {
-    /// <summary>The axis the rotate tool turns the object about.</summary>
     [Flags]
     public enum EditMode
     {

@@ -15,10 +15,6 @@ using Priteza.Geom3D.Gui;
 
 namespace ApertureTools
 {
-    /// <summary>
-    /// Moves the tiling starting point of a tiled region: drag the region's tiles (Ctrl: the starting points of
-    /// all tiled regions move along); the point snaps to the rated points (corners, centre) shown with their rate.
-    /// </summary>
     internal partial class MoveStartingPointTool
     {
         private readonly TileRatingProvider m_tileRatingProvider = new TileRatingProvider();
@@ -50,7 +46,6 @@ namespace ApertureTools
             Select(Get.CurRegion as TiledRegion);
         }
 
-        /// <summary>Down: takes the tiled region under the mouse; move: drags its starting point; up: applies the move (and records it).</summary>
         protected override void HandleInput(int input)
         {
             if (input == MouseDownInput)
@@ -101,7 +96,6 @@ namespace ApertureTools
             ChangeManager.PerformUpdate();
         }
 
-        /// <summary>Works on <paramref name="region"/>: rates its candidate points and marks its starting point.</summary>
         private void Select(TiledRegion region)
         {
             m_selectedRegion = region;
@@ -121,7 +115,6 @@ namespace ApertureTools
             ShowMarker();
         }
 
-        /// <summary>Marks the starting point of the selected region and the snap point.</summary>
         private void ShowMarker()
         {
             m_originalRegionCustomGuiElement.RemoveAllPrimitives();
@@ -145,7 +138,6 @@ namespace ApertureTools
             Redraw();
         }
 
-        /// <summary>The rates of the candidate starting points of a region: the share of large tile pieces each gives.</summary>
         private sealed class TileRatingProvider
         {
             private readonly List<TileRating> rates = new List<TileRating>();

@@ -7,7 +7,6 @@ namespace ApertureTools
 {
     internal sealed partial class PlaceLightTool2
     {
-        /// <summary>Puts the light where the preview stands (on a free connector, or kept on its connector).</summary>
         protected override void OnUpdateTool()
         {
             var light = LightObject.OriginalObject as Light;

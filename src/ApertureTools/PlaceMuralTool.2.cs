@@ -9,13 +9,11 @@ namespace ApertureTools
 {
     internal sealed partial class PlaceMuralTool
     {
-        /// <summary>The mural keeps its height while it is moved.</summary>
         private void InitializeTool()
         {
             Owner.DefaultMountingHeight = Get.CurMural?.MountingHeight ?? 0;
         }
 
-        /// <summary>Puts the mural on the preview's connector (turned as the preview was turned).</summary>
         protected override void OnUpdateTool()
         {
             var mural = LightObject.OriginalObject as Mural;
@@ -34,7 +32,6 @@ namespace ApertureTools
             ChangeManager.PerformUpdate();
         }
 
-        /// <summary>Another mural became current: the move ends.</summary>
         private void OnCurrentMuralChanged(object sender, EventArgs e)
         {
             Get.UIManager.SetDefaultToolType();

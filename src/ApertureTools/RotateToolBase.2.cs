@@ -16,16 +16,10 @@ using Snapping;
 
 namespace ApertureTools
 {
-    /// <summary>
-    /// Moving and turning of an element placed before: a drag moves its preview (see LightObjectTool); in the
-    /// toolbar's rotate mode (always for the rotate tool) a drag round the element turns it; the end of the drag
-    /// commits.
-    /// </summary>
     internal abstract partial class RotateToolBase<T>
     {
         private const double GizmoRadius = 400;
 
-        /// <summary>Whether a drag turns the element (else it moves it).</summary>
         protected virtual bool RotatesByDrag
         {
             get { return IsRotationMode; }
@@ -75,7 +69,7 @@ namespace ApertureTools
                 Commit();
         }
 
-        /// <summary>The angle (degrees, clockwise on the screen) of the mouse round <paramref name="center"/> as the view shows it.</summary>
+        // The angle (degrees, clockwise on the screen) of the mouse round center as the view shows it.
         private double GetScreenAngle(Point3D center)
         {
             if (View == null || Get.Camera == null)
@@ -84,10 +78,7 @@ namespace ApertureTools
             return double.IsNaN(screen.X) ? 0 : Math.Atan2(MouseY - screen.Y, MouseX - screen.X) * 180 / Math.PI;
         }
 
-        /// <summary>
-        /// Where the preview stands turned by <paramref name="angle"/> degrees (clockwise) about its own
-        /// <paramref name="axis"/> through its centre, computed from its connector each time (not cumulated).
-        /// </summary>
+        // Where the preview stands turned by angle degrees (clockwise) about its own axis through its centre, computed from its connector each time (not cumulated).
         protected Matrix4D GetRotationMatrixNotRepeated(Vector3D axis, double angle)
         {
             Matrix4D placement = GetConnectorPlacement();
@@ -97,7 +88,6 @@ namespace ApertureTools
             return placement * Matrix4D.BuildTranslation(-center.X, -center.Y, -center.Z) * Matrix4D.BuildRotation(globalAxis, -angle * Math.PI / 180) * Matrix4D.BuildTranslation(center.X, center.Y, center.Z);
         }
 
-        /// <summary>The turn already given to the element about the edited axis (the drag adds to it).</summary>
         protected virtual double GetHeightAngle()
         {
             return 0;
@@ -114,7 +104,6 @@ namespace ApertureTools
             RefreshPreview();
         }
 
-        /// <summary>Shows the rotation gizmo round the element in rotate mode.</summary>
         private void UpdateRotationGui()
         {
             _pickPointGUI.RemoveAllPrimitives();
@@ -133,7 +122,6 @@ namespace ApertureTools
             ShowGui(_pickPointGUI);
         }
 
-        /// <summary>Puts an aperture taken out of its wall back when the tool ends without placing it.</summary>
         public virtual void CommitAperture()
         {
         }
@@ -155,10 +143,7 @@ namespace ApertureTools
             return connector is SideFaceConnector;
         }
 
-        /// <summary>
-        /// A connector on the wall face of the current room nearest <paramref name="location"/> (level coordinates)
-        /// holding an element there, turned to <paramref name="angle"/> radians from the level's X axis; null without walls.
-        /// </summary>
+        // A connector on the wall face of the current room nearest location (level coordinates) holding an element there, turned to angle radians from the level's X axis; null without walls.
         protected static AbstractConnector GetNewConnector(Point3D location, double angle)
         {
             ConstructionFace face = Get.CurRoom?.WallFaces.OrderBy(f => DistanceTo(f, location)).FirstOrDefault();
@@ -180,7 +165,6 @@ namespace ApertureTools
 
         private static bool s_debugPanelUnavailable;
 
-        /// <summary>Adds the debug panel of the tool (it is WPF: where WPF is missing it is left out, once reported).</summary>
         private void AttachDebugProvider()
         {
             if (s_debugPanelUnavailable)

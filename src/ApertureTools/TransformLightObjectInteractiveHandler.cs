@@ -6,7 +6,6 @@ using Priteza.Geom3D.Gui;
 
 namespace ApertureTools
 {
-    /// <summary>The rotation gizmo of the transform tools: a circle round the object with the arc of the turn made.</summary>
     public class TransformLightObjectInteractiveHandler
     {
         private readonly CustomGuiElement guiElement = new CustomGuiElement("TransformLightObjectInteractiveHandler::m_gui");
@@ -22,7 +21,7 @@ namespace ApertureTools
             get { return guiElement; }
         }
 
-        /// <summary>Draws the gizmo round <paramref name="center"/> about <paramref name="axis"/>, with the arc of <paramref name="angle"/> degrees.</summary>
+        // Draws the gizmo round center about axis, with the arc of angle degrees.
         public void Update(Point3D center, Vector3D axis, double radius, double angle)
         {
             guiElement.RemoveAllPrimitives();

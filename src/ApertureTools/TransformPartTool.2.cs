@@ -8,10 +8,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace ApertureTools
 {
-    /// <summary>
-    /// Opening furniture parts (cabinet doors, drawers): a drag up or down on a part turns or slides it, the parts
-    /// mounted on it follow; the indicator beside the mouse shows the angle or distance.
-    /// </summary>
     internal abstract partial class TransformPartTool
     {
         private const double DegreesPerPixel = 0.5, MillimetresPerPixel = 2;

@@ -4,7 +4,6 @@ namespace ApertureTools
 {
     internal partial class RotateObjectTool
     {
-        /// <summary>The rotate tool always turns: Shift turns about the object's X axis, Ctrl about its Y axis, else about the vertical.</summary>
         protected override bool RotatesByDrag
         {
             get { return true; }
@@ -17,7 +16,6 @@ namespace ApertureTools
             base.OnMouseDown();
         }
 
-        /// <summary>The axis of the edit mode.</summary>
         private Vector3D GetEditAxis()
         {
             if ((editSettings.Modes & EditMode.X) == EditMode.X)

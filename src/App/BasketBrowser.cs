@@ -17,17 +17,12 @@ using Priteza.Framework.UI.Tools;
 
 namespace App
 {
-    /// <summary>
-    /// The browser of the product catalogue (or of the items a filter selects). Choosing an entry hands it to the
-    /// source its placing tool reads and makes that tool current; the next click in the 3D view places it.
-    /// </summary>
     public class BasketBrowser : Form
     {
         private ListBox m_listBoxProducts;
         private Button m_buttonUse;
         private FlowLayoutPanel m_buttonsPanel;
 
-        /// <param name="items">The entries to list: catalogue entries (room objects, groups, accessory sets, materials) or tiles.</param>
         public BasketBrowser(string title, IEnumerable items)
         {
             InitializeComponent();
@@ -78,7 +73,6 @@ namespace App
             PerformLayout();
         }
 
-        /// <summary>The catalogue entries the filter selects: its products (by name, series and brand); everything without a filter.</summary>
         public static IEnumerable SelectEntries(SanitaryDatabaseFilters filter)
         {
             return ProductCatalogue.Instance.Entries.Where(entry => filter == null || (entry as RoomObject)?.SanitaryObject is ISanitary sanitary
@@ -87,11 +81,6 @@ namespace App
                 && (filter.Brand == null || filter.Brand == sanitary.Series?.Brand)).ToList();
         }
 
-        /// <summary>
-        /// Hands the entry to the source its tool reads and makes the tool current: a room object to the sanitary
-        /// catalogue of its database (the work mode follows, as the placing tool reads it), a group with a shower panel to
-        /// the shower group, another group to the current group, an accessory set, a material as the current texture.
-        /// </summary>
         public static void Choose(object entry)
         {
             ToolTypes tool;

@@ -14,10 +14,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace App
 {
-    /// <summary>
-    /// The program's main window: the panel registered as "MAINVIEW/3DVIEW", the "FUNCPANEL/VIEW/*" panels
-    /// beside it, the 3D toolbar, the choice of the current tool and a menu that runs the registered operations.
-    /// </summary>
     public class MainPritezaForm : Form
     {
         public const string MainViewPath = "MAINVIEW/3DVIEW";
@@ -192,7 +188,6 @@ namespace App
             PerformLayout();
         }
 
-        /// <summary>The registered main view, shown in the middle of the window, or null.</summary>
         public Control MainView
         {
             get { return Get.ViewPanelManager.GetViewPanel(MainViewPath); }
@@ -253,7 +248,6 @@ namespace App
             }
         }
 
-        /// <summary>Hands an imported object to the sanitary placing tool: the next click in the 3D view puts it in the room.</summary>
         private static void PlaceObject3D(Object3D object3D)
         {
             BasketBrowser.Choose(new RoomObject(object3D) { Name = object3D.Name });

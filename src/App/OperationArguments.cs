@@ -9,13 +9,8 @@ using Priteza.Geom3D;
 
 namespace App
 {
-    /// <summary>
-    /// The arguments the main window's menu hands to an operation: read from the parameter list of its key and
-    /// taken from the current document, camera and selection, or asked with a file dialog or a question.
-    /// </summary>
     public static class OperationArguments
     {
-        /// <summary>Keys that declare no parameter although their handler takes one.</summary>
         private static readonly Dictionary<string, string> s_undeclared = new Dictionary<string, string>
         {
             { "void ExportToVRML()", "string fileName" },
@@ -23,7 +18,6 @@ namespace App
             { "View3D.Controls::void SaveVideo()", "Control owner" },
         };
 
-        /// <summary>The arguments for the operation, or null when the user cancelled.</summary>
         public static object[] Ask(string key, Form owner)
         {
             string parameters;
@@ -131,7 +125,6 @@ namespace App
             return viewpoint;
         }
 
-        /// <summary>The document viewpoint after the one nearest the camera, so that repeated moves walk the list.</summary>
         private static Viewpoint NextViewpoint()
         {
             List<Viewpoint> viewpoints = Get.Document.Viewpoints;

@@ -14,10 +14,6 @@ using Priteza.Framework.UI;
 
 namespace App
 {
-    /// <summary>
-    /// The main program's own operations that the 3D module runs by key: naming and saving the project, showing
-    /// its media, refreshing the main window, the basket browser and the online upload.
-    /// </summary>
     public partial class PritezaControlsModule : AbstractModule
     {
         public const string ProjectFilter = "Priteza project (*.prz)|*.prz";
@@ -86,7 +82,6 @@ namespace App
             return null;
         }
 
-        /// <summary>Shows the browser of the catalogue: the products a sanitary filter selects, the tiles of a tile filter, everything without a filter.</summary>
         private static object ShowBasketBrowser(params object[] args)
         {
             object filter = args.Length > 0 ? args[0] : null;

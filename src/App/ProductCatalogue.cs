@@ -21,22 +21,15 @@ using Vrml.Formats;
 
 namespace App
 {
-    /// <summary>
-    /// The product catalogue in the program's data folder ("Catalogue\Catalogue.xml"): sanitary products and cabinets
-    /// (room objects with their catalogue data and movable parts), groups, the shower drain, accessory sets and
-    /// textures. The models are VRML97 files read through the program's importer.
-    /// </summary>
     public class ProductCatalogue
     {
         private static ProductCatalogue s_instance;
 
-        /// <summary>The catalogue of the data folder, read on first use.</summary>
         public static ProductCatalogue Instance
         {
             get { return s_instance ?? (s_instance = new ProductCatalogue(Path.Combine(Get.PritezaSettings.PritezaDataPath, "Catalogue"))); }
         }
 
-        /// <summary>The room objects, groups, accessory sets and region materials, in the order of the index.</summary>
         public List<object> Entries { get; } = new List<object>();
 
         public ProductCatalogue(string folder)
@@ -87,7 +80,6 @@ namespace App
             }
         }
 
-        /// <summary>A product: its model, its catalogue data and its movable parts (Turn: a door, Slide: a drawer or plug).</summary>
         private static RoomObject ReadProduct(string folder, XElement element, SanitarySeries series)
         {
             string name = (string)element.Attribute("name");

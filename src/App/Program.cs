@@ -7,10 +7,6 @@ using Priteza.Framework;
 
 namespace App
 {
-    /// <summary>
-    /// The program's start: reads the user's settings file, creates the framework's services, a new document,
-    /// the rendering mode for the adapter and the 3D view module, then runs the main window.
-    /// </summary>
     public static class Program
     {
         [STAThread]
@@ -21,7 +17,6 @@ namespace App
             Application.Run(CreateMainForm());
         }
 
-        /// <summary>Starts the services on a new document and builds the main window.</summary>
         public static MainPritezaForm CreateMainForm()
         {
             if (File.Exists(Get.PritezaSettings.UserSettingsFile))

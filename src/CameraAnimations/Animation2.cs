@@ -6,25 +6,17 @@ using Priteza.Geom3D;
 
 namespace CameraAnimations
 {
-    /// <summary>
-    /// One timed camera or scene change driven by the ticks of a CameraAnimation (or by its own stepping loop).
-    /// The obfuscated members (czg, czf ...) are the same state under the names ViewpointPathAnimation uses.
-    /// </summary>
     public abstract class Animation2
     {
         protected bool running;
         protected DateTime startingMoment;
-        /// <summary>The speed or duration number given to the constructor (0: internalDuration was given).</summary>
         protected double duration;
         protected TimeSpan internalDuration;
         protected AnimationEffectType sourceAnimationEffect = AnimationEffectType.EaseInOutCubic;
         protected AnimationEffectType targetAnimationEffect = AnimationEffectType.EaseInOutCubic;
 
-        /// <summary>Called with the camera of every step.</summary>
         public Action<Camera> CameraStep;
-        /// <summary>Called with the camera of every step after the scene took it.</summary>
         public Action<Camera> CameraUpdated;
-        /// <summary>Called once when the animation has reached its end.</summary>
         public Action AnimationEnded;
 
         protected Animation2(TimeSpan duration)
@@ -47,11 +39,6 @@ namespace CameraAnimations
         protected Action<Camera> czm { get { return CameraUpdated; } set { CameraUpdated = value; } }
         protected Action czk { get { return AnimationEnded; } set { AnimationEnded = value; } }
 
-        public bool IsRunning
-        {
-            get { return running; }
-        }
-
         public virtual void Start()
         {
             running = true;
@@ -63,14 +50,12 @@ namespace CameraAnimations
             running = false;
         }
 
-        /// <summary>Sets what is done when the animation ends.</summary>
         public Animation2 ChangeEffectAnimationEnded(Action animationEnded)
         {
             AnimationEnded = animationEnded;
             return this;
         }
 
-        /// <summary>Sets the easing at the start and at the end of the animation.</summary>
         public Animation2 ChangeEffect(AnimationEffectType source, AnimationEffectType target)
         {
             sourceAnimationEffect = source;
@@ -78,7 +63,6 @@ namespace CameraAnimations
             return this;
         }
 
-        /// <summary>Moves the start later by a pause, so that the animation goes on where it stopped.</summary>
         internal void Delay(TimeSpan pause)
         {
             startingMoment += pause;
@@ -98,7 +82,6 @@ namespace CameraAnimations
             return Ease(effect, progress);
         }
 
-        /// <summary>Blends from the source easing at the start to the target easing at the end.</summary>
         protected double AnimationEffect(AnimationEffectType source, AnimationEffectType target, double progress)
         {
             return (1 - progress) * Ease(source, progress) + progress * Ease(target, progress);
@@ -114,7 +97,6 @@ namespace CameraAnimations
             return AnimationEffect(source, target, progress);
         }
 
-        /// <summary>The value at <paramref name="progress"/> (0..1) of a smooth curve through evenly timed keyframes.</summary>
         protected double czq(double[] keyframes, double progress)
         {
             return keyframes.Length == 1 ? keyframes[0] : Interpolation.CatmullRom(keyframes, Math.Max(0, Math.Min(1, progress)));

@@ -7,23 +7,16 @@ using Priteza.Geom3D;
 
 namespace CameraAnimations
 {
-    /// <summary>
-    /// The real-time ticker of the animations of a view. Each tick hands a copy of the program's camera to the
-    /// running animations (SceneCameraChanged); they move the camera or the scene. It stops by itself when no
-    /// animation listens any more and then raises AnimationEnded.
-    /// </summary>
     public class CameraAnimation
     {
         private readonly Timer timer = new Timer { Interval = 30 };
         private DateTime pausedAt;
         private Viewpoint lastReached;
 
-        /// <summary>Raised when the animation has ended (a field: derived animations raise it).</summary>
         public EventHandler AnimationEnded;
 
         public event EventHandler<Camera> SceneCameraChanged;
 
-        /// <summary>Raised when the program's camera has reached one of <see cref="Viewpoints"/>.</summary>
         public event Action<Viewpoint> ViewpointReached;
 
         public CameraAnimation(cw.ViewpointSource view, TimeSpan duration, ViewpointCollection vpColl, bool continousLoop)
@@ -35,7 +28,7 @@ namespace CameraAnimations
             timer.Tick += OnTick;
         }
 
-        /// <param name="duration">The duration in milliseconds.</param>
+        // duration: The duration in milliseconds.
         public CameraAnimation(cw.ViewpointSource view, double duration, ViewpointCollection vpColl, bool continousLoop)
             : this(view, TimeSpan.FromMilliseconds(duration), vpColl, continousLoop)
         {
@@ -61,11 +54,6 @@ namespace CameraAnimations
 
         public bool ContinousLoop { get; set; }
 
-        public bool IsRunning
-        {
-            get { return timer.Enabled || IsPaused; }
-        }
-
         public bool IsPaused { get; private set; }
 
         public virtual void Start()
@@ -74,7 +62,6 @@ namespace CameraAnimations
             timer.Start();
         }
 
-        /// <summary>Stops the ticks and the animations driven by them.</summary>
         public void Stop()
         {
             timer.Stop();

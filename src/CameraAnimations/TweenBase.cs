@@ -5,7 +5,6 @@ using Priteza.View3D;
 
 namespace CameraAnimations
 {
-    /// <summary>A camera move from one viewpoint to another.</summary>
     public abstract class TweenBase : Animation2
     {
         protected Viewpoint sourceViewpoint;
@@ -15,7 +14,7 @@ namespace CameraAnimations
         {
         }
 
-        /// <param name="duration">The duration in seconds.</param>
+        // duration: The duration in seconds.
         protected TweenBase(double duration) : base(duration)
         {
         }
@@ -37,16 +36,11 @@ namespace CameraAnimations
             Interpolate(source, target, progress, camera);
         }
 
-        /// <summary>The program's camera takes the camera of the step.</summary>
         protected void RecalculateWorkingCameraNeededAtTheEnd(Camera camera)
         {
             new MoveCameraCommand(ViewerStrings.MOVE_CAMERA, camera, true).GB();
         }
 
-        /// <summary>
-        /// Puts <paramref name="camera"/> between two viewpoints: the position, the field of view and the offset
-        /// in a straight line, the pan the shorter way round.
-        /// </summary>
         public static void Interpolate(Viewpoint source, Viewpoint target, double progress, Camera camera)
         {
             Point3D a = source.Location, b = target.Location;

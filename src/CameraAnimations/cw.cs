@@ -5,7 +5,6 @@ namespace CameraAnimations
 {
     public static class cw
     {
-        /// <summary>The animated 3D view: the adapter that draws it and the wrapper of its scene.</summary>
         public class ViewpointSource
         {
             public ViewpointSource(LevelViewAdapter adapter, DataModelWrapper wrapper)

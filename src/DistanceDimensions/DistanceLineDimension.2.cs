@@ -5,10 +5,6 @@ namespace DistanceDimensions
 {
     public partial class DistanceLineDimension
     {
-        /// <summary>
-        /// The dimension line between the points (moved off them by <see cref="Direction"/> times the extension
-        /// lengths, with the extension lines back to the points), and the distance as text in its middle.
-        /// </summary>
         public override void Rebuild()
         {
             foreach (var primitive in guiElement.Primitives)

@@ -4,12 +4,6 @@ namespace DistanceDimensions
 {
     internal partial class FillingBoxDimension
     {
-        public FillingBoxDimension()
-        {
-        }
-
-        /// <param name="fillingBoxColor">The colour the box is filled with.</param>
-        /// <param name="name">What the box shows (for the tool's debugging).</param>
         public FillingBoxDimension(Color fillingBoxColor, string name)
         {
             FillingBoxColor = fillingBoxColor;

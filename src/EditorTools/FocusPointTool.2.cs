@@ -7,7 +7,6 @@ using Priteza.Geom3D.Gui;
 
 namespace EditorTools
 {
-    /// <summary>A click on the model sets the camera's focus distance (for the depth of field) to the point clicked, marked with its distance.</summary>
     internal partial class FocusPointTool
     {
         protected override void OnMouseUp()
@@ -26,7 +25,6 @@ namespace EditorTools
             Aj();
         }
 
-        /// <summary>Shows the focus point as it is now.</summary>
         private void Aj()
         {
             Redraw();

@@ -16,11 +16,6 @@ using Region = Priteza.Datamodel.Regions.Region;
 
 namespace EditorTools
 {
-    /// <summary>
-    /// The placing flow of the tools that move a preview of an element (<see cref="LightObject"/>) with the mouse:
-    /// the preview goes on a wall (snapped to its ends and the neighbouring objects), the floor or, for lights,
-    /// freely; a click (or the end of a drag) commits it.
-    /// </summary>
     internal abstract partial class LightObjectTool<T>
     {
         private readonly CustomGuiElement previewGui = new CustomGuiElement("ChangeObjectLocatorTool::m_previewGui");
@@ -42,7 +37,6 @@ namespace EditorTools
             get { return CursorLazy.Value; }
         }
 
-        /// <summary>Whether the preview follows the mouse now (placing tools: always; moving tools: while dragged).</summary>
         protected virtual bool FollowsMouse
         {
             get { return true; }
@@ -71,7 +65,6 @@ namespace EditorTools
             RefreshPreview();
         }
 
-        /// <summary>The connector a new preview starts on.</summary>
         protected virtual AbstractConnector CreateConnector()
         {
             return new DefaultConnector();
@@ -84,7 +77,6 @@ namespace EditorTools
             RestoreLightVisibility();
         }
 
-        /// <summary>Shows the original element again if the tool hid it.</summary>
         public virtual void RestoreLightVisibility()
         {
             if (LightObject?.OriginalObject != null)
@@ -129,7 +121,6 @@ namespace EditorTools
 
         #region The connector under the mouse
 
-        /// <summary>The connector the preview gets for the mouse position (null over the background).</summary>
         protected virtual AbstractConnector GetConnector2()
         {
             Point3D hit = PickPoint();
@@ -156,7 +147,6 @@ namespace EditorTools
             return connector;
         }
 
-        /// <summary>A connector on the wall face at the mouse, snapped to the face's connections when snapping is on.</summary>
         protected AbstractConnector GetWallConnector(ConstructionFace face, Point3D hit)
         {
             var connector = new SideFaceConnector(face);
@@ -181,19 +171,16 @@ namespace EditorTools
             return connector;
         }
 
-        /// <summary>The frame of a connector (without its location and turn) in level coordinates.</summary>
         protected static Matrix4D GetFrame(AbstractConnector connector)
         {
             return connector.Parent != null ? connector.BaseMatrix * connector.Parent.GlobalMatrix : connector.BaseMatrix;
         }
 
-        /// <summary>Where the preview stands: from its own coordinates to the level's (turned by <see cref="TransformationMatrix"/> while it is turned).</summary>
         protected Matrix4D GetPlacementMatrix()
         {
             return TransformationMatrix ?? GetConnectorPlacement();
         }
 
-        /// <summary>Where the preview's connector puts it: from its own coordinates to the level's.</summary>
         protected Matrix4D GetConnectorPlacement()
         {
             AbstractConnector connector = LightObject?.Connector;
@@ -208,13 +195,11 @@ namespace EditorTools
             return GetPlacementMatrix().Transform(new Point3D(LightObject.Width / 2, LightObject.Thickness / 2, 0));
         }
 
-        /// <summary>The height for <paramref name="location"/> raised by <paramref name="offset"/> (see <see cref="CalculateElevation"/>).</summary>
         protected virtual double ComputeHeight(Point3D location, double offset)
         {
             return CalculateElevation(location, offset);
         }
 
-        /// <summary>Keeps the preview's connector above its support's bottom; returns it.</summary>
         protected virtual AbstractConnector ClampConnectorHeight()
         {
             AbstractConnector connector = LightObject.Connector;
@@ -228,7 +213,6 @@ namespace EditorTools
             return IsPointAllowed(hit3DPos);
         }
 
-        /// <summary>Whether the element may go to <paramref name="p"/>: inside the current room unless placing outside is allowed.</summary>
         protected virtual bool IsPointAllowed(Point3D p)
         {
             Room room = Get.CurRoom;
@@ -249,7 +233,6 @@ namespace EditorTools
             __n5feceb66ffc86f38d952786c(connector);
         }
 
-        /// <summary>The preview takes <paramref name="connector"/>.</summary>
         protected virtual void __n5feceb66ffc86f38d952786c(AbstractConnector connector)
         {
             if (connector == null || LightObject == null)
@@ -312,7 +295,6 @@ namespace EditorTools
             RefreshPreview();
         }
 
-        /// <summary>Applies the values typed into the locate-parameters panel: distance along and height on the support, angle.</summary>
         protected override void ani(object sender, EventArgs e)
         {
             AbstractConnector connector = LightObject?.Connector;
@@ -326,7 +308,6 @@ namespace EditorTools
                 Ad();
         }
 
-        /// <summary>Draws the preview where it stands: its geometry, its box, a line down to the floor and its distances.</summary>
         protected void RefreshPreview()
         {
             previewGui.RemoveAllPrimitives();
@@ -365,7 +346,6 @@ namespace EditorTools
             Redraw();
         }
 
-        /// <summary>On a wall: the distances to the face's ends and the height above the floor.</summary>
         private void UpdateDistanceLines(BoundingBox box)
         {
             var side = LightObject.Connector as SideFaceConnector;

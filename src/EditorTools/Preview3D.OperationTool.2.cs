@@ -20,11 +20,6 @@ using Region = Priteza.Datamodel.Regions.Region;
 
 namespace EditorTools
 {
-    /// <summary>
-    /// The default tool: dragging turns the camera (<see cref="Snapping.MouseStateTracker"/>), a left click makes
-    /// the element under the mouse current and highlights it (with the setting HighlightSelection; with Ctrl every selected
-    /// element). The highlight follows the document: it moves with its element and goes when the element is hidden or removed.
-    /// </summary>
     internal partial class Select3DTool
     {
         private const int ClickTolerance = 4;
@@ -68,7 +63,6 @@ namespace EditorTools
             SelectPicked(state.ControlKey);
         }
 
-        /// <summary>Makes the element under the mouse current (<paramref name="multiselection"/>: adds it to the selection).</summary>
         protected void SelectPicked(bool multiselection)
         {
             object picked = PickedObject;
@@ -85,7 +79,6 @@ namespace EditorTools
             ShowHighlight();
         }
 
-        /// <summary>Draws the highlight of the elements still shown, where they stand now.</summary>
         private void ShowHighlight()
         {
             highlightGui.RemoveAllPrimitives();
@@ -110,7 +103,6 @@ namespace EditorTools
                 ShowHighlight();
         }
 
-        /// <summary>The selection of the picked object: the first kind of element it stands for.</summary>
         protected virtual IReadyCheck CreateSelection(object picked, Point3D point, bool multiselection)
         {
             if (picked == null)
@@ -133,10 +125,6 @@ namespace EditorTools
             return null;
         }
 
-        /// <summary>
-        /// A click makes the region under the mouse current before any element: so does the region watcher, the tool of the
-        /// tiling work modes and of the tool type SelectRegion.
-        /// </summary>
         protected virtual bool SelectsRegions
         {
             get { return false; }

@@ -5,18 +5,12 @@ using Priteza.Geom3D.Gui;
 
 namespace EditorTools
 {
-    /// <summary>
-    /// The common base of the 3D view's tools (the PlaceTools base derives from it): input dispatch, the
-    /// life cycle the tool manager drives, cursor, GUI overlay and picking helpers.
-    /// </summary>
     internal partial class ToolBase
     {
-        /// <summary>The input codes <see cref="HandleCommand"/> hands to <see cref="HandleInput"/>.</summary>
         internal const int MouseDownInput = 0, MouseMoveInput = 1, MouseUpInput = 2;
 
         private readonly List<GuiElement> shownGui = new List<GuiElement>();
 
-        /// <summary>Called by the tool manager with the input state already stored.</summary>
         internal void HandleMouse(int input, MouseButtons button)
         {
             if (input == MouseDownInput)
@@ -121,7 +115,6 @@ namespace EditorTools
         {
         }
 
-        /// <summary>Gives back what the tool took over (hidden originals, switched-off lights ...).</summary>
         public virtual void Release()
         {
         }
@@ -140,7 +133,6 @@ namespace EditorTools
             get { return ToolCursor; }
         }
 
-        /// <summary>The cursor the view shows while the tool is active.</summary>
         public virtual Cursor PlacementCursor
         {
             get { return Cursor; }
@@ -185,7 +177,6 @@ namespace EditorTools
             get { return InputState == null ? 0 : (int)InputState.MousePosition.Y; }
         }
 
-        /// <summary>The object under the mouse (picked once per input).</summary>
         protected object PickedObject
         {
             get
@@ -197,14 +188,13 @@ namespace EditorTools
             }
         }
 
-        /// <summary>The point of the model under the mouse (NaN over the background).</summary>
         protected Point3D PickPoint()
         {
             Point3D point;
             return View != null && InputState != null && View.Pick(MouseX, MouseY, true, out point) ? point : Point3D.NaN;
         }
 
-        /// <summary>The ray from the eye through the view pixel (<paramref name="x"/>, <paramref name="y"/>): its start and direction (zero without a camera or view).</summary>
+        // The ray from the eye through the view pixel (x, y): its start and direction (zero without a camera or view).
         protected Vector3D GetViewRay(double x, double y, out Point3D origin)
         {
             Camera camera = Priteza.Framework.Get.Camera;
@@ -226,7 +216,6 @@ namespace EditorTools
             return forward * scale + right * dx + up * dy;
         }
 
-        /// <summary>Where the ray through the mouse meets the horizontal plane at height <paramref name="z"/> (NaN if it does not).</summary>
         protected Point3D PickOnHorizontalPlane(double z)
         {
             Point3D origin;

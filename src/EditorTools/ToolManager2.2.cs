@@ -7,10 +7,6 @@ using Priteza.Framework.UI.Tools;
 
 namespace EditorTools
 {
-    /// <summary>
-    /// Creation of the tools, the choice of the active tool from the user interface's tool type and the input
-    /// entry points the 3D view hands its mouse and keyboard events to.
-    /// </summary>
     internal partial class ToolManager2
     {
         public ToolManager2(App.RoomEditor.PickableView view)
@@ -73,7 +69,6 @@ namespace EditorTools
             }
         }
 
-        /// <summary>The tool the user interface's tool type chooses.</summary>
         internal static Code GetCode(ToolTypes type)
         {
             switch (type)
@@ -177,7 +172,6 @@ namespace EditorTools
                 FollowToolType();
         }
 
-        /// <summary>Activates the tool of the current tool type if it can start, else goes back to the default tool type.</summary>
         private void FollowToolType()
         {
             ToolTypes type = Get.UIManager.CurrentToolType;
@@ -188,10 +182,6 @@ namespace EditorTools
                 Get.UIManager.SetDefaultToolType();
         }
 
-        /// <summary>
-        /// Makes the tool of <paramref name="code"/> the active tool if it can start (else the default tool);
-        /// returns whether it could.
-        /// </summary>
         internal bool ActivateTool(Code code)
         {
             ActiveTool = null; // the old tool is deactivated before GetTool sets the paste flags of the new one
@@ -272,13 +262,11 @@ namespace EditorTools
 
         #endregion
 
-        /// <summary>Finishes the active tool's work (the tool stays active).</summary>
         public void CompleteActiveTool()
         {
             activeTool?.Complete();
         }
 
-        /// <summary>Accepts what the active tool did and returns to the default tool.</summary>
         public void AcceptActiveTool()
         {
             activeTool?.AcceptTool();

@@ -5,7 +5,6 @@ using Priteza.Framework;
 
 namespace PlaceTools
 {
-    /// <summary>Raises or lowers the ceiling of the current level: dragging up raises it, down lowers it.</summary>
     internal sealed class CeilingEditTool : ToolBase
     {
         private const double MillimetresPerPixel = 5, MinHeight = 1000;

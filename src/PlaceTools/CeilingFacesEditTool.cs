@@ -3,7 +3,6 @@ using Priteza.Datamodel.Regions;
 
 namespace PlaceTools
 {
-    /// <summary>Selects the regions of the ceiling clicked (Ctrl: adds to the selection) to edit them.</summary>
     internal sealed class CeilingFacesEditTool : RegionSelectTool
     {
         public CeilingFacesEditTool(EditorTools.ToolManager2 manager) : base(manager)

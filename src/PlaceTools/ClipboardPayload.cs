@@ -3,7 +3,6 @@ using Priteza.Datamodel.Tiling;
 
 namespace PlaceTools
 {
-    /// <summary>A tiling schema copied onto the clipboard (from a tiled region), which the tiling tool pastes.</summary>
     [Serializable]
     public class ClipboardPayload
     {
@@ -14,7 +13,6 @@ namespace PlaceTools
             this.tilingSchema = tilingSchema;
         }
 
-        /// <summary>A copy of the schema, ready to be laid.</summary>
         public TilingSchema GetTilingSchemaClone()
         {
             return tilingSchema?.Clone();

@@ -8,10 +8,6 @@ using Priteza.Framework.UI.Tools;
 
 namespace PlaceTools
 {
-    /// <summary>
-    /// Copies the object clicked (room object, group or aperture) onto the clipboard and goes on with its paste
-    /// tool, so that the copy follows the mouse until it is placed.
-    /// </summary>
     internal sealed class CopyObjectTool : ToolBase
     {
         public CopyObjectTool(EditorTools.ToolManager2 manager) : base(manager)

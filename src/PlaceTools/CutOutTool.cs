@@ -6,7 +6,6 @@ using Priteza.Geom3D;
 
 namespace PlaceTools
 {
-    /// <summary>Cuts a rectangular opening (a hole) into the wall clicked, centred on the click.</summary>
     internal sealed class CutOutTool : ToolBase
     {
         public const double DefaultSize = 600;

@@ -2,7 +2,6 @@ using EditorTools;
 
 namespace PlaceTools
 {
-    /// <summary>The mounting defaults of the placing tools: the placement settings they share.</summary>
     internal static class MountingDefaults
     {
         public static double DefaultMountingHeight

@@ -9,10 +9,6 @@ using Priteza.Framework.Document.Selectors;
 
 namespace PlaceTools
 {
-    /// <summary>
-    /// Over a sanitary object the accessory set can go to, the set's accessories are shown placed round it (the
-    /// place command run and taken back); a click applies the set to that object.
-    /// </summary>
     internal sealed partial class PlaceAccessorySetTool
     {
         protected override void OnSetupTool()
@@ -63,7 +59,6 @@ namespace PlaceTools
             OnUpdateTool();
         }
 
-        /// <summary>Applies the set to the object it is shown at.</summary>
         protected override void OnUpdateTool()
         {
             RoomObject target = placementsByObject.FirstOrDefault(p => p.Value == SelectedAccessorySet).Key;
@@ -74,7 +69,6 @@ namespace PlaceTools
             CreateApplyCommand().Invoke();
         }
 
-        /// <summary>The objects changed: the prepared placements are out of date.</summary>
         private void OnCurrentObjectChanged(object sender, EventArgs e)
         {
             SelectedAccessorySet = null;

@@ -9,10 +9,8 @@ namespace PlaceTools
 {
     internal partial class PlaceApertureTool
     {
-        /// <summary>The aperture the preview shows (Activate starts the next CurrentAperture afresh).</summary>
         private Aperture previewAperture;
 
-        /// <summary>The preview of the aperture to place, centred on the mouse at the aperture's mounting height.</summary>
         protected override void OnSetupTool()
         {
             Aperture aperture = previewAperture = CurrentAperture;
@@ -20,13 +18,11 @@ namespace PlaceTools
             Owner.DefaultMountingHeight = aperture.MountingHeight;
         }
 
-        /// <summary>Apertures go into walls only.</summary>
         protected override AbstractConnector GetConnector2()
         {
             return base.GetConnector2() as SideFaceConnector;
         }
 
-        /// <summary>Puts a copy of the previewed aperture into the wall under the preview.</summary>
         protected override void OnUpdateTool()
         {
             var connector = LightObject.Connector as SideFaceConnector;
@@ -39,7 +35,6 @@ namespace PlaceTools
             ConnectorPlacer.AddAperture(previewAperture.Copy(), owner, Math.Min(left.X, right.X), left.Z);
         }
 
-        /// <summary>Another aperture became current: the next preview is made from it.</summary>
         private void OnCurrentChange(object sender, EventArgs e)
         {
             currentAperture = null;

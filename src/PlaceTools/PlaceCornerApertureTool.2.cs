@@ -8,7 +8,6 @@ namespace PlaceTools
 {
     internal sealed partial class PlaceCornerApertureTool
     {
-        /// <summary>The end of the current wall (or of the first wall) that meets another wall, on its face in a room; a default connector when there is no such corner.</summary>
         protected override AbstractConnector CreateConnector()
         {
             Wall wall = GetNextWallAtEnd(Get.CurWall) != null ? Get.CurWall : Get.CurLevel?.Walls.FirstOrDefault(w => GetNextWallAtEnd(w) != null);
@@ -20,7 +19,6 @@ namespace PlaceTools
             return connector;
         }
 
-        /// <summary>On a wall that meets another wall at its end the aperture goes to that end, reaching round the corner (elsewhere it is not placed).</summary>
         protected override AbstractConnector GetConnector2()
         {
             var connector = base.GetConnector2() as SideFaceConnector;
@@ -34,7 +32,6 @@ namespace PlaceTools
             return connector;
         }
 
-        /// <summary>The aperture reaches round the corner where the wall meets the next one at its end.</summary>
         private void ApplyCornerWall(Wall wall)
         {
             bool corner = GetNextWallAtEnd(wall) != null;

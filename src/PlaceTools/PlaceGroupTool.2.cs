@@ -7,7 +7,6 @@ namespace PlaceTools
 {
     internal sealed partial class PlaceGroupTool
     {
-        /// <summary>The preview of the group to place: pasted, the shower panel or the group chosen in the catalogue.</summary>
         protected override void OnSetupTool()
         {
             ToolTypes type = Get.UIManager.CurrentToolType;

@@ -7,7 +7,6 @@ namespace PlaceTools
 
     internal sealed partial class PlaceGroutTool
     {
-        /// <summary>Gives the tiled region clicked the joint width of the current tiling schema.</summary>
         protected override void OnMouseUp()
         {
             if (InputState == null || (InputState.MouseButtons & MouseButtons.Left) == 0)

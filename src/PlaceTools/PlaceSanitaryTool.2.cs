@@ -7,7 +7,6 @@ namespace PlaceTools
 {
     internal sealed partial class PlaceSanitaryTool
     {
-        /// <summary>The preview of the object to place: from the catalogue, the clipboard or a copy of the current one.</summary>
         protected override void OnSetupTool()
         {
             RoomObject source = GetSourceRoomObject();
@@ -21,7 +20,6 @@ namespace PlaceTools
             Get.UIManager.StandardToolBar3D.ShowLocateParamsPanel(true, true, false);
         }
 
-        /// <summary>Adds a copy of the object on the preview's connector to the room; an IDM proxy passes its variation to the article beside it.</summary>
         protected override void OnUpdateTool()
         {
             var roomObject = (RoomObject)((RoomObject)LightObject.OriginalObject).DeepClone();
@@ -34,7 +32,6 @@ namespace PlaceTools
                 SanitaryObjectRules.ApplyProxyVariations(adjacent, LightObject);
         }
 
-        /// <summary>The locate-parameters panel follows the current room object.</summary>
         private void PanelOnCurrentChange(object sender, EventArgs e)
         {
             Ad();

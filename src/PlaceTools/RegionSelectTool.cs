@@ -2,7 +2,6 @@ using Priteza.Datamodel.Regions;
 
 namespace PlaceTools
 {
-    /// <summary>Selects the regions clicked or brushed over (Ctrl: adds to the selection).</summary>
     internal class RegionSelectTool : RegionToolBase
     {
         public RegionSelectTool(EditorTools.ToolManager2 manager) : base(manager)

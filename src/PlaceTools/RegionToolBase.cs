@@ -8,10 +8,6 @@ using Priteza.Geom3D.Gui;
 
 namespace PlaceTools
 {
-    /// <summary>
-    /// A tool that lays something on the regions of the surfaces: the region under the mouse is highlighted, a
-    /// click (or a drag with the button down, the brush) applies the tool to it.
-    /// </summary>
     internal abstract class RegionToolBase : ToolBase
     {
         private readonly CustomGuiElement hoverGui = new CustomGuiElement("RegionToolBase::m_hoverGui");
@@ -27,7 +23,6 @@ namespace PlaceTools
             get { return EditorTools.Phase.Running; }
         }
 
-        /// <summary>Whether one drag applies the tool to several regions.</summary>
         public virtual bool SupportsMultiSelect
         {
             get { return true; }
@@ -47,7 +42,6 @@ namespace PlaceTools
             hoverGui.RemoveAllPrimitives();
         }
 
-        /// <summary>Forgets the regions of the last drag and the highlight.</summary>
         protected void UpdateRegions()
         {
             appliedRegions.Clear();
@@ -56,7 +50,6 @@ namespace PlaceTools
             Redraw();
         }
 
-        /// <summary>Applies the tool to the region under the mouse.</summary>
         public virtual void Confirm()
         {
             ApplyAtMouse();
@@ -101,7 +94,6 @@ namespace PlaceTools
             appliedRegions.Clear();
         }
 
-        /// <summary>Lays the tool's material on <paramref name="region"/>.</summary>
         protected abstract void ApplyToRegion(Region region);
     }
 }

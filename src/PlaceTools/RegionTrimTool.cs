@@ -3,7 +3,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace PlaceTools
 {
-    /// <summary>Trims the region clicked off its surface: the sub-region goes, its parent's covering shows again.</summary>
     internal sealed class RegionTrimTool : RegionToolBase
     {
         public RegionTrimTool(EditorTools.ToolManager2 manager) : base(manager)

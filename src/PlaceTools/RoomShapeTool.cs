@@ -7,7 +7,6 @@ using Priteza.Geom3D;
 
 namespace PlaceTools
 {
-    /// <summary>Changes the shape of the room: the corner dragged (the wall ends meeting there) follows the mouse.</summary>
     internal sealed class RoomShapeTool : ToolBase
     {
         private const double CatchDistance = 500, Tolerance = 1;

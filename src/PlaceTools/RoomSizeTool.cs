@@ -7,7 +7,6 @@ using Priteza.Geom3D;
 
 namespace PlaceTools
 {
-    /// <summary>Changes the size of the room: the wall dragged moves parallel to itself, its neighbours follow it.</summary>
     internal sealed class RoomSizeTool : ToolBase
     {
         private const double Tolerance = 1;

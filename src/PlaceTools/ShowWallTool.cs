@@ -5,7 +5,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace PlaceTools
 {
-    /// <summary>Hides the wall clicked (to see past it); a click beside the walls shows the hidden walls of the level again.</summary>
     internal sealed class ShowWallTool : ToolBase
     {
         public ShowWallTool(EditorTools.ToolManager2 manager) : base(manager)

@@ -7,13 +7,11 @@ namespace PlaceTools
 {
     internal sealed partial class TexturingRegionTool
     {
-        /// <summary>Pasting needs a copied texture on the clipboard.</summary>
         public override bool CanActivate()
         {
             return !FromClipboard || Priteza.Framework.Clipboard.Clipboard.GetDataReference()?.Object is Priteza.Framework.Clipboard.ClipboardTexture;
         }
 
-        /// <summary>Lays the current (or the copied) material on the region.</summary>
         protected override void ApplyToRegion(Region region)
         {
             AffineTransform uvMatrix;

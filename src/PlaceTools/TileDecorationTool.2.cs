@@ -6,7 +6,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace PlaceTools
 {
-    /// <summary>Clicking a tile lays the chosen decoration tile there; with Ctrl (the remove brush) it takes a decoration off.</summary>
     internal sealed partial class TileDecorationTool
     {
         private bool RemoveMode

@@ -15,7 +15,6 @@ namespace PlaceTools
             return Get.TileSelector.CurrentTilingSchema != null;
         }
 
-        /// <summary>Lays the tiling schema (current or copied) on the region clicked.</summary>
         protected override void OnMouseUp()
         {
             if (InputState == null || (InputState.MouseButtons & MouseButtons.Left) == 0)

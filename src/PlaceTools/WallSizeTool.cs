@@ -6,7 +6,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace PlaceTools
 {
-    /// <summary>Changes the height of the wall dragged: dragging up raises it, down lowers it.</summary>
     internal sealed class WallSizeTool : ToolBase
     {
         private const double MillimetresPerPixel = 5, MinHeight = 100;

@@ -6,7 +6,6 @@ using Priteza.Geom3D;
 
 namespace PlaceTools
 {
-    /// <summary>Dragging a rectangle over the view zooms the camera onto it: it turns to the rectangle's centre and narrows its view to it.</summary>
     internal partial class ZoomWindowTool
     {
         private const double MinAngleOfView = 5;
@@ -55,7 +54,7 @@ namespace PlaceTools
             MainPictureForm = null;
         }
 
-        /// <summary>Turns the camera to the centre of the rectangle (view pixels) and narrows its angle of view to it.</summary>
+        // Turns the camera to the centre of the rectangle (view pixels) and narrows its angle of view to it.
         private bool Zoom(Point2D a, Point2D b)
         {
             Camera camera = Get.Camera;

@@ -14,7 +14,6 @@ namespace PritezaMath
             Y = y;
         }
 
-        /// <summary>The point (X, Y, 0, 1) times <paramref name="m"/>, divided by w.</summary>
         public static Float2 TransformCoordinate(Float2 v, Float4x4 m)
         {
             float x = v.X * m.M11 + v.Y * m.M21 + m.M41;

@@ -31,14 +31,12 @@ namespace PritezaMath
             return (float)Math.Sqrt(Dot(this, this));
         }
 
-        /// <summary>This vector scaled to length 1 (a zero vector stays zero).</summary>
         public Float3 Normalize()
         {
             float length = Length();
             return length > 0 ? new Float3(X / length, Y / length, Z / length) : this;
         }
 
-        /// <summary>The point (X, Y, Z, 1) times <paramref name="m"/> (row vector), divided by w.</summary>
         public Float3 TransformCoordinate(Float4x4 m)
         {
             float x = X * m.M11 + Y * m.M21 + Z * m.M31 + m.M41;
@@ -48,15 +46,9 @@ namespace PritezaMath
             return w == 0 || w == 1 ? new Float3(x, y, z) : new Float3(x / w, y / w, z / w);
         }
 
-        /// <summary>The direction (X, Y, Z, 0) times <paramref name="m"/>: the translation does not apply.</summary>
         public Float3 TransformNormal(Float4x4 m)
         {
             return new Float3(X * m.M11 + Y * m.M21 + Z * m.M31, X * m.M12 + Y * m.M22 + Z * m.M32, X * m.M13 + Y * m.M23 + Z * m.M33);
-        }
-
-        public static Float3 operator +(Float3 a, Float3 b)
-        {
-            return new Float3(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         }
 
         public static Float3 operator -(Float3 a, Float3 b)
@@ -67,11 +59,6 @@ namespace PritezaMath
         public static Float3 operator -(Float3 a)
         {
             return new Float3(-a.X, -a.Y, -a.Z);
-        }
-
-        public static Float3 operator *(Float3 a, float k)
-        {
-            return new Float3(a.X * k, a.Y * k, a.Z * k);
         }
 
         public override string ToString()

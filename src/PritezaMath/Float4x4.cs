@@ -2,7 +2,6 @@ using System;
 
 namespace PritezaMath
 {
-    /// <summary>A single-precision 4×4 matrix, row-vector convention: p' = p * M, translation in M41..M43; a * b applies a first.</summary>
     [Serializable]
     public struct Float4x4
     {
@@ -11,7 +10,6 @@ namespace PritezaMath
         public float M31, M32, M33, M34;
         public float M41, M42, M43, M44;
 
-        /// <summary>The sixteen values row by row.</summary>
         public Float4x4(float[] v)
         {
             M11 = v[0]; M12 = v[1]; M13 = v[2]; M14 = v[3];

@@ -9,12 +9,11 @@ using Priteza3D.Exporter;
 
 namespace PritezaUtils
 {
-    /// <summary>Pictures of materials: a sphere covered with the material, rendered offscreen by the 3D engine.</summary>
     public static class MaterialAvatarRenderer
     {
         private const double Radius = 500;
 
-        /// <summary>The sphere seen from the front on a transparent background, <paramref name="size"/> pixels large.</summary>
+        // The sphere seen from the front on a transparent background, size pixels large.
         public static Image Render(Material material, Size size)
         {
             RealTime3DExporter scene = RealTime3DExportersFactory.Instance.CreateExporter();

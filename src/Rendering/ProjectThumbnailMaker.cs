@@ -8,10 +8,8 @@ using Priteza.Geom3D;
 
 namespace Rendering
 {
-    /// <summary>Renders pictures of the project through the main 3D view's offscreen mode.</summary>
     public static class ProjectThumbnailMaker
     {
-        /// <summary>Until ExitOffscreenRenderMode the views draw off screen, into pictures of the size.</summary>
         public static void EnterOffscreenRenderMode(int width, int height)
         {
             Updator.IsOffscreenDrawing = true;
@@ -28,11 +26,6 @@ namespace Rendering
             Updator.IsOffscreenDrawing = false;
         }
 
-        /// <summary>
-        /// A picture of the size from the viewpoint (null: from the camera). resetRenderingStyle renders without the
-        /// user's rendering style, highQuality renders twice as large and scales down; the camera goes back to where it
-        /// was unless <paramref name="keepCamera"/>. Null when there is no view or document.
-        /// </summary>
         public static Image GetThumbnail(Size size, Viewpoint viewpoint, bool resetRenderingStyle, bool highQuality, bool keepCamera)
         {
             PickableView view = PickableViewRegistry.Main;

@@ -8,7 +8,6 @@ using Priteza.Geom3D.Gui;
 
 namespace Selection
 {
-    /// <summary>Selecting lights: each light is marked in the view, a click on a light (or its marker) makes it current.</summary>
     internal partial class LightSelectTool
     {
         public override void Attach()
@@ -23,7 +22,6 @@ namespace Selection
             return light != null ? new LightSelection(light, multiselection) : base.CreateSelection(picked, point, multiselection);
         }
 
-        /// <summary>Marks every light of the document: the current one orange, lights that are on yellow, the others grey.</summary>
         private void UpdateGuiObject()
         {
             m_lightsGui.RemoveAllPrimitives();

@@ -4,7 +4,6 @@ using Priteza.Geom3D.Gui;
 
 namespace Selection
 {
-    /// <summary>Selecting regions of the surfaces: the current tiled region and its siblings are highlighted with their starting points.</summary>
     internal partial class RegionWatcher
     {
         protected override bool SelectsRegions

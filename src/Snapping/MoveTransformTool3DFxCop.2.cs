@@ -6,7 +6,6 @@ using Priteza.Geom3D;
 
 namespace Snapping
 {
-    /// <summary>The camera moves of a drag in the 3D view (see <see cref="GetState"/>).</summary>
     internal sealed partial class MouseStateTracker
     {
         private const double RadiansPerPixel = Math.PI / 360;
@@ -17,13 +16,8 @@ namespace Snapping
         private Point dragStart;
         private bool dragging;
 
-        /// <summary>Where the tracker reads the mouse position and buttons of the input it handles.</summary>
         internal Func<ToolInputState> InputSource { get; set; }
 
-        /// <summary>
-        /// Handles a mouse input (<see cref="ToolBase.MouseDownInput"/> ...): a drag with a button down turns the
-        /// camera. Returns true when the input was a camera move (the tool then ignores it).
-        /// </summary>
         public bool HandleInput(int input)
         {
             ToolInputState state = InputSource?.Invoke();
@@ -65,7 +59,7 @@ namespace Snapping
             }
         }
 
-        /// <summary>Moves the document's camera by a drag of (<paramref name="dx"/>, <paramref name="dy"/>) pixels.</summary>
+        // Moves the document's camera by a drag of (dx, dy) pixels.
         private void Drag(int dx, int dy)
         {
             Camera camera = Priteza.Framework.Get.Camera;
@@ -99,7 +93,6 @@ namespace Snapping
             camera.Assign(moved);
         }
 
-        /// <summary>Turns the camera round the rotation centre: <paramref name="pan"/> about the vertical, <paramref name="tilt"/> up or down; <paramref name="scale"/> changes the distance.</summary>
         private void Orbit(Camera camera, double pan, double tilt, double scale)
         {
             Vector3D offset = new Vector3D(rotationCenter, camera.Location);

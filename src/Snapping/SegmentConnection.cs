@@ -5,17 +5,12 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Snapping
 {
-    /// <summary>Which end of a connection the placed object is snapped to.</summary>
     public enum CreatingMode
     {
         Left,
         Right
     }
 
-    /// <summary>
-    /// A stretch of the bottom line of a face (in the surface's coordinates) where a placed object may stand:
-    /// between the face's ends and the objects already on the face.
-    /// </summary>
     public abstract class SegmentConnection
     {
         protected SegmentConnection(FaceConnection faceConnections, Segment2D segment)
@@ -26,20 +21,13 @@ namespace Snapping
 
         public Segment2D Segment { get; private set; }
 
-        /// <summary>The connections of the face this one belongs to.</summary>
         public FaceConnection FaceConnections { get; private set; }
 
-        /// <summary>The neighbouring connection on the side of <paramref name="mode"/> (null at the face's end).</summary>
         public SegmentConnection GetFaceConnection(CreatingMode mode)
         {
             return mode == CreatingMode.Left ? FaceConnections.GetPreviousConnection(this) : FaceConnections.GetNextConnection(this);
         }
 
-        /// <summary>
-        /// Where the mouse point <paramref name="point"/> goes when the object (centred on it) is snapped with its
-        /// left or right side (<paramref name="mode"/>) to this connection's end; NaN if that side is farther than
-        /// the snap distance.
-        /// </summary>
         public virtual Point2D FindSnapPoint(Point2D point, RoomObjectBase lightObject, CreatingMode mode, PlacementSettings cord)
         {
             if (cord != null && !cord.IsSnappingEnabled)
@@ -54,7 +42,6 @@ namespace Snapping
             return Point2D.NaN;
         }
 
-        /// <summary>The snap marks of the connection to show in the view (null: none).</summary>
         public virtual Object3D BuildChildGeometry(PlacementSettings cord)
         {
             return null;

@@ -8,10 +8,6 @@ namespace Snapping
 {
     internal sealed partial class SnapConnection
     {
-        /// <summary>
-        /// Snaps the object's side to this connection's end (see the base), keeps the object inside the connection
-        /// where it fits, and lines its centre up with a tile joint nearby; NaN when nothing snapped.
-        /// </summary>
         public override Point2D FindSnapPoint(Point2D point, RoomObjectBase lightObject, CreatingMode cm, PlacementSettings cord)
         {
             Point2D snapped = base.FindSnapPoint(point, lightObject, cm, cord);

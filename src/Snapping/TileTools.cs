@@ -5,10 +5,8 @@ using Priteza.Geom2D.Shapes;
 
 namespace Snapping
 {
-    /// <summary>The joint lines of laid tiles, to snap to.</summary>
     public static class TileTools
     {
-        /// <summary>What can be snapped to on a tiled region.</summary>
         public sealed class TiledRegionSnapObjects
         {
             public TiledRegionSnapObjects()
@@ -16,16 +14,9 @@ namespace Snapping
                 Lines = new Line2DCollection();
             }
 
-            /// <summary>The joint lines (the tiles' edges), each once.</summary>
             public Line2DCollection Lines { get; private set; }
         }
 
-        /// <summary>
-        /// The joints of the tiles of <paramref name="region"/> in its surface's coordinates, moved by
-        /// <paramref name="transform"/>: the vertical ones (<paramref name="vertical"/>), the horizontal ones
-        /// (<paramref name="horizontal"/>); with <paramref name="additional"/> also the middle lines of the tiles;
-        /// with <paramref name="clipToRegion"/> only the joints inside the region.
-        /// </summary>
         public static TiledRegionSnapObjects GetTiledRegionSnapObjects(TiledRegion region, AffineTransform transform, bool additional, bool vertical, bool horizontal, bool clipToRegion)
         {
             var result = new TiledRegionSnapObjects();

@@ -6,7 +6,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace ToolHelpers
 {
-    /// <summary>Puts an aperture (back) into its owner after it was moved or resized: the openings are cut anew and it becomes current.</summary>
     public class PlaceADevice : Command
     {
         private readonly Aperture m_aperture;

@@ -4,7 +4,6 @@ using Priteza.Geom2D;
 
 namespace ToolHelpers
 {
-    /// <summary>Sets the starting point of a tiled region (the corner of a whole tile the tiling is laid from).</summary>
     public static class StartingPointSetter
     {
         public static void SetStartingPoint(TiledRegion region, Point2D point)

@@ -7,7 +7,6 @@ namespace VrmlParsing
 {
     internal partial class GeometryMerger
     {
-        /// <summary>One chunk a face of <paramref name="coordIndices"/>, with the face's points and the normals its normal indices pick.</summary>
         private void SplitGeometry(Point3DFCollection points, Int32Collection coordIndices, Int32Collection normalIndices, Vector3DFCollection normals, bool ccw)
         {
             this.SplitGeometry(points, coordIndices, ccw);
@@ -18,7 +17,6 @@ namespace VrmlParsing
             }
         }
 
-        /// <summary>One chunk a face of <paramref name="coordIndices"/> (faces split at -1), with the face's points.</summary>
         private void SplitGeometry(Point3DFCollection points, Int32Collection coordIndices, bool ccw)
         {
             foreach (int[] face in SplitFaces(coordIndices, ccw))
@@ -27,7 +25,6 @@ namespace VrmlParsing
             }
         }
 
-        /// <summary>Gives each chunk the texture points its face's texture indices pick.</summary>
         private void SplitGeometry(Point2DFCollection texturePoints, Int32Collection indices, bool ccw)
         {
             List<int[]> faces = SplitFaces(indices, ccw);
@@ -37,7 +34,6 @@ namespace VrmlParsing
             }
         }
 
-        /// <summary>The faces of an index list (each ends at -1 or at the end), turned round when not counter-clockwise.</summary>
         internal static List<int[]> SplitFaces(IList<int> indices, bool ccw)
         {
             var faces = new List<int[]>();

@@ -4,7 +4,6 @@ using Priteza.Framework.Command;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>Applies an accessory set to the current room object (see <see cref="AK"/>).</summary>
     public class AD : Command
     {
         private readonly AccessorySet m_set;

@@ -9,10 +9,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>
-    /// Places the accessories of an accessory set around a sanitary object (each on a connector of the object, at
-    /// its place relative to it); the accessories that hung on the object before are taken away.
-    /// </summary>
     public class AK : Command
     {
         private readonly AccessorySet m_set;
@@ -26,10 +22,8 @@ namespace __n5feceb66ffc86f38d952786c
             ChangedObjects = new List<RoomObject>();
         }
 
-        /// <summary>The accessories placed by the last run.</summary>
         public List<RoomObject> PlacedObjects { get; private set; }
 
-        /// <summary>The accessories of the object the last run replaced.</summary>
         public List<RoomObject> ChangedObjects { get; private set; }
 
         protected override Command Execute()

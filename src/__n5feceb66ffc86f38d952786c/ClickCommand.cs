@@ -6,7 +6,6 @@ using Priteza.Framework.UI;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>Base of the click commands: a run does the change when the work mode allows it, then updates the views.</summary>
     public abstract class ClickCommand : IClickCommand
     {
         public void d(object sender, EventArgs e)
@@ -49,7 +48,6 @@ namespace __n5feceb66ffc86f38d952786c
             return false;
         }
 
-        /// <summary>The document may be changed: a document is open and the program is not only presenting it.</summary>
         public static bool IsEditingAllowed()
         {
             WorkModes mode = Get.UIManager.WorkMode;

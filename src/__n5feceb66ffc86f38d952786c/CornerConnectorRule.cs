@@ -5,7 +5,6 @@ namespace __n5feceb66ffc86f38d952786c
 {
     public static class CornerConnectorRule
     {
-        /// <summary>The mural stands in a corner (on a corner connector) and may be changed in the current work mode.</summary>
         public static bool CheckWorkMode(Mural mural)
         {
             return mural?.Connector is CornerConnector && ClickCommand.IsEditingAllowed();

@@ -5,7 +5,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>Deleting the current region (with the regions inside it) in the construction work modes.</summary>
     public class DeleteRule : ClickCommand
     {
         public override bool CheckWorkMode()
@@ -31,7 +30,6 @@ namespace __n5feceb66ffc86f38d952786c
             ChangeManager.Invalidate(this, region.Surface?.Construction, ChangeAspect.Construction);
         }
 
-        /// <summary>Takes the region from its parent; with <paramref name="keepInner"/> its own regions move to the parent.</summary>
         protected static void Remove(Region region, bool keepInner)
         {
             Region parent = region.ParentRegion;

@@ -5,7 +5,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>Deleting the current region but keeping the regions inside it (the region work mode's delete).</summary>
     public class DeleteRuleAlt : DeleteRule
     {
         public override string DisplayName()

@@ -6,7 +6,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>Changing the overlap of edges: the surface that covers the other at the edge becomes the covered one.</summary>
     public class EdgeClickCommand : ClickCommand
     {
         private readonly List<Edge> m_edges;

@@ -8,7 +8,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>Grouping the selected elements of the current room into a new group (when the work mode allows editing).</summary>
     public class GroupRule : ClickCommand
     {
         public override string DisplayName()

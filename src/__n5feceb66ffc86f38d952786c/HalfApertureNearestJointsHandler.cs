@@ -2,7 +2,6 @@ using Priteza.Datamodel.Architect.Apertures;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>"Fit to tile grid - nearest joints": moves the opening so that its corner lies on the nearest joint of the wall's tiles.</summary>
     public class HalfApertureNearestJointsHandler : ClickCommand
     {
         private readonly HalfAperture m_half;

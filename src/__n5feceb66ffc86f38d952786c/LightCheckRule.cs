@@ -3,7 +3,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>Whether the current light drops shadows; checked while it does.</summary>
     public class LightCheckRule : ClickCommand
     {
         public override bool CheckWorkMode()

@@ -2,7 +2,6 @@ using Priteza.Framework;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>Switching the current light on or off; checked while it is on.</summary>
     public class LightEnabledRule : ClickCommand
     {
         public override bool CheckWorkMode()

@@ -2,7 +2,6 @@ using Priteza.Framework.DB.Sani;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>A series of a sanitary database as a menu offers it.</summary>
     public class MenuSeriesEntry
     {
         public MenuSeriesEntry(string text, ISanitarySeries series)

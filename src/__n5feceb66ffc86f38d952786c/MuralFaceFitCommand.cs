@@ -5,7 +5,6 @@ using Priteza.Framework.Command;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>"Fit to tile grid - on mural face": moves the mural so that its box lies on the joints of the tiles of the face that carries it.</summary>
     public class MuralFaceFitCommand : Command
     {
         private readonly ConstructionFace m_face;

@@ -4,7 +4,6 @@ using Priteza.Framework.Command;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>"Fit to tile grid - on floor": moves the mural so that its footprint's corner lies on a joint of the floor tiles.</summary>
     public class MuralFloorFitCommand : Command
     {
         private readonly StandardMural m_mural;

@@ -7,7 +7,6 @@ using Priteza.Geom2D;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>"Fit to tile grid - on wall": moves the mural so that its corner lies on a joint of the tiles of the nearest wall face.</summary>
     public class MuralWallFitCommand : Command
     {
         private readonly StandardMural m_mural;

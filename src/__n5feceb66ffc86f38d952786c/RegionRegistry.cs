@@ -5,13 +5,8 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>Region operations of the 3D view's context menu.</summary>
     public static class RegionRegistry
     {
-        /// <summary>
-        /// Converts the region into a technical region of the type (kept free for pipes or cables): the new region
-        /// takes the place, outline and inner regions of the old one and becomes the current region.
-        /// </summary>
         public static TechnicalRegion __n5feceb66ffc86f38d952786c(VisibleRegion region, TechnicalRegionTypes type)
         {
             Region parent = region?.ParentRegion;

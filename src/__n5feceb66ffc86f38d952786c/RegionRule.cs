@@ -3,7 +3,6 @@ using Priteza.Datamodel.Regions;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>Showing the properties of a textured region (its material and texture mapping).</summary>
     public class RegionRule : ClickCommand
     {
         private readonly TexturedRegion m_region;

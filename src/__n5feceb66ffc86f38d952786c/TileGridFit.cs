@@ -10,13 +10,8 @@ using Priteza.Geom3D.Objects3d;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>Fits elements to the tile grid of a surface: the grid of its first tiled region (tile size plus joint).</summary>
     internal static class TileGridFit
     {
-        /// <summary>
-        /// Moves the element so that the corner of its box nearest the surface's origin lies on a joint of the grid;
-        /// with <paramref name="fitSize"/> an opening's far corner is brought onto a joint too. Returns whether it was fitted.
-        /// </summary>
         public static bool Fit(RoomElement element, Surface surface, bool fitSize)
         {
             TiledRegion tiled = surface?.MainRegion.RegionsInHiererhy.OfType<TiledRegion>().FirstOrDefault(r => r.TilingSchema?.MainTile != null);

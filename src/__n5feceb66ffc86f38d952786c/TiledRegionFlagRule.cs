@@ -4,7 +4,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>"Create continuous image - vertically": the texture of the region's tiles runs on along each column.</summary>
     public class TiledRegionFlagRule : ClickCommand
     {
         private readonly TiledRegion m_region;
@@ -14,7 +13,6 @@ namespace __n5feceb66ffc86f38d952786c
             m_region = region;
         }
 
-        /// <summary>The tiles of the region's schema are all equally high and textured, so an image can run along a column.</summary>
         public static bool CanContainMirrorTiles(TiledRegion region)
         {
             var tiles = region?.TilingSchema?.Tiles;

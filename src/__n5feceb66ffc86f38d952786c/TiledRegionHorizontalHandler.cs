@@ -4,7 +4,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>"Create continuous image - horizontally": the texture of the region's tiles runs on along each row.</summary>
     public class TiledRegionHorizontalHandler : ClickCommand
     {
         private readonly TiledRegion m_region;
@@ -14,7 +13,6 @@ namespace __n5feceb66ffc86f38d952786c
             m_region = region;
         }
 
-        /// <summary>The tiles of the region's schema are all equally wide and textured, so an image can run along a row.</summary>
         public static bool CanContainEquidistantTiles(TiledRegion region)
         {
             var tiles = region?.TilingSchema?.Tiles;

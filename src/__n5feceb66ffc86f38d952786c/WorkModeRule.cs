@@ -4,7 +4,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace __n5feceb66ffc86f38d952786c
 {
-    /// <summary>Deleting the current door, window or opening, when the work mode allows editing.</summary>
     public class WorkModeRule : ClickCommand
     {
         public override bool CheckWorkMode()

@@ -5,7 +5,6 @@ namespace a
 {
 	public partial class ExportController
 	{
-		/// <summary>Runs once the options dialog is on the screen: closing it with OK exports the level in the chosen format.</summary>
 		private void OnShown()
 		{
 			Dialog.FormClosed += OnDialogClosed;

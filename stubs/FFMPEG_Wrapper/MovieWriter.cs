@@ -22,7 +22,6 @@ namespace FFMPEG_Wrapper
         private Stream input;
         private readonly StringBuilder errors = new StringBuilder();
 
-        /// <summary>The encoding program (a name found on the PATH or a full path).</summary>
         public string FFmpegPath { get; set; } = "ffmpeg";
 
         public string FileName { get; private set; }
@@ -47,11 +46,6 @@ namespace FFMPEG_Wrapper
             get { return panel != null && panel.imageGenerationIsCanceled; }
         }
 
-        /// <summary>
-        /// Gets ready for frames of <paramref name="width"/> × <paramref name="height"/>; starts the encoder when a
-        /// file is given (<paramref name="bitRate"/> in bit/s, 0: the encoder's default). False when canceled or
-        /// the encoder cannot start.
-        /// </summary>
         public bool Prepare(ParentPanel panel, string fileName, int width, int height, int frameRate, VideoCodec codec, int bitRate, IImageProvider imageProvider)
         {
             EndProcedure();
@@ -94,7 +88,6 @@ namespace FFMPEG_Wrapper
             return true;
         }
 
-        /// <summary>Adds a frame (scaled to the movie's size if it differs).</summary>
         public void WriteFrame(Bitmap frame)
         {
             if (input != null && frame != null)
@@ -128,7 +121,6 @@ namespace FFMPEG_Wrapper
             Application.DoEvents();
         }
 
-        /// <summary>Closes the movie file: the encoder gets the end of the frames and finishes.</summary>
         public void FinishMovie()
         {
             if (process == null)
@@ -147,7 +139,6 @@ namespace FFMPEG_Wrapper
             }
         }
 
-        /// <summary>Ends the work: an encoder still running (canceled or failed movie) is stopped.</summary>
         public void EndProcedure()
         {
             if (process != null)

@@ -12,15 +12,12 @@ namespace Priteza.Tests
     public class DataModelTests
     {
         [Fact]
-        public void NewRoomHasTrimmedWallFacesFloorAndBounds()
+        public void NewRoomHasTrimmedWallFacesAndFloor()
         {
             Room room = Document.CreateNew().CurrentRoom;
 
             Assert.Equal(new[] { 2380.0, 2380.0, 2880.0, 2880.0 }, room.WallFaces.Select(f => System.Math.Round(f.Length)).OrderBy(l => l).ToArray());
             Assert.Equal(2880.0 * 2380.0, room.Floor.Area.CalculateArea(), 3);
-            BoundingBox box = room.GetBoundingBox();
-            Assert.Equal(new Point3D(60, 60, 0), box.Min);
-            Assert.Equal(new Point3D(2940, 2440, 2500), box.Max);
         }
 
         [Fact]

@@ -355,12 +355,13 @@ namespace Priteza.Tests
                 Point3D camera = Get.Camera.Location;
                 Viewpoint top = Get.Document.Viewpoints.OfType<TopViewpoint>().Single();
 
-                Image thumbnail = Get.DocumentManager.ThumbnailMaker3D.GetThumbnail3DView(new Size(80, 60), top);
+                var maker = (ThumbnailMaker)Get.DocumentManager.ThumbnailMaker3D;
+                Image thumbnail = maker.GetThumbnail3DView(new Size(80, 60), top);
 
                 Assert.Equal(new Size(80, 60), thumbnail.Size);
                 Assert.True(Colours((Bitmap)thumbnail) > 3);
                 Assert.Equal(camera, Get.Camera.Location);
-                Assert.False(Get.DocumentManager.ThumbnailMaker3D.IsCreatingThumbnail);
+                Assert.False(maker.IsCreatingThumbnail);
             }
         }
 

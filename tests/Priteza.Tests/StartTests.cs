@@ -17,7 +17,7 @@ namespace Priteza.Tests
                 Assert.Equal("MainPritezaForm", form.Name);
                 Assert.NotNull(form.MainView);
                 Assert.Contains(form.MainView, form.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => c.Controls.Cast<System.Windows.Forms.Control>()));
-                Assert.Contains("FUNCPANEL/VIEW/VIEW", Get.ViewPanelManager.Paths);
+                Assert.Contains("FUNCPANEL/VIEW/VIEW", Get.ViewPanelManager.GetPaths("FUNCPANEL/VIEW/"));
                 Assert.Contains(Get.OperationManager.Operations, operation => operation.Key == "void ExportToVRML()");
                 Assert.Equal(4, Get.CurRoom.WallFaces.Count);
             }

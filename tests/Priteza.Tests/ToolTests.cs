@@ -159,7 +159,7 @@ namespace Priteza.Tests
             Get.GroupObjectSelector.Current = null;
             Get.MaterialsManager.CurrentTexture = null;
             ObjectSetSelector.Instance.CurrentAccessorySet = null;
-            Clipboard.Clear();
+            Clipboard.SetData(null);
             PlacementSettings.Shared.IsSnappingEnabled = true;
         }
 

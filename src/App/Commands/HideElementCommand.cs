@@ -6,7 +6,6 @@ using Priteza.Framework.HiddenElements;
 
 namespace App.Commands
 {
-    /// <summary>Hides the selected elements of the current room (else its current room object or mural).</summary>
     public class HideElementCommand : ClickCommand
     {
         protected override void Run()

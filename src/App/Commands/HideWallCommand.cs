@@ -6,7 +6,6 @@ using Priteza.Framework.HiddenElements;
 
 namespace App.Commands
 {
-    /// <summary>Hides the current wall.</summary>
     public class HideWallCommand : ClickCommand
     {
         public override bool CheckWorkMode()

@@ -6,7 +6,6 @@ using Priteza.Framework.HiddenElements;
 
 namespace App.Commands
 {
-    /// <summary>Shows every room object, mural and group of the building the user hid.</summary>
     public class ShowHiddenObjectsCommand : ClickCommand
     {
         public override bool CheckWorkMode()

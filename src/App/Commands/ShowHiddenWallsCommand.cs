@@ -6,7 +6,6 @@ using Priteza.Framework;
 
 namespace App.Commands
 {
-    /// <summary>Shows every wall of the building the user hid.</summary>
     public class ShowHiddenWallsCommand : ClickCommand
     {
         public override bool CheckWorkMode()

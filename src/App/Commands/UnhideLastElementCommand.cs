@@ -4,7 +4,6 @@ using Priteza.Framework.HiddenElements;
 
 namespace App.Commands
 {
-    /// <summary>Shows again the element hidden last.</summary>
     public class UnhideLastElementCommand : ClickCommand
     {
         protected override void Run()

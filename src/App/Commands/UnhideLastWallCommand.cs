@@ -5,7 +5,6 @@ using Priteza.Framework.HiddenElements;
 
 namespace App.Commands
 {
-    /// <summary>Shows again the wall hidden last.</summary>
     public class UnhideLastWallCommand : ClickCommand
     {
         public override bool CheckWorkMode()

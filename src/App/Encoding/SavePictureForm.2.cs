@@ -16,15 +16,11 @@ using Priteza.View3D;
 
 namespace App.Encoding
 {
-    /// <summary>
-    /// Saving: each checked perspective is activated, rendered at the chosen size (twice as large and scaled down with
-    /// "AA*2"), given the effect and the watermark and saved; the first under the file name shown, the others numbered.
-    /// </summary>
     public partial class SavePictureForm
     {
         private const string RenderOperation = "View3D::Bitmap GenerateBitmapFromActual3DView(int width, int height)";
 
-        /// <summary>The largest picture (in pixels, rendered size) the dialog asks the renderer for.</summary>
+        // The largest picture (in pixels, rendered size) the dialog asks the renderer for.
         private const long MaxRenderedPixels = 100000000;
 
         private RadioButton[] SizeButtons
@@ -141,7 +137,6 @@ namespace App.Encoding
             e.Cancel = true;
         }
 
-        /// <summary>Checks that a perspective is chosen and that the picture is not too large to render.</summary>
         private bool IsSystemEnough()
         {
             string problem = null;
@@ -217,7 +212,6 @@ namespace App.Encoding
             ShowCurrentProjectMedia(saved);
         }
 
-        /// <summary>The current view rendered at the picture size (larger and scaled down with antialiasing), or null.</summary>
         private Bitmap RenderPicture()
         {
             int scale = RenderScale;

@@ -7,13 +7,10 @@ namespace App.Encoding
 {
     public partial class TakeUltraFrameDialog
     {
-        /// <summary>The longest side of a taken frame, in pixels.</summary>
+        // The longest side of a taken frame, in pixels.
         private const int MaxFrameSide = 4096;
 
-        /// <summary>
-        /// Takes the frame once the "Taking Ultra Frame" text is on the screen: the current 3D view rendered at twice the
-        /// size of the picture box (at most <see cref="MaxFrameSide"/> pixels a side), then shown.
-        /// </summary>
+        // Takes the frame once the "Taking Ultra Frame" text is on the screen: the current 3D view rendered at twice the size of the picture box (at most MaxFrameSide pixels a side), then shown.
         private void UltraFrameTaken()
         {
             m_buttonSavePicture.Enabled = false;

@@ -9,22 +9,15 @@ using Priteza.Geom3D.Objects3d;
 
 namespace App.Import
 {
-    /// <summary>
-    /// The import dialog's loading and adjusting: a file is read through <see cref="Source"/> into a preview; the
-    /// object is turned by 90 degrees about an axis and sized in millimetres (uniformly with "Keep proportions").
-    /// OK keeps the object (<see cref="ImportedObject"/>) and its textures; closing otherwise discards them.
-    /// </summary>
+    // The import dialog's loading and adjusting: a file is read through Source into a preview; the object is turned by 90 degrees about an axis and sized in millimetres (uniformly with "Keep proportions"). OK keeps the object (ImportedObject) and its textures; closing otherwise discards them.
     public partial class ImportDialog
     {
         private Object3DViewerHost m_object3DViewer;
 
-        /// <summary>The scale applied after the rotations, per world axis.</summary>
         private Vector3D m_scale = new Vector3D(1, 1, 1);
 
-        /// <summary>The adjusted object after OK, or null.</summary>
         public Object3D ImportedObject { get; private set; }
 
-        /// <summary>The loaded object with the rotations and sizes of the dialog applied.</summary>
         private Object3D BuildAdjustedObject()
         {
             Object3D result = CurrentObject.Clone();
@@ -57,7 +50,6 @@ namespace App.Import
             RefreshPreview();
         }
 
-        /// <summary>Hands the loaded object back to the source to delete its textures.</summary>
         private void DiscardObject()
         {
             if (CurrentObject != null)
@@ -82,7 +74,6 @@ namespace App.Import
             AdjustSize();
         }
 
-        /// <summary>Lays the panels out again after the error panel changed, so that the preview takes the freed room.</summary>
         private void AdjustSize()
         {
             PerformLayout();
@@ -113,7 +104,6 @@ namespace App.Import
             RefreshPreview();
         }
 
-        /// <summary>Shows the adjusted object's width (X), height (Z) and thickness (Y); disables the fields without an object.</summary>
         private void UpdateSizeControls()
         {
             IsUpdating = true;
@@ -141,7 +131,6 @@ namespace App.Import
             field.Value = Math.Max(field.Minimum, Math.Min(field.Maximum, (decimal)value));
         }
 
-        /// <summary>Scales the object so that its size along one world axis (0 X, 1 Y, 2 Z) becomes the field's value.</summary>
         private void ApplySize(int axis, decimal value)
         {
             if (IsUpdating || CurrentObject == null)
@@ -197,7 +186,6 @@ namespace App.Import
                 m_contextMenu3DViewer.Show(m_object3DViewer, e.Location);
         }
 
-        /// <summary>Return in the file name box reaches its KeyDown handler (it loads the file) instead of pressing OK.</summary>
         protected override bool ProcessDialogKey(Keys keyData)
         {
             if (keyData == Keys.Return && ActiveControl == m_textBoxFileName)

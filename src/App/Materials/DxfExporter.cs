@@ -8,7 +8,6 @@ using Priteza.Geom3D;
 
 namespace App.Materials
 {
-    /// <summary>Writes the 3D geometry of the current level, one element, a group or murals as an ASCII DXF file of 3DFACE entities.</summary>
     internal static class DxfExporter
     {
         public static void Export(string fileName, MuralCollection murals)
@@ -21,7 +20,6 @@ namespace App.Materials
             Write(fileName, accepter => accepter.ProcessGroupObject(group));
         }
 
-        /// <summary>One element of the level (a room object, an opening, a wall...), or the whole current level for anything else.</summary>
         public static void Export(string fileName, object whole)
         {
             AbstractChild element = whole as AbstractChild;
@@ -35,7 +33,6 @@ namespace App.Materials
             }
         }
 
-        /// <summary>One layer per element type; the collector's right-up-forward points become DXF's x, y, z (z up).</summary>
         private static void Write(string fileName, Action<LevelGeometryAccepter> collect)
         {
             LevelGeometryAccepter accepter = new LevelGeometryAccepter();

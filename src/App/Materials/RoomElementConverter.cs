@@ -4,7 +4,6 @@ using Priteza.Wrapper3D;
 
 namespace App.Materials
 {
-    /// <summary>Turns room elements into detached 3D models (see Object3DBuilder2).</summary>
     internal static class RoomElementConverter
     {
         public static Object3D GetGeometry(RoomElement element)

@@ -15,10 +15,6 @@ namespace App.Movies
         private static Dictionary<AbstractChild, bool[]> _visibilityBefore;
         private static Camera _cameraBefore;
 
-        /// <summary>
-        /// A frame of the animation: the off-screen view renders it from the animator's camera, the movie writer
-        /// takes it and the caller's handler gets it (setting Cancel there stops the movie).
-        /// </summary>
         private static void OnFrameDrawing(object sender, EventArgs e)
         {
             if (extendedMessageDisplayer == null || _videoCreator == null || _photoTeaseForVideo == null)
@@ -43,7 +39,6 @@ namespace App.Movies
             }
         }
 
-        /// <summary>Remembers the camera and what of the level is shown or hidden, so that the movie's changes can be undone.</summary>
         private static void SaveViewState(Level level)
         {
             _cameraBefore = Get.Camera?.Clone();

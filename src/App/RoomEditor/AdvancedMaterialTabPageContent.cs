@@ -7,7 +7,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace App.RoomEditor
 {
-    /// <summary>All properties of the current region's material in a property grid; a change redraws the region.</summary>
     public class AdvancedMaterialTabPageContent : UserControl
     {
         private readonly PropertyGrid m_grid = new PropertyGrid { Name = "m_grid", Dock = DockStyle.Fill, ToolbarVisible = false };
@@ -20,7 +19,6 @@ namespace App.RoomEditor
             Updator.CurRegion.Change += () => m_grid.SelectedObject = CurrentMaterial;
         }
 
-        /// <summary>The material of the current region (a textured region's, a tiled region's main tile's), or null.</summary>
         public static Material CurrentMaterial
         {
             get { return (Get.CurRegion as VisibleRegion)?.Material; }

@@ -13,10 +13,6 @@ using Priteza.View3D;
 
 namespace App.RoomEditor
 {
-    /// <summary>
-    /// The "Advanced" page beside the 3D view: pictures, movie, ultra frame and viewer file of the view, and the
-    /// animations (flight around the room, viewpoint tour, opening and closing of the objects' movable parts).
-    /// </summary>
     public class AdvancedTabPage : UserControl
     {
         private readonly FlowLayoutPanel m_panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
@@ -59,21 +55,14 @@ namespace App.RoomEditor
             m_panel.Controls.Add(button);
         }
 
-        /// <summary>The animations of the main view (flight, movable parts, camera moves).</summary>
         private ViewpointAnimator Animator
         {
             get { return m_animator ?? (m_animator = new ViewpointAnimator(View3DResources.MainView, null)); }
         }
 
-        /// <summary>The tour through the document's viewpoints in the main view.</summary>
         public ViewpointAnimationController Tour
         {
             get { return m_tour ?? (m_tour = new ViewpointAnimationController(View3DResources.MainView)); }
-        }
-
-        public bool IsAnimating
-        {
-            get { return (m_tour != null && m_tour.IsAnimating) || (m_animator != null && m_animator.IsAnimating); }
         }
 
         public void MoveCameraToViewpoint(Viewpoint from, Viewpoint to)
@@ -81,7 +70,6 @@ namespace App.RoomEditor
             Animator.Interpolate(from, to);
         }
 
-        /// <summary>Stops every animation of the main view (the tour, the flight, the movable parts).</summary>
         public void StopAnimator(object sender, EventArgs e)
         {
             m_tour?.Advance();
@@ -136,10 +124,6 @@ namespace App.RoomEditor
             dialog.ShowDialog(FindForm());
         }
 
-        /// <summary>
-        /// Saves the view as the user set pictures up (size, watermark), as a JPEG picture numbered after the
-        /// project's name in the pictures folder, and shows it.
-        /// </summary>
         public void SavePicture()
         {
             PickableView view = View3DResources.MainView;

@@ -8,7 +8,6 @@ using Priteza.Framework.Util;
 
 namespace App.RoomEditor
 {
-    /// <summary>The renderer diagnostics page: the graphics adapter, the engine, the camera and the scene of the main view.</summary>
     public class DiagnosticsPanel : UserControl
     {
         private readonly TextBox m_textBox = new TextBox { Name = "m_textBox", Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false };

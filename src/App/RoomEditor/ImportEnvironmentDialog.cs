@@ -7,7 +7,6 @@ using Priteza.Framework.UI;
 
 namespace App.RoomEditor
 {
-    /// <summary>Takes a picture file as the environment (the sky seen through windows and reflected).</summary>
     public class ImportEnvironmentDialog : StandardDialog
     {
         private readonly TextBox m_textBoxFile = new TextBox { Name = "m_textBoxFile", Dock = DockStyle.Fill };

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 
 namespace App.RoomEditor
 {
-    /// <summary>The material page beside the 3D view: the material of the current region, simple and advanced.</summary>
     public class MaterialPanel : UserControl
     {
         public MaterialPanel()

@@ -38,10 +38,6 @@ using Region = Priteza.Datamodel.Regions.Region;
 
 namespace App.RoomEditor
 {
-    /// <summary>
-    /// The context menu of the 3D view: the items the designer builds (.3) under their short names, the readable
-    /// names the other pieces use for them, the items only those pieces name, and the menu handlers.
-    /// </summary>
     public partial class PickableView
     {
         #region Menu items built by InitializeComponent (.3)
@@ -152,7 +148,6 @@ namespace App.RoomEditor
         private CustomGuiElement m_boundingBoxElement;
         private RoomElement m_boundingBoxOwner;
 
-        /// <summary>The pick the context menu and its handlers work on (the last right-click).</summary>
         private PickInfo nh;
 
         private PickInfo currentPick
@@ -161,7 +156,6 @@ namespace App.RoomEditor
             set { nh = value; }
         }
 
-        /// <summary>The view only shows the room (no editing items in its context menu).</summary>
         public bool ViewerMode { get; set; }
 
         private PickHighlighter pickHighlighter
@@ -169,7 +163,6 @@ namespace App.RoomEditor
             get { return m_pickHighlighter ?? (m_pickHighlighter = new PickHighlighter(this)); }
         }
 
-        /// <summary>Walls between the camera and the current room are hidden automatically (the main view does it).</summary>
         public bool AutoHideWalls
         {
             get { return m_hitTester != null; }
@@ -183,7 +176,6 @@ namespace App.RoomEditor
             }
         }
 
-        /// <summary>Makes the pick current and highlights the picked element through the room highlighter.</summary>
         public void HighlightPick(PickInfo pick)
         {
             nh = pick;
@@ -192,7 +184,6 @@ namespace App.RoomEditor
                 pickHighlighter.HighlightPicked();
         }
 
-        /// <summary>Adds the items only PickableView.cs names to the menu and joins the view to the document's updates.</summary>
         private void InitializeMenus()
         {
             separatorFaces = NewItem("separatorFaces", "-");
@@ -262,20 +253,17 @@ namespace App.RoomEditor
             get { return nh?.PickObject; }
         }
 
-        /// <summary>The picked room object (or the room object a picked movable part belongs to).</summary>
         private RoomObject getSelectedElement()
         {
             return SceneLookup.GetRoomObjectOf(PickObject) ?? ((PickObject as TransformableGeometry)?.Parent as RoomObject);
         }
 
-        /// <summary>The picked room object when it is a catalogue (sanitary) object.</summary>
         private RoomObject getSelectedRoomObject()
         {
             RoomObject roomObject = getSelectedElement();
             return roomObject?.SanitaryObject != null ? roomObject : null;
         }
 
-        /// <summary>The picked mural: the mural itself, the mural whose surface was hit, or the mural of a picked opening.</summary>
         private Mural getSelectedMural()
         {
             object pick = PickObject;
@@ -305,7 +293,6 @@ namespace App.RoomEditor
             return getSelectedMural();
         }
 
-        /// <summary>The picked room element: room object, group, mural, opening or light.</summary>
         private RoomElement GetPickedElement()
         {
             return (RoomElement)getSelectedElement() ?? PickObject as GroupObject ?? PickObject as Light
@@ -329,7 +316,6 @@ namespace App.RoomEditor
         #endregion
 
         #region Helpers of the handlers
-        /// <summary>Brings the views up to date after a change of <paramref name="changed"/>.</summary>
         private static void Update(object changed, ChangeAspect aspect)
         {
             ChangeManager.Invalidate(changed ?? Get.Document, aspect);
@@ -337,7 +323,6 @@ namespace App.RoomEditor
         }
 
 
-        /// <summary>Makes the element current and the only selected one of its kind.</summary>
         private static void SelectElement(RoomElement element)
         {
             Room room = element?.Room ?? Get.CurRoom;
@@ -376,7 +361,6 @@ namespace App.RoomEditor
         #endregion
 
         #region View menu and 3D settings
-        /// <summary>Brings the check marks and the viewpoint items of the view menu in step with the settings.</summary>
         private void UpdateViewMenuItems()
         {
             bool hasRoom = Get.CurRoom != null;
@@ -388,7 +372,6 @@ namespace App.RoomEditor
             pi.Enabled = T.Enabled = ql.Enabled = hasRoom;
         }
 
-        /// <summary>Highlights the pick while the menu is open and shows or hides the items whose state PickableView.cs does not set.</summary>
         private void OnContextMenuPopup(object sender, EventArgs e)
         {
             HighlightPick(nh);
@@ -460,7 +443,6 @@ namespace App.RoomEditor
             Get.UIManager.FullscreenView = !Get.UIManager.FullscreenView;
         }
 
-        /// <summary>The main window follows the full-screen setting: no border and maximized, or as before.</summary>
         private void OnFullscreenViewChanged(object sender, EventArgs e)
         {
             Form form = ParentForm;
@@ -476,7 +458,6 @@ namespace App.RoomEditor
             Get.OperationManager.Execute(StandardToolBar3D.FlyAroundRoomOperation);
         }
 
-        /// <summary>Starts or stops the tour through the document's viewpoints.</summary>
         private void ry(object sender, EventArgs e)
         {
             View3DResources.AdvancedPanel.ToggleViewpointTour();
@@ -487,7 +468,6 @@ namespace App.RoomEditor
             Get.OperationManager.Execute("void AnimateAllElements()");
         }
 
-        /// <summary>Shows the picked element highlighted in a plan of the current level (a top view in parallel projection).</summary>
         private void uv(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
@@ -531,7 +511,6 @@ namespace App.RoomEditor
                 : type == typeof(Priteza.Framework.Clipboard.ClipboardTexture) ? ToolTypes.PasteTexture : ToolTypes.PasteSanitary);
         }
 
-        /// <summary>Deletes the picked element (a region through the work mode's delete rule).</summary>
         private void un(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
@@ -575,7 +554,6 @@ namespace App.RoomEditor
             Update(room ?? (object)Get.CurLevel, ChangeAspect.Structure);
         }
 
-        /// <summary>Edit: moves the picked element with the tool that fits it.</summary>
         private void tt(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
@@ -616,7 +594,6 @@ namespace App.RoomEditor
             new GroupRule().Execute(sender, e);
         }
 
-        /// <summary>Takes the group the pick belongs to apart: one level (Ungroup) or all levels (Divide into parts).</summary>
         private void Ungroup(bool allLevels)
         {
             GroupObject group = SceneLookup.FindGroupOfObject(PickObject) ?? getSelectedPlacedItem()?.Group;
@@ -648,7 +625,6 @@ namespace App.RoomEditor
             Ungroup(true);
         }
 
-        /// <summary>Saves the picked element (its group) to the user's library folder.</summary>
         private void vb(object sender, EventArgs e)
         {
             RoomElement element = getSelectedPlacedItem();
@@ -660,7 +636,6 @@ namespace App.RoomEditor
                 new BinaryFormatter().Serialize(stream, element.DeepClone());
         }
 
-        /// <summary>Release water: runs the open/close animation of the object's movable parts (plug, flap).</summary>
         private void vd(object sender, EventArgs e)
         {
             RoomObject roomObject = getSelectedElement();
@@ -668,7 +643,6 @@ namespace App.RoomEditor
                 Get.OperationManager.Execute("void AnimateElement(RoomElement roomElement)", roomObject);
         }
 
-        /// <summary>Turns the picked region on a wall into a mural of its size, carrying its material or tiling.</summary>
         private void um(object sender, EventArgs e)
         {
             Region region = (Region)SceneLookup.GetTiledRegionOf(PickObject) ?? GetPickedRegion();
@@ -689,7 +663,6 @@ namespace App.RoomEditor
             Update(face.Construction, ChangeAspect.Construction);
         }
 
-        /// <summary>Creates a light inside the picked niche: a focus light or a LED line at the back, centre or front.</summary>
         private void AddNicheLight(bool focus, double depthFraction)
         {
             Aperture aperture = (GetPickedSurface()?.Construction as HalfAperture)?.Aperture ?? SceneLookup.GetApertureOf(PickObject);
@@ -739,7 +712,6 @@ namespace App.RoomEditor
             new LightCheckRule().Execute(sender, e);
         }
 
-        /// <summary>Switches the light of the picked room object on (R) or off (r).</summary>
         private void uj(object sender, EventArgs e)
         {
             RoomObject roomObject = getSelectedElement();
@@ -747,7 +719,6 @@ namespace App.RoomEditor
                 LightCommands.SwitchOnOffLight(RoomObjectLight.GetRoomObjectLight(Get.Document.Lights, roomObject), sender == R);
         }
 
-        /// <summary>Replaces the picked room object by the object chosen in the catalogue browser, in the same place.</summary>
         private void tp(object sender, EventArgs e)
         {
             RoomObject old = getSelectedElement();
@@ -804,7 +775,6 @@ namespace App.RoomEditor
                     new TileDatabaseFilters { Name = FrameworkStrings.CUSTOM_FILTERS, Brand = tile.Brand, Series = tile.Series, SelectedTiles = new TileCollection { tile } });
         }
 
-        /// <summary>Shows the tiles of the picked tile's series used in the project (its material variations).</summary>
         private void ue(object sender, EventArgs e)
         {
             Tile tile = (PickObject as TileRegion)?.Tile;
@@ -841,7 +811,6 @@ namespace App.RoomEditor
                 ((sender as MenuItem)?.Tag as ISanitarySeries)?.SaveElement(element);
         }
 
-        /// <summary>Takes the tile of the picked tile region as the tiling of the tiling tools.</summary>
         private void ts(object sender, EventArgs e)
         {
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
@@ -850,7 +819,6 @@ namespace App.RoomEditor
                 Get.TileSelector.CurrentTilingSchema = new Priteza.Datamodel.Tiling.SimpleSchema(tile.Clone()) { JointWidth = tiled?.TilingSchema.JointWidth ?? 2 };
         }
 
-        /// <summary>Replaces the picked tile, wherever the region's schema uses it, by the main tile of the chosen tiling.</summary>
         private void vu(object sender, EventArgs e)
         {
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
@@ -886,7 +854,6 @@ namespace App.RoomEditor
         #endregion
 
         #region Regions and surfaces
-        /// <summary>Removes the tiles from the picked region: it becomes a plain textured region with the tiles' material.</summary>
         private void uo(object sender, EventArgs e)
         {
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
@@ -912,7 +879,6 @@ namespace App.RoomEditor
             Update(surface.Construction, ChangeAspect.Construction);
         }
 
-        /// <summary>Merges the selected regions of the picked surface into the first of them.</summary>
         private void __n7c3180d2b8be768e432a0e55(object sender, EventArgs e)
         {
             Surface surface = GetPickedSurface();
@@ -936,7 +902,6 @@ namespace App.RoomEditor
             Update(surface.Construction, ChangeAspect.Construction);
         }
 
-        /// <summary>Unjoins the picked surface from the surfaces tiled together with it, or lets a single one join others.</summary>
         private void vj(object sender, EventArgs e)
         {
             Surface surface = GetPickedSurface();
@@ -980,7 +945,6 @@ namespace App.RoomEditor
             MoveRegion(false);
         }
 
-        /// <summary>The tiling of the picked tiled region (joint, tiles); for a textured region its material.</summary>
         private void ug(object sender, EventArgs e)
         {
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
@@ -998,7 +962,6 @@ namespace App.RoomEditor
             new RegionRule(PickObject as TexturedRegion).Execute(sender, e);
         }
 
-        /// <summary>Shows the properties of the pick: the room object, the opening, the tile, the light, the region's material or the mural.</summary>
         private void ud(object sender, EventArgs e)
         {
             Aperture aperture = SceneLookup.GetApertureOf(PickObject);
@@ -1078,7 +1041,6 @@ namespace App.RoomEditor
                 Get.OperationManager.Execute("void ExportToDXF3D(string filename, GroupObject group)", file, roomObject);
         }
 
-        /// <summary>Puts an avatar (a person's cut-out, 1.75 m) beside the picked element.</summary>
         private void OnAddAvatarClick(object sender, EventArgs e)
         {
             RoomElement element = getSelectedPlacedItem();
@@ -1092,7 +1054,6 @@ namespace App.RoomEditor
             Update(room, ChangeAspect.Structure);
         }
 
-        /// <summary>Moves the object with the tool that snaps it onto the element found for it.</summary>
         private void OnConnectClick(object sender, EventArgs e)
         {
             StartToolFor(getSelectedElement(), ToolTypes.MoveRoomObject);
@@ -1119,7 +1080,6 @@ namespace App.RoomEditor
                 Get.UIManager.SetCurrentToolType(ToolTypes.RotateSash);
         }
 
-        /// <summary>Makes the element current and starts the tool on it (nothing without an element).</summary>
         private static void StartToolFor(RoomElement element, ToolTypes tool)
         {
             if (element == null)
@@ -1128,7 +1088,6 @@ namespace App.RoomEditor
             Get.UIManager.SetCurrentToolType(tool);
         }
 
-        /// <summary>Shows (or takes away) the bounding box of the picked object.</summary>
         private void OnShowBoundingBoxClick(object sender, EventArgs e)
         {
             if (m_boundingBoxElement != null)
@@ -1147,7 +1106,6 @@ namespace App.RoomEditor
             Invalidate();
         }
 
-        /// <summary>The shown bounding box follows its element: it moves with it and goes when the element is hidden or removed.</summary>
         private void RefreshBoundingBox()
         {
             if (m_boundingBoxElement == null)
@@ -1190,12 +1148,6 @@ namespace App.RoomEditor
         }
         #endregion
 
-        /// <summary>
-        /// Hides the walls of the current level that stand between the camera and the current room while the camera
-        /// moves (auto-hide), and shows them again when they no longer do; raises WallChangeVisibility with the walls
-        /// whose visibility changed. Walls the user hid or excluded from auto-hide, and animations (RoomElements set),
-        /// are left alone.
-        /// </summary>
         public sealed partial class HitTester
         {
             private readonly List<Wall> m_autoHidden = new List<Wall>();

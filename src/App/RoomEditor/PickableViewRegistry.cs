@@ -3,7 +3,6 @@ using System.Linq;
 
 namespace App.RoomEditor
 {
-    /// <summary>The 3D views of the program in the order they were created; the first is the main view.</summary>
     public static class PickableViewRegistry
     {
         private static readonly List<PickableView> s_views = new List<PickableView>();
@@ -13,7 +12,6 @@ namespace App.RoomEditor
             get { return s_views.ToArray(); }
         }
 
-        /// <summary>The main 3D view (the first view created and not yet disposed), or null.</summary>
         public static PickableView Main
         {
             get { return s_views.FirstOrDefault(); }

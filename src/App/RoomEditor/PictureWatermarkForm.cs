@@ -8,10 +8,6 @@ using Priteza.View3D;
 
 namespace App.RoomEditor
 {
-    /// <summary>
-    /// Sets up the watermark of the saved pictures (picture file, position, offsets, size, transparency) with a
-    /// preview on OriginalImage; OK keeps the settings in the module's properties.
-    /// </summary>
     public class PictureWatermarkForm : StandardDialog
     {
         private readonly PictureBox m_pictureBoxPreview = new PictureBox { Name = "m_pictureBoxPreview", Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom };
@@ -48,7 +44,6 @@ namespace App.RoomEditor
             m_checkBoxAdd.CheckedChanged += (sender, e) => UpdatePreview();
         }
 
-        /// <summary>The picture the watermark is previewed on.</summary>
         public Image OriginalImage { get; set; }
 
         protected override void InitForm()

@@ -3,7 +3,6 @@ using Priteza.Framework.Document.Thumbnails;
 
 namespace App.RoomEditor
 {
-    /// <summary>Edits the 3D view properties pictures are rendered with (effects, shadows, reflection, clipping).</summary>
     public class Properties3DControl : UserControl, IView3DPropertiesControl
     {
         private readonly CheckBox m_checkEffects = new CheckBox { Name = "m_checkEffects", Text = "Visualization effects", AutoSize = true };
@@ -25,30 +24,6 @@ namespace App.RoomEditor
             });
             Controls.Add(panel);
             m_checkAutoClipping.CheckedChanged += (sender, e) => m_numericClipping.Enabled = !m_checkAutoClipping.Checked;
-        }
-
-        public View3DProperties Properties
-        {
-            get
-            {
-                return new View3DProperties(m_checkEffects.Checked, m_checkShadows.Checked, m_checkReflection.Checked, (int)m_numericShadowDensity.Value, m_checkRenderingStyle.Checked)
-                {
-                    AutoClippingDistance = m_checkAutoClipping.Checked,
-                    ClippingDistance = m_checkAutoClipping.Checked ? double.NaN : (double)m_numericClipping.Value
-                };
-            }
-            set
-            {
-                if (value == null)
-                    return;
-                m_checkEffects.Checked = value.EnabledVisualizationEffects;
-                m_checkShadows.Checked = value.EnabledShadows;
-                m_checkReflection.Checked = value.EnabledReflection;
-                m_checkRenderingStyle.Checked = value.EnabledRenderingStyle;
-                m_numericShadowDensity.Value = System.Math.Max(0, System.Math.Min(100, value.ShadowDensity));
-                m_checkAutoClipping.Checked = value.AutoClippingDistance;
-                m_numericClipping.Value = double.IsNaN(value.ClippingDistance) ? 0 : (decimal)System.Math.Max(0, System.Math.Min(100000, value.ClippingDistance));
-            }
         }
     }
 }

@@ -7,10 +7,6 @@ using Priteza.Framework.UI;
 
 namespace App.RoomEditor
 {
-    /// <summary>
-    /// Shows the properties of an element in a property grid, which changes them at once; OK keeps the changes,
-    /// Cancel puts the element's own properties back. Either way what the element belongs to is redrawn.
-    /// </summary>
     public class PropertiesDialog : StandardDialog
     {
         protected readonly PropertyGrid m_propertyGrid;
@@ -24,10 +20,6 @@ namespace App.RoomEditor
             FormBorderStyle = FormBorderStyle.Sizable;
         }
 
-        /// <summary>
-        /// Edits <paramref name="target"/> in place; Cancel puts its public properties back, OK redraws <paramref name="changed"/>
-        /// (the target when null). Returns whether OK was pressed.
-        /// </summary>
         public bool Edit(object target, object changed)
         {
             if (target == null)

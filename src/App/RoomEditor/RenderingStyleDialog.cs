@@ -6,7 +6,6 @@ using Priteza.Framework.UI;
 
 namespace App.RoomEditor
 {
-    /// <summary>The rendering style of the 3D view: whether the style is used and the picture quality.</summary>
     public class RenderingStyleDialog : StandardDialog
     {
         private readonly CheckBox m_checkBoxStyle = new CheckBox { Name = "m_checkBoxStyle", Text = "Use the rendering style", AutoSize = true, Dock = DockStyle.Top };

@@ -6,7 +6,6 @@ using Priteza.Framework.UI;
 
 namespace App.RoomEditor
 {
-    /// <summary>Saves the project as a template (a copy of the document in the templates folder of the program's data).</summary>
     public class SaveToTemplatesDialog : StandardDialog
     {
         private readonly TextBox m_textBoxName = new TextBox { Name = "m_textBoxName", Dock = DockStyle.Top };

@@ -14,12 +14,6 @@ using Priteza3D.Exporter;
 
 namespace App.RoomEditor
 {
-    /// <summary>
-    /// Saves a movie of a flight through the document's checked viewpoints (all of them when none is checked):
-    /// codec, frame size, frame rate, flight and stop times, and the file in the project's movie folder. The frames
-    /// are rendered by an offscreen view in the dialog's panel; Cancel stops the rendering. Preview plays the movie in
-    /// the panel (again: stops it); Cancel or closing the dialog stops it.
-    /// </summary>
     public class SaveVideoDialog : StandardDialog
     {
         private static readonly Size[] FrameSizes = { new Size(640, 480), new Size(1280, 720), new Size(1920, 1080) };
@@ -62,7 +56,6 @@ namespace App.RoomEditor
             m_buttonPreview.Click += (sender, e) => Preview();
         }
 
-        /// <summary>The folder the movie is saved in.</summary>
         public string CurrentProjectMovieDir { get; set; }
 
         protected override void InitForm()
@@ -86,7 +79,6 @@ namespace App.RoomEditor
             return checkedOnes.Length > 1 ? checkedOnes : all;
         }
 
-        /// <summary>Plays the movie in the panel at the frame size made to fit it; a running preview is stopped instead.</summary>
         private void Preview()
         {
             if (MovieGenerator.IsAnimationRunning)

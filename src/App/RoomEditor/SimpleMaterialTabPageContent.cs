@@ -7,7 +7,6 @@ using Priteza.Framework;
 
 namespace App.RoomEditor
 {
-    /// <summary>The colour, transparency and reflectivity of the current region's material.</summary>
     public class SimpleMaterialTabPageContent : UserControl
     {
         private readonly Button m_buttonColor = new Button { Name = "m_buttonColor", Text = "Colour...", Width = 120 };

@@ -6,7 +6,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace App.RoomEditor
 {
-    /// <summary>The sun and the sky (environment) of the document; SetEnvironment takes another sky.</summary>
     public class SunSkyTabPage : UserControl
     {
         private readonly PropertyGrid m_gridSun = new PropertyGrid { Name = "m_gridSun", Dock = DockStyle.Fill, ToolbarVisible = false, HelpVisible = false };
@@ -47,7 +46,6 @@ namespace App.RoomEditor
             ChangeManager.PerformUpdate();
         }
 
-        /// <summary>Makes <paramref name="sky"/> the document's environment.</summary>
         public void SetEnvironment(Sky sky)
         {
             if (Get.Document == null || sky == null)

@@ -6,7 +6,6 @@ namespace App.RoomEditor
 {
     public partial class ThumbnailMaker
     {
-        /// <summary>A picture of the size from the viewpoint, rendered off screen (see ProjectThumbnailMaker.GetThumbnail).</summary>
         private Image GetThumbnail(Size size, Viewpoint viewpoint, bool resetRenderingStyle, bool highQuality, bool keepCamera)
         {
             isCreatingThumbnail = true;

@@ -13,10 +13,6 @@ using Priteza.Geom3D;
 
 namespace App.RoomEditor
 {
-    /// <summary>
-    /// The 3D view module's set-up: the main view in its panel, the resources, the curtains, the handle loader and
-    /// the thumbnail makers; and the operations that work on the main view.
-    /// </summary>
     internal partial class View3DModule
     {
         private readonly PickableView mainView;
@@ -73,7 +69,6 @@ namespace App.RoomEditor
                 progress.DynamicInvoke(percent);
         }
 
-        /// <summary>Renders the main view's scene for <paramref name="camera"/>; high quality renders twice as large and scales down.</summary>
         private Bitmap Render(Camera camera, int width, int height, object renderQuality)
         {
             bool high = renderQuality != null && !renderQuality.ToString().StartsWith("Low", StringComparison.OrdinalIgnoreCase) && !renderQuality.ToString().StartsWith("Draft", StringComparison.OrdinalIgnoreCase);
@@ -97,7 +92,7 @@ namespace App.RoomEditor
             return null;
         }
 
-        /// <summary>The six faces of a cube around the camera (front, right, back, left, up, down), each seen with 90 degrees.</summary>
+        // The six faces of a cube around the camera (front, right, back, left, up, down), each seen with 90 degrees.
         private object CreateCubicPanorama(object[] args)
         {
             int width = IntArgument(args, 0, 1024), height = IntArgument(args, 1, width);
@@ -119,7 +114,7 @@ namespace App.RoomEditor
             return faces;
         }
 
-        /// <summary>A picture from the camera's place turned by tilt and pan (degrees) with the angle of view fov (degrees).</summary>
+        // A picture from the camera's place turned by tilt and pan (degrees) with the angle of view fov (degrees).
         private object CreatePanoramaPreview(object[] args)
         {
             Camera camera = Get.Camera?.Clone();
@@ -163,7 +158,6 @@ namespace App.RoomEditor
             return mainView.Adapter.GetBitmap(IntArgument(args, 0, mainView.Width), IntArgument(args, 1, mainView.Height));
         }
 
-        /// <summary>Brings the 3D view's toolbar and picture in step with the program's state.</summary>
         private object UpdateState3DView(object[] args)
         {
             Get.UIManager.StandardToolBar3D.UpdateToolBar();
@@ -171,7 +165,6 @@ namespace App.RoomEditor
             return null;
         }
 
-        /// <summary>The object hit by the ray from the point along the direction (the element drawn nearest on it).</summary>
         private object GetPickedObject(object[] args)
         {
             if (args == null || args.Length < 2 || !(args[0] is Point3D origin) || !(args[1] is Vector3D direction) || Get.Camera == null)
@@ -184,7 +177,6 @@ namespace App.RoomEditor
             return mainView.Adapter.Exporter.Pick(camera, new Size(101, 101), 50, 50, null, out pick) ? pick.PickObject : null;
         }
 
-        /// <summary>The camera and projection of the main view in words (for diagnostics and support).</summary>
         private object GetViewProjectionInfoString(object[] args)
         {
             Camera camera = Get.Camera;

@@ -3,10 +3,6 @@ using App.Import;
 
 namespace App.RoomEditor
 {
-    /// <summary>
-    /// The panels, pages and dialogs of the 3D view module, each made once on first use. The function panels wrap
-    /// the pages the main window shows beside the 3D view.
-    /// </summary>
     internal static class View3DResources
     {
         private static ViewTabPage s_viewPanel;
@@ -28,7 +24,6 @@ namespace App.RoomEditor
         private static ViewerExportForm s_viewerExportForm;
         private static RegionTextureMappingDialog s_regionTextureMappingDialog;
 
-        /// <summary>The main 3D view (the module sets it when it creates the view).</summary>
         public static PickableView MainView { get; set; }
 
         public static ViewTabPage ViewPanel => s_viewPanel ?? (s_viewPanel = new ViewTabPage());

@@ -5,10 +5,6 @@ using Priteza.Framework.UI;
 
 namespace App.RoomEditor
 {
-    /// <summary>
-    /// The main view panel ("MAINVIEW/3DVIEW"): the 3D view, and, when shown, dark curtains left and right (or above
-    /// and below) that leave the part of the view with the aspect of the pictures saved (GlobalPictureSize).
-    /// </summary>
     public class ViewPanel3DWithCurtains : ViewPanel
     {
         private readonly Panel m_curtain1 = new Panel { BackColor = Color.FromArgb(40, 40, 40) };
@@ -33,7 +29,6 @@ namespace App.RoomEditor
             get { return m_curtain1.Visible; }
         }
 
-        /// <summary>Shows the curtains so that the view between them has the aspect of <paramref name="pictureSize"/>.</summary>
         public void ShowCurtains(Size pictureSize)
         {
             m_pictureSize = pictureSize;

@@ -9,10 +9,6 @@ using Priteza.Framework.Settings;
 
 namespace App.RoomEditor
 {
-    /// <summary>
-    /// The "View" page beside the 3D view: the document's viewpoints (a click moves the camera there, "Save view"
-    /// keeps the camera as a new one), the 3D settings and the hide / show operations.
-    /// </summary>
     public class ViewTabPage : UserControl
     {
         private readonly ListBox m_listViewpoints = new ListBox { Name = "m_listViewpoints", Height = 160, Width = 240, IntegralHeight = false };
@@ -89,7 +85,6 @@ namespace App.RoomEditor
             m_updating = false;
         }
 
-        /// <summary>Lists the document's viewpoints and brings the check boxes in step with the settings.</summary>
         public void UpdatePage()
         {
             m_updating = true;
@@ -109,7 +104,6 @@ namespace App.RoomEditor
             ChangeManager.PerformUpdate();
         }
 
-        /// <summary>Keeps the camera as a new viewpoint of the document.</summary>
         private void OnSaveViewClick(object sender, EventArgs e)
         {
             var document = Get.Document;

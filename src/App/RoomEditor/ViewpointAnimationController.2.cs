@@ -13,11 +13,6 @@ using Priteza.Wrapper3D.ViewpointsAnimation;
 
 namespace App.RoomEditor
 {
-    /// <summary>
-    /// The tour through the document's viewpoints in the main view. In the primary mode the animator flies from one
-    /// viewpoint to the next; in the secondary mode the camera jumps to the next viewpoint after each stop. The objects
-    /// a viewpoint hides are hidden while it is shown, and the auto-hide of walls rests during the tour.
-    /// </summary>
     public partial class ViewpointAnimationController
     {
         public ViewpointAnimationController(PickableView view)
@@ -54,7 +49,6 @@ namespace App.RoomEditor
             return ViewpointsAnimator.CurrentViewpoint ?? viewpoints.FirstOrDefault() ?? ViewpointsUtil.GetCurrentViewpoint();
         }
 
-        /// <summary>Starts the tour through the document's checked viewpoints (all when fewer than two are checked); resumes a paused one.</summary>
         public void Play()
         {
             if (isPaused)
@@ -89,7 +83,6 @@ namespace App.RoomEditor
             }
         }
 
-        /// <summary>Pauses the tour, or resumes it when paused.</summary>
         public void Pause()
         {
             if (isPaused)
@@ -108,7 +101,6 @@ namespace App.RoomEditor
             }
         }
 
-        /// <summary>Moves the camera from one viewpoint to the other in one flight.</summary>
         public void Interpolate(Viewpoint from, Viewpoint to)
         {
             ViewpointsAnimator.LoadViewpoints(new[] { from, to });
@@ -118,7 +110,6 @@ namespace App.RoomEditor
             ViewpointsAnimator.BeginAnimationForVideoPreview();
         }
 
-        /// <summary>Turns the camera towards the element, in one flight from where it is.</summary>
         public void FaceElement(RoomElement element)
         {
             var box = element?.GetBoundingBox();

@@ -2,11 +2,8 @@ using Priteza.Framework.Module.Resource;
 
 namespace Priteza.Commands
 {
-    /// <summary>The texts of the editing commands.</summary>
     public class CommandsStrings : StringTranslator
     {
-        public static readonly CommandsStrings Instance = new CommandsStrings();
-
         public static string PASTE = "Paste";
 
         public static string PROPERTIES = "Properties";

@@ -10,10 +10,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Commands
 {
-    /// <summary>
-    /// Pastes the elements of a (temporary) group copied onto the clipboard into the current room, the group's
-    /// origin put on <c>connector</c>; the pasted elements keep their places relative to each other.
-    /// </summary>
     public class PasteCommand : Command
     {
         private readonly GroupObject m_group;

@@ -5,16 +5,11 @@ using Priteza.Geom3D;
 
 namespace Priteza.Defaults
 {
-    /// <summary>The room sanitary objects need around them.</summary>
     public static class SanitarySizeHelper
     {
-        /// <summary>The side of the free square a wheelchair needs to turn (mm).</summary>
+        // The side of the free square a wheelchair needs to turn (mm).
         public const double WheelchairTurningSize = 1500;
 
-        /// <summary>
-        /// The free square a wheelchair user needs in front of <paramref name="roomObject"/>: centred on its width, before
-        /// its front side (local y = Thickness), on the plan.
-        /// </summary>
         public static Area GetWheelchairAccessArea(RoomObject roomObject)
         {
             double x0 = (roomObject.Width - WheelchairTurningSize) / 2, y0 = roomObject.Thickness;

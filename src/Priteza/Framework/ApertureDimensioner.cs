@@ -6,10 +6,8 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace Priteza.Framework
 {
-    /// <summary>Sizes and positions apertures on their owner's face and makes apertures, dormers, bevels and walls current.</summary>
     public static class ApertureDimensioner
     {
-        /// <summary>Puts <paramref name="aperture"/> at <paramref name="distance"/> along its face and <paramref name="mountingHeight"/> above its bottom.</summary>
         public static void Apply(Aperture aperture, double distance, double mountingHeight)
         {
             aperture.Distance = distance;
@@ -19,13 +17,11 @@ namespace Priteza.Framework
             ChangeManager.Invalidate(aperture.Owner, ChangeAspect.Structure);
         }
 
-        /// <summary>The aperture a window sill belongs to.</summary>
         public static Aperture FindSillAperture(WindowSillMural sill)
         {
             return sill?.Aperture;
         }
 
-        /// <summary>True for the aperture types that can be placed across a corner of two walls.</summary>
         public static bool __n6b86b273ff34fce19d6b804e(ApertureTypes type)
         {
             return type == ApertureTypes.Window || type == ApertureTypes.WindowHole;
@@ -61,7 +57,6 @@ namespace Priteza.Framework
             Updated(dormer);
         }
 
-        /// <summary>Makes the wall of the bevel current.</summary>
         public static void SelectBevel(RoofBevel bevel)
         {
             SelectWall(bevel?.Wall);

@@ -2,11 +2,8 @@ using Priteza.Framework.Module.Resource;
 
 namespace Priteza.Framework
 {
-    /// <summary>The framework's texts.</summary>
     public class FrameworkStrings : StringTranslator
     {
-        public static readonly FrameworkStrings Instance = new FrameworkStrings();
-
         public static string ERROR = "Error";
 
         public static string DELETE = "Delete";

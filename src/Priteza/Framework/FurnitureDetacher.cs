@@ -7,16 +7,8 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace Priteza.Framework
 {
-    /// <summary>Frees the objects that stand on a mural before the mural is moved.</summary>
     public static class FurnitureDetacher
     {
-        /// <summary>
-        /// Gives the room objects standing on <paramref name="mural"/> a connector of their own at their place, so
-        /// they stay where they are (the accessories standing on them stay on them; without
-        /// <paramref name="includeAccessories"/> only furniture on the mural's top is freed).
-        /// <paramref name="joinedSurfaces"/> gets the surfaces joined to the mural's, whose connections are to be
-        /// brought up to date once the mural has moved.
-        /// </summary>
         public static void DetachFurnitureAndAccessories(Mural mural, bool includeAccessories, out List<Surface> joinedSurfaces)
         {
             joinedSurfaces = mural.GetSlaveConstructions().SelectMany(c => c.AllSurfaces).ToList();

@@ -14,10 +14,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Framework
 {
-    /// <summary>
-    /// The program's services and its current items. The services are created once; the current items come
-    /// from the main document (its current level and room and their collections' Current).
-    /// </summary>
     public static class Get
     {
         public static PritezaSettings PritezaSettings { get; } = new PritezaSettings();
@@ -44,7 +40,6 @@ namespace Priteza.Framework
 
         public static MaterialsManager MaterialsManager { get; } = new MaterialsManager();
 
-        /// <summary>The main document, or null when none is open.</summary>
         public static global::Priteza.Datamodel.Document.Document Document
         {
             get { return DocumentManager.MainDocument; }
@@ -100,22 +95,16 @@ namespace Priteza.Framework
             get { return CurRoom?.CurrentRegion; }
         }
 
-        /// <summary>The material the texturing tools apply.</summary>
         public static Material CurrentTexture
         {
             get { return MaterialsManager.CurrentTexture; }
         }
 
-        /// <summary>The current group object of the current room.</summary>
         public static GroupObject GetCurrentGroupObject()
         {
             return CurRoom?.GroupObjects.Current;
         }
 
-        /// <summary>
-        /// The group object the work mode edits: the room's current group, else the group of the current room
-        /// object (sanitary mode) or of the current mural.
-        /// </summary>
         public static GroupObject GetCurrentGroupObject(WorkModes workMode)
         {
             GroupObject group = GetCurrentGroupObject();

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 namespace Priteza.Framework
 {
-    /// <summary>Shows the wait cursor until disposed, then restores the cursor that was there before.</summary>
     public class WaitCursor : IDisposable
     {
         private readonly Cursor m_previous;

@@ -2,7 +2,6 @@ using Priteza.Framework.UI;
 
 namespace Priteza.Framework
 {
-    /// <summary>Short names of some work modes, as some callers compare <see cref="UIManager.WorkMode"/> with them.</summary>
     public static class WorkMode
     {
         public const WorkModes Viewer = WorkModes.Viewer;

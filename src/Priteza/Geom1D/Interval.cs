@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Geom1D
 {
-    /// <summary>A closed range of numbers [Min, Max].</summary>
     [Serializable]
     public struct Interval
     {
@@ -15,8 +14,6 @@ namespace Priteza.Geom1D
         public double Min { get; set; }
 
         public double Max { get; set; }
-
-        public double Length => Max - Min;
 
         public bool Contains(double value)
         {

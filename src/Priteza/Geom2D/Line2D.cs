@@ -3,7 +3,6 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Geom2D
 {
-    /// <summary>A line segment from (X1, Y1) to (X2, Y2) (like java.awt.geom.Line2D).</summary>
     [Serializable]
     public class Line2D : Shape
     {
@@ -20,7 +19,6 @@ namespace Priteza.Geom2D
         {
         }
 
-        /// <summary>The segment from <paramref name="p1"/> to <paramref name="p1"/> + <paramref name="direction"/>.</summary>
         public Line2D(Point2D p1, Vector2D direction) : this(p1, p1 + direction)
         {
         }
@@ -63,14 +61,12 @@ namespace Priteza.Geom2D
             SetLine(line.X1, line.Y1, line.X2, line.Y2);
         }
 
-        /// <summary>The vector from P1 to P2, unit long when <paramref name="normalize"/>.</summary>
         public Vector2D GetVector(bool normalize)
         {
             Vector2D v = new Vector2D(GetP1(), GetP2());
             return normalize ? v.Normalize() : v;
         }
 
-        /// <summary>Lengthens the segment by <paramref name="distance"/> at each end.</summary>
         public void Enlarge(double distance)
         {
             Vector2D d = GetVector(true) * distance;
@@ -88,19 +84,16 @@ namespace Priteza.Geom2D
             return Math.Abs(X1 - X2) < 1e-6;
         }
 
-        /// <summary>The squared distance from the point to the segment.</summary>
         public double PtSegDistSq(Point2D point)
         {
             return PtSegDistSq(GetP1(), GetP2(), point);
         }
 
-        /// <summary>Whether the point lies on the segment, within <paramref name="tolerance"/>.</summary>
         public bool IsPointBelongToLine(Point2D point, double tolerance = 1e-3)
         {
             return PtSegDistSq(point) <= tolerance * tolerance;
         }
 
-        /// <summary>The foot of the perpendicular from the point to the (endless) line; NaN for a zero-length line.</summary>
         public Point2D GetProjection(Point2D point)
         {
             Vector2D d = new Vector2D(GetP1(), GetP2());
@@ -115,11 +108,6 @@ namespace Priteza.Geom2D
             return Rectangle2D.FromPoints(new[] { GetP1(), GetP2() });
         }
 
-        public override bool Contains(Point2D point)
-        {
-            return false;
-        }
-
         public override GeneralPath ToGeneralPath()
         {
             GeneralPath path = new GeneralPath();
@@ -128,13 +116,11 @@ namespace Priteza.Geom2D
             return path;
         }
 
-        /// <summary>The squared distance from <paramref name="point"/> to the segment a-b.</summary>
         public static double PtSegDistSq(Point2D a, Point2D b, Point2D point)
         {
             return point.DistanceSqr(GetNearestPoint(a, b, point));
         }
 
-        /// <summary>The point of the segment a-b nearest to <paramref name="point"/>.</summary>
         public static Point2D GetNearestPoint(Point2D a, Point2D b, Point2D point)
         {
             Vector2D d = b - a;

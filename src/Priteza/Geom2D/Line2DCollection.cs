@@ -9,9 +9,5 @@ namespace Priteza.Geom2D
         public Line2DCollection()
         {
         }
-
-        public Line2DCollection(IEnumerable<Line2D> lines) : base(lines)
-        {
-        }
     }
 }

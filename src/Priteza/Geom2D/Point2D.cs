@@ -3,7 +3,6 @@ using System.Globalization;
 
 namespace Priteza.Geom2D
 {
-    /// <summary>A point of a plane (a floor plan or a surface's own coordinates).</summary>
     [Serializable]
     public struct Point2D : IEquatable<Point2D>
     {

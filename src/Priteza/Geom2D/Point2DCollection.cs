@@ -14,7 +14,6 @@ namespace Priteza.Geom2D
         {
         }
 
-        /// <summary>The two points farthest from each other (none when fewer than two points, NaN ones skipped).</summary>
         public Point2DCollection GetMostDistantPoints()
         {
             var result = new Point2DCollection();

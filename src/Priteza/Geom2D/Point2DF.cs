@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Geom2D
 {
-    /// <summary>A single-precision 2D point (texture coordinates).</summary>
     [Serializable]
     public struct Point2DF
     {

@@ -5,7 +5,6 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Geom2D
 {
-    /// <summary>An axis-aligned rectangle: X, Y is its minimum corner.</summary>
     [Serializable]
     public class Rectangle2D : RectangularShape
     {
@@ -18,7 +17,6 @@ namespace Priteza.Geom2D
             SetFrame(x, y, width, height);
         }
 
-        /// <summary>The smallest rectangle holding all the points; an empty rectangle at 0,0 when there are none.</summary>
         public static Rectangle2D FromPoints(IEnumerable<Point2D> points)
         {
             double minX = double.MaxValue, minY = double.MaxValue, maxX = double.MinValue, maxY = double.MinValue;
@@ -38,21 +36,14 @@ namespace Priteza.Geom2D
             Y += dy;
         }
 
-        /// <summary>Moves each side outwards by <paramref name="margin"/>.</summary>
         public void Enlarge(double margin)
         {
             SetFrame(X - margin, Y - margin, Width + 2 * margin, Height + 2 * margin);
         }
 
-        /// <summary>The corners: (MinX, MinY), (MaxX, MinY), (MaxX, MaxY), (MinX, MaxY).</summary>
         public Point2D[] GetBoundPoints()
         {
             return new[] { new Point2D(MinX, MinY), new Point2D(MaxX, MinY), new Point2D(MaxX, MaxY), new Point2D(MinX, MaxY) };
-        }
-
-        public override bool Contains(Point2D point)
-        {
-            return point.X >= MinX && point.X <= MaxX && point.Y >= MinY && point.Y <= MaxY;
         }
 
         public override GeneralPath ToGeneralPath()

@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Geom2D
 {
-    /// <summary>A segment between two points.</summary>
     [Serializable]
     public class Segment2D
     {
@@ -12,7 +11,6 @@ namespace Priteza.Geom2D
             P2 = p2;
         }
 
-        /// <summary>The segment from <paramref name="p1"/> to <paramref name="p1"/> + <paramref name="direction"/>.</summary>
         public Segment2D(Point2D p1, Vector2D direction) : this(p1, p1 + direction)
         {
         }
@@ -34,7 +32,6 @@ namespace Priteza.Geom2D
             return new Vector2D(P1, P2).Normalize();
         }
 
-        /// <summary>The foot of the perpendicular from the point to the segment's (endless) line; NaN for a zero-length segment.</summary>
         public Point2D Project(Point2D point)
         {
             return new Line2D(P1, P2).GetProjection(point);

@@ -3,7 +3,7 @@ using System.Globalization;
 
 namespace Priteza.Geom2D
 {
-    /// <summary>A 2D vector. Angles are in radians, counter-clockwise positive.</summary>
+    // A 2D vector. Angles are in radians, counter-clockwise positive.
     [Serializable]
     public struct Vector2D : IEquatable<Vector2D>
     {
@@ -13,7 +13,6 @@ namespace Priteza.Geom2D
             Y = y;
         }
 
-        /// <summary>The vector from <paramref name="from"/> to <paramref name="to"/>.</summary>
         public Vector2D(Point2D from, Point2D to) : this(to.X - from.X, to.Y - from.Y)
         {
         }
@@ -37,12 +36,6 @@ namespace Priteza.Geom2D
             return Math.Sqrt(X * X + Y * Y);
         }
 
-        public bool IsNaN()
-        {
-            return double.IsNaN(X) || double.IsNaN(Y);
-        }
-
-        /// <summary>Makes this vector unit long (a zero vector stays zero) and returns it.</summary>
         public Vector2D Normalize()
         {
             double length = Length();
@@ -54,20 +47,17 @@ namespace Priteza.Geom2D
             return this;
         }
 
-        /// <summary>The perpendicular of the same length, turned clockwise: (Y, -X). Its negation points to the left.</summary>
         public Vector2D Normal()
         {
             return new Vector2D(Y, -X);
         }
 
-        /// <summary>This vector turned counter-clockwise by <paramref name="angle"/>.</summary>
         public Vector2D Rotate(double angle)
         {
             double cos = Math.Cos(angle), sin = Math.Sin(angle);
             return new Vector2D(X * cos - Y * sin, X * sin + Y * cos);
         }
 
-        /// <summary>The signed angle in (-pi, pi] by which <paramref name="other"/> turns counter-clockwise onto this vector.</summary>
         public double GetAngle(Vector2D other)
         {
             return Math.Atan2(other.X * Y - other.Y * X, other.X * X + other.Y * Y);
@@ -103,7 +93,6 @@ namespace Priteza.Geom2D
             return new Vector2D(v.X / k, v.Y / k);
         }
 
-        /// <summary>The dot product.</summary>
         public static double operator *(Vector2D a, Vector2D b)
         {
             return a.X * b.X + a.Y * b.Y;

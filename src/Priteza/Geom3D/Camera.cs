@@ -2,13 +2,7 @@ using System;
 
 namespace Priteza.Geom3D
 {
-    /// <summary>
-    /// The view into the model. Convention: world Z up; Pan and Tilt in radians: the horizontal view direction is
-    /// (0, -1) turned counter-clockwise by Pan (Pan 0 looks along -Y, PI/2 along +X); Tilt raises it (PI/2 looks
-    /// straight up); AngleOfView is the horizontal field of view in degrees. Location is the eye; Offset is the
-    /// distance to the point looked at (Target).
-    /// For a parallel projection Width and Height are the size of the visible window in model units.
-    /// </summary>
+    // The view into the model. Convention: world Z up; Pan and Tilt in radians: the horizontal view direction is (0, -1) turned counter-clockwise by Pan (Pan 0 looks along -Y, PI/2 along +X); Tilt raises it (PI/2 looks straight up); AngleOfView is the horizontal field of view in degrees. Location is the eye; Offset is the distance to the point looked at (Target). For a parallel projection Width and Height are the size of the visible window in model units.
     [Serializable]
     public class Camera
     {
@@ -29,7 +23,6 @@ namespace Priteza.Geom3D
         private int m_height;
         private ProjectionType m_projection = ProjectionType.Perspective;
 
-        /// <summary>Raised when anything that changes the view changes.</summary>
         [field: NonSerialized]
         public event EventHandler CameraViewChanged;
 
@@ -65,7 +58,6 @@ namespace Priteza.Geom3D
             set { Set(ref m_offset, value); }
         }
 
-        /// <summary>The near clipping distance (NaN: chosen by the view).</summary>
         public double Near
         {
             get { return m_near; }
@@ -96,7 +88,6 @@ namespace Priteza.Geom3D
             set { Set(ref m_projection, value); }
         }
 
-        /// <summary>The unit view direction.</summary>
         public Vector3D Forward
         {
             get
@@ -107,12 +98,6 @@ namespace Priteza.Geom3D
             }
         }
 
-        /// <summary>The point looked at: Offset ahead of Location.</summary>
-        public Point3D Target
-        {
-            get { return Location + Forward * Offset; }
-        }
-
         public Camera Clone()
         {
             var result = new Camera();
@@ -120,7 +105,6 @@ namespace Priteza.Geom3D
             return result;
         }
 
-        /// <summary>Takes over the view of <paramref name="other"/> (not its listeners).</summary>
         public void Assign(Camera other)
         {
             if (other == null || ReferenceEquals(other, this))
@@ -131,7 +115,6 @@ namespace Priteza.Geom3D
             OnCameraViewChanged();
         }
 
-        /// <summary>Turns the camera (Pan and Tilt) to look along <paramref name="direction"/>.</summary>
         public void LookAt(Vector3D direction)
         {
             double horizontal = Math.Sqrt(direction.X * direction.X + direction.Y * direction.Y);
@@ -147,7 +130,6 @@ namespace Priteza.Geom3D
             OnCameraViewChanged();
         }
 
-        /// <summary>The unit up and view directions for <paramref name="tilt"/> and <paramref name="pan"/> (see the class).</summary>
         public static void CalculateUpForward(double tilt, double pan, ref Vector3D up, ref Vector3D forward)
         {
             double sinPan = Math.Sin(pan), cosPan = Math.Cos(pan), sinTilt = Math.Sin(tilt), cosTilt = Math.Cos(tilt);
@@ -155,7 +137,6 @@ namespace Priteza.Geom3D
             up = new Vector3D(-sinTilt * sinPan, sinTilt * cosPan, cosTilt);
         }
 
-        /// <summary>World to camera coordinates: X to the right, Y up, Z the distance ahead of the eye.</summary>
         public Matrix4D GetViewMatrix()
         {
             Vector3D up = Vector3D.OrtZ, forward = Vector3D.OrtX;
@@ -166,10 +147,7 @@ namespace Priteza.Geom3D
             return Matrix4D.BuildTranslation(-eye.X, -eye.Y, -eye.Z) * rotation;
         }
 
-        /// <summary>
-        /// Where <paramref name="point"/> shows in a picture of <paramref name="pictureWidth"/> × <paramref name="pictureHeight"/>
-        /// pixels: X and Y in pixels from the top left, Z the distance ahead of the eye (at most Near: not visible).
-        /// </summary>
+        // Where point shows in a picture of pictureWidth × pictureHeight pixels: X and Y in pixels from the top left, Z the distance ahead of the eye (at most Near: not visible).
         public Point3D Project(Point3D point, double pictureWidth, double pictureHeight)
         {
             Point3D p = GetViewMatrix().Transform(point);

@@ -1,6 +1,5 @@
 namespace Priteza.Geom3D
 {
-    /// <summary>A mesh for a DXF file: its layer, its points and its triangles (three indexes each).</summary>
     public class Dxf3DObjects
     {
         public Dxf3DObjects(string layer, Point3DF[] points, int[] indexes)

@@ -10,13 +10,11 @@ namespace Priteza.Geom3D
     {
         private readonly double[] m = new double[16];
 
-        /// <summary>The identity matrix.</summary>
         public Matrix4D()
         {
             m[0] = m[5] = m[10] = m[15] = 1;
         }
 
-        /// <summary>A linear transform whose rows are the images of the X, Y and Z axes.</summary>
         public Matrix4D(double m00, double m01, double m02, double m10, double m11, double m12, double m20, double m21, double m22) : this()
         {
             m[0] = m00; m[1] = m01; m[2] = m02;
@@ -44,28 +42,25 @@ namespace Priteza.Geom3D
             return new Matrix4D(x, 0, 0, 0, y, 0, 0, 0, z);
         }
 
-        /// <summary>Rotation about the X axis by <paramref name="angle"/> radians (right-hand rule: Y turns to Z).</summary>
+        // Rotation about the X axis by angle radians (right-hand rule: Y turns to Z).
         public static Matrix4D BuildRotationX(double angle)
         {
             double c = Math.Cos(angle), s = Math.Sin(angle);
             return new Matrix4D(1, 0, 0, 0, c, s, 0, -s, c);
         }
 
-        /// <summary>Rotation about the Y axis (Z turns to X).</summary>
         public static Matrix4D BuildRotationY(double angle)
         {
             double c = Math.Cos(angle), s = Math.Sin(angle);
             return new Matrix4D(c, 0, -s, 0, 1, 0, s, 0, c);
         }
 
-        /// <summary>Rotation about the Z axis (X turns to Y).</summary>
         public static Matrix4D BuildRotationZ(double angle)
         {
             double c = Math.Cos(angle), s = Math.Sin(angle);
             return new Matrix4D(c, s, 0, -s, c, 0, 0, 0, 1);
         }
 
-        /// <summary>Rotation about an axis through the origin (right-hand rule).</summary>
         public static Matrix4D BuildRotation(Vector3D axis, double angle)
         {
             axis.Normalize();
@@ -77,7 +72,6 @@ namespace Priteza.Geom3D
                 t * x * z + s * y, t * y * z - s * x, t * z * z + c);
         }
 
-        /// <summary>A rotation that turns the Z axis into <paramref name="direction"/> (X stays horizontal when it can).</summary>
         public static Matrix4D BuildRotationFromDirection(Vector3D direction)
         {
             Vector3D z = direction;
@@ -110,25 +104,21 @@ namespace Priteza.Geom3D
             return w == 1 || w == 0 ? new Point3D(x, y, z) : new Point3D(x / w, y / w, z / w);
         }
 
-        /// <summary>Transforms a direction (the translation does not apply).</summary>
         public Vector3D Transform(Vector3D v)
         {
             return new Vector3D(v.X * m[0] + v.Y * m[4] + v.Z * m[8], v.X * m[1] + v.Y * m[5] + v.Z * m[9], v.X * m[2] + v.Y * m[6] + v.Z * m[10]);
         }
 
-        /// <summary>Prepends <paramref name="local"/>: this becomes local * this, so <paramref name="local"/> acts first, in this matrix's own frame.</summary>
         public void Transform(Matrix4D local)
         {
             Array.Copy((local * this).m, m, 16);
         }
 
-        /// <summary>Prepends a translation (in this matrix's own frame).</summary>
         public void Translate(double x, double y, double z)
         {
             Transform(BuildTranslation(x, y, z));
         }
 
-        /// <summary>The inverse matrix (the identity when the matrix is singular).</summary>
         public Matrix4D Inverse
         {
             get
@@ -187,15 +177,11 @@ namespace Priteza.Geom3D
             return result;
         }
 
-        /// <summary>A copy, so that callers may change it freely.</summary>
         public Matrix4D BuildMatrix()
         {
             return Clone();
         }
 
-        /// <summary>
-        /// The same transform in the engine's right-up-forward axes (X right, Y up, Z forward = the model's X, Z, Y).
-        /// </summary>
         public Float4x4 ToPritezaMathFloat4x4RightUpForward()
         {
             int[] s = { 0, 2, 1, 3 };

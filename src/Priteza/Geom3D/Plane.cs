@@ -3,10 +3,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Geom3D
 {
-    /// <summary>
-    /// A plane with its own 2D coordinates: the 2D point (x, y) lies at Origin + x * OrtX + y * OrtY,
-    /// and Normal = OrtX × OrtY.
-    /// </summary>
     [Serializable]
     public class Plane
     {
@@ -14,7 +10,6 @@ namespace Priteza.Geom3D
         {
         }
 
-        /// <param name="normalize">Make the axes unit length and OrtY perpendicular to OrtX.</param>
         public Plane(Point3D origin, Vector3D ortX, Vector3D ortY, bool normalize)
         {
             Origin = origin;
@@ -38,19 +33,16 @@ namespace Priteza.Geom3D
 
         public Vector3D Normal { get; private set; }
 
-        /// <summary>The signed distance of <paramref name="point"/> from the plane (positive on the Normal's side).</summary>
         public static double DotPoint(Plane plane, Point3D point)
         {
             return plane.Normal * (point - plane.Origin);
         }
 
-        /// <summary>Moves the plane by <paramref name="distance"/> along its Normal.</summary>
         public void Shift(double distance)
         {
             Origin += Normal * distance;
         }
 
-        /// <summary>Moves the plane (origin and axes) by <paramref name="matrix"/>.</summary>
         public void Transform(Matrix4D matrix)
         {
             Origin = matrix.Transform(Origin);
@@ -64,7 +56,6 @@ namespace Priteza.Geom3D
             return Origin + OrtX * point.X + OrtY * point.Y;
         }
 
-        /// <summary>The plane coordinates of the orthogonal projection of <paramref name="point"/>.</summary>
         public Point2D Project(Point3D point)
         {
             Vector3D v = point - Origin;

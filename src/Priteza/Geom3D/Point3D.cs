@@ -3,7 +3,7 @@ using Priteza.Geom2D;
 
 namespace Priteza.Geom3D
 {
-    /// <summary>A point in the model's space (centimetres, X right, Y forward, Z up).</summary>
+    // A point in the model's space (centimetres, X right, Y forward, Z up).
     [Serializable]
     public struct Point3D : IEquatable<Point3D>
     {
@@ -47,13 +47,11 @@ namespace Priteza.Geom3D
             return Math.Sqrt(DistanceSqr(other));
         }
 
-        /// <summary>The projection onto the XY plane (the floor plan).</summary>
         public Point2D ToPointXY()
         {
             return new Point2D(X, Y);
         }
 
-        /// <summary>The vector from the origin to this point.</summary>
         public Vector3D GetVector()
         {
             return new Vector3D(X, Y, Z);

@@ -9,9 +9,5 @@ namespace Priteza.Geom3D
         public Point3DCollection()
         {
         }
-
-        public Point3DCollection(IEnumerable<Point3D> items) : base(items)
-        {
-        }
     }
 }

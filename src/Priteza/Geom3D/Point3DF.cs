@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Geom3D
 {
-    /// <summary>A single-precision point of a mesh.</summary>
     [Serializable]
     public struct Point3DF
     {

@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Geom3D
 {
-    /// <summary>A straight segment from P1 to P2.</summary>
     [Serializable]
     public struct StreightLine3D
     {
@@ -16,7 +15,6 @@ namespace Priteza.Geom3D
 
         public Point3D P2 { get; set; }
 
-        /// <summary>P2 - P1.</summary>
         public Vector3D Vector
         {
             get { return P2 - P1; }

@@ -17,7 +17,6 @@ namespace Priteza.Geom3D
             Z = z;
         }
 
-        /// <summary>The vector from <paramref name="from"/> to <paramref name="to"/>.</summary>
         public Vector3D(Point3D from, Point3D to) : this(to.X - from.X, to.Y - from.Y, to.Z - from.Z)
         {
         }
@@ -38,7 +37,6 @@ namespace Priteza.Geom3D
             return Math.Sqrt(X * X + Y * Y + Z * Z);
         }
 
-        /// <summary>Scales the vector to length 1 (a zero vector stays zero).</summary>
         public void Normalize()
         {
             double length = Length();
@@ -50,7 +48,6 @@ namespace Priteza.Geom3D
             }
         }
 
-        /// <summary>The cross product this × other.</summary>
         public Vector3D VectorProduct(Vector3D other)
         {
             return new Vector3D(Y * other.Z - Z * other.Y, Z * other.X - X * other.Z, X * other.Y - Y * other.X);
@@ -61,7 +58,7 @@ namespace Priteza.Geom3D
             return X * other.X + Y * other.Y + Z * other.Z;
         }
 
-        /// <summary>The unsigned angle to <paramref name="other"/>, in radians (0..π).</summary>
+        // The unsigned angle to other, in radians (0..π).
         public double GetAngle(Vector3D other)
         {
             double lengths = Length() * other.Length();
@@ -102,7 +99,6 @@ namespace Priteza.Geom3D
             return new Vector3D(v.X / k, v.Y / k, v.Z / k);
         }
 
-        /// <summary>The scalar (dot) product.</summary>
         public static double operator *(Vector3D a, Vector3D b)
         {
             return a.ScalarProduct(b);

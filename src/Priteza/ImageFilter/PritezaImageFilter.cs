@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 namespace Priteza.ImageFilter
 {
-    /// <summary>Picture effects worked in place on a bitmap's pixels.</summary>
+    // Picture effects worked in place on a bitmap's pixels.
     public static class PritezaImageFilter
     {
         public static void Invert(Bitmap bitmap)
@@ -33,7 +33,7 @@ namespace Priteza.ImageFilter
             });
         }
 
-        /// <summary>Edges: each pixel becomes the largest difference across it (pixels under <paramref name="threshold"/> go black).</summary>
+        // Edges: each pixel becomes the largest difference across it (pixels under threshold go black).
         public static void EdgeDetectDifference(Bitmap bitmap, byte threshold)
         {
             Process(bitmap, (pixels, width, height, stride) =>
@@ -51,7 +51,6 @@ namespace Priteza.ImageFilter
             });
         }
 
-        /// <summary>Sharpens with the mean-removal kernel (-1 around, <paramref name="weight"/> in the middle).</summary>
         public static void MeanRemoval(Bitmap bitmap, int weight)
         {
             Process(bitmap, (pixels, width, height, stride) =>
@@ -71,7 +70,7 @@ namespace Priteza.ImageFilter
             });
         }
 
-        /// <summary>Hands the pixels (32 bits, BGRA) to <paramref name="filter"/> and writes them back.</summary>
+        // Hands the pixels (32 bits, BGRA) to filter and writes them back.
         private static void Process(Bitmap bitmap, Action<byte[], int, int, int> filter)
         {
             var rectangle = new Rectangle(0, 0, bitmap.Width, bitmap.Height);

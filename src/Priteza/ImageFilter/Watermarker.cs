@@ -5,7 +5,6 @@ using System.IO;
 
 namespace Priteza.ImageFilter
 {
-    /// <summary>Draws a watermark picture into pictures: in a corner (or side, or the middle), offset, scaled and partly transparent.</summary>
     public class Watermarker
     {
         public static Watermarker Instance { get; } = new Watermarker();
@@ -18,13 +17,10 @@ namespace Priteza.ImageFilter
 
         public int OffsetY { get; set; }
 
-        /// <summary>0 (opaque) to 100 (invisible).</summary>
         public int Transparency { get; set; }
 
-        /// <summary>The watermark's width as a share of the picture's width.</summary>
         public float ScaleRatio { get; set; } = 0.2f;
 
-        /// <summary>Draws the watermark into <paramref name="picture"/>; returns false when there is no watermark file to draw.</summary>
         public bool Apply(Image picture)
         {
             if (string.IsNullOrEmpty(WatermarkFilename) || !File.Exists(WatermarkFilename))

@@ -5,13 +5,11 @@ namespace Priteza.MaterialEditing
 {
     public partial class DebugMaterialEditorToolBar
     {
-        /// <summary>The document's change notifications.</summary>
         private static ChangeNotifier __nc6fc086d2b0200a097ff0e27()
         {
             return new ChangeNotifier();
         }
 
-        /// <summary>Shows the edited material anew when it or the edited object changed.</summary>
         private void Viewer3DBrowserToolBar_ObjectInvalidated(object sender, ObjectInvalidatedEventArgs e)
         {
             if (e.InvalidatedObject != null && (e.InvalidatedObject == m_object || e.InvalidatedObject == OriginalMaterial))
@@ -20,7 +18,6 @@ namespace Priteza.MaterialEditing
             }
         }
 
-        /// <summary>The change manager's notice of invalidated objects as an event of an object.</summary>
         private sealed class ChangeNotifier
         {
             public event EventHandler<ObjectInvalidatedEventArgs> ObjectInvalidated

@@ -2,7 +2,7 @@ using System.Drawing;
 
 namespace Priteza.View3D
 {
-    /// <summary>The 3D view module's settings: the picture watermark (file, corner, offsets in pixels, transparency in percent, scale).</summary>
+    // The 3D view module's settings: the picture watermark (file, corner, offsets in pixels, transparency in percent, scale).
     public class ModuleProperties
     {
         public static ModuleProperties Instance { get; } = new ModuleProperties();
@@ -19,7 +19,6 @@ namespace Priteza.View3D
 
         public int WatermarkTransparency { get; set; } = 30;
 
-        /// <summary>The watermark's width as a share of the picture's width.</summary>
         public float WatermarkScale { get; set; } = 0.2f;
     }
 }

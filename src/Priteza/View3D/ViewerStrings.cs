@@ -2,7 +2,6 @@ using Priteza.Framework.Module.Resource;
 
 namespace Priteza.View3D
 {
-    /// <summary>The texts of the 3D view module.</summary>
     public class ViewerStrings : StringTranslator
     {
         public static readonly ViewerStrings Instance = new ViewerStrings();

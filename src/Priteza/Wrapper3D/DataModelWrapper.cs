@@ -9,10 +9,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Wrapper3D
 {
-    /// <summary>
-    /// Keeps an accepter (the 3D scene of a view) in step with the data model: hands it a level, re-hands what
-    /// changed, and moves the groups of movable parts.
-    /// </summary>
     public class DataModelWrapper : LevelWrapper
     {
         public DataModelWrapper(AbstractWrapperObjectAccepter acceptor)
@@ -25,12 +21,6 @@ namespace Priteza.Wrapper3D
             Acceptor.TransformObjectGroupByKey(key, transform);
         }
 
-        /// <summary>
-        /// Re-hands what <paramref name="changed"/> (an object or a collection of them) touches: for a region or face
-        /// its construction, for a floor, ceiling, mural or room object without movable parts the element itself;
-        /// anything else (walls and apertures change the rooms around them, lights, removed elements, the level, the
-        /// document) makes it hand over the whole current level once.
-        /// </summary>
         public void UpdateObject(object changed)
         {
             List<AbstractChild> keys = new List<AbstractChild>();

@@ -15,15 +15,8 @@ using Model3D = Priteza.Geom3D.Objects3d.Object3D;
 
 namespace Priteza.Wrapper3D
 {
-    /// <summary>
-    /// Walks a level and hands its Acceptor one object group per element, keyed by the element: the walls, the rooms'
-    /// floors and ceilings (their surfaces with the regions and tiles on them), the room objects and their movable
-    /// parts, the murals, the groups' members, the apertures with their reveals and movable parts, the edge profiles,
-    /// and the document's lights, sun and sky.
-    /// </summary>
     public class LevelWrapper
     {
-        /// <summary>What a surface without a region on it is drawn with.</summary>
         public static readonly Material DefaultMaterial = new Material(Color.FromArgb(225, 225, 220));
 
         public LevelWrapper()
@@ -35,10 +28,8 @@ namespace Priteza.Wrapper3D
 
         public SurfaceProcessor SurfaceProcessor { get; private set; }
 
-        /// <summary>The level handed over last.</summary>
         public Level Level { get; private set; }
 
-        /// <summary>Hands over everything of <paramref name="level"/>, replacing what the acceptor held.</summary>
         public void ProcessLevel(Level level)
         {
             Level = level;
@@ -95,13 +86,11 @@ namespace Priteza.Wrapper3D
             }
         }
 
-        /// <summary>Hands over the members of <paramref name="group"/> (subgroups' members included).</summary>
         public void ProcessGroupObject(GroupObject group)
         {
             ProcessGroupObject(group, null);
         }
 
-        /// <summary>The group's members that <paramref name="room"/> does not list itself.</summary>
         private void ProcessGroupObject(GroupObject group, Room room)
         {
             foreach (RoomElement child in group.Children)
@@ -122,7 +111,6 @@ namespace Priteza.Wrapper3D
             ProcessConstruction(mural);
         }
 
-        /// <summary>Hands over one element (a group: its members), replacing its earlier groups.</summary>
         public void ProcessElement(AbstractChild element)
         {
             if (element is RoomObject roomObject)
@@ -166,7 +154,6 @@ namespace Priteza.Wrapper3D
             }
         }
 
-        /// <summary>A movable part: its own movement (the group's Transform) followed by its element's placement.</summary>
         private void ProcessPart(TransformableGeometry part, Matrix4D elementMatrix)
         {
             WrapperObjectCollection objects = Collect(part.Geometry, part);
@@ -174,7 +161,6 @@ namespace Priteza.Wrapper3D
             Acceptor.AddObjectGroup(objects, part, elementMatrix);
         }
 
-        /// <summary>The construction's surfaces in the level's coordinates (a wall also gets its top).</summary>
         private void ProcessConstruction(Construction construction)
         {
             WrapperObjectCollection objects = new WrapperObjectCollection();
@@ -202,7 +188,6 @@ namespace Priteza.Wrapper3D
             Acceptor.AddObjectGroup(objects, key);
         }
 
-        /// <summary>The meshes of a model in its own coordinates; a pick on them answers <paramref name="pickObject"/>.</summary>
         private static WrapperObjectCollection Collect(Model3D model, object pickObject)
         {
             WrapperObjectCollection objects = new WrapperObjectCollection();

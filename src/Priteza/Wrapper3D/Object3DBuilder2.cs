@@ -7,11 +7,6 @@ using Model3D = Priteza.Geom3D.Objects3d.Object3D;
 
 namespace Priteza.Wrapper3D
 {
-    /// <summary>
-    /// Makes a detached 3D model of an element as the 3D view shows it (room object and aperture models with their
-    /// movable parts as they stand, constructions' surfaces with their regions, groups' members), placed in the level,
-    /// with its own copies of the materials: the accepter of a level wrapper that handles one element.
-    /// </summary>
     public sealed class Object3DBuilder2 : AbstractWrapperObjectAccepter
     {
         private static readonly Object3DBuilder2 instance = new Object3DBuilder2();

@@ -14,13 +14,6 @@ using Region = Priteza.Datamodel.Regions.Region;
 
 namespace Priteza.Wrapper3D
 {
-    /// <summary>
-    /// Makes the meshes of a surface: one per region that shows on it (the part of the region its sub-regions leave
-    /// free, each tile of a tiled region and the joints between them), in the level's coordinates. With
-    /// UseTessellation (the real-time view) long triangles are split so that the far-to-near drawing stays right.
-    /// With the setting Use3DTiles the tiles stand out of the surface by their thickness between darker joints, else they
-    /// lie flat and the joints keep the region's colour; with UseBumpedBorders the tiles of a border stand out once more.
-    /// </summary>
     public class SurfaceProcessor
     {
         private const double Flatness = 1.0;
@@ -33,10 +26,6 @@ namespace Priteza.Wrapper3D
 
         public bool UseTessellation { get; set; }
 
-        /// <summary>
-        /// Hands <paramref name="add"/> the meshes of <paramref name="surface"/> with their material and the region they
-        /// show; what no region covers gets <paramref name="defaultMaterial"/>.
-        /// </summary>
         public void Process(Surface surface, Material defaultMaterial, Action<IndexedFaceSet, Material, object> add)
         {
             foreach (Region region in surface.MainRegion.RegionsInHiererhy)
@@ -63,7 +52,7 @@ namespace Priteza.Wrapper3D
             }
         }
 
-        /// <summary>The triangles of <paramref name="area"/> laid on <paramref name="surface"/> (facing its visible side), <paramref name="offset"/> mm out of it.</summary>
+        // The triangles of area laid on surface (facing its visible side), offset mm out of it.
         private IndexedFaceSet BuildGeometry(Surface surface, Area area, double offset)
         {
             IndexedFaceSet geometry = new IndexedFaceSet(false, false);
@@ -110,14 +99,12 @@ namespace Priteza.Wrapper3D
             }
         }
 
-        /// <summary>The grout between the tiles: the tile colour, darkened.</summary>
         private static Material JointMaterial(Material tileMaterial)
         {
             Color c = tileMaterial.Color;
             return new Material(Color.FromArgb(c.A, c.R * 3 / 4, c.G * 3 / 4, c.B * 3 / 4));
         }
 
-        /// <summary>The same triangles, those with an edge longer than MaxEdge split in halves until none is.</summary>
         private static IndexedFaceSet Tessellate(IndexedFaceSet geometry)
         {
             IndexedFaceSet result = new IndexedFaceSet(false, false);
@@ -158,12 +145,7 @@ namespace Priteza.Wrapper3D
             }
         }
 
-        /// <summary>
-        /// A normal map (x right, y up, z out of the tile; 128,128,255 is flat) of a tile of <paramref name="width"/> ×
-        /// <paramref name="height"/> mm drawn into <paramref name="size"/> pixels: its edges rounded with the radius
-        /// <paramref name="chamfer"/>, the slope scaled by <paramref name="strength"/>; the joints (half of
-        /// <paramref name="joint"/> at each side) and what lies outside <paramref name="shape"/> (tile coordinates, y up) stay flat.
-        /// </summary>
+        // A normal map (x right, y up, z out of the tile; 128,128,255 is flat) of a tile of width × height mm drawn into size pixels: its edges rounded with the radius chamfer, the slope scaled by strength; the joints (half of joint at each side) and what lies outside shape (tile coordinates, y up) stay flat.
         public static Bitmap CreateNormalMapWithRoundChamferForTile(double width, double height, double chamfer, double strength, Size size, SizeF? joint, Area shape)
         {
             int w = Math.Max(1, size.Width), h = Math.Max(1, size.Height);

@@ -5,14 +5,9 @@ using PritezaMath;
 
 namespace Priteza.Wrapper3D
 {
-    /// <summary>
-    /// One mesh handed to an accepter: triangles (three Indexes each) over Points in the engine's right-up-forward
-    /// axes (x, z, y of the model), drawn with Material; a pick on it answers PickObject. A double-sided mesh holds
-    /// its back side as a second copy of its points and triangles.
-    /// </summary>
+    // One mesh handed to an accepter: triangles (three Indexes each) over Points in the engine's right-up-forward axes (x, z, y of the model), drawn with Material; a pick on it answers PickObject. A double-sided mesh holds its back side as a second copy of its points and triangles.
     public class WrapperObject
     {
-        /// <summary>The mesh of <paramref name="geometry"/> moved by <paramref name="matrix"/> (model axes, null: unmoved).</summary>
         public WrapperObject(Geometry3D geometry, Matrix4D matrix, Material material, object pickObject)
         {
             Points = new Float3[geometry.Coords.Count];
@@ -46,7 +41,6 @@ namespace Priteza.Wrapper3D
 
         public object PickObject { get; private set; }
 
-        /// <summary>Point <paramref name="index"/> in the model's axes.</summary>
         public Point3D GetPoint(int index)
         {
             Float3 p = Points[index];

@@ -3,7 +3,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Wrapper3D
 {
-    /// <summary>The meshes of one element, placed in the level by Transform.</summary>
     public class WrapperObjectCollection : List<WrapperObject>
     {
         private ITransform3D transform = IdentityTransform.Instance;

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 
 namespace Priteza3D.Exporter
 {
-    /// <summary>The adapter of a view of the current level; as an image provider it renders movie frames offscreen.</summary>
     public class LevelViewAdapter : ViewAdapter, IImageProvider
     {
         public LevelViewAdapter(Control view, RealTime3DExporter exporter) : base(view, exporter)

@@ -2,7 +2,6 @@ using Priteza.Framework.Util;
 
 namespace Priteza3D.Exporter
 {
-    /// <summary>The 3D engines (the values are the user setting RenderingMode that selects them).</summary>
     public enum RealTime3DEngines
     {
         ObiEngine = 0,
@@ -10,7 +9,6 @@ namespace Priteza3D.Exporter
         PhotoTease = 2
     }
 
-    /// <summary>Chooses the 3D engine and makes the scenes (exporters) of the 3D views.</summary>
     public sealed class RealTime3DExportersFactory
     {
         private static readonly RealTime3DExportersFactory instance = new RealTime3DExportersFactory();
@@ -25,12 +23,10 @@ namespace Priteza3D.Exporter
             get { return instance; }
         }
 
-        /// <summary>The engine the next scenes are made for.</summary>
         public RealTime3DEngines EngineType { get; set; }
 
         public RealTime3DExporterCapabilities Capabilities { get; private set; }
 
-        /// <summary>A new, empty scene of the chosen engine.</summary>
         public RealTime3DExporter CreateExporter()
         {
             return new RealTime3DExporter();

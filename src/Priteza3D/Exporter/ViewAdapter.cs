@@ -9,11 +9,6 @@ using Priteza.Geom3D;
 
 namespace Priteza3D.Exporter
 {
-    /// <summary>
-    /// Joins a view control to its scene (the exporter): draws the scene for the view's camera into the control and
-    /// renders pictures of any size; between BeginOffscreen and EndOffscreen (pictures taken with GetBitmap while the
-    /// camera is moved for them) DrawScene leaves the control alone.
-    /// </summary>
     public class ViewAdapter
     {
         private const double EyeDistance = 65;
@@ -35,10 +30,8 @@ namespace Priteza3D.Exporter
 
         public ViewProperties Properties { get; set; }
 
-        /// <summary>Pictures larger than the engine's largest piece are rendered smaller and scaled up.</summary>
         public bool UseLimitedMaxImageSize { get; set; }
 
-        /// <summary>The camera the view shows: the document's camera unless another one is set.</summary>
         public Camera Camera
         {
             get { return camera ?? Get.Camera; }
@@ -54,7 +47,6 @@ namespace Priteza3D.Exporter
             get { return !offscreenSize.IsEmpty; }
         }
 
-        /// <summary>Shows the scene: paints the view now (<paramref name="immediately"/>) or soon (not while offscreen).</summary>
         public void DrawScene(bool immediately)
         {
             if (!IsOffscreen && Control != null && !Control.IsDisposed)
@@ -70,13 +62,11 @@ namespace Priteza3D.Exporter
             }
         }
 
-        /// <summary>Draws the scene into the view's picture (the control's paint).</summary>
         public void Paint(Graphics g)
         {
             Exporter.Draw(g, Control.ClientSize, Camera);
         }
 
-        /// <summary>A picture of the camera's view (two side by side for 3D glasses).</summary>
         public Bitmap GetBitmap(int width, int height)
         {
             width = Math.Max(1, width);
@@ -98,7 +88,6 @@ namespace Priteza3D.Exporter
             }
         }
 
-        /// <summary>Until EndOffscreen the view is not redrawn while pictures of <paramref name="width"/> × <paramref name="height"/> are taken.</summary>
         public void BeginOffscreen(int width, int height)
         {
             offscreenSize = new Size(Math.Max(1, width), Math.Max(1, height));
@@ -109,7 +98,6 @@ namespace Priteza3D.Exporter
             offscreenSize = Size.Empty;
         }
 
-        /// <summary>Shows or hides the scene's groups of the elements after their Visible flag, then redraws.</summary>
         public void CheckVisibility(IEnumerable objects)
         {
             foreach (object item in objects)

@@ -16,15 +16,9 @@ namespace Vrml.Formats
 
     public partial class Vrml97Format
     {
-        /// <summary>The file the user chose when the one read is a temporary copy (of a .wrz): it names the object and its folder holds the textures.</summary>
         private string sourceFile;
 
-        /// <summary>
-        /// Reads a VRML97 file into an Object3DGroup in the program's units and axes (its Transform turns the file's
-        /// metres, Y up, into millimetres, Z up). The textures are copied to the temporary texture folder; problems go to
-        /// <paramref name="errorReporter"/> as (line, column), kind, message. Returns null when the file cannot be read.
-        /// </summary>
-        /// <param name="name">The folder the object's textures move to when it is kept (<see cref="RemoveObject"/>), or null.</param>
+        // Reads a VRML97 file into an Object3DGroup in the program's units and axes (its Transform turns the file's metres, Y up, into millimetres, Z up). The textures are copied to the temporary texture folder; problems go to errorReporter as (line, column), kind, message. Returns null when the file cannot be read. name: The folder the object's textures move to when it is kept (RemoveObject), or null.
         public Object3D CreateObject3D(string source, string name, ErrorReporter errorReporter)
         {
             this.SetOutputDirectory(name);
@@ -68,7 +62,6 @@ namespace Vrml.Formats
             return group;
         }
 
-        /// <summary>Points the material at a copy of its texture in the temporary texture folder, or drops a texture that cannot be read.</summary>
         private static void CopyTexture(MaterialObejct3D materialObject, ErrorReporter errorReporter)
         {
             string texture = materialObject.Material.TextureFileName;
@@ -80,7 +73,6 @@ namespace Vrml.Formats
             materialObject.Material.DiffuseMap = copy == null ? null : new UserImageTextureSource(copy);
         }
 
-        /// <summary>Reads a .wrl or .wrz file (Windows separators allowed) into an object in the program's units; null when it cannot be read.</summary>
         public static Object3D Import(string fileName)
         {
             fileName = fileName.Replace('\\', Path.DirectorySeparatorChar);
@@ -106,7 +98,6 @@ namespace Vrml.Formats
             }
         }
 
-        /// <summary>Bakes the imported object's transforms into its geometry.</summary>
         public static void PostProcess(Object3D object3D)
         {
             object3D?.CompileTransform();

@@ -10,13 +10,8 @@ namespace Vrml.Parsing
     using VrmlParsing;
     using VrmlStrings;
 
-    /// <summary>
-    /// The tokenizer and the node reader: a VRML97 file body is read into nodes (DEF/USE resolved through
-    /// NodeTable); nodes the importer does not use are skipped with a warning.
-    /// </summary>
     public partial class TokenReader
     {
-        /// <summary>The nodes the importer reads, with the fields each may have.</summary>
         private static readonly Dictionary<string, string> SupportedFields = new Dictionary<string, string>
         {
             { "Transform", "children translation rotation scale scaleOrientation center bboxCenter bboxSize addChildren removeChildren" },
@@ -37,7 +32,6 @@ namespace Vrml.Parsing
             { "TextureCoordinate", "point" },
         };
 
-        /// <summary>The other nodes of VRML97: skipped as unsupported (names outside both lists are unknown).</summary>
         private const string OtherStandardNodes = " AudioClip Background Box Color ColorInterpolator Cone CoordinateInterpolator Cylinder CylinderSensor DirectionalLight ElevationGrid Extrusion Fog FontStyle IndexedLineSet Inline MovieTexture NavigationInfo NormalInterpolator OrientationInterpolator PixelTexture PlaneSensor PointLight PointSet PositionInterpolator ProximitySensor ScalarInterpolator Script Sound Sphere SphereSensor SpotLight Text TimeSensor TouchSensor Viewpoint VisibilitySensor WorldInfo ";
 
         public TokenReader(string path)
@@ -47,9 +41,6 @@ namespace Vrml.Parsing
             columnNumber = 1;
         }
 
-        /// <summary>
-        /// The next token: a bracket, a quoted string (returned with its quotes) or a word; BlankText at the end of the file.
-        /// </summary>
         private string v()
         {
             if (PendingText != null)
@@ -107,7 +98,6 @@ namespace Vrml.Parsing
             ImportContext.CurrentDocument?.Invoke(new Point(LineNumber, ColumnNumber), kind, message);
         }
 
-        /// <summary>Reads the statements after the header up to the end of the file and returns the nodes among them.</summary>
         internal List<Node> ReadNodes()
         {
             var nodes = new List<Node>();
@@ -120,7 +110,6 @@ namespace Vrml.Parsing
             return nodes;
         }
 
-        /// <summary>Reads one node statement (DEF, USE, NULL or a node; ROUTE and PROTO are skipped) and returns the node, or null.</summary>
         private Node ReadNode()
         {
             string type = v();
@@ -184,7 +173,6 @@ namespace Vrml.Parsing
             return node;
         }
 
-        /// <summary>Reads a field value: numbers, TRUE/FALSE, strings or nodes, one or a bracketed list.</summary>
         private object ReadValue()
         {
             bool list = PeekToken() == "[";
@@ -227,7 +215,6 @@ namespace Vrml.Parsing
             return result;
         }
 
-        /// <summary>Skips a bracketed block ({...} or [...]) with everything nested in it.</summary>
         private void SkipBlock()
         {
             string open = v();

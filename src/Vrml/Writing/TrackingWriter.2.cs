@@ -2,10 +2,6 @@ namespace Vrml.Writing
 {
     internal partial class TrackingWriter
     {
-        /// <summary>
-        /// Indents a line by the brackets still open: a line that starts with a closing bracket stands one
-        /// level out, and the brackets the text opens or closes count for the lines after it.
-        /// </summary>
         private void x(string str)
         {
             int opened = 0;

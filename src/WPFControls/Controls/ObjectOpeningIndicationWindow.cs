@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 namespace WPFControls.Controls
 {
-    /// <summary>A small borderless window beside the mouse showing how far a sash or part is opened (angle or distance).</summary>
     public class ObjectOpeningIndicationWindow : Window
     {
         private readonly TextBlock text = new TextBlock { Margin = new Thickness(4, 2, 4, 2) };
@@ -19,7 +18,6 @@ namespace WPFControls.Controls
             Content = text;
         }
 
-        /// <summary>The text shown (the opening value with its unit).</summary>
         public string Value
         {
             get { return text.Text; }

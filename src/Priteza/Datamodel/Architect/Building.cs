@@ -5,7 +5,6 @@ using DocumentModel = Priteza.Datamodel.Document.Document;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>The building of a document: its levels (storeys).</summary>
     [Serializable]
     public class Building : AbstractChild
     {

@@ -7,7 +7,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>A built element with faces (wall, floor, ceiling, mural, opening half ...); each face carries a surface.</summary>
     [Serializable]
     public abstract class Construction : RoomElement
     {
@@ -29,7 +28,7 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>The rotation of the construction about the vertical axis, in radians.</summary>
+        // The rotation of the construction about the vertical axis, in radians.
         public virtual double Angle
         {
             get
@@ -45,7 +44,6 @@ namespace Priteza.Datamodel.Architect
             return face;
         }
 
-        /// <summary>The box of the construction's own geometry (its faces) moved by <paramref name="matrix"/>.</summary>
         public virtual BoundingBox GetBoundingBoxTransformed(Matrix4D matrix)
         {
             BoundingBox box = new BoundingBox();

@@ -5,10 +5,6 @@ using Priteza.Datamodel.Regions;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>
-    /// Takes the connections (regions of other constructions joined to its surfaces) off a construction and puts
-    /// them back: a construction being moved or copied must not stay joined to what stood opposite it.
-    /// </summary>
     internal static class ConstructionConnections
     {
         public static void Hide(Construction construction, ref Dictionary<MainRegion, List<Region>> store)
@@ -48,10 +44,6 @@ namespace Priteza.Datamodel.Architect
             store = null;
         }
 
-        /// <summary>
-        /// Takes every link of the construction's faces to other constructions off (their room, the joined and
-        /// connected regions) before a serialization copy, and remembers how to put them back.
-        /// </summary>
         public static void DetachForCopy(Construction construction, List<Action> restore)
         {
             foreach (ConstructionFace face in construction.AllFaces)

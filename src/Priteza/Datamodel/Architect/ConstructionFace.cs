@@ -6,10 +6,6 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>
-    /// One side of a construction with its surface. Vertical faces run on the ground from GlobalStartPoint to
-    /// GlobalEndPoint with the visible side on the right.
-    /// </summary>
     [Serializable]
     public class ConstructionFace : AbstractChild
     {
@@ -37,7 +33,6 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>The room the face looks into (null for faces outside every room).</summary>
         public Room Room { get; set; }
 
         public Point2D GlobalStartPoint { get; set; }
@@ -54,7 +49,6 @@ namespace Priteza.Datamodel.Architect
             get { return GlobalStartPoint.Distance(GlobalEndPoint); }
         }
 
-        /// <summary>The whole outline of the face in its surface's coordinates.</summary>
         public Area Shape
         {
             get { return surface.MainRegion.FullArea; }
@@ -66,7 +60,6 @@ namespace Priteza.Datamodel.Architect
             set { base.Visible = value; }
         }
 
-        /// <summary>The face's outline in its surface's coordinates: the whole face, or only what openings leave of it.</summary>
         public Area CalculateFaceArea(bool withoutOpenings)
         {
             return (withoutOpenings ? surface.MainRegion.Area : surface.MainRegion.FullArea).Clone();

@@ -5,10 +5,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>
-    /// A surface bent along an outline on the ground (a round wall or mural), made of flat vertical strips.
-    /// Surface coordinates: x is the length along the outline, y the height. The visible side is right of the outline's direction.
-    /// </summary>
     [Serializable]
     public class CurvedSurface : Surface
     {
@@ -24,21 +20,7 @@ namespace Priteza.Datamodel.Architect
 
         public List<CurvedSurfacePart> Parts { get; private set; }
 
-        /// <summary>The height (construction coordinates) of the surface's y = 0.</summary>
         public double BaseHeight { get; set; }
-
-        public double RealLength
-        {
-            get
-            {
-                double length = 0;
-                foreach (CurvedSurfacePart part in Parts)
-                {
-                    length += part.RealLength;
-                }
-                return length;
-            }
-        }
 
         public override Point3D TransformTo3D(Point2D point)
         {
@@ -50,7 +32,6 @@ namespace Priteza.Datamodel.Architect
             return GetPlaneAt(point).Normal;
         }
 
-        /// <summary>The global plane of the strip the point's x falls on.</summary>
         public override Plane GetPlaneAt(Point2D point)
         {
             double shiftX = 0;
@@ -65,7 +46,6 @@ namespace Priteza.Datamodel.Architect
             return ToGlobal(new Plane(new Point3D(0, 0, BaseHeight), Vector3D.OrtX, Vector3D.OrtZ));
         }
 
-        /// <summary>The surface point nearest to <paramref name="point"/>.</summary>
         public override Point2D Project(Point3D point)
         {
             Point2D best = Point2D.NaN;

@@ -4,7 +4,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>One flat strip of a curved surface: a straight piece of its outline on the ground, extruded upwards.</summary>
     [Serializable]
     public class CurvedSurfacePart
     {
@@ -23,10 +22,6 @@ namespace Priteza.Datamodel.Architect
             get { return Start.Distance(End); }
         }
 
-        /// <summary>
-        /// The strip's plane in the construction's coordinates, placed so that the surface coordinate x (which is
-        /// <paramref name="shiftX"/> at the strip's start) maps onto it directly.
-        /// </summary>
         public Plane CalculatePlane(CurvedSurface surface, double shiftX)
         {
             Vector2D d = (End - Start).Normalize();

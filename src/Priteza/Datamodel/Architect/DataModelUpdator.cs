@@ -7,15 +7,10 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>
-    /// Finds where constructions touch each other: a surface lying against another one (back to back, in the
-    /// same plane) gets the covered part as a ConnectionRegion in its MainRegion.Connections.
-    /// </summary>
     public static class DataModelUpdator
     {
         private const double Tolerance = 1.0;
 
-        /// <summary>Updates the connections of every surface of the room.</summary>
         public static void UpdateAllRoomConnections(Room room)
         {
             if (room == null)
@@ -29,7 +24,6 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>Updates the connections of the rooms the surfaces belong to (among themselves where they have no room).</summary>
         public static void UpdateAllConnectionsInCollection(IEnumerable<Surface> surfaces)
         {
             List<Room> rooms = new List<Room>();

@@ -4,7 +4,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>A point of the plan where walls meet.</summary>
     [Serializable]
     public class Knot
     {

@@ -8,7 +8,6 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>A storey: its walls, the rooms they close, the apertures in the walls, and the slabs below and above.</summary>
     [Serializable]
     public class Level : AbstractChild
     {
@@ -28,10 +27,8 @@ namespace Priteza.Datamodel.Architect
 
         public string Name { get; set; }
 
-        /// <summary>The height from the level's floor to its ceiling.</summary>
         public double Height { get; set; }
 
-        /// <summary>The height of the level's floor.</summary>
         public double Elevation
         {
             get { return Floor.MountingHeight; }
@@ -66,7 +63,6 @@ namespace Priteza.Datamodel.Architect
             set { Apertures.Current = value; }
         }
 
-        /// <summary>The rectangle on the plan that holds every wall of the level.</summary>
         public Rectangle2D BoundingRectangle
         {
             get
@@ -88,10 +84,6 @@ namespace Priteza.Datamodel.Architect
             return wall;
         }
 
-        /// <summary>
-        /// Makes a room closed by <paramref name="walls"/>, given in order around it (either way round); the walls
-        /// join the level if they are not in it yet.
-        /// </summary>
         public Room AddRoom(string name, IList<Wall> walls)
         {
             foreach (Wall wall in walls)
@@ -111,7 +103,6 @@ namespace Priteza.Datamodel.Architect
             return room;
         }
 
-        /// <summary>Cuts the openings anew into every wall (after apertures were added, moved or removed).</summary>
         public void UpdateWalls()
         {
             foreach (Wall wall in Walls)

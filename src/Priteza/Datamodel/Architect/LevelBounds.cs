@@ -4,7 +4,6 @@ using Priteza.Datamodel.Materials;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>The slab that bounds a level below (its floor) or above (its ceiling), at MountingHeight.</summary>
     [Serializable]
     public class LevelBounds : Construction
     {

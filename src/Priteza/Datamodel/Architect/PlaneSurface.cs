@@ -4,7 +4,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>A flat surface: a plane in the construction's coordinates whose Normal points to the visible side.</summary>
     [Serializable]
     public class PlaneSurface : Surface
     {
@@ -15,7 +14,6 @@ namespace Priteza.Datamodel.Architect
 
         public Plane LocalPlane { get; set; }
 
-        /// <summary>The plane in the level's coordinates (a new object each time).</summary>
         public Plane GlobalPlane
         {
             get
@@ -29,7 +27,6 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>The middle of the main region in 3D.</summary>
         public Point3D CenterPoint
         {
             get

@@ -4,10 +4,7 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>
-    /// The sloped part of the ceiling along a wall under a roof. A wall always has one; it is IsAvailable only
-    /// under a roof. Angle is the slope in radians; the bottom face is the sloped surface seen from the room.
-    /// </summary>
+    // The sloped part of the ceiling along a wall under a roof. A wall always has one; it is IsAvailable only under a roof. Angle is the slope in radians; the bottom face is the sloped surface seen from the room.
     [Serializable]
     public class RoofBevel : Construction, IAperturable
     {
@@ -22,7 +19,7 @@ namespace Priteza.Datamodel.Architect
 
         public bool IsAvailable { get; set; }
 
-        /// <summary>The slope of the bevel in radians (not the rotation about the vertical that Construction.Angle gives).</summary>
+        // The slope of the bevel in radians (not the rotation about the vertical that Construction.Angle gives).
         public new double Angle { get; set; }
 
         public ConstructionFace BottomFace { get; private set; }
@@ -33,7 +30,6 @@ namespace Priteza.Datamodel.Architect
             set { base.Visible = value; }
         }
 
-        /// <summary>The bevel lies in its wall's coordinates.</summary>
         public override Matrix4D GlobalMatrix
         {
             get { return Wall.GlobalMatrix; }

@@ -15,10 +15,6 @@ using Updator = Priteza.Datamodel.Document.Updator;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>
-    /// A room of a level: closed by walls (in order around it), with a floor and a ceiling, the faces of its walls
-    /// that look into it, and the elements placed in it.
-    /// </summary>
     [Serializable]
     public class Room : AbstractChild
     {
@@ -52,7 +48,6 @@ namespace Priteza.Datamodel.Architect
             get { return Level?.Building?.Document; }
         }
 
-        /// <summary>The walls around the room, in order.</summary>
         public IList<Wall> Walls
         {
             get { return walls.AsReadOnly(); }
@@ -62,10 +57,8 @@ namespace Priteza.Datamodel.Architect
 
         public RoomCeil Ceil { get; private set; }
 
-        /// <summary>The faces of the room's walls that look into the room.</summary>
         public ElementCollection<WallFace> WallFaces { get; private set; }
 
-        /// <summary>Every face that bounds the room: its wall faces, the floor and the ceiling.</summary>
         public List<ConstructionFace> Faces
         {
             get
@@ -77,7 +70,6 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>The surfaces of the room's faces, of the murals in it and of the reveals of the openings in its walls.</summary>
         public IEnumerable<Surface> AllSurfaces
         {
             get
@@ -119,7 +111,6 @@ namespace Priteza.Datamodel.Architect
 
         public EdgeManager EdgeManager { get; private set; }
 
-        /// <summary>The region being edited; setting it tells Updator.CurRegion.</summary>
         public Region CurrentRegion
         {
             get { return currentRegion; }
@@ -152,20 +143,11 @@ namespace Priteza.Datamodel.Architect
             set { Murals.Current = value; }
         }
 
-        /// <summary>The floor outline on the plan.</summary>
         public Area GetShape()
         {
             return Floor.Area.Clone();
         }
 
-        /// <summary>The room's inner space: its floor outline from the floor up to the ceiling.</summary>
-        public BoundingBox GetBoundingBox()
-        {
-            Rectangle2D bounds = Floor.Area.GetBounds();
-            return new BoundingBox(bounds.MinX, bounds.MinY, Floor.MountingHeight, bounds.MaxX, bounds.MaxY, Ceil.MountingHeight);
-        }
-
-        /// <summary>Puts an element into the room's collection of its kind.</summary>
         public void AddElement(RoomElement element)
         {
             element.Parent = this;
@@ -190,7 +172,6 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>The selected room objects, murals and groups.</summary>
         public List<RoomElement> GetSelectedElements()
         {
             List<RoomElement> result = new List<RoomElement>();
@@ -200,7 +181,6 @@ namespace Priteza.Datamodel.Architect
             return result;
         }
 
-        /// <summary>Every element placed in the room (room objects, murals, groups).</summary>
         public List<RoomElement> GetAllChildElements()
         {
             List<RoomElement> result = new List<RoomElement>();
@@ -210,7 +190,6 @@ namespace Priteza.Datamodel.Architect
             return result;
         }
 
-        /// <summary>Closes the room with <paramref name="roomWalls"/>, given in order around it, and builds its geometry.</summary>
         public void SetWalls(IList<Wall> roomWalls)
         {
             walls.Clear();
@@ -218,10 +197,6 @@ namespace Priteza.Datamodel.Architect
             UpdateGeometry();
         }
 
-        /// <summary>
-        /// Builds the room from its walls: the inner outline (each wall's axis moved by half its thickness into the
-        /// room, neighbours intersected), the wall faces trimmed to it, the floor and the ceiling.
-        /// </summary>
         public void UpdateGeometry()
         {
             int n = walls.Count;

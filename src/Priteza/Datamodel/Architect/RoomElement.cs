@@ -13,15 +13,9 @@ using DocumentModel = Priteza.Datamodel.Document.Document;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>
-    /// An element placed in a room: a box of Width (local X) x Thickness (local Y) x Height (local Z) whose
-    /// Connector places it on its support (a wall face, the floor, another element). Without a connector the
-    /// element stands at Location in the level's coordinates.
-    /// </summary>
     [Serializable]
     public class RoomElement : AbstractChild
     {
-        /// <summary>Which point of the element's footprint the user's coordinates refer to.</summary>
         public enum UserLocationTypes
         {
             Bottom,
@@ -44,13 +38,10 @@ namespace Priteza.Datamodel.Architect
 
         public virtual double Thickness { get; set; }
 
-        /// <summary>Hidden by the user ("hide object"); Visible is the current display state.</summary>
         public bool Hidden { get; set; }
 
-        /// <summary>The element is not hidden automatically when it stands between the camera and the room.</summary>
         public bool DisabledAutohide { get; set; }
 
-        /// <summary>The group the element belongs to (null when ungrouped).</summary>
         public virtual GroupObject Group { get; set; }
 
         public UserLocationTypes UserLocationType { get; private set; }
@@ -61,7 +52,6 @@ namespace Priteza.Datamodel.Architect
             set { connector = value; }
         }
 
-        /// <summary>The element's position in its connector's frame (in the level's coordinates without a connector).</summary>
         public Point3D Location
         {
             get { return Connector != null ? Connector.Location : location; }
@@ -79,14 +69,12 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>The height of the element's bottom above its support.</summary>
         public virtual double MountingHeight
         {
             get { return Location.Z; }
             set { Location = new Point3D(Location.X, Location.Y, value); }
         }
 
-        /// <summary>The height of the element's bottom in the level's coordinates.</summary>
         public double GlobalMountingHeight
         {
             get
@@ -96,7 +84,6 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>From the element's own coordinates to the level's.</summary>
         public virtual Matrix4D GlobalMatrix
         {
             get
@@ -111,13 +98,11 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>A copy of the connector expressed in the level's coordinates (null without a connector).</summary>
         public AbstractConnector GlobalConnector
         {
             get { return Connector?.ToGlobal(); }
         }
 
-        /// <summary>The room the element lies in (through its parents).</summary>
         public Room Room
         {
             get
@@ -133,7 +118,6 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>The document the element belongs to (null once it was removed).</summary>
         public DocumentModel Document
         {
             get { return Room?.Document; }
@@ -144,7 +128,6 @@ namespace Priteza.Datamodel.Architect
             UserLocationType = type;
         }
 
-        /// <summary>The point of the footprint (x along the width, y along the thickness) the location type names.</summary>
         public virtual Point2D GetUserLocationPoint(UserLocationTypes type)
         {
             switch (type)
@@ -164,7 +147,6 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>The mounting height a newly placed element of this kind gets.</summary>
         public virtual double GetDefaultMountingHeight()
         {
             return customDefaultMountingHeight ?? 0;
@@ -175,7 +157,6 @@ namespace Priteza.Datamodel.Architect
             customDefaultMountingHeight = height;
         }
 
-        /// <summary>How far an element mounted at <paramref name="height"/> must be raised to stand on the room's floor.</summary>
         public double GetOverFloorHeight(double height)
         {
             RoomElement floor = Room?.Floor;
@@ -183,7 +164,6 @@ namespace Priteza.Datamodel.Architect
             return height < floorHeight ? floorHeight - height : 0;
         }
 
-        /// <summary>The outermost group that contains the element (null when it is not grouped).</summary>
         public GroupObject GetRootParentGroup()
         {
             GroupObject group = Group;
@@ -194,13 +174,11 @@ namespace Priteza.Datamodel.Architect
             return group;
         }
 
-        /// <summary>The element's box in the level's coordinates.</summary>
         public virtual BoundingBox GetBoundingBox()
         {
             return new BoundingBox(Width, Thickness, Height).Transform(GlobalMatrix);
         }
 
-        /// <summary>The footprint of the element on the floor, in the level's coordinates.</summary>
         public virtual Area GetShapeOnGround()
         {
             Matrix4D matrix = GlobalMatrix;
@@ -221,10 +199,6 @@ namespace Priteza.Datamodel.Architect
             return new Area(path);
         }
 
-        /// <summary>
-        /// A detached copy made through serialization: the copy keeps the supports of its connectors, but not the
-        /// room or group of the original.
-        /// </summary>
         public virtual RoomElement DeepClone()
         {
             List<Action> restore = new List<Action>();
@@ -251,13 +225,11 @@ namespace Priteza.Datamodel.Architect
             return clone;
         }
 
-        /// <summary>Takes out (and remembers how to put back) the links to things outside the element.</summary>
         protected internal virtual void DetachSupports(List<Action> restore)
         {
             connector?.DetachSupport(restore);
         }
 
-        /// <summary>Gives a fresh copy the supports of the original it was copied from.</summary>
         protected internal virtual void CopySupportsFrom(RoomElement original)
         {
             if (connector != null && original.connector != null)

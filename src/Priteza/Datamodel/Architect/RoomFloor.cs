@@ -4,7 +4,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>The floor of a room at MountingHeight; its surface coordinates are the level's x and y.</summary>
     [Serializable]
     public class RoomFloor : Construction
     {
@@ -20,7 +19,6 @@ namespace Priteza.Datamodel.Architect
             get { return Face.Surface; }
         }
 
-        /// <summary>The outline of the floor on the plan.</summary>
         public Area Area
         {
             get { return Face.Surface.MainRegion.FullArea; }

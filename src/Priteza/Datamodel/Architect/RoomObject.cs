@@ -11,10 +11,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>
-    /// A furnishing of the room (sanitary object, cabinet, lamp ...): its model (Object3D, in its own coordinates with
-    /// the box 0..Width x 0..Thickness x 0..Height) or, without one, a plain box; its catalogue data and its light.
-    /// </summary>
     [Serializable]
     public class RoomObject : RoomElement
     {
@@ -26,7 +22,6 @@ namespace Priteza.Datamodel.Architect
             Sockets = new List<Socket>();
         }
 
-        /// <summary>A box-shaped object.</summary>
         public RoomObject(double width, double thickness, double height) : this()
         {
             Width = width;
@@ -34,43 +29,34 @@ namespace Priteza.Datamodel.Architect
             Height = height;
         }
 
-        /// <summary>An object with the model; the model is moved so that its box starts at the origin.</summary>
         public RoomObject(Object3D model) : this()
         {
             SetModel(model);
         }
 
-        /// <summary>The model in the object's own coordinates (a box when the object has no model).</summary>
         public Object3D Object3D
         {
             get { return object3D ?? BuildBoxModel(); }
             set { object3D = value; }
         }
 
-        /// <summary>The parts of the model that do not move (the movable ones are TransformableParts).</summary>
         public Object3D StaticGeometry
         {
             get { return Object3D; }
         }
 
-        /// <summary>The movable parts (doors, drawers ...) of the model.</summary>
         public List<TransformableGeometry> TransformableParts { get; private set; }
 
         public ISanitary SanitaryObject { get; set; }
 
-        /// <summary>The light the object gives (a lamp); null when it gives none.</summary>
         public ObjectLight ObjectLight { get; set; }
 
-        /// <summary>The object got materials of its own (not shared with its catalogue model).</summary>
         public bool HasUniqueMaterial { get; set; }
 
-        /// <summary>What the object plugs into a socket of another object with (null: it is not plugged).</summary>
         public Pin Pin { get; set; }
 
-        /// <summary>Where other objects can be plugged into this one.</summary>
         public List<Socket> Sockets { get; private set; }
 
-        /// <summary>The turns and mirrorings applied to the model since it was taken from the catalogue.</summary>
         public List<RotateFlipStep> RotateFlipSteps { get; private set; }
 
         public override double GetDefaultMountingHeight()
@@ -88,10 +74,6 @@ namespace Priteza.Datamodel.Architect
             return ObjectLight != null;
         }
 
-        /// <summary>
-        /// The light of the document that this object gives: its RoomObjectLight, or a light (a spot) mounted on it;
-        /// null when it has none.
-        /// </summary>
         public Light GetRoomObjectLight()
         {
             var document = Document;
@@ -114,7 +96,7 @@ namespace Priteza.Datamodel.Architect
             return null;
         }
 
-        /// <summary>The sum of the turns (radians) applied about <paramref name="axis"/>.</summary>
+        // The sum of the turns (radians) applied about axis.
         public double GetRotateAngle(Vector3D axis)
         {
             double result = 0;
@@ -132,7 +114,6 @@ namespace Priteza.Datamodel.Architect
             return result;
         }
 
-        /// <summary>Turns and mirrors the model by the steps; the box of the model starts at the origin again.</summary>
         public void SetRotateFlip(List<RotateFlipStep> steps)
         {
             if (steps == null || steps.Count == 0)
@@ -164,7 +145,6 @@ namespace Priteza.Datamodel.Architect
             return Object3D.CalculateBoundingBox(GlobalMatrix);
         }
 
-        /// <summary>All movable parts, the parts mounted on others included.</summary>
         public TransformableGeometryList GetTransformableGeometries()
         {
             TransformableGeometryList result = new TransformableGeometryList();
@@ -191,7 +171,6 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>Takes the model (moved so that its box starts at the origin) and its size.</summary>
         private void SetModel(Object3D model)
         {
             object3D = model;

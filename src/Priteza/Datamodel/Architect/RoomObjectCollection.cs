@@ -3,7 +3,6 @@ using Priteza.Datamodel.Common;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>The room objects of a room; with an owner, the objects added get it as their Parent.</summary>
     [Serializable]
     public class RoomObjectCollection : ElementCollection<RoomObject>
     {
@@ -11,11 +10,6 @@ namespace Priteza.Datamodel.Architect
 
         public RoomObjectCollection()
         {
-        }
-
-        public RoomObjectCollection(AbstractChild owner)
-        {
-            this.owner = owner;
         }
 
         protected override void InsertItem(int index, RoomObject item)

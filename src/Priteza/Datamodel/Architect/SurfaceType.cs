@@ -1,6 +1,5 @@
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>What part of the room a surface is.</summary>
     public enum SurfaceType
     {
         Wall,

@@ -9,10 +9,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>
-    /// A straight wall on the plan: its axis runs from StartPoint to EndPoint, Thickness is split evenly on both sides.
-    /// Local coordinates: x along the axis from the start point, y to the left, z up.
-    /// </summary>
     [Serializable]
     public class Wall : Construction, IAperturable
     {
@@ -61,7 +57,6 @@ namespace Priteza.Datamodel.Architect
             get { return startPoint.Distance(endPoint); }
         }
 
-        /// <summary>The wall's length; setting it moves the end point along the axis.</summary>
         public override double Width
         {
             get { return Length; }
@@ -94,7 +89,7 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>The direction of the axis in degrees counter-clockwise from the X axis.</summary>
+        // The direction of the axis in degrees counter-clockwise from the X axis.
         public double GlobalAngle
         {
             get { return Math.Atan2(endPoint.Y - startPoint.Y, endPoint.X - startPoint.X) * 180 / Math.PI; }
@@ -122,19 +117,16 @@ namespace Priteza.Datamodel.Architect
             get { return Matrix4D.BuildRotationZ(GlobalAngle * Math.PI / 180) * Matrix4D.BuildTranslation(startPoint.X, startPoint.Y, MountingHeight); }
         }
 
-        /// <summary>The mural that fills the corner between the wall and its roof bevel (null without one).</summary>
         public RoofCornerMural GetCornerMural()
         {
             return CornerMural;
         }
 
-        /// <summary>The face on the given side of the axis (left = the side the y axis points to).</summary>
         public WallFace GetFace(bool left)
         {
             return left ? LeftFace : RightFace;
         }
 
-        /// <summary>Lays both faces along the full length of the wall (a room then trims the faces it looks at).</summary>
         public void ResetFaces()
         {
             Vector2D d = Direction;
@@ -156,7 +148,6 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>Places the faces' planes after their end points and cuts the openings of the wall's apertures out of them.</summary>
         public void UpdateFaces()
         {
             Vector2D d = Direction;
@@ -188,7 +179,6 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        /// <summary>The wall's box (axis length x thickness x height) moved by <paramref name="matrix"/>.</summary>
         public override BoundingBox GetBoundingBoxTransformed(Matrix4D matrix)
         {
             return new BoundingBox(0, -Thickness / 2, 0, Length, Thickness / 2, Height).Transform(matrix);

@@ -3,7 +3,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect
 {
-    /// <summary>A side face of a wall.</summary>
     [Serializable]
     public class WallFace : ConstructionFace
     {
@@ -17,7 +16,6 @@ namespace Priteza.Datamodel.Architect
             get { return (Wall)Construction; }
         }
 
-        /// <summary>True for the face on the left of the wall's direction.</summary>
         public bool IsLeft { get; private set; }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Priteza.Datamodel.Common
 {
-    /// <summary>An item of the data model tree: it knows its parent and can be hidden.</summary>
     [Serializable]
     public abstract class AbstractChild
     {
@@ -17,13 +16,11 @@ namespace Priteza.Datamodel.Common
             set { visible = value; }
         }
 
-        /// <summary>The direct children of this item (none by default).</summary>
         public virtual IEnumerable<AbstractChild> GetChildren()
         {
             yield break;
         }
 
-        /// <summary>This item and all items below it.</summary>
         public List<AbstractChild> GetAllItemsInTree()
         {
             List<AbstractChild> result = new List<AbstractChild> { this };

@@ -6,10 +6,6 @@ using Priteza.Datamodel.Architect.Connectors;
 
 namespace Priteza.Datamodel.Common
 {
-    /// <summary>
-    /// A collection of the data model with a current item and a selection. CurrentChanged is raised when
-    /// Current changes, CollectionChanged when items are added, removed or cleared.
-    /// </summary>
     [Serializable]
     public class ElementCollection<T> : Collection<T>
     {
@@ -29,14 +25,6 @@ namespace Priteza.Datamodel.Common
             Selected = new List<T>();
         }
 
-        public ElementCollection(IEnumerable<T> items) : this()
-        {
-            foreach (T item in items)
-            {
-                Add(item);
-            }
-        }
-
         public List<T> Selected { get; private set; }
 
         public T Current
@@ -53,18 +41,9 @@ namespace Priteza.Datamodel.Common
             }
         }
 
-        /// <summary>The items as a plain list (a copy).</summary>
         public List<T> GetAsCollection()
         {
             return new List<T>(this);
-        }
-
-        public void AddRange(IEnumerable<T> items)
-        {
-            foreach (T item in items)
-            {
-                Add(item);
-            }
         }
 
         public void SubscribeOnCurrentChange(EventHandler handler)
@@ -77,7 +56,6 @@ namespace Priteza.Datamodel.Common
             CurrentChanged -= handler;
         }
 
-        /// <summary>Subscribes a handler that is told the connector of the new current element.</summary>
         public void SubscribeOnCurrentChange(Action<AbstractConnector> handler)
         {
             if (connectorHandlers == null)

@@ -17,10 +17,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Document
 {
-    /// <summary>
-    /// A project: the building with its levels and rooms, the camera and viewpoints of the 3D view, the lights,
-    /// the sun and sky, and the project's file and variations.
-    /// </summary>
     [Serializable]
     public class Document
     {
@@ -45,11 +41,6 @@ namespace Priteza.Datamodel.Document
 
         public Building Building { get; private set; }
 
-        public ElementCollection<Level> Levels
-        {
-            get { return Building.Levels; }
-        }
-
         public Level CurrentLevel
         {
             get { return Building.CurrentLevel; }
@@ -69,12 +60,10 @@ namespace Priteza.Datamodel.Document
             }
         }
 
-        /// <summary>The camera of the 3D view.</summary>
         public Camera Camera { get; set; }
 
         public List<Viewpoint> Viewpoints { get; private set; }
 
-        /// <summary>The inner names of the viewpoints the user ticked.</summary>
         public List<string> CheckedViewpoints { get; private set; }
 
         public ElementCollection<Light> Lights { get; private set; }
@@ -83,7 +72,6 @@ namespace Priteza.Datamodel.Document
 
         public Sky Sky { get; set; }
 
-        /// <summary>The project's file; empty for a new, unsaved project.</summary>
         public string FileName { get; set; }
 
         public List<ProjectVariationInfo> Variations { get; private set; }
@@ -99,13 +87,9 @@ namespace Priteza.Datamodel.Document
 
         public Dictionary<AssociatedMode, PlanPageNodeSetting> PlanPageNodeSettings { get; private set; }
 
-        /// <summary>The height (mm above the floor) from which a ceiling plan looks up.</summary>
+        // The height (mm above the floor) from which a ceiling plan looks up.
         public double CeilingProjectionHeight { get; set; }
 
-        /// <summary>
-        /// A new project: one level with one rectangular room of 3 x 2.5 m and 2.5 m height (four walls, floor,
-        /// ceiling), a door, a light under the ceiling and the standard viewpoints, the camera on the first of them.
-        /// </summary>
         public static Document CreateNew()
         {
             const double width = 3000, depth = 2500, height = 2500, thickness = 120;
@@ -152,7 +136,7 @@ namespace Priteza.Datamodel.Document
             return document;
         }
 
-        /// <summary>A door of 800 x 2000 mm in the middle of the wall.</summary>
+        // A door of 800 x 2000 mm in the middle of the wall.
         private static void AddDoor(Level level, Wall wall)
         {
             DoorAperture door = new DoorAperture(800, 2000);

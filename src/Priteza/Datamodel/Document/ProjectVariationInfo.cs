@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Datamodel.Document
 {
-    /// <summary>One variation (alternative design) of a project.</summary>
     [Serializable]
     public class ProjectVariationInfo
     {

@@ -3,21 +3,14 @@ using Priteza.Datamodel.Common;
 
 namespace Priteza.Datamodel.Document
 {
-    /// <summary>Tells that a selection changed.</summary>
     public delegate void SelChangeHandler();
 
-    /// <summary>Hands over the objects whose drawing is out of date.</summary>
     public delegate void UpdateHandler(ArrayList objects);
 
-    /// <summary>
-    /// Collects the objects of the data model that changed (Invalidate) and tells the views about them at once
-    /// (FireUpdate). Also carries the change events of the current selections.
-    /// </summary>
     public static class Updator
     {
         private static readonly ArrayList invalidated = new ArrayList();
 
-        /// <summary>A change event of one current selection (current region, current light ...).</summary>
         public sealed class Selection
         {
             public event SelChangeHandler Change;
@@ -33,13 +26,10 @@ namespace Priteza.Datamodel.Document
         public static readonly Selection CurRoom = new Selection();
         public static readonly Selection CurLevel = new Selection();
 
-        /// <summary>Raised by FireUpdate with every object invalidated since the last update.</summary>
         public static event UpdateHandler Update;
 
-        /// <summary>Raised by FireUpdate with the invalidated elements of the model (their visibility may have changed).</summary>
         public static event UpdateHandler VisibilityUpdate;
 
-        /// <summary>True while a picture is drawn off screen (views then skip their own redraw).</summary>
         public static bool IsOffscreenDrawing { get; set; }
 
         public static void Invalidate(object obj)

@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Datamodel.DraftElements
 {
-    /// <summary>The work mode category and view mode a plan page belongs to (a dictionary key).</summary>
     [Serializable]
     public sealed class AssociatedMode : IEquatable<AssociatedMode>
     {

@@ -5,7 +5,6 @@ using Priteza.Datamodel.Materials.Textures;
 
 namespace Priteza.Datamodel.Materials
 {
-    /// <summary>The look of a surface: a colour, an optional diffuse texture and a few rendering parameters.</summary>
     [Serializable]
     public class Material
     {
@@ -24,30 +23,22 @@ namespace Priteza.Datamodel.Materials
 
         public string Name { get; set; }
 
-        /// <summary>The diffuse colour.</summary>
         public Color Color { get; set; }
 
-        /// <summary>0 = opaque, 1 = fully transparent.</summary>
         public float Transparency { get; set; }
 
         public float Reflectivity { get; set; }
 
         public bool CastShadows { get; set; }
 
-        /// <summary>The length (mm) one repetition of the texture covers on a surface.</summary>
+        // The length (mm) one repetition of the texture covers on a surface.
         public double TextureSize { get; set; }
 
         public TextureSource DiffuseMap { get; set; }
 
-        /// <summary>The file of the diffuse texture, or null when the texture is not a file.</summary>
         public string TextureFileName
         {
             get { return DiffuseMap?.FileName; }
-        }
-
-        public IDictionary<string, float> Parameters
-        {
-            get { return parameters; }
         }
 
         public void SetParameter(string name, float value)
@@ -55,13 +46,6 @@ namespace Priteza.Datamodel.Materials
             parameters[name] = value;
         }
 
-        public float GetParameter(string name, float defaultValue)
-        {
-            float value;
-            return parameters.TryGetValue(name, out value) ? value : defaultValue;
-        }
-
-        /// <summary>Takes over every property of <paramref name="other"/>.</summary>
         public virtual void Assign(Material other)
         {
             if (other == null || ReferenceEquals(other, this))

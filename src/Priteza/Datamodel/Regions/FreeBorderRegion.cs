@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Priteza.Datamodel.Regions
 {
-    /// <summary>A border laid freely over a surface; its visible parts are its cosmetic regions.</summary>
     [Serializable]
     public class FreeBorderRegion : Region
     {

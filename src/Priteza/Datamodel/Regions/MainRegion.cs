@@ -4,10 +4,6 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Regions
 {
-    /// <summary>
-    /// The root region of a surface. FullArea is the whole face, Area what is left of it after openings.
-    /// Surfaces joined to this one are its Slaves; regions of other constructions that touch it are its Connections.
-    /// </summary>
     [Serializable]
     public class MainRegion : Region
     {
@@ -33,7 +29,6 @@ namespace Priteza.Datamodel.Regions
 
         public List<Region> Connections { get; private set; }
 
-        /// <summary>Sets the whole face and the visible part of it and updates the sub-regions.</summary>
         public void SetAreas(Area full, Area visible)
         {
             fullArea = full ?? new Area();
@@ -41,7 +36,6 @@ namespace Priteza.Datamodel.Regions
             UpdateArea();
         }
 
-        /// <summary>The selected regions of this surface.</summary>
         public List<Region> GetSelectedRegions()
         {
             return RegionsInHiererhy.FindAll(r => r.Selected);

@@ -6,10 +6,6 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Regions
 {
-    /// <summary>
-    /// A part of a surface, in the surface's 2D coordinates. Regions form a tree under the surface's MainRegion;
-    /// a region that fills its parent follows the parent's area.
-    /// </summary>
     [Serializable]
     public abstract class Region : AbstractChild
     {
@@ -17,7 +13,6 @@ namespace Priteza.Datamodel.Regions
         private Surface surface;
         private Area area = new Area();
 
-        /// <summary>The surface the region lies on (the parent's surface unless set).</summary>
         public virtual Surface Surface
         {
             get { return surface ?? ParentRegion?.Surface; }
@@ -29,20 +24,17 @@ namespace Priteza.Datamodel.Regions
             get { return Parent as Region; }
         }
 
-        /// <summary>The region's outline in the surface's coordinates.</summary>
         public virtual Area Area
         {
             get { return area; }
             set { area = value ?? new Area(); }
         }
 
-        /// <summary>The whole outline the region may cover (for a plain region its area).</summary>
         public virtual Area FullArea
         {
             get { return Area; }
         }
 
-        /// <summary>True when the region always covers its parent's area.</summary>
         public bool FillsParent { get; set; }
 
         public bool Selected { get; set; }
@@ -52,7 +44,6 @@ namespace Priteza.Datamodel.Regions
             get { return children; }
         }
 
-        /// <summary>This region and all regions below it, parents first.</summary>
         public List<Region> RegionsInHiererhy
         {
             get
@@ -88,7 +79,6 @@ namespace Priteza.Datamodel.Regions
             return children;
         }
 
-        /// <summary>Takes over the parent's area where the region fills it, then updates the sub-regions.</summary>
         public virtual void UpdateArea()
         {
             if (FillsParent && ParentRegion != null)

@@ -5,10 +5,8 @@ using Priteza.Framework;
 
 namespace Priteza.Datamodel.Regions
 {
-    /// <summary>The regions of the current room and the selection among them.</summary>
     public static class RegionRegistry
     {
-        /// <summary>Every region on every surface of the current room.</summary>
         public static List<Region> GetAllRegions()
         {
             Room room = Get.CurRoom;
@@ -28,7 +26,6 @@ namespace Priteza.Datamodel.Regions
             return Get.CurRoom?.CurrentRegion;
         }
 
-        /// <summary>The regions that share the current region's parent (the current region included).</summary>
         public static List<Region> SiblingRegions()
         {
             Region current = CurrentRegion();
@@ -39,7 +36,6 @@ namespace Priteza.Datamodel.Regions
             return current.ParentRegion.Regions.ToList();
         }
 
-        /// <summary>Makes <paramref name="region"/> current; with <paramref name="multiselection"/> it joins the selection instead of replacing it.</summary>
         public static void SelectRegion(Region region, bool multiselection)
         {
             Room room = Get.CurRoom;

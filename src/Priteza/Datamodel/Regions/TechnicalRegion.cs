@@ -8,7 +8,6 @@ namespace Priteza.Datamodel.Regions
         Electrical
     }
 
-    /// <summary>A region kept free for installations (pipes, cables).</summary>
     [Serializable]
     public class TechnicalRegion : VisibleRegion
     {

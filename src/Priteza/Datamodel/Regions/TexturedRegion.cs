@@ -7,22 +7,16 @@ using Priteza.Datamodel.Materials.Textures;
 
 namespace Priteza.Datamodel.Regions
 {
-    /// <summary>A region covered with one material (paint, plaster, a texture).</summary>
     [Serializable]
     public class TexturedRegion : VisibleRegion
     {
         private static Material defaultMaterial;
-
-        public TexturedRegion()
-        {
-        }
 
         public TexturedRegion(Material material)
         {
             Material = material;
         }
 
-        /// <summary>The material of a region nobody chose a material for: plain white plaster with a texture file.</summary>
         public static Material GetDefaultMaterial()
         {
             if (defaultMaterial == null || !File.Exists(defaultMaterial.TextureFileName))

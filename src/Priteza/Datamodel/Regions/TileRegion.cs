@@ -5,7 +5,6 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Regions
 {
-    /// <summary>How much of a whole tile a laid tile is.</summary>
     public enum TileCutPart
     {
         Large,
@@ -13,7 +12,6 @@ namespace Priteza.Datamodel.Regions
         Small
     }
 
-    /// <summary>One laid tile of a tiled region (whole or cut).</summary>
     [Serializable]
     public class TileRegion : Region
     {
@@ -35,7 +33,6 @@ namespace Priteza.Datamodel.Regions
             set { }
         }
 
-        /// <summary>Large from two thirds of a whole tile on, small below one third.</summary>
         public TileCutPart GetCutPart()
         {
             double full = Tile.Width * Tile.Height;

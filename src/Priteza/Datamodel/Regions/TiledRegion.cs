@@ -9,7 +9,6 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Regions
 {
-    /// <summary>A region laid with tiles: the main tile of the schema repeated in a grid from the starting point.</summary>
     [Serializable]
     public class TiledRegion : VisibleRegion
     {
@@ -33,7 +32,6 @@ namespace Priteza.Datamodel.Regions
             }
         }
 
-        /// <summary>The corner of one whole tile; the grid is laid from it in both directions.</summary>
         public Point2D StartingPoint
         {
             get { return startingPoint; }
@@ -46,14 +44,12 @@ namespace Priteza.Datamodel.Regions
 
         public List<TileRegion> TileRegions { get; private set; }
 
-        /// <summary>The tiles' texture runs on as one image across the tiles of a row (horizontally) or column (vertically).</summary>
         public bool ContinuousImageHorizontally { get; set; }
 
         public bool ContinuousImageVertically { get; set; }
 
         public List<DecorationTile> DecorationMap { get; private set; }
 
-        /// <summary>The material of the main tile.</summary>
         public override Material Material
         {
             get { return TilingSchema?.MainTile?.Material; }
@@ -72,7 +68,6 @@ namespace Priteza.Datamodel.Regions
             UpdateTiles();
         }
 
-        /// <summary>Lays the tiles anew over the region's area.</summary>
         public void UpdateTiles()
         {
             TileRegions.Clear();

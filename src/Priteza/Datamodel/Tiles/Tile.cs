@@ -4,14 +4,10 @@ using Priteza.Datamodel.Materials;
 
 namespace Priteza.Datamodel.Tiles
 {
-    /// <summary>A tile of a catalogue: its size (mm), thickness and material.</summary>
+    // A tile of a catalogue: its size (mm), thickness and material.
     [Serializable]
     public class Tile
     {
-        public Tile() : this(300, 300, 8f, new Material(Color.WhiteSmoke))
-        {
-        }
-
         public Tile(double width, double height, float thickness, Material material)
         {
             Width = width;

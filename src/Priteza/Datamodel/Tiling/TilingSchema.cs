@@ -5,7 +5,6 @@ using Priteza.Datamodel.Tiles;
 
 namespace Priteza.Datamodel.Tiling
 {
-    /// <summary>How tiles are laid on a region: the tiles used (the first is the main tile) and the joint between them.</summary>
     [Serializable]
     public class TilingSchema
     {
@@ -17,7 +16,7 @@ namespace Priteza.Datamodel.Tiling
 
         public TileCollection Tiles { get; private set; }
 
-        /// <summary>The width (mm) of the grout joint between two tiles.</summary>
+        // The width (mm) of the grout joint between two tiles.
         public double JointWidth { get; set; }
 
         public Tile MainTile
@@ -25,7 +24,6 @@ namespace Priteza.Datamodel.Tiling
             get { return Tiles.Count > 0 ? Tiles[0] : null; }
         }
 
-        /// <summary>The distinct materials of the tiles.</summary>
         public List<Material> GetUsedMaterials()
         {
             List<Material> result = new List<Material>();
@@ -39,7 +37,6 @@ namespace Priteza.Datamodel.Tiling
             return result;
         }
 
-        /// <summary>Gives every tile its own copy of its material, so that changing one no longer changes others.</summary>
         public void InvalidateMaterials()
         {
             Dictionary<Material, Material> copies = new Dictionary<Material, Material>();

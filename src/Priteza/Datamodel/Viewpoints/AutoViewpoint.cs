@@ -7,21 +7,17 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>
-    /// A viewpoint the program computes from the room: Recreate(room) stands the camera in the room (lengths in
-    /// millimetres, the document's unit) and IsEnabled(room) says whether the room has what it looks at.
-    /// The room is read as the segments of its wall faces; the subclasses only say where to stand and look.
-    /// </summary>
+    // A viewpoint the program computes from the room: Recreate(room) stands the camera in the room (lengths in millimetres, the document's unit) and IsEnabled(room) says whether the room has what it looks at. The room is read as the segments of its wall faces; the subclasses only say where to stand and look.
     [Serializable]
     public abstract class AutoViewpoint : Viewpoint
     {
-        /// <summary>Eye height of a standing person above the floor (mm).</summary>
+        // Eye height of a standing person above the floor (mm).
         public const double EyeHeight = 1600;
 
-        /// <summary>Distance the camera keeps from the walls (mm).</summary>
+        // Distance the camera keeps from the walls (mm).
         protected const double WallGap = 300;
 
-        /// <summary>Height of a room whose ceiling height is unknown (mm).</summary>
+        // Height of a room whose ceiling height is unknown (mm).
         protected const double DefaultRoomHeight = 2500;
 
         protected AutoViewpoint(string description)
@@ -43,10 +39,8 @@ namespace Priteza.Datamodel.Viewpoints
             }
         }
 
-        /// <summary>Sets the camera of this viewpoint for the room (called only when the room is enabled).</summary>
         protected abstract void Calculate(Room room, List<Face> faces);
 
-        /// <summary>The standard viewpoints of a new document for the room: the 28 automatic ones, computed.</summary>
         public static List<Viewpoint> CreateDefaultViewpoints(Room room)
         {
             List<Viewpoint> viewpoints = new List<Viewpoint> { new CenterViewpoint(), new TopViewpoint() };
@@ -66,7 +60,6 @@ namespace Priteza.Datamodel.Viewpoints
             return viewpoints;
         }
 
-        /// <summary>One wall face of the room seen from above: its ends and the unit normal into the room.</summary>
         protected struct Face
         {
             public Point2D Start;
@@ -83,7 +76,6 @@ namespace Priteza.Datamodel.Viewpoints
                 get { return Start.Distance(End); }
             }
 
-            /// <summary>The point of the face nearest to p.</summary>
             public Point2D Nearest(Point2D p)
             {
                 Vector2D along = End - Start;
@@ -92,7 +84,6 @@ namespace Priteza.Datamodel.Viewpoints
             }
         }
 
-        /// <summary>The wall faces of the room with their inward normals.</summary>
         protected static List<Face> GetFaces(Room room)
         {
             List<Face> faces = new List<Face>();
@@ -114,7 +105,6 @@ namespace Priteza.Datamodel.Viewpoints
             return faces;
         }
 
-        /// <summary>Whether p lies inside the outline the faces close (even-odd rule).</summary>
         protected static bool IsInside(List<Face> faces, Point2D p)
         {
             bool inside = false;
@@ -129,7 +119,6 @@ namespace Priteza.Datamodel.Viewpoints
             return inside;
         }
 
-        /// <summary>The distance from p to the nearest wall face.</summary>
         protected static double Clearance(List<Face> faces, Point2D p)
         {
             double result = double.MaxValue;
@@ -140,7 +129,6 @@ namespace Priteza.Datamodel.Viewpoints
             return result;
         }
 
-        /// <summary>How far one can go from p in the unit direction before meeting a wall face.</summary>
         protected static double Depth(List<Face> faces, Point2D p, Vector2D direction)
         {
             double result = double.MaxValue;
@@ -163,14 +151,12 @@ namespace Priteza.Datamodel.Viewpoints
             return result == double.MaxValue ? 0 : result;
         }
 
-        /// <summary>The point at the given distance into the room from a point of a face, kept WallGap from the far wall.</summary>
         protected static Point2D Into(List<Face> faces, Point2D from, Vector2D inward, double distance)
         {
             double depth = Depth(faces, from, inward);
             return from + inward * Math.Max(Math.Min(distance, depth - WallGap), Math.Min(WallGap, depth / 2));
         }
 
-        /// <summary>The bounds of the room seen from above.</summary>
         protected static Rectangle2D GetBounds(List<Face> faces)
         {
             List<Point2D> points = new List<Point2D>();
@@ -182,7 +168,6 @@ namespace Priteza.Datamodel.Viewpoints
             return Rectangle2D.FromPoints(points);
         }
 
-        /// <summary>The middle of the room: the centre of its bounds, or a point inside when that lies outside.</summary>
         protected static Point2D GetCentre(List<Face> faces)
         {
             Rectangle2D bounds = GetBounds(faces);
@@ -195,7 +180,7 @@ namespace Priteza.Datamodel.Viewpoints
             return largest.Middle + largest.Inward * (Depth(faces, largest.Middle, largest.Inward) / 2);
         }
 
-        /// <summary>The longest face (sign 1) or the shortest one of at least half a metre (sign -1).</summary>
+        // The longest face (sign 1) or the shortest one of at least half a metre (sign -1).
         protected static Face GetLargest(List<Face> faces, int sign)
         {
             Face result = faces[0];
@@ -219,7 +204,6 @@ namespace Priteza.Datamodel.Viewpoints
             return result;
         }
 
-        /// <summary>The corners of the room, each with the unit direction that halves it into the room.</summary>
         protected static List<KeyValuePair<Point2D, Vector2D>> GetCorners(List<Face> faces)
         {
             List<KeyValuePair<Point2D, Vector2D>> corners = new List<KeyValuePair<Point2D, Vector2D>>();
@@ -245,14 +229,12 @@ namespace Priteza.Datamodel.Viewpoints
             return corners;
         }
 
-        /// <summary>A standing point in the corner: WallGap from both walls.</summary>
         protected static Point2D InCorner(List<Face> faces, KeyValuePair<Point2D, Vector2D> corner)
         {
             Point2D point = corner.Key + corner.Value * (WallGap * Math.Sqrt(2));
             return IsInside(faces, point) ? point : Into(faces, corner.Key, (GetCentre(faces) - corner.Key).Normalize(), WallGap);
         }
 
-        /// <summary>The corner farthest from the middle of the room (the first one on a tie).</summary>
         protected static KeyValuePair<Point2D, Vector2D> GetFarthestCorner(List<Face> faces, Point2D from)
         {
             KeyValuePair<Point2D, Vector2D> result = default(KeyValuePair<Point2D, Vector2D>);
@@ -269,14 +251,12 @@ namespace Priteza.Datamodel.Viewpoints
             return result;
         }
 
-        /// <summary>Height of the room's floor.</summary>
         protected static double GetFloorHeight(Room room)
         {
             RoomElement floor = (object)room.Floor as RoomElement;
             return floor != null ? floor.MountingHeight : 0;
         }
 
-        /// <summary>Height of the room's ceiling.</summary>
         protected static double GetCeilingHeight(Room room)
         {
             double floor = GetFloorHeight(room);
@@ -284,13 +264,12 @@ namespace Priteza.Datamodel.Viewpoints
             return ceil != null && ceil.MountingHeight > floor + 1000 ? ceil.MountingHeight : floor + DefaultRoomHeight;
         }
 
-        /// <summary>A height above the floor, kept 100 mm under the ceiling.</summary>
+        // A height above the floor, kept 100 mm under the ceiling.
         protected static double AboveFloor(Room room, double height)
         {
             return Math.Min(GetFloorHeight(room) + height, GetCeilingHeight(room) - 100);
         }
 
-        /// <summary>A door of the room: the middle of its opening on the room's face and the face's inward normal.</summary>
         protected static bool FindDoor(Room room, List<Face> faces, out Point2D door, out Vector2D inward)
         {
             door = Point2D.NaN;
@@ -322,7 +301,6 @@ namespace Priteza.Datamodel.Viewpoints
             return false;
         }
 
-        /// <summary>Stands the camera at eye and turns it to target.</summary>
         protected void LookAt(Point3D eye, Point3D target)
         {
             Location = eye;
@@ -332,7 +310,6 @@ namespace Priteza.Datamodel.Viewpoints
             Turn(new Vector3D(eye, target));
         }
 
-        /// <summary>Turns the viewpoint to look along the direction (Pan and Tilt as the Camera reckons them).</summary>
         protected void Turn(Vector3D direction)
         {
             Camera camera = new Camera();
@@ -341,7 +318,6 @@ namespace Priteza.Datamodel.Viewpoints
             Tilt = camera.Tilt;
         }
 
-        /// <summary>Stands the camera at a standing point of the room (eye at the given height above the floor) looking at target.</summary>
         protected void LookAt(Room room, Point2D eye, double eyeHeight, Point2D target, double targetHeight)
         {
             LookAt(new Point3D(eye, AboveFloor(room, eyeHeight)), new Point3D(target, AboveFloor(room, targetHeight)));

@@ -7,10 +7,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>
-    /// An automatic viewpoint that a room may lack: one looking at a door or at a sanitary object (enabled only
-    /// where the room has it), or one of the views across the room.
-    /// </summary>
     [Serializable]
     public abstract class AutoViewpointEx : AutoViewpoint
     {
@@ -18,7 +14,6 @@ namespace Priteza.Datamodel.Viewpoints
         {
         }
 
-        /// <summary>The viewpoints of the "Other" menu: those without a menu item of their own.</summary>
         public static List<AutoViewpointEx> GetOtherViewpoints()
         {
             return new List<AutoViewpointEx>
@@ -32,7 +27,6 @@ namespace Priteza.Datamodel.Viewpoints
             };
         }
 
-        /// <summary>The kind of sanitary object the viewpoint looks at; null when it looks at the room.</summary>
         protected virtual SanitarySubCategoryTypes? ViewedObject
         {
             get { return null; }
@@ -43,7 +37,6 @@ namespace Priteza.Datamodel.Viewpoints
             return base.IsEnabled(room) && (ViewedObject == null || FindObject(room) != null);
         }
 
-        /// <summary>The first room object of the viewed kind.</summary>
         protected RoomObject FindObject(Room room)
         {
             foreach (RoomObject roomObject in room.RoomObjects)
@@ -56,10 +49,6 @@ namespace Priteza.Datamodel.Viewpoints
             return null;
         }
 
-        /// <summary>
-        /// The viewed object as seen from above: its middle, the unit direction it faces (away from the wall it
-        /// stands at), its depth along that direction and its length across it.
-        /// </summary>
         protected static void GetFrame(List<Face> faces, RoomObject roomObject, out Point2D centre, out Vector2D front, out double depth, out double length)
         {
             Rectangle2D bounds = roomObject.GetShapeOnGround().GetBounds();
@@ -77,11 +66,7 @@ namespace Priteza.Datamodel.Viewpoints
             length = Math.Abs(front.Y) * bounds.Width + Math.Abs(front.X) * bounds.Height;
         }
 
-        /// <summary>
-        /// Looks at the viewed object from aside: the target lies targetBack half-depths behind its middle at
-        /// targetHeight above the floor (NaN: its top); the eye stands distance away, turned angle degrees from the
-        /// object's front (to the other side, or nearer, where the room is too small), eyeHeight above the floor.
-        /// </summary>
+        // Looks at the viewed object from aside: the target lies targetBack half-depths behind its middle at targetHeight above the floor (NaN: its top); the eye stands distance away, turned angle degrees from the object's front (to the other side, or nearer, where the room is too small), eyeHeight above the floor.
         protected void ViewObject(Room room, List<Face> faces, double angle, double distance, double eyeHeight, double targetBack, double targetHeight)
         {
             RoomObject roomObject = FindObject(room);
@@ -113,7 +98,6 @@ namespace Priteza.Datamodel.Viewpoints
             LookAt(new Point3D(eye, AboveFloor(room, eyeHeight)), new Point3D(target, targetZ));
         }
 
-        /// <summary>Sits on the viewed object (eyeHeight above the floor) looking ahead: away from the wall, or along its length.</summary>
         protected void SitOn(Room room, List<Face> faces, double eyeHeight, bool alongLength)
         {
             RoomObject roomObject = FindObject(room);
@@ -131,7 +115,6 @@ namespace Priteza.Datamodel.Viewpoints
             LookAt(room, eye, eyeHeight, eye + ahead * Depth(faces, eye, ahead), eyeHeight);
         }
 
-        /// <summary>Looks across the room in the direction: from WallGap before the wall behind the middle to the wall ahead.</summary>
         protected void LookAcross(Room room, List<Face> faces, Vector2D direction)
         {
             Point2D centre = GetCentre(faces);

@@ -5,7 +5,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks across the room from its back side (the greatest Y) towards its front.</summary>
     [Serializable]
     public class BackViewpoint : AutoViewpointEx
     {

@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks down into the bath (only where the room has one).</summary>
     [Serializable]
     public class BathTopViewpoint : AutoViewpointEx
     {

@@ -5,7 +5,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks into the room from the door at a cat's height, slightly upwards (only where the room has a door).</summary>
     [Serializable]
     public class CatViewFromDoorViewpoint : AutoViewpointEx
     {

@@ -4,7 +4,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Shows or hides the ceiling of a level (the level's ceiling and its rooms' ceilings) in the views.</summary>
     public static class CeilingVisibility
     {
         public static void SetVisibility(Level level, bool visible)

@@ -4,7 +4,6 @@ using Priteza.Datamodel.Architect;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Stands in the middle of the room looking at its longest wall.</summary>
     [Serializable]
     public class CenterViewpoint : AutoViewpoint
     {

@@ -5,7 +5,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Stands in the corner farthest from the middle, looking across the room to its middle.</summary>
     [Serializable]
     public class FromBestAngleViewpoint : AutoViewpointEx
     {

@@ -5,7 +5,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Stands in the door looking into the room (only where the room has a door).</summary>
     [Serializable]
     public class FromDoorViewpoint : AutoViewpointEx
     {

@@ -5,7 +5,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Stands at the shortest wall looking across the room.</summary>
     [Serializable]
     public class FromLeastWallViewpoint : AutoViewpointEx
     {

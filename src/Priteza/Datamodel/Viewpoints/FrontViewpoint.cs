@@ -5,7 +5,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks across the room from its front side (the least Y) towards its back.</summary>
     [Serializable]
     public class FrontViewpoint : AutoViewpointEx
     {

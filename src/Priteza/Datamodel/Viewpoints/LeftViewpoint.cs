@@ -5,7 +5,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks across the room from its left side (the least X) towards its right.</summary>
     [Serializable]
     public class LeftViewpoint : AutoViewpointEx
     {

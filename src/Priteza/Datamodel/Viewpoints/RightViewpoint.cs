@@ -5,7 +5,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks across the room from its right side (the greatest X) towards its left.</summary>
     [Serializable]
     public class RightViewpoint : AutoViewpointEx
     {

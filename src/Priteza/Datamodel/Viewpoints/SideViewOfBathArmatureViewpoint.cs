@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks closely at the bath's tap, at its wall side (only where the room has a bath).</summary>
     [Serializable]
     public class SideViewOfBathArmatureViewpoint : AutoViewpointEx
     {

@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks at the bath from aside (only where the room has one).</summary>
     [Serializable]
     public class SideViewOfBathViewpoint : AutoViewpointEx
     {

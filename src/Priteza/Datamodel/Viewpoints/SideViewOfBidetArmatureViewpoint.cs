@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks closely at the bidet's tap, at its back edge (only where the room has a bidet).</summary>
     [Serializable]
     public class SideViewOfBidetArmatureViewpoint : AutoViewpointEx
     {

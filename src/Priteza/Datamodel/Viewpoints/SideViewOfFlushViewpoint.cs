@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks at the flush plate on the wall above the toilet (only where the room has a toilet).</summary>
     [Serializable]
     public class SideViewOfFlushViewpoint : AutoViewpointEx
     {

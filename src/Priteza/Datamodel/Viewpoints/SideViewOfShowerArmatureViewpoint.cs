@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks at the shower's mixer on its wall (only where the room has a shower).</summary>
     [Serializable]
     public class SideViewOfShowerArmatureViewpoint : AutoViewpointEx
     {

@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks closely at the washbasin's tap, at its back edge (only where the room has a washbasin).</summary>
     [Serializable]
     public class SideViewOfWashbasinArmatureViewpoint : AutoViewpointEx
     {

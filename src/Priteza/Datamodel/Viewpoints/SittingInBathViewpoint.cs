@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Sees the room as one sitting in the bath, looking along it (only where the room has one).</summary>
     [Serializable]
     public class SittingInBathViewpoint : AutoViewpointEx
     {

@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Sees the room as one sitting on the toilet (only where the room has one).</summary>
     [Serializable]
     public class SittingOnToiletViewpoint : AutoViewpointEx
     {

@@ -4,7 +4,6 @@ using Priteza.Datamodel.Architect;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks into the corner farthest from the middle, from the corner across the room.</summary>
     [Serializable]
     public class ToBestAngleViewpoint : AutoViewpointEx
     {

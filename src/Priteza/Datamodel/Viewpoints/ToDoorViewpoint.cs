@@ -5,7 +5,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks at the door from the far side of the room (only where the room has a door).</summary>
     [Serializable]
     public class ToDoorViewpoint : AutoViewpointEx
     {

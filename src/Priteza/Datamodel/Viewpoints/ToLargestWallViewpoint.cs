@@ -4,7 +4,6 @@ using Priteza.Datamodel.Architect;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks at the longest wall from the far side of the room.</summary>
     [Serializable]
     public class ToLargestWallViewpoint : AutoViewpointEx
     {

@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks down at the toilet (only where the room has one).</summary>
     [Serializable]
     public class ToiletTopViewpoint : AutoViewpointEx
     {

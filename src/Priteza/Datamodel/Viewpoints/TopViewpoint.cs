@@ -6,7 +6,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks straight down on the room from above its middle, high enough to see the whole floor.</summary>
     [Serializable]
     public class TopViewpoint : AutoViewpoint
     {
@@ -17,13 +16,8 @@ namespace Priteza.Datamodel.Viewpoints
             Turn(Down);
         }
 
-        /// <summary>Straight down, the picture's top towards +Y.</summary>
         private static readonly Vector3D Down = new Vector3D(0, 1e-6, -1);
 
-        /// <summary>
-        /// The height of the top camera: the ceiling, or higher where the floor would not fit into the angle of
-        /// view from there (the ceiling is hidden in the top view).
-        /// </summary>
         public static double GetCameraHeight(Room room)
         {
             if (room == null)

@@ -5,11 +5,7 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>
-    /// A stored camera position of the document: location, pan, tilt, angle of view and projection, with its
-    /// names and the elements that were hidden when it was taken. Lengths in millimetres; Pan and Tilt in radians
-    /// and the angle of view in degrees, as the Camera has them.
-    /// </summary>
+    // A stored camera position of the document: location, pan, tilt, angle of view and projection, with its names and the elements that were hidden when it was taken. Lengths in millimetres; Pan and Tilt in radians and the angle of view in degrees, as the Camera has them.
     [Serializable]
     public class Viewpoint
     {
@@ -28,13 +24,10 @@ namespace Priteza.Datamodel.Viewpoints
             Projection = Camera.ProjectionType.Perspective;
         }
 
-        /// <summary>The name the program knows the viewpoint by (CheckedViewpoints holds these).</summary>
         public string InnerName { get; set; }
 
-        /// <summary>The (translated) name shown to the user.</summary>
         public string Description { get; set; }
 
-        /// <summary>The name the user gave the viewpoint, if any.</summary>
         public string CustomName { get; set; }
 
         public bool IsChecked { get; set; }
@@ -58,20 +51,16 @@ namespace Priteza.Datamodel.Viewpoints
             get { return Location.Z; }
         }
 
-        /// <summary>Rotation around the world Z axis (see Camera).</summary>
         public double Pan { get; set; }
 
-        /// <summary>Rotation from the horizontal (see Camera).</summary>
         public double Tilt { get; set; }
 
-        /// <summary>The distance to the point looked at.</summary>
         public double Offset { get; set; }
 
         public double AngleOfView { get; set; }
 
         public Camera.ProjectionType Projection { get; set; }
 
-        /// <summary>The name to show: the custom name, else the description, else the inner name.</summary>
         public string Name
         {
             get
@@ -84,7 +73,6 @@ namespace Priteza.Datamodel.Viewpoints
             }
         }
 
-        /// <summary>Puts the camera where this viewpoint stands.</summary>
         public virtual void Apply(Camera camera)
         {
             if (camera == null)
@@ -99,7 +87,6 @@ namespace Priteza.Datamodel.Viewpoints
             camera.Projection = Projection;
         }
 
-        /// <summary>Takes the camera's position into this viewpoint.</summary>
         public virtual void Assign(Camera camera)
         {
             if (camera == null)
@@ -114,12 +101,10 @@ namespace Priteza.Datamodel.Viewpoints
             Projection = camera.Projection;
         }
 
-        /// <summary>Computes the position anew for the room. A stored viewpoint keeps its position.</summary>
         public virtual void Recreate(Room room)
         {
         }
 
-        /// <summary>Remembers the elements of the level that are hidden now (ceilings, walls, objects, murals).</summary>
         public void SaveInvisibleObjects(Level level)
         {
             invisibleObjects = new ArrayList();
@@ -146,7 +131,6 @@ namespace Priteza.Datamodel.Viewpoints
             }
         }
 
-        /// <summary>The remembered hidden elements that belong to the room or its level (a new list).</summary>
         public ArrayList GetInvisibleObjects(Room room)
         {
             ArrayList result = new ArrayList();

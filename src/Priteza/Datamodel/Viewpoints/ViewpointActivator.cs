@@ -4,7 +4,6 @@ using Priteza.Framework;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Puts the program's camera on a viewpoint: an automatic viewpoint is first computed for the room.</summary>
     public class ViewpointActivator
     {
         public void ActivateViewpoint(Viewpoint viewpoint, Room room)

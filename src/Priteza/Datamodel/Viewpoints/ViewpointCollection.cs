@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>A list of viewpoints (a tour, the custom viewpoints of the user).</summary>
     [Serializable]
     public class ViewpointCollection : List<Viewpoint>
     {

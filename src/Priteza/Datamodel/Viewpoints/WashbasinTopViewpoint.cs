@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    /// <summary>Looks down into the washbasin (only where the room has one).</summary>
     [Serializable]
     public class WashbasinTopViewpoint : AutoViewpointEx
     {

@@ -4,7 +4,6 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Framework.Clipboard
 {
-    /// <summary>The material of a region copied onto the clipboard, with how its texture lay on the region.</summary>
     [Serializable]
     public class ClipboardTexture
     {

@@ -3,7 +3,6 @@ using System.Drawing;
 
 namespace Priteza.Framework.Coding
 {
-    /// <summary>Scales sizes designed for 96 dpi to the screen's resolution.</summary>
     public static class DpiCompensateHelper
     {
         private static float s_scale;

@@ -7,10 +7,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace Priteza.Framework.Command
 {
-    /// <summary>
-    /// The variation of a cabinet, panel or piece of furniture: all its equipments, and it turns the way the
-    /// article it follows stands on the same kind of connector; <c>done</c> runs afterwards.
-    /// </summary>
     public class ChangeConnectorVariationsCommand : ChangeVariationsCommand
     {
         private readonly Action m_done;

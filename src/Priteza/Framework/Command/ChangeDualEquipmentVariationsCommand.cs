@@ -5,7 +5,6 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
 namespace Priteza.Framework.Command
 {
-    /// <summary>The variation of an oven with two equipments (steam oven with liquid tanks, sous-vide drawer).</summary>
     public class ChangeDualEquipmentVariationsCommand : ChangeVariationsCommand
     {
         public ChangeDualEquipmentVariationsCommand(string name, RoomObject roomObject, IDMObjectData data) : base(name, roomObject, data, null)

@@ -5,7 +5,6 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
 namespace Priteza.Framework.Command
 {
-    /// <summary>The variation of a steam oven or microwave combination.</summary>
     public class ChangeMicrowaveVariationsCommand : ChangeVariationsCommand
     {
         public ChangeMicrowaveVariationsCommand(string name, RoomObject roomObject, IDMObjectData data, AbstractConnector connector) : base(name, roomObject, data, connector)

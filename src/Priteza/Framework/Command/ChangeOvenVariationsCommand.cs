@@ -5,7 +5,6 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
 namespace Priteza.Framework.Command
 {
-    /// <summary>The variation of a bake oven (bake oven, grill).</summary>
     public class ChangeOvenVariationsCommand : ChangeVariationsCommand
     {
         public ChangeOvenVariationsCommand(string name, RoomObject roomObject, IDMObjectData data, AbstractConnector connector) : base(name, roomObject, data, connector)

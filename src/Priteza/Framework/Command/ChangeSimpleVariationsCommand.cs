@@ -5,7 +5,6 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
 namespace Priteza.Framework.Command
 {
-    /// <summary>The variation of a simple appliance such as a dishwasher (all its equipments).</summary>
     public class ChangeSimpleVariationsCommand : ChangeVariationsCommand
     {
         public ChangeSimpleVariationsCommand(string name, RoomObject roomObject, IDMObjectData data) : base(name, roomObject, data, null)

@@ -5,7 +5,6 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
 namespace Priteza.Framework.Command
 {
-    /// <summary>The variation of a sink (all its equipments).</summary>
     public class ChangeSinkVariationsCommand : ChangeVariationsCommand
     {
         public ChangeSinkVariationsCommand(string name, RoomObject roomObject, IDMObjectData data, AbstractConnector connector) : base(name, roomObject, data, connector)

@@ -8,10 +8,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace Priteza.Framework.Command
 {
-    /// <summary>
-    /// Gives a room object from an IDM catalogue the variation (equipments) of another article's IDM data; each
-    /// kind of variation covers its own equipments (null: all of them).
-    /// </summary>
     public abstract class ChangeVariationsCommand : Command
     {
         protected ChangeVariationsCommand(string name, RoomObject roomObject, IDMObjectData data, AbstractConnector connector) : base(name)
@@ -25,7 +21,6 @@ namespace Priteza.Framework.Command
 
         protected IDMObjectData Data { get; private set; }
 
-        /// <summary>The connector of the article the variation comes from (null: not known).</summary>
         protected AbstractConnector Connector { get; private set; }
 
         protected abstract IDMEquipmentTypes[] VariedEquipments { get; }

@@ -6,10 +6,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace Priteza.Framework.Command
 {
-    /// <summary>
-    /// A change of the document. <see cref="Execute"/> makes the change and returns the command that reverts it;
-    /// <see cref="InvokeWithUndo"/> hands that command to the caller (to undo a preview, or to keep it).
-    /// </summary>
     public abstract class Command
     {
         protected Command(string name)
@@ -24,13 +20,11 @@ namespace Priteza.Framework.Command
             Invoke(true);
         }
 
-        /// <param name="update">Bring the views up to date afterwards.</param>
         public void Invoke(bool update)
         {
             InvokeWithUndo(update);
         }
 
-        /// <summary>Makes the change and returns the command that reverts it.</summary>
         public Command InvokeWithUndo(bool update)
         {
             Command undo = Execute() ?? new ActionCommand(Name, () => { });
@@ -43,11 +37,6 @@ namespace Priteza.Framework.Command
 
         protected abstract Command Execute();
 
-        /// <summary>
-        /// Makes <paramref name="item"/> the current item of <paramref name="collection"/> (its room the current
-        /// room); with <paramref name="multiselection"/> it is added to (or, if there, taken from) the selection,
-        /// else it becomes the only selected item. Returns the command that restores the old state.
-        /// </summary>
         protected Command Select<T>(ElementCollection<T> collection, T item, bool multiselection, Room room = null) where T : class
         {
             T oldCurrent = collection.Current;
@@ -80,7 +69,6 @@ namespace Priteza.Framework.Command
             });
         }
 
-        /// <summary>A command made of an action and the action that reverts it.</summary>
         public sealed class ActionCommand : Command
         {
             private readonly Action m_do;

@@ -3,7 +3,6 @@ using Priteza.Datamodel.Architect.Murals;
 
 namespace Priteza.Framework.Command
 {
-    /// <summary>Makes a mural the current one of its room (that room the current room).</summary>
     public class MuralSelectCommand : Command
     {
         private readonly Mural m_mural;

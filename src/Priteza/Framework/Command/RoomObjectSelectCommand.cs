@@ -2,7 +2,6 @@ using Priteza.Datamodel.Architect;
 
 namespace Priteza.Framework.Command
 {
-    /// <summary>Makes a room object the current one of its room (that room the current room).</summary>
     public class RoomObjectSelectCommand : Command
     {
         private readonly RoomObject m_roomObject;

@@ -5,18 +5,12 @@ using System.Windows.Forms;
 
 namespace Priteza.Framework.Diagnostics
 {
-    /// <summary>
-    /// Reports errors: every report is kept in <see cref="Reports"/> and written to the trace; a message box
-    /// is shown only when the caller asks for it and <see cref="ShowMessages"/> allows it.
-    /// </summary>
     public static class ErrorManager
     {
         private static readonly List<string> s_reports = new List<string>();
 
-        /// <summary>False keeps every report out of message boxes (tests, batch runs).</summary>
         public static bool ShowMessages { get; set; } = true;
 
-        /// <summary>The reports made so far, oldest first.</summary>
         public static IList<string> Reports
         {
             get { return s_reports.AsReadOnly(); }

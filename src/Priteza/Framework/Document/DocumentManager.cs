@@ -3,10 +3,6 @@ using System.IO;
 
 namespace Priteza.Framework.Document
 {
-    /// <summary>
-    /// Holds the main document and its project folder, tells whether it is untitled, activates its viewpoints
-    /// and announces the opening and closing of documents and updates of the viewpoint list.
-    /// </summary>
     public class DocumentManager
     {
         public delegate void MainDocumentHandler();
@@ -18,18 +14,14 @@ namespace Priteza.Framework.Document
 
         public event MainDocumentHandler OnOpenMainDocument;
 
-        /// <summary>Raised by <see cref="PerformUpdateViewPointsEvent"/> when the document's viewpoints changed.</summary>
         public event EventHandler UpdateViewPoints;
 
         public ViewpointManager ViewpointManager { get; } = new ViewpointManager();
 
-        /// <summary>Renders 3D pictures of the document for its thumbnails (set by the 3D view module).</summary>
         public Thumbnails.IThumbnailMaker3D ThumbnailMaker3D { get; set; }
 
-        /// <summary>Renders the parallel-projection pictures of the plans (set by the 3D view module).</summary>
         public Thumbnails.IParallelProjectionThumbnailMaker3D ParallelProjectionThumbnailMaker3D { get; set; }
 
-        /// <summary>The open document; setting it closes the previous one.</summary>
         public global::Priteza.Datamodel.Document.Document MainDocument
         {
             get { return m_mainDocument; }
@@ -48,10 +40,6 @@ namespace Priteza.Framework.Document
             }
         }
 
-        /// <summary>
-        /// The folder of the current project: the folder of the document's file, or a folder under the temp
-        /// path while the document is untitled.
-        /// </summary>
         public string CurrentProjectFolder
         {
             get
@@ -70,11 +58,6 @@ namespace Priteza.Framework.Document
         public bool IsDocumentUntitled()
         {
             return m_mainDocument == null || string.IsNullOrEmpty(m_mainDocument.FileName);
-        }
-
-        public void CloseMainDocument()
-        {
-            MainDocument = null;
         }
 
         public void PerformUpdateViewPointsEvent()

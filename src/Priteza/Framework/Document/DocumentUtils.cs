@@ -2,7 +2,6 @@ using System.IO;
 
 namespace Priteza.Framework.Document
 {
-    /// <summary>The output folders of a document: its pictures and videos, under the pictures path, per project.</summary>
     public static class DocumentUtils
     {
         public static string ProjectName(global::Priteza.Datamodel.Document.Document document)

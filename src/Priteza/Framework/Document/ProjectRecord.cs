@@ -2,10 +2,6 @@ using System.IO;
 
 namespace Priteza.Framework.Document
 {
-    /// <summary>
-    /// The files of a saved project: the project file, its thumbnail and its Data folder, all inside the
-    /// project folder and named after the project.
-    /// </summary>
     public class ProjectRecord
     {
         public const string ProjectFileExtension = ".prz";

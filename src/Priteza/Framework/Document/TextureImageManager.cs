@@ -3,7 +3,6 @@ using Priteza.Datamodel.Materials;
 
 namespace Priteza.Framework.Document
 {
-    /// <summary>The image file of a material's texture: its own file, or a copy of its image in the temp folder.</summary>
     public static class TextureImageManager
     {
         public static string GetTextureFileName(Material material)

@@ -2,7 +2,6 @@ using Priteza.Datamodel.Tiles;
 
 namespace Priteza.Framework.Document
 {
-    /// <summary>The image file of a tile: the texture of its material.</summary>
     public static class TileImageManager
     {
         public static string GetTileFileName(Tile tile)

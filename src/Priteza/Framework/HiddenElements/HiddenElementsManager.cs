@@ -6,17 +6,12 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace Priteza.Framework.HiddenElements
 {
-    /// <summary>
-    /// The room objects, murals and groups the user hid in the 3D view ("hide object"), in the order they were
-    /// hidden, so that the last one can be shown again.
-    /// </summary>
     public class HiddenElementsManager
     {
         private readonly List<RoomElement> m_hidden = new List<RoomElement>();
 
         public static HiddenElementsManager Instance { get; } = new HiddenElementsManager();
 
-        /// <summary>Hides or shows the element (a group with all its members) and redraws the views.</summary>
         public void SetHidden(RoomElement element, bool hidden)
         {
             if (element == null)
@@ -34,7 +29,6 @@ namespace Priteza.Framework.HiddenElements
             ChangeManager.PerformUpdate();
         }
 
-        /// <summary>Shows again the element hidden last that is still hidden; returns it, or null.</summary>
         public RoomElement UnhideLast()
         {
             m_hidden.RemoveAll(e => !e.Hidden);
@@ -43,10 +37,6 @@ namespace Priteza.Framework.HiddenElements
             return last;
         }
 
-        /// <summary>
-        /// The hidden room objects and murals of the building; without <paramref name="includeSkipped"/> those a plan
-        /// page hides (see <see cref="IsSkipedHiddenObject"/>) are left out.
-        /// </summary>
         public int HiddenObjectsCount(bool includeSkipped)
         {
             int count = 0;
@@ -58,7 +48,6 @@ namespace Priteza.Framework.HiddenElements
             return count;
         }
 
-        /// <summary>True when the object is hidden by a plan page of the document rather than by the user.</summary>
         public static bool IsSkipedHiddenObject(RoomObject roomObject)
         {
             var document = Get.Document;

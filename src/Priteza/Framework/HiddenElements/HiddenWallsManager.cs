@@ -4,7 +4,6 @@ using Priteza.Datamodel.Architect;
 
 namespace Priteza.Framework.HiddenElements
 {
-    /// <summary>The walls the user hid in the 3D view ("hide wall"), in the order they were hidden.</summary>
     public class HiddenWallsManager
     {
         private readonly List<Wall> m_walls = new List<Wall>();
@@ -18,7 +17,6 @@ namespace Priteza.Framework.HiddenElements
                 m_walls.Add(wall);
         }
 
-        /// <summary>The wall hidden last that is still hidden (taken off the list), or null.</summary>
         public Wall TakeLastHiddenWall()
         {
             m_walls.RemoveAll(w => !w.Hidden);
@@ -27,7 +25,6 @@ namespace Priteza.Framework.HiddenElements
             return last;
         }
 
-        /// <summary>How many of the walls the user hid are still hidden.</summary>
         public int HiddenWallsCount()
         {
             m_walls.RemoveAll(w => !w.Hidden);

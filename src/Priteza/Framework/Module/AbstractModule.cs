@@ -1,9 +1,5 @@
 namespace Priteza.Framework.Module
 {
-    /// <summary>
-    /// Base of a program module: the forms, controls, string tables and property holders it offers, listed
-    /// by id, and the call that tells it that the resources are ready.
-    /// </summary>
     public abstract class AbstractModule
     {
         public ModuleResourceList FormResources { get; } = new ModuleResourceList();
@@ -14,12 +10,6 @@ namespace Priteza.Framework.Module
 
         public ModuleResourceList PropertiesResources { get; } = new ModuleResourceList();
 
-        public virtual string Name
-        {
-            get { return GetType().Name; }
-        }
-
-        /// <summary>Called once the framework's resources are set up; modules register their operations and panels here.</summary>
         public virtual void ResourceInitCompleted()
         {
         }

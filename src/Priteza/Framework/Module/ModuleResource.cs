@@ -1,6 +1,5 @@
 namespace Priteza.Framework.Module
 {
-    /// <summary>One resource of a module: the object with its id, name and description.</summary>
     public class ModuleResource
     {
         public ModuleResource(object resource, bool shared, AbstractModule module, int id, string name, string description)

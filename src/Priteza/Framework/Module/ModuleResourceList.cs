@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 
 namespace Priteza.Framework.Module
 {
-    /// <summary>A module's list of resources of one kind (forms, controls, strings or properties).</summary>
     public class ModuleResourceList : Collection<ModuleResource>
     {
         public ModuleResource Add(object resource, AbstractModule module, int id, string name, string description)

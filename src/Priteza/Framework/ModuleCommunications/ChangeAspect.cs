@@ -2,11 +2,9 @@ using System;
 
 namespace Priteza.Framework.ModuleCommunications
 {
-    /// <summary>What changed in an invalidated object.</summary>
     [Flags]
     public enum ChangeAspect
     {
-        None = 0,
         Geometry = 1,
         Location = 2,
         Structure = 4,
@@ -19,6 +17,5 @@ namespace Priteza.Framework.ModuleCommunications
         Gui = 512,
         Visible = 1024,
         VisibilityOfObject = 2048,
-        All = Geometry | Location | Structure | StructureEx | StructureOut | Construction | Ownership | Furniture | Graphical | Gui | Visible | VisibilityOfObject
     }
 }

@@ -6,19 +6,13 @@ namespace Priteza.Framework.ModuleCommunications
 {
     public delegate void ModifyingDocumentHandler();
 
-    /// <summary>
-    /// Collects the changes made to the document (<see cref="Invalidate(object, ChangeAspect)"/>) and, on
-    /// <see cref="PerformUpdate"/>, brings the registered views and the document's listeners up to date.
-    /// </summary>
     public static class ChangeManager
     {
         private static readonly List<ViewUpdator> s_updators = new List<ViewUpdator>();
         private static bool s_pending;
 
-        /// <summary>Raised once per update in which the document was changed.</summary>
         public static event ModifyingDocumentHandler ModifyingDocumentEvent;
 
-        /// <summary>Raised for every invalidated object.</summary>
         public static event EventHandler<ObjectInvalidatedEventArgs> ObjectInvalidated;
 
         public static void AddViewUpdator(ViewUpdator updator)
@@ -56,7 +50,6 @@ namespace Priteza.Framework.ModuleCommunications
                 Invalidate(sender, obj, aspect);
         }
 
-        /// <summary>Updates the views that have pending changes and fires the document's update.</summary>
         public static void PerformUpdate()
         {
             if (!s_pending)

@@ -11,7 +11,6 @@ namespace Priteza.Framework.ModuleCommunications
             Aspect = aspect;
         }
 
-        /// <summary>Who made the change (may be null).</summary>
         public object Sender { get; }
 
         public object InvalidatedObject { get; }

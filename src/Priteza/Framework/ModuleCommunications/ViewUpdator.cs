@@ -2,10 +2,6 @@ using System.Windows.Forms;
 
 namespace Priteza.Framework.ModuleCommunications
 {
-    /// <summary>
-    /// Brings one view (its subject) up to date with the document: collects the invalidations the view cares
-    /// about and, on <see cref="PerformUpdate"/>, refreshes it inside an update batch.
-    /// </summary>
     public class ViewUpdator
     {
         private const ChangeAspect SignificantAspects = ChangeAspect.Geometry | ChangeAspect.Structure | ChangeAspect.StructureEx | ChangeAspect.StructureOut | ChangeAspect.Construction | ChangeAspect.Ownership;
@@ -46,7 +42,6 @@ namespace Priteza.Framework.ModuleCommunications
             }
         }
 
-        /// <summary>True when the change concerns the view.</summary>
         protected virtual bool InternalInvalidate(object sender, object obj, ChangeAspect aspect)
         {
             return obj != null;

@@ -7,7 +7,6 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace Priteza.Framework.ObjectShells
 {
-    /// <summary>What the user interface shows and needs of a mural: its name and the edges that hang on it.</summary>
     public class MuralShell
     {
         private readonly Mural m_mural;
@@ -17,7 +16,6 @@ namespace Priteza.Framework.ObjectShells
             m_mural = mural;
         }
 
-        /// <summary>The mural's own name, else the name of its kind ("StandardMural" gives "Standard mural").</summary>
         public string GetName()
         {
             if (!string.IsNullOrEmpty(m_mural.Name))
@@ -26,10 +24,6 @@ namespace Priteza.Framework.ObjectShells
             return type.Substring(0, 1) + string.Concat(type.Skip(1).Select(c => char.IsUpper(c) ? " " + char.ToLower(c) : c.ToString()));
         }
 
-        /// <summary>
-        /// The edges of the mural's room that touch a surface of the mural: with StructureEx those between the mural
-        /// and its own surfaces, with StructureOut those between the mural and other constructions.
-        /// </summary>
         public List<Edge> GetDependEdges(ChangeAspect aspect)
         {
             var result = new List<Edge>();

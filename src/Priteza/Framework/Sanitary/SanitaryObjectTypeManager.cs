@@ -4,7 +4,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Framework.Sanitary
 {
-    /// <summary>Knowledge of the sanitary article types: their sub-category and the point they are placed by.</summary>
     public class SanitaryObjectTypeManager
     {
         public static SanitaryObjectTypeManager Instance { get; } = new SanitaryObjectTypeManager();
@@ -15,10 +14,6 @@ namespace Priteza.Framework.Sanitary
             return type == null ? SanitarySubCategoryTypes.Other : type.SubCategory;
         }
 
-        /// <summary>
-        /// The point of the footprint (x along the width, y along the depth) the object snaps by: the middle of
-        /// the back for the articles placed on their axis (washbasins, toilets, bidets, urinals); NaN for the others.
-        /// </summary>
         public Point2D GetSnapPoint(RoomObject roomObject, object connector)
         {
             if (roomObject?.SanitaryObject == null)

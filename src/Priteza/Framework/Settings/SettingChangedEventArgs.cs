@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Framework.Settings
 {
-    /// <summary>Names the setting that changed, with its old and new value.</summary>
     public class SettingChangedEventArgs : EventArgs
     {
         public SettingChangedEventArgs(string settingName, object oldValue, object newValue)

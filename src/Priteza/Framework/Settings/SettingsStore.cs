@@ -4,10 +4,6 @@ using System.Runtime.CompilerServices;
 
 namespace Priteza.Framework.Settings
 {
-    /// <summary>
-    /// Base of the in-memory settings holders: a property setter stores the value and raises
-    /// <see cref="SettingChanged"/> when the value really changes.
-    /// </summary>
     public abstract class SettingsStore
     {
         public event EventHandler<SettingChangedEventArgs> SettingChanged;

@@ -8,10 +8,7 @@ using Priteza.Framework.Diagnostics;
 
 namespace Priteza.Framework.Settings
 {
-    /// <summary>
-    /// The current user's settings (rendering, highlighting, curtains, animation, placement), in memory,
-    /// with the values of a new install, and those of the user's settings file. Lengths are in millimetres.
-    /// </summary>
+    // The current user's settings (rendering, highlighting, curtains, animation, placement), in memory, with the values of a new install, and those of the user's settings file. Lengths are in millimetres.
     public class UserSettings : SettingsStore
     {
         private int m_imageQuality = (int)Settings.ImageQuality.GoodSoftShadows;
@@ -42,13 +39,10 @@ namespace Priteza.Framework.Settings
         private string m_constructiveWindowPath = string.Empty;
         private string m_customerId = string.Empty;
 
-        /// <summary>Picture quality 0..3 (see <see cref="Settings.ImageQuality"/>).</summary>
         public int ImageQuality { get => m_imageQuality; set => Set(ref m_imageQuality, value); }
 
-        /// <summary>The 3D engine: 0 real time, above it the advanced engines.</summary>
         public int RenderingMode { get => m_renderingMode; set => Set(ref m_renderingMode, value); }
 
-        /// <summary>The engine to use at the next start, -1 for none.</summary>
         public int NextRenderingMode { get => m_nextRenderingMode; set => Set(ref m_nextRenderingMode, value); }
 
         public string VideoController { get => m_videoController; set => Set(ref m_videoController, value); }
@@ -65,21 +59,18 @@ namespace Priteza.Framework.Settings
 
         public bool IsGlobalIlluminationEnabled { get => m_isGlobalIlluminationEnabled; set => Set(ref m_isGlobalIlluminationEnabled, value); }
 
-        /// <summary>Null until the hardware check has run.</summary>
         public bool? IsGlobalIlluminationAvailable { get => m_isGlobalIlluminationAvailable; set => Set(ref m_isGlobalIlluminationAvailable, value); }
 
         public bool EnableVisualizationEffects { get => m_enableVisualizationEffects; set => Set(ref m_enableVisualizationEffects, value); }
 
         public bool IsRenderingStyleEnabled { get => m_isRenderingStyleEnabled; set => Set(ref m_isRenderingStyleEnabled, value); }
 
-        /// <summary>Shadow darkness in percent.</summary>
         public int ShadowDensity { get => m_shadowDensity; set => Set(ref m_shadowDensity, value); }
 
         public bool AutoHideWallsAndCeil { get => m_autoHideWallsAndCeil; set => Set(ref m_autoHideWallsAndCeil, value); }
 
         public bool ShowView3DCurtains { get => m_showView3DCurtains; set => Set(ref m_showView3DCurtains, value); }
 
-        /// <summary>The picture size the curtains of the 3D view frame.</summary>
         public Size GlobalPictureSize { get => m_globalPictureSize; set => Set(ref m_globalPictureSize, value); }
 
         public bool HideWallsDuringAnimation { get => m_hideWallsDuringAnimation; set => Set(ref m_hideWallsDuringAnimation, value); }
@@ -88,7 +79,6 @@ namespace Priteza.Framework.Settings
 
         public double WallTileViewProjectionLineHeight { get => m_wallTileViewProjectionLineHeight; set => Set(ref m_wallTileViewProjectionLineHeight, value); }
 
-        /// <summary>Eye height of the centre viewpoint above the floor.</summary>
         public double DefaultCenterViewpointHeight { get => m_defaultCenterViewpointHeight; set => Set(ref m_defaultCenterViewpointHeight, value); }
 
         public bool MoveEntireSurfaceStartingPoint { get => m_moveEntireSurfaceStartingPoint; set => Set(ref m_moveEntireSurfaceStartingPoint, value); }
@@ -101,13 +91,8 @@ namespace Priteza.Framework.Settings
 
         public string ConstructiveWindowPath { get => m_constructiveWindowPath; set => Set(ref m_constructiveWindowPath, value); }
 
-        /// <summary>The licensed customer's id; empty for the plain program.</summary>
         public string CustomerId { get => m_customerId; set => Set(ref m_customerId, value); }
 
-        /// <summary>
-        /// Takes the settings of the lines "Name=value" of the file: Name is a property of this class, the value is
-        /// written as in invariant culture (true, 1600, 0.5, "1600, 1200"). A line it cannot take is reported and left out.
-        /// </summary>
         public void Load(string file)
         {
             foreach (string line in File.ReadAllLines(file))

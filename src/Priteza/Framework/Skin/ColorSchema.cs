@@ -3,9 +3,6 @@ using Priteza.Datamodel.Regions;
 
 namespace Priteza.Framework.Skin
 {
-    /// <summary>
-    /// The colours of the current skin: highlights, selections and helper primitives in the 3D view.
-    /// </summary>
     public static class ColorSchema
     {
         public static Color ActiveControlColor { get; set; } = Color.FromArgb(255, 140, 0);
@@ -38,7 +35,6 @@ namespace Priteza.Framework.Skin
         public static Color SnappingColor { get; set; } = Color.FromArgb(255, 255, 0, 255);
         public static Color TileToSaniSnapColor { get; set; } = Color.FromArgb(255, 0, 200, 200);
 
-        /// <summary>The colour a technical region (plumbing, electrical) is filled with.</summary>
         public static Color GetTechnicalRegionColor(TechnicalRegionTypes type)
         {
             switch (type)
@@ -52,10 +48,6 @@ namespace Priteza.Framework.Skin
             }
         }
 
-        /// <summary>
-        /// A WPF brush of the colour. Only WPF windows call this: no other member of this class touches WPF types,
-        /// so the class stays usable under Mono.
-        /// </summary>
         public static System.Windows.Media.Brush ToBrush(Color color)
         {
             var brush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B));

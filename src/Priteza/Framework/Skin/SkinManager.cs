@@ -6,29 +6,11 @@ using System.Windows.Forms;
 
 namespace Priteza.Framework.Skin
 {
-    /// <summary>
-    /// The program's skin resources by id ("Main\\savePicture.ico", "stop.cur" ...). The skin files are not
-    /// part of the program: icons and images are blank placeholders of the asked size, cursors the nearest
-    /// system cursor.
-    /// </summary>
     public class SkinManager
     {
         private readonly Dictionary<string, Icon> m_icons = new Dictionary<string, Icon>(StringComparer.OrdinalIgnoreCase);
-        private string m_themeName = "Default";
 
         public event EventHandler SkinThemeChanged;
-
-        public string ThemeName
-        {
-            get { return m_themeName; }
-            set
-            {
-                if (m_themeName == value)
-                    return;
-                m_themeName = value;
-                SkinThemeChanged?.Invoke(this, EventArgs.Empty);
-            }
-        }
 
         public Icon GetIconById(string id, int size)
         {
@@ -47,7 +29,6 @@ namespace Priteza.Framework.Skin
             return GetIconById("Main\\cancel.ico", 16);
         }
 
-        /// <summary>A blank picture (transparent, 16 x 16) standing for the skin image.</summary>
         public Image GetImageById(string id)
         {
             return new Bitmap(16, 16);
@@ -72,7 +53,6 @@ namespace Priteza.Framework.Skin
             return new Font(SystemFonts.DefaultFont.FontFamily, size, style);
         }
 
-        /// <summary>A transparent icon: an .ico file holding one 32-bit image, built in memory.</summary>
         private static Icon CreateBlankIcon(int size)
         {
             int maskRow = (size + 31) / 32 * 4;

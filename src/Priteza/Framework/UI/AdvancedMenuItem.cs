@@ -5,10 +5,6 @@ using System.Windows.Forms;
 
 namespace Priteza.Framework.UI
 {
-    /// <summary>
-    /// A classic menu item of the skin. With an <see cref="Icon"/> it draws the icon beside its text; without one it
-    /// draws as a MenuItem does.
-    /// </summary>
     public class AdvancedMenuItem : MenuItem
     {
         private const int IconSize = 16;
@@ -30,7 +26,6 @@ namespace Priteza.Framework.UI
         {
         }
 
-        /// <summary>Tells which part of the program the item belongs to (for example "View3D").</summary>
         public string AccessibleDescription { get; set; }
 
         public Icon Icon

@@ -5,16 +5,12 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Framework.UI
 {
-    /// <summary>
-    /// Draws model shapes (Y up) on a GDI+ surface: a model point p shows at pixel
-    /// (OffsetX + p.X * Scale, OffsetY - p.Y * Scale).
-    /// </summary>
+    // Draws model shapes (Y up) on a GDI+ surface: a model point p shows at pixel (OffsetX + p.X * Scale, OffsetY - p.Y * Scale).
     public class Graphic2D
     {
-        /// <summary>The surface drawn on (set by the view for each paint).</summary>
         public System.Drawing.Graphics Graphics { get; set; }
 
-        /// <summary>Pixels per model unit.</summary>
+        // Pixels per model unit.
         public double Scale { get; set; } = 1;
 
         public double OffsetX { get; set; }
@@ -26,7 +22,7 @@ namespace Priteza.Framework.UI
             return new PointF((float)(OffsetX + point.X * Scale), (float)(OffsetY - point.Y * Scale));
         }
 
-        /// <summary>The model point at a pixel of the view.</summary>
+        // The model point at a pixel of the view.
         public Point2D TransformCursorPosition(int x, int y)
         {
             return new Point2D((x - OffsetX) / Scale, (OffsetY - y) / Scale);
@@ -37,7 +33,6 @@ namespace Priteza.Framework.UI
             Graphics.DrawLine(pen, Transform(p1), Transform(p2));
         }
 
-        /// <summary>Fills a polygon given in model coordinates.</summary>
         public void FillPolygon(Brush brush, PointF[] points, FillMode fillMode)
         {
             PointF[] screen = new PointF[points.Length];
@@ -48,7 +43,6 @@ namespace Priteza.Framework.UI
             Graphics.FillPolygon(brush, screen, fillMode);
         }
 
-        /// <summary>Fills the shape with <paramref name="brush"/> and outlines it with <paramref name="pen"/> (either may be null).</summary>
         public void DrawShape(Shape shape, Pen pen, Brush brush)
         {
             using (GraphicsPath path = new GraphicsPath())

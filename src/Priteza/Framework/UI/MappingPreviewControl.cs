@@ -9,11 +9,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Framework.UI
 {
-    /// <summary>
-    /// Shows an Object3D in a parallel view that the mouse turns (drag) and zooms (wheel): flat-shaded triangles,
-    /// far ones first, textured by their texture coordinates (a checker pattern stands for a missing texture when
-    /// <see cref="ShowMapping"/> is set).
-    /// </summary>
     public class MappingPreviewControl : Control
     {
         public enum ReferenceSize
@@ -36,7 +31,6 @@ namespace Priteza.Framework.UI
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
         }
 
-        /// <summary>Whether untextured surfaces show a checker pattern laid out by their texture coordinates.</summary>
         public bool ShowMapping { get; set; }
 
         public void SetObjectToRender(Object3D object3D)
@@ -45,7 +39,6 @@ namespace Priteza.Framework.UI
             Invalidate();
         }
 
-        /// <summary>Sets the camera distance that the object fills the view at; the wheel moves the camera from it.</summary>
         public void SetCameraDistance(float distance)
         {
             m_defaultDistance = m_distance = Math.Max(1, distance);
@@ -58,7 +51,6 @@ namespace Priteza.Framework.UI
             Invalidate();
         }
 
-        /// <summary>Turns the camera back to its first position and distance.</summary>
         public void Reset()
         {
             m_pan = DefaultPan;
@@ -172,7 +164,6 @@ namespace Priteza.Framework.UI
             }
         }
 
-        /// <summary>The material's texture (read once a paint), the checker pattern in mapping mode, or null.</summary>
         private Image GetTexture(Material material, Dictionary<string, Image> textures)
         {
             string file = material?.TextureFileName;
@@ -211,7 +202,6 @@ namespace Priteza.Framework.UI
             return m_checker;
         }
 
-        /// <summary>Fills the triangle with the texture placed by its texture coordinates (exact for a parallel view).</summary>
         private static bool FillTextured(Graphics graphics, Image texture, PointF[] screen, PointF[] uv)
         {
             var t = new PointF[3];

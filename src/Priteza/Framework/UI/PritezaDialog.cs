@@ -3,10 +3,6 @@ using System.Windows.Forms;
 
 namespace Priteza.Framework.UI
 {
-    /// <summary>
-    /// The base of the program's dialogs: <see cref="InitForm"/> once the form is loaded, <see cref="OnFirstPaint"/>
-    /// each time it is shown, and the OK and Cancel handlers that close it with their result.
-    /// </summary>
     public class PritezaDialog : Form
     {
         private bool m_painted;
@@ -19,23 +15,19 @@ namespace Priteza.Framework.UI
             MaximizeBox = false;
         }
 
-        /// <summary>Prepares the form each time it is loaded, after it is placed on the screen and its Load handlers ran.</summary>
         protected virtual void InitForm()
         {
         }
 
-        /// <summary>Called at the first paint each time the dialog is shown.</summary>
         protected virtual void OnFirstPaint()
         {
         }
 
-        /// <summary>Closes the dialog with the result OK.</summary>
         protected virtual void OkButton_Click(object sender, EventArgs e)
         {
             CloseWith(DialogResult.OK);
         }
 
-        /// <summary>Closes the dialog with the result Cancel.</summary>
         protected virtual void CancelButton_Click(object sender, EventArgs e)
         {
             CloseWith(DialogResult.Cancel);

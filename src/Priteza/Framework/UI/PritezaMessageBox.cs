@@ -2,7 +2,6 @@ using System.Windows.Forms;
 
 namespace Priteza.Framework.UI
 {
-    /// <summary>The program's message box: buttons and icon follow the type (Question: Yes/No, OkCancel: OK/Cancel).</summary>
     public static class PritezaMessageBox
     {
         public const string Caption = "Priteza";
@@ -37,13 +36,11 @@ namespace Priteza.Framework.UI
             return Show(null, text, type);
         }
 
-        /// <summary>The flag asks for a modal box; every box here is modal.</summary>
         public static DialogResult Show(string text, PritezaMessageBoxTypes type, bool modal)
         {
             return Show(null, text, type);
         }
 
-        /// <summary><paramref name="owner"/> is the owning window when it is one.</summary>
         public static DialogResult Show(string text, PritezaMessageBoxTypes type, bool modal, object owner)
         {
             return Show(owner as IWin32Window, text, type);

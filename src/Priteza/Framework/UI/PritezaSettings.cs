@@ -4,16 +4,8 @@ using Priteza.Framework.Settings;
 
 namespace Priteza.Framework.UI
 {
-    /// <summary>
-    /// The program's settings: data, temp, projects, pictures, handles and material-library paths, the 3D tile
-    /// switches and the current user's settings. In memory, with the values of a new install: the data paths
-    /// point at the folder Data next to the executable, temp under the system temp folder, projects and
-    /// pictures under the user's documents. <see cref="SettingsStore.SettingChanged"/> is raised for changes of
-    /// these settings and of the user's settings.
-    /// </summary>
     public class PritezaSettings : SettingsStore
     {
-        /// <summary>Values of <see cref="UserSettings.RenderingMode"/>.</summary>
         public static class RealtimeRenderingMethod
         {
             public const int Realtime = RenderingModes.RealTime;
@@ -49,13 +41,10 @@ namespace Priteza.Framework.UI
 
         public UserSettings CurrentUserSettings { get; }
 
-        /// <summary>The user's settings file in the user's program folder (Priteza in the documents), lines "Name=value"; the start reads it when it is there.</summary>
         public string UserSettingsFile { get; }
 
-        /// <summary>The folder of the program.</summary>
         public string PritezaPath { get => m_pritezaPath; set => Set(ref m_pritezaPath, value); }
 
-        /// <summary>The program's data (models, catalogues, sky and handle models).</summary>
         public string PritezaDataPath { get => m_pritezaDataPath; set => Set(ref m_pritezaDataPath, value); }
 
         public string HandlesPath
@@ -72,7 +61,6 @@ namespace Priteza.Framework.UI
 
         public string ProjectsPath { get => m_projectsPath; set => Set(ref m_projectsPath, value); }
 
-        /// <summary>The root of the per-project picture and video folders.</summary>
         public string PicturesPath { get => m_picturesPath; set => Set(ref m_picturesPath, value); }
 
         public bool UseCustomOutputPictureFolder { get => m_useCustomOutputPictureFolder; set => Set(ref m_useCustomOutputPictureFolder, value); }

@@ -1,6 +1,5 @@
 namespace Priteza.Framework.UI
 {
-    /// <summary>What the side panel shows.</summary>
     public enum SidePanelWorkModes
     {
         None,

@@ -5,11 +5,6 @@ using Priteza.Framework.Skin.Controls;
 
 namespace Priteza.Framework.UI
 {
-    /// <summary>
-    /// A dialog with OK and Cancel buttons in a bottom panel. OK checks the input first
-    /// (<see cref="CheckValidInputData"/>, <see cref="CheckValidInputDataEx"/>): with bad input the dialog stays open
-    /// and shows the error text beside the buttons.
-    /// </summary>
     public class StandardDialog : PritezaDialog
     {
         protected AdvancedPanel m_panelBottom;
@@ -63,19 +58,16 @@ namespace Priteza.Framework.UI
             };
         }
 
-        /// <summary>Checks the input; returns the error text to show, or null (or empty) when the input is valid.</summary>
         protected virtual string CheckValidInputData()
         {
             return null;
         }
 
-        /// <summary>A further check of the input, for dialogs that report the problem themselves.</summary>
         protected virtual bool CheckValidInputDataEx()
         {
             return true;
         }
 
-        /// <summary>Gives the OK and Cancel buttons the skin's icons.</summary>
         protected virtual void InitSkinResources()
         {
             var skinManager = Get.SkinManager;
@@ -85,16 +77,11 @@ namespace Priteza.Framework.UI
             m_buttonCancel.Icon = skinManager.GetCancelIcon();
         }
 
-        /// <summary>Shows why the input was refused.</summary>
         protected virtual void ShowInputError(string text)
         {
             m_labelInputError.Text = text;
         }
 
-        /// <summary>
-        /// What OK does: checks the input and closes the dialog with OK when it is valid; otherwise the dialog stays
-        /// open and shows the error text. Returns whether the input was accepted.
-        /// </summary>
         protected bool AcceptInput()
         {
             string error = CheckValidInputData();
@@ -119,13 +106,11 @@ namespace Priteza.Framework.UI
             AcceptInput();
         }
 
-        /// <summary>Shows the dialog modally and runs <paramref name="onShown"/> once it is on the screen.</summary>
         public DialogResult ShowDialog(Action onShown)
         {
             return ShowDialog(null, onShown);
         }
 
-        /// <summary>Shows the dialog modally over <paramref name="owner"/> and runs <paramref name="onShown"/> once it is on the screen.</summary>
         public DialogResult ShowDialog(IWin32Window owner, Action onShown)
         {
             m_onShown = onShown;

@@ -4,11 +4,6 @@ using System.Windows.Forms;
 
 namespace Priteza.Framework.UI
 {
-    /// <summary>
-    /// The 3D view's toolbar: move / rotate mode, the viewpoint-tour (animate) and fly-around buttons and the
-    /// locate-parameters panel of the placing tools. It keeps the state; <see cref="ToolStrip"/> builds the
-    /// WinForms strip the main window shows (on first use) and keeps it in step with the state.
-    /// </summary>
     public class StandardToolBar3D
     {
         public const string FlyAroundRoomOperation = "void FlyAroundRoom()";
@@ -27,14 +22,12 @@ namespace Priteza.Framework.UI
         private ToolStripTextBox m_heightBox;
         private ToolStripButton m_viewUpdateButton;
 
-        /// <summary>The user changed a value of the locate-parameters panel.</summary>
         public event EventHandler LocateParamsChangeEvent;
 
         public event EventHandler LocateParamsWithViewUpdateChanged;
 
         public event EventHandler TransformationModeChanged;
 
-        /// <summary>The user pressed the animate button (start or stop the viewpoint tour).</summary>
         public event EventHandler AnimateButtonClicked;
 
         public ToolBarTransformationModes TransformationMode
@@ -70,7 +63,6 @@ namespace Priteza.Framework.UI
 
         public double LocateHeight { get; set; }
 
-        /// <summary>Apply the locate values to the view while typing.</summary>
         public bool LocateParamsWithViewUpdate
         {
             get { return m_locateParamsWithViewUpdate; }
@@ -84,7 +76,6 @@ namespace Priteza.Framework.UI
             }
         }
 
-        /// <summary>The WinForms strip of this toolbar, built on first use (anew when the window that showed it was closed).</summary>
         public ToolStrip ToolStrip
         {
             get
@@ -127,7 +118,6 @@ namespace Priteza.Framework.UI
             UpdateToolBar();
         }
 
-        /// <summary>Brings the buttons of the strip (if built) in step with the state.</summary>
         public void UpdateToolBar()
         {
             if (m_toolStrip == null || m_toolStrip.IsDisposed)

@@ -3,10 +3,6 @@ using Priteza.Framework.UI.Tools;
 
 namespace Priteza.Framework.UI
 {
-    /// <summary>
-    /// The state of the program's user interface: work mode, chosen tool, view mode, snapping, the
-    /// consultation / lite / full-screen modes and the 3D toolbar, with change events.
-    /// </summary>
     public class UIManager
     {
         private WorkModes m_workMode = WorkModes.SELECT_WORK_MODE;
@@ -16,17 +12,14 @@ namespace Priteza.Framework.UI
 
         public event EventHandler WorkModeChanged;
 
-        /// <summary>Raised by <see cref="SetCurrentToolType"/> when the tool changes.</summary>
         public event EventHandler CurrentToolTypeChanged;
 
         public event EventHandler ViewModeChanged;
 
         public event EventHandler FullscreenViewChanged;
 
-        /// <summary>Raised when a light object was changed in the 3D view.</summary>
         public event EventHandler LightObject3DModified;
 
-        /// <summary>Raised by <see cref="NotifyPlaceTool3DStateChanged"/>.</summary>
         public event EventHandler PlaceTool3DStateChanged;
 
         public StandardToolBar3D StandardToolBar3D { get; } = new StandardToolBar3D();
@@ -48,7 +41,6 @@ namespace Priteza.Framework.UI
             get { return m_currentToolType; }
         }
 
-        /// <summary>The tool <see cref="SetDefaultToolType"/> returns to.</summary>
         public ToolTypes DefaultToolType { get; set; } = ToolTypes.Select;
 
         public ViewModes ViewMode
@@ -67,10 +59,8 @@ namespace Priteza.Framework.UI
 
         public SurfaceSnapMode SnapMode { get; set; } = SurfaceSnapMode.Edges | SurfaceSnapMode.Objects;
 
-        /// <summary>Showing a project to a customer: editing is off.</summary>
         public bool ConsultationMode { get; set; }
 
-        /// <summary>The reduced edition: the advanced panels are left out.</summary>
         public bool IsLiteMode { get; set; }
 
         public bool FullscreenView
@@ -85,7 +75,6 @@ namespace Priteza.Framework.UI
             }
         }
 
-        /// <summary>True while a placing tool of the 3D view is active.</summary>
         public bool IsPlaceTool3DActive { get; private set; }
 
         public bool PlaceTool3DUpdatesView { get; private set; }
@@ -149,7 +138,7 @@ namespace Priteza.Framework.UI
             LightObject3DModified?.Invoke(sender ?? this, EventArgs.Empty);
         }
 
-        /// <summary>A placing tool of the 3D view starts (true) or ends (false); the second flag tells whether it updates the view as it goes.</summary>
+        // A placing tool of the 3D view starts (true) or ends (false); the second flag tells whether it updates the view as it goes.
         public void NotifyPlaceTool3DStateChanged(bool isActive, bool updatesView)
         {
             IsPlaceTool3DActive = isActive;

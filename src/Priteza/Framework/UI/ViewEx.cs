@@ -6,10 +6,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Framework.UI
 {
-    /// <summary>
-    /// A 2D view of model data: GraphObject maps the model (Y up) to the control; the mouse wheel zooms at the
-    /// cursor; FitToAll shows MercenaryArea. Derived views draw their data in DrawFrontLayer.
-    /// </summary>
     public class ViewEx : UserControl
     {
         private bool fitted;
@@ -24,13 +20,11 @@ namespace Priteza.Framework.UI
 
         public Graphic2D GraphObject { get; set; }
 
-        /// <summary>The model area the view shows when fitted.</summary>
         public virtual Rectangle2D MercenaryArea
         {
             get { return new Rectangle2D(0, 0, 100, 100); }
         }
 
-        /// <summary>The grid spacings to choose from (model units), smallest first.</summary>
         public virtual IList BestViewSizes
         {
             get { return null; }
@@ -42,14 +36,12 @@ namespace Priteza.Framework.UI
         {
         }
 
-        /// <summary>Redraws everything now.</summary>
         public void HardInvalidate()
         {
             Invalidate();
             Update();
         }
 
-        /// <summary>Scales and moves the view so that MercenaryArea fills it.</summary>
         public void FitToAll()
         {
             Rectangle2D area = MercenaryArea;
@@ -94,7 +86,7 @@ namespace Priteza.Framework.UI
             Invalidate();
         }
 
-        /// <summary>Grid lines at the smallest spacing of BestViewSizes that is at least 20 pixels.</summary>
+        // Grid lines at the smallest spacing of BestViewSizes that is at least 20 pixels.
         private void DrawGrid()
         {
             double step = 0;

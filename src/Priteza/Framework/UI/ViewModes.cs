@@ -1,6 +1,5 @@
 namespace Priteza.Framework.UI
 {
-    /// <summary>How the views present the document.</summary>
     public enum ViewModes
     {
         Normal,

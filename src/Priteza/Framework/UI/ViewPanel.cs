@@ -3,10 +3,6 @@ using System.Windows.Forms;
 
 namespace Priteza.Framework.UI
 {
-    /// <summary>
-    /// A panel the modules register with the <see cref="ViewPanelManager"/>; it is told when it becomes the
-    /// current view and when it stops being it.
-    /// </summary>
     public class ViewPanel : UserControl
     {
         private bool m_isCurrent;

@@ -1,9 +1,5 @@
 namespace Priteza.Framework.UI
 {
-    /// <summary>
-    /// The program's work modes. The tiling-region modes (Room, WallAperture, WallSill, WallSubaperture,
-    /// RoomCounterTop) and Light carry the values the tool manager switches on.
-    /// </summary>
     public enum WorkModes
     {
         SELECT_WORK_MODE = 0,

@@ -1,6 +1,5 @@
 namespace Priteza.Framework.Unit
 {
-    /// <summary>The unit a number field shows: none, the document's unit, or none chosen yet.</summary>
     public enum UnitID
     {
         None,
@@ -12,6 +11,5 @@ namespace Priteza.Framework.Unit
         Inch,
         Foot,
         Degree,
-        Percent
     }
 }

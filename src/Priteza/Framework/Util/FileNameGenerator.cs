@@ -3,10 +3,8 @@ using System.IO;
 
 namespace Priteza.Framework.Util
 {
-    /// <summary>Finds the next free file or folder name: "name.ext", "name1.ext", "name2.ext" ...</summary>
     public static class FileNameGenerator
     {
-        /// <summary>The path itself when it is free, otherwise the path with the first free number after the name.</summary>
         public static string GenerateNextFileName(string path)
         {
             if (!Exists(path))
@@ -22,10 +20,6 @@ namespace Priteza.Framework.Util
             }
         }
 
-        /// <summary>
-        /// Replaces the run of <paramref name="placeholder"/> characters in the pattern ("picture-##.jpg") by the
-        /// first number, zero-padded to the run's length, that gives a free name.
-        /// </summary>
         public static string GenerateNextFileName(string pattern, char placeholder)
         {
             int start = pattern.IndexOf(placeholder);

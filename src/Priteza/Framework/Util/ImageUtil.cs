@@ -7,7 +7,6 @@ using System.IO.Compression;
 
 namespace Priteza.Framework.Util
 {
-    /// <summary>Picture helpers: saving, reading, resizing, margins, opacity.</summary>
     public static class ImageUtil
     {
         public static void SaveJpeg(string fileName, Image image, int quality)
@@ -25,10 +24,6 @@ namespace Priteza.Framework.Util
             }
         }
 
-        /// <summary>
-        /// The decoded content of a stored texture stream (textures are stored gzip-compressed), or null when the
-        /// stream is not encoded; the stream is then left at its start.
-        /// </summary>
         public static Stream DecodeStream(Stream stream)
         {
             if (stream == null || !stream.CanRead || !stream.CanSeek)
@@ -46,7 +41,6 @@ namespace Priteza.Framework.Util
             return decoded;
         }
 
-        /// <summary>Reads a picture; with <paramref name="detach"/> the picture no longer needs the stream.</summary>
         public static Image ReadImageFromStream(Stream stream, bool detach)
         {
             Image image = Image.FromStream(stream);
@@ -57,7 +51,6 @@ namespace Priteza.Framework.Util
             return copy;
         }
 
-        /// <summary>A width x height picture with the image scaled to fit, centred, on a transparent ground.</summary>
         public static Image ResizeImage(Image image, int width, int height)
         {
             var result = new Bitmap(Math.Max(1, width), Math.Max(1, height), PixelFormat.Format32bppArgb);
@@ -74,7 +67,6 @@ namespace Priteza.Framework.Util
             return result;
         }
 
-        /// <summary>The image with a transparent border of the given width around it.</summary>
         public static Image AddMargins(Image image, int margin)
         {
             var result = new Bitmap(image.Width + 2 * margin, image.Height + 2 * margin, PixelFormat.Format32bppArgb);
@@ -83,7 +75,7 @@ namespace Priteza.Framework.Util
             return result;
         }
 
-        /// <summary>Multiplies the alpha of every pixel by the opacity (0..1), in place.</summary>
+        // Multiplies the alpha of every pixel by the opacity (0..1), in place.
         public static void ChangeOpacity(Bitmap bitmap, float opacity)
         {
             for (int y = 0; y < bitmap.Height; y++)

@@ -5,7 +5,6 @@ namespace Priteza.Geom2D.Lines
 {
     public static class LineIntersector
     {
-        /// <summary>The point where the segments a1-a2 and b1-b2 cross (ends included); NaN when they do not or are parallel.</summary>
         public static Point2D Intersect(Point2D a1, Point2D a2, Point2D b1, Point2D b2)
         {
             Vector2D r = a2 - a1, s = b2 - b1, q = b1 - a1;

@@ -3,9 +3,6 @@ using System.Drawing.Drawing2D;
 
 namespace Priteza.Geom2D.Shapes
 {
-    /// <summary>
-    /// A 2D affine map (like java.awt.geom.AffineTransform): x' = m00·x + m01·y + m02, y' = m10·x + m11·y + m12.
-    /// </summary>
     [Serializable]
     public class AffineTransform
     {
@@ -15,7 +12,6 @@ namespace Priteza.Geom2D.Shapes
         {
         }
 
-        /// <summary>The elements in Java's order, which is also System.Drawing.Drawing2D.Matrix's.</summary>
         public AffineTransform(double m00, double m10, double m01, double m11, double m02, double m12)
         {
             this.m00 = m00;
@@ -37,7 +33,7 @@ namespace Priteza.Geom2D.Shapes
             m12 = e[5];
         }
 
-        /// <summary>The angle by which the transform turns the X axis (radians, counter-clockwise).</summary>
+        // The angle by which the transform turns the X axis (radians, counter-clockwise).
         public double Angle => Math.Atan2(m10, m00);
 
         public double Determinant => m00 * m11 - m01 * m10;
@@ -47,13 +43,13 @@ namespace Priteza.Geom2D.Shapes
             return new AffineTransform(1, 0, 0, 1, tx, ty);
         }
 
-        /// <summary>A counter-clockwise turn by <paramref name="theta"/> radians around the origin.</summary>
+        // A counter-clockwise turn by theta radians around the origin.
         public static AffineTransform GetRotateInstance(double theta)
         {
             return GetRotateInstance(theta, 0, 0);
         }
 
-        /// <summary>A counter-clockwise turn by <paramref name="theta"/> radians around (x, y).</summary>
+        // A counter-clockwise turn by theta radians around (x, y).
         public static AffineTransform GetRotateInstance(double theta, double x, double y)
         {
             double cos = Math.Cos(theta), sin = Math.Sin(theta);
@@ -65,7 +61,6 @@ namespace Priteza.Geom2D.Shapes
             return new AffineTransform(sx, 0, 0, sy, 0, 0);
         }
 
-        /// <summary>This = this × <paramref name="other"/>: <paramref name="other"/> is applied first.</summary>
         public void Concatenate(AffineTransform other)
         {
             Set(Multiply(this, other));

@@ -5,14 +5,9 @@ using Clipper2Lib;
 
 namespace Priteza.Geom2D.Shapes
 {
-    /// <summary>
-    /// A region of the plane (like java.awt.geom.Area): closed polygons, outer ones counter-clockwise and holes
-    /// clockwise. Curves are kept as short lines; union, difference and intersection are Clipper2's.
-    /// </summary>
     [Serializable]
     public class Area : Shape
     {
-        /// <summary>Decimal places Clipper2 rounds coordinates to.</summary>
         internal const int Precision = 6;
 
         private List<Point2D[]> m_polygons = new List<Point2D[]>();
@@ -21,7 +16,6 @@ namespace Priteza.Geom2D.Shapes
         {
         }
 
-        /// <summary>The region that <paramref name="shape"/> encloses (each subpath closed, non-zero winding).</summary>
         public Area(Shape shape)
         {
             if (shape is Area area)
@@ -47,13 +41,11 @@ namespace Priteza.Geom2D.Shapes
         {
         }
 
-        /// <summary>A new empty area.</summary>
         public static Area Empty
         {
             get { return new Area(); }
         }
 
-        /// <summary>The closed polygons of this area (outer ones counter-clockwise, holes clockwise).</summary>
         public IList<Point2D[]> Polygons
         {
             get { return m_polygons.AsReadOnly(); }
@@ -79,7 +71,6 @@ namespace Priteza.Geom2D.Shapes
             return m_polygons.Count == 0;
         }
 
-        /// <summary>The size of the region (holes taken off).</summary>
         public double CalculateArea()
         {
             return Math.Abs(Clipper.Area(GetPaths()));
@@ -113,7 +104,6 @@ namespace Priteza.Geom2D.Shapes
             return result;
         }
 
-        /// <summary>The bounding rectangle; an empty rectangle at 0,0 for an empty area.</summary>
         public override Rectangle2D GetBounds()
         {
             return Rectangle2D.FromPoints(m_polygons.SelectMany(p => p));
@@ -142,7 +132,6 @@ namespace Priteza.Geom2D.Shapes
             return winding != 0;
         }
 
-        /// <summary>Whether the point is inside or no farther than <paramref name="tolerance"/> from the outline.</summary>
         public bool ApproximateContains(Point2D point, double tolerance = 0.1)
         {
             if (Contains(point))

@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Geom2D.Shapes
 {
-    /// <summary>The ellipse inscribed in its framing rectangle.</summary>
     [Serializable]
     public class Ellipse2D : RectangularShape
     {
@@ -11,18 +10,9 @@ namespace Priteza.Geom2D.Shapes
             SetFrame(x, y, width, height);
         }
 
-        /// <summary>The ellipse framed by the rectangle whose opposite corners are the two points.</summary>
         public Ellipse2D(Point2D p1, Point2D p2)
         {
             SetFrameFromDiagonal(p1, p2);
-        }
-
-        public override bool Contains(Point2D point)
-        {
-            if (IsEmpty())
-                return false;
-            double dx = (point.X - CenterX) / (Width / 2), dy = (point.Y - CenterY) / (Height / 2);
-            return dx * dx + dy * dy <= 1;
         }
 
         public override GeneralPath ToGeneralPath()

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Priteza.Geom2D.Shapes
 {
-    /// <summary>A path of lines and quadratic and cubic Bezier curves, in one or more subpaths (like java.awt.geom.GeneralPath).</summary>
     [Serializable]
     public class GeneralPath : Shape
     {
@@ -14,7 +13,6 @@ namespace Priteza.Geom2D.Shapes
         {
         }
 
-        /// <summary>A path with the outline of <paramref name="shape"/>.</summary>
         public GeneralPath(Shape shape)
         {
             Append(shape, false);
@@ -40,11 +38,6 @@ namespace Priteza.Geom2D.Shapes
             LineTo(point.X, point.Y);
         }
 
-        public void QuadTo(double x1, double y1, double x2, double y2)
-        {
-            Add(PathIteratorSeg.Quad, x1, y1, x2, y2);
-        }
-
         public void CurveTo(double x1, double y1, double x2, double y2, double x3, double y3)
         {
             Add(PathIteratorSeg.Cubic, x1, y1, x2, y2, x3, y3);
@@ -56,7 +49,6 @@ namespace Priteza.Geom2D.Shapes
                 m_types.Add(PathIteratorSeg.Close);
         }
 
-        /// <summary>Appends the outline of <paramref name="shape"/>; with <paramref name="connect"/> its first move becomes a line.</summary>
         public void Append(Shape shape, bool connect)
         {
             PathIterator iterator = shape.GetPathIterator(null);
@@ -74,7 +66,6 @@ namespace Priteza.Geom2D.Shapes
             }
         }
 
-        /// <summary>Applies <paramref name="transform"/> to every point of this path.</summary>
         public void Transform(AffineTransform transform)
         {
             if (transform == null)
@@ -92,7 +83,6 @@ namespace Priteza.Geom2D.Shapes
             return new GeneralPath(this);
         }
 
-        /// <summary>The bounds of all points, curve control points included; an empty rectangle at 0,0 for an empty path.</summary>
         public override Rectangle2D GetBounds()
         {
             Point2D[] points = new Point2D[m_coords.Count / 2];
@@ -126,10 +116,6 @@ namespace Priteza.Geom2D.Shapes
             return new PathIterator(path.m_types.ToArray(), path.m_coords.ToArray());
         }
 
-        /// <summary>
-        /// The subpaths as polylines, curves cut into lines no farther than <paramref name="flatness"/> from them;
-        /// <paramref name="closed"/> (when given) receives for each whether it was closed.
-        /// </summary>
         internal List<List<Point2D>> Flatten(AffineTransform transform, double flatness, List<bool> closed)
         {
             List<List<Point2D>> result = new List<List<Point2D>>();
@@ -181,10 +167,7 @@ namespace Priteza.Geom2D.Shapes
             return result;
         }
 
-        /// <summary>
-        /// Adds the elliptic arc around (cx, cy) with radii rx, ry from angle <paramref name="start"/> over
-        /// <paramref name="extent"/> (radians, counter-clockwise), as cubic curves of at most a quarter turn each.
-        /// </summary>
+        // Adds the elliptic arc around (cx, cy) with radii rx, ry from angle start over extent (radians, counter-clockwise), as cubic curves of at most a quarter turn each.
         internal void AppendArc(double cx, double cy, double rx, double ry, double start, double extent, bool moveFirst)
         {
             int n = Math.Max(1, (int)Math.Ceiling(Math.Abs(extent) / (Math.PI / 2) - 1e-9));

@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Geom2D.Shapes
 {
-    /// <summary>The kind of a path segment; the upper-case names are the same values under Java's names.</summary>
     public enum PathIteratorSeg
     {
         Move = 0,
@@ -17,7 +16,6 @@ namespace Priteza.Geom2D.Shapes
         CLOSE = Close
     }
 
-    /// <summary>Walks the segments of a path: Move and Line carry one point, Quad two, Cubic three, Close none.</summary>
     public class PathIterator
     {
         private readonly PathIteratorSeg[] m_types;
@@ -42,7 +40,6 @@ namespace Priteza.Geom2D.Shapes
             m_index++;
         }
 
-        /// <summary>Copies the current segment's points into <paramref name="coords"/> (at least 6 long) and returns its kind.</summary>
         public PathIteratorSeg CurrentSegment(double[] coords)
         {
             PathIteratorSeg type = m_types[m_index];

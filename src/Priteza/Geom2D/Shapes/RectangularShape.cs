@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Geom2D.Shapes
 {
-    /// <summary>A shape framed by a rectangle (like java.awt.geom.RectangularShape).</summary>
     [Serializable]
     public abstract class RectangularShape : Shape
     {
@@ -39,7 +38,6 @@ namespace Priteza.Geom2D.Shapes
             Height = height;
         }
 
-        /// <summary>Frames the rectangle whose opposite corners are the two points.</summary>
         public void SetFrameFromDiagonal(Point2D p1, Point2D p2)
         {
             SetFrame(Math.Min(p1.X, p2.X), Math.Min(p1.Y, p2.Y), Math.Abs(p1.X - p2.X), Math.Abs(p1.Y - p2.Y));

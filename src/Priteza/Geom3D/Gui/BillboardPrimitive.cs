@@ -3,17 +3,12 @@ using Priteza.Datamodel.Materials.Textures;
 
 namespace Priteza.Geom3D.Gui
 {
-    /// <summary>How a billboard is blended with the scene.</summary>
     public enum GuiBlendingMode
     {
         Normal,
         NormalStipple
     }
 
-    /// <summary>
-    /// A rectangle of Width × Height (model units) at Position that always faces the camera (turning about
-    /// RotationAxis), filled with BackgroundColor or BackgroundTexture and showing Text in ForegroundColor.
-    /// </summary>
     public class BillboardPrimitive : GuiPrimitive
     {
         public BillboardPrimitive()

@@ -1,6 +1,5 @@
 namespace Priteza.Geom3D.Gui
 {
-    /// <summary>A circle outline round Center in the plane normal to Normal (facing the camera when IsCameraFaced).</summary>
     public class ColoredCircle3DPrimitive : GuiPrimitive
     {
         public ColoredCircle3DPrimitive()

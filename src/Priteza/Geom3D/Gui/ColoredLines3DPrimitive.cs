@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Priteza.Geom3D.Gui
 {
-    /// <summary>Lines of one colour; with DashWidth > 0 they are dashed (dashes of that many pixels).</summary>
+    // Lines of one colour; with DashWidth > 0 they are dashed (dashes of that many pixels).
     public class ColoredLines3DPrimitive : GuiPrimitive
     {
         public ColoredLines3DPrimitive()

@@ -3,7 +3,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Geom3D.Gui
 {
-    /// <summary>A mesh filled with one colour (its alpha makes it see-through), moved by Transform.</summary>
     public class GeometryPrimitive : GuiPrimitive
     {
         private ITransform3D transform = IdentityTransform.Instance;
@@ -16,7 +15,6 @@ namespace Priteza.Geom3D.Gui
             set { transform = value ?? IdentityTransform.Instance; }
         }
 
-        /// <summary>The elements the mesh must never hide (the highlighted element itself).</summary>
         public AbstractChild[] UnoccludableAssociatedObjects { get; set; }
     }
 }

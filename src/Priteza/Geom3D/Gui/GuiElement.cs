@@ -2,10 +2,6 @@ using System.Collections.Generic;
 
 namespace Priteza.Geom3D.Gui
 {
-    /// <summary>
-    /// A named set of GUI primitives (highlights, markers, dimension lines) that the 3D view draws over its scene
-    /// once the element is added to the view; the view draws the primitives the element holds at that time.
-    /// </summary>
     public abstract class GuiElement
     {
         private readonly List<GuiPrimitive> primitives = new List<GuiPrimitive>();

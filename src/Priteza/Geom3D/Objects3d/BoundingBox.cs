@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Priteza.Geom3D.Objects3d
 {
-    /// <summary>An axis-aligned box; a new box without points is empty (Min above Max).</summary>
     [Serializable]
     public class BoundingBox : ICloneable
     {
@@ -13,7 +12,6 @@ namespace Priteza.Geom3D.Objects3d
             MaxX = MaxY = MaxZ = double.NegativeInfinity;
         }
 
-        /// <summary>The box from the origin to (sizeX, sizeY, sizeZ).</summary>
         public BoundingBox(double sizeX, double sizeY, double sizeZ) : this(0, 0, 0, sizeX, sizeY, sizeZ)
         {
         }
@@ -65,13 +63,11 @@ namespace Priteza.Geom3D.Objects3d
             get { return new Point3D(MaxX, MaxY, MaxZ); }
         }
 
-        /// <summary>The middle of the box (the origin for an empty box).</summary>
         public Point3D CenterPoint
         {
             get { return IsEmpty ? Point3D.Zero : new Point3D((MinX + MaxX) / 2, (MinY + MaxY) / 2, (MinZ + MaxZ) / 2); }
         }
 
-        /// <summary>The eight corners: the bottom four (Z = MinZ) counter-clockwise from Min, then the top four.</summary>
         public IEnumerable<Point3D> CornerPoints
         {
             get
@@ -124,13 +120,11 @@ namespace Priteza.Geom3D.Objects3d
             MaxZ += offset.Z;
         }
 
-        /// <summary>Moves the box by the coordinates of <paramref name="offset"/>.</summary>
         public void Translate(Point3D offset)
         {
             Translate(offset.GetVector());
         }
 
-        /// <summary>Grows the box by <paramref name="distance"/> on every side.</summary>
         public void Enlarge(double distance)
         {
             if (IsEmpty)
@@ -145,7 +139,6 @@ namespace Priteza.Geom3D.Objects3d
             MaxZ += distance;
         }
 
-        /// <summary>Whether the boxes overlap (touching counts).</summary>
         public bool Intersects(BoundingBox other)
         {
             return other != null && !IsEmpty && !other.IsEmpty
@@ -154,12 +147,6 @@ namespace Priteza.Geom3D.Objects3d
                 && MinZ <= other.MaxZ && other.MinZ <= MaxZ;
         }
 
-        public bool Contains(Point3D point)
-        {
-            return point.X >= MinX && point.X <= MaxX && point.Y >= MinY && point.Y <= MaxY && point.Z >= MinZ && point.Z <= MaxZ;
-        }
-
-        /// <summary>The box around this box's corners moved by <paramref name="transform"/>.</summary>
         public BoundingBox Transform(ITransform3D transform)
         {
             var result = new BoundingBox();

@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Geom3D.Objects3d
 {
-    /// <summary>A triangle mesh: Coords are the vertices, each three Indexes one triangle (counter-clockwise seen from its front).</summary>
     [Serializable]
     public abstract class Geometry3D
     {
@@ -22,7 +21,6 @@ namespace Priteza.Geom3D.Objects3d
             return new Point3D(p.X, p.Y, p.Z);
         }
 
-        /// <summary>The box around the vertices moved by <paramref name="transform"/>.</summary>
         public BoundingBox GetBoundingBox(ITransform3D transform)
         {
             var box = new BoundingBox();
@@ -34,7 +32,6 @@ namespace Priteza.Geom3D.Objects3d
             return box;
         }
 
-        /// <summary>Moves the vertices (and what depends on them) by <paramref name="matrix"/>.</summary>
         public abstract void ApplyTransform(Matrix4D matrix);
 
         public abstract Geometry3D Clone();

@@ -3,10 +3,8 @@ using Priteza.Geom2D;
 
 namespace Priteza.Geom3D.Objects3d
 {
-    /// <summary>Builds simple meshes (fronts facing outwards).</summary>
     public static class GeometryBuilder
     {
-        /// <summary>The six sides of <paramref name="box"/> (nothing for a null or empty box).</summary>
         public static IndexedFaceSet BuildBox(BoundingBox box, bool withTextureCoords, bool doubleSided)
         {
             var result = new IndexedFaceSet(withTextureCoords);
@@ -23,10 +21,6 @@ namespace Priteza.Geom3D.Objects3d
             return result;
         }
 
-        /// <summary>
-        /// A bar from <paramref name="start"/> to <paramref name="end"/> with a square section of side
-        /// <paramref name="width"/>, two of its sides facing <paramref name="normal"/>.
-        /// </summary>
         public static IndexedFaceSet BuildParallelepiped(Point3D start, Point3D end, Vector3D normal, double width)
         {
             var result = new IndexedFaceSet(false);
@@ -49,7 +43,6 @@ namespace Priteza.Geom3D.Objects3d
             return result;
         }
 
-        /// <summary>An ellipsoid round the origin with the given semi-axes.</summary>
         public static IndexedFaceSet BuildElipse(double radiusX, double radiusY, double radiusZ, bool doubleSided)
         {
             const int slices = 16, stacks = 10;
@@ -82,7 +75,6 @@ namespace Priteza.Geom3D.Objects3d
             return result;
         }
 
-        /// <summary>A disc round the origin in the XY plane, facing +Z.</summary>
         public static IndexedFaceSet BuildCircle(double radius, int segments, bool doubleSided)
         {
             var result = new IndexedFaceSet(true);
@@ -102,11 +94,6 @@ namespace Priteza.Geom3D.Objects3d
             return result;
         }
 
-        /// <summary>
-        /// Adds to <paramref name="faceSet"/> the bar whose front is the quadrilateral given in <paramref name="plane"/>'s
-        /// coordinates, <paramref name="depth"/> deep along the plane's Normal; texture coordinates are the plane
-        /// coordinates divided by <paramref name="textureSize"/>.
-        /// </summary>
         public static void AddBarToFaceset(Plane plane, IndexedFaceSet faceSet, Point2D bottomLeft, Point2D topLeft, Point2D topRight, Point2D bottomRight, double depth, double textureSize)
         {
             double scale = textureSize > 0 ? textureSize : 1;
@@ -135,7 +122,6 @@ namespace Priteza.Geom3D.Objects3d
             }
         }
 
-        /// <summary>Adds the box spanned by three edge vectors from <paramref name="origin"/> (any orientation).</summary>
         internal static void AddBox(IndexedFaceSet faceSet, Point3D origin, Vector3D a, Vector3D b, Vector3D c)
         {
             if (a.VectorProduct(b) * c < 0)

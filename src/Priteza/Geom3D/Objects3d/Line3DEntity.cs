@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Geom3D.Objects3d
 {
-    /// <summary>A line drawn as a thin bar of square section, <c>width</c> model units thick.</summary>
     [Serializable]
     public class Line3DEntity
     {

@@ -3,7 +3,6 @@ using Priteza.Datamodel.Materials;
 
 namespace Priteza.Geom3D.Objects3d
 {
-    /// <summary>A leaf of a 3D model: one geometry drawn with one material.</summary>
     [Serializable]
     public class MaterialObejct3D : Object3D
     {

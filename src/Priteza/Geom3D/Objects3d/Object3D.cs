@@ -6,10 +6,6 @@ using System.Drawing.Imaging;
 
 namespace Priteza.Geom3D.Objects3d
 {
-    /// <summary>
-    /// A node of a 3D model: a MaterialObejct3D leaf or an Object3DGroup. Transform places the node in its
-    /// parent's coordinates (row vectors: a vertex goes through its leaf's Transform first, then the groups' ones).
-    /// </summary>
     [Serializable]
     public abstract class Object3D
     {
@@ -23,24 +19,15 @@ namespace Priteza.Geom3D.Objects3d
             set { m_transform = value ?? IdentityTransform.Instance; }
         }
 
-        /// <summary>A deep copy (geometry and materials included).</summary>
         public abstract Object3D Clone();
 
-        /// <summary>Transform, copied when it is a matrix (which can change in place).</summary>
         protected ITransform3D CloneTransform()
         {
             return Transform is Matrix4D matrix ? matrix.Clone() : Transform;
         }
 
-        public object DeepClone()
-        {
-            return Clone();
-        }
-
-        /// <summary>Calls <paramref name="action"/> for every leaf with its matrix to the coordinates <paramref name="outer"/> maps to.</summary>
         public abstract void VisitMaterialObjects(Matrix4D outer, Action<MaterialObejct3D, Matrix4D> action);
 
-        /// <summary>Moves the geometry in the node's own coordinates (inside its Transform).</summary>
         protected abstract void TransformGeometry(Matrix4D matrix);
 
         public void ForeachMaterialObject<T>(Action<MaterialObejct3D, T> action, T argument)
@@ -48,7 +35,6 @@ namespace Priteza.Geom3D.Objects3d
             VisitMaterialObjects(new Matrix4D(), (materialObject, matrix) => action(materialObject, argument));
         }
 
-        /// <summary>The leaves' geometries, in their own coordinates.</summary>
         public List<Geometry3D> GetGeometries()
         {
             var result = new List<Geometry3D>();
@@ -62,13 +48,11 @@ namespace Priteza.Geom3D.Objects3d
             return result;
         }
 
-        /// <summary>The box around the geometry in the parent's coordinates (Transform applied).</summary>
         public BoundingBox CalculateBoundingBox()
         {
             return CalculateBoundingBox(IdentityTransform.Instance);
         }
 
-        /// <summary>The box around the geometry moved by Transform, then by <paramref name="transform"/>.</summary>
         public BoundingBox CalculateBoundingBox(ITransform3D transform)
         {
             var box = new BoundingBox();
@@ -82,13 +66,11 @@ namespace Priteza.Geom3D.Objects3d
             return box;
         }
 
-        /// <summary>Bakes Transform into the geometry and resets it to the identity.</summary>
         public void CompileTransform()
         {
             CompileTransform(IdentityTransform.Instance);
         }
 
-        /// <summary>Bakes Transform, then <paramref name="transform"/>, into the geometry and resets Transform to the identity.</summary>
         public void CompileTransform(ITransform3D transform)
         {
             Matrix4D matrix = Transform.BuildMatrix() * (transform?.BuildMatrix() ?? new Matrix4D());
@@ -96,13 +78,12 @@ namespace Priteza.Geom3D.Objects3d
             TransformGeometry(matrix);
         }
 
-        /// <summary>Turns the geometry by <paramref name="angle"/> radians about <paramref name="axis"/> through its origin.</summary>
+        // Turns the geometry by angle radians about axis through its origin.
         public void Rotate(Vector3D axis, double angle)
         {
             TransformGeometry(Matrix4D.BuildRotation(axis, angle));
         }
 
-        /// <summary>Mirrors the geometry along <paramref name="axis"/> (in the plane through its origin normal to it).</summary>
         public void Flip(Vector3D axis)
         {
             axis.Normalize();
@@ -113,10 +94,7 @@ namespace Priteza.Geom3D.Objects3d
                 -2 * x * z, -2 * y * z, 1 - 2 * z * z));
         }
 
-        /// <summary>
-        /// A flat-shaded parallel view of the object onto <paramref name="plane"/>, seen from the side its Normal
-        /// points to; one pixel spans <paramref name="scale"/> times the larger extent of the view.
-        /// </summary>
+        // A flat-shaded parallel view of the object onto plane, seen from the side its Normal points to; one pixel spans scale times the larger extent of the view.
         public Image BuildPicture(Plane plane, double scale)
         {
             Vector3D normal = plane.Normal;

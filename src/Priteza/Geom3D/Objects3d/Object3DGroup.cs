@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Priteza.Geom3D.Objects3d
 {
-    /// <summary>A node holding other nodes; its Transform acts on all of them.</summary>
     [Serializable]
     public class Object3DGroup : Object3D
     {

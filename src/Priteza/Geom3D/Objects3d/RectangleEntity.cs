@@ -3,7 +3,6 @@ using Priteza.Geom2D;
 
 namespace Priteza.Geom3D.Objects3d
 {
-    /// <summary>A flat quadrilateral p0, p1, p2, p3; its front is the side p0 → p1 → p2 turns counter-clockwise about.</summary>
     [Serializable]
     public class RectangleEntity
     {

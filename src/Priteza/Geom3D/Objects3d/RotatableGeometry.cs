@@ -3,7 +3,7 @@ using Priteza.Datamodel.Common;
 
 namespace Priteza.Geom3D.Objects3d
 {
-    /// <summary>A part turned by Angle radians about Axis through Origin (a door leaf or a window sash).</summary>
+    // A part turned by Angle radians about Axis through Origin (a door leaf or a window sash).
     [Serializable]
     public class RotatableGeometry : TransformableGeometry
     {
@@ -25,7 +25,6 @@ namespace Priteza.Geom3D.Objects3d
 
         public double MaxAngle { get; set; }
 
-        /// <summary>The opening angle, kept between MinAngle and MaxAngle.</summary>
         public double Angle
         {
             get { return m_angle; }

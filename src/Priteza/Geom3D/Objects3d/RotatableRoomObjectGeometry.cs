@@ -3,7 +3,6 @@ using Priteza.Datamodel.Common;
 
 namespace Priteza.Geom3D.Objects3d
 {
-    /// <summary>A turning part of a room object (a cabinet door).</summary>
     [Serializable]
     public class RotatableRoomObjectGeometry : TransformableRoomObjectGeometry
     {

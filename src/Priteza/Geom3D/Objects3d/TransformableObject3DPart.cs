@@ -2,10 +2,7 @@ using System;
 
 namespace Priteza.Geom3D.Objects3d
 {
-    /// <summary>
-    /// How a room object's part moves: turned by Angle radians about Axis through Origin, then shifted by
-    /// Shift along Direction. ParentGeometry is the geometry the part drives.
-    /// </summary>
+    // How a room object's part moves: turned by Angle radians about Axis through Origin, then shifted by Shift along Direction. ParentGeometry is the geometry the part drives.
     [Serializable]
     public class TransformableObject3DPart
     {
@@ -26,14 +23,12 @@ namespace Priteza.Geom3D.Objects3d
 
         public TransformableRoomObjectGeometry ParentGeometry { get; set; }
 
-        /// <summary>The turn, kept between MinAngle and MaxAngle.</summary>
         public double Angle
         {
             get { return m_angle; }
             set { m_angle = Math.Max(Math.Min(MinAngle, MaxAngle), Math.Min(Math.Max(MinAngle, MaxAngle), value)); }
         }
 
-        /// <summary>The shift, kept between 0 and MaxShift.</summary>
         public double Shift
         {
             get { return m_shift; }
@@ -47,7 +42,7 @@ namespace Priteza.Geom3D.Objects3d
             return BuildRotation(Origin, Axis, Angle) * Matrix4D.BuildTranslation(direction.X * Shift, direction.Y * Shift, direction.Z * Shift);
         }
 
-        /// <summary>A turn by <paramref name="angle"/> radians about <paramref name="axis"/> through <paramref name="origin"/>.</summary>
+        // A turn by angle radians about axis through origin.
         public static Matrix4D BuildRotation(Point3D origin, Vector3D axis, double angle)
         {
             if (angle == 0)

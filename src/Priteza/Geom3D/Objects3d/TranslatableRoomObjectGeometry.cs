@@ -3,7 +3,6 @@ using Priteza.Datamodel.Common;
 
 namespace Priteza.Geom3D.Objects3d
 {
-    /// <summary>A sliding part of a room object (a drawer).</summary>
     [Serializable]
     public class TranslatableRoomObjectGeometry : TransformableRoomObjectGeometry
     {

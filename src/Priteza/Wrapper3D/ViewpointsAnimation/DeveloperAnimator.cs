@@ -9,10 +9,7 @@ using Priteza.Datamodel.Viewpoints;
 
 namespace Priteza.Wrapper3D.ViewpointsAnimation
 {
-    /// <summary>
-    /// The developers' animator: the camera flies without stopping along one smooth curve through all viewpoints
-    /// (a MultiPartTween), frameRate frames a second; a preview keeps the pace of the clock.
-    /// </summary>
+    // The developers' animator: the camera flies without stopping along one smooth curve through all viewpoints (a MultiPartTween), frameRate frames a second; a preview keeps the pace of the clock.
     public class DeveloperAnimator : ViewpointsAnimator
     {
         private readonly int frameRate;

@@ -4,7 +4,6 @@ using Priteza3D.Exporter;
 
 namespace Priteza.Wrapper3D.ViewpointsAnimation
 {
-    /// <summary>The frames of a viewpoints animation in a view: each Draw raises OnDrawing, whose handler takes the frame.</summary>
     public class DrawingHost : IViewpointsAnimatorDrawController
     {
         public DrawingHost(Control control, LevelViewAdapter adapter)

@@ -3,16 +3,14 @@ using Priteza.Datamodel.Viewpoints;
 
 namespace Priteza.Wrapper3D.ViewpointsAnimation
 {
-    /// <summary>Flies a camera from viewpoint to viewpoint, for a movie (fixed steps) or live (timer).</summary>
     public interface IViewpointsAnimator
     {
-        /// <summary>Raised when the camera arrives at the second viewpoint (the first is where it came from).</summary>
+        // Raised when the camera arrives at the second viewpoint (the first is where it came from).
         event Action<Viewpoint, Viewpoint> BeforeReachingVP;
 
-        /// <summary>Raised before the camera leaves the first viewpoint for the second.</summary>
+        // Raised before the camera leaves the first viewpoint for the second.
         event Action<Viewpoint, Viewpoint> AfterReachingVP;
 
-        /// <summary>Raised when the first viewpoint is shown at the start.</summary>
         event Action<Viewpoint> ShowFirstVP;
 
         event EventHandler AnimationEnded;
@@ -23,10 +21,10 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
 
         IViewpointsAnimatorTimeController TimeController { get; set; }
 
-        /// <summary>Milliseconds of flight over the whole sequence of viewpoints.</summary>
+        // Milliseconds of flight over the whole sequence of viewpoints.
         int ViewpointsSequenceDuration { get; set; }
 
-        /// <summary>Milliseconds the camera stays at each viewpoint.</summary>
+        // Milliseconds the camera stays at each viewpoint.
         int ViewpointStopDuration { get; set; }
 
         bool IsAnimationStarted { get; }

@@ -1,9 +1,8 @@
 namespace Priteza.Wrapper3D.ViewpointsAnimation
 {
-    /// <summary>The clock of a viewpoints animation: the time between two frames and whether to stop.</summary>
     public interface IViewpointsAnimatorTimeController
     {
-        /// <summary>Milliseconds between two frames.</summary>
+        // Milliseconds between two frames.
         double FrameDuration { get; }
 
         bool IsCanceled { get; }

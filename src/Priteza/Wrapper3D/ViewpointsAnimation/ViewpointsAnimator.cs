@@ -7,12 +7,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Wrapper3D.ViewpointsAnimation
 {
-    /// <summary>
-    /// Flies the provider's camera through viewpoints: it shows the first, stays ViewpointStopDuration at each and
-    /// flies to the next in ViewpointsSequenceDuration / (count - 1), easing in and out; DrawController draws
-    /// every frame. For a movie the frames follow one another at the TimeController's step; live (preview, tour)
-    /// a timer makes them in real time.
-    /// </summary>
     public class ViewpointsAnimator : IViewpointsAnimator
     {
         public interface ICameraForUpdateProvider
@@ -55,10 +49,8 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
 
         public int ViewpointStopDuration { get; set; } = 2000;
 
-        /// <summary>Live runs start again at the first viewpoint after the last.</summary>
         public bool Loop { get; set; }
 
-        /// <summary>Live looping runs go to a random viewpoint next.</summary>
         public bool ShowRandomViewpoint { get; set; }
 
         public bool IsAnimationStarted { get; protected set; }
@@ -91,7 +83,6 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
             index = 0;
         }
 
-        /// <summary>Makes the frames one after the other; returns after the last one or when canceled.</summary>
         public virtual void BeginAnimationForVideo()
         {
             if (!Begin(false))
@@ -109,7 +100,6 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
             }
         }
 
-        /// <summary>Starts a live run (returns at once; AnimationEnded follows the last frame).</summary>
         public virtual void BeginAnimationForVideoPreview()
         {
             if (Begin(Loop))
@@ -138,7 +128,6 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
             }
         }
 
-        /// <summary>Stops a run at once (AnimationBreak).</summary>
         public virtual void BreakAnimation()
         {
             if (Stop())
@@ -147,13 +136,11 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
             }
         }
 
-        /// <summary>Ends a run at once (AnimationEnded).</summary>
         public virtual void EndAnimation()
         {
             Finish();
         }
 
-        /// <summary>Shows the next viewpoint at once (a running animation goes on from there).</summary>
         public void SetNextViewpoint()
         {
             JumpTo(NextIndex(true));
@@ -164,7 +151,6 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
             JumpTo(PreviousIndex());
         }
 
-        /// <summary>Flies from the current viewpoint to the next one.</summary>
         public void GotoNextViewpoint()
         {
             FlyTo(NextIndex(true));
@@ -222,7 +208,7 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
             return true;
         }
 
-        /// <summary>Moves the camera to where it is <paramref name="now"/> milliseconds after the start and draws.</summary>
+        // Moves the camera to where it is now milliseconds after the start and draws.
         private void Step(double now)
         {
             if (!IsAnimationStarted || stepping)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace WPFControls.Utils.Debugging
 {
-    /// <summary>The providers of the state debugger (the debug window shows their controls and refreshes them).</summary>
     public sealed class StateDebugger
     {
         private readonly List<IDebugProvider> providers = new List<IDebugProvider>();

@@ -3,7 +3,6 @@ using Priteza.Datamodel.Architect.Apertures.Constructive;
 
 namespace Priteza.Datamodel.Architect.Apertures
 {
-    /// <summary>Makes a new aperture of a type with its usual measures (a constructive one when a construction file is given).</summary>
     public class ApertureConstructor
     {
         private readonly ApertureTypes type;

@@ -5,7 +5,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Architect.Apertures
 {
-    /// <summary>A door: its frame (a DoorFrame element) and one leaf, two leaves (DoubleDoor) or an up-and-over panel (GarageDoor).</summary>
     [Serializable]
     public class DoorAperture : StandardAperture
     {

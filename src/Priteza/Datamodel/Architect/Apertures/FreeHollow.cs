@@ -3,7 +3,6 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Architect.Apertures
 {
-    /// <summary>A niche of any outline (the outline lies in the aperture's x-z plane; Width and Height are its bounds).</summary>
     [Serializable]
     public class FreeHollow : Hollow
     {

@@ -8,11 +8,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Apertures
 {
-    /// <summary>
-    /// The reveal of an aperture on one side of its owner: the jambs, the sill and the lintel from the owner's face
-    /// to the middle of the owner. Its coordinates: x along the aperture, y out of the face (the reveal lies at
-    /// -Depth/2..0), z up; its connector places it on the owner's face.
-    /// </summary>
     [Serializable]
     public class HalfAperture : Construction
     {
@@ -38,7 +33,6 @@ namespace Priteza.Datamodel.Architect.Apertures
 
         public Aperture Aperture { get; private set; }
 
-        /// <summary>The half on the owner's front side (its +y side).</summary>
         public bool IsFront { get; private set; }
 
         public override double Width
@@ -51,7 +45,6 @@ namespace Priteza.Datamodel.Architect.Apertures
             get { return Aperture.Height; }
         }
 
-        /// <summary>The reveal's depth: half the opening's depth.</summary>
         public override double Thickness
         {
             get { return Aperture.Depth / 2; }
@@ -73,18 +66,11 @@ namespace Priteza.Datamodel.Architect.Apertures
             set { base.Visible = value; }
         }
 
-        /// <summary>Places the half on the owner's face at the aperture's place (null while the aperture has no owner).</summary>
         public override AbstractConnector Connector
         {
             get { return BuildConnector(); }
         }
 
-        public bool IsHorizontal()
-        {
-            return Aperture.IsHorizontal();
-        }
-
-        /// <summary>Takes the joins of the reveal's surfaces to the surfaces opposite off (while the aperture is edited).</summary>
         public void HideOppositeConnections()
         {
             ConstructionConnections.Hide(this, ref hiddenConnections);
@@ -95,7 +81,6 @@ namespace Priteza.Datamodel.Architect.Apertures
             ConstructionConnections.Restore(ref hiddenConnections);
         }
 
-        /// <summary>Lays the reveal's faces out for the aperture's current size and depth.</summary>
         public void UpdateFaces()
         {
             double w = Aperture.Width, h = Aperture.Height, d = Aperture.Depth / 2;

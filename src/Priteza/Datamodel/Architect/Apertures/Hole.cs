@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Datamodel.Architect.Apertures
 {
-    /// <summary>A bare opening for a window (a window hole): no frame, no glazing.</summary>
     [Serializable]
     public class Hole : Aperture
     {

@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Datamodel.Architect.Apertures
 {
-    /// <summary>A niche: a recess Depth deep in the front side of its owner (it does not go through).</summary>
     [Serializable]
     public class Hollow : Aperture
     {

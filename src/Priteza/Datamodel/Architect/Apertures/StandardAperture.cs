@@ -10,10 +10,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Architect.Apertures
 {
-    /// <summary>
-    /// A window or door built from its measures: a frame of FrameWidth round the opening, in the middle of the
-    /// opening's depth, and movable parts (leaves, sashes) as TransformableParts.
-    /// </summary>
     [Serializable]
     public abstract class StandardAperture : Aperture, ISupportTransformableParts
     {
@@ -23,13 +19,10 @@ namespace Priteza.Datamodel.Architect.Apertures
             TransformableParts = new List<TransformableGeometry>();
         }
 
-        /// <summary>The loader of handle models (set by the 3D view module).</summary>
         public static I3DObjectsLoader ObjectsLoader { get; set; }
 
-        /// <summary>The width of the frame's profile.</summary>
         public double FrameWidth { get; set; }
 
-        /// <summary>The handle's model, relative to the handles folder (none when empty).</summary>
         public string HandleFileName { get; set; }
 
         public List<TransformableGeometry> TransformableParts { get; private set; }
@@ -50,16 +43,13 @@ namespace Priteza.Datamodel.Architect.Apertures
             BuildMovableParts();
         }
 
-        /// <summary>Registers the frame among the Elements.</summary>
         protected virtual void AddFrameElement(Object3D frame)
         {
             Elements.Add(new ApertureElement(ElementType.WindowFrame, frame));
         }
 
-        /// <summary>Adds the movable parts to TransformableParts.</summary>
         protected abstract void BuildMovableParts();
 
-        /// <summary>The middle of the opening's depth, where the frame stands.</summary>
         protected double FrameY
         {
             get { return Depth / 2; }
@@ -80,7 +70,6 @@ namespace Priteza.Datamodel.Architect.Apertures
             return frame;
         }
 
-        /// <summary>A door leaf (or a sash) from x0 to x1 turning about its edge at hingeX; angle > 0 opens it to the front.</summary>
         protected void AddLeaf(double x0, double x1, double z0, double z1, double hingeX, bool glazed, double maxAngle)
         {
             double y0 = FrameY - 20, y1 = FrameY + 20;

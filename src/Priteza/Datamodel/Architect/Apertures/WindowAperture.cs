@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Datamodel.Architect.Apertures
 {
-    /// <summary>A window: frame and a sash hinged on its left side.</summary>
     [Serializable]
     public class WindowAperture : StandardAperture
     {
@@ -13,7 +12,6 @@ namespace Priteza.Datamodel.Architect.Apertures
             InnerFrameEnable = true;
         }
 
-        /// <summary>The window has a sash (an inner frame); without one it is fixed glazing in the frame.</summary>
         public bool InnerFrameEnable { get; set; }
 
         protected override void BuildMovableParts()

@@ -4,13 +4,7 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Connectors
 {
-    /// <summary>
-    /// Places an element on its support. The base frame (Origin, OrtX, OrtY, OrtZ) lies in the coordinates of
-    /// Parent (the level's when Parent is null): OrtX runs along the support, OrtY away from it, OrtZ up. Location
-    /// is the element's position in that frame and RotationZ (degrees) its turn about OrtZ; Matrix maps the
-    /// element's own coordinates to Parent's, with Location and RotationZ only while SupportLocation and
-    /// SupportRotation are set.
-    /// </summary>
+    // Places an element on its support. The base frame (Origin, OrtX, OrtY, OrtZ) lies in the coordinates of Parent (the level's when Parent is null): OrtX runs along the support, OrtY away from it, OrtZ up. Location is the element's position in that frame and RotationZ (degrees) its turn about OrtZ; Matrix maps the element's own coordinates to Parent's, with Location and RotationZ only while SupportLocation and SupportRotation are set.
     [Serializable]
     public abstract class AbstractConnector
     {
@@ -26,7 +20,6 @@ namespace Priteza.Datamodel.Architect.Connectors
             SupportRotation = true;
         }
 
-        /// <summary>The element the base frame belongs to (null: the level).</summary>
         public RoomElement Parent
         {
             get { return parent; }
@@ -43,20 +36,18 @@ namespace Priteza.Datamodel.Architect.Connectors
 
         public Point3D Location { get; set; }
 
-        /// <summary>Degrees about OrtZ.</summary>
+        // Degrees about OrtZ.
         public double RotationZ { get; set; }
 
         public bool SupportLocation { get; set; }
 
         public bool SupportRotation { get; set; }
 
-        /// <summary>The length of the support along OrtX (NaN when the support has no length).</summary>
         public virtual double Length
         {
             get { return double.NaN; }
         }
 
-        /// <summary>The base frame alone.</summary>
         public Matrix4D BaseMatrix
         {
             get
@@ -91,7 +82,6 @@ namespace Priteza.Datamodel.Architect.Connectors
             get { return Matrix.Inverse; }
         }
 
-        /// <summary>Sets the base frame from a plane-like frame (the axes are normalised).</summary>
         protected void SetFrame(Point3D origin, Vector3D ortX, Vector3D ortY, Vector3D ortZ)
         {
             ortX.Normalize();
@@ -103,7 +93,6 @@ namespace Priteza.Datamodel.Architect.Connectors
             OrtZ = ortZ;
         }
 
-        /// <summary>Sets the base frame from frame given in the level's coordinates, expressing it in Parent's.</summary>
         protected void SetGlobalFrame(Point3D origin, Vector3D ortX, Vector3D ortY, Vector3D ortZ)
         {
             if (Parent != null)
@@ -122,7 +111,6 @@ namespace Priteza.Datamodel.Architect.Connectors
             return (AbstractConnector)MemberwiseClone();
         }
 
-        /// <summary>A copy whose frame lies in the level's coordinates.</summary>
         public AbstractConnector ToGlobal()
         {
             AbstractConnector result = Copy();
@@ -138,7 +126,6 @@ namespace Priteza.Datamodel.Architect.Connectors
             return result;
         }
 
-        /// <summary>Takes out the links to the support before a serialization copy, remembering how to put them back.</summary>
         protected internal virtual void DetachSupport(List<Action> restore)
         {
             RoomElement saved = parent;

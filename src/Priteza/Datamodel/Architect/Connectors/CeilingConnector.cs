@@ -4,10 +4,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Connectors
 {
-    /// <summary>
-    /// Places an element under a ceiling face: the frame lies in the ceiling's plane with OrtZ up, so Location.Z
-    /// is the (negative) distance of the element's bottom below the ceiling.
-    /// </summary>
     [Serializable]
     public class CeilingConnector : FaceConnector
     {

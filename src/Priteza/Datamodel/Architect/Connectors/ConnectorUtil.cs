@@ -7,10 +7,6 @@ namespace Priteza.Datamodel.Architect.Connectors
 {
     public static class ConnectorUtil
     {
-        /// <summary>
-        /// The top of the shower tray (or other room object that is not part of the group) under the connector's
-        /// location, the highest when several are; null when there is none.
-        /// </summary>
         public static TopFaceConnector GetShowerTopConnector(Room room, ShowerDrainGroup group, DefaultConnector connector)
         {
             if (room == null || connector == null)
@@ -39,7 +35,6 @@ namespace Priteza.Datamodel.Architect.Connectors
             return best != null ? new TopFaceConnector(best) : null;
         }
 
-        /// <summary>The sockets of the room's objects that fit the pin and hold no object yet.</summary>
         public static List<Socket> GetAvailableSockets(Room room, Pin pin)
         {
             List<Socket> result = new List<Socket>();

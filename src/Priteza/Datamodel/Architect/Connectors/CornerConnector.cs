@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Priteza.Datamodel.Architect.Connectors
 {
-    /// <summary>Places an element (a corner mural) in the corner where a face meets the next one.</summary>
     [Serializable]
     public class CornerConnector : SideFaceConnector
     {
@@ -12,11 +11,6 @@ namespace Priteza.Datamodel.Architect.Connectors
         public CornerConnector(ConstructionFace face, ConstructionFace secondFace) : base(face)
         {
             this.secondFace = secondFace;
-        }
-
-        public ConstructionFace SecondFace
-        {
-            get { return secondFace; }
         }
 
         protected internal override void DetachSupport(List<Action> restore)

@@ -3,7 +3,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Connectors
 {
-    /// <summary>Places an element freely in the level's coordinates (on the floor plan).</summary>
     [Serializable]
     public class DefaultConnector : AbstractConnector
     {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Priteza.Datamodel.Architect.Connectors
 {
-    /// <summary>A connector that places an element on a face; a copy keeps the face of its original.</summary>
     [Serializable]
     public abstract class FaceConnector : AbstractConnector
     {

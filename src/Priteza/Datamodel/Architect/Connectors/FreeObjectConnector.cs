@@ -3,7 +3,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Connectors
 {
-    /// <summary>Places an element anywhere in space: its frame is a whole matrix in the level's coordinates.</summary>
     [Serializable]
     public class FreeObjectConnector : AbstractConnector
     {

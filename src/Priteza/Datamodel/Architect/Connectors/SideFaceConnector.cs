@@ -4,11 +4,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Connectors
 {
-    /// <summary>
-    /// Places an element on a side face (of a wall or a mural): OrtY is the face's normal (towards the room), OrtZ
-    /// points up and OrtX = OrtY x OrtZ runs along the face from the end it starts at, so that an element's
-    /// Thickness stands out of the face; Location.Z is the height above the face's bottom.
-    /// </summary>
     [Serializable]
     public class SideFaceConnector : FaceConnector
     {
@@ -22,7 +17,6 @@ namespace Priteza.Datamodel.Architect.Connectors
             get { return Face != null ? Face.Length : double.NaN; }
         }
 
-        /// <summary>Takes the frame from the face again (after the face moved).</summary>
         public virtual void UpdateFrame()
         {
             if (Face == null)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Priteza.Datamodel.Architect.Connectors
 {
-    /// <summary>Plugs an element into a socket of another room object: the frame is the socket's.</summary>
     [Serializable]
     public class SocketConnector : AbstractConnector
     {

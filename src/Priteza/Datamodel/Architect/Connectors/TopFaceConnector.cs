@@ -3,7 +3,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Connectors
 {
-    /// <summary>Places an element on the top of another element (its support): the frame lies on the support's top.</summary>
     [Serializable]
     public class TopFaceConnector : AbstractConnector
     {

@@ -3,7 +3,6 @@ using Priteza.Datamodel.Common;
 
 namespace Priteza.Datamodel.Architect.Edges
 {
-    /// <summary>The edges (profiles and corner joints between surfaces) of a room.</summary>
     [Serializable]
     public class EdgeManager
     {

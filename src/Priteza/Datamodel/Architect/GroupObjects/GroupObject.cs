@@ -10,10 +10,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Architect.GroupObjects
 {
-    /// <summary>
-    /// Room elements (objects, murals, subgroups) handled as one. A child whose connector has the group as Parent
-    /// moves with the group; the others keep their own supports.
-    /// </summary>
     [Serializable]
     public class GroupObject : RoomElement
     {
@@ -34,7 +30,6 @@ namespace Priteza.Datamodel.Architect.GroupObjects
             get { return Children.OfType<Mural>().ToList(); }
         }
 
-        /// <summary>Showing or hiding the group shows or hides its children.</summary>
         public override bool Visible
         {
             get { return base.Visible; }
@@ -81,7 +76,6 @@ namespace Priteza.Datamodel.Architect.GroupObjects
             return true;
         }
 
-        /// <summary>The children, the children of subgroups and so on (subgroups included).</summary>
         public List<RoomElement> GetAllSubgroupsChildren()
         {
             List<RoomElement> result = new List<RoomElement>();
@@ -96,7 +90,6 @@ namespace Priteza.Datamodel.Architect.GroupObjects
             return result;
         }
 
-        /// <summary>The box round the children in the level's coordinates (empty without children).</summary>
         public BoundingBox CalculateBoundingBox()
         {
             BoundingBox box = new BoundingBox();
@@ -134,10 +127,6 @@ namespace Priteza.Datamodel.Architect.GroupObjects
             return result;
         }
 
-        /// <summary>
-        /// Puts the group's Location at the lowest corner of its children's box (in its connector's frame, or the
-        /// level's without one); with <paramref name="fitSize"/> the group also takes the box's size.
-        /// </summary>
         public void SetupLocation(bool fitSize)
         {
             BoundingBox box = CalculateBoundingBox();
@@ -165,7 +154,7 @@ namespace Priteza.Datamodel.Architect.GroupObjects
             Location = frame.Inverse.Transform(box.Min);
         }
 
-        /// <summary>The direction (degrees from the level's X axis) the group's X axis gets on the connector.</summary>
+        // The direction (degrees from the level's X axis) the group's X axis gets on the connector.
         public double CalculateGlobalAngle(AbstractConnector connector)
         {
             if (connector == null)

@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Datamodel.Architect.GroupObjects
 {
-    /// <summary>The measures of a shower drain channel and where it lies in its shower area.</summary>
     [Serializable]
     public class ShowerDrainProperties
     {
@@ -19,7 +18,6 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 
         public double Height { get; set; }
 
-        /// <summary>The drain's position in the group (from the group's origin).</summary>
         public double OffsetX { get; set; }
 
         public double OffsetY { get; set; }

@@ -4,7 +4,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Lights
 {
-    /// <summary>How the light of a model is drawn.</summary>
     public enum PrimitiveType
     {
         PointLight,
@@ -12,7 +11,6 @@ namespace Priteza.Datamodel.Architect.Lights
         CustomMeshLight
     }
 
-    /// <summary>The light a model gives (a lamp of the catalogue, a light fixture being placed).</summary>
     [Serializable]
     public class ObjectLight
     {
@@ -28,7 +26,6 @@ namespace Priteza.Datamodel.Architect.Lights
             SourceRadius = 20;
         }
 
-        /// <summary>The light's settings taken from a light of the document.</summary>
         public ObjectLight(Light light) : this()
         {
             SpotLight spot = light as SpotLight;
@@ -51,7 +48,7 @@ namespace Priteza.Datamodel.Architect.Lights
 
         public Vector3D Direction { get; set; }
 
-        /// <summary>Half the opening angle of a spot, in degrees.</summary>
+        // Half the opening angle of a spot, in degrees.
         public double Cutoff { get; set; }
 
         public bool IsEnabled { get; set; }

@@ -5,7 +5,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Lights
 {
-    /// <summary>The light of the document that a room object (a lamp) gives; it shines from the object's middle.</summary>
     [Serializable]
     public class RoomObjectLight : Light
     {
@@ -29,7 +28,6 @@ namespace Priteza.Datamodel.Architect.Lights
 
         public RoomObject RoomObject { get; private set; }
 
-        /// <summary>The light that <paramref name="roomObject"/> gives among <paramref name="lights"/> (null when none).</summary>
         public static RoomObjectLight GetRoomObjectLight(IEnumerable<Light> lights, RoomObject roomObject)
         {
             if (lights == null || roomObject == null)

@@ -3,7 +3,6 @@ using System.Drawing;
 
 namespace Priteza.Datamodel.Architect.Lights
 {
-    /// <summary>The sky around the scene: a colour or a picture, and the light it gives.</summary>
     [Serializable]
     public class Sky : ICommonLightPropertiesProvider
     {
@@ -18,7 +17,6 @@ namespace Priteza.Datamodel.Architect.Lights
 
         public Color Color { get; set; }
 
-        /// <summary>The picture of the surroundings, or null for a plain colour.</summary>
         public string TextureFileName { get; set; }
 
         public double Intensity { get; set; }

@@ -6,7 +6,7 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Lights
 {
-    /// <summary>A light that shines in a cone (Cutoff degrees from Direction).</summary>
+    // A light that shines in a cone (Cutoff degrees from Direction).
     [Serializable]
     public class SpotLight : Light
     {
@@ -27,25 +27,19 @@ namespace Priteza.Datamodel.Architect.Lights
             IndicatorLight = new ObjectLight(this);
         }
 
-        /// <summary>Where the cone points, in the level's coordinates.</summary>
         public Vector3D Direction { get; set; }
 
-        /// <summary>Half the opening angle of the cone, in degrees.</summary>
+        // Half the opening angle of the cone, in degrees.
         public double Cutoff { get; set; }
 
-        /// <summary>The light of the indicator that shows where the spot shines.</summary>
         public ObjectLight IndicatorLight { get; set; }
 
-        /// <summary>The indicator of the lit area is shown.</summary>
         public bool IsOn { get; set; }
 
-        /// <summary>Show the indicator while the light is being placed.</summary>
         public bool ShowTmp { get; set; }
 
-        /// <summary>Where the cone meets the floor (computed by CalcIndicatorArea; empty when it does not).</summary>
         public Area IndicatorArea { get; private set; }
 
-        /// <summary>Computes IndicatorArea: about the ellipse where the cone meets the floor of the light's level (z = 0).</summary>
         public void CalcIndicatorArea()
         {
             IndicatorArea = new Area();

@@ -4,7 +4,7 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Lights
 {
-    /// <summary>The sun of the scene: where it stands (degrees) and how strongly it shines.</summary>
+    // The sun of the scene: where it stands (degrees) and how strongly it shines.
     [Serializable]
     public class Sun : ICommonLightPropertiesProvider
     {
@@ -19,17 +19,16 @@ namespace Priteza.Datamodel.Architect.Lights
 
         public bool Enabled { get; set; }
 
-        /// <summary>Degrees counter-clockwise from the X axis.</summary>
+        // Degrees counter-clockwise from the X axis.
         public double Azimuth { get; set; }
 
-        /// <summary>Degrees above the horizon.</summary>
+        // Degrees above the horizon.
         public double Elevation { get; set; }
 
         public double Intensity { get; set; }
 
         public Color Color { get; set; }
 
-        /// <summary>The unit vector from the scene towards the sun.</summary>
         public Vector3D Direction
         {
             get

@@ -4,11 +4,9 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Murals
 {
-    /// <summary>A mural standing in a corner: its back side lies along one wall and its left side along the other.</summary>
     [Serializable]
     public class CornerMural : Mural
     {
-        /// <summary>A side of the mural on the plan.</summary>
         public sealed class Side
         {
             public Side(Point2D startPoint, Point2D endPoint)
@@ -26,13 +24,11 @@ namespace Priteza.Datamodel.Architect.Murals
         {
         }
 
-        /// <summary>The back side on the plan, from the corner along the width.</summary>
         public Side BackSide
         {
             get { return GetSide(new Point3D(0, 0, 0), new Point3D(Width, 0, 0)); }
         }
 
-        /// <summary>The left side on the plan, from the corner along the thickness.</summary>
         public Side LeftSide
         {
             get { return GetSide(new Point3D(0, 0, 0), new Point3D(0, Thickness, 0)); }

@@ -10,10 +10,6 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Murals
 {
-    /// <summary>
-    /// A built box standing in the room (a pre-wall, a shelf, a pipe shaft ...): Width x Thickness x Height placed by
-    /// its connector, with tileable faces: back (y = 0, against the support), front (y = Thickness), left, right, top.
-    /// </summary>
     [Serializable]
     public abstract class Mural : Construction, IAperturable
     {
@@ -69,15 +65,8 @@ namespace Priteza.Datamodel.Architect.Murals
             }
         }
 
-        /// <summary>The faces of the mural are drawn without 3D tiles (flat).</summary>
         public bool Disable3DTilesForMurals { get; set; }
 
-        public ConstructionFace FrontFace
-        {
-            get { return frontFace; }
-        }
-
-        /// <summary>Covers every face of the mural with the material.</summary>
         public void SetUsedMaterial(RegionMaterial material)
         {
             foreach (Surface surface in AllSurfaces)
@@ -86,7 +75,6 @@ namespace Priteza.Datamodel.Architect.Murals
             }
         }
 
-        /// <summary>Tiles every face of the mural with the schema.</summary>
         public void SetUsedMaterial(TilingSchema tilingSchema)
         {
             foreach (Surface surface in AllSurfaces)
@@ -95,7 +83,6 @@ namespace Priteza.Datamodel.Architect.Murals
             }
         }
 
-        /// <summary>The constructions whose surfaces are joined to (tiled together with) the mural's surfaces.</summary>
         public List<Construction> GetSlaveConstructions()
         {
             return AllSurfaces
@@ -107,7 +94,6 @@ namespace Priteza.Datamodel.Architect.Murals
                 .ToList();
         }
 
-        /// <summary>Takes the joins of the mural's surfaces to the surfaces of other constructions off (while it is moved).</summary>
         public void HideOppositeConnections()
         {
             ConstructionConnections.Hide(this, ref hiddenConnections);
@@ -124,7 +110,6 @@ namespace Priteza.Datamodel.Architect.Murals
             ConstructionConnections.DetachForCopy(this, restore);
         }
 
-        /// <summary>Lays the faces out for the mural's current size.</summary>
         protected void UpdateFaces()
         {
             if (topFace == null)

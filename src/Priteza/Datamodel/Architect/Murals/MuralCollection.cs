@@ -3,7 +3,6 @@ using Priteza.Datamodel.Common;
 
 namespace Priteza.Datamodel.Architect.Murals
 {
-    /// <summary>The murals of a room or group; with an owner, the murals added get it as their Parent.</summary>
     [Serializable]
     public class MuralCollection : ElementCollection<Mural>
     {
@@ -11,11 +10,6 @@ namespace Priteza.Datamodel.Architect.Murals
 
         public MuralCollection()
         {
-        }
-
-        public MuralCollection(AbstractChild owner)
-        {
-            this.owner = owner;
         }
 
         protected override void InsertItem(int index, Mural item)

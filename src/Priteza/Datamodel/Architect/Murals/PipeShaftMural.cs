@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Datamodel.Architect.Murals
 {
-    /// <summary>A shaft boxing in pipes, usually from floor to ceiling in a corner.</summary>
     [Serializable]
     public class PipeShaftMural : Mural
     {

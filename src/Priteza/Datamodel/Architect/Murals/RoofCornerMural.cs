@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Datamodel.Architect.Murals
 {
-    /// <summary>The mural that fills the corner between a wall and its roof bevel.</summary>
     [Serializable]
     public class RoofCornerMural : Mural
     {

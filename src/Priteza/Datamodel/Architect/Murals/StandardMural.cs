@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Datamodel.Architect.Murals
 {
-    /// <summary>A plain box mural (a pre-wall, a shelf, a step).</summary>
     [Serializable]
     public class StandardMural : Mural
     {

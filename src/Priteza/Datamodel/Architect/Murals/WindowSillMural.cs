@@ -3,7 +3,6 @@ using Priteza.Datamodel.Architect.Apertures;
 
 namespace Priteza.Datamodel.Architect.Murals
 {
-    /// <summary>The sill board under a window.</summary>
     [Serializable]
     public class WindowSillMural : Mural
     {
@@ -12,7 +11,6 @@ namespace Priteza.Datamodel.Architect.Murals
             Aperture = aperture;
         }
 
-        /// <summary>The window the sill belongs to.</summary>
         public Aperture Aperture { get; set; }
     }
 }

@@ -3,7 +3,6 @@ using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 
 namespace Priteza.Datamodel.Architect.SanitaryObjects
 {
-    /// <summary>A catalogue article as a room object keeps it.</summary>
     [Serializable]
     public class SanitaryObject : ISanitary
     {

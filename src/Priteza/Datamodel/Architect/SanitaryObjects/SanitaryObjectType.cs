@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Datamodel.Architect.SanitaryObjects
 {
-    /// <summary>The kind of a catalogue article: its sub-category, how it is fixed and at which height.</summary>
     [Serializable]
     public class SanitaryObjectType
     {

@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Datamodel.Architect.SanitaryObjects
 {
-    /// <summary>A series of a manufacturer's catalogue; Database names the catalogue.</summary>
     [Serializable]
     public class SanitarySeries
     {

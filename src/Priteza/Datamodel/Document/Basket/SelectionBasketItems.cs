@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Priteza.Datamodel.Document.Basket
 {
-    /// <summary>A named basket of products (tiles, sanitary objects) the user put aside.</summary>
     [Serializable]
     public class SelectionBasketItems
     {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace Priteza.Datamodel.Document.Basket
 {
-    /// <summary>The user's baskets (kept across projects) and the active one.</summary>
     public class SelectionBasketManager
     {
         private static readonly SelectionBasketManager instance = new SelectionBasketManager();

@@ -3,7 +3,6 @@ using System.IO;
 
 namespace Priteza.Datamodel.Materials.Textures
 {
-    /// <summary>A texture whose picture is held in memory (e.g. drawn by the program).</summary>
     [Serializable]
     public class MemoryTextureSource : TextureSource
     {

@@ -3,7 +3,6 @@ using System.IO;
 
 namespace Priteza.Datamodel.Materials.Textures
 {
-    /// <summary>A texture from a picture file the user chose.</summary>
     [Serializable]
     public class UserImageTextureSource : TextureSource
     {

@@ -5,7 +5,6 @@ using global::Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Priteza.Geom3D
 {
-    /// <summary>Box-maps the texture coordinates of every mesh of an object, keeping the old ones for <see cref="Undo"/>.</summary>
     public class ApplyMappingCommand
     {
         private readonly Object3D m_object;
@@ -18,7 +17,6 @@ namespace Priteza.Datamodel.Priteza.Geom3D
             m_mapping = new TextureMappingInfo(length, width, height, rotationX, rotationY, rotationZ, translationX, translationY, translationZ);
         }
 
-        /// <summary>Applies the mapping; with <paramref name="updateViews"/> the changed object is redrawn.</summary>
         public void Invoke(bool updateViews)
         {
             m_previous.Clear();
@@ -32,18 +30,6 @@ namespace Priteza.Datamodel.Priteza.Geom3D
             }, null);
             if (updateViews)
                 Update();
-        }
-
-        /// <summary>Gives the meshes back the texture coordinates they had before <see cref="Invoke"/>.</summary>
-        public void Undo()
-        {
-            foreach (KeyValuePair<IndexedFaceSet, Point2DFCollection> entry in m_previous)
-            {
-                entry.Key.TextureCoords.Clear();
-                entry.Key.TextureCoords.AddRange(entry.Value);
-            }
-            m_previous.Clear();
-            Update();
         }
 
         private void Update()

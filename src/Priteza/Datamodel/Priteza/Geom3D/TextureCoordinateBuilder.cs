@@ -5,15 +5,9 @@ using global::Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Priteza.Geom3D
 {
-    /// <summary>Texture coordinates laid onto a mesh from the faces of a box around it.</summary>
     public static class TextureCoordinateBuilder
     {
-        /// <summary>
-        /// Box mapping: each vertex takes the box face its normal points to most and gets coordinates across that face,
-        /// one texture repetition per box side: length along Y, width along X, height along Z (mm). The box is turned by
-        /// the rotations (radians, about X, then Y, then Z) and placed at the translation. A set without texture
-        /// coordinates is left as it is.
-        /// </summary>
+        // Box mapping: each vertex takes the box face its normal points to most and gets coordinates across that face, one texture repetition per box side: length along Y, width along X, height along Z (mm). The box is turned by the rotations (radians, about X, then Y, then Z) and placed at the translation. A set without texture coordinates is left as it is.
         public static void ApplyBoxMapping(IndexedFaceSet faces, double length, double width, double height, double rotationX, double rotationY, double rotationZ, double translationX, double translationY, double translationZ)
         {
             if (faces.TextureCoords == null)
@@ -51,7 +45,6 @@ namespace Priteza.Datamodel.Priteza.Geom3D
             }
         }
 
-        /// <summary>The set's normals, or the normals of the triangles around each vertex.</summary>
         private static Vector3D[] VertexNormals(IndexedFaceSet faces)
         {
             var normals = new Vector3D[faces.Coords.Count];

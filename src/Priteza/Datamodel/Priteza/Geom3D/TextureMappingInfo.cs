@@ -1,6 +1,6 @@
 namespace Priteza.Datamodel.Priteza.Geom3D
 {
-    /// <summary>The parameters of a box texture mapping: the box size (mm), its rotation (radians) and its position (mm).</summary>
+    // The parameters of a box texture mapping: the box size (mm), its rotation (radians) and its position (mm).
     public class TextureMappingInfo
     {
         public TextureMappingInfo(double length, double width, double height, double rotationX, double rotationY, double rotationZ, double translationX, double translationY, double translationZ)
@@ -16,13 +16,10 @@ namespace Priteza.Datamodel.Priteza.Geom3D
             TranslationZ = translationZ;
         }
 
-        /// <summary>The box size along Y.</summary>
         public double Length { get; private set; }
 
-        /// <summary>The box size along X.</summary>
         public double Width { get; private set; }
 
-        /// <summary>The box size along Z.</summary>
         public double Height { get; private set; }
 
         public double RotationX { get; private set; }

@@ -4,7 +4,6 @@ using Priteza.Datamodel.Tiles;
 
 namespace Priteza.Datamodel.Tiling.Decoration
 {
-    /// <summary>A decor tile put in place of one tile of a tiled region.</summary>
     [Serializable]
     public class DecorationTile
     {

@@ -4,14 +4,12 @@ using System.IO;
 
 namespace Priteza.Framework.DB.Sani
 {
-    /// <summary>The manufacturers' sanitary databases, by id; each lies in a folder of the program's data.</summary>
     public class SaniDBManager
     {
         private readonly Dictionary<string, ManufacturerDBManager> m_managers = new Dictionary<string, ManufacturerDBManager>(StringComparer.OrdinalIgnoreCase);
 
         public static SaniDBManager Instance { get; } = new SaniDBManager();
 
-        /// <summary>The database of one manufacturer; the user's own one (<see cref="SaniDBInfo.CUSTOM_DATABASE_ID"/>) is writable.</summary>
         public ManufacturerDBManager GetManufacturerDBManager(string id)
         {
             ManufacturerDBManager manager;

@@ -6,10 +6,6 @@ using Priteza.Datamodel.Architect;
 
 namespace Priteza.Framework.DB.Sani
 {
-    /// <summary>
-    /// A sanitary database kept in a folder: each sub-folder is a series, each file in it an element or tile saved
-    /// by the user (a binary copy of it). A writable database without series gets one.
-    /// </summary>
     public class SaniDatabase : ISanitaryDatabase
     {
         private const string DefaultSeries = "My objects";

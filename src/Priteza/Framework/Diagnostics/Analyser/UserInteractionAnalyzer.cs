@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Priteza.Framework.Diagnostics.Analyser
 {
-    /// <summary>
-    /// Records the user's accepted tool actions (tool type name and note), newest last.
-    /// </summary>
     public class UserInteractionAnalyzer
     {
         public static UserInteractionAnalyzer Instance { get; } = new UserInteractionAnalyzer();

@@ -3,7 +3,6 @@ using Priteza.Datamodel.Architect.GroupObjects;
 
 namespace Priteza.Framework.Document.Selectors
 {
-    /// <summary>The group object chosen in the group catalogue and the shower group chosen for shower panels.</summary>
     public class GroupObjectSelector
     {
         private GroupObject m_current;

@@ -3,7 +3,6 @@ using Priteza.Datamodel.Sanitary.Sets;
 
 namespace Priteza.Framework.Document.Selectors
 {
-    /// <summary>The accessory set chosen in the catalogue, which the accessory-set tool applies.</summary>
     public class ObjectSetSelector
     {
         private AccessorySet m_currentAccessorySet;

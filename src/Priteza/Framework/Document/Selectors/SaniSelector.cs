@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Framework.Document.Selectors
 {
-    /// <summary>The room object chosen in each sanitary catalogue (general, cabinets ...), which the placing tools put in the room.</summary>
     public class SaniSelector
     {
         private readonly Dictionary<SanitaryDatabaseTypes, RoomObject> m_selected = new Dictionary<SanitaryDatabaseTypes, RoomObject>();

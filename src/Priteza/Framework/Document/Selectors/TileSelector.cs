@@ -3,7 +3,6 @@ using Priteza.Datamodel.Tiling;
 
 namespace Priteza.Framework.Document.Selectors
 {
-    /// <summary>The tiling schema chosen in the tile catalogue, which the tiling tools lay.</summary>
     public class TileSelector
     {
         private TilingSchema m_currentTilingSchema;
@@ -22,7 +21,6 @@ namespace Priteza.Framework.Document.Selectors
             }
         }
 
-        /// <summary>Whether the tool that moves the tiling's starting point may start.</summary>
         public bool EnabledStartTool { get; set; } = true;
     }
 }

@@ -1,6 +1,5 @@
 namespace Priteza.Framework.Document.Thumbnails
 {
-    /// <summary>The 3D view settings a picture is rendered with.</summary>
     public class View3DProperties
     {
         public View3DProperties(bool enabledVisualizationEffects, bool enabledShadows, bool enabledReflection, int shadowDensity, bool enabledRenderingStyle)
@@ -22,10 +21,8 @@ namespace Priteza.Framework.Document.Thumbnails
 
         public bool EnabledRenderingStyle { get; set; }
 
-        /// <summary>True: the clipping distance follows the room (ceiling height); false: <see cref="ClippingDistance"/>.</summary>
         public bool AutoClippingDistance { get; set; } = true;
 
-        /// <summary>NaN until set.</summary>
         public double ClippingDistance { get; set; } = double.NaN;
 
         public View3DProperties Copy()

@@ -2,7 +2,6 @@ using Priteza.Datamodel.Materials;
 
 namespace Priteza.Framework.Materials.Selection
 {
-    /// <summary>A material picked on an object (room object, region, 3D object ...).</summary>
     public class MaterialSelection
     {
         public MaterialSelection(object associatedObject, Material material, MaterialSelectionType selectionType)

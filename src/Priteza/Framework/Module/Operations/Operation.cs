@@ -1,13 +1,7 @@
 namespace Priteza.Framework.Module.Operations
 {
-    /// <summary>
-    /// The body of an operation: takes the caller's arguments, returns the result (null for void).
-    /// </summary>
     public delegate object OperationHandler(params object[] args);
 
-    /// <summary>
-    /// An operation a module offers to the others, found by its exact key (its signature text).
-    /// </summary>
     public class Operation
     {
         public Operation(string key, OperationHandler handler, string description)

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 namespace Priteza.Framework.Skin.Controls
 {
-    /// <summary>The edges of a skinned button.</summary>
     public enum BorderStyles
     {
         None,
@@ -13,7 +12,6 @@ namespace Priteza.Framework.Skin.Controls
         Solid_1px
     }
 
-    /// <summary>The look of a skinned button.</summary>
     public enum ButtonStyles
     {
         Default,
@@ -27,10 +25,6 @@ namespace Priteza.Framework.Skin.Controls
         ITunes
     }
 
-    /// <summary>
-    /// A button of the skin: an icon per state (normal, mouse over, pressed, disabled), a toggle mode and a description
-    /// shown as its tool tip. It draws as a Button does.
-    /// </summary>
     public class AdvancedButton : Button
     {
         private static ToolTip s_toolTip;
@@ -60,7 +54,6 @@ namespace Priteza.Framework.Skin.Controls
         public Orientation Orientation { get; set; }
         public ButtonStyles Style { get; set; }
 
-        /// <summary>A click toggles <see cref="Checked"/>.</summary>
         public bool AutoCheck { get; set; }
 
         public bool Checked
@@ -112,7 +105,6 @@ namespace Priteza.Framework.Skin.Controls
             set { m_disabledIcon = value; UpdateImage(); }
         }
 
-        /// <summary>Shows the icon of the current state as the button's image.</summary>
         private void UpdateImage()
         {
             Icon icon = m_icon;

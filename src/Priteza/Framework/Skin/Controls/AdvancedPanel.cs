@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 namespace Priteza.Framework.Skin.Controls
 {
-    /// <summary>A panel of the skin. It draws as a Panel does; the skin colours are kept for the skin's use.</summary>
     public class AdvancedPanel : Panel
     {
         public bool Advanced3DBorder { get; set; }

@@ -4,10 +4,6 @@ using Priteza.Framework.Unit;
 
 namespace Priteza.Framework.Skin.Controls
 {
-    /// <summary>
-    /// A numeric up-down box of the skin: Value, Minimum, Maximum, Increment, DecimalPlaces and ValueChanged are the
-    /// NumericUpDown's own. It can show no text (Empty, ValueHidden) and ignore the mouse wheel.
-    /// </summary>
     public class NumericUpDownEx : NumericUpDown
     {
         private bool m_empty;
@@ -18,7 +14,6 @@ namespace Priteza.Framework.Skin.Controls
             IsIncrementOnMouseWheel = true;
         }
 
-        /// <summary>Shows no value in the box (the Value itself is kept).</summary>
         public bool Empty
         {
             get { return m_empty; }
@@ -29,7 +24,6 @@ namespace Priteza.Framework.Skin.Controls
             }
         }
 
-        /// <summary>Hides the value in the box (the Value itself is kept).</summary>
         public bool ValueHidden
         {
             get { return m_valueHidden; }
@@ -40,7 +34,6 @@ namespace Priteza.Framework.Skin.Controls
             }
         }
 
-        /// <summary>The mouse wheel changes the value by the increment.</summary>
         public bool IsIncrementOnMouseWheel { get; set; }
 
         public decimal IncrementImperial { get; set; }

@@ -4,20 +4,14 @@ using System.Windows.Forms;
 
 namespace Priteza.Framework.Skin.Controls
 {
-    /// <summary>How a <see cref="SeparatedGroupBox"/> draws its separating lines.</summary>
     public enum SeparatedGroupBoxBorderTypes
     {
         Solid,
         Apply
     }
 
-    /// <summary>A group box of the skin. It draws as a GroupBox does; the skin's settings are kept for the skin.</summary>
     public class SeparatedGroupBox : GroupBox
     {
-        public SeparatedGroupBox()
-        {
-        }
-
         public SeparatedGroupBox(IContainer container)
         {
             container?.Add(this);

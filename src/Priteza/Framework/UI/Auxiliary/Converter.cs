@@ -5,10 +5,8 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Framework.UI.Auxiliary
 {
-    /// <summary>Turns plan shapes into GDI+ paths.</summary>
     public static class Converter
     {
-        /// <summary>The area's outlines, transformed and then multiplied by <paramref name="scale"/>, as a filled (alternate) path.</summary>
         public static GraphicsPath Shape2GraphicsPath(Area area, AffineTransform transform, int scale)
         {
             var path = new GraphicsPath(FillMode.Alternate);

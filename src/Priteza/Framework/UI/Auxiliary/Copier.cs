@@ -3,7 +3,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Priteza.Framework.UI.Auxiliary
 {
-    /// <summary>Deep copies through binary serialization (the copied graph must be [Serializable]).</summary>
     public static class Copier
     {
         public static T SerializationClone<T>(T source)

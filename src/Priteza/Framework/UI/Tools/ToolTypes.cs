@@ -1,10 +1,5 @@
 namespace Priteza.Framework.UI.Tools
 {
-    /// <summary>
-    /// The tool the user has chosen. The values 34 and 37..50 belong to the aperture and mural placing tools
-    /// the tool manager switches on (Door 37 and Window 38 take the user's door and window type); the other
-    /// tools keep out of that range.
-    /// </summary>
     public enum ToolTypes
     {
         None = 0,

@@ -2,7 +2,6 @@ using System.IO;
 
 namespace Priteza.Framework.Util.FileUtils
 {
-    /// <summary>Copies a folder with its subfolders and files.</summary>
     public class CopyDirectoryOperation
     {
         private readonly string m_source;

@@ -3,10 +3,6 @@ using System.IO;
 
 namespace Priteza.Framework.Util.FileUtils
 {
-    /// <summary>
-    /// Deletes a folder with everything in it. With <c>throwOnError</c> false a folder that cannot be deleted
-    /// (in use, missing) is left as it is.
-    /// </summary>
     public class DeleteDirectoryOperation
     {
         private readonly string m_path;

@@ -4,10 +4,6 @@ namespace Priteza.Geom2D.Shapes.Tools
 {
     public static class ShapeScaler
     {
-        /// <summary>
-        /// The shape's area grown by <paramref name="distance"/> on every side (shrunk when negative), with mitred
-        /// corners. Should the offset leave nothing, the shape's own area is returned instead.
-        /// </summary>
         public static Area ScaleShapeProtected(Shape shape, double distance)
         {
             Area area = new Area(shape);

@@ -5,7 +5,6 @@ namespace Priteza.Geom2D.Shapes.Tools
 {
     public static class ShapeTools
     {
-        /// <summary>The outline as segments (curves cut to <paramref name="flatness"/>); closed subpaths get their closing segment.</summary>
         public static List<Segment2D> CreateSegmentsFromShape(Shape shape, AffineTransform transform, double flatness)
         {
             List<Segment2D> result = new List<Segment2D>();
@@ -23,7 +22,6 @@ namespace Priteza.Geom2D.Shapes.Tools
             return result;
         }
 
-        /// <summary>Sets <paramref name="p1"/> and <paramref name="p2"/> to the two points farthest from each other (unchanged when fewer than two).</summary>
         public static void SearchMostDistantPoints(IEnumerable<Point2D> points, ref Point2D p1, ref Point2D p2)
         {
             Point2DCollection most = new Point2DCollection(points).GetMostDistantPoints();
@@ -34,7 +32,6 @@ namespace Priteza.Geom2D.Shapes.Tools
             }
         }
 
-        /// <summary>The line nearest to the point, or null when there is none.</summary>
         public static Line2D SearchNearestLine(IEnumerable<Line2D> lines, Point2D point)
         {
             Line2D nearest = null;
@@ -51,7 +48,6 @@ namespace Priteza.Geom2D.Shapes.Tools
             return nearest;
         }
 
-        /// <summary>The distance from the point to the shape's outline; <paramref name="nearest"/> gets the outline's nearest point.</summary>
         public static double CalculateDistance(Shape shape, Point2D point, ref Point2D nearest)
         {
             double min = double.PositiveInfinity;
@@ -68,7 +64,6 @@ namespace Priteza.Geom2D.Shapes.Tools
             return min;
         }
 
-        /// <summary>The points where the segment <paramref name="line"/> crosses the shape's outline, each once.</summary>
         public static List<Point2D> GetIntersectionPoints(Shape shape, Line2D line)
         {
             List<Point2D> result = new List<Point2D>();

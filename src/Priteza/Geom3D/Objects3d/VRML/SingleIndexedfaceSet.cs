@@ -3,13 +3,8 @@ using System.Collections.Generic;
 
 namespace Priteza.Geom3D.Objects3d.VRML
 {
-    /// <summary>Turns the polygons of a VRML IndexedFaceSet into triangles.</summary>
     public static class SingleIndexedfaceSet
     {
-        /// <summary>
-        /// The triangles (three point indices each, in the faces' turning sense) of the planar polygons
-        /// <paramref name="faces"/>; concave faces are cut into ears, faces of fewer than three points dropped.
-        /// </summary>
         public static IEnumerable<int> Triangulate(uint[][] faces, Point3DF[] points)
         {
             var result = new List<int>();

@@ -2,7 +2,6 @@ using Priteza.View3D.VRML.Library.Files;
 
 namespace Priteza.View3D.VRML.Properties
 {
-    /// <summary>The VRML export settings: the last folder and the file format, kept for the session.</summary>
     public class Settings
     {
         public static Settings Default { get; } = new Settings();

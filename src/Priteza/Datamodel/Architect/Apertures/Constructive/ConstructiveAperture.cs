@@ -2,10 +2,6 @@ using System;
 
 namespace Priteza.Datamodel.Architect.Apertures.Constructive
 {
-    /// <summary>
-    /// A window or door of a construction chosen by the user (FileName names the construction); it is built like the
-    /// standard window or door of its type.
-    /// </summary>
     [Serializable]
     public class ConstructiveAperture : StandardAperture
     {

@@ -3,7 +3,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Architect.Apertures.Elements
 {
-    /// <summary>A part of an aperture's model (frame, leaf, glass ...) in the aperture's coordinates.</summary>
     [Serializable]
     public class ApertureElement
     {

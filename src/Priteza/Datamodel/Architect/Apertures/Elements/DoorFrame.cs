@@ -3,7 +3,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Architect.Apertures.Elements
 {
-    /// <summary>The frame (casing) of a door.</summary>
     [Serializable]
     public class DoorFrame : ApertureElement
     {
@@ -11,7 +10,6 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
         {
         }
 
-        /// <summary>The frame's model as one object (a copy).</summary>
         public Object3D GetSingleGeometry()
         {
             return Geometry?.Clone() ?? new Object3DGroup();

@@ -9,10 +9,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Architect
 {
-    /// <summary>
-    /// A flat picture (a plant, a person) standing in the room that turns about RotationAxis to face the camera: a room
-    /// object whose model is a thin upright panel carrying the picture.
-    /// </summary>
     [Serializable]
     public class Billboard : RoomObject
     {

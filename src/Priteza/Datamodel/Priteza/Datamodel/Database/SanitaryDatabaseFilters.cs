@@ -4,7 +4,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Database
 {
-    /// <summary>A search of a sanitary catalogue: by catalogue (database) and series, or the given objects.</summary>
     [Serializable]
     public class SanitaryDatabaseFilters
     {

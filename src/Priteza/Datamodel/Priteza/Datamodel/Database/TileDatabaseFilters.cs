@@ -3,7 +3,6 @@ using Priteza.Datamodel.Tiles;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Database
 {
-    /// <summary>A search of the tile catalogue: by brand and series, or the given tiles.</summary>
     [Serializable]
     public class TileDatabaseFilters
     {

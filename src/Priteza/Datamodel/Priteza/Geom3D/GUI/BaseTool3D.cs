@@ -8,13 +8,8 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Priteza.Geom3D.GUI
 {
-    /// <summary>Geometry the 3D highlights of surfaces and constructions are built from.</summary>
     public static class BaseTool3D
     {
-        /// <summary>
-        /// The outline of a rectangle given in a curved surface's coordinates: its top and bottom follow the
-        /// strips, its sides are vertical.
-        /// </summary>
         public static List<StreightLine3D> GetCurvedSurfaceBorderLines(CurvedSurface surface, Rectangle2D bounds)
         {
             List<StreightLine3D> lines = new List<StreightLine3D>();
@@ -37,10 +32,6 @@ namespace Priteza.Datamodel.Priteza.Geom3D.GUI
             return lines;
         }
 
-        /// <summary>
-        /// The prism of <paramref name="area"/> (on <paramref name="plane"/>) between the distances <paramref name="from"/>
-        /// and <paramref name="to"/> along the plane's normal, closed by caps where asked.
-        /// </summary>
         public static IndexedFaceSet ExtrudeWithCaps(Plane plane, Area area, double from, double to, bool capFrom, bool capTo)
         {
             IndexedFaceSet result = new IndexedFaceSet(false);
@@ -79,7 +70,6 @@ namespace Priteza.Datamodel.Priteza.Geom3D.GUI
             return result;
         }
 
-        /// <summary>Moves every vertex by <paramref name="distance"/> along its normal (the faces' normals where the geometry has none).</summary>
         public static void EnlagreByNormals(IndexedFaceSet geometry, float distance)
         {
             Vector3D[] normals = new Vector3D[geometry.Coords.Count];
@@ -114,10 +104,7 @@ namespace Priteza.Datamodel.Priteza.Geom3D.GUI
             }
         }
 
-        /// <summary>
-        /// The outline edges of the mesh: edges of one triangle only, and edges where the two triangles' normals
-        /// differ by more than <paramref name="angle"/> (radians). Vertices at the same place count as one.
-        /// </summary>
+        // The outline edges of the mesh: edges of one triangle only, and edges where the two triangles' normals differ by more than angle (radians). Vertices at the same place count as one.
         public static List<StreightLine3D> CalculateEdgeLines(IndexedFaceSet geometry, float angle)
         {
             Dictionary<Tuple<long, long, long>, int> positions = new Dictionary<Tuple<long, long, long>, int>();

@@ -10,7 +10,7 @@ namespace Priteza.Datamodel.Priteza.Geom3D.Objects3d
         Flip
     }
 
-    /// <summary>One step of turning (Angle radians about Vector) or mirroring (along Vector) an object's model.</summary>
+    // One step of turning (Angle radians about Vector) or mirroring (along Vector) an object's model.
     [Serializable]
     public class RotateFlipStep
     {

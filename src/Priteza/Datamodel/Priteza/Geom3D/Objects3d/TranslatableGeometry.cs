@@ -5,7 +5,6 @@ using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Priteza.Geom3D.Objects3d
 {
-    /// <summary>A part of an aperture shifted by Shift along Direction (a sliding sash).</summary>
     [Serializable]
     public class TranslatableGeometry : TransformableGeometry
     {
@@ -22,7 +21,6 @@ namespace Priteza.Datamodel.Priteza.Geom3D.Objects3d
 
         public double MaxShift { get; set; }
 
-        /// <summary>The shift, kept between 0 and MaxShift.</summary>
         public double Shift
         {
             get { return m_shift; }

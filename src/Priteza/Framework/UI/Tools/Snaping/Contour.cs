@@ -4,7 +4,6 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Framework.UI.Tools.Snaping
 {
-    /// <summary>The outline of a face in its surface's coordinates, which an aperture must stay inside.</summary>
     public class Contour
     {
         public Contour(Area area)
@@ -17,7 +16,6 @@ namespace Priteza.Framework.UI.Tools.Snaping
 
         public Rectangle2D Bounds { get; private set; }
 
-        /// <summary>Moves the lower left corner <paramref name="corner"/> of a <paramref name="width"/> × <paramref name="height"/> rectangle so the rectangle lies inside the bounds.</summary>
         public Point2D Clamp(Point2D corner, double width, double height)
         {
             if (Bounds.IsEmpty())

@@ -4,7 +4,6 @@ namespace Priteza.Framework.UI.Tools.Snaping
 {
     public static class Contours
     {
-        /// <summary>The contour of the face: its whole outline (<paramref name="full"/>) or the part not covered by other constructions.</summary>
         public static Contour GetFaceContour(ConstructionFace face, bool full)
         {
             var region = face?.Surface?.MainRegion;

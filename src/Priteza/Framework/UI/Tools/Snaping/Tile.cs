@@ -6,7 +6,6 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Framework.UI.Tools.Snaping
 {
-    /// <summary>The tile joints of a surface's region, which the edges of an aperture snap to.</summary>
     public class Tile
     {
         public Tile(Region region)
@@ -23,7 +22,6 @@ namespace Priteza.Framework.UI.Tools.Snaping
 
         public Line2DCollection JointLines { get; private set; }
 
-        /// <summary>The joint coordinate (X of a vertical joint, else Y of a horizontal one) nearest <paramref name="value"/> within <paramref name="distance"/>, else <paramref name="value"/>.</summary>
         public double Snap(double value, bool vertical, double distance)
         {
             double best = value, bestDistance = distance;

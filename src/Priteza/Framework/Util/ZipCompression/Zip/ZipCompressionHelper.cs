@@ -6,13 +6,8 @@ using System.Text.RegularExpressions;
 
 namespace Priteza.Framework.Util.ZipCompression.Zip
 {
-    /// <summary>
-    /// Packs a folder into a zip file through System.IO.Compression (UTF-8 names). File and folder filters are regular expressions
-    /// matched against the names; an empty filter takes everything.
-    /// </summary>
     public class ZipCompressionHelper
     {
-        /// <summary>Also store folders that hold no files.</summary>
         public bool CreateEmptyDirectories { get; set; }
 
         public void CreateZip(string zipFileName, string sourceDirectory, bool recurse, string fileFilter, string directoryFilter, bool overwrite)

@@ -1,6 +1,5 @@
 namespace Priteza.Protocols.String.Text.Xml
 {
-    /// <summary>Keeps this namespace, which the program's files name in their usings, in existence; it holds no types yet.</summary>
     internal static class NamespaceAnchor
     {
     }

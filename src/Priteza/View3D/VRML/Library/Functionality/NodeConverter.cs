@@ -14,11 +14,6 @@ using VrmlStrings;
 
 namespace Priteza.View3D.VRML.Library.Functionality
 {
-    /// <summary>
-    /// Turns read VRML97 nodes into 3D objects, in the file's units and axes: Transform and the grouping nodes
-    /// become Object3DGroups, a Shape with an IndexedFaceSet a MaterialObejct3D (triangles, normals, texture
-    /// coordinates, the Appearance's material and ImageTexture).
-    /// </summary>
     public static class NodeConverter
     {
         public static Object3DGroup ToObject3D(IEnumerable<Node> nodes, ErrorReporter reporter)
@@ -65,7 +60,6 @@ namespace Priteza.View3D.VRML.Library.Functionality
             }
         }
 
-        /// <summary>VRML's T * C * R * SR * S * -SR * -C for row vectors (the first factor acts first).</summary>
         private static Matrix4D BuildTransform(Node node)
         {
             double[] t = node.GetNumbers(VrmlFieldNames.Translation, 0, 0, 0);
@@ -82,7 +76,6 @@ namespace Priteza.View3D.VRML.Library.Functionality
                 * Matrix4D.BuildTranslation(c[0] + t[0], c[1] + t[1], c[2] + t[2]);
         }
 
-        /// <summary>The Appearance's material (white without one), with the first url of its ImageTexture as the diffuse map.</summary>
         private static Material BuildMaterial(Node appearance)
         {
             Node vrmlMaterial = appearance?.GetNode(VrmlFieldNames.Material);
@@ -186,14 +179,12 @@ namespace Priteza.View3D.VRML.Library.Functionality
             return new Point3DFCollection(Enumerable.Range(0, numbers.Length / 3).Select(i => new Point3DF((float)numbers[3 * i], (float)numbers[3 * i + 1], (float)numbers[3 * i + 2])));
         }
 
-        /// <summary>The index field, or null when it is empty (the coordinate indexes then apply).</summary>
         private static Int32Collection Indexes(Node node, string field)
         {
             double[] numbers = node.GetNumbers(field);
             return numbers.Length == 0 ? null : new Int32Collection(numbers.Select(i => (int)i));
         }
 
-        /// <summary>Whether the indexes have the faces of the coordinate indexes and stay below <paramref name="count"/>.</summary>
         private static bool IndexesFit(Int32Collection indexes, Int32Collection coordIndex, int count)
         {
             List<int[]> faces = GeometryMerger.SplitFaces(indexes, true);

@@ -7,12 +7,6 @@ using Vrml.Writing;
 
 namespace Priteza.View3D.VRML.Library.Nodes
 {
-    /// <summary>
-    /// A VRML97 node: its type, its DEF name and its fields in the order read or set. Read fields hold a
-    /// <c>List&lt;double&gt;</c>, a bool, a <c>List&lt;string&gt;</c>, a Node, a <c>List&lt;Node&gt;</c> or null (NULL);
-    /// fields set for writing may also hold a string, a number, a Float2, Float3 or Color, a double[] (one value of
-    /// several numbers) or a list of values (written in brackets).
-    /// </summary>
     public class Node
     {
         private readonly List<KeyValuePair<string, object>> m_fields = new List<KeyValuePair<string, object>>();
@@ -24,7 +18,6 @@ namespace Priteza.View3D.VRML.Library.Nodes
 
         public string TypeName { get; private set; }
 
-        /// <summary>The DEF name, or null.</summary>
         public string Name { get; set; }
 
         public object this[string field]
@@ -44,7 +37,6 @@ namespace Priteza.View3D.VRML.Library.Nodes
             }
         }
 
-        /// <summary>Sets a field and returns the node, for building nodes in one expression.</summary>
         public Node Set(string field, object value)
         {
             this[field] = value;
@@ -56,7 +48,6 @@ namespace Priteza.View3D.VRML.Library.Nodes
             return m_fields.Exists(f => f.Key == field);
         }
 
-        /// <summary>The numbers of a field, or <paramref name="defaults"/> when it has none.</summary>
         public double[] GetNumbers(string field, params double[] defaults)
         {
             var numbers = this[field] as List<double>;
@@ -75,13 +66,11 @@ namespace Priteza.View3D.VRML.Library.Nodes
             return strings != null ? strings.ToArray() : new string[0];
         }
 
-        /// <summary>The node of an SFNode field (or the first of an MFNode field), or null.</summary>
         public Node GetNode(string field)
         {
             return this[field] as Node ?? GetNodes(field).FirstOrDefault();
         }
 
-        /// <summary>The nodes of an MFNode field (an SFNode field gives its one node).</summary>
         public List<Node> GetNodes(string field)
         {
             object value = this[field];
@@ -91,7 +80,6 @@ namespace Priteza.View3D.VRML.Library.Nodes
             return value as List<Node> ?? new List<Node>();
         }
 
-        /// <summary>Writes the node (and the nodes in its fields); a node written before under its DEF name is written as USE.</summary>
         public void Write(ValueWriter writer, HashSet<Node> written)
         {
             if (Name != null && written.Contains(this))

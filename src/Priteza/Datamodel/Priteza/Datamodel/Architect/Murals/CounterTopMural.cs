@@ -5,7 +5,6 @@ using Priteza.Datamodel.Materials;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Murals
 {
-    /// <summary>A countertop (the worktop over cabinets or a washbasin): a flat mural with its own Material.</summary>
     [Serializable]
     public class CounterTopMural : Mural
     {

@@ -1,6 +1,5 @@
 namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Enums
 {
-    /// <summary>The base type of an article of an IDM (kitchen and bath furniture) catalogue.</summary>
     public enum IDMTypeKeys
     {
         None,

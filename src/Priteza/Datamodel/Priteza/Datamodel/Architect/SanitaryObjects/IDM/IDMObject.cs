@@ -5,7 +5,6 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM
 {
-    /// <summary>An article of an IDM catalogue: its type and the equipment it has.</summary>
     [Serializable]
     public class IDMObject
     {

@@ -2,7 +2,6 @@ using System;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM
 {
-    /// <summary>The IDM data of a sanitary object: the article and its order number.</summary>
     [Serializable]
     public class IDMObjectData
     {

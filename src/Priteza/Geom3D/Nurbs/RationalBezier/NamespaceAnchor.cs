@@ -1,0 +1,6 @@
+namespace Priteza.Geom3D.Nurbs.RationalBezier
+{
+    internal static class NamespaceAnchor
+    {
+    }
+}

@@ -17,7 +17,6 @@ using Xunit;
 
 namespace Priteza.Tests
 {
-    /// <summary>The catalogue and the import as a user reaches them: the browser or the import dialog, then a click in the 3D view.</summary>
     public class CatalogueTests : IClassFixture<ToolTests.MainWindow>, IDisposable
     {
         private readonly ToolTests.ViewUnderHand view;

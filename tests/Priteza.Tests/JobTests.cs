@@ -60,14 +60,7 @@ namespace Priteza.Tests
                 Visible = false;
                 OnMouseDown(e);
                 OnMouseUp(e);
-                var menu = (ContextMenu)typeof(PickableView).GetField("oz", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this);
-                typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, new object[] { EventArgs.Empty });
-                return Items(menu).Single(item => item.Name == itemName);
-            }
-
-            private static System.Collections.Generic.IEnumerable<MenuItem> Items(Menu menu)
-            {
-                return menu.MenuItems.Cast<MenuItem>().SelectMany(item => new[] { item }.Concat(Items(item)));
+                return ToolTests.PreparedMenuItem(this, item => item.Name == itemName);
             }
         }
 

@@ -28,7 +28,6 @@ namespace Priteza.Tests
 {
     public class OutputAndAnimationTests
     {
-        /// <summary>Lets the program's timers run until <paramref name="done"/> or the time is up.</summary>
         private static void PumpUntil(Func<bool> done, int milliseconds)
         {
             var clock = Stopwatch.StartNew();
@@ -39,7 +38,7 @@ namespace Priteza.Tests
             }
         }
 
-        /// <summary>The number of colours in a picture (sampled every 4 pixels): more than one when it shows something.</summary>
+        // The number of colours in a picture (sampled every 4 pixels): more than one when it shows something.
         private static int Colours(Bitmap picture)
         {
             var colours = new System.Collections.Generic.HashSet<int>();

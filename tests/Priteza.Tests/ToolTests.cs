@@ -37,17 +37,23 @@ using Region = Priteza.Datamodel.Regions.Region;
 
 namespace Priteza.Tests
 {
-    /// <summary>
-    /// The 3D view's tools as a user runs them: chosen by tool type (as the tool box does), driven by the mouse in
-    /// the view. One view serves all the tests; each test gets a new document.
-    /// </summary>
     public class ToolTests : IClassFixture<ToolTests.MainWindow>, IDisposable
     {
+        // The view's context menu prepared for the last pick as its showing prepares it (its Popup), without showing it
+        // (a shown menu blocks under Mono): the item that matches.
+        internal static MenuItem PreparedMenuItem(PickableView view, Func<MenuItem, bool> match)
+        {
+            var menu = (ContextMenu)typeof(PickableView).GetField("oz", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { EventArgs.Empty });
+            Func<Menu, MenuItem[]> items = null;
+            items = m => m.MenuItems.Cast<MenuItem>().SelectMany(item => items(item).Prepend(item)).ToArray();
+            return items(menu).Single(match);
+        }
+
         private static readonly Point3D SouthWall = new Point3D(600, 60, 1500), WestWall = new Point3D(60, 700, 1500), Floor = new Point3D(1500, 400, 0);
 
         private readonly ViewUnderHand view;
 
-        /// <summary>A 3D view (with its tool manager) under the user's hand, the only view that follows the tool type.</summary>
         public sealed class MainWindow : IDisposable
         {
             internal ViewUnderHand View { get; } = new ViewUnderHand { Size = new Size(800, 600) };
@@ -58,7 +64,7 @@ namespace Priteza.Tests
             }
         }
 
-        /// <summary>A 3D view with the mouse of a user's hand, at the pixels where the camera shows points of the room.</summary>
+        // A 3D view with the mouse of a user's hand, at the pixels where the camera shows points of the room.
         internal class ViewUnderHand : PickableView
         {
             private static Point PixelOf(Point3D point)
@@ -67,7 +73,6 @@ namespace Priteza.Tests
                 return new Point((int)Math.Round(pixel.X), (int)Math.Round(pixel.Y));
             }
 
-            /// <summary>Adds the element to the current room and brings the view up to date.</summary>
             public T Add<T>(T element) where T : RoomElement
             {
                 Get.CurRoom.AddElement(element);
@@ -88,7 +93,6 @@ namespace Priteza.Tests
                 handler(new MouseEventArgs(button, 1, p.X, p.Y, 0));
             }
 
-            /// <summary>Moves the mouse to the point and clicks there.</summary>
             public void ClickAt(Point3D point)
             {
                 Mouse(OnMouseMove, point, MouseButtons.None);
@@ -96,24 +100,15 @@ namespace Priteza.Tests
                 Mouse(OnMouseUp, point, MouseButtons.Left);
             }
 
-            /// <summary>
-            /// Right-clicks the point and clicks the context menu's item named <paramref name="text"/> (the menu is prepared
-            /// for the pick as the right click prepares it; a shown menu would block under Mono).
-            /// </summary>
             public void ContextMenuClick(Point3D point, string text)
             {
                 Point p = PixelOf(point);
                 PickInfo pick;
                 Adapter.Exporter.Pick(Adapter.Camera, ClientSize, p.X, p.Y, (key, picked) => true, out pick);
                 HighlightPick(pick);
-                var menu = (ContextMenu)typeof(PickableView).GetField("oz", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
-                typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { EventArgs.Empty });
-                Func<Menu, MenuItem[]> items = null;
-                items = m => m.MenuItems.Cast<MenuItem>().SelectMany(item => items(item).Prepend(item)).ToArray();
-                items(menu).Single(item => item.Text == text).PerformClick();
+                PreparedMenuItem(this, item => item.Text == text).PerformClick();
             }
 
-            /// <summary>Presses at <paramref name="from"/>, drags to <paramref name="to"/> and releases there.</summary>
             public void Drag(Point3D from, Point3D to)
             {
                 Mouse(OnMouseMove, from, MouseButtons.None);
@@ -124,10 +119,6 @@ namespace Priteza.Tests
             }
         }
 
-        /// <summary>
-        /// A new document; the camera stands at the north wall looking south with a wide lens (the south wall, the
-        /// west and east walls near it, the floor and the ceiling along the south wall are in view).
-        /// </summary>
         public ToolTests(MainWindow window)
         {
             view = window.View;
@@ -136,7 +127,6 @@ namespace Priteza.Tests
             ShowCurrentRoom();
         }
 
-        /// <summary>Shows the current room in the view, the camera at the north wall looking south.</summary>
         internal static void ShowCurrentRoom()
         {
             ChangeManager.Invalidate(Get.CurLevel, ChangeAspect.Structure);
@@ -163,7 +153,6 @@ namespace Priteza.Tests
             PlacementSettings.Shared.IsSnappingEnabled = true;
         }
 
-        /// <summary>Opens the catalogue browser (as the main window's File menu does), chooses the entry of that name and presses Place.</summary>
         internal static void ChooseInBrowser(string name)
         {
             new App.PritezaControlsModule().ResourceInitCompleted();
@@ -174,7 +163,6 @@ namespace Priteza.Tests
             ((Button)browser.Controls.Find("m_buttonUse", true).Single()).PerformClick();
         }
 
-        /// <summary>No tool failed behind the user's back (the WPF parts missing under Mono are reported as not available).</summary>
         private static void AssertNoErrors()
         {
             string[] errors = ErrorManager.Reports.Where(r => !r.Contains("is not available here")).ToArray();

@@ -20,7 +20,6 @@ namespace Priteza.Tests
 {
     public class ViewTests
     {
-        /// <summary>The main view as the module makes it, with the mouse events a user's hand raises.</summary>
         private class ViewUnderHand : PickableView
         {
             public void Press(MouseButtons button, int x, int y) => OnMouseDown(new MouseEventArgs(button, 1, x, y, 0));
@@ -197,8 +196,7 @@ namespace Priteza.Tests
                 view.Release(MouseButtons.Right, oldPlace.X, oldPlace.Y);
                 edit.Start();
 
-                var menu = (ContextMenu)typeof(PickableView).GetField("oz", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
-                menu.MenuItems.Find("m_menuItemProperties", true).Single().PerformClick();
+                ToolTests.PreparedMenuItem(view, item => item.Name == "m_menuItemProperties").PerformClick();
 
                 Assert.IsAssignableFrom<Region>(view.Pick(oldPlace.X, oldPlace.Y, false));
                 Assert.IsNotAssignableFrom<Region>(view.Pick(newPlace.X, newPlace.Y, false));

@@ -24,7 +24,7 @@ namespace __n5feceb66ffc86f38d952786c
 
         private Region PickedRegion
         {
-            get { return SceneLookup.GetRegionOf(m_pick) ?? (m_pick as TileRegion)?.TiledRegion; }
+            get { return SceneLookup.GetRegionOf(m_pick); }
         }
 
         private Surface PickedSurface

@@ -18,7 +18,7 @@ namespace __n5feceb66ffc86f38d952786c
         public static bool CanContainMirrorTiles(TiledRegion region)
         {
             var tiles = region?.TilingSchema?.Tiles;
-            return tiles != null && tiles.Count > 0 && tiles.All(t => t.Height == tiles[0].Height && t.Material?.DiffuseMap != null);
+            return tiles != null && tiles.Count > 0 && tiles.All(t => t.Height == tiles[0].Height);
         }
 
         public override bool CheckWorkMode()

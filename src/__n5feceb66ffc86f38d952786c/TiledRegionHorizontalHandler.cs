@@ -18,7 +18,7 @@ namespace __n5feceb66ffc86f38d952786c
         public static bool CanContainEquidistantTiles(TiledRegion region)
         {
             var tiles = region?.TilingSchema?.Tiles;
-            return tiles != null && tiles.Count > 0 && tiles.All(t => t.Width == tiles[0].Width && t.Material?.DiffuseMap != null);
+            return tiles != null && tiles.Count > 0 && tiles.All(t => t.Width == tiles[0].Width);
         }
 
         public override bool CheckWorkMode()

@@ -147,6 +147,22 @@ namespace Priteza.Tests
         }
 
         [Fact]
+        public void ConvertToTechnicalOnATileOfTheFloorConvertsTheFloorsTiledRegion()
+        {
+            using (App.Program.CreateMainForm())
+            using (var view = new ToolTests.ViewUnderHand { Size = new Size(800, 600) })
+            {
+                ToolTests.ShowCurrentRoom();
+                Region floor = Get.CurRoom.Floor.Surface.MainRegion;
+
+                view.ContextMenuClick(new Point3D(1500, 400, 0), "Plumbing");
+
+                var technical = Assert.IsType<Priteza.Datamodel.Regions.TechnicalRegion>(floor.Regions.Single());
+                Assert.Equal(Priteza.Datamodel.Regions.TechnicalRegionTypes.Plumbing, technical.TechnicalType);
+            }
+        }
+
+        [Fact]
         public void ExportingOneObjectToDxfWritesOnlyThatObject()
         {
             using (App.Program.CreateMainForm())

@@ -985,7 +985,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
     }
     private void ConvertRegionToPlumbingClick(object sender, System.EventArgs e)
     {
-        Priteza.Datamodel.Regions.VisibleRegion region = nh?.PickObject as Priteza.Datamodel.Regions.VisibleRegion;
+        Priteza.Datamodel.Regions.VisibleRegion region = SceneLookup.GetRegionOf(nh?.PickObject) as Priteza.Datamodel.Regions.VisibleRegion;
 
         if (region == null)
         {
@@ -996,7 +996,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
     }
     private void ConvertRegionToElectricalClick(object sender, System.EventArgs e)
     {
-        Priteza.Datamodel.Regions.VisibleRegion region = nh?.PickObject as Priteza.Datamodel.Regions.VisibleRegion;
+        Priteza.Datamodel.Regions.VisibleRegion region = SceneLookup.GetRegionOf(nh?.PickObject) as Priteza.Datamodel.Regions.VisibleRegion;
 
         if (region == null)
         {

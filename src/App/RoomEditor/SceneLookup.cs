@@ -341,7 +341,7 @@ namespace App.RoomEditor
         {
             var region = pickObject as Region;
 
-            if (region != null)
+            if (region != null && !(region is TileRegion))
             {
                 return region;
             }

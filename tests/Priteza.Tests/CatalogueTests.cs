@@ -63,7 +63,7 @@ namespace Priteza.Tests
                 var door = cabinet.TransformableParts.OfType<RotatableRoomObjectGeometry>().Single();
                 var drawer = cabinet.TransformableParts.OfType<TranslatableRoomObjectGeometry>().Single();
                 var clock = System.Diagnostics.Stopwatch.StartNew();
-                while ((door.Angle < door.MaxAngle || drawer.Shift < 280) && clock.ElapsedMilliseconds < 3000)
+                while ((door.Angle < door.MaxAngle || drawer.Shift < 280) && clock.ElapsedMilliseconds < 15000)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(10);

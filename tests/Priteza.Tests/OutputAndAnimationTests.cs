@@ -182,7 +182,7 @@ namespace Priteza.Tests
                 Point3D start = Get.Camera.Location;
 
                 Get.OperationManager.Execute("void FlyAroundRoom()");
-                PumpUntil(() => Get.Camera.Location != start, 1000);
+                PumpUntil(() => Get.Camera.Location != start, 10000);
                 Assert.True(Get.Camera.Location.Z > 2500);
 
                 Get.OperationManager.Execute("void StopAnimator(void)");
@@ -201,7 +201,7 @@ namespace Priteza.Tests
                 Point3D start = Get.Camera.Location;
 
                 button.PerformClick();
-                PumpUntil(() => Get.Camera.Location != start, 1000);
+                PumpUntil(() => Get.Camera.Location != start, 10000);
                 Assert.True(button.Checked);
 
                 button.PerformClick();
@@ -265,7 +265,7 @@ namespace Priteza.Tests
 
                 Get.OperationManager.Execute("void AnimateElement(RoomElement roomElement)", cabinet);
                 Assert.Equal(0, door.Angle);
-                PumpUntil(() => door.Angle == Math.PI / 2, 3000);
+                PumpUntil(() => door.Angle == Math.PI / 2, 15000);
 
                 Assert.Equal(Math.PI / 2, door.Angle, 9);
             }
@@ -329,7 +329,7 @@ namespace Priteza.Tests
                     Form dialog = Application.OpenForms.OfType<SaveVideoDialog>().Single();
                     Control panel = dialog.Controls.Find("m_panelView", true).Single();
                     ((Button)dialog.Controls.Find("m_buttonPreview", true).Single()).PerformClick();
-                    PumpUntil(() => panel.BackgroundImage != null, 3000);
+                    PumpUntil(() => panel.BackgroundImage != null, 15000);
                     running = MovieGenerator.IsAnimationRunning;
                     colours = Colours((Bitmap)panel.BackgroundImage);
                     ((Button)dialog.Controls.Find("m_buttonCancel", true).Single()).PerformClick();

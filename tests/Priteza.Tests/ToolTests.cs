@@ -183,6 +183,11 @@ namespace Priteza.Tests
             Assert.Equal(600, placed.GetBoundingBox().MinX, 15.0);
             Assert.Equal(60, placed.GetBoundingBox().MinY, 1.0);
             Assert.Equal(ToolTypes.Select, Get.UIManager.CurrentToolType);
+            using (Bitmap picture = view.Adapter.GetBitmap(160, 120))
+            {
+                bool placingBoxLeft = Enumerable.Range(0, 160 * 120).Select(i => picture.GetPixel(i % 160, i / 160)).Any(c => c.G > 150 && c.R < 120 && c.B < 120);
+                Assert.False(placingBoxLeft, "the placing tool's green box stays on screen after the object is placed");
+            }
 
             Clipboard.SetData(placed);
             Get.UIManager.SetCurrentToolType(ToolTypes.PasteSanitary);

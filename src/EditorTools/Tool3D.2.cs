@@ -159,7 +159,7 @@ namespace EditorTools
         protected void HideGui(GuiElement element)
         {
             if (shownGui.Remove(element))
-                View?.rp(element);
+                View?.Adapter?.Exporter.RemoveGuiElement(element);
         }
 
         protected void Redraw()

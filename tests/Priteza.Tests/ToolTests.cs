@@ -183,6 +183,9 @@ namespace Priteza.Tests
             Assert.Equal(600, placed.GetBoundingBox().MinX, 15.0);
             Assert.Equal(60, placed.GetBoundingBox().MinY, 1.0);
             Assert.Equal(ToolTypes.Select, Get.UIManager.CurrentToolType);
+            // The tool's green preview goes with the tool: the view shows the placed object itself.
+            using (Bitmap shown = view.Adapter.Exporter.Render(160, 120, Get.Camera))
+                Assert.DoesNotContain(Enumerable.Range(0, 160 * 120).Select(i => shown.GetPixel(i % 160, i / 160)), c => c.G > c.R + 60 && c.G > c.B + 60);
 
             Clipboard.SetData(placed);
             Get.UIManager.SetCurrentToolType(ToolTypes.PasteSanitary);

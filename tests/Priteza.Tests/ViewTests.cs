@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
@@ -114,6 +115,39 @@ namespace Priteza.Tests
                 Assert.True(southWall.Hidden);
                 Get.OperationManager.Execute("View3D::void UnhideLastWall()");
                 Assert.False(southWall.Hidden);
+            }
+        }
+
+        [Fact]
+        public void AClickedWallIsHighlightedOnlyWhileHighlightSelectionIsOn()
+        {
+            using (App.Program.CreateMainForm())
+            using (var view = new ViewUnderHand { Size = new Size(800, 600) })
+            {
+                var centre = new CenterViewpoint();
+                centre.Recreate(Get.CurRoom);
+                centre.Apply(Get.Camera);
+                Point pixel = PixelOf(new Point3D(600, 60, 1500));
+                Func<Bitmap> picture = () => view.Adapter.GetBitmap(160, 120);
+                Func<Bitmap, Bitmap, bool> same = (a, b) => Enumerable.Range(0, 160 * 120).All(i => a.GetPixel(i % 160, i / 160) == b.GetPixel(i % 160, i / 160));
+                Bitmap plain = picture();
+
+                view.Press(MouseButtons.Left, pixel.X, pixel.Y);
+                view.Release(MouseButtons.Left, pixel.X, pixel.Y);
+                Assert.False(same(plain, picture()), "the clicked wall is highlighted");
+
+                Get.PritezaSettings.CurrentUserSettings.HighlightSelection = false;
+                try
+                {
+                    Assert.True(same(plain, picture()), "switching highlight selection off takes the highlight away");
+                    view.Press(MouseButtons.Left, pixel.X, pixel.Y);
+                    view.Release(MouseButtons.Left, pixel.X, pixel.Y);
+                    Assert.True(same(plain, picture()), "a click with highlight selection off highlights nothing");
+                }
+                finally
+                {
+                    Get.PritezaSettings.CurrentUserSettings.HighlightSelection = true;
+                }
             }
         }
 

@@ -38,7 +38,7 @@ namespace PlaceTools
 		{
 			if (Priteza.Framework.Get.UIManager.CurrentToolType == ToolTypes.PasteSanitary)
 			{
-				var obj = Clipboard.GetDataReference().Object as RoomObject;
+				var obj = Clipboard.GetDataReference()?.Object as RoomObject;
 				if (obj != null)
 					obj.SetCustomDefaultMountingHeight(obj.MountingHeight);
 				return obj;

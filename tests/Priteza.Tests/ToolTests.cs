@@ -384,6 +384,8 @@ namespace Priteza.Tests
         {
             Surface south = ((Region)view.PickAt(SouthWall)).Surface, west = ((Region)view.PickAt(WestWall)).Surface;
             TilingSchema floorSchema = Get.CurRoom.Floor.Surface.MainRegion.RegionsInHiererhy.OfType<TiledRegion>().Single().TilingSchema;
+            ChooseInBrowser("Toilet");
+            Get.UIManager.SetCurrentToolType(ToolTypes.PasteSanitary);
             Get.UIManager.SetCurrentToolType(ToolTypes.PasteTilingSchema);
             Get.TileSelector.CurrentTilingSchema = new SimpleSchema(new Tile(200, 100, 8f, new Material(Color.White)));
             Get.UIManager.SetCurrentToolType(ToolTypes.TilingRegion);

@@ -34,10 +34,15 @@ namespace Priteza.Tests
         {
             Get.DocumentManager.MainDocument = Document.CreateNew();
             room = Get.CurRoom;
-            var centre = new CenterViewpoint();
-            centre.Recreate(room);
-            centre.Apply(Get.Camera);
+            LookFromRoomCentre();
             return new ViewUnderHand { Size = new Size(800, 600) };
+        }
+
+        private static void LookFromRoomCentre()
+        {
+            var centre = new CenterViewpoint();
+            centre.Recreate(Get.CurRoom);
+            centre.Apply(Get.Camera);
         }
 
         private static Point PixelOf(Point3D point)
@@ -102,9 +107,7 @@ namespace Priteza.Tests
             using (var view = new ViewUnderHand { Size = new Size(800, 600) })
             {
                 Wall southWall = Get.CurRoom.Walls[0];
-                var centre = new CenterViewpoint();
-                centre.Recreate(Get.CurRoom);
-                centre.Apply(Get.Camera);
+                LookFromRoomCentre();
                 Point pixel = PixelOf(new Point3D(600, 60, 1500));
 
                 view.Press(MouseButtons.Left, pixel.X, pixel.Y);
@@ -124,9 +127,7 @@ namespace Priteza.Tests
             using (App.Program.CreateMainForm())
             using (var view = new ViewUnderHand { Size = new Size(800, 600) })
             {
-                var centre = new CenterViewpoint();
-                centre.Recreate(Get.CurRoom);
-                centre.Apply(Get.Camera);
+                LookFromRoomCentre();
                 Point pixel = PixelOf(new Point3D(600, 60, 1500));
                 Func<Bitmap> picture = () => view.Adapter.GetBitmap(160, 120);
                 Func<Bitmap, Bitmap, bool> same = (a, b) => Enumerable.Range(0, 160 * 120).All(i => a.GetPixel(i % 160, i / 160) == b.GetPixel(i % 160, i / 160));
@@ -157,9 +158,7 @@ namespace Priteza.Tests
             using (App.Program.CreateMainForm())
             using (var view = new ViewUnderHand { Size = new Size(800, 600) })
             {
-                var centre = new CenterViewpoint();
-                centre.Recreate(Get.CurRoom);
-                centre.Apply(Get.Camera);
+                LookFromRoomCentre();
                 Point pixel = PixelOf(new Point3D(1500, 500, 0));
                 try
                 {
@@ -226,9 +225,7 @@ namespace Priteza.Tests
             using (App.Program.CreateMainForm())
             using (var view = new ViewUnderHand { Size = new Size(800, 600), Visible = false })
             {
-                var centre = new CenterViewpoint();
-                centre.Recreate(Get.CurRoom);
-                centre.Apply(Get.Camera);
+                LookFromRoomCentre();
                 var door = Get.CurLevel.Apertures.OfType<DoorAperture>().Single();
                 BoundingBox box = door.GetBoundingBox();
                 Point oldPlace = PixelOf(new Point3D(box.MinX + 150, box.MaxY, 1000));

@@ -18,7 +18,6 @@ namespace EditorTools
 {
     public class PlacementSettings
     {
-        /// <summary>The settings the placing tools share.</summary>
         public static PlacementSettings Shared { get; } = new PlacementSettings();
 
         public event EventHandler TransformationModeChanged;

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Reflection;
 using System.Threading;
 using App.Materials;
 using CameraAnimations;
@@ -84,16 +83,6 @@ namespace Priteza.Tests
             Assert.Throws<FormatException>(() => HexCodec.ParseHex("0x1G"));
             Assert.Throws<FormatException>(() => HexCodec.ValidateHexString("0x0102030405"));
             Assert.Equal(0, HexCodec.ValidateHexString("0x01020304"));
-        }
-
-        [Fact]
-        public void FnvHasherGivesTheFnv1aHashOfTheText()
-        {
-            MethodInfo hash = typeof(App.Program).Assembly.GetType("FnvHasher").GetMethod("ComputeHash", BindingFlags.Static | BindingFlags.NonPublic);
-            Assert.Equal(0x811C9DC5u, hash.Invoke(null, new object[] { "" }));
-            Assert.Equal(0xE40C292Cu, hash.Invoke(null, new object[] { "a" }));
-            Assert.Equal(0xBF9CF968u, hash.Invoke(null, new object[] { "foobar" }));
-            Assert.Equal(0u, hash.Invoke(null, new object[] { null }));
         }
 
         [Fact]

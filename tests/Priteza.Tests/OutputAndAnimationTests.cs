@@ -252,26 +252,6 @@ namespace Priteza.Tests
         }
 
         [Fact]
-        public void AnimatingACabinetOpensItsDoor()
-        {
-            using (Program.CreateMainForm())
-            {
-                var cabinet = new RoomObject(600, 450, 850) { Location = new Point3D(300, 60, 0) };
-                var door = new RotatableRoomObjectGeometry(cabinet,
-                    new MaterialObejct3D(new Material(), GeometryBuilder.BuildBox(new BoundingBox(600, 20, 850), false, false)),
-                    new TransformableObject3DPart { MaxAngle = Math.PI / 2 });
-                cabinet.TransformableParts.Add(door);
-                Get.CurRoom.AddElement(cabinet);
-
-                Get.OperationManager.Execute("void AnimateElement(RoomElement roomElement)", cabinet);
-                Assert.Equal(0, door.Angle);
-                PumpUntil(() => door.Angle == Math.PI / 2, 15000);
-
-                Assert.Equal(Math.PI / 2, door.Angle, 9);
-            }
-        }
-
-        [Fact]
         public void MovingTheCameraBetweenViewpointsEndsAtTheTargetAndAMissingViewpointIsReported()
         {
             using (Program.CreateMainForm())

@@ -56,7 +56,6 @@ namespace Vrml.Formats
         }
 
 
-        /// <param name="textureFolder">The folder the textures move to when the object is kept (CreateObject3D's name), or null.</param>
         public Object3D Import(string fileName, ErrorReporter reporter, string textureFolder = null)
         {
             Object3D result;

@@ -93,6 +93,19 @@ namespace Priteza.Tests
         }
 
         [Fact]
+        public void ItemVariationsOfAPlacedObjectListTheCataloguesProductsOfItsSeries()
+        {
+            ToolTests.ChooseInBrowser("Washbasin");
+            view.ClickAt(new Point3D(600, 60, 1000));
+            // "Item variations" as the shown menu names it
+            view.ContextMenuClick(Assert.Single(Get.CurRoom.RoomObjects).GetBoundingBox().CenterPoint, "Show variations of object");
+            BasketBrowser variations = Application.OpenForms.OfType<BasketBrowser>().Last();
+            var list = (ListBox)variations.Controls.Find("m_listBoxProducts", true).Single();
+            Assert.Equal(ProductCatalogue.Instance.Entries.OfType<RoomObject>(), list.Items.Cast<object>());
+            variations.Close();
+        }
+
+        [Fact]
         public void AWrzImportedFromTheFileMenuIsPlacedWithAClick()
         {
             string file = Path.Combine(Path.GetTempPath(), "priteza-test-" + Path.GetRandomFileName() + ".wrz");

@@ -8,6 +8,7 @@ using App;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Datamodel.Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework;
 using Priteza.Framework.UI.Tools;
@@ -103,6 +104,15 @@ namespace Priteza.Tests
             var list = (ListBox)variations.Controls.Find("m_listBoxProducts", true).Single();
             Assert.Equal(ProductCatalogue.Instance.Entries.OfType<RoomObject>(), list.Items.Cast<object>());
             variations.Close();
+        }
+
+        [Fact]
+        public void AnAvatarAddedBesideTheWallHungWashbasinStandsOnTheFloor()
+        {
+            ToolTests.ChooseInBrowser("Washbasin");
+            view.ClickAt(new Point3D(600, 60, 1000));
+            view.ContextMenuClick(Assert.Single(Get.CurRoom.RoomObjects).GetBoundingBox().CenterPoint, "Add avatar");
+            Assert.Equal(0, Get.CurRoom.RoomObjects.OfType<Billboard>().Single().GetBoundingBox().MinZ, 1.0);
         }
 
         [Fact]

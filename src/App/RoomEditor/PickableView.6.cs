@@ -1049,7 +1049,7 @@ namespace App.RoomEditor
             if (box == null || box.IsEmpty || room == null)
                 return;
             var avatar = new Billboard(Path.Combine(Get.PritezaSettings.PritezaDataPath, "Avatars", "Avatar.png"), 500, 1750) { Name = "Avatar" };
-            avatar.Location = new Point3D(box.MaxX + 300, (box.MinY + box.MaxY) / 2, box.MinZ);
+            avatar.Location = new Point3D(box.MaxX + 300, (box.MinY + box.MaxY) / 2, room.Floor.MountingHeight);
             room.AddElement(avatar);
             Update(room, ChangeAspect.Structure);
         }

@@ -8,6 +8,7 @@ using System.Xml.Linq;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
+using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
@@ -90,6 +91,8 @@ namespace App
             if (element.Attribute("idm") != null)
                 sanitary.IDMObjectData = new IDMObjectData(new IDMObject(Parse<IDMTypeKeys>(element, "idm"), Parse<IDMTypeKeyClass>(element, "idmClass")), name);
             var product = new RoomObject(model) { Name = name, SanitaryObject = sanitary };
+            if (element.Attribute("light") != null)
+                product.ObjectLight = new ObjectLight { IntensityLumen = (double)element.Attribute("light") };
             foreach (XElement partElement in element.Elements())
             {
                 Object3D geometry = ReadModel(folder, partElement);

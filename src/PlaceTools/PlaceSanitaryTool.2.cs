@@ -1,6 +1,7 @@
 using System;
 using EditorTools;
 using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Lights;
 using Priteza.Framework;
 
 namespace PlaceTools
@@ -27,6 +28,8 @@ namespace PlaceTools
             if (LightObject.RotateFlipSteps != null && LightObject.RotateFlipSteps.Count > 0)
                 roomObject.SetRotateFlip(LightObject.RotateFlipSteps);
             RoomObject adjacent = SanitaryObjectRules.IsSpecialProxyObject(LightObject) ? SanitaryObjectRules.FindAdjacentSanitaryObject(roomObject, roomObject.GetBoundingBox()) : null;
+            if (roomObject.HasObjectLight())
+                Get.Document.Lights.Add(new RoomObjectLight(roomObject));
             ConnectorPlacer.AddRoomElement(roomObject);
             if (adjacent != null)
                 SanitaryObjectRules.ApplyProxyVariations(adjacent, LightObject);

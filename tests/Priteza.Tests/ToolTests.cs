@@ -307,12 +307,12 @@ namespace Priteza.Tests
             Assert.Equal(600, light.Position.X, 15.0);
             Assert.Equal(2450, light.Position.Z, 1.0);
 
-            RoomObject lamp = view.Add(new RoomObject(300, 200, 300) { Location = new Point3D(300, 60, 1200), ObjectLight = new ObjectLight() });
-            var lampLight = new RoomObjectLight(lamp);
-            Get.Document.Lights.Add(lampLight);
-            Get.CurRoom.RoomObjects.Current = lamp;
+            ChooseInBrowser("Mirror with lamp");
+            view.ClickAt(new Point3D(300, 60, 1200));
+            RoomObject lamp = Assert.Single(Get.CurRoom.RoomObjects);
+            RoomObjectLight lampLight = RoomObjectLight.GetRoomObjectLight(Get.Document.Lights, lamp);
             Get.UIManager.SetCurrentToolType(ToolTypes.MoveRoomObject);
-            view.Drag(new Point3D(450, 260, 1350), new Point3D(2000, 60, 1500));
+            view.Drag(lamp.GetBoundingBox().CenterPoint, new Point3D(2000, 60, 1500));
 
             Assert.Equal(2000, lamp.GetBoundingBox().MinX, 15.0);
             Assert.Equal(lamp.GetBoundingBox().CenterPoint.X, lampLight.Position.X, 1.0);

@@ -8,6 +8,7 @@ using App;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Datamodel.Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework;
 using Priteza.Framework.UI.Tools;
@@ -90,6 +91,28 @@ namespace Priteza.Tests
             BasketBrowser filtered = Application.OpenForms.OfType<BasketBrowser>().Last();
             Assert.Same(washbasin, ((ListBox)filtered.Controls.Find("m_listBoxProducts", true).Single()).Items.Cast<object>().Single());
             filtered.Close();
+        }
+
+        [Fact]
+        public void ItemVariationsOfAPlacedObjectListTheCataloguesProductsOfItsSeries()
+        {
+            ToolTests.ChooseInBrowser("Washbasin");
+            view.ClickAt(new Point3D(600, 60, 1000));
+            // "Item variations" as the shown menu names it
+            view.ContextMenuClick(Assert.Single(Get.CurRoom.RoomObjects).GetBoundingBox().CenterPoint, "Show variations of object");
+            BasketBrowser variations = Application.OpenForms.OfType<BasketBrowser>().Last();
+            var list = (ListBox)variations.Controls.Find("m_listBoxProducts", true).Single();
+            Assert.Equal(ProductCatalogue.Instance.Entries.OfType<RoomObject>(), list.Items.Cast<object>());
+            variations.Close();
+        }
+
+        [Fact]
+        public void AnAvatarAddedBesideTheWallHungWashbasinStandsOnTheFloor()
+        {
+            ToolTests.ChooseInBrowser("Washbasin");
+            view.ClickAt(new Point3D(600, 60, 1000));
+            view.ContextMenuClick(Assert.Single(Get.CurRoom.RoomObjects).GetBoundingBox().CenterPoint, "Add avatar");
+            Assert.Equal(0, Get.CurRoom.RoomObjects.OfType<Billboard>().Single().GetBoundingBox().MinZ, 1.0);
         }
 
         [Fact]

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using App;
 using App.Encoding;
@@ -14,7 +13,6 @@ using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
-using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
@@ -37,31 +35,6 @@ namespace Priteza.Tests
                 act(form);
             };
             timer.Start();
-        }
-
-        // A 3D view looking at the current room from its centre, under the user's mouse.
-        private class ViewUnderHand : PickableView
-        {
-            public ViewUnderHand()
-            {
-                Size = new Size(800, 600);
-                var centre = new CenterViewpoint();
-                centre.Recreate(Get.CurRoom);
-                centre.Apply(Get.Camera);
-            }
-
-            // Right-clicks at the point and prepares the context menu for that pick as its showing does (its Popup), without
-            // showing it (a shown menu blocks under Mono; a hidden view makes the pick but does not show the menu); returns
-            // the menu item of that name.
-            public MenuItem RightClickAt(Point3D point, string itemName)
-            {
-                Point3D pixel = Get.Camera.Project(point, 800, 600);
-                var e = new MouseEventArgs(MouseButtons.Right, 1, (int)pixel.X, (int)pixel.Y, 0);
-                Visible = false;
-                OnMouseDown(e);
-                OnMouseUp(e);
-                return ToolTests.PreparedMenuItem(this, item => item.Name == itemName);
-            }
         }
 
         // The Advanced page of the function panels (animations, pictures) in a shown window, as the user sees it; the
@@ -114,10 +87,8 @@ namespace Priteza.Tests
             using (Program.CreateMainForm())
             using (var view = new ViewUnderHand())
             {
-                var cabinet = new RoomObject(600, 450, 850) { Location = new Point3D(300, 60, 0) };
-                Get.CurRoom.AddElement(cabinet);
-                ChangeManager.Invalidate(cabinet, ChangeAspect.Structure);
-                ChangeManager.PerformUpdate();
+                ViewUnderHand.LookFromRoomCentre();
+                RoomObject cabinet = view.Add(new RoomObject(600, 450, 850) { Location = new Point3D(300, 60, 0) });
 
                 view.RightClickAt(new Point3D(600, 300, 400), "m_menuItemMirrorX").PerformClick();
 
@@ -133,6 +104,7 @@ namespace Priteza.Tests
             using (Program.CreateMainForm())
             using (var view = new ViewUnderHand())
             {
+                ViewUnderHand.LookFromRoomCentre();
                 Wall southWall = Get.CurRoom.Walls[0];
 
                 view.RightClickAt(new Point3D(600, 60, 1500), "m_menuItemConvertRegionToPlumbing").PerformClick();
@@ -260,11 +232,9 @@ namespace Priteza.Tests
             using (Program.CreateMainForm())
             using (var view = new ViewUnderHand())
             {
+                ViewUnderHand.LookFromRoomCentre();
                 var model = new MaterialObejct3D(new Material(), GeometryBuilder.BuildBox(new BoundingBox(600, 450, 850), true, false));
-                var cabinet = new RoomObject(model) { Location = new Point3D(300, 60, 0) };
-                Get.CurRoom.AddElement(cabinet);
-                ChangeManager.Invalidate(cabinet, ChangeAspect.Structure);
-                ChangeManager.PerformUpdate();
+                RoomObject cabinet = view.Add(new RoomObject(model) { Location = new Point3D(300, 60, 0) });
                 var faces = new System.Collections.Generic.List<IndexedFaceSet>();
                 cabinet.Object3D.ForeachMaterialObject<object>((part, unused) => faces.Add((IndexedFaceSet)part.Geometry), null);
                 string before = string.Join(" ", faces.SelectMany(f => f.TextureCoords).Select(t => t.X + "," + t.Y));

@@ -10,7 +10,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Document;
 using Region = Priteza.Datamodel.Regions.Region;
-using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Geom3D;
@@ -21,34 +20,12 @@ namespace Priteza.Tests
 {
     public class ViewTests
     {
-        private class ViewUnderHand : PickableView
-        {
-            public void Press(MouseButtons button, int x, int y) => OnMouseDown(new MouseEventArgs(button, 1, x, y, 0));
-
-            public void Drag(MouseButtons button, int x, int y) => OnMouseMove(new MouseEventArgs(button, 0, x, y, 0));
-
-            public void Release(MouseButtons button, int x, int y) => OnMouseUp(new MouseEventArgs(button, 1, x, y, 0));
-        }
-
         private static ViewUnderHand NewViewFromRoomCentre(out Room room)
         {
             Get.DocumentManager.MainDocument = Document.CreateNew();
             room = Get.CurRoom;
-            LookFromRoomCentre();
-            return new ViewUnderHand { Size = new Size(800, 600) };
-        }
-
-        private static void LookFromRoomCentre()
-        {
-            var centre = new CenterViewpoint();
-            centre.Recreate(Get.CurRoom);
-            centre.Apply(Get.Camera);
-        }
-
-        private static Point PixelOf(Point3D point)
-        {
-            Point3D pixel = Get.Camera.Project(point, 800, 600);
-            return new Point((int)pixel.X, (int)pixel.Y);
+            ViewUnderHand.LookFromRoomCentre();
+            return new ViewUnderHand();
         }
 
         [Fact]
@@ -57,7 +34,7 @@ namespace Priteza.Tests
             using (ViewUnderHand view = NewViewFromRoomCentre(out Room room))
             {
                 Wall southWall = room.Walls[0];
-                Point pixel = PixelOf(new Point3D(600, 60, 1500));
+                Point pixel = ViewUnderHand.PixelOf(new Point3D(600, 60, 1500));
 
                 var region = view.Pick(pixel.X, pixel.Y, false) as Region;
 
@@ -71,7 +48,7 @@ namespace Priteza.Tests
         {
             using (ViewUnderHand view = NewViewFromRoomCentre(out Room room))
             {
-                Point pixel = PixelOf(new Point3D(600, 300, 400));
+                Point pixel = ViewUnderHand.PixelOf(new Point3D(600, 300, 400));
                 var cabinet = new RoomObject(600, 450, 850);
                 cabinet.Location = new Point3D(300, 60, 0);
                 room.AddElement(cabinet);
@@ -104,11 +81,11 @@ namespace Priteza.Tests
         public void ClickingAWallMakesItCurrentAndTheWallOperationsHideAndShowIt()
         {
             using (App.Program.CreateMainForm())
-            using (var view = new ViewUnderHand { Size = new Size(800, 600) })
+            using (var view = new ViewUnderHand())
             {
                 Wall southWall = Get.CurRoom.Walls[0];
-                LookFromRoomCentre();
-                Point pixel = PixelOf(new Point3D(600, 60, 1500));
+                ViewUnderHand.LookFromRoomCentre();
+                Point pixel = ViewUnderHand.PixelOf(new Point3D(600, 60, 1500));
 
                 view.Press(MouseButtons.Left, pixel.X, pixel.Y);
                 view.Release(MouseButtons.Left, pixel.X, pixel.Y);
@@ -125,10 +102,10 @@ namespace Priteza.Tests
         public void AClickedWallIsHighlightedOnlyWhileHighlightSelectionIsOn()
         {
             using (App.Program.CreateMainForm())
-            using (var view = new ViewUnderHand { Size = new Size(800, 600) })
+            using (var view = new ViewUnderHand())
             {
-                LookFromRoomCentre();
-                Point pixel = PixelOf(new Point3D(600, 60, 1500));
+                ViewUnderHand.LookFromRoomCentre();
+                Point pixel = ViewUnderHand.PixelOf(new Point3D(600, 60, 1500));
                 Func<Bitmap> picture = () => view.Adapter.GetBitmap(160, 120);
                 Func<Bitmap, Bitmap, bool> same = (a, b) => Enumerable.Range(0, 160 * 120).All(i => a.GetPixel(i % 160, i / 160) == b.GetPixel(i % 160, i / 160));
                 Bitmap plain = picture();
@@ -156,10 +133,10 @@ namespace Priteza.Tests
         public void TheOperation3DTilesLaysTheFloorTilesOutOfTheFloorOrFlatOnIt()
         {
             using (App.Program.CreateMainForm())
-            using (var view = new ViewUnderHand { Size = new Size(800, 600) })
+            using (var view = new ViewUnderHand())
             {
-                LookFromRoomCentre();
-                Point pixel = PixelOf(new Point3D(1500, 500, 0));
+                ViewUnderHand.LookFromRoomCentre();
+                Point pixel = ViewUnderHand.PixelOf(new Point3D(1500, 500, 0));
                 try
                 {
                     Get.OperationManager.Execute("void Set3DTiles(bool use3DTiles)", false);
@@ -182,12 +159,12 @@ namespace Priteza.Tests
         public void ConvertToTechnicalOnATileOfTheFloorConvertsTheFloorsTiledRegion()
         {
             using (App.Program.CreateMainForm())
-            using (var view = new ToolTests.ViewUnderHand { Size = new Size(800, 600) })
+            using (var view = new ViewUnderHand())
             {
                 ToolTests.ShowCurrentRoom();
                 Region floor = Get.CurRoom.Floor.Surface.MainRegion;
 
-                view.ContextMenuClick(new Point3D(1500, 400, 0), "Plumbing");
+                view.RightClickAt(new Point3D(1500, 400, 0), "m_menuItemConvertRegionToPlumbing").PerformClick();
 
                 var technical = Assert.IsType<Priteza.Datamodel.Regions.TechnicalRegion>(floor.Regions.Single());
                 Assert.Equal(Priteza.Datamodel.Regions.TechnicalRegionTypes.Plumbing, technical.TechnicalType);
@@ -223,13 +200,13 @@ namespace Priteza.Tests
         public void MovingADoorInItsConstructorMovesItsHoleInTheWall()
         {
             using (App.Program.CreateMainForm())
-            using (var view = new ViewUnderHand { Size = new Size(800, 600), Visible = false })
+            using (var view = new ViewUnderHand())
             {
-                LookFromRoomCentre();
+                ViewUnderHand.LookFromRoomCentre();
                 var door = Get.CurLevel.Apertures.OfType<DoorAperture>().Single();
                 BoundingBox box = door.GetBoundingBox();
-                Point oldPlace = PixelOf(new Point3D(box.MinX + 150, box.MaxY, 1000));
-                Point newPlace = PixelOf(new Point3D(box.MaxX + 150, box.MaxY, 1000));
+                Point oldPlace = ViewUnderHand.PixelOf(new Point3D(box.MinX + 150, box.MaxY, 1000));
+                Point newPlace = ViewUnderHand.PixelOf(new Point3D(box.MaxX + 150, box.MaxY, 1000));
                 var edit = new Timer { Interval = 100 };
                 edit.Tick += (sender, e) =>
                 {
@@ -239,11 +216,9 @@ namespace Priteza.Tests
                     System.ComponentModel.TypeDescriptor.GetProperties(grid.SelectedObject)["Distance"].SetValue(grid.SelectedObject, door.Distance + 500);
                     ((Button)dialog.AcceptButton).PerformClick();
                 };
-                view.Press(MouseButtons.Right, oldPlace.X, oldPlace.Y);
-                view.Release(MouseButtons.Right, oldPlace.X, oldPlace.Y);
                 edit.Start();
 
-                ToolTests.PreparedMenuItem(view, item => item.Name == "m_menuItemProperties").PerformClick();
+                view.RightClickAt(new Point3D(box.MinX + 150, box.MaxY, 1000), "m_menuItemProperties").PerformClick();
 
                 Assert.IsAssignableFrom<Region>(view.Pick(oldPlace.X, oldPlace.Y, false));
                 Assert.IsNotAssignableFrom<Region>(view.Pick(newPlace.X, newPlace.Y, false));

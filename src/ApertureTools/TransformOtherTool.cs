@@ -75,13 +75,13 @@ namespace ApertureTools
             }
         }
 
-        TranslatableRoomObjectGeometry GetRotatableRoomObjectGeometry()
+        TranslatalbeRoomObjectGeometry GetRotatableRoomObjectGeometry()
         {
             if (transformGeometry == null)
             {
                 return null;
             }
-            return transformGeometry as TranslatableRoomObjectGeometry;
+            return transformGeometry as TranslatalbeRoomObjectGeometry;
         }
     }
 

@@ -15,7 +15,7 @@ namespace ApertureTools
         protected override void OnMouseDown()
         {
             transformGeometry = PickedObject as TransformableRoomObjectGeometry;
-            bool fits = PartKindValue == PartKind.Rotation ? transformGeometry is RotatableRoomObjectGeometry : transformGeometry is TranslatableRoomObjectGeometry;
+            bool fits = PartKindValue == PartKind.Rotation ? transformGeometry is RotatableRoomObjectGeometry : transformGeometry is TranslatalbeRoomObjectGeometry;
             if (!fits)
             {
                 transformGeometry = null;
@@ -35,7 +35,7 @@ namespace ApertureTools
             var rotatable = transformGeometry as RotatableRoomObjectGeometry;
             if (rotatable != null)
                 rotatable.Angle += delta * DegreesPerPixel * Math.PI / 180;
-            var translatable = transformGeometry as TranslatableRoomObjectGeometry;
+            var translatable = transformGeometry as TranslatalbeRoomObjectGeometry;
             if (translatable != null)
                 translatable.Shift += delta * MillimetresPerPixel;
             ChangeManager.Invalidate(this, transformGeometry, ChangeAspect.Geometry);
@@ -56,7 +56,7 @@ namespace ApertureTools
         private void ShowValue()
         {
             var rotatable = transformGeometry as RotatableRoomObjectGeometry;
-            var translatable = transformGeometry as TranslatableRoomObjectGeometry;
+            var translatable = transformGeometry as TranslatalbeRoomObjectGeometry;
             openingWindow.Value = rotatable != null
                 ? Math.Round(Math.Abs(rotatable.Angle) * 180 / Math.PI).ToString(CultureInfo.CurrentCulture) + "°"
                 : Math.Round(translatable?.Shift ?? 0).ToString(CultureInfo.CurrentCulture) + " mm";

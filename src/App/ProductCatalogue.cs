@@ -106,7 +106,7 @@ namespace App
                     MaxShift = (double?)partElement.Attribute("shift") ?? 0
                 };
                 product.TransformableParts.Add(partElement.Name.LocalName == "Turn" ? new RotatableRoomObjectGeometry(product, geometry, part)
-                    : (TransformableGeometry)new TranslatableRoomObjectGeometry(product, geometry, part));
+                    : (TransformableGeometry)new TranslatalbeRoomObjectGeometry(product, geometry, part));
             }
             return product;
         }

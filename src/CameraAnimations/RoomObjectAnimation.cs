@@ -69,7 +69,7 @@ namespace CameraAnimations
                         continue;
                     }
 
-                    var translatablePart = partGeometry as TranslatableRoomObjectGeometry;
+                    var translatablePart = partGeometry as TranslatalbeRoomObjectGeometry;
                     if (translatablePart != null)
                     {
                         double translationDistance = translatablePart.MaxShift * (range / 100);
@@ -218,9 +218,9 @@ namespace CameraAnimations
                 return;
             }
 
-            if (animInfo.TransformableGeometry is Priteza.Geom3D.Objects3d.TranslatableRoomObjectGeometry)
+            if (animInfo.TransformableGeometry is Priteza.Geom3D.Objects3d.TranslatalbeRoomObjectGeometry)
             {
-                var trnsAnimInfo = (Priteza.Geom3D.Objects3d.TranslatableRoomObjectGeometry)animInfo.TransformableGeometry;
+                var trnsAnimInfo = (Priteza.Geom3D.Objects3d.TranslatalbeRoomObjectGeometry)animInfo.TransformableGeometry;
                 if (animInfo.ExpectedTransformation == LineStyle.Rotation)
                 {
                     Translate(trnsAnimInfo.TransformablePart, animInfo.OriginalShift, animInfo.MaxShiftIfNeeded, effect);

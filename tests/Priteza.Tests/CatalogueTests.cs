@@ -62,7 +62,7 @@ namespace Priteza.Tests
 
                 Get.OperationManager.Execute("void AnimateElement(RoomElement roomElement)", cabinet);
                 var door = cabinet.TransformableParts.OfType<RotatableRoomObjectGeometry>().Single();
-                var drawer = cabinet.TransformableParts.OfType<TranslatableRoomObjectGeometry>().Single();
+                var drawer = cabinet.TransformableParts.OfType<TranslatalbeRoomObjectGeometry>().Single();
                 var clock = System.Diagnostics.Stopwatch.StartNew();
                 while ((door.Angle < door.MaxAngle || drawer.Shift < 280) && clock.ElapsedMilliseconds < 15000)
                 {

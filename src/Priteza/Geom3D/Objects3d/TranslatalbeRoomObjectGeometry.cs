@@ -4,9 +4,9 @@ using Priteza.Datamodel.Common;
 namespace Priteza.Geom3D.Objects3d
 {
     [Serializable]
-    public class TranslatableRoomObjectGeometry : TransformableRoomObjectGeometry
+    public class TranslatalbeRoomObjectGeometry : TransformableRoomObjectGeometry
     {
-        public TranslatableRoomObjectGeometry(AbstractChild parent, Object3D geometry, TransformableObject3DPart part)
+        public TranslatalbeRoomObjectGeometry(AbstractChild parent, Object3D geometry, TransformableObject3DPart part)
             : base(parent, geometry, part)
         {
         }

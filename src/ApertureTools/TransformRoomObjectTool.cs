@@ -147,7 +147,7 @@ namespace ApertureTools
 			var dY = -dX.Normal();
 			var bottomCenter = oldBounds.CenterPoint
 							   - roomObject.Width / 2.0 * ortX
-							   + roomObject.Thickness / 2.0 * ortY;
+							   - roomObject.Thickness / 2.0 * ortY;
 
 			var line1 = new Segment2D(c.ToPointXY(), dX);
 			var p1 = line1.Project(bottomCenter.ToPointXY());

@@ -25,7 +25,8 @@ namespace __n5feceb66ffc86f38d952786c
             foreach (RoomElement element in elements)
                 group.Add(element);
             // the members hang on the group (where they stand now), so that they follow it when it moves or turns
-            group.Connector = new DefaultConnector(group.CalculateBoundingBox().Min);
+            group.Connector = new DefaultConnector();
+            group.SetupLocation(true);
             foreach (RoomElement element in elements)
             {
                 element.Connector = ConnectorPlacer.CreateFreeConnector(element.GlobalMatrix * group.GlobalMatrix.Inverse);

@@ -283,10 +283,12 @@ namespace Priteza.Tests
             ToolStripItemCollection toolBar = Get.UIManager.StandardToolBar3D.ToolStrip.Items;
             toolBar["m_rotateButton"].PerformClick();
             Get.UIManager.SetCurrentToolType(ToolTypes.MoveGroup);
+            Point3D centre = group.GetBoundingBox().CenterPoint;
             view.Drag(new Point3D(2100, 360, 250), new Point3D(2400, 360, 480));
             toolBar["m_moveButton"].PerformClick();
             Assert.NotEqual(800, group.GetBoundingBox().SizeX, 1.0);
             Assert.Equal(400, left.GetBoundingBox().CenterPoint.Distance(right.GetBoundingBox().CenterPoint), 1.0);
+            Assert.Equal(0, centre.Distance(group.GetBoundingBox().CenterPoint), 1.0);
 
             view.ContextMenuClick(right.GetBoundingBox().CenterPoint, "Copy");
             view.ContextMenuClick(Floor, "Paste");
@@ -325,12 +327,14 @@ namespace Priteza.Tests
         {
             RoomObject cabinet = view.Add(new RoomObject(600, 450, 850) { Connector = new DefaultConnector(new Point3D(2000, 60, 0)) { Parent = Get.CurRoom.Floor } });
             Get.CurRoom.RoomObjects.Current = cabinet;
+            Point3D centre = cabinet.GetBoundingBox().CenterPoint;
 
             Get.UIManager.SetCurrentToolType(ToolTypes.RotateRoomObject);
             view.Drag(new Point3D(2000, 285, 425), new Point3D(2300, 285, 800));
 
             Assert.NotEqual(0, cabinet.GetRotateAngle(Vector3D.OrtZ));
             Assert.NotEqual(600, cabinet.GetBoundingBox().SizeX, 1.0);
+            Assert.Equal(0, centre.Distance(cabinet.GetBoundingBox().CenterPoint), 1.0);
             Assert.False(cabinet.Hidden);
             AssertNoErrors();
         }

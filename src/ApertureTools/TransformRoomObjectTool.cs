@@ -345,9 +345,9 @@ namespace ApertureTools
 				double? rotationZ = null;
 				if (IsWallConnector(LightObject.Connector))
 				{
-					var location = connector.Matrix.Transform(Point3D.Zero);
-					var ort = connector.Matrix.Transform(Vector3D.OrtX);
-					var angle = Vector3D.OrtX.GetAngle(ort);
+					var location = connector.ToGlobal().Matrix.Transform(Point3D.Zero);
+					var ort = connector.ToGlobal().Matrix.Transform(Vector3D.OrtX);
+					var angle = Math.Atan2(ort.Y, ort.X);
 					var newConn = GetNewConnector(location, angle);
 					if (newConn != null)
 					{

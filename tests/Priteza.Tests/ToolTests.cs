@@ -336,6 +336,10 @@ namespace Priteza.Tests
             Assert.NotEqual(600, cabinet.GetBoundingBox().SizeX, 1.0);
             Assert.Equal(0, centre.Distance(cabinet.GetBoundingBox().CenterPoint), 1.0);
             Assert.False(cabinet.Hidden);
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.MoveRoomObject);
+            view.Drag(centre, WestWall);
+            Assert.Equal(60, cabinet.GetBoundingBox().MinX, 1.0);
             AssertNoErrors();
         }
 

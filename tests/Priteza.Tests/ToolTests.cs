@@ -556,6 +556,10 @@ namespace Priteza.Tests
             view.ClickAt(new Point3D(2700, 60, 1500));
             Assert.Equal(2, level.Apertures.Count);
             Assert.True(level.Apertures.Current.EnabledRightCorner);
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.PlaceAperture);
+            view.ClickAt(WestWall);
+            Assert.False(level.Apertures.Current.EnabledRightCorner);
             AssertNoErrors();
         }
 

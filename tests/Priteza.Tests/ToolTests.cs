@@ -297,6 +297,9 @@ namespace Priteza.Tests
             GroupObject pasted = room.GroupObjects.Current;
             Assert.All(pasted.Children, member => Assert.Contains(member, room.RoomObjects));
             Assert.Equal(60, pasted.GetBoundingBox().MinX, 1.0);
+
+            view.ContextMenuClick(left.GetBoundingBox().CenterPoint, "Ungroup");
+            Assert.Equal(0, left.Location.Distance(left.GlobalMatrix.Transform(Point3D.Zero)), 1.0);
             AssertNoErrors();
         }
 

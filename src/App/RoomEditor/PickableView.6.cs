@@ -602,8 +602,12 @@ namespace App.RoomEditor
                 return;
             while (group.Group != null && allLevels)
                 group = group.Group;
+            // each member stands where it stood, on a connector of its own (on the outer group's when it joins it)
+            Matrix4D toHolder = group.Group?.GlobalMatrix.Inverse ?? new Matrix4D();
             foreach (RoomElement child in allLevels ? group.GetAllSubgroupsChildren() : group.Children.ToList())
             {
+                child.Connector = ConnectorPlacer.CreateFreeConnector(child.GlobalMatrix * toHolder);
+                child.Connector.Parent = group.Group;
                 child.Group?.Remove(child);
                 if (child is GroupObject subgroup)
                     room.GroupObjects.Remove(subgroup);

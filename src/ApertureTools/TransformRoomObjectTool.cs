@@ -139,15 +139,15 @@ namespace ApertureTools
 
 			ChangeManager.Invalidate(roomObject, ChangeAspect.Geometry);
 
-			var c = roomObject.Connector.Parent.GlobalMatrix.Transform(roomObject.Connector.Origin);
-			var ortX = roomObject.Connector.Parent.GlobalMatrix.Transform(roomObject.Connector.OrtX);
-			var ortY = roomObject.Connector.Parent.GlobalMatrix.Transform(roomObject.Connector.OrtY);
+			var c = roomObject.GlobalConnector.Origin;
+			var ortX = roomObject.GlobalConnector.OrtX;
+			var ortY = roomObject.GlobalConnector.OrtY;
 
 			var dX = new Vector2D(ortX.X, ortX.Y);
 			var dY = -dX.Normal();
 			var bottomCenter = oldBounds.CenterPoint
-							   - roomObject.Width / 2.0 * ortX
-							   - roomObject.Thickness / 2.0 * ortY;
+							   - roomObject.Width / 2.0 * roomObject.GlobalMatrix.Transform(Vector3D.OrtX)
+							   - roomObject.Thickness / 2.0 * roomObject.GlobalMatrix.Transform(Vector3D.OrtY);
 
 			var line1 = new Segment2D(c.ToPointXY(), dX);
 			var p1 = line1.Project(bottomCenter.ToPointXY());

@@ -328,7 +328,7 @@ namespace Priteza.Tests
         [Fact]
         public void DraggingRoundTheCurrentObjectTurnsIt()
         {
-            RoomObject cabinet = view.Add(new RoomObject(600, 450, 850) { Connector = new DefaultConnector(new Point3D(2000, 60, 0)) { Parent = Get.CurRoom.Floor } });
+            RoomObject cabinet = view.Add(new RoomObject(600, 450, 850) { Connector = new DefaultConnector(new Point3D(2000, 60, 0)) });
             Get.CurRoom.RoomObjects.Current = cabinet;
             Point3D centre = cabinet.GetBoundingBox().CenterPoint;
 

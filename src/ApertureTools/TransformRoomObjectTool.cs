@@ -139,15 +139,15 @@ namespace ApertureTools
 
 			ChangeManager.Invalidate(roomObject, ChangeAspect.Geometry);
 
-			var c = roomObject.Connector.Parent.GlobalMatrix.Transform(roomObject.Connector.Origin);
-			var ortX = roomObject.Connector.Parent.GlobalMatrix.Transform(roomObject.Connector.OrtX);
-			var ortY = roomObject.Connector.Parent.GlobalMatrix.Transform(roomObject.Connector.OrtY);
+			var c = roomObject.GlobalConnector.Origin;
+			var ortX = roomObject.GlobalConnector.OrtX;
+			var ortY = roomObject.GlobalConnector.OrtY;
 
 			var dX = new Vector2D(ortX.X, ortX.Y);
 			var dY = -dX.Normal();
 			var bottomCenter = oldBounds.CenterPoint
-							   - roomObject.Width / 2.0 * ortX
-							   + roomObject.Thickness / 2.0 * ortY;
+							   - roomObject.Width / 2.0 * roomObject.GlobalMatrix.Transform(Vector3D.OrtX)
+							   - roomObject.Thickness / 2.0 * roomObject.GlobalMatrix.Transform(Vector3D.OrtY);
 
 			var line1 = new Segment2D(c.ToPointXY(), dX);
 			var p1 = line1.Project(bottomCenter.ToPointXY());
@@ -345,9 +345,9 @@ namespace ApertureTools
 				double? rotationZ = null;
 				if (IsWallConnector(LightObject.Connector))
 				{
-					var location = connector.Matrix.Transform(Point3D.Zero);
-					var ort = connector.Matrix.Transform(Vector3D.OrtX);
-					var angle = Vector3D.OrtX.GetAngle(ort);
+					var location = connector.ToGlobal().Matrix.Transform(Point3D.Zero);
+					var ort = connector.ToGlobal().Matrix.Transform(Vector3D.OrtX);
+					var angle = Math.Atan2(ort.Y, ort.X);
 					var newConn = GetNewConnector(location, angle);
 					if (newConn != null)
 					{

@@ -283,10 +283,12 @@ namespace Priteza.Tests
             ToolStripItemCollection toolBar = Get.UIManager.StandardToolBar3D.ToolStrip.Items;
             toolBar["m_rotateButton"].PerformClick();
             Get.UIManager.SetCurrentToolType(ToolTypes.MoveGroup);
+            Point3D centre = group.GetBoundingBox().CenterPoint;
             view.Drag(new Point3D(2100, 360, 250), new Point3D(2400, 360, 480));
             toolBar["m_moveButton"].PerformClick();
             Assert.NotEqual(800, group.GetBoundingBox().SizeX, 1.0);
             Assert.Equal(400, left.GetBoundingBox().CenterPoint.Distance(right.GetBoundingBox().CenterPoint), 1.0);
+            Assert.Equal(0, centre.Distance(group.GetBoundingBox().CenterPoint), 1.0);
 
             view.ContextMenuClick(right.GetBoundingBox().CenterPoint, "Copy");
             view.ContextMenuClick(Floor, "Paste");
@@ -295,6 +297,9 @@ namespace Priteza.Tests
             GroupObject pasted = room.GroupObjects.Current;
             Assert.All(pasted.Children, member => Assert.Contains(member, room.RoomObjects));
             Assert.Equal(60, pasted.GetBoundingBox().MinX, 1.0);
+
+            view.ContextMenuClick(left.GetBoundingBox().CenterPoint, "Ungroup");
+            Assert.Equal(0, left.Location.Distance(left.GlobalMatrix.Transform(Point3D.Zero)), 1.0);
             AssertNoErrors();
         }
 
@@ -323,15 +328,21 @@ namespace Priteza.Tests
         [Fact]
         public void DraggingRoundTheCurrentObjectTurnsIt()
         {
-            RoomObject cabinet = view.Add(new RoomObject(600, 450, 850) { Connector = new DefaultConnector(new Point3D(2000, 60, 0)) { Parent = Get.CurRoom.Floor } });
+            RoomObject cabinet = view.Add(new RoomObject(600, 450, 850) { Connector = new DefaultConnector(new Point3D(2000, 60, 0)) });
             Get.CurRoom.RoomObjects.Current = cabinet;
+            Point3D centre = cabinet.GetBoundingBox().CenterPoint;
 
             Get.UIManager.SetCurrentToolType(ToolTypes.RotateRoomObject);
             view.Drag(new Point3D(2000, 285, 425), new Point3D(2300, 285, 800));
 
             Assert.NotEqual(0, cabinet.GetRotateAngle(Vector3D.OrtZ));
             Assert.NotEqual(600, cabinet.GetBoundingBox().SizeX, 1.0);
+            Assert.Equal(0, centre.Distance(cabinet.GetBoundingBox().CenterPoint), 1.0);
             Assert.False(cabinet.Hidden);
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.MoveRoomObject);
+            view.Drag(centre, WestWall);
+            Assert.Equal(60, cabinet.GetBoundingBox().MinX, 1.0);
             AssertNoErrors();
         }
 
@@ -548,6 +559,10 @@ namespace Priteza.Tests
             view.ClickAt(new Point3D(2700, 60, 1500));
             Assert.Equal(2, level.Apertures.Count);
             Assert.True(level.Apertures.Current.EnabledRightCorner);
+
+            Get.UIManager.SetCurrentToolType(ToolTypes.PlaceAperture);
+            view.ClickAt(WestWall);
+            Assert.False(level.Apertures.Current.EnabledRightCorner);
             AssertNoErrors();
         }
 

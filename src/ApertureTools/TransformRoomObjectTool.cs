@@ -328,7 +328,9 @@ namespace ApertureTools
 					var RotateMatrix = Matrix4D.BuildRotation( Vector3D.OrtZ, -angleRad);
 					var vOrtProect = RotateMatrix.Transform(vOrt);
 
-					angleRad = Vector3D.OrtX.GetAngle(vOrtProect);
+					// the turned object's X axis in level coordinates (a wall's connector axes lie in the wall's own frame)
+					var turnedOrt = TransformationMatrix.Transform(Vector3D.OrtX);
+					angleRad = Math.Atan2(turnedOrt.Y, turnedOrt.X);
 					var newConn = GetNewConnector(location, angleRad);
 					if (newConn != null)
 					{

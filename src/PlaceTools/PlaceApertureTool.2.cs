@@ -11,6 +11,13 @@ namespace PlaceTools
     {
         private Aperture previewAperture;
 
+        public override bool CanActivate()
+        {
+            // pasting needs an opening on the clipboard (CreateAperture reads it)
+            return (Priteza.Framework.Get.UIManager.CurrentToolType != Priteza.Framework.UI.Tools.ToolTypes.PasteWindow
+                || Priteza.Framework.Clipboard.Clipboard.GetDataReference()?.Object is Aperture) && base.CanActivate();
+        }
+
         protected override void OnSetupTool()
         {
             Aperture aperture = previewAperture = CurrentAperture;

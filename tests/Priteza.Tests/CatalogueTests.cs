@@ -20,7 +20,7 @@ namespace Priteza.Tests
 {
     public class CatalogueTests : IClassFixture<ToolTests.MainWindow>, IDisposable
     {
-        private readonly ToolTests.ViewUnderHand view;
+        private readonly ViewUnderHand view;
         private readonly ToolTests tools;
 
         public CatalogueTests(ToolTests.MainWindow window)
@@ -77,7 +77,7 @@ namespace Priteza.Tests
         }
 
         [Fact]
-        public void ShowObjectInBrowserListsOnlyThatProduct()
+        public void ShowObjectInBrowserListsOnlyThatProductAndItemVariationsTheProductsOfItsSeries()
         {
             new PritezaControlsModule().ResourceInitCompleted();
             Get.OperationManager.Execute("void ShowBaksetBrowser(object)");
@@ -85,25 +85,19 @@ namespace Priteza.Tests
             Assert.Equal(ProductCatalogue.Instance.Entries.Count, ((ListBox)all.Controls.Find("m_listBoxProducts", true).Single()).Items.Count);
             all.Close();
 
-            var washbasin = (RoomObject)ProductCatalogue.Instance.Entries.First(e => (e as RoomObject)?.Name == "Washbasin");
-            var copy = (RoomObject)washbasin.DeepClone();
-            Get.OperationManager.Execute("void ShowBaksetBrowser(object)", new SanitaryDatabaseFilters { Series = copy.SanitaryObject.Series, SelectedSanitaryObjects = new List<ISanitary> { copy.SanitaryObject } });
-            BasketBrowser filtered = Application.OpenForms.OfType<BasketBrowser>().Last();
-            Assert.Same(washbasin, ((ListBox)filtered.Controls.Find("m_listBoxProducts", true).Single()).Items.Cast<object>().Single());
-            filtered.Close();
-        }
-
-        [Fact]
-        public void ItemVariationsOfAPlacedObjectListTheCataloguesProductsOfItsSeries()
-        {
             ToolTests.ChooseInBrowser("Washbasin");
             view.ClickAt(new Point3D(600, 60, 1000));
-            // "Item variations" as the shown menu names it
-            view.ContextMenuClick(Assert.Single(Get.CurRoom.RoomObjects).GetBoundingBox().CenterPoint, "Show variations of object");
-            BasketBrowser variations = Application.OpenForms.OfType<BasketBrowser>().Last();
-            var list = (ListBox)variations.Controls.Find("m_listBoxProducts", true).Single();
-            Assert.Equal(ProductCatalogue.Instance.Entries.OfType<RoomObject>(), list.Items.Cast<object>());
-            variations.Close();
+            Point3D washbasin = Assert.Single(Get.CurRoom.RoomObjects).GetBoundingBox().CenterPoint;
+            Func<string, object[]> browserListAfter = item =>
+            {
+                view.RightClickAt(washbasin, item).PerformClick();
+                BasketBrowser browser = Application.OpenForms.OfType<BasketBrowser>().Last();
+                object[] listed = ((ListBox)browser.Controls.Find("m_listBoxProducts", true).Single()).Items.Cast<object>().ToArray();
+                browser.Close();
+                return listed;
+            };
+            Assert.Same(ProductCatalogue.Instance.Entries.First(e => (e as RoomObject)?.Name == "Washbasin"), Assert.Single(browserListAfter("m_menuItemShowObjectInDatabase")));
+            Assert.Equal(ProductCatalogue.Instance.Entries.OfType<RoomObject>(), browserListAfter("m_menuItemShowVariationsOfObject"));
         }
 
         [Fact]
@@ -111,7 +105,7 @@ namespace Priteza.Tests
         {
             ToolTests.ChooseInBrowser("Washbasin");
             view.ClickAt(new Point3D(600, 60, 1000));
-            view.ContextMenuClick(Assert.Single(Get.CurRoom.RoomObjects).GetBoundingBox().CenterPoint, "Add avatar");
+            view.RightClickAt(Assert.Single(Get.CurRoom.RoomObjects).GetBoundingBox().CenterPoint, "menuItemAddAvatar").PerformClick();
             Assert.Equal(0, Get.CurRoom.RoomObjects.OfType<Billboard>().Single().GetBoundingBox().MinZ, 1.0);
         }
 

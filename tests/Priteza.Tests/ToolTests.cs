@@ -39,83 +39,17 @@ namespace Priteza.Tests
 {
     public class ToolTests : IClassFixture<ToolTests.MainWindow>, IDisposable
     {
-        // The view's context menu prepared for the last pick as its showing prepares it (its Popup), without showing it
-        // (a shown menu blocks under Mono): the item that matches.
-        internal static MenuItem PreparedMenuItem(PickableView view, Func<MenuItem, bool> match)
-        {
-            var menu = (ContextMenu)typeof(PickableView).GetField("oz", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
-            typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { EventArgs.Empty });
-            Func<Menu, MenuItem[]> items = null;
-            items = m => m.MenuItems.Cast<MenuItem>().SelectMany(item => items(item).Prepend(item)).ToArray();
-            return items(menu).Single(match);
-        }
-
         private static readonly Point3D SouthWall = new Point3D(600, 60, 1500), WestWall = new Point3D(60, 700, 1500), Floor = new Point3D(1500, 400, 0);
 
         private readonly ViewUnderHand view;
 
         public sealed class MainWindow : IDisposable
         {
-            internal ViewUnderHand View { get; } = new ViewUnderHand { Size = new Size(800, 600) };
+            internal ViewUnderHand View { get; } = new ViewUnderHand();
 
             public void Dispose()
             {
                 View.Dispose();
-            }
-        }
-
-        // A 3D view with the mouse of a user's hand, at the pixels where the camera shows points of the room.
-        internal class ViewUnderHand : PickableView
-        {
-            private static Point PixelOf(Point3D point)
-            {
-                Point3D pixel = Get.Camera.Project(point, 800, 600);
-                return new Point((int)Math.Round(pixel.X), (int)Math.Round(pixel.Y));
-            }
-
-            public T Add<T>(T element) where T : RoomElement
-            {
-                Get.CurRoom.AddElement(element);
-                ChangeManager.Invalidate(element, ChangeAspect.Structure);
-                ChangeManager.PerformUpdate();
-                return element;
-            }
-
-            public object PickAt(Point3D point)
-            {
-                Point p = PixelOf(point);
-                return Pick(p.X, p.Y, true);
-            }
-
-            private void Mouse(Action<MouseEventArgs> handler, Point3D point, MouseButtons button)
-            {
-                Point p = PixelOf(point);
-                handler(new MouseEventArgs(button, 1, p.X, p.Y, 0));
-            }
-
-            public void ClickAt(Point3D point)
-            {
-                Mouse(OnMouseMove, point, MouseButtons.None);
-                Mouse(OnMouseDown, point, MouseButtons.Left);
-                Mouse(OnMouseUp, point, MouseButtons.Left);
-            }
-
-            public void ContextMenuClick(Point3D point, string text)
-            {
-                Point p = PixelOf(point);
-                PickInfo pick;
-                Adapter.Exporter.Pick(Adapter.Camera, ClientSize, p.X, p.Y, (key, picked) => true, out pick);
-                HighlightPick(pick);
-                PreparedMenuItem(this, item => item.Text == text).PerformClick();
-            }
-
-            public void Drag(Point3D from, Point3D to)
-            {
-                Mouse(OnMouseMove, from, MouseButtons.None);
-                Mouse(OnMouseDown, from, MouseButtons.Left);
-                Mouse(OnMouseMove, from + (to - from) * 0.5, MouseButtons.Left);
-                Mouse(OnMouseMove, to, MouseButtons.Left);
-                Mouse(OnMouseUp, to, MouseButtons.Left);
             }
         }
 
@@ -131,9 +65,7 @@ namespace Priteza.Tests
         {
             ChangeManager.Invalidate(Get.CurLevel, ChangeAspect.Structure);
             ChangeManager.PerformUpdate();
-            var centre = new CenterViewpoint();
-            centre.Recreate(Get.CurRoom);
-            centre.Apply(Get.Camera);
+            ViewUnderHand.LookFromRoomCentre();
             Get.Camera.Location = new Point3D(1500, 2400, 1250);
             Get.Camera.AngleOfView = 90;
             ErrorManager.Clear();
@@ -189,8 +121,8 @@ namespace Priteza.Tests
                 Assert.False(placingBoxLeft, "the placing tool's green box stays on screen after the object is placed");
             }
 
-            Clipboard.SetData(placed);
-            Get.UIManager.SetCurrentToolType(ToolTypes.PasteSanitary);
+            view.RightClickAt(placed.GetBoundingBox().CenterPoint, "m_menuItemCopy").PerformClick();
+            view.RightClickAt(Floor, "m_menuItemPaste").PerformClick();
             view.ClickAt(new Point3D(60, 900, 1000));
 
             Assert.Equal(2, room.RoomObjects.Count);
@@ -223,6 +155,8 @@ namespace Priteza.Tests
         public void WindowAndPastedDoorGoIntoTheClickedWall()
         {
             Level level = Get.CurLevel;
+            Get.UIManager.SetCurrentToolType(ToolTypes.PasteWindow);
+            Assert.NotEqual(ToolTypes.PasteWindow, Get.UIManager.CurrentToolType);
             Get.UIManager.SetCurrentToolType(ToolTypes.Window);
             view.ClickAt(new Point3D(2940, 700, 1500));
 
@@ -232,8 +166,8 @@ namespace Priteza.Tests
             Assert.Equal(200, window.Distance, 15.0);
             Assert.Equal(900, window.MountingHeight, 1.0);
 
-            Clipboard.SetData(level.Apertures.OfType<DoorAperture>().First());
-            Get.UIManager.SetCurrentToolType(ToolTypes.PasteWindow);
+            view.RightClickAt(new Point3D(1500, 60, 1000), "m_menuItemCopy").PerformClick();
+            view.RightClickAt(Floor, "m_menuItemPaste").PerformClick();
             view.ClickAt(new Point3D(2400, 60, 1000));
 
             Assert.Equal(3, level.Apertures.Count);
@@ -271,7 +205,7 @@ namespace Priteza.Tests
             RoomObject left = view.Add(new RoomObject(400, 300, 500) { Location = new Point3D(300, 60, 0) });
             RoomObject right = view.Add(new RoomObject(400, 300, 500) { Location = new Point3D(700, 60, 0) });
             view.ClickAt(new Point3D(500, 360, 250));
-            view.ContextMenuClick(new Point3D(900, 360, 250), "Group");
+            view.RightClickAt(new Point3D(900, 360, 250), "m_menuItemGroup").PerformClick();
             GroupObject group = Assert.Single(room.GroupObjects);
             Assert.Equal(2, group.Children.Count);
 
@@ -290,15 +224,15 @@ namespace Priteza.Tests
             Assert.Equal(400, left.GetBoundingBox().CenterPoint.Distance(right.GetBoundingBox().CenterPoint), 1.0);
             Assert.Equal(0, centre.Distance(group.GetBoundingBox().CenterPoint), 1.0);
 
-            view.ContextMenuClick(right.GetBoundingBox().CenterPoint, "Copy");
-            view.ContextMenuClick(Floor, "Paste");
+            view.RightClickAt(right.GetBoundingBox().CenterPoint, "m_menuItemCopy").PerformClick();
+            view.RightClickAt(Floor, "m_menuItemPaste").PerformClick();
             view.ClickAt(new Point3D(60, 900, 1000));
             Assert.Equal(2, room.GroupObjects.Count);
             GroupObject pasted = room.GroupObjects.Current;
             Assert.All(pasted.Children, member => Assert.Contains(member, room.RoomObjects));
             Assert.Equal(60, pasted.GetBoundingBox().MinX, 1.0);
 
-            view.ContextMenuClick(left.GetBoundingBox().CenterPoint, "Ungroup");
+            view.RightClickAt(left.GetBoundingBox().CenterPoint, "m_menuItemUngroup").PerformClick();
             Assert.Equal(0, left.Location.Distance(left.GlobalMatrix.Transform(Point3D.Zero)), 1.0);
             AssertNoErrors();
         }
@@ -343,6 +277,15 @@ namespace Priteza.Tests
             Get.UIManager.SetCurrentToolType(ToolTypes.MoveRoomObject);
             view.Drag(centre, WestWall);
             Assert.Equal(60, cabinet.GetBoundingBox().MinX, 1.0);
+
+            Point3D onWall = cabinet.GetBoundingBox().CenterPoint;
+            ToolStripItemCollection toolBar = Get.UIManager.StandardToolBar3D.ToolStrip.Items;
+            toolBar["m_rotateButton"].PerformClick();
+            Get.UIManager.SetCurrentToolType(ToolTypes.MoveRoomObject);
+            view.Drag(onWall, onWall + new Vector3D(0, 300, 0));
+            toolBar["m_moveButton"].PerformClick();
+            Assert.NotEqual(450, cabinet.GetBoundingBox().SizeX, 1.0);
+            Assert.Equal(0, onWall.Distance(cabinet.GetBoundingBox().CenterPoint), 1.0);
             AssertNoErrors();
         }
 
@@ -366,18 +309,19 @@ namespace Priteza.Tests
         public void TilingGroutAndDecorationToolsLayOnTheClickedWall()
         {
             Surface south = ((Region)view.PickAt(SouthWall)).Surface;
-            Get.TileSelector.CurrentTilingSchema = new SimpleSchema(new Tile(200, 100, 8f, new Material(Color.White))) { JointWidth = 3 };
+            TilingSchema floorSchema = Get.CurRoom.Floor.Surface.MainRegion.RegionsInHiererhy.OfType<TiledRegion>().Single().TilingSchema;
+            view.RightClickAt(Floor, "m_menuItemSelectTile").PerformClick();
 
             Get.UIManager.SetCurrentToolType(ToolTypes.TilingRegion);
             view.ClickAt(SouthWall);
             TiledRegion tiled = south.MainRegion.RegionsInHiererhy.OfType<TiledRegion>().Single();
-            Assert.Equal(200, tiled.TilingSchema.MainTile.Width);
+            Assert.Equal(floorSchema.MainTile.Width, tiled.TilingSchema.MainTile.Width);
             Assert.NotEmpty(tiled.TileRegions);
 
-            Get.TileSelector.CurrentTilingSchema.JointWidth = 6;
+            tiled.TilingSchema.JointWidth = 6; // the wall's tiles laid with wider joints
             Get.UIManager.SetCurrentToolType(ToolTypes.PlaceGrout);
             view.ClickAt(SouthWall);
-            Assert.Equal(6, tiled.TilingSchema.JointWidth);
+            Assert.Equal(floorSchema.JointWidth, tiled.TilingSchema.JointWidth);
 
             Get.UIManager.SetCurrentToolType(ToolTypes.TileDecoration);
             view.ClickAt(SouthWall);
@@ -403,19 +347,19 @@ namespace Priteza.Tests
             ChooseInBrowser("Toilet");
             Get.UIManager.SetCurrentToolType(ToolTypes.PasteSanitary);
             Get.UIManager.SetCurrentToolType(ToolTypes.PasteTilingSchema);
-            Get.TileSelector.CurrentTilingSchema = new SimpleSchema(new Tile(200, 100, 8f, new Material(Color.White)));
+            view.RightClickAt(Floor, "m_menuItemSelectTile").PerformClick();
             Get.UIManager.SetCurrentToolType(ToolTypes.TilingRegion);
             Assert.Equal(ToolTypes.TilingRegion, Get.UIManager.CurrentToolType);
             Get.UIManager.SetDefaultToolType();
 
-            view.ContextMenuClick(Floor, "Copy");
-            view.ContextMenuClick(SouthWall, "Paste");
+            view.RightClickAt(Floor, "m_menuItemCopy").PerformClick();
+            view.RightClickAt(SouthWall, "m_menuItemPaste").PerformClick();
             view.ClickAt(SouthWall);
             Assert.Equal(floorSchema.MainTile.Width, south.MainRegion.RegionsInHiererhy.OfType<TiledRegion>().Single().TilingSchema.MainTile.Width);
 
             Color westColor = ((VisibleRegion)view.PickAt(WestWall)).Material.Color;
-            view.ContextMenuClick(WestWall, "Copy");
-            view.ContextMenuClick(new Point3D(1500, 400, 2500), "Paste");
+            view.RightClickAt(WestWall, "m_menuItemCopy").PerformClick();
+            view.RightClickAt(new Point3D(1500, 400, 2500), "m_menuItemPaste").PerformClick();
             Assert.Equal(ToolTypes.PasteTexture, Get.UIManager.CurrentToolType);
             view.ClickAt(new Point3D(1500, 400, 2500));
             Assert.Equal(westColor, ((VisibleRegion)view.PickAt(new Point3D(1500, 400, 2500))).Material.Color);
@@ -440,19 +384,24 @@ namespace Priteza.Tests
         [Fact]
         public void InTheRoomAndLightWorkModesAClickSelectsARegionOrALight()
         {
-            var lamp = new Light(new Point3D(2200, 800, 2000), Color.White, 800);
-            Get.Document.Lights.Add(lamp);
-            view.Add(lamp);
+            using (App.MainPritezaForm form = App.Program.CreateMainForm())
+            {
+                ShowCurrentRoom();
+                var lamp = new Light(new Point3D(2200, 800, 2000), Color.White, 800);
+                Get.Document.Lights.Add(lamp);
+                view.Add(lamp);
+                var workMode = (ToolStripComboBox)((ToolStrip)form.Controls["m_toolStrip"]).Items["m_workModeComboBox"];
 
-            Get.UIManager.SwitchWorkMode(WorkModes.Room);
-            view.ClickAt(WestWall);
-            Assert.Same(view.PickAt(WestWall), Get.CurRegion);
-            Assert.True(Get.CurRegion.Selected);
+                workMode.SelectedItem = WorkModes.Room;
+                view.ClickAt(WestWall);
+                Assert.Same(view.PickAt(WestWall), Get.CurRegion);
+                Assert.True(Get.CurRegion.Selected);
 
-            Get.UIManager.SwitchWorkMode(WorkModes.Light);
-            view.ClickAt(lamp.Position);
-            Assert.Same(lamp, Get.CurLight);
-            AssertNoErrors();
+                workMode.SelectedItem = WorkModes.Light;
+                view.ClickAt(lamp.Position);
+                Assert.Same(lamp, Get.CurLight);
+                AssertNoErrors();
+            }
         }
 
         [Fact]
@@ -577,8 +526,8 @@ namespace Priteza.Tests
             Assert.Equal(2, placed.RoomObjects.Count);
             Assert.Equal(1000, placed.GetBoundingBox().SizeZ, 1.0);
             Assert.Equal(600, placed.GetBoundingBox().MinX, 15.0);
-            Clipboard.SetData(placed);
-            Get.UIManager.SetCurrentToolType(ToolTypes.PasteGroup);
+            view.RightClickAt(placed.GetBoundingBox().CenterPoint, "m_menuItemCopy").PerformClick();
+            view.RightClickAt(Floor, "m_menuItemPaste").PerformClick();
             view.ClickAt(new Point3D(60, 900, 1000));
             Assert.Equal(2, room.GroupObjects.Count);
             Assert.Equal(60, room.GroupObjects.Current.GetBoundingBox().MinX, 1.0);

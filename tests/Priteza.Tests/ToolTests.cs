@@ -1,11 +1,8 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
-using App.RoomEditor;
 using EditorTools;
-using PlaceTools;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Connectors;
@@ -16,10 +13,7 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Regions;
-using Priteza.Datamodel.Sanitary.Sets;
-using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiling;
-using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document.Selectors;
@@ -32,7 +26,6 @@ using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Xunit;
 using Clipboard = Priteza.Framework.Clipboard.Clipboard;
-using ClipboardTexture = Priteza.Framework.Clipboard.ClipboardTexture;
 using Region = Priteza.Datamodel.Regions.Region;
 
 namespace Priteza.Tests
@@ -185,9 +178,9 @@ namespace Priteza.Tests
             foreach (double x in new[] { 0.0, 400.0 })
                 group.Add(new RoomObject(400, 300, 500) { Connector = new DefaultConnector(new Point3D(x, 0, 0)) { Parent = group } });
             group.Location = new Point3D(300, 60, 0);
-            Get.CurRoom.GroupObjects.Current = view.Add(group);
+            view.Add(group);
 
-            Get.UIManager.SetCurrentToolType(ToolTypes.MoveGroup);
+            view.RightClickAt(new Point3D(700, 210, 250), "menuItemEditGroup").PerformClick();
             view.Drag(new Point3D(700, 210, 250), new Point3D(2000, 60, 1000));
 
             BoundingBox box = group.GetBoundingBox();
@@ -263,7 +256,7 @@ namespace Priteza.Tests
         public void DraggingRoundTheCurrentObjectTurnsIt()
         {
             RoomObject cabinet = view.Add(new RoomObject(600, 450, 850) { Connector = new DefaultConnector(new Point3D(2000, 60, 0)) });
-            Get.CurRoom.RoomObjects.Current = cabinet;
+            view.ClickAt(new Point3D(2300, 285, 425));
             Point3D centre = cabinet.GetBoundingBox().CenterPoint;
 
             Get.UIManager.SetCurrentToolType(ToolTypes.RotateRoomObject);
@@ -293,7 +286,7 @@ namespace Priteza.Tests
         public void DraggingTheCurrentMuralMovesIt()
         {
             Mural mural = view.Add(new StandardMural(600, 100, 1200) { Location = new Point3D(300, 60, 0) });
-            Get.CurRoom.Murals.Current = mural;
+            view.ClickAt(new Point3D(600, 160, 600));
 
             Get.UIManager.SetCurrentToolType(ToolTypes.MoveMural);
             view.Drag(new Point3D(600, 160, 600), new Point3D(2000, 60, 1000));
@@ -549,7 +542,7 @@ namespace Priteza.Tests
         {
             Level level = Get.CurLevel;
             DoorAperture door = level.Apertures.OfType<DoorAperture>().Single();
-            level.Apertures.Current = door;
+            view.ClickAt(new Point3D(1500, 60, 1000));
             Get.UIManager.SetCurrentToolType(ToolTypes.MoveAperture);
             view.Drag(new Point3D(1500, 60, 1000), new Point3D(700, 60, 1000));
             Assert.InRange(door.Distance, 250, 310);

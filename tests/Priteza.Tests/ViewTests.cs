@@ -102,29 +102,29 @@ namespace Priteza.Tests
         public void AClickedWallIsHighlightedOnlyWhileHighlightSelectionIsOn()
         {
             using (App.Program.CreateMainForm())
+            using (var page = new ViewTabPage())
             using (var view = new ViewUnderHand())
             {
                 ViewUnderHand.LookFromRoomCentre();
-                Point pixel = ViewUnderHand.PixelOf(new Point3D(600, 60, 1500));
+                var wall = new Point3D(600, 60, 1500);
+                CheckBox highlight = page.Controls[0].Controls.OfType<CheckBox>().Single(box => box.Text == "Highlight selection");
                 Func<Bitmap> picture = () => view.Adapter.GetBitmap(160, 120);
                 Func<Bitmap, Bitmap, bool> same = (a, b) => Enumerable.Range(0, 160 * 120).All(i => a.GetPixel(i % 160, i / 160) == b.GetPixel(i % 160, i / 160));
                 Bitmap plain = picture();
 
-                view.Press(MouseButtons.Left, pixel.X, pixel.Y);
-                view.Release(MouseButtons.Left, pixel.X, pixel.Y);
+                view.ClickAt(wall);
                 Assert.False(same(plain, picture()), "the clicked wall is highlighted");
 
-                Get.PritezaSettings.CurrentUserSettings.HighlightSelection = false;
+                highlight.Checked = false;
                 try
                 {
                     Assert.True(same(plain, picture()), "switching highlight selection off takes the highlight away");
-                    view.Press(MouseButtons.Left, pixel.X, pixel.Y);
-                    view.Release(MouseButtons.Left, pixel.X, pixel.Y);
+                    view.ClickAt(wall);
                     Assert.True(same(plain, picture()), "a click with highlight selection off highlights nothing");
                 }
                 finally
                 {
-                    Get.PritezaSettings.CurrentUserSettings.HighlightSelection = true;
+                    highlight.Checked = true;
                 }
             }
         }

@@ -34,14 +34,16 @@ public static class ConnectorPlacer
         Done(group);
     }
 
-    // Puts the group's origin at point (level coordinates) with its X axis at angle degrees, on the connector's support.
+    // Puts the group's origin at point (level coordinates) with its X axis at angle degrees, on the connector's
+    // support.
     public static void FinalizeAngleForGroupObject(GroupObject group, AbstractConnector connector, double angle, Point3D point)
     {
         group.Connector = SetGlobal(connector.Copy(), point, angle);
         Done(group);
     }
 
-    // Moves the room object (its light follows it) to location (level coordinates), turned by angle degrees on the connector.
+    // Moves the room object (its light follows it) to location (level coordinates), turned by angle degrees on the
+    // connector.
     public static void AddLightToObject(RoomObject roomObject, AbstractConnector connector, double angle, Point3D location)
     {
         Matrix4D frame = GetFrame(connector);

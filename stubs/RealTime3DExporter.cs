@@ -202,7 +202,8 @@ namespace Priteza3D.Exporter
             return bitmap;
         }
 
-        // The nearest face drawn at pixel (x, y) that filter accepts (given the key and the picked object), or the light whose source the ray passes.
+        // The nearest face drawn at pixel (x, y) that filter accepts (given the key and the picked object), or the
+        // light whose source the ray passes.
         public bool Pick(Camera camera, Size size, int x, int y, Func<AbstractChild, object, bool> filter, out PickInfo pick)
         {
             pick = null;

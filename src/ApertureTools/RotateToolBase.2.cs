@@ -78,7 +78,8 @@ namespace ApertureTools
             return double.IsNaN(screen.X) ? 0 : Math.Atan2(MouseY - screen.Y, MouseX - screen.X) * 180 / Math.PI;
         }
 
-        // Where the preview stands turned by angle degrees (clockwise) about its own axis through its centre, computed from its connector each time (not cumulated).
+        // Where the preview stands turned by angle degrees (clockwise) about its own axis through its centre, computed
+        // from its connector each time (not cumulated).
         protected Matrix4D GetRotationMatrixNotRepeated(Vector3D axis, double angle)
         {
             Matrix4D placement = GetConnectorPlacement();
@@ -143,7 +144,8 @@ namespace ApertureTools
             return connector is SideFaceConnector;
         }
 
-        // A connector on the wall face of the current room nearest location (level coordinates) holding an element there, turned to angle radians from the level's X axis; null without walls.
+        // A connector on the wall face of the current room nearest location (level coordinates) holding an element
+        // there, turned to angle radians from the level's X axis; null without walls.
         protected static AbstractConnector GetNewConnector(Point3D location, double angle)
         {
             ConstructionFace face = Get.CurRoom?.WallFaces.OrderBy(f => DistanceTo(f, location)).FirstOrDefault();

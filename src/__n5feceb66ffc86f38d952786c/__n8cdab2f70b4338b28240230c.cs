@@ -7,7 +7,10 @@ namespace __n5feceb66ffc86f38d952786c
 {
     public static class __n8cdab2f70b4338b28240230c
     {
-        // Where an element of width standing on the curved face of connector goes so that both ends of its back touch the face: its origin (in the connector's frame) and the direction of its back in level coordinates (radians). With inside the element is kept off the face by thickness on the bulging side. Null when the face is too short.
+        // Where an element of width standing on the curved face of connector goes so that both ends of its back touch
+        // the face: its origin (in the connector's frame) and the direction of its back in level coordinates (radians).
+        // With inside the element is kept off the face by thickness on the bulging side. Null when the face is too
+        // short.
         public static Tuple<Point3D, double> __n5feceb66ffc86f38d952786c(double width, double thickness, SideFaceConnector connector, bool inside)
         {
             var surface = connector.Face?.Surface;

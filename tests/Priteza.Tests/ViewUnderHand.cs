@@ -12,7 +12,8 @@ using Priteza.Geom3D;
 
 namespace Priteza.Tests
 {
-    // A 3D view of 800 x 600 pixels with the mouse of a user's hand, at the pixels where the camera shows points of the room.
+    // A 3D view of 800 x 600 pixels with the mouse of a user's hand, at the pixels where the camera shows points of the
+    // room.
     internal class ViewUnderHand : PickableView
     {
         public ViewUnderHand()
@@ -72,9 +73,9 @@ namespace Priteza.Tests
             Release(MouseButtons.Left, end.X, end.Y);
         }
 
-        // Right-clicks at the point and prepares the context menu for that pick as its showing does (its Popup), without
-        // showing it (a shown menu blocks under Mono; a hidden view makes the pick but does not show the menu); returns
-        // the menu item of that name.
+        // Right-clicks at the point and prepares the context menu for that pick as its showing does (its Popup),
+        // without showing it (a shown menu blocks under Mono; a hidden view makes the pick but does not show the menu);
+        // returns the menu item of that name.
         public MenuItem RightClickAt(Point3D point, string itemName)
         {
             Point p = PixelOf(point);

@@ -10,7 +10,8 @@ namespace App.Encoding
         // The longest side of a taken frame, in pixels.
         private const int MaxFrameSide = 4096;
 
-        // Takes the frame once the "Taking Ultra Frame" text is on the screen: the current 3D view rendered at twice the size of the picture box (at most MaxFrameSide pixels a side), then shown.
+        // Takes the frame once the "Taking Ultra Frame" text is on the screen: the current 3D view rendered at twice
+        // the size of the picture box (at most MaxFrameSide pixels a side), then shown.
         private void UltraFrameTaken()
         {
             m_buttonSavePicture.Enabled = false;

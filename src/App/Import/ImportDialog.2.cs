@@ -9,7 +9,9 @@ using Priteza.Geom3D.Objects3d;
 
 namespace App.Import
 {
-    // The import dialog's loading and adjusting: a file is read through Source into a preview; the object is turned by 90 degrees about an axis and sized in millimetres (uniformly with "Keep proportions"). OK keeps the object (ImportedObject) and its textures; closing otherwise discards them.
+    // The import dialog's loading and adjusting: a file is read through Source into a preview; the object is turned by
+    // 90 degrees about an axis and sized in millimetres (uniformly with "Keep proportions"). OK keeps the object
+    // (ImportedObject) and its textures; closing otherwise discards them.
     public partial class ImportDialog
     {
         private Object3DViewerHost m_object3DViewer;

@@ -752,7 +752,8 @@ namespace App.RoomEditor
             var sanitary = roomObject?.SanitaryObject;
             if (sanitary == null)
                 return null;
-            // the variations of an item are the catalogue's products of its series (the browser matches the series' name)
+            // the variations of an item are the catalogue's products of its series (the browser matches the series'
+            // name)
             var objects = wholeSeries ? null : new List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> { sanitary };
             return new SanitaryDatabaseFilters { Name = FrameworkStrings.CUSTOM_FILTERS, Database = sanitary.Series?.Database, Series = sanitary.Series, SelectedSanitaryObjects = objects };
         }

@@ -2,7 +2,11 @@ using System;
 
 namespace Priteza.Geom3D
 {
-    // The view into the model. Convention: world Z up; Pan and Tilt in radians: the horizontal view direction is (0, -1) turned counter-clockwise by Pan (Pan 0 looks along -Y, PI/2 along +X); Tilt raises it (PI/2 looks straight up); AngleOfView is the horizontal field of view in degrees. Location is the eye; Offset is the distance to the point looked at (Target). For a parallel projection Width and Height are the size of the visible window in model units.
+    // The view into the model. Convention: world Z up; Pan and Tilt in radians: the horizontal view direction is (0,
+    // -1) turned counter-clockwise by Pan (Pan 0 looks along -Y, PI/2 along +X); Tilt raises it (PI/2 looks straight
+    // up); AngleOfView is the horizontal field of view in degrees. Location is the eye; Offset is the distance to the
+    // point looked at (Target). For a parallel projection Width and Height are the size of the visible window in model
+    // units.
     [Serializable]
     public class Camera
     {
@@ -147,7 +151,8 @@ namespace Priteza.Geom3D
             return Matrix4D.BuildTranslation(-eye.X, -eye.Y, -eye.Z) * rotation;
         }
 
-        // Where point shows in a picture of pictureWidth × pictureHeight pixels: X and Y in pixels from the top left, Z the distance ahead of the eye (at most Near: not visible).
+        // Where point shows in a picture of pictureWidth × pictureHeight pixels: X and Y in pixels from the top left, Z
+        // the distance ahead of the eye (at most Near: not visible).
         public Point3D Project(Point3D point, double pictureWidth, double pictureHeight)
         {
             Point3D p = GetViewMatrix().Transform(point);

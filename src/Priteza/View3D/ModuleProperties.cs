@@ -2,7 +2,8 @@ using System.Drawing;
 
 namespace Priteza.View3D
 {
-    // The 3D view module's settings: the picture watermark (file, corner, offsets in pixels, transparency in percent, scale).
+    // The 3D view module's settings: the picture watermark (file, corner, offsets in pixels, transparency in percent,
+    // scale).
     public class ModuleProperties
     {
         public static ModuleProperties Instance { get; } = new ModuleProperties();

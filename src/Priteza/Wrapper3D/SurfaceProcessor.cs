@@ -145,7 +145,9 @@ namespace Priteza.Wrapper3D
             }
         }
 
-        // A normal map (x right, y up, z out of the tile; 128,128,255 is flat) of a tile of width × height mm drawn into size pixels: its edges rounded with the radius chamfer, the slope scaled by strength; the joints (half of joint at each side) and what lies outside shape (tile coordinates, y up) stay flat.
+        // A normal map (x right, y up, z out of the tile; 128,128,255 is flat) of a tile of width × height mm drawn
+        // into size pixels: its edges rounded with the radius chamfer, the slope scaled by strength; the joints (half
+        // of joint at each side) and what lies outside shape (tile coordinates, y up) stay flat.
         public static Bitmap CreateNormalMapWithRoundChamferForTile(double width, double height, double chamfer, double strength, Size size, SizeF? joint, Area shape)
         {
             int w = Math.Max(1, size.Width), h = Math.Max(1, size.Height);

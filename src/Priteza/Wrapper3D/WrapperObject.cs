@@ -5,7 +5,9 @@ using PritezaMath;
 
 namespace Priteza.Wrapper3D
 {
-    // One mesh handed to an accepter: triangles (three Indexes each) over Points in the engine's right-up-forward axes (x, z, y of the model), drawn with Material; a pick on it answers PickObject. A double-sided mesh holds its back side as a second copy of its points and triangles.
+    // One mesh handed to an accepter: triangles (three Indexes each) over Points in the engine's right-up-forward axes
+    // (x, z, y of the model), drawn with Material; a pick on it answers PickObject. A double-sided mesh holds its back
+    // side as a second copy of its points and triangles.
     public class WrapperObject
     {
         public WrapperObject(Geometry3D geometry, Matrix4D matrix, Material material, object pickObject)

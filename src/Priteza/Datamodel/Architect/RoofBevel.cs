@@ -4,7 +4,8 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect
 {
-    // The sloped part of the ceiling along a wall under a roof. A wall always has one; it is IsAvailable only under a roof. Angle is the slope in radians; the bottom face is the sloped surface seen from the room.
+    // The sloped part of the ceiling along a wall under a roof. A wall always has one; it is IsAvailable only under a
+    // roof. Angle is the slope in radians; the bottom face is the sloped surface seen from the room.
     [Serializable]
     public class RoofBevel : Construction, IAperturable
     {

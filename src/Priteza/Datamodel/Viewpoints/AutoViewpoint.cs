@@ -7,7 +7,9 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    // A viewpoint the program computes from the room: Recreate(room) stands the camera in the room (lengths in millimetres, the document's unit) and IsEnabled(room) says whether the room has what it looks at. The room is read as the segments of its wall faces; the subclasses only say where to stand and look.
+    // A viewpoint the program computes from the room: Recreate(room) stands the camera in the room (lengths in
+    // millimetres, the document's unit) and IsEnabled(room) says whether the room has what it looks at. The room is
+    // read as the segments of its wall faces; the subclasses only say where to stand and look.
     [Serializable]
     public abstract class AutoViewpoint : Viewpoint
     {

@@ -66,7 +66,9 @@ namespace Priteza.Datamodel.Viewpoints
             length = Math.Abs(front.Y) * bounds.Width + Math.Abs(front.X) * bounds.Height;
         }
 
-        // Looks at the viewed object from aside: the target lies targetBack half-depths behind its middle at targetHeight above the floor (NaN: its top); the eye stands distance away, turned angle degrees from the object's front (to the other side, or nearer, where the room is too small), eyeHeight above the floor.
+        // Looks at the viewed object from aside: the target lies targetBack half-depths behind its middle at
+        // targetHeight above the floor (NaN: its top); the eye stands distance away, turned angle degrees from the
+        // object's front (to the other side, or nearer, where the room is too small), eyeHeight above the floor.
         protected void ViewObject(Room room, List<Face> faces, double angle, double distance, double eyeHeight, double targetBack, double targetHeight)
         {
             RoomObject roomObject = FindObject(room);

@@ -5,7 +5,9 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Viewpoints
 {
-    // A stored camera position of the document: location, pan, tilt, angle of view and projection, with its names and the elements that were hidden when it was taken. Lengths in millimetres; Pan and Tilt in radians and the angle of view in degrees, as the Camera has them.
+    // A stored camera position of the document: location, pan, tilt, angle of view and projection, with its names and
+    // the elements that were hidden when it was taken. Lengths in millimetres; Pan and Tilt in radians and the angle of
+    // view in degrees, as the Camera has them.
     [Serializable]
     public class Viewpoint
     {

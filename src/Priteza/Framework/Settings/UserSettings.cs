@@ -8,7 +8,8 @@ using Priteza.Framework.Diagnostics;
 
 namespace Priteza.Framework.Settings
 {
-    // The current user's settings (rendering, highlighting, curtains, animation, placement), in memory, with the values of a new install, and those of the user's settings file. Lengths are in millimetres.
+    // The current user's settings (rendering, highlighting, curtains, animation, placement), in memory, with the values
+    // of a new install, and those of the user's settings file. Lengths are in millimetres.
     public class UserSettings : SettingsStore
     {
         private int m_imageQuality = (int)Settings.ImageQuality.GoodSoftShadows;

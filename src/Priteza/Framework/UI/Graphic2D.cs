@@ -5,7 +5,8 @@ using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Framework.UI
 {
-    // Draws model shapes (Y up) on a GDI+ surface: a model point p shows at pixel (OffsetX + p.X * Scale, OffsetY - p.Y * Scale).
+    // Draws model shapes (Y up) on a GDI+ surface: a model point p shows at pixel (OffsetX + p.X * Scale, OffsetY - p.Y
+    // * Scale).
     public class Graphic2D
     {
         public System.Drawing.Graphics Graphics { get; set; }

@@ -138,7 +138,8 @@ namespace Priteza.Framework.UI
             LightObject3DModified?.Invoke(sender ?? this, EventArgs.Empty);
         }
 
-        // A placing tool of the 3D view starts (true) or ends (false); the second flag tells whether it updates the view as it goes.
+        // A placing tool of the 3D view starts (true) or ends (false); the second flag tells whether it updates the
+        // view as it goes.
         public void NotifyPlaceTool3DStateChanged(bool isActive, bool updatesView)
         {
             IsPlaceTool3DActive = isActive;

@@ -10,7 +10,8 @@ namespace Priteza.Geom2D.Shapes
         Pie
     }
 
-    // A part of the ellipse inscribed in the framing rectangle (a round wall's outline). Angles are in degrees, counter-clockwise from the X axis; the point at angle a is (CenterX + Width/2·cos a, CenterY + Height/2·sin a).
+    // A part of the ellipse inscribed in the framing rectangle (a round wall's outline). Angles are in degrees,
+    // counter-clockwise from the X axis; the point at angle a is (CenterX + Width/2·cos a, CenterY + Height/2·sin a).
     [Serializable]
     public class Arc2D : RectangularShape
     {

@@ -167,7 +167,8 @@ namespace Priteza.Geom2D.Shapes
             return result;
         }
 
-        // Adds the elliptic arc around (cx, cy) with radii rx, ry from angle start over extent (radians, counter-clockwise), as cubic curves of at most a quarter turn each.
+        // Adds the elliptic arc around (cx, cy) with radii rx, ry from angle start over extent (radians,
+        // counter-clockwise), as cubic curves of at most a quarter turn each.
         internal void AppendArc(double cx, double cy, double rx, double ry, double start, double extent, bool moveFirst)
         {
             int n = Math.Max(1, (int)Math.Ceiling(Math.Abs(extent) / (Math.PI / 2) - 1e-9));

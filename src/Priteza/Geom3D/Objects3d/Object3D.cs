@@ -94,7 +94,8 @@ namespace Priteza.Geom3D.Objects3d
                 -2 * x * z, -2 * y * z, 1 - 2 * z * z));
         }
 
-        // A flat-shaded parallel view of the object onto plane, seen from the side its Normal points to; one pixel spans scale times the larger extent of the view.
+        // A flat-shaded parallel view of the object onto plane, seen from the side its Normal points to; one pixel
+        // spans scale times the larger extent of the view.
         public Image BuildPicture(Plane plane, double scale)
         {
             Vector3D normal = plane.Normal;

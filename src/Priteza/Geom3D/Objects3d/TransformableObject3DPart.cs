@@ -2,7 +2,8 @@ using System;
 
 namespace Priteza.Geom3D.Objects3d
 {
-    // How a room object's part moves: turned by Angle radians about Axis through Origin, then shifted by Shift along Direction. ParentGeometry is the geometry the part drives.
+    // How a room object's part moves: turned by Angle radians about Axis through Origin, then shifted by Shift along
+    // Direction. ParentGeometry is the geometry the part drives.
     [Serializable]
     public class TransformableObject3DPart
     {

@@ -9,7 +9,8 @@ using Priteza.Datamodel.Viewpoints;
 
 namespace Priteza.Wrapper3D.ViewpointsAnimation
 {
-    // The developers' animator: the camera flies without stopping along one smooth curve through all viewpoints (a MultiPartTween), frameRate frames a second; a preview keeps the pace of the clock.
+    // The developers' animator: the camera flies without stopping along one smooth curve through all viewpoints (a
+    // MultiPartTween), frameRate frames a second; a preview keeps the pace of the clock.
     public class DeveloperAnimator : ViewpointsAnimator
     {
         private readonly int frameRate;

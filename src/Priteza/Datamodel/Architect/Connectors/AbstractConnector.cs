@@ -4,7 +4,10 @@ using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Connectors
 {
-    // Places an element on its support. The base frame (Origin, OrtX, OrtY, OrtZ) lies in the coordinates of Parent (the level's when Parent is null): OrtX runs along the support, OrtY away from it, OrtZ up. Location is the element's position in that frame and RotationZ (degrees) its turn about OrtZ; Matrix maps the element's own coordinates to Parent's, with Location and RotationZ only while SupportLocation and SupportRotation are set.
+    // Places an element on its support. The base frame (Origin, OrtX, OrtY, OrtZ) lies in the coordinates of Parent
+    // (the level's when Parent is null): OrtX runs along the support, OrtY away from it, OrtZ up. Location is the
+    // element's position in that frame and RotationZ (degrees) its turn about OrtZ; Matrix maps the element's own
+    // coordinates to Parent's, with Location and RotationZ only while SupportLocation and SupportRotation are set.
     [Serializable]
     public abstract class AbstractConnector
     {

@@ -7,7 +7,10 @@ namespace Priteza.Datamodel.Priteza.Geom3D
 {
     public static class TextureCoordinateBuilder
     {
-        // Box mapping: each vertex takes the box face its normal points to most and gets coordinates across that face, one texture repetition per box side: length along Y, width along X, height along Z (mm). The box is turned by the rotations (radians, about X, then Y, then Z) and placed at the translation. A set without texture coordinates is left as it is.
+        // Box mapping: each vertex takes the box face its normal points to most and gets coordinates across that face,
+        // one texture repetition per box side: length along Y, width along X, height along Z (mm). The box is turned by
+        // the rotations (radians, about X, then Y, then Z) and placed at the translation. A set without texture
+        // coordinates is left as it is.
         public static void ApplyBoxMapping(IndexedFaceSet faces, double length, double width, double height, double rotationX, double rotationY, double rotationZ, double translationX, double translationY, double translationZ)
         {
             if (faces.TextureCoords == null)

@@ -104,7 +104,8 @@ namespace Priteza.Datamodel.Priteza.Geom3D.GUI
             }
         }
 
-        // The outline edges of the mesh: edges of one triangle only, and edges where the two triangles' normals differ by more than angle (radians). Vertices at the same place count as one.
+        // The outline edges of the mesh: edges of one triangle only, and edges where the two triangles' normals differ
+        // by more than angle (radians). Vertices at the same place count as one.
         public static List<StreightLine3D> CalculateEdgeLines(IndexedFaceSet geometry, float angle)
         {
             Dictionary<Tuple<long, long, long>, int> positions = new Dictionary<Tuple<long, long, long>, int>();

@@ -139,9 +139,10 @@ namespace ApertureTools
 
 			ChangeManager.Invalidate(roomObject, ChangeAspect.Geometry);
 
-			var c = roomObject.GlobalConnector.Origin;
-			var ortX = roomObject.GlobalConnector.OrtX;
-			var ortY = roomObject.GlobalConnector.OrtY;
+			var globalConnector = roomObject.GlobalConnector;
+			var c = globalConnector.Origin;
+			var ortX = globalConnector.OrtX;
+			var ortY = globalConnector.OrtY;
 
 			var dX = new Vector2D(ortX.X, ortX.Y);
 			var dY = -dX.Normal();
@@ -347,8 +348,9 @@ namespace ApertureTools
 				double? rotationZ = null;
 				if (IsWallConnector(LightObject.Connector))
 				{
-					var location = connector.ToGlobal().Matrix.Transform(Point3D.Zero);
-					var ort = connector.ToGlobal().Matrix.Transform(Vector3D.OrtX);
+					var globalMatrix = connector.ToGlobal().Matrix;
+					var location = globalMatrix.Transform(Point3D.Zero);
+					var ort = globalMatrix.Transform(Vector3D.OrtX);
 					var angle = Math.Atan2(ort.Y, ort.X);
 					var newConn = GetNewConnector(location, angle);
 					if (newConn != null)

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
@@ -10,6 +12,7 @@ namespace PlaceTools
         private const double MillimetresPerPixel = 5, MinHeight = 1000;
 
         private Level level;
+        private List<Wall> fullWalls;
         private double startHeight;
         private int startY;
 
@@ -37,6 +40,8 @@ namespace PlaceTools
             level = Get.CurLevel;
             startHeight = level?.Height ?? 0;
             startY = MouseY;
+            // the walls that reach the ceiling keep reaching it
+            fullWalls = level?.Walls.Where(w => w.MountingHeight + w.Height >= startHeight - 0.5).ToList();
         }
 
         protected override void OnMouseMove()
@@ -44,6 +49,8 @@ namespace PlaceTools
             if (level == null)
                 return;
             level.Height = Math.Max(MinHeight, startHeight + (startY - MouseY) * MillimetresPerPixel);
+            foreach (Wall wall in fullWalls)
+                wall.Height = level.Height - wall.MountingHeight;
             UpdateRooms(level);
         }
 

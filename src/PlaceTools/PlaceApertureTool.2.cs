@@ -21,8 +21,6 @@ namespace PlaceTools
         protected override void OnSetupTool()
         {
             Aperture aperture = previewAperture = CurrentAperture;
-            // a copy of the current (corner) window is a plain window here; the corner tool sets its flag again
-            aperture.EnabledLeftCorner = aperture.EnabledRightCorner = false;
             LightObject = new ApertureObject(aperture) { UserLocationType = RoomElement.UserLocationTypes.BottomCenter, Connector = CreateConnector() };
             Owner.DefaultMountingHeight = aperture.MountingHeight;
         }

@@ -72,6 +72,7 @@ namespace PlaceTools
 				else if (Priteza.Framework.Get.CurAperture != null && Priteza.Framework.Get.CurAperture.Type == ApertureType)
 				{
 					aperture = Priteza.Framework.Get.CurAperture.Copy();
+					aperture.EnabledLeftCorner = aperture.EnabledRightCorner = false; // a plain window; the corner tool sets its flag again
 					ApplyWindowFrame(aperture);
 					Plane forced_plane = new Plane(Point3D.Zero, Vector3D.OrtX, Vector3D.OrtZ);
 					Area forced_area = aperture.Shape.Clone();

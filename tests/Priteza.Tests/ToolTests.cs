@@ -249,6 +249,8 @@ namespace Priteza.Tests
             Assert.Equal(2000, lamp.GetBoundingBox().MinX, 15.0);
             Assert.Equal(lamp.GetBoundingBox().CenterPoint.X, lampLight.Position.X, 1.0);
             Assert.True(lampLight.IsEnabled);
+            view.RightClickAt(lamp.GetBoundingBox().CenterPoint - new Vector3D(0, 0, 200), "m_menuItemDelete").PerformClick();
+            Assert.DoesNotContain(lampLight, Get.Document.Lights);
             AssertNoErrors();
         }
 
@@ -459,6 +461,7 @@ namespace Priteza.Tests
             Get.UIManager.SetCurrentToolType(ToolTypes.CeilingEdit);
             view.Drag(SouthWall, SouthWall + new Vector3D(0, 0, 300));
             Assert.True(Get.CurLevel.Height > 2600, Get.CurLevel.Height.ToString());
+            Assert.All(room.Walls, wall => Assert.Equal(Get.CurLevel.Height, wall.Height, 1.0));
 
             Get.UIManager.SetCurrentToolType(ToolTypes.WallSize);
             view.Drag(WestWall, WestWall + new Vector3D(0, 0, 300));
@@ -475,6 +478,9 @@ namespace Priteza.Tests
             view.Drag(new Point3D(2900, 100, 0), new Point3D(2600, 300, 0));
             Assert.Equal(2600, room.Walls[0].EndPoint.X, 15.0);
             Assert.Equal(300, room.Walls[1].StartPoint.Y, 15.0);
+            int jointTriangles = 0;
+            new Priteza.Wrapper3D.SurfaceProcessor().Process(room.Floor.Surface, null, (mesh, material, pickObject) => jointTriangles += pickObject is TiledRegion ? mesh.Indexes.Count : 0);
+            Assert.NotEqual(0, jointTriangles);
             AssertNoErrors();
         }
 
@@ -501,10 +507,14 @@ namespace Priteza.Tests
             view.ClickAt(new Point3D(2700, 60, 1500));
             Assert.Equal(2, level.Apertures.Count);
             Assert.True(level.Apertures.Current.EnabledRightCorner);
+            view.RightClickAt(new Point3D(2700, 60, 1500), "m_menuItemCopy").PerformClick();
 
             Get.UIManager.SetCurrentToolType(ToolTypes.PlaceAperture);
             view.ClickAt(WestWall);
             Assert.False(level.Apertures.Current.EnabledRightCorner);
+            Get.UIManager.SetCurrentToolType(ToolTypes.PasteWindow);
+            view.ClickAt(new Point3D(2940, 1800, 1500));
+            Assert.True(level.Apertures.Current.EnabledRightCorner);
             AssertNoErrors();
         }
 
@@ -524,6 +534,8 @@ namespace Priteza.Tests
             view.ClickAt(new Point3D(60, 900, 1000));
             Assert.Equal(2, room.GroupObjects.Count);
             Assert.Equal(60, room.GroupObjects.Current.GetBoundingBox().MinX, 1.0);
+            BoundingBox cabinet = placed.RoomObjects.First(o => o.Name == "Cabinet").GetBoundingBox();
+            Assert.True(view.RightClickAt(new Point3D(cabinet.MinX + 150, cabinet.MaxY, 400), "m_menuItemUngroup").Enabled);
             AssertNoErrors();
         }
 

@@ -383,7 +383,7 @@ namespace App.RoomEditor
             V.Enabled = editing && (element != null && !(element is Light) || element == null && (SceneLookup.GetTiledRegionOf(PickObject) != null || region is TexturedRegion));
             pd.Enabled = editing && !Clipboard.IsEmpty;
             po.Visible = pp.Visible = pq.Visible = editing && region?.ParentRegion != null;
-            pb.Enabled = SceneLookup.FindGroupOfObject(PickObject) != null;
+            pb.Enabled = (SceneLookup.FindGroupOfObject(PickObject) ?? getSelectedPlacedItem()?.Group) != null;
             N.Enabled = editing && Get.CurRoom != null && Get.CurRoom.GetSelectedElements().Count(el => el.Group == null) + (element?.Group == null && element != null ? 1 : 0) >= 2;
             u.Visible = ov.Visible;
             Q.Visible = Q.Visible && ((PickObject as TileRegion)?.Tile?.Series != null);
@@ -529,13 +529,12 @@ namespace App.RoomEditor
             else if (element != null && room != null)
             {
                 element.GetRootParentGroup()?.Remove(element);
-                foreach (RoomElement member in (element as GroupObject)?.GetAllSubgroupsChildren() ?? new List<RoomElement>())
+                foreach (RoomElement member in ((element as GroupObject)?.GetAllSubgroupsChildren() ?? new List<RoomElement>()).Append(element))
                 {
+                    Get.Document.Lights.Remove(RoomObjectLight.GetRoomObjectLight(Get.Document.Lights, member as RoomObject));
                     room.RoomObjects.Remove(member as RoomObject);
                     room.Murals.Remove(member as Mural);
                 }
-                room.RoomObjects.Remove(element as RoomObject);
-                room.Murals.Remove(element as Mural);
                 room.GroupObjects.Remove(element as GroupObject);
             }
             else if (GetPickedRegion() != null && Get.CurRoom != null)

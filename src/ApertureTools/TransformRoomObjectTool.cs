@@ -142,7 +142,6 @@ namespace ApertureTools
 			var globalConnector = roomObject.GlobalConnector;
 			var c = globalConnector.Origin;
 			var ortX = globalConnector.OrtX;
-			var ortY = globalConnector.OrtY;
 
 			var dX = new Vector2D(ortX.X, ortX.Y);
 			var dY = -dX.Normal();
@@ -321,17 +320,9 @@ namespace ApertureTools
 				var angle = LightObject.Connector.RotationZ - RotationAngleZ;
 				if (IsWallConnector(LightObject.Connector))
 				{
-					var angleRad = angle * Math.PI / 180.0;
-					var vOrt = (LightObject.Connector.Parent?.GlobalConnector == null
-						? new Matrix4D()
-						: LightObject.Connector.Parent?.GlobalMatrix.Clone()).Transform(
-						LightObject.Connector.OrtX);
-					var RotateMatrix = Matrix4D.BuildRotation( Vector3D.OrtZ, -angleRad);
-					var vOrtProect = RotateMatrix.Transform(vOrt);
-
 					// the turned object's X axis in level coordinates (a wall's connector axes lie in the wall's own frame)
 					var turnedOrt = TransformationMatrix.Transform(Vector3D.OrtX);
-					angleRad = Math.Atan2(turnedOrt.Y, turnedOrt.X);
+					var angleRad = Math.Atan2(turnedOrt.Y, turnedOrt.X);
 					var newConn = GetNewConnector(location, angleRad);
 					if (newConn != null)
 					{

@@ -383,7 +383,7 @@ namespace App.RoomEditor
             V.Enabled = editing && (element != null && !(element is Light) || element == null && (SceneLookup.GetTiledRegionOf(PickObject) != null || region is TexturedRegion));
             pd.Enabled = editing && !Clipboard.IsEmpty;
             po.Visible = pp.Visible = pq.Visible = editing && region?.ParentRegion != null;
-            pb.Enabled = (SceneLookup.FindGroupOfObject(PickObject) ?? getSelectedPlacedItem()?.Group) != null;
+            pb.Enabled = GetPickedGroup() != null;
             N.Enabled = editing && Get.CurRoom != null && Get.CurRoom.GetSelectedElements().Count(el => el.Group == null) + (element?.Group == null && element != null ? 1 : 0) >= 2;
             u.Visible = ov.Visible;
             Q.Visible = Q.Visible && ((PickObject as TileRegion)?.Tile?.Series != null);
@@ -593,9 +593,14 @@ namespace App.RoomEditor
             new GroupRule().Execute(sender, e);
         }
 
+        private GroupObject GetPickedGroup()
+        {
+            return SceneLookup.FindGroupOfObject(PickObject) ?? getSelectedPlacedItem()?.Group;
+        }
+
         private void Ungroup(bool allLevels)
         {
-            GroupObject group = SceneLookup.FindGroupOfObject(PickObject) ?? getSelectedPlacedItem()?.Group;
+            GroupObject group = GetPickedGroup();
             Room room = group?.Room ?? Get.CurRoom;
             if (group == null || group is ShowerDrainGroup || room == null || !ClickCommand.IsEditingAllowed())
                 return;

@@ -474,10 +474,15 @@ namespace Priteza.Tests
             Assert.Equal(300, room.Walls[0].StartPoint.X, 15.0);
             Assert.True(room.Floor.Area.CalculateArea() < area);
 
+            Get.DocumentManager.MainDocument = Document.CreateNew();
+            ShowCurrentRoom();
+            room = Get.CurRoom;
             Get.UIManager.SetCurrentToolType(ToolTypes.RoomShape);
-            view.Drag(new Point3D(2900, 100, 0), new Point3D(2600, 300, 0));
-            Assert.Equal(2600, room.Walls[0].EndPoint.X, 15.0);
-            Assert.Equal(300, room.Walls[1].StartPoint.Y, 15.0);
+            Get.Camera.Location = new Point3D(1500, 300, 1250);
+            Get.Camera.LookAt(new Vector3D(0, 1, -0.6));
+            view.Drag(new Point3D(100, 2400, 0), new Point3D(1067, 2009, 0));
+            Assert.Equal(1067, room.Walls[2].EndPoint.X, 15.0);
+            Assert.Equal(2009, room.Walls[3].StartPoint.Y, 15.0);
             int jointTriangles = 0;
             new Priteza.Wrapper3D.SurfaceProcessor().Process(room.Floor.Surface, null, (mesh, material, pickObject) => jointTriangles += pickObject is TiledRegion ? mesh.Indexes.Count : 0);
             Assert.NotEqual(0, jointTriangles);

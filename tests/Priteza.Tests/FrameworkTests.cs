@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Module.Operations;
@@ -43,6 +45,9 @@ namespace Priteza.Tests
         {
             using (var dialog = new NameDialog())
             {
+                Control ok = dialog.Controls.Find("m_buttonOk", true).Single(), cancel = dialog.Controls.Find("m_buttonCancel", true).Single();
+                Assert.True(dialog.Controls.Find("m_labelInputError", true).Single().Right <= ok.Left && ok.Right <= cancel.Left);
+
                 Assert.False(dialog.PressOk());
                 Assert.Equal(System.Windows.Forms.DialogResult.None, dialog.DialogResult);
 

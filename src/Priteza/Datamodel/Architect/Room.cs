@@ -30,8 +30,8 @@ namespace Priteza.Datamodel.Architect
             Floor.Face.Room = this;
             Ceil.Face.Room = this;
             WallFaces = new ElementCollection<WallFace>();
-            RoomObjects = new RoomObjectCollection();
-            Murals = new MuralCollection();
+            RoomObjects = new RoomObjectCollection(this);
+            Murals = new MuralCollection(this);
             GroupObjects = new ElementCollection<GroupObject>();
             EdgeManager = new EdgeManager();
         }

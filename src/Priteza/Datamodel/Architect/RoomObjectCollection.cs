@@ -12,6 +12,11 @@ namespace Priteza.Datamodel.Architect
         {
         }
 
+        public RoomObjectCollection(AbstractChild owner)
+        {
+            this.owner = owner;
+        }
+
         protected override void InsertItem(int index, RoomObject item)
         {
             if (owner != null && item != null)

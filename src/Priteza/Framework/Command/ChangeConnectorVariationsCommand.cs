@@ -27,8 +27,16 @@ namespace Priteza.Framework.Command
             AbstractConnector own = RoomObject?.Connector;
             if (own != null && Connector != null && own.GetType() == Connector.GetType() && own.RotationZ != Connector.RotationZ)
             {
+                double oldRotationZ = own.RotationZ;
+                Command undoEquipments = undo;
                 own.RotationZ = Connector.RotationZ;
                 ChangeManager.Invalidate(this, RoomObject, ChangeAspect.Location);
+                undo = new ActionCommand(Name, () =>
+                {
+                    undoEquipments?.Invoke(false);
+                    own.RotationZ = oldRotationZ;
+                    ChangeManager.Invalidate(this, RoomObject, ChangeAspect.Location);
+                });
             }
             m_done?.Invoke();
             return undo;

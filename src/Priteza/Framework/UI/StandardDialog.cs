@@ -33,10 +33,10 @@ namespace Priteza.Framework.UI
                 Height = 84,
                 Padding = new Padding(10, 6, 10, 6)
             };
-            // Docked in the order added: Cancel at the right, OK left of it, the error text in the rest.
-            m_panelBottom.Controls.Add(m_buttonCancel);
-            m_panelBottom.Controls.Add(m_buttonOk);
+            // Docked in the reverse order added: Cancel at the right, OK left of it, the error text in the rest.
             m_panelBottom.Controls.Add(m_labelInputError);
+            m_panelBottom.Controls.Add(m_buttonOk);
+            m_panelBottom.Controls.Add(m_buttonCancel);
             Controls.Add(m_panelBottom);
 
             AcceptButton = m_buttonOk;

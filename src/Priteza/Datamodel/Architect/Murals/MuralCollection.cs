@@ -12,6 +12,11 @@ namespace Priteza.Datamodel.Architect.Murals
         {
         }
 
+        public MuralCollection(AbstractChild owner)
+        {
+            this.owner = owner;
+        }
+
         protected override void InsertItem(int index, Mural item)
         {
             if (owner != null && item != null)

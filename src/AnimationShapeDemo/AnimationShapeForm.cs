@@ -67,7 +67,10 @@ namespace AnimationShapeDemo
                     m_viewpointPoints.Add(new Point2D(viewpoint.X, viewpoint.Y));
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Priteza.Framework.Diagnostics.ErrorManager.Report("AnimationShapeForm::LoadLevelGeometry", "", ex, "", true);
+            }
         }
 
         public void RefreshView()

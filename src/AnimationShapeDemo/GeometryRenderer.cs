@@ -50,7 +50,7 @@ namespace AnimationShapeDemo
         /// </summary>
         public void FillFaceSet(IndexedFaceSet facesets)
         {
-            SolidBrush green = new SolidBrush(Color.FromArgb(50, Color.Blue));
+            using SolidBrush green = new SolidBrush(Color.FromArgb(50, Color.Blue));
             for (int i = 0; i < facesets.Indexes.Count; i += 3)
             {
                 Point2D point1 = new Point2D(facesets.Coords[facesets.Indexes[i]].X, facesets.Coords[facesets.Indexes[i]].Y);
@@ -112,7 +112,7 @@ namespace AnimationShapeDemo
         }
         public void DrawArrow(Point2D p4, Point2D pEndz, double cross_l, Color blue)
         {
-            Pen pen = new Pen(blue, 3);
+            using Pen pen = new Pen(blue, 3);
             DrawLine(pen, p4, pEndz);
             GeneralPath generalPath = new GeneralPath();
             generalPath.MoveTo(pEndz);
@@ -129,7 +129,7 @@ namespace AnimationShapeDemo
             generalPath.LineTo(pEndz + vec1);
             generalPath.LineTo(pEndz + vec2);
             generalPath.ClosePath();
-            SolidBrush brush = new SolidBrush(blue);
+            using SolidBrush brush = new SolidBrush(blue);
             DrawShape(generalPath, null, brush);
         }
         public void DrawVerticalLine(double mouseLocation, int high, int wide)
@@ -145,9 +145,9 @@ namespace AnimationShapeDemo
         #region ResultData
         public void DrawCircle(Point2D dot, double height,Color color)
         {
-            SolidBrush brush=new SolidBrush(color);
+            using SolidBrush brush=new SolidBrush(color);
             Point2D origintransform = dot;
-            DrawShape(new Ellipse2D(origintransform.X - height, origintransform.Y - height, height * 2, height * 2), new Pen(Color.Green,1),brush);
+            DrawShape(new Ellipse2D(origintransform.X - height, origintransform.Y - height, height * 2, height * 2), Pens.Green,brush);
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace AnimationShapeDemo
         /// </summary>
         public void FillFaceSetXZ(IndexedFaceSet facesets)
         {
-            SolidBrush green = new SolidBrush(Color.FromArgb(50, Color.Blue));
+            using SolidBrush green = new SolidBrush(Color.FromArgb(50, Color.Blue));
             for (int i = 0; i < facesets.Indexes.Count; i += 3)
             {
                 Point2D point1 = new Point2D(facesets.Coords[facesets.Indexes[i]].X, facesets.Coords[facesets.Indexes[i]].Z);

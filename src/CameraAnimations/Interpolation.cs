@@ -67,6 +67,7 @@ namespace CameraAnimations
             if (p[0] == p[max])
             {
                 if (t < 0) pointBottomAsInt = (int)Floor(point = max * (1 + t));
+                if (t > 1) pointBottomAsInt = (int)Floor(point = max * (t - 1));
                 return Hermite(p[(pointBottomAsInt - 1 + max) % max], p[pointBottomAsInt], p[(pointBottomAsInt + 1) % max], p[(pointBottomAsInt + 2) % max], point - pointBottomAsInt);
             }
             if (t < 0) return p[0] - (Hermite(p[0], p[0], p[1], p[1], -point) - p[0]);

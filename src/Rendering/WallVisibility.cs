@@ -76,22 +76,22 @@ namespace Rendering
 
                 if (other != index && !nodes[other].IsBehindCamera && TryGetOverlap(maxAngles, minAngles, index, other, out overlapUpper, out overlapLower)) //ściany mogą na siebie zachodzić
                 {
-                    double alpha = (overlapUpper - minAngles[index]) / (maxAngles[index] - minAngles[index]); //alpha wartosci interpolacji overlapUpper pomiędzy minAngles[index] i maxAngles[index]
+                    double alpha = maxAngles[index] == minAngles[index] ? 1 : (overlapUpper - minAngles[index]) / (maxAngles[index] - minAngles[index]); //alpha wartosci interpolacji overlapUpper pomiędzy minAngles[index] i maxAngles[index]
                     double indexUpperDist = PritezaMath.MathF.Lerp(minAngleDistSqr[index], maxAngleDistSqr[index], alpha);
 
-                    alpha = (overlapLower - minAngles[index]) / (maxAngles[index] - minAngles[index]);
+                    alpha = maxAngles[index] == minAngles[index] ? 0 : (overlapLower - minAngles[index]) / (maxAngles[index] - minAngles[index]);
                     double indexLowerDist = PritezaMath.MathF.Lerp(minAngleDistSqr[index], maxAngleDistSqr[index], alpha);
 
-                    alpha = (overlapUpper - minAngles[other]) / (maxAngles[other] - minAngles[other]);
+                    alpha = maxAngles[other] == minAngles[other] ? 1 : (overlapUpper - minAngles[other]) / (maxAngles[other] - minAngles[other]);
                     double otherUpperDist = PritezaMath.MathF.Lerp(minAngleDistSqr[other], maxAngleDistSqr[other], alpha);
 
-                    alpha = (overlapLower - minAngles[other]) / (maxAngles[other] - minAngles[other]);
+                    alpha = maxAngles[other] == minAngles[other] ? 0 : (overlapLower - minAngles[other]) / (maxAngles[other] - minAngles[other]);
                     double otherLowerDist = PritezaMath.MathF.Lerp(minAngleDistSqr[other], maxAngleDistSqr[other], alpha);
 
                     if (indexUpperDist + indexLowerDist < otherUpperDist + otherLowerDist) //ściana index jest bliżej
-                        nodes[other].OcclusionRatios[index] = (overlapUpper - overlapLower) / (maxAngles[other] - minAngles[other]); //zasłanianie ściany other
+                        nodes[other].OcclusionRatios[index] = maxAngles[other] == minAngles[other] ? 1 : (overlapUpper - overlapLower) / (maxAngles[other] - minAngles[other]); //zasłanianie ściany other
                     else
-                        nodes[index].OcclusionRatios[other] = (overlapUpper - overlapLower) / (maxAngles[index] - minAngles[index]); //zasłanianie ściany index
+                        nodes[index].OcclusionRatios[other] = maxAngles[index] == minAngles[index] ? 1 : (overlapUpper - overlapLower) / (maxAngles[index] - minAngles[index]); //zasłanianie ściany index
                 }
             }
         }

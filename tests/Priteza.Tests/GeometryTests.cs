@@ -117,6 +117,10 @@ namespace Priteza.Tests
             Assert.Equal(0.5, Easing.EaseInOutBack(0.5), 9);
             Assert.Equal(0.125, Easing.EaseInCubic(0.5), 9);
             Assert.True(Easing.EaseInOutBack(0.1) < 0, "the back easing first moves backwards");
+
+            // A closed path (last value = first) sampled past its end, where an overshooting easing takes it, goes round again.
+            double[] loop = { 0, 10, 0, -10, 0 };
+            Assert.Equal(Interpolation.CatmullRom(loop, 0.3), Interpolation.CatmullRom(loop, 1.3), 9);
         }
     }
 }

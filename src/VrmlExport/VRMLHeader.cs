@@ -47,6 +47,7 @@ namespace VrmlExport
 
 		public VrmlHeader(string version, string encoding)
 		{
+			this.tag = ResourceStrings.HeaderTag;
 			this.version = version;
 			this.encoding = encoding;
 		}

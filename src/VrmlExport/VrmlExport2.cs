@@ -96,7 +96,7 @@ namespace VrmlExport
 			{
 				VrmlExport2.textureFolderName = Path.GetFileNameWithoutExtension(path) + "_textures\\";
 				VrmlExport2.texturesDirectory = Path.GetDirectoryName(path);
-				if (VrmlExport2.texturesDirectory[VrmlExport2.texturesDirectory.Length - 1] != '\\')
+				if (!VrmlExport2.texturesDirectory.EndsWith("\\"))
 				{
 					VrmlExport2.texturesDirectory += "\\";
 				}

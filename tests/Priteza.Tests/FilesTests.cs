@@ -5,6 +5,7 @@ using a;
 using App;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
+using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.View3D.VRML.Library.Files;
 using Vrml.Formats;
@@ -59,10 +60,15 @@ namespace Priteza.Tests
         public void ExportedLevelReadsBackInEveryFormat()
         {
             using (Program.CreateMainForm())
+            using (var window = new ToolTests.MainWindow())
+            using (new ToolTests(window))
             {
+                // Oak on the west wall: its url names the textures folder beside the file, whose name has quotes.
+                ToolTests.ChooseInBrowser("Oak");
+                window.View.ClickAt(new Point3D(60, 700, 1500));
                 foreach (FileFormat format in new[] { FileFormat.WithFormatting, FileFormat.WithoutFormatting, FileFormat.Compressed })
                 {
-                    string file = TempFile(format == FileFormat.Compressed ? ".wrz" : ".wrl");
+                    string file = TempFile(format == FileFormat.Compressed ? " \"oak\".wrz" : " \"oak\".wrl");
                     Priteza.View3D.VRML.Properties.Settings.Default.FileFormat = format;
                     var pressOk = new System.Windows.Forms.Timer { Interval = 100 };
                     pressOk.Tick += (sender, e) =>
@@ -81,6 +87,9 @@ namespace Priteza.Tests
                     Object3D level = Vrml97Format.Import(file);
                     Assert.NotNull(level);
                     Assert.True(level.CalculateBoundingBox().SizeX > 2900, format.ToString());
+                    bool textured = false;
+                    level.ForeachMaterialObject<object>((materialObject, unused) => textured |= materialObject.Material.TextureFileName != null, null);
+                    Assert.True(textured, format.ToString());
                 }
             }
         }

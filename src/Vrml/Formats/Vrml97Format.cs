@@ -161,7 +161,7 @@ namespace Vrml.Formats
         private void MoveTexture(MaterialObejct3D materialObject, string textureDirPath)
         {
             var texturePath = materialObject.Material.TextureFileName;
-            if (string.IsNullOrEmpty(texturePath) || !File.Exists(texturePath))
+            if (string.IsNullOrEmpty(texturePath))
                 return;
 
             if (textureDirPath == null)
@@ -185,8 +185,11 @@ namespace Vrml.Formats
                 }
             }
 
-            // Przeniesienie
-            File.Move(texturePath, textureDirPath + pathName);
+            // Przeniesienie; a texture that another object shares was moved with that object
+            if (File.Exists(texturePath))
+                File.Move(texturePath, textureDirPath + pathName);
+            else if (!File.Exists(textureDirPath + pathName))
+                return;
             var fileName = textureDirPath + pathName;
             var secureStringTexture = "\\Data\\TextureImages\\";
             var index = fileName.IndexOf(secureStringTexture);

@@ -193,7 +193,10 @@ namespace Vrml.Parsing
             {
                 var strings = new List<string>();
                 do
-                    strings.Add(v().Trim('"'));
+                {
+                    string text = v();
+                    strings.Add(text.Substring(1, text.Length - 2));
+                }
                 while (list && PeekToken().StartsWith("\""));
                 result = strings;
             }

@@ -95,9 +95,9 @@ namespace Vrml.Parsing
             // Pomijamy pierwszy cudzyszow
             char symb = this.ReadChar();
 
-            // Czytamy do nastepnego cudzyslowu
+            // Czytamy do nastepnego cudzyslowu; \\ and \" stand for \ and "
             while ((symb = this.ReadChar(false)) != '\"' && symb != '\0')
-                text += symb.ToString();
+                text += (symb == '\\' && (this.Peek() == '\\' || this.Peek() == '\"') ? this.ReadChar(false) : symb).ToString();
 
             if (text != "")
                 return text;
@@ -189,7 +189,7 @@ namespace Vrml.Parsing
             try
             {
                 string token = this.v();
-                return Convert.ToInt32(token);
+                return token.StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? Convert.ToInt32(token, 16) : Convert.ToInt32(token);
             }
             catch (FormatException)
             {

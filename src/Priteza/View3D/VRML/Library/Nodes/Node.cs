@@ -105,7 +105,7 @@ namespace Priteza.View3D.VRML.Library.Nodes
             else if (value is Node)
                 ((Node)value).Write(writer, written);
             else if (value is string)
-                writer.Write("\"" + value + "\"");
+                writer.Write("\"" + ((string)value).Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
             else if (value is bool)
                 writer.Write((bool)value);
             else if (value is int)

@@ -151,7 +151,7 @@ namespace ApertureTools
             largeLine.Enlarge(largeLine.Length);
             var intersectionPoints = ShapeTools.GetIntersectionPoints(tiledRegion.Area, largeLine);
 
-            if (!intersectionPoints.Any())
+            if (intersectionPoints.Count < 2)
                 return new StreightLine3D();
 
             intersectionPoints = intersectionPoints.OrderBy(p => p.Distance(tiledRegion.StartingPoint)).ToList();
@@ -268,6 +268,7 @@ namespace ApertureTools
             base.Reset();
 
             m_selectedRegion = null;
+            m_dragging = false;
         }
 
         public override void ClearAllState()

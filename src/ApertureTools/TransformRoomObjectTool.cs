@@ -316,12 +316,12 @@ namespace ApertureTools
 
 			if ((TransformationMatrix != null && !RotationAngleZ.Equals(0d)) || isCeiling)
 			{
-				var location = TransformationMatrix?.Transform(new Point3D()) ?? LightObject.Connector.Location;
+				var location = GetPlacementMatrix().Transform(new Point3D());
 				var angle = LightObject.Connector.RotationZ - RotationAngleZ;
 				if (IsWallConnector(LightObject.Connector))
 				{
 					// the turned object's X axis in level coordinates (a wall's connector axes lie in the wall's own frame)
-					var turnedOrt = TransformationMatrix.Transform(Vector3D.OrtX);
+					var turnedOrt = GetPlacementMatrix().Transform(Vector3D.OrtX);
 					var angleRad = Math.Atan2(turnedOrt.Y, turnedOrt.X);
 					var newConn = GetNewConnector(location, angleRad);
 					if (newConn != null)

@@ -49,6 +49,7 @@ namespace DistanceDimensions {
 
             startPoint = p1;
             endPoint = p2;
+            this.direction = direction;
             LinesColor = linesColor;
             ValueColor = valueColor;
             ShowValue = showValue;

@@ -94,6 +94,7 @@ namespace DistanceDimensions
             Circle.AssociatedObject = this;
 
             VisualElement.AddPrimitive(boxPrimitive);
+            VisualElement.AddPrimitive(Circle);
         }
     }
 }

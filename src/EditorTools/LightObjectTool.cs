@@ -211,12 +211,12 @@ namespace EditorTools
 
         protected virtual double CalculateElevation(Point3D point, double offset)
         {
-            if (point.Z + offset >= 0.0)
+            if (point.Z + offset >= 0.0 && (Get.CurWall == null || point.Z + offset + LightObject.Height <= ((RoomElement)Get.CurWall).Height))
             {
                 return point.Z + offset;
             }
 
-            if (point.Z + LightObject.Height > ((RoomElement)Get.CurWall).Height)
+            if (point.Z + offset + LightObject.Height > ((RoomElement)Get.CurWall).Height)
             {
                 return ((RoomElement)Get.CurWall).Height - 1.0 - LightObject.Height;
             }

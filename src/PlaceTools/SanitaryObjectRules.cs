@@ -95,7 +95,7 @@ namespace PlaceTools
                                     }
                                 }
 
-                                replacementObject = foundItem;
+                                replacementObject = foundItem ?? replacementObject;
 
                                 if (foundItem != null)
                                 {
@@ -153,7 +153,7 @@ namespace PlaceTools
                                     roomObjects.Add(foundItem);
                                 }
 
-                                replacementObject = foundItem;
+                                replacementObject = foundItem ?? replacementObject;
                             }
                         }
                     }

@@ -159,7 +159,7 @@ namespace Snapping {
             var min = double.MaxValue;
             foreach (var p in points) {
                 var pr = plane.Project(p);
-                if (!pr.IsNaN() && Face.Surface.MainRegion.FullArea.Contains(pr)) {
+                if (!pr.IsNaN() && (Face.Surface.MainRegion.FullArea ?? Face.Surface.MainRegion.Area).Contains(pr)) {
                     var pr3 = plane.TransformTo3D(pr);
                     var th = pr3.Distance(p);
                     if (th < min)

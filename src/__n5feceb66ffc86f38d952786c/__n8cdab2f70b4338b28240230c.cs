@@ -48,6 +48,7 @@ namespace __n5feceb66ffc86f38d952786c
             {
                 Vector3D normal = surface.GetNormalAt(new Point2D(start.X + arc / 2, start.Y));
                 p1 = p1 + normal * thickness;
+                p2 = p2 + normal * thickness;
             }
             return Tuple.Create(frame.Inverse.Transform(p1), Math.Atan2(p2.Y - p1.Y, p2.X - p1.X));
         }

@@ -251,6 +251,14 @@ namespace Priteza.Tests
             Assert.True(lampLight.IsEnabled);
             view.RightClickAt(lamp.GetBoundingBox().CenterPoint - new Vector3D(0, 0, 200), "m_menuItemDelete").PerformClick();
             Assert.DoesNotContain(lampLight, Get.Document.Lights);
+
+            // an object hung from the ceiling, dragged onto the west wall
+            RoomObject hanging = view.Add(new RoomObject(400, 400, 1000) { Connector = new CeilingConnector(Get.CurRoom.Ceil.Face) { Location = new Point3D(1300, 1000, -1000) } });
+            view.ClickAt(new Point3D(1500, 1400, 1900));
+            Get.UIManager.SetCurrentToolType(ToolTypes.MoveRoomObject);
+            view.Drag(new Point3D(1500, 1400, 1900), WestWall);
+            Assert.Equal(60, hanging.GetBoundingBox().MinX, 1.0);
+            Assert.Equal(700, hanging.GetBoundingBox().MaxY, 15.0);
             AssertNoErrors();
         }
 
@@ -373,6 +381,17 @@ namespace Priteza.Tests
             Assert.Equal(1800, start.X, 15.0);
             Assert.Equal(500, start.Y, 15.0);
             Assert.Same(floor, Get.CurRegion);
+
+            // Escape in the middle of a drag, then a click on a wall without tiles
+            Point from = ViewUnderHand.PixelOf(Floor), to = ViewUnderHand.PixelOf(new Point3D(1500, 800, 0));
+            view.Press(MouseButtons.Left, from.X, from.Y);
+            view.Drag(MouseButtons.Left, to.X, to.Y);
+            view.PressKey(Keys.Escape);
+            view.Release(MouseButtons.Left, to.X, to.Y);
+            Get.UIManager.SetCurrentToolType(ToolTypes.RegionSelect);
+            view.ClickAt(WestWall);
+            Get.UIManager.SetCurrentToolType(ToolTypes.MoveStartingPoint);
+            view.ClickAt(WestWall);
             AssertNoErrors();
         }
 

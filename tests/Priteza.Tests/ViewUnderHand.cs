@@ -55,6 +55,8 @@ namespace Priteza.Tests
 
         public void Release(MouseButtons button, int x, int y) => OnMouseUp(new MouseEventArgs(button, 1, x, y, 0));
 
+        public void PressKey(Keys key) => OnKeyDown(new KeyEventArgs(key));
+
         public void ClickAt(Point3D point)
         {
             Point p = PixelOf(point);

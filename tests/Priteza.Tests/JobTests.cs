@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using App;
 using App.Encoding;
@@ -13,6 +14,7 @@ using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
+using Priteza.Framework.Skin;
 using Priteza.Framework.UI;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
@@ -78,6 +80,12 @@ namespace Priteza.Tests
                 using (Image image = Image.FromFile(picture))
                     Assert.True(image.Width > 100);
                 File.Delete(picture);
+
+                // Opened once more, the dialog still follows the skin's theme with one handler.
+                WhenShown<TakeUltraFrameDialog>(d => d.Visible, dialog => dialog.Close());
+                Get.OperationManager.Execute("View3D::void TakeUltraFrame()");
+                var themeChanged = (Delegate)typeof(SkinManager).GetField("SkinThemeChanged", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Get.SkinManager);
+                Assert.Single(themeChanged.GetInvocationList(), handler => handler.Target is TakeUltraFrameDialog);
             }
         }
 
@@ -189,8 +197,18 @@ namespace Priteza.Tests
                         g.Clear(Color.Red);
                     red.Save(mark);
                 }
+                bool centreChecked = true;
                 WhenShown<SavePictureForm>(f => f.Visible, dialog =>
                 {
+                    // A space typed into the file name box (the key-down message the box gets) leaves the chosen viewpoint
+                    // as it was checked.
+                    var viewpoints = Find<CheckedListBox>(dialog, "m_checkedListBoxViewpoints");
+                    viewpoints.SelectedIndex = 1;
+                    TextBox name = Find<TextBox>(dialog, "m_textBoxFileName");
+                    name.Focus();
+                    var space = Message.Create(name.Handle, 0x100, (IntPtr)Keys.Space, IntPtr.Zero);
+                    typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(name, new object[] { space });
+                    centreChecked = viewpoints.GetItemChecked(1);
                     Find<RadioButton>(dialog, "m_radioButtonRes4").Checked = true;
                     Find<RadioButton>(dialog, "m_radioButtonTypePng").Checked = true;
                     Find<TextBox>(dialog, "m_textBoxFileName").Text = shot;
@@ -216,6 +234,7 @@ namespace Priteza.Tests
 
                 page.Controls[0].Controls.OfType<Button>().Single(b => b.Text == "Save picture...").PerformClick();
 
+                Assert.False(centreChecked);
                 using (var picture = new Bitmap(shot))
                 {
                     Assert.Equal(new Size(1280, 720), picture.Size);

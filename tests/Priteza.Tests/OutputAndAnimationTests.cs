@@ -291,6 +291,11 @@ namespace Priteza.Tests
                 byte[] movie = File.ReadAllBytes(file);
                 Assert.Equal("ftyp", Encoding.ASCII.GetString(movie, 4, 4));
                 Assert.Equal(camera, Get.Camera.Location);
+
+                // A preview that the writer refuses (no frame rate) takes its view out of the panel again.
+                MovieGenerator.SaveMoviePreview(64, 48, 0, Get.CurLevel, viewpoints, 1000, 0, panel, null, null,
+                    new ViewProperties(), false, OffscreenFrameRefiningMode.Antialiased, new MovieWriter());
+                Assert.Empty(panel.Controls);
             }
         }
 

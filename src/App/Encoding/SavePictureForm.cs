@@ -1066,7 +1066,7 @@ namespace App.Encoding
 
         private void SavePictureForm_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Space)
+            if (e.KeyCode == Keys.Space && m_checkedListBoxViewpoints.Focused)
             {
                 if (m_checkedListBoxViewpoints.SelectedIndex == -1) return;
                 m_authorizeCheck = true;

@@ -95,6 +95,7 @@ namespace App.Encoding
             Height = scrh - w1;
             Location = new Point( r.Location.X + w2 / 2, r.Location.Y + w1 / 2 );
 
+            Get.SkinManager.SkinThemeChanged -= m_skinManager_SkinThemeChanged;
             Get.SkinManager.SkinThemeChanged += m_skinManager_SkinThemeChanged;
         }
 
@@ -361,6 +362,7 @@ namespace App.Encoding
             {
                 if ( components != null )
                     components.Dispose();
+                Get.SkinManager.SkinThemeChanged -= m_skinManager_SkinThemeChanged;
             }
 
             base.Dispose( disposing );

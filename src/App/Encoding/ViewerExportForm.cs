@@ -40,7 +40,7 @@ namespace App.Encoding
             string initialDirectory = this.FillFileNames();
             string filter = "PriteZa Scene Viewer file (*.vprz)|*.vprz";
             this.m_saveFileDialog.Filter = filter;
-            this.m_saveFileDialog.InitialDirectory = initialDirectory;
+            this.m_saveFileDialog.InitialDirectory = Path.GetDirectoryName(initialDirectory);
         }
 
         private string FillFileNames()
@@ -74,12 +74,11 @@ namespace App.Encoding
 
         private void OnExport(object sender, EventArgs e)
         {
-            ExportScene(
+            this.FileWasExported = ExportScene(
                 this.m_textBoxFileName.Text,
                 this);
             string initialDir = Path.GetDirectoryName(m_textBoxFileName.Text);
             m_saveFileDialog.InitialDirectory = initialDir;
-            this.FileWasExported = true;
         }
 
         internal static bool ConfirmSaveProject(System.Windows.Forms.Form parentForm)
@@ -96,13 +95,13 @@ namespace App.Encoding
             return false;
         }
 
-        public static void ExportScene(string fileName, Form parentForm)
+        public static bool ExportScene(string fileName, Form parentForm)
         {
             // Verify that we aren't saving an untitled document.
             if (Get.DocumentManager.IsDocumentUntitled())
             {
                 if (ConfirmSaveProject(parentForm) == false)
-                    return;
+                    return false;
             }
 
             try
@@ -111,10 +110,12 @@ namespace App.Encoding
                 {
                     EnsureDirectoryCreated(Path.GetDirectoryName(fileName));
 
+                    string tempFolder = null;
                     try
                     {
                         string name = Path.GetFileNameWithoutExtension(fileName);
-                        string tempDirectory = Path.Combine(Path.Combine(Get.PritezaSettings.TempPath, "ViewerExport"), Guid.NewGuid().ToString(), name);
+                        tempFolder = Path.Combine(Path.Combine(Get.PritezaSettings.TempPath, "ViewerExport"), Guid.NewGuid().ToString());
+                        string tempDirectory = Path.Combine(tempFolder, name);
                         string saveFileName = fileName;
 
                         if (!Directory.Exists(tempDirectory))
@@ -143,8 +144,7 @@ namespace App.Encoding
                             Path.Combine(tempDirectory, Path.GetFileName(projectRecord.ProjectFileName)), true);
 
                         SaveZipFile(saveFileName, tempDirectory);
-
-                        Directory.Delete(tempDirectory, true);
+                        return true;
                     }
                     catch (Exception exc)
                     {
@@ -152,12 +152,18 @@ namespace App.Encoding
                             string.Empty, true);
                         throw;
                     }
+                    finally
+                    {
+                        if (tempFolder != null && Directory.Exists(tempFolder))
+                            Directory.Delete(tempFolder, true);
+                    }
                 }
             }
             catch (Exception)
             {
                 PritezaMessageBox.Show(string.Format(FrameworkStrings.CAN_NOT_SAVE + " {0}.", fileName),
                     PritezaMessageBoxTypes.Warning);
+                return false;
             }
         }
 
@@ -189,6 +195,7 @@ namespace App.Encoding
                 foreach (Process process in processes)
                 {
                     process.Kill();
+                    process.Dispose();
                 }
             }
 
@@ -199,6 +206,10 @@ namespace App.Encoding
             catch (System.ComponentModel.Win32Exception exception)
             {
                 PritezaMessageBox.Show(exception.Message + " " + viewerPath, PritezaMessageBoxTypes.Error);
+            }
+            finally
+            {
+                viewer.Dispose();
             }
         }
 
@@ -368,7 +379,7 @@ namespace App.Encoding
             // 
             // m_saveFileDialog
             // 
-            this.m_saveFileDialog.DefaultExt = "*.scnx";
+            this.m_saveFileDialog.DefaultExt = "vprz";
             this.m_saveFileDialog.Filter = "PriteZa Scene Viewer file (*.scnx)|*.scnx";
             this.m_saveFileDialog.OverwritePrompt = false;
             this.m_saveFileDialog.Title = "Save File";

@@ -281,6 +281,7 @@ namespace App.Movies
                 if (!extendedMessageDisplayer.Prepare(ctrlForEmbeddingInForm, string.Empty, finalImageSize.Width, finalImageSize.Height, frameRate, VideoCodec.MSR_Lossless, 0, imageProvider))
                 {
                     extendedMessageDisplayer.EndProcedure();
+                    RemoveTemporaryEvents();
 
                     return;
                 }

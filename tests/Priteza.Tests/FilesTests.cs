@@ -1,10 +1,12 @@
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Text.RegularExpressions;
 using a;
 using App;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
+using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.View3D.VRML.Library.Files;
 using Vrml.Formats;
@@ -59,10 +61,19 @@ namespace Priteza.Tests
         public void ExportedLevelReadsBackInEveryFormat()
         {
             using (Program.CreateMainForm())
+            using (var view = new ViewUnderHand())
             {
+                // the west wall gets the catalogue's oak; an older export left another Oak.png in the textures folder
+                ToolTests.ShowCurrentRoom();
+                ToolTests.ChooseInBrowser("Oak");
+                view.ClickAt(new Point3D(60, 700, 1500));
+                Get.UIManager.SetDefaultToolType();
+                string oak = Path.Combine(Get.PritezaSettings.PritezaDataPath, "Catalogue", "Oak.png");
                 foreach (FileFormat format in new[] { FileFormat.WithFormatting, FileFormat.WithoutFormatting, FileFormat.Compressed })
                 {
                     string file = TempFile(format == FileFormat.Compressed ? ".wrz" : ".wrl");
+                    string textures = Directory.CreateDirectory(Path.ChangeExtension(file, null) + "_textures").FullName;
+                    File.Copy(Path.Combine(Get.PritezaSettings.PritezaDataPath, "Catalogue", "WhiteTiles.png"), Path.Combine(textures, "Oak.png"));
                     Priteza.View3D.VRML.Properties.Settings.Default.FileFormat = format;
                     var pressOk = new System.Windows.Forms.Timer { Interval = 100 };
                     pressOk.Tick += (sender, e) =>
@@ -76,7 +87,10 @@ namespace Priteza.Tests
                     using (Stream stream = File.OpenRead(file))
                     {
                         Stream text = format == FileFormat.Compressed ? new GZipStream(stream, CompressionMode.Decompress) : stream;
-                        Assert.StartsWith("#VRML V2.0 utf8", new StreamReader(text).ReadLine());
+                        string vrml = new StreamReader(text).ReadToEnd();
+                        Assert.StartsWith("#VRML V2.0 utf8", vrml);
+                        string url = Regex.Match(vrml, "url \\[?\\s*\"([^\"]+)\"").Groups[1].Value;
+                        Assert.Equal(File.ReadAllBytes(oak), File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(file), url)));
                     }
                     Object3D level = Vrml97Format.Import(file);
                     Assert.NotNull(level);

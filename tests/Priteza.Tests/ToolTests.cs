@@ -225,6 +225,15 @@ namespace Priteza.Tests
             Assert.All(pasted.Children, member => Assert.Contains(member, room.RoomObjects));
             Assert.Equal(60, pasted.GetBoundingBox().MinX, 1.0);
 
+            // grouped with a third object and ungrouped one level, the group stays a group of the room
+            RoomObject third = view.Add(new RoomObject(400, 300, 500) { Location = new Point3D(300, 60, 0) });
+            view.RightClickAt(left.GetBoundingBox().CenterPoint, "menuItemSelectGroup").PerformClick();
+            view.RightClickAt(new Point3D(500, 360, 250), "m_menuItemGroup").PerformClick();
+            Assert.Contains(group, third.Group.Children);
+            view.RightClickAt(new Point3D(500, 360, 250), "m_menuItemUngroup").PerformClick();
+            Assert.Null(third.Group);
+            Assert.Contains(group, room.GroupObjects);
+
             view.RightClickAt(left.GetBoundingBox().CenterPoint, "m_menuItemUngroup").PerformClick();
             Assert.Equal(0, left.Location.Distance(left.GlobalMatrix.Transform(Point3D.Zero)), 1.0);
             AssertNoErrors();

@@ -140,7 +140,7 @@ namespace App.Materials
 
         public static string GetParentPath(string path)
         {
-            var index = path.LastIndexOf("\\");
+            var index = path.LastIndexOfAny(new[] { '\\', '/' });
             if (index != -1)
             {
                 path = path.Substring(0, index);
@@ -153,7 +153,7 @@ namespace App.Materials
         {
             while (relativePath.StartsWith("..\\") || relativePath.StartsWith("../"))
             {
-                basePath = GetParentPath(basePath);
+                basePath = GetParentPath(basePath.TrimEnd('\\', '/')) + System.IO.Path.DirectorySeparatorChar;
                 relativePath = relativePath.Substring(3, relativePath.Length - 3);
             }
 
@@ -236,7 +236,7 @@ namespace App.Materials
             }
 
             var binaryReader = null as System.IO.BinaryReader;
-            var isPng = System.IO.Path.GetExtension(textureName) == ".png";
+            var isPng = System.IO.Path.GetExtension(textureName).ToLowerInvariant() == ".png";
             var isConverted = false;
             System.IO.Stream fileStream    = null;
             System.IO.Stream decodedStream = null;
@@ -267,7 +267,7 @@ namespace App.Materials
                 result  = System.IO.Path.GetFileNameWithoutExtension(textureName);
                 result += (isPng | isConverted ? ".png" : ".jpg");
                 var data       = binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
-                WriteTextureBytes(System.IO.Path.Combine(folder, result), data);
+                result = System.IO.Path.GetFileName(WriteTextureBytes(System.IO.Path.Combine(folder, result), data));
                 binaryReader.Close();
             }
             finally
@@ -367,8 +367,10 @@ namespace App.Materials
                 throw new ArgumentException("input file not exists");
             }
 
-            var image = System.Drawing.Image.FromFile(inputFile);
-            image.Save(outputFile, System.Drawing.Imaging.ImageFormat.Jpeg);
+            using (var image = System.Drawing.Image.FromFile(inputFile))
+            {
+                image.Save(outputFile, System.Drawing.Imaging.ImageFormat.Jpeg);
+            }
         }
 
         public static string PrepareTextureFile(string file)
@@ -388,7 +390,7 @@ namespace App.Materials
                     return null;
                 }
 
-                var extension       = System.IO.Path.GetExtension(file);
+                var extension       = System.IO.Path.GetExtension(file).ToLowerInvariant();
                 if (extension == ".jpg" || extension == ".png")
                 {
                     target = tempFolder + fileName;
@@ -397,10 +399,12 @@ namespace App.Materials
                 }
                 else
                 {
-                    var image = System.Drawing.Image.FromFile(file);
-                    target = tempFolder + System.IO.Path.GetFileNameWithoutExtension(fileName) + ".jpg";
-                    target = GetUniqueFileName(target);
-                    image.Save(target, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    using (var image = System.Drawing.Image.FromFile(file))
+                    {
+                        target = tempFolder + System.IO.Path.GetFileNameWithoutExtension(fileName) + ".jpg";
+                        target = GetUniqueFileName(target);
+                        image.Save(target, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    }
                 }
             }
             catch (Exception)

@@ -319,7 +319,7 @@ namespace App.Materials
                                 else
                                     smallBordersSemitransparent.AddRange(tileLines);
                             }
-                            else if (drawTileOutlines)
+                            if (drawTileOutlines)
                             {
                                 tileOutlines.AddRange(tileLines);
                             }
@@ -779,7 +779,7 @@ namespace App.Materials
             switch (viewHighlightSelectionStyle)
             {
                 case HighlightSelectionStyles.Rectangle:
-                    result = BuildEdgeBoxes(room, edges);
+                    result = BuildEdgeBoxes(room, edges.Where(e => e == room.EdgeManager.Edges.Current || room.EdgeManager.Edges.Selected.Contains(e)));
                     break;
                 case HighlightSelectionStyles.Fill:
                     result = BuildEdgeHighlight(edges);
@@ -945,7 +945,7 @@ namespace App.Materials
         public static bool TryBuildRoofBevelHighlight(HighlightSelectionStyles viewHighlightSelectionStyle, Priteza.Datamodel.Architect.Level level, bool leaveGroupedObjects, out List<GuiPrimitive> result)
         {
             Wall wall = level.Walls.Current;
-            if (wall != null && !wall.RoofBevel.IsAvailable)
+            if (wall != null && wall.RoofBevel != null && !wall.RoofBevel.IsAvailable)
             {
                 return TryBuildRoofCornerMuralHighlight(viewHighlightSelectionStyle, level, leaveGroupedObjects, out result);
             }

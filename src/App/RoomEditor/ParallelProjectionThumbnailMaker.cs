@@ -513,7 +513,7 @@ namespace App.RoomEditor
 					return null;
 
 				bitmap = CreateBitmap(bitmap, transform, regionInView);
-				return new Tuple<Image, Area, AffineTransform>(bitmap, area, regionInView.Matrix);
+				return bitmap == null ? null : new Tuple<Image, Area, AffineTransform>(bitmap, area, regionInView.Matrix);
 			}
 			finally
 			{
@@ -634,7 +634,10 @@ namespace App.RoomEditor
 
 			Area areaNew = areaOld.CreateTransformedArea(regionInView.Matrix);
 			if (areaNew.GetBounds().IsEmpty())
+			{
+				bitmap.Dispose();
 				return null;
+			}
 			RectangleF newBounds = GetRectangle(areaNew.GetBounds(), transform);
 			Rectangle2D oldBounds = area.GetBounds();
 

@@ -463,6 +463,7 @@ namespace App.RoomEditor
 						{
 							ShowRoomElement(pickedObject);
 							ShowRoomElement(groupMember);
+							Get.UIManager.StandardToolBar3D.UpdateToolBar();
 							Invalidate();
 							return;
 						}
@@ -501,7 +502,7 @@ namespace App.RoomEditor
 			{
 				HideWall(((Priteza.Datamodel.Regions.TileRegion)currentPick?.PickObject).Surface.Construction as Wall);
 			}
-			else if (currentPick.PickObject is CounterTopMural)
+			else if (currentPick?.PickObject is CounterTopMural)
 			{
 				CounterTopMural counterTopMural = (CounterTopMural)currentPick.PickObject;
 				ShowRoomElement(counterTopMural);

@@ -613,7 +613,7 @@ namespace App.RoomEditor
                 child.Connector = ConnectorPlacer.CreateFreeConnector(child.GlobalMatrix * toHolder);
                 child.Connector.Parent = group.Group;
                 child.Group?.Remove(child);
-                if (child is GroupObject subgroup)
+                if (child is GroupObject subgroup && allLevels)
                     room.GroupObjects.Remove(subgroup);
                 else if (!allLevels && group.Group != null)
                     group.Group.Add(child);

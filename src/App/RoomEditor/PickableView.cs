@@ -169,7 +169,7 @@ namespace App.RoomEditor
                 }
                 separatorGroup.Visible = true;
                 menuItemTiledRegionGroup.Visible = true;
-                var group = roomObject.Group != null;
+                var group = roomObject?.Group != null;
                 menuItemTiledRegionGroup.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
                 bool isDrainGroup = group && roomObject.Group is ShowerDrainGroup;
 
@@ -178,9 +178,9 @@ namespace App.RoomEditor
                 RebuildCustomDatabaseMenu();
                 menuItemPartOption3.Enabled = !isDrainGroup;
 
-                var isElementForConnectionFound = ConnectorPlacer.ElementForConnectionFound(roomObject);
+                var isElementForConnectionFound = roomObject != null && ConnectorPlacer.ElementForConnectionFound(roomObject);
                 menuItemConnect.Enabled = isElementForConnectionFound;
-                menuItemHole.Visible = ConnectorPlacer.FloorHasWalls(roomObject) || ConnectorPlacer.FloorHasCeiling(roomObject);
+                menuItemHole.Visible = roomObject != null && (ConnectorPlacer.FloorHasWalls(roomObject) || ConnectorPlacer.FloorHasCeiling(roomObject));
 
                 menuItemShowerDrainGroup.Visible = isDrainGroup;
                 menuItemAddAvatar.Enabled = SurfaceRule.CanAddAvatar(getSelectedPlacedItem());

@@ -60,15 +60,20 @@ namespace Priteza.Tests
         public void ExportedLevelReadsBackInEveryFormat()
         {
             using (Program.CreateMainForm())
-            using (var window = new ToolTests.MainWindow())
-            using (new ToolTests(window))
+            using (var view = new ViewUnderHand())
             {
-                // Oak on the west wall: its url names the textures folder beside the file, whose name has quotes.
+                // the west wall gets the catalogue's oak; an older export left another Oak.png in the textures folder beside
+                // the file, whose name has quotes
+                ToolTests.ShowCurrentRoom();
                 ToolTests.ChooseInBrowser("Oak");
-                window.View.ClickAt(new Point3D(60, 700, 1500));
+                view.ClickAt(new Point3D(60, 700, 1500));
+                Get.UIManager.SetDefaultToolType();
+                string oak = Path.Combine(Get.PritezaSettings.PritezaDataPath, "Catalogue", "Oak.png");
                 foreach (FileFormat format in new[] { FileFormat.WithFormatting, FileFormat.WithoutFormatting, FileFormat.Compressed })
                 {
                     string file = TempFile(format == FileFormat.Compressed ? " \"oak\".wrz" : " \"oak\".wrl");
+                    string textures = Directory.CreateDirectory(Path.ChangeExtension(file, null) + "_textures").FullName;
+                    File.Copy(Path.Combine(Get.PritezaSettings.PritezaDataPath, "Catalogue", "WhiteTiles.png"), Path.Combine(textures, "Oak.png"));
                     Priteza.View3D.VRML.Properties.Settings.Default.FileFormat = format;
                     var pressOk = new System.Windows.Forms.Timer { Interval = 100 };
                     pressOk.Tick += (sender, e) =>
@@ -87,9 +92,10 @@ namespace Priteza.Tests
                     Object3D level = Vrml97Format.Import(file);
                     Assert.NotNull(level);
                     Assert.True(level.CalculateBoundingBox().SizeX > 2900, format.ToString());
-                    bool textured = false;
-                    level.ForeachMaterialObject<object>((materialObject, unused) => textured |= materialObject.Material.TextureFileName != null, null);
-                    Assert.True(textured, format.ToString());
+                    string texture = null;
+                    level.ForeachMaterialObject<object>((materialObject, unused) => texture = materialObject.Material.TextureFileName ?? texture, null);
+                    Assert.True(texture != null, format.ToString());
+                    Assert.Equal(File.ReadAllBytes(oak), File.ReadAllBytes(texture));
                 }
             }
         }

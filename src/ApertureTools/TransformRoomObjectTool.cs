@@ -316,12 +316,13 @@ namespace ApertureTools
 
 			if ((TransformationMatrix != null && !RotationAngleZ.Equals(0d)) || isCeiling)
 			{
-				var location = GetPlacementMatrix().Transform(new Point3D());
+				var placement = GetPlacementMatrix();
+				var location = placement.Transform(new Point3D());
 				var angle = LightObject.Connector.RotationZ - RotationAngleZ;
 				if (IsWallConnector(LightObject.Connector))
 				{
 					// the turned object's X axis in level coordinates (a wall's connector axes lie in the wall's own frame)
-					var turnedOrt = GetPlacementMatrix().Transform(Vector3D.OrtX);
+					var turnedOrt = placement.Transform(Vector3D.OrtX);
 					var angleRad = Math.Atan2(turnedOrt.Y, turnedOrt.X);
 					var newConn = GetNewConnector(location, angleRad);
 					if (newConn != null)

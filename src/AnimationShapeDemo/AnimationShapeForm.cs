@@ -100,31 +100,31 @@ namespace AnimationShapeDemo
                 var type = p.CurrentSegment(data);
                 switch (type)
                 {
-                    case PathIteratorSeg.MOVETO:
+                    case PathIteratorSeg.Move:
                         x0 = data[0];
                         y0 = data[1];
                         break;
-                    case PathIteratorSeg.LINETO:
+                    case PathIteratorSeg.Line:
                         var lineP = new List<Point2D>() { new Point2D(x0, y0), new Point2D(data[0], data[1]) };
                         m_view.AddInterpolatedCurve(InterpolationMode.Linear, lineP);
                         x0 = data[0];
                         y0 = data[1];
                         break;
-                    case PathIteratorSeg.QUADTO:
+                    case PathIteratorSeg.Quad:
                         var quadP = new List<Point2D>() { new Point2D(x0, y0), new Point2D(Convert.ToSingle(data[0]), Convert.ToSingle(data[1])),
                             new Point2D(Convert.ToSingle(data[2]), Convert.ToSingle(data[3]))};
                         m_view.AddInterpolatedCurve(InterpolationMode.Bezier, quadP);
                         x0 = data[2];
                         y0 = data[3];
                         break;
-                    case PathIteratorSeg.CUBICTO:
+                    case PathIteratorSeg.Cubic:
                         var cubicP = new List<Point2D>() { new Point2D(x0, y0), new Point2D(Convert.ToSingle(data[0]), Convert.ToSingle(data[1])),
                             new Point2D(Convert.ToSingle(data[2]), Convert.ToSingle(data[3])), new Point2D(Convert.ToSingle(data[4]), Convert.ToSingle(data[5]))};
                         m_view.AddInterpolatedCurve(InterpolationMode.Bezier, cubicP);
                         x0 = data[4];
                         y0 = data[5];
                         break;
-                    case PathIteratorSeg.CLOSE:
+                    case PathIteratorSeg.Close:
                         break;
                     default:
                         break;

@@ -8,12 +8,7 @@ namespace Priteza.Geom2D.Shapes
         Line = 1,
         Quad = 2,
         Cubic = 3,
-        Close = 4,
-        MOVETO = Move,
-        LINETO = Line,
-        QUADTO = Quad,
-        CUBICTO = Cubic,
-        CLOSE = Close
+        Close = 4
     }
 
     public class PathIterator

@@ -41,7 +41,7 @@ namespace PlaceTools
         public override void Activate()
         {
             PlacementState.ApertureToPlace = null;
-            if (!ApertureDimensioner.__n6b86b273ff34fce19d6b804e(PlaceApertureTool.ApertureType))
+            if (!ApertureDimensioner.IsWindowType(PlaceApertureTool.ApertureType))
             {
                 PlaceApertureTool.ApertureType = ApertureTypes.WindowHole;
                 PlaceApertureTool.ConstructiveApertureFileName = string.Empty;

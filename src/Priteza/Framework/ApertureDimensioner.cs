@@ -22,7 +22,7 @@ namespace Priteza.Framework
             return sill?.Aperture;
         }
 
-        public static bool __n6b86b273ff34fce19d6b804e(ApertureTypes type)
+        public static bool IsWindowType(ApertureTypes type)
         {
             return type == ApertureTypes.Window || type == ApertureTypes.WindowHole;
         }

@@ -1,6 +1,7 @@
 using EditorTools;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Framework;
+using Priteza.Framework.UI;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
@@ -37,7 +38,7 @@ namespace ApertureTools {
         }
 
         public override bool AllowsMultipleSelection() {
-            return Get.UIManager.WorkMode != WorkMode.Viewer;
+            return Get.UIManager.WorkMode != WorkModes.Viewer;
         }
 
         protected override void OnMouseDown() {

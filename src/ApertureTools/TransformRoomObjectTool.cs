@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Priteza.Framework;
+using Priteza.Framework.UI;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
@@ -449,7 +450,7 @@ namespace ApertureTools
 		
 		protected override void OnLeave()
 		{
-			if (Get.UIManager.WorkMode == TMode.s_LightMode)
+			if (Get.UIManager.WorkMode == WorkModes.Light)
 			{
 				var light = (LightObject?.OriginalObject as RoomObject)?.GetRoomObjectLight() as SpotLight;
 				if (light != null)

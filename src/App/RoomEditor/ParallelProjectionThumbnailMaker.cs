@@ -64,7 +64,7 @@ namespace App.RoomEditor
 				// 3. Отключает отображение потолка
 				ViewpointApplyObserver.ApplyViewpointSettings(false, true, null);
 
-				bool isPossibleCurTop = Priteza.Framework.Get.UIManager.WorkMode == WorkMode.UnionEdit || Priteza.Framework.Get.UIManager.WorkMode == WorkMode.CeilingObjectEditor;
+				bool isPossibleCurTop = Priteza.Framework.Get.UIManager.WorkMode == WorkModes.UnionEdit || Priteza.Framework.Get.UIManager.WorkMode == WorkModes.CeilingObjectEditor;
 
 				double clippingDistance = 0, autoClippingDistance = 0;
 				if (view3DProperties.AutoClippingDistance)
@@ -751,7 +751,7 @@ namespace App.RoomEditor
 				Priteza.Framework.Get.UIManager.ViewMode);
 			invisibleElements.AddRange(SetInvisibleRoomObjects(drawingLayers));
 
-			if (Priteza.Framework.Get.UIManager.WorkMode == WorkMode.UnionEdit || Priteza.Framework.Get.UIManager.WorkMode == WorkMode.CeilingObjectEditor)
+			if (Priteza.Framework.Get.UIManager.WorkMode == WorkModes.UnionEdit || Priteza.Framework.Get.UIManager.WorkMode == WorkModes.CeilingObjectEditor)
 			{
 				AssociatedMode mode = DraftElementManager.GetAssociatedMode();
 				if (mode != null && Priteza.Framework.Get.Document.PlanPageNodeSettings.ContainsKey(mode))

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Framework.Skin.Controls;
 using Priteza.View3D.VRML.Properties;
-using DialogResult = Priteza.Framework.Skin.Controls.DialogResult;
 
 using Priteza.View3D.VRML.Library.Files;
 using Priteza.Framework.UI;

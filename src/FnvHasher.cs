@@ -1,16 +1,16 @@
 internal sealed class FnvHasher
 {
-    internal static uint ComputeHash(string i)
+    internal static uint ComputeHash(string text)
     {
-        uint j = 0;
-        if (i != null)
+        uint hash = 0;
+        if (text != null)
         {
-            j = 2166136261u;
-            for (int k = 0; k < i.Length; k++)
+            hash = 2166136261u;
+            for (int i = 0; i < text.Length; i++)
             {
-                j = (i[k] ^ j) * 16777619u;
+                hash = (text[i] ^ hash) * 16777619u;
             }
         }
-        return j;
+        return hash;
     }
 }

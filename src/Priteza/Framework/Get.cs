@@ -110,7 +110,7 @@ namespace Priteza.Framework
             GroupObject group = GetCurrentGroupObject();
             if (group != null)
                 return group;
-            RoomElement element = workMode == WorkModes.Sanitary ? (RoomElement)CurRoomObject : CurMural;
+            RoomElement element = workMode == WorkModes.Sanitary ? CurRoomObject : CurMural;
             return element?.GetRootParentGroup();
         }
     }

@@ -41,7 +41,7 @@ namespace Vrml.Parsing
             columnNumber = 1;
         }
 
-        private string v()
+        private string ReadToken()
         {
             if (PendingText != null)
             {
@@ -73,7 +73,7 @@ namespace Vrml.Parsing
         private string PeekToken()
         {
             if (PendingText == null)
-                PendingText = v();
+                PendingText = ReadToken();
             return PendingText;
         }
 
@@ -89,7 +89,7 @@ namespace Vrml.Parsing
 
         private void Expect(string token)
         {
-            if (v() != token)
+            if (ReadToken() != token)
                 throw new ParseFailure("\"" + token + "\" " + ResourceStrings.Expected);
         }
 
@@ -112,30 +112,30 @@ namespace Vrml.Parsing
 
         private Node ReadNode()
         {
-            string type = v();
+            string type = ReadToken();
             if (type == "ROUTE")
             {
-                v();
-                v();
-                v();
+                ReadToken();
+                ReadToken();
+                ReadToken();
                 return null;
             }
             if (type == "PROTO" || type == "EXTERNPROTO")
             {
                 Report(ErrorKind.Warning, new ExpectedTokenException(type).Message);
-                v();
+                ReadToken();
                 SkipBlock();
                 if (type == "PROTO")
                     SkipBlock();
                 else if (PeekToken() == "[")
                     SkipBlock();
                 else
-                    v();
+                    ReadToken();
                 return null;
             }
             if (type == VrmlFieldNames.Use)
             {
-                string name = v();
+                string name = ReadToken();
                 if (!NodeTable.Instance.ContainsNode(name))
                     Report(ErrorKind.Warning, new UnknownValueException(name).Message);
                 return NodeTable.Instance[name];
@@ -145,8 +145,8 @@ namespace Vrml.Parsing
             string defName = null;
             if (type == VrmlFieldNames.Def)
             {
-                defName = v();
-                type = v();
+                defName = ReadToken();
+                type = ReadToken();
             }
             if (PeekToken() != "{")
                 throw new ParseFailure("\"{\" " + ResourceStrings.Expected);
@@ -162,7 +162,7 @@ namespace Vrml.Parsing
             if (defName != null)
                 NodeTable.Instance.AddNode(defName, node);
             Expect("{");
-            for (string field = v(); field != "}"; field = v())
+            for (string field = ReadToken(); field != "}"; field = ReadToken())
             {
                 if (field == BlankText)
                     throw new ParseFailure("\"}\" " + ResourceStrings.Expected);
@@ -177,14 +177,14 @@ namespace Vrml.Parsing
         {
             bool list = PeekToken() == "[";
             if (list)
-                v();
+                ReadToken();
             string token = PeekToken();
             object result;
             if (IsNumber(token))
             {
                 var numbers = new List<double>();
                 while (IsNumber(PeekToken()))
-                    numbers.Add(PeekToken().StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? Convert.ToInt64(v(), 16) : ReadDouble());
+                    numbers.Add(PeekToken().StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? Convert.ToInt64(ReadToken(), 16) : ReadDouble());
                 result = numbers;
             }
             else if (token == "TRUE" || token == "FALSE")
@@ -194,7 +194,7 @@ namespace Vrml.Parsing
                 var strings = new List<string>();
                 do
                 {
-                    string text = v();
+                    string text = ReadToken();
                     strings.Add(text.Substring(1, text.Length - 2));
                 }
                 while (list && PeekToken().StartsWith("\""));
@@ -220,12 +220,12 @@ namespace Vrml.Parsing
 
         private void SkipBlock()
         {
-            string open = v();
+            string open = ReadToken();
             if (open != "{" && open != "[")
                 throw new ParseFailure("\"{\" " + ResourceStrings.Expected);
             for (int depth = 1; depth > 0;)
             {
-                string token = v();
+                string token = ReadToken();
                 if (token == BlankText)
                     throw new ParseFailure("\"}\" " + ResourceStrings.Expected);
                 if (token == "{" || token == "[")

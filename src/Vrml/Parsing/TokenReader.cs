@@ -112,7 +112,7 @@ namespace Vrml.Parsing
         {
             try
             {
-                string token = this.v();
+                string token = this.ReadToken();
                 return Convert.ToDouble(token.Replace(".",
                   System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.
                   NumberDecimalSeparator));
@@ -128,7 +128,7 @@ namespace Vrml.Parsing
         /// </summary>
         public bool ReadBoolean()
         {
-            string token = this.v();
+            string token = this.ReadToken();
 
             if (token == "TRUE")
                 return true;
@@ -188,7 +188,7 @@ namespace Vrml.Parsing
         {
             try
             {
-                string token = this.v();
+                string token = this.ReadToken();
                 return token.StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? Convert.ToInt32(token, 16) : Convert.ToInt32(token);
             }
             catch (FormatException)
@@ -207,7 +207,7 @@ namespace Vrml.Parsing
         private char PeekSkippingComments()
         {
             //sprawdz czy znak to #
-            while ((ushort)base.Peek() == '#')
+            while (base.Peek() == '#')
                 this.ReadLine();
             return (char)base.Peek();
         }

@@ -2,7 +2,7 @@ namespace Vrml.Writing
 {
     internal partial class TrackingWriter
     {
-        private void x(string str)
+        private void WriteIndentation(string str)
         {
             int opened = 0;
             int closed = 0;

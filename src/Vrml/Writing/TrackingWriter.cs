@@ -26,7 +26,7 @@ namespace Vrml.Writing
 
         public override void WriteLine(string str)
         {
-            x(str);
+            WriteIndentation(str);
             base.Write(str);
             base.WriteLine();
             this.LastWasNewLine = true;
@@ -34,7 +34,7 @@ namespace Vrml.Writing
 
         public override void Write(string str)
         {
-            x(str);
+            WriteIndentation(str);
             base.Write(str);
             this.LastWasNewLine = false;
         }

@@ -14,8 +14,8 @@ namespace App.RoomEditor
             if (m_HashLoaded.ContainsKey(relativePath))
                 return m_HashLoaded[relativePath];
 
-            Object3D obj = Vrml97Format.afj(Priteza.Framework.Get.PritezaSettings.HandlesPath + "\\" + relativePath);
-            Vrml97Format.afl(obj);
+            Object3D obj = Vrml97Format.Import(Priteza.Framework.Get.PritezaSettings.HandlesPath + "\\" + relativePath);
+            Vrml97Format.PostProcess(obj);
 
             if (m_HashLoaded.Count > 3)
                 m_HashLoaded.Clear();
@@ -25,8 +25,8 @@ namespace App.RoomEditor
 
         public Object3D LoadWindowHandle(string relativePath)
         {
-            Object3D obj = Vrml97Format.afj(Priteza.Framework.Get.PritezaSettings.HandlesPath + "\\" + relativePath);
-            Vrml97Format.afl(obj);
+            Object3D obj = Vrml97Format.Import(Priteza.Framework.Get.PritezaSettings.HandlesPath + "\\" + relativePath);
+            Vrml97Format.PostProcess(obj);
             return obj;
         }
 

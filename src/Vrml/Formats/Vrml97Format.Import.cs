@@ -105,9 +105,5 @@ namespace Vrml.Formats
         {
             object3D?.CompileTransform();
         }
-
-        public static Object3D afj(string fileName) => Import(fileName);
-
-        public static void afl(Object3D object3D) => PostProcess(object3D);
     }
 }

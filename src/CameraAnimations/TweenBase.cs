@@ -38,7 +38,7 @@ namespace CameraAnimations
 
         protected void RecalculateWorkingCameraNeededAtTheEnd(Camera camera)
         {
-            new MoveCameraCommand(ViewerStrings.MOVE_CAMERA, camera, true).GB();
+            new MoveCameraCommand(ViewerStrings.MOVE_CAMERA, camera, true).Invoke();
         }
 
         public static void Interpolate(Viewpoint source, Viewpoint target, double progress, Camera camera)

@@ -227,7 +227,7 @@ namespace CameraAnimations
 
         protected void RefreshView(Camera camera)
         {
-            new MoveCameraCommand(ViewerStrings.MOVE_CAMERA, camera, true).GB();
+            new MoveCameraCommand(ViewerStrings.MOVE_CAMERA, camera, true).Invoke();
             Updator.FireUpdate();
         }
 
@@ -410,7 +410,7 @@ namespace CameraAnimations
 
         protected void RefreshView(Camera camera)
         {
-            new MoveCameraCommand(ViewerStrings.MOVE_CAMERA, camera, true).GB();
+            new MoveCameraCommand(ViewerStrings.MOVE_CAMERA, camera, true).Invoke();
             Updator.FireUpdate();
         }
     }

@@ -18,7 +18,7 @@ namespace Priteza.View3D
 
         public string Name { get; private set; }
 
-        public void GB()
+        public void Invoke()
         {
             Camera target = Get.Camera;
             if (target == null || camera == null)

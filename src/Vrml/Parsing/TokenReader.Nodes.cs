@@ -122,7 +122,7 @@ namespace Vrml.Parsing
             }
             if (type == "PROTO" || type == "EXTERNPROTO")
             {
-                Report(ErrorKind.Warning, new ExpectedTokenException(type).Message);
+                Report(ErrorKind.Warning, new UnsupportedNodeException(type).Message);
                 ReadToken();
                 SkipBlock();
                 if (type == "PROTO")
@@ -137,7 +137,7 @@ namespace Vrml.Parsing
             {
                 string name = ReadToken();
                 if (!NodeTable.Instance.ContainsNode(name))
-                    Report(ErrorKind.Warning, new UnknownValueException(name).Message);
+                    Report(ErrorKind.Warning, new UnknownNodeException(name).Message);
                 return NodeTable.Instance[name];
             }
             if (type == VrmlFieldNames.Null)
@@ -154,7 +154,7 @@ namespace Vrml.Parsing
             if (!SupportedFields.TryGetValue(type, out fieldNames))
             {
                 bool standard = OtherStandardNodes.Contains(" " + type + " ");
-                Report(ErrorKind.Warning, standard ? new ExpectedTokenException(type).Message : new UnknownValueException(type).Message);
+                Report(ErrorKind.Warning, standard ? new UnsupportedNodeException(type).Message : new UnknownNodeException(type).Message);
                 SkipBlock();
                 return null;
             }
@@ -167,7 +167,7 @@ namespace Vrml.Parsing
                 if (field == BlankText)
                     throw new ParseFailure("\"}\" " + ResourceStrings.Expected);
                 if (Array.IndexOf(fieldNames.Split(' '), field) < 0)
-                    Report(ErrorKind.Warning, new QuotedValueException(field).Message);
+                    Report(ErrorKind.Warning, new UnknownFieldException(field).Message);
                 node[field] = ReadValue();
             }
             return node;

@@ -5,12 +5,12 @@ namespace Vrml.ImportErrors
 	/// <summary>
 	/// Parsing error exception class
 	/// </summary>
-	internal class ExpectedTokenException : ImportException
+	internal class UnsupportedNodeException : ImportException
 	{
         #region konstr
 
 		//Standardowy powodujący tzw. problemy z parserem plików 3d
-		public ExpectedTokenException(string name)
+		public UnsupportedNodeException(string name)
 			: base(ResourceStrings.UnsupportedNodeMessage + " \"" + name + "\". " + ResourceStrings.IgnoringMessage)
 		{
 		}

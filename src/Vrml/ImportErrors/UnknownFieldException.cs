@@ -2,11 +2,11 @@ namespace Vrml.ImportErrors
 {
     using VrmlStrings;
 
-	internal class QuotedValueException : ImportException
+	internal class UnknownFieldException : ImportException
 	{
         #region c-tor
 
-		public QuotedValueException(string name)
+		public UnknownFieldException(string name)
 			: base(ResourceStrings.UnknownFieldMessage + " \"" + name + "\".")
 		{
 		}

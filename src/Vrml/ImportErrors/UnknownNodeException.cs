@@ -2,11 +2,11 @@ namespace Vrml.ImportErrors
 {
     using VrmlStrings;
 
-	internal class UnknownValueException : ImportException
+	internal class UnknownNodeException : ImportException
 	{
         #region konstr
 
-		public UnknownValueException(string name)
+		public UnknownNodeException(string name)
 			: base(ResourceStrings.UnknownNodeMessage + " \"" + name + "\".")
 		{
 		}

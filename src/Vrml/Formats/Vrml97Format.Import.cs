@@ -27,7 +27,7 @@ namespace Vrml.Formats
             this.SetOutputDirectory(name);
             string original = this.sourceFile ?? source;
             this.sourceFile = null;
-            ImportContext.CurrentDocument = errorReporter;
+            ImportContext.CurrentErrorReporter = errorReporter;
             NodeTable.Instance.Clear();
             Object3DGroup group;
             try
@@ -54,7 +54,7 @@ namespace Vrml.Formats
             }
             finally
             {
-                ImportContext.CurrentDocument = null;
+                ImportContext.CurrentErrorReporter = null;
                 ImportContext.CurrentReader = null;
                 NodeTable.Instance.Clear();
             }

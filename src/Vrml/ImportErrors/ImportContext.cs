@@ -4,7 +4,7 @@ namespace Vrml.ImportErrors
     {
         #region c-tor
 
-        private static App.Import.ErrorReporter currentDocument;
+        private static App.Import.ErrorReporter currentErrorReporter;
 
         //Obiekt Parsera
         private static Vrml.Parsing.TokenReader currentReader;
@@ -17,10 +17,10 @@ namespace Vrml.ImportErrors
 
         #region funkcje
 
-        public static App.Import.ErrorReporter CurrentDocument
+        public static App.Import.ErrorReporter CurrentErrorReporter
         {
-            get { return currentDocument; }
-            set { currentDocument = value; }
+            get { return currentErrorReporter; }
+            set { currentErrorReporter = value; }
         }
 
         public static Vrml.Parsing.TokenReader CurrentReader

@@ -95,7 +95,7 @@ namespace Vrml.Parsing
 
         private void Report(ErrorKind kind, string message)
         {
-            ImportContext.CurrentDocument?.Invoke(new Point(LineNumber, ColumnNumber), kind, message);
+            ImportContext.CurrentErrorReporter?.Invoke(new Point(LineNumber, ColumnNumber), kind, message);
         }
 
         internal List<Node> ReadNodes()

@@ -55,7 +55,7 @@ namespace App.Import
         private void DiscardObject()
         {
             if (CurrentObject != null)
-                m_source.AddObject(CurrentObject);
+                m_source.DiscardObject(CurrentObject);
             CurrentObject = null;
         }
 
@@ -206,7 +206,7 @@ namespace App.Import
         protected override void OkButton_Click(object sender, EventArgs e)
         {
             ImportedObject = BuildAdjustedObject();
-            m_source.RemoveObject(ImportedObject);
+            m_source.KeepObject(ImportedObject);
             CurrentObject = null;
             SaveSettings();
             base.OkButton_Click(sender, e);

@@ -13,7 +13,7 @@ namespace App.Import
         Object3D CreateObject3D(string source, string name, ErrorReporter errorReporter);
         string GetDescription();
         string GetLabel();
-        void RemoveObject(Object3D obj);
-        void AddObject(Object3D obj);
+        void KeepObject(Object3D obj);
+        void DiscardObject(Object3D obj);
     }
 }

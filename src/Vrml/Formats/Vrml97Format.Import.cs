@@ -21,7 +21,7 @@ namespace Vrml.Formats
         // Reads a VRML97 file into an Object3DGroup in the program's units and axes (its Transform turns the file's
         // metres, Y up, into millimetres, Z up). The textures are copied to the temporary texture folder; problems go
         // to errorReporter as (line, column), kind, message. Returns null when the file cannot be read. name: The
-        // folder the object's textures move to when it is kept (RemoveObject), or null.
+        // folder the object's textures move to when it is kept (KeepObject), or null.
         public Object3D CreateObject3D(string source, string name, ErrorReporter errorReporter)
         {
             this.SetOutputDirectory(name);

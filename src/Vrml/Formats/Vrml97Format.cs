@@ -117,7 +117,7 @@ namespace Vrml.Formats
                         materialObject.Material.DiffuseMap = new Priteza.Datamodel.Materials.Textures.UserImageTextureSource(Path.Combine(directory, materialObject.Material.TextureFileName));
         }
 
-        #region PluginRealTime3DExporter
+        #region IObjectStore
 
         public string GetDescription()
         {
@@ -130,7 +130,7 @@ namespace Vrml.Formats
             return "VRML97";
         }
 
-        public void RemoveObject(Object3D scene3dObject)
+        public void KeepObject(Object3D scene3dObject)
         {
             if (scene3dObject == null)
                 return;
@@ -213,7 +213,7 @@ namespace Vrml.Formats
             }
         }
 
-        public void AddObject(Object3D scene3dObject)
+        public void DiscardObject(Object3D scene3dObject)
         {
             if (scene3dObject == null)
                 return;

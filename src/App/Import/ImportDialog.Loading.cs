@@ -113,10 +113,10 @@ namespace App.Import
             {
                 if (CurrentObject == null)
                 {
-                    m_udpPartiesDisable();
+                    DisableSizeFields();
                     return;
                 }
-                m_udpPartiesEnable();
+                EnableSizeFields();
                 BoundingBox box = BuildAdjustedObject().CalculateBoundingBox();
                 SetSizeValue(m_numericUpDownExWidth, box.SizeX);
                 SetSizeValue(m_numericUpDownExHeight, box.SizeZ);

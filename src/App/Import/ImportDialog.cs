@@ -42,7 +42,7 @@ namespace App.Import
 		private System.Windows.Forms.MenuItem m_menuItemRotateY;
 		private System.Windows.Forms.MenuItem m_menuItemResetTransform;
 		private System.Windows.Forms.MenuItem m_menuItemResetCamera;
-		private System.Windows.Forms.MenuItem menuItem1;
+		private System.Windows.Forms.MenuItem m_menuItemSeparator;
         private Label m_labelError = null;
         private System.Drawing.Point m_mousePosition = System.Drawing.Point.Empty;
 		private Matrix4D m_transform = new Matrix4D();
@@ -106,7 +106,7 @@ namespace App.Import
 			this.m_menuItemRotateY = new Priteza.Framework.UI.AdvancedMenuItem();
 			this.m_menuItemRotateZ = new Priteza.Framework.UI.AdvancedMenuItem();
 			this.m_menuItemResetTransform = new Priteza.Framework.UI.AdvancedMenuItem();
-			this.menuItem1 = new Priteza.Framework.UI.AdvancedMenuItem();
+			this.m_menuItemSeparator = new Priteza.Framework.UI.AdvancedMenuItem();
 			this.m_menuItemResetCamera = new Priteza.Framework.UI.AdvancedMenuItem();
 			this.m_panelInfo.SuspendLayout();
 			this.m_groupBoxSize.SuspendLayout();
@@ -613,7 +613,7 @@ namespace App.Import
 																								  this.m_menuItemRotateY,
 																								  this.m_menuItemRotateZ,
 																								  this.m_menuItemResetTransform,
-																								  this.menuItem1,
+																								  this.m_menuItemSeparator,
 																								  this.m_menuItemResetCamera});
 			this.m_contextMenu3DViewer.Name = "m_contextMenu3DViewer";
 
@@ -646,11 +646,11 @@ namespace App.Import
 			this.m_menuItemResetTransform.Text = "Reset transformations";
 			this.m_menuItemResetTransform.Click += new System.EventHandler(this.m_menuItemResetTransform_Click);
 			// 
-			// menuItem1
+			// m_menuItemSeparator
 			// 
-			this.menuItem1.Index = 4;
-			this.menuItem1.Name = "-";
-			this.menuItem1.Text = "-";
+			this.m_menuItemSeparator.Index = 4;
+			this.m_menuItemSeparator.Name = "-";
+			this.m_menuItemSeparator.Text = "-";
 			// 
 			// m_menuItemResetCamera
 			// 
@@ -950,12 +950,12 @@ namespace App.Import
 			get { return m_newHeightValue; }
 		}
 
-        private void m_udpPartiesDisable()
+        private void DisableSizeFields()
         {
             m_numericUpDownExHeight.Enabled = m_numericUpDownExWidth.Enabled = m_numericUpDownExThickness.Enabled = false;
         }
 
-        private void m_udpPartiesEnable()
+        private void EnableSizeFields()
         {
             m_numericUpDownExHeight.Enabled = m_numericUpDownExWidth.Enabled = m_numericUpDownExThickness.Enabled = true;
         }

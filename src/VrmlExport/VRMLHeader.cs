@@ -54,31 +54,30 @@ namespace VrmlExport
 
 		public void ReadHeader(TokenReader reader)
 		{
-			char[] array = new char[] { ' ' };
-			string[] array2 = (reader.ReadLine() ?? string.Empty).Split(array);
-			if (array2 == null)
+			string[] parts = (reader.ReadLine() ?? string.Empty).Split(' ');
+			if (parts == null)
 			{
 				return;
 			}
-			if (array2.Length != 0)
+			if (parts.Length != 0)
 			{
-				this.tag = array2[0];
+				this.tag = parts[0];
 				if (this.Tag != ResourceStrings.HeaderTag)
 				{
 					throw new ParseFailure((ResourceStrings.InvalidFileError));
 				}
 			}
-			if (array2.Length > 1)
+			if (parts.Length > 1)
 			{
-				this.version = array2[1];
+				this.version = parts[1];
 				if (this.version != ResourceStrings.VersionTag)
 				{
 					throw new ParseFailure((ResourceStrings.UnsupportedVersionError + "\n" + ResourceStrings.SupportedVersionMessage));
 				}
 			}
-			if (array2.Length > 2)
+			if (parts.Length > 2)
 			{
-				this.encoding = array2[2];
+				this.encoding = parts[2];
 			}
 		}
 

@@ -67,12 +67,12 @@ namespace App.Import
 
 				if (m_object3D == null)
 				{
-					((MappingPreviewControl)m_object3DViewer).SetObjectToRender(null);
+					m_object3DViewer.SetObjectToRender(null);
 					m_object3DViewer.Cursor = SkinManager.GetCursorById("stop.cur");
 				}
 				else
 				{
-					((MappingPreviewControl)m_object3DViewer).SetObjectToRender(m_object3D.Clone());
+					m_object3DViewer.SetObjectToRender(m_object3D.Clone());
 					m_object3DViewer.Cursor = SkinManager.GetCursorById("Cursor_18.cur");
 				}
 			}
@@ -529,10 +529,10 @@ namespace App.Import
 			// m_object3DViewer
 			// 
 			this.m_object3DViewer.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(229)))), ((int)(((byte)(224)))));
-			((MappingPreviewControl)this.m_object3DViewer).SetCameraDistance(900F);
+			this.m_object3DViewer.SetCameraDistance(900F);
 			this.m_object3DViewer.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.m_object3DViewer.Location = new System.Drawing.Point(0, 0);
-			((MappingPreviewControl)this.m_object3DViewer).SetReferenceSize(MappingPreviewControl.ReferenceSize.Default);
+			this.m_object3DViewer.SetReferenceSize(MappingPreviewControl.ReferenceSize.Default);
 			this.m_object3DViewer.Name = "m_object3DViewer";
 			this.m_object3DViewer.Size = new System.Drawing.Size(516, 221);
 			this.m_object3DViewer.TabIndex = 0;
@@ -867,12 +867,12 @@ namespace App.Import
 
 		private void ResetViewer()
 		{
-			((MappingPreviewControl)this.m_object3DViewer).Reset();
+			this.m_object3DViewer.Reset();
 		}
 
         private void ResetCamera()
 		{
-			((MappingPreviewControl)this.m_object3DViewer).Reset();
+			this.m_object3DViewer.Reset();
 			RefreshViewer();
 			this.m_object3DViewer.Cursor = SkinManager.GetCursorById("Cursor_18.cur");
 		}

@@ -191,9 +191,9 @@ namespace Vrml.Formats
             else if (!File.Exists(textureDirPath + pathName))
                 return;
             var fileName = textureDirPath + pathName;
-            var secureStringTexture = "\\Data\\TextureImages\\";
-            var index = fileName.IndexOf(secureStringTexture);
-            materialObject.Material.DiffuseMap = new Priteza.Datamodel.Materials.Textures.UserImageTextureSource(index < 0 ? fileName : fileName.Remove(0, index + secureStringTexture.Length));
+            var textureImagesFolder = "\\Data\\TextureImages\\";
+            var index = fileName.IndexOf(textureImagesFolder);
+            materialObject.Material.DiffuseMap = new Priteza.Datamodel.Materials.Textures.UserImageTextureSource(index < 0 ? fileName : fileName.Remove(0, index + textureImagesFolder.Length));
         }
 
         /// <summary>

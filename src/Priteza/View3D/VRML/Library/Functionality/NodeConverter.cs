@@ -62,18 +62,18 @@ namespace Priteza.View3D.VRML.Library.Functionality
 
         private static Matrix4D BuildTransform(Node node)
         {
-            double[] t = node.GetNumbers(VrmlFieldNames.Translation, 0, 0, 0);
-            double[] c = node.GetNumbers(VrmlFieldNames.Center, 0, 0, 0);
-            double[] r = node.GetNumbers(VrmlFieldNames.Rotation, 0, 0, 1, 0);
-            double[] s = node.GetNumbers(VrmlFieldNames.Scale, 1, 1, 1);
-            double[] so = node.GetNumbers(VrmlFieldNames.ScaleOrientation, 0, 0, 1, 0);
-            var scaleAxis = new Vector3D(so[0], so[1], so[2]);
-            return Matrix4D.BuildTranslation(-c[0], -c[1], -c[2])
-                * Matrix4D.BuildRotation(scaleAxis, -so[3])
-                * Matrix4D.BuildScale(s[0], s[1], s[2])
-                * Matrix4D.BuildRotation(scaleAxis, so[3])
-                * Matrix4D.BuildRotation(new Vector3D(r[0], r[1], r[2]), r[3])
-                * Matrix4D.BuildTranslation(c[0] + t[0], c[1] + t[1], c[2] + t[2]);
+            double[] translation = node.GetNumbers(VrmlFieldNames.Translation, 0, 0, 0);
+            double[] center = node.GetNumbers(VrmlFieldNames.Center, 0, 0, 0);
+            double[] rotation = node.GetNumbers(VrmlFieldNames.Rotation, 0, 0, 1, 0);
+            double[] scale = node.GetNumbers(VrmlFieldNames.Scale, 1, 1, 1);
+            double[] scaleOrientation = node.GetNumbers(VrmlFieldNames.ScaleOrientation, 0, 0, 1, 0);
+            var scaleAxis = new Vector3D(scaleOrientation[0], scaleOrientation[1], scaleOrientation[2]);
+            return Matrix4D.BuildTranslation(-center[0], -center[1], -center[2])
+                * Matrix4D.BuildRotation(scaleAxis, -scaleOrientation[3])
+                * Matrix4D.BuildScale(scale[0], scale[1], scale[2])
+                * Matrix4D.BuildRotation(scaleAxis, scaleOrientation[3])
+                * Matrix4D.BuildRotation(new Vector3D(rotation[0], rotation[1], rotation[2]), rotation[3])
+                * Matrix4D.BuildTranslation(center[0] + translation[0], center[1] + translation[1], center[2] + translation[2]);
         }
 
         private static Material BuildMaterial(Node appearance)
@@ -82,8 +82,8 @@ namespace Priteza.View3D.VRML.Library.Functionality
             var material = new Material(Color.White);
             if (vrmlMaterial != null)
             {
-                double[] d = vrmlMaterial.GetNumbers(VrmlFieldNames.DiffuseColor, 0.8, 0.8, 0.8);
-                material.Color = Color.FromArgb(ToByte(d[0]), ToByte(d[1]), ToByte(d[2]));
+                double[] diffuse = vrmlMaterial.GetNumbers(VrmlFieldNames.DiffuseColor, 0.8, 0.8, 0.8);
+                material.Color = Color.FromArgb(ToByte(diffuse[0]), ToByte(diffuse[1]), ToByte(diffuse[2]));
                 material.Transparency = (float)vrmlMaterial.GetNumbers(VrmlFieldNames.Transparency, 0)[0];
                 material.SetParameter(VrmlFieldNames.Shininess, (float)vrmlMaterial.GetNumbers(VrmlFieldNames.Shininess, 0.2)[0]);
                 material.Name = vrmlMaterial.Name;

@@ -101,8 +101,7 @@ namespace VrmlExport
 					VrmlExport2.texturesDirectory += "\\";
 				}
 				VrmlExport2.texturesDirectory = Path.Combine(Path.GetDirectoryName(path), VrmlExport2.textureFolderName.TrimEnd('\\'));
-				DirectoryInfo directoryInfo = new DirectoryInfo(VrmlExport2.TexturesDirectory);
-				directoryInfo.Create();
+				new DirectoryInfo(VrmlExport2.TexturesDirectory).Create();
 			}
 			catch (IOException ex)
 			{

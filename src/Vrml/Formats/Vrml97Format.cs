@@ -81,8 +81,7 @@ namespace Vrml.Formats
             else
                 result = CreateObject3D(fileName, textureFolder, reporter);
 
-            result = global::Priteza.Framework.UI.Auxiliary.Copier.SerializationClone(result);
-            return result;
+            return global::Priteza.Framework.UI.Auxiliary.Copier.SerializationClone(result);
         }
 
         private static string GenerateWrlFileTempName(string tempPath)

@@ -81,8 +81,7 @@ namespace Vrml.Formats
             else
                 result = CreateObject3D(fileName, textureFolder, reporter);
 
-            result = global::Priteza.Framework.UI.Auxiliary.Copier.SerializationClone(result);
-            return result;
+            return global::Priteza.Framework.UI.Auxiliary.Copier.SerializationClone(result);
         }
 
         private static string GenerateWrlFileTempName(string tempPath)
@@ -117,7 +116,7 @@ namespace Vrml.Formats
                         materialObject.Material.DiffuseMap = new Priteza.Datamodel.Materials.Textures.UserImageTextureSource(Path.Combine(directory, materialObject.Material.TextureFileName));
         }
 
-        #region PluginRealTime3DExporter
+        #region IObjectStore
 
         public string GetDescription()
         {
@@ -130,7 +129,7 @@ namespace Vrml.Formats
             return "VRML97";
         }
 
-        public void RemoveObject(Object3D scene3dObject)
+        public void KeepObject(Object3D scene3dObject)
         {
             if (scene3dObject == null)
                 return;
@@ -191,9 +190,9 @@ namespace Vrml.Formats
             else if (!File.Exists(textureDirPath + pathName))
                 return;
             var fileName = textureDirPath + pathName;
-            var secureStringTexture = "\\Data\\TextureImages\\";
-            var index = fileName.IndexOf(secureStringTexture);
-            materialObject.Material.DiffuseMap = new Priteza.Datamodel.Materials.Textures.UserImageTextureSource(index < 0 ? fileName : fileName.Remove(0, index + secureStringTexture.Length));
+            var textureImagesFolder = "\\Data\\TextureImages\\";
+            var index = fileName.IndexOf(textureImagesFolder);
+            materialObject.Material.DiffuseMap = new Priteza.Datamodel.Materials.Textures.UserImageTextureSource(index < 0 ? fileName : fileName.Remove(0, index + textureImagesFolder.Length));
         }
 
         /// <summary>
@@ -213,7 +212,7 @@ namespace Vrml.Formats
             }
         }
 
-        public void AddObject(Object3D scene3dObject)
+        public void DiscardObject(Object3D scene3dObject)
         {
             if (scene3dObject == null)
                 return;

@@ -21,13 +21,13 @@ namespace Vrml.Formats
         // Reads a VRML97 file into an Object3DGroup in the program's units and axes (its Transform turns the file's
         // metres, Y up, into millimetres, Z up). The textures are copied to the temporary texture folder; problems go
         // to errorReporter as (line, column), kind, message. Returns null when the file cannot be read. name: The
-        // folder the object's textures move to when it is kept (RemoveObject), or null.
+        // folder the object's textures move to when it is kept (KeepObject), or null.
         public Object3D CreateObject3D(string source, string name, ErrorReporter errorReporter)
         {
             this.SetOutputDirectory(name);
             string original = this.sourceFile ?? source;
             this.sourceFile = null;
-            ImportContext.CurrentDocument = errorReporter;
+            ImportContext.CurrentErrorReporter = errorReporter;
             NodeTable.Instance.Clear();
             Object3DGroup group;
             try
@@ -54,7 +54,7 @@ namespace Vrml.Formats
             }
             finally
             {
-                ImportContext.CurrentDocument = null;
+                ImportContext.CurrentErrorReporter = null;
                 ImportContext.CurrentReader = null;
                 NodeTable.Instance.Clear();
             }
@@ -105,9 +105,5 @@ namespace Vrml.Formats
         {
             object3D?.CompileTransform();
         }
-
-        public static Object3D afj(string fileName) => Import(fileName);
-
-        public static void afl(Object3D object3D) => PostProcess(object3D);
     }
 }

@@ -40,7 +40,7 @@ namespace App.RoomEditor
 {
     public partial class PickableView
     {
-        #region Menu items built by InitializeComponent (.3)
+        #region Menu items built by InitializeComponent (PickableView.Designer.cs)
         private ContextMenu oz;
         private AdvancedMenuItem os, w, V, pd, pj, W, pm, pn, oq, op, pe, pg, ph, pf, qj, qf, qg, qh, qi, qm, qn, qo, qp, qq, qr, po, pp, pq,
             X, x, y, p, pc, N, pb, O, t, P, q, pr, pu, pv, pw, px, py, oy, ob, nx, nt, nu, nv, nw, qa, qb, qc, qd, qe, ot, oc, ny, ow, I,
@@ -48,7 +48,7 @@ namespace App.RoomEditor
             n, qk, U, pk, pa;
         #endregion
 
-        #region The same items under the names of PickableView.cs and .2
+        #region The same items under the names of PickableView.cs and PickableView.ViewMenu.cs
         private ContextMenu contextMenu => oz;
         private Menu viewMenu => oz;
         private Menu secondaryViewMenu => oz;

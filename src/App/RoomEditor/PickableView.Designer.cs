@@ -207,7 +207,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.os.Index = 0;
         this.os.Name = "m_menuItemVisualizationEffects";
         this.os.Text = "Visualization Effects";
-        this.os.Click += new System.EventHandler(this.tv);
+        this.os.Click += new System.EventHandler(this.OnVisualizationEffectsClick);
         // 
         // m_menuItemSeparatorCopyPaste
         // 
@@ -221,7 +221,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.V.Shortcut = System.Windows.Forms.Shortcut.CtrlC;
         this.V.Name = "m_menuItemCopy";
         this.V.Text = "Copy";
-        this.V.Click += new System.EventHandler(this.ul);
+        this.V.Click += new System.EventHandler(this.OnCopyClick);
         // 
         // m_menuItemPaste
         // 
@@ -229,7 +229,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.pd.Shortcut = System.Windows.Forms.Shortcut.CtrlV;
         this.pd.Name = "m_menuItemPaste";
         this.pd.Text = "Paste";
-        this.pd.Click += new System.EventHandler(this.uk);
+        this.pd.Click += new System.EventHandler(this.OnPasteClick);
         // 
         // m_menuItemDeleteRegionTiles
         // 
@@ -237,7 +237,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.pj.Shortcut = System.Windows.Forms.Shortcut.Del;
         this.pj.Name = "m_menuItemDeleteRegionTiles";
         this.pj.Text = "Delete tiles from region";
-        this.pj.Click += new System.EventHandler(this.uo);
+        this.pj.Click += new System.EventHandler(this.OnDeleteRegionTilesClick);
         // 
         // m_menuItemDelete
         // 
@@ -245,21 +245,21 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.W.Shortcut = System.Windows.Forms.Shortcut.Del;
         this.W.Name = "m_menuItemDelete";
         this.W.Text = "Delete";
-        this.W.Click += new System.EventHandler(this.un);
+        this.W.Click += new System.EventHandler(this.OnDeleteClick);
         // 
         // m_menuItemDeleteWallRegions
         // 
         this.pm.Index = 6;
         this.pm.Name = "m_menuItemDeleteWallRegions";
         this.pm.Text = "Delete wall`s regions";
-        this.pm.Click += new System.EventHandler(this.up);
+        this.pm.Click += new System.EventHandler(this.OnDeleteWallRegionsClick);
         //                     
         // m_menuItemMergeRegions
         //                     
         this.pn.Index = 7;
         this.pn.Name = "m_menuItemMergeRegions";
         this.pn.Text = "Merge regions";
-        this.pn.Click += new System.EventHandler(this.__n7c3180d2b8be768e432a0e55);
+        this.pn.Click += new System.EventHandler(this.OnMergeRegionsClick);
         // 
         // m_separatorEditing
         // 
@@ -271,7 +271,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.op.Index = 9;
         this.op.Name = "m_menuItemEditObject";
         this.op.Text = "Edit";
-        this.op.Click += new System.EventHandler(this.tt);
+        this.op.Click += new System.EventHandler(this.OnEditObjectClick);
         // 
         // m_menuItemMirrorObject
         // 
@@ -287,21 +287,21 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.pg.Index = 0;
         this.pg.Name = "m_menuItemMirrorX";
         this.pg.Text = "X";
-        this.pg.Click += new System.EventHandler(this.vg);
+        this.pg.Click += new System.EventHandler(this.OnMirrorXClick);
         // 
         // m_menuItemMirrorY
         // 
         this.ph.Index = 1;
         this.ph.Name = "m_menuItemMirrorY";
         this.ph.Text = "Y";
-        this.ph.Click += new System.EventHandler(this.vh);
+        this.ph.Click += new System.EventHandler(this.OnMirrorYClick);
         // 
         // m_menuItemUnjoinSurfaces
         // 
         this.pf.Index = 11;
         this.pf.Name = "m_menuItemUnjoinSurfaces";
         this.pf.Text = "Unjoin surfaces";
-        this.pf.Click += new System.EventHandler(this.vj);
+        this.pf.Click += new System.EventHandler(this.OnUnjoinSurfacesClick);
         // 
         // m_menuItemFitToTileGrid
         // 
@@ -399,14 +399,14 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.pp.Index = 16;
         this.pp.Name = "m_menuItemBringRegionToFront";
         this.pp.Text = "Bring to front";
-        this.pp.Click += new System.EventHandler(this.uw);
+        this.pp.Click += new System.EventHandler(this.OnBringRegionToFrontClick);
         // 
         // m_menuItemSendRegionToBack
         // 
         this.pq.Index = 17;
         this.pq.Name = "m_menuItemSendRegionToBack";
         this.pq.Text = "Send to back";
-        this.pq.Click += new System.EventHandler(this.ux);
+        this.pq.Click += new System.EventHandler(this.OnSendRegionToBackClick);
         // 
         // m_menuItemSeparatorOnOff
         // 
@@ -419,14 +419,14 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.x.Index = 19;
         this.x.Name = "m_menuItemOnOffLight";
         this.x.Text = "On/Off";
-        this.x.Click += new System.EventHandler(this.uq);
+        this.x.Click += new System.EventHandler(this.OnLightOnOffClick);
         // 
         // m_menuItemLightDropShadow
         // 
         this.y.Index = 20;
         this.y.Name = "m_menuItemLightDropShadow";
         this.y.Text = "Drop shadow";
-        this.y.Click += new System.EventHandler(this.ur);
+        this.y.Click += new System.EventHandler(this.OnLightDropShadowClick);
         // 
         // m_menuItemSeparatorGroup
         // 
@@ -449,7 +449,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.N.Shortcut = System.Windows.Forms.Shortcut.CtrlG;
         this.N.Name = "m_menuItemGroup";
         this.N.Text = "Group";
-        this.N.Click += new System.EventHandler(this.uz);
+        this.N.Click += new System.EventHandler(this.OnGroupClick);
         // 
         // m_menuItemUngroup
         // 
@@ -457,14 +457,14 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.pb.Shortcut = System.Windows.Forms.Shortcut.CtrlU;
         this.pb.Name = "m_menuItemUngroup";
         this.pb.Text = "Ungroup";
-        this.pb.Click += new System.EventHandler(this.va);
+        this.pb.Click += new System.EventHandler(this.OnUngroupClick);
         // 
         // m_menuItemSaveToLibrary
         // 
         this.O.Index = 23;
         this.O.Name = "m_menuItemSaveToLibrary";
         this.O.Text = "Save to library";
-        this.O.Click += new System.EventHandler(this.vb);
+        this.O.Click += new System.EventHandler(this.OnSaveToLibraryClick);
         // 
         // m_menuItemSaveToDB
         // 
@@ -477,21 +477,21 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.P.Index = 25;
         this.P.Name = "m_menuItemDivideIntoParts";
         this.P.Text = "Divide into parts";
-        this.P.Click += new System.EventHandler(this.vc);
+        this.P.Click += new System.EventHandler(this.OnDivideIntoPartsClick);
         // 
         // m_menuItemReleaseWater
         // 
         this.q.Index = 26;
         this.q.Name = "m_menuItemReleaseWater";
         this.q.Text = "Release water";
-        this.q.Click += new System.EventHandler(this.vd);
+        this.q.Click += new System.EventHandler(this.OnReleaseWaterClick);
         // 
         // m_menuItemConvertIntoMural
         // 
         this.pr.Index = 27;
         this.pr.Name = "m_menuItemConvertIntoMural";
         this.pr.Text = "Convert into mural";
-        this.pr.Click += new System.EventHandler(this.um);
+        this.pr.Click += new System.EventHandler(this.OnConvertIntoMuralClick);
         // 
         // m_menuItemCreateLightInsideAperture
         // 
@@ -509,28 +509,28 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.pv.Index = 0;
         this.pv.Name = "m_menuItemCreateFocusLightInsideAperture";
         this.pv.Text = "Focus light";
-        this.pv.Click += new System.EventHandler(this.vq);
+        this.pv.Click += new System.EventHandler(this.OnFocusLightClick);
         // 
         // m_menuItemCreateLedBackLightInsideAperture
         // 
         this.pw.Index = 1;
         this.pw.Name = "m_menuItemCreateLedBackLightInsideAperture";
         this.pw.Text = "LED back";
-        this.pw.Click += new System.EventHandler(this.vr);
+        this.pw.Click += new System.EventHandler(this.OnLedBackLightClick);
         // 
         // m_menuItemCreateLedCenterLightInsideAperture
         // 
         this.px.Index = 2;
         this.px.Name = "m_menuItemCreateLedCenterLightInsideAperture";
         this.px.Text = "LED center";
-        this.px.Click += new System.EventHandler(this.vs);
+        this.px.Click += new System.EventHandler(this.OnLedCenterLightClick);
         // 
         // m_menuItemCreateLedFrontLightInsideAperture
         // 
         this.py.Index = 3;
         this.py.Name = "m_menuItemCreateLedFrontLightInsideAperture";
         this.py.Text = "LED front";
-        this.py.Click += new System.EventHandler(this.vt);
+        this.py.Click += new System.EventHandler(this.OnLedFrontLightClick);
         // 
         // m_menuItemSeparatorViewpoints
         // 
@@ -543,77 +543,77 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.ob.Index = 30;
         this.ob.Name = "m_menuItemTopViewpoint";
         this.ob.Text = "Top";
-        this.ob.Click += new System.EventHandler(this.__n6a9426be6f781a897955309b);
+        this.ob.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemCenterViewpoint
         // 
         this.nx.Index = 31;
         this.nx.Name = "m_menuItemCenterViewpoint";
         this.nx.Text = "Center";
-        this.nx.Click += new System.EventHandler(this.__n6a9426be6f781a897955309b);
+        this.nx.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemLeftViewpoint
         // 
         this.nt.Index = 32;
         this.nt.Name = "m_menuItemLeftViewpoint";
         this.nt.Text = "Left";
-        this.nt.Click += new System.EventHandler(this.__n6a9426be6f781a897955309b);
+        this.nt.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemRightViewpoint
         // 
         this.nu.Index = 33;
         this.nu.Name = "m_menuItemRightViewpoint";
         this.nu.Text = "Right";
-        this.nu.Click += new System.EventHandler(this.__n6a9426be6f781a897955309b);
+        this.nu.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemBackViewpoint
         // 
         this.nv.Index = 34;
         this.nv.Name = "m_menuItemBackViewpoint";
         this.nv.Text = "Back";
-        this.nv.Click += new System.EventHandler(this.__n6a9426be6f781a897955309b);
+        this.nv.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemFrontViewpoint
         // 
         this.nw.Index = 35;
         this.nw.Name = "m_menuItemFrontViewpoint";
         this.nw.Text = "Front";
-        this.nw.Click += new System.EventHandler(this.__n6a9426be6f781a897955309b);
+        this.nw.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemSideViewWashbasinViewpoint
         // 
         this.qa.Index = 36;
         this.qa.Name = "m_menuItemSideViewWashbasinViewpoint";
         this.qa.Text = "View washbasin";
-        this.qa.Click += new System.EventHandler(this.__n6a9426be6f781a897955309b);
+        this.qa.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemSideViewBathViewpoint
         // 
         this.qb.Index = 37;
         this.qb.Name = "m_menuItemSideViewBathViewpoint";
         this.qb.Text = "View bath";
-        this.qb.Click += new System.EventHandler(this.__n6a9426be6f781a897955309b);
+        this.qb.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemSideViewShowerViewpoint
         // 
         this.qc.Index = 38;
         this.qc.Name = "m_menuItemSideViewShowerViewpoint";
         this.qc.Text = "View shower";
-        this.qc.Click += new System.EventHandler(this.__n6a9426be6f781a897955309b);
+        this.qc.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemSideViewToiletViewpoint
         // 
         this.qd.Index = 39;
         this.qd.Name = "m_menuItemSideViewToiletViewpoint";
         this.qd.Text = "View wc";
-        this.qd.Click += new System.EventHandler(this.__n6a9426be6f781a897955309b);
+        this.qd.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemSideViewBidetViewpoint
         // 
         this.qe.Index = 40;
         this.qe.Name = "m_menuItemSideViewBidetViewpoint";
         this.qe.Text = "View bidet";
-        this.qe.Click += new System.EventHandler(this.__n6a9426be6f781a897955309b);
+        this.qe.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemOtherViewpoints
         // 
@@ -647,21 +647,21 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.ow.Index = 0;
         this.ow.Name = "m_menuItemReflection";
         this.ow.Text = "Reflection";
-        this.ow.Click += new System.EventHandler(this.tx);
+        this.ow.Click += new System.EventHandler(this.OnReflectionClick);
         // 
         // m_menuItemShadows
         // 
         this.I.Index = 1;
         this.I.Name = "m_menuItemShadows";
         this.I.Text = "Shadows";
-        this.I.Click += new System.EventHandler(this.tz);
+        this.I.Click += new System.EventHandler(this.OnShadowsClick);
         // 
         // m_menuItemGI
         // 
         this.pt.Index = 2;
         this.pt.Name = "m_menuItemGI";
         this.pt.Text = "Global illumination";
-        this.pt.Click += new System.EventHandler(this.ua);
+        this.pt.Click += new System.EventHandler(this.OnGlobalIlluminationClick);
         // 
         // m_menuItem3DSettingsSeparator1
         // 
@@ -701,7 +701,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.ox.Index = 44;
         this.ox.Name = "m_menuItemIsCurtainsEnabled";
         this.ox.Text = "Enable Curtains";
-        this.ox.Click += new System.EventHandler(this.ty);
+        this.ox.Click += new System.EventHandler(this.OnCurtainsClick);
         // 
         // m_menuItemFullScreen
         // 
@@ -709,7 +709,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.i.Shortcut = System.Windows.Forms.Shortcut.F11;
         this.i.Name = "m_menuItemFullScreen";
         this.i.Text = "Full Screen";
-        this.i.Click += new System.EventHandler(this.tw);
+        this.i.Click += new System.EventHandler(this.OnFullScreenClick);
         // 
         // m_menuItemSeparatorHideObject
         // 
@@ -722,7 +722,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.Y.Index = 47;
         this.Y.Name = "m_menuItemShowIn2D";
         this.Y.Text = "Show in 2D";
-        this.Y.Click += new System.EventHandler(this.uv);
+        this.Y.Click += new System.EventHandler(this.OnShowIn2DClick);
         // 
         // m_menuItemChangeOverlapType
         // 
@@ -736,21 +736,21 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.pi.Index = 49;
         this.pi.Name = "m_menuItemFlyAroundRoom";
         this.pi.Text = "Fly around the room";
-        this.pi.Click += new System.EventHandler(this.sa);
+        this.pi.Click += new System.EventHandler(this.OnFlyAroundRoomClick);
         // 
         // m_menuItemAnimate
         // 
         this.T.Index = 50;
         this.T.Name = "m_menuItemAnimate";
         this.T.Text = "Animate";
-        this.T.Click += new System.EventHandler(this.ry);
+        this.T.Click += new System.EventHandler(this.OnAnimateClick);
         // 
         // m_menuItemAnimateOpenCloseAllObjects
         // 
         this.ql.Index = 51;
         this.ql.Name = "m_menuItemAnimateOpenCloseAllObjects";
         this.ql.Text = "Animate Open\\Close objects";
-        this.ql.Click += new System.EventHandler(this.rz);
+        this.ql.Click += new System.EventHandler(this.OnAnimateAllObjectsClick);
         // 
         // m_menuItemHideObject
         // 
@@ -784,14 +784,14 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.r.Index = 56;
         this.r.Name = "m_menuItemSwitchOffObjectLight";
         this.r.Text = "Switch off Light";
-        this.r.Click += new System.EventHandler(this.uj);
+        this.r.Click += new System.EventHandler(this.OnObjectLightClick);
         // 
         // m_menuItemSwitchOnObjectLight
         // 
         this.R.Index = 57;
         this.R.Name = "m_menuItemSwitchOnObjectLight";
         this.R.Text = "Switch on Light";
-        this.R.Click += new System.EventHandler(this.uj);
+        this.R.Click += new System.EventHandler(this.OnObjectLightClick);
         // 
         // m_menuItemSeparatorShowInBrowser
         // 
@@ -804,7 +804,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.u.Index = 59;
         this.u.Name = "m_menuItemExchangeObjectFromBrowser";
         this.u.Text = "Exchange object with object from browser ";
-        this.u.Click += new System.EventHandler(this.tp);
+        this.u.Click += new System.EventHandler(this.OnExchangeObjectClick);
         // 
         // m_menuItemShowObjectInDatabase
         // 
@@ -812,7 +812,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.ol.Name = "m_menuItemShowObjectInDatabase";
         this.ol.Text = "Show object in Browser";
         this.ol.Visible = false;
-        this.ol.Click += new System.EventHandler(this.to);
+        this.ol.Click += new System.EventHandler(this.OnShowObjectInBrowserClick);
         // 
         // m_menuItemShowVariationsOfObject
         // 
@@ -820,56 +820,56 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.ov.Name = "m_menuItemShowVariationsOfObject";
         this.ov.Text = "Show variations of object";
         this.ov.Visible = false;
-        this.ov.Click += new System.EventHandler(this.ub);
+        this.ov.Click += new System.EventHandler(this.OnShowObjectVariationsClick);
         // 
         // m_menuItemShowVariations
         // 
         this.Q.Index = 62;
         this.Q.Name = "m_menuItemShowVariations";
         this.Q.Text = "Show material variations";
-        this.Q.Click += new System.EventHandler(this.ue);
+        this.Q.Click += new System.EventHandler(this.OnShowMaterialVariationsClick);
         // 
         // m_menuSaveTileToDatabase
         // 
         this.om.Index = 63;
         this.om.Name = "m_menuSaveTileToDatabase";
         this.om.Text = "Save to database";
-        this.om.Click += new System.EventHandler(this.tq);
+        this.om.Click += new System.EventHandler(this.OnSaveTileToDatabaseClick);
         // 
         // m_menuItemShowTileParquetInBrowser
         // 
         this.oo.Index = 64;
         this.oo.Name = "m_menuItemShowTileParquetInBrowser";
         this.oo.Text = "Show tile in Browser";
-        this.oo.Click += new System.EventHandler(this.tr);
+        this.oo.Click += new System.EventHandler(this.OnShowTileInBrowserClick);
         // 
         // m_menuItemSelectTile
         // 
         this.s.Index = 65;
         this.s.Name = "m_menuItemSelectTile";
         this.s.Text = "Select tile";
-        this.s.Click += new System.EventHandler(this.ts);
+        this.s.Click += new System.EventHandler(this.OnSelectTileClick);
         // 
         // m_menuItemReplaceTile
         // 
         this.pz.Index = 66;
         this.pz.Name = "m_menuItemReplaceTile";
         this.pz.Text = "Replace tile";
-        this.pz.Click += new System.EventHandler(this.vu);
+        this.pz.Click += new System.EventHandler(this.OnReplaceTileClick);
         // 
         // m_menuItemSelectModule
         // 
         this.pl.Index = 67;
         this.pl.Name = "m_menuItemSelectModule";
         this.pl.Text = "Select module";
-        this.pl.Click += new System.EventHandler(this.vm);
+        this.pl.Click += new System.EventHandler(this.OnSelectModuleClick);
         // 
         // m_menuItemSelectWallboard
         // 
         this.ps.Index = 68;
         this.ps.Name = "m_menuItemSelectWallboard";
         this.ps.Text = "Select Wall Board";
-        this.ps.Click += new System.EventHandler(this.vn);
+        this.ps.Click += new System.EventHandler(this.OnSelectWallboardClick);
         // 
         // m_menuItemSeparatorBasket
         // 
@@ -913,14 +913,14 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.U.Index = 75;
         this.U.Name = "m_menuItemTileRegionProperties";
         this.U.Text = "Tile region properties";
-        this.U.Click += new System.EventHandler(this.ug);
+        this.U.Click += new System.EventHandler(this.OnTileRegionPropertiesClick);
         // 
         // m_menuItemTexturedRegionProperties
         // 
         this.pk.Index = 76;
         this.pk.Name = "m_menuItemTexturedRegionProperties";
         this.pk.Text = "Show textured region\'s properties";
-        this.pk.Click += new System.EventHandler(this.vl);
+        this.pk.Click += new System.EventHandler(this.OnTexturedRegionPropertiesClick);
         // 
         // m_menuItemProperties
         // 
@@ -928,7 +928,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.pa.Index = 77;
         this.pa.Name = "m_menuItemProperties";
         this.pa.Text = "Properties";
-        this.pa.Click += new System.EventHandler(this.ud);
+        this.pa.Click += new System.EventHandler(this.OnPropertiesClick);
 
         // 
         // View3D

@@ -393,7 +393,7 @@ namespace App.RoomEditor
             t.Visible = t.Visible && getSelectedPlacedItem() != null;
         }
 
-        private void __n6a9426be6f781a897955309b(object sender, EventArgs e)
+        private void OnStandardViewpointClick(object sender, EventArgs e)
         {
             Viewpoint viewpoint = sender == ob ? new TopViewpoint() : sender == nx ? new CenterViewpoint() : sender == nt ? new LeftViewpoint()
                 : sender == nu ? new RightViewpoint() : sender == nv ? new BackViewpoint() : sender == nw ? new FrontViewpoint()
@@ -413,32 +413,32 @@ namespace App.RoomEditor
             Update(Get.Camera, ChangeAspect.Graphical);
         }
 
-        private void tv(object sender, EventArgs e)
+        private void OnVisualizationEffectsClick(object sender, EventArgs e)
         {
             SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.EnableVisualizationEffects = !visualizationEffectsMenuItem.Checked);
         }
 
-        private void tx(object sender, EventArgs e)
+        private void OnReflectionClick(object sender, EventArgs e)
         {
             SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsReflectionEnabled = !reflectionMenuItem.Checked);
         }
 
-        private void tz(object sender, EventArgs e)
+        private void OnShadowsClick(object sender, EventArgs e)
         {
             SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsShadowEnabled = !shadowMenuItem.Checked);
         }
 
-        private void ua(object sender, EventArgs e)
+        private void OnGlobalIlluminationClick(object sender, EventArgs e)
         {
             SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsGlobalIlluminationEnabled = !globalIlluminationMenuItem.Checked);
         }
 
-        private void ty(object sender, EventArgs e)
+        private void OnCurtainsClick(object sender, EventArgs e)
         {
             Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains = !curtainsMenuItem.Checked;
         }
 
-        private void tw(object sender, EventArgs e)
+        private void OnFullScreenClick(object sender, EventArgs e)
         {
             Get.UIManager.FullscreenView = !Get.UIManager.FullscreenView;
         }
@@ -453,22 +453,22 @@ namespace App.RoomEditor
             form.WindowState = full ? FormWindowState.Maximized : FormWindowState.Normal;
         }
 
-        private void sa(object sender, EventArgs e)
+        private void OnFlyAroundRoomClick(object sender, EventArgs e)
         {
             Get.OperationManager.Execute(StandardToolBar3D.FlyAroundRoomOperation);
         }
 
-        private void ry(object sender, EventArgs e)
+        private void OnAnimateClick(object sender, EventArgs e)
         {
             View3DResources.AdvancedPanel.ToggleViewpointTour();
         }
 
-        private void rz(object sender, EventArgs e)
+        private void OnAnimateAllObjectsClick(object sender, EventArgs e)
         {
             Get.OperationManager.Execute("void AnimateAllElements()");
         }
 
-        private void uv(object sender, EventArgs e)
+        private void OnShowIn2DClick(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
             var maker = Get.DocumentManager.ParallelProjectionThumbnailMaker3D;
@@ -488,7 +488,7 @@ namespace App.RoomEditor
         #endregion
 
         #region Element actions
-        private void ul(object sender, EventArgs e)
+        private void OnCopyClick(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
@@ -501,7 +501,7 @@ namespace App.RoomEditor
                 Clipboard.SetData(new Priteza.Framework.Clipboard.ClipboardTexture(new RegionMaterial(textured.Material), null));
         }
 
-        private void uk(object sender, EventArgs e)
+        private void OnPasteClick(object sender, EventArgs e)
         {
             Type type = Clipboard.GetObjectType();
             if (type == null)
@@ -511,7 +511,7 @@ namespace App.RoomEditor
                 : type == typeof(Priteza.Framework.Clipboard.ClipboardTexture) ? ToolTypes.PasteTexture : ToolTypes.PasteSanitary);
         }
 
-        private void un(object sender, EventArgs e)
+        private void OnDeleteClick(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
             Room room = element?.Room ?? Get.CurRoom;
@@ -553,7 +553,7 @@ namespace App.RoomEditor
             Update(room ?? (object)Get.CurLevel, ChangeAspect.Structure);
         }
 
-        private void tt(object sender, EventArgs e)
+        private void OnEditObjectClick(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
             if (element == null)
@@ -572,17 +572,17 @@ namespace App.RoomEditor
             Update(roomObject, ChangeAspect.Geometry);
         }
 
-        private void vg(object sender, EventArgs e)
+        private void OnMirrorXClick(object sender, EventArgs e)
         {
             Mirror(new Vector3D(1, 0, 0));
         }
 
-        private void vh(object sender, EventArgs e)
+        private void OnMirrorYClick(object sender, EventArgs e)
         {
             Mirror(new Vector3D(0, 1, 0));
         }
 
-        private void uz(object sender, EventArgs e)
+        private void OnGroupClick(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
             Room room = Get.CurRoom;
@@ -623,17 +623,17 @@ namespace App.RoomEditor
             Update(room, ChangeAspect.Structure);
         }
 
-        private void va(object sender, EventArgs e)
+        private void OnUngroupClick(object sender, EventArgs e)
         {
             Ungroup(false);
         }
 
-        private void vc(object sender, EventArgs e)
+        private void OnDivideIntoPartsClick(object sender, EventArgs e)
         {
             Ungroup(true);
         }
 
-        private void vb(object sender, EventArgs e)
+        private void OnSaveToLibraryClick(object sender, EventArgs e)
         {
             RoomElement element = getSelectedPlacedItem();
             element = element?.GetRootParentGroup() ?? element;
@@ -644,14 +644,14 @@ namespace App.RoomEditor
                 new BinaryFormatter().Serialize(stream, element.DeepClone());
         }
 
-        private void vd(object sender, EventArgs e)
+        private void OnReleaseWaterClick(object sender, EventArgs e)
         {
             RoomObject roomObject = getSelectedElement();
             if (roomObject != null)
                 Get.OperationManager.Execute("void AnimateElement(RoomElement roomElement)", roomObject);
         }
 
-        private void um(object sender, EventArgs e)
+        private void OnConvertIntoMuralClick(object sender, EventArgs e)
         {
             Region region = (Region)SceneLookup.GetTiledRegionOf(PickObject) ?? GetPickedRegion();
             WallFace face = region?.Surface?.Face as WallFace;
@@ -688,46 +688,46 @@ namespace App.RoomEditor
             LightCommands.SelectLight(light, false);
         }
 
-        private void vq(object sender, EventArgs e)
+        private void OnFocusLightClick(object sender, EventArgs e)
         {
             AddNicheLight(true, 0.5);
         }
 
-        private void vr(object sender, EventArgs e)
+        private void OnLedBackLightClick(object sender, EventArgs e)
         {
             AddNicheLight(false, 0.9);
         }
 
-        private void vs(object sender, EventArgs e)
+        private void OnLedCenterLightClick(object sender, EventArgs e)
         {
             AddNicheLight(false, 0.5);
         }
 
-        private void vt(object sender, EventArgs e)
+        private void OnLedFrontLightClick(object sender, EventArgs e)
         {
             AddNicheLight(false, 0.1);
         }
 
-        private void uq(object sender, EventArgs e)
+        private void OnLightOnOffClick(object sender, EventArgs e)
         {
             LightCommands.SelectLight(PickObject as Light, false);
             new LightEnabledRule().Execute(sender, e);
         }
 
-        private void ur(object sender, EventArgs e)
+        private void OnLightDropShadowClick(object sender, EventArgs e)
         {
             LightCommands.SelectLight(PickObject as Light, false);
             new LightCheckRule().Execute(sender, e);
         }
 
-        private void uj(object sender, EventArgs e)
+        private void OnObjectLightClick(object sender, EventArgs e)
         {
             RoomObject roomObject = getSelectedElement();
             if (roomObject != null && Get.Document != null)
                 LightCommands.SwitchOnOffLight(RoomObjectLight.GetRoomObjectLight(Get.Document.Lights, roomObject), sender == R);
         }
 
-        private void tp(object sender, EventArgs e)
+        private void OnExchangeObjectClick(object sender, EventArgs e)
         {
             RoomObject old = getSelectedElement();
             Room room = old?.Room;
@@ -762,21 +762,21 @@ namespace App.RoomEditor
             return new SanitaryDatabaseFilters { Name = FrameworkStrings.CUSTOM_FILTERS, Database = sanitary.Series?.Database, Series = sanitary.Series, SelectedSanitaryObjects = objects };
         }
 
-        private void to(object sender, EventArgs e)
+        private void OnShowObjectInBrowserClick(object sender, EventArgs e)
         {
             var filter = SeriesFilter(getSelectedElement(), false);
             if (filter != null)
                 Get.OperationManager.Execute("void ShowBaksetBrowser(object)", filter);
         }
 
-        private void ub(object sender, EventArgs e)
+        private void OnShowObjectVariationsClick(object sender, EventArgs e)
         {
             var filter = SeriesFilter(getSelectedElement(), true);
             if (filter != null)
                 Get.OperationManager.Execute("void ShowBaksetBrowser(object)", filter);
         }
 
-        private void tr(object sender, EventArgs e)
+        private void OnShowTileInBrowserClick(object sender, EventArgs e)
         {
             Tile tile = (PickObject as TileRegion)?.Tile;
             if (tile != null)
@@ -784,7 +784,7 @@ namespace App.RoomEditor
                     new TileDatabaseFilters { Name = FrameworkStrings.CUSTOM_FILTERS, Brand = tile.Brand, Series = tile.Series, SelectedTiles = new TileCollection { tile } });
         }
 
-        private void ue(object sender, EventArgs e)
+        private void OnShowMaterialVariationsClick(object sender, EventArgs e)
         {
             Tile tile = (PickObject as TileRegion)?.Tile;
             if (tile == null || Get.CurBuilding == null)
@@ -806,7 +806,7 @@ namespace App.RoomEditor
             return new SaniDatabase(info).GetSeries(true).FirstOrDefault();
         }
 
-        private void tq(object sender, EventArgs e)
+        private void OnSaveTileToDatabaseClick(object sender, EventArgs e)
         {
             Tile tile = (PickObject as TileRegion)?.Tile;
             if (tile != null)
@@ -820,7 +820,7 @@ namespace App.RoomEditor
                 ((sender as MenuItem)?.Tag as ISanitarySeries)?.SaveElement(element);
         }
 
-        private void ts(object sender, EventArgs e)
+        private void OnSelectTileClick(object sender, EventArgs e)
         {
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
             Tile tile = (PickObject as TileRegion)?.Tile ?? tiled?.TilingSchema?.MainTile;
@@ -828,7 +828,7 @@ namespace App.RoomEditor
                 Get.TileSelector.CurrentTilingSchema = new Priteza.Datamodel.Tiling.SimpleSchema(tile.Clone()) { JointWidth = tiled?.TilingSchema.JointWidth ?? 2 };
         }
 
-        private void vu(object sender, EventArgs e)
+        private void OnReplaceTileClick(object sender, EventArgs e)
         {
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
             Tile picked = (PickObject as TileRegion)?.Tile ?? tiled?.TilingSchema?.MainTile;
@@ -845,12 +845,12 @@ namespace App.RoomEditor
             Update(tiled.Surface?.Construction, ChangeAspect.Construction);
         }
 
-        private void vm(object sender, EventArgs e)
+        private void OnSelectModuleClick(object sender, EventArgs e)
         {
             SelectElement(GetPickedSurface()?.Construction as Mural ?? getSelectedMural());
         }
 
-        private void vn(object sender, EventArgs e)
+        private void OnSelectWallboardClick(object sender, EventArgs e)
         {
             Wall wall = GetPickedSurface()?.Construction as Wall;
             if (wall?.Level == null)
@@ -863,7 +863,7 @@ namespace App.RoomEditor
         #endregion
 
         #region Regions and surfaces
-        private void uo(object sender, EventArgs e)
+        private void OnDeleteRegionTilesClick(object sender, EventArgs e)
         {
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
             Region parent = tiled?.ParentRegion;
@@ -878,7 +878,7 @@ namespace App.RoomEditor
             Update(plain.Surface?.Construction, ChangeAspect.Construction);
         }
 
-        private void up(object sender, EventArgs e)
+        private void OnDeleteWallRegionsClick(object sender, EventArgs e)
         {
             Surface surface = GetPickedSurface();
             if (!(surface?.Construction is Wall))
@@ -888,7 +888,7 @@ namespace App.RoomEditor
             Update(surface.Construction, ChangeAspect.Construction);
         }
 
-        private void __n7c3180d2b8be768e432a0e55(object sender, EventArgs e)
+        private void OnMergeRegionsClick(object sender, EventArgs e)
         {
             Surface surface = GetPickedSurface();
             List<Region> selected = surface?.MainRegion.GetSelectedRegions().Where(r => r.ParentRegion != null).ToList();
@@ -911,7 +911,7 @@ namespace App.RoomEditor
             Update(surface.Construction, ChangeAspect.Construction);
         }
 
-        private void vj(object sender, EventArgs e)
+        private void OnUnjoinSurfacesClick(object sender, EventArgs e)
         {
             Surface surface = GetPickedSurface();
             if (surface == null)
@@ -944,21 +944,21 @@ namespace App.RoomEditor
             Update(region.Surface?.Construction, ChangeAspect.Construction);
         }
 
-        private void uw(object sender, EventArgs e)
+        private void OnBringRegionToFrontClick(object sender, EventArgs e)
         {
             MoveRegion(true);
         }
 
-        private void ux(object sender, EventArgs e)
+        private void OnSendRegionToBackClick(object sender, EventArgs e)
         {
             MoveRegion(false);
         }
 
-        private void ug(object sender, EventArgs e)
+        private void OnTileRegionPropertiesClick(object sender, EventArgs e)
         {
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
             if (tiled == null)
-                vl(sender, e);
+                OnTexturedRegionPropertiesClick(sender, e);
             else if (PropertiesDialog.Edit("Tile region properties", tiled.TilingSchema, tiled.Surface?.Construction))
             {
                 tiled.UpdateTiles();
@@ -966,12 +966,12 @@ namespace App.RoomEditor
             }
         }
 
-        private void vl(object sender, EventArgs e)
+        private void OnTexturedRegionPropertiesClick(object sender, EventArgs e)
         {
             new RegionRule(PickObject as TexturedRegion).Execute(sender, e);
         }
 
-        private void ud(object sender, EventArgs e)
+        private void OnPropertiesClick(object sender, EventArgs e)
         {
             Aperture aperture = SceneLookup.GetApertureOf(PickObject);
             object target = (object)getSelectedElement() ?? aperture ?? (PickObject as TileRegion)?.Tile ?? PickObject as Light

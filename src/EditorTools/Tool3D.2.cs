@@ -153,7 +153,7 @@ namespace EditorTools
             if (shownGui.Contains(element))
                 return;
             shownGui.Add(element);
-            View?.rg(element);
+            View?.AddGuiElement(element);
         }
 
         protected void HideGui(GuiElement element)
@@ -164,7 +164,7 @@ namespace EditorTools
 
         protected void Redraw()
         {
-            View?.aA();
+            View?.DrawScene();
         }
 
         protected int MouseX

@@ -938,10 +938,10 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.Margin = new System.Windows.Forms.Padding(6);
         this.Name = "View3D";
         this.Size = new System.Drawing.Size(2044, 1769);
-        this.BackColorChanged += new System.EventHandler(this.so);
-        this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.rp);
-        this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.qw);
-        this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.rg);
+        this.BackColorChanged += new System.EventHandler(this.PickableView_BackColorChanged);
+        this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.PickableView_MouseDown);
+        this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.PickableView_MouseMove);
+        this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.PickableView_MouseUp);
         this.ResumeLayout(false);
     }
 
@@ -967,7 +967,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
 
     private void CreateContinuousImageHorizontallyClick(object sender, System.EventArgs e)
     {
-        Priteza.Datamodel.Regions.TileRegion region = nh?.PickObject as Priteza.Datamodel.Regions.TileRegion;
+        Priteza.Datamodel.Regions.TileRegion region = currentPick?.PickObject as Priteza.Datamodel.Regions.TileRegion;
 
         if (region?.TiledRegion != null)
         {
@@ -976,7 +976,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
     }
     private void CreateContinuousImageVerticallyClick(object sender, System.EventArgs e)
     {
-        Priteza.Datamodel.Regions.TileRegion region = nh?.PickObject as Priteza.Datamodel.Regions.TileRegion;
+        Priteza.Datamodel.Regions.TileRegion region = currentPick?.PickObject as Priteza.Datamodel.Regions.TileRegion;
 
         if (region?.TiledRegion != null)
         {
@@ -985,7 +985,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
     }
     private void ConvertRegionToPlumbingClick(object sender, System.EventArgs e)
     {
-        Priteza.Datamodel.Regions.VisibleRegion region = SceneLookup.GetRegionOf(nh?.PickObject) as Priteza.Datamodel.Regions.VisibleRegion;
+        Priteza.Datamodel.Regions.VisibleRegion region = SceneLookup.GetRegionOf(currentPick?.PickObject) as Priteza.Datamodel.Regions.VisibleRegion;
 
         if (region == null)
         {
@@ -996,7 +996,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
     }
     private void ConvertRegionToElectricalClick(object sender, System.EventArgs e)
     {
-        Priteza.Datamodel.Regions.VisibleRegion region = SceneLookup.GetRegionOf(nh?.PickObject) as Priteza.Datamodel.Regions.VisibleRegion;
+        Priteza.Datamodel.Regions.VisibleRegion region = SceneLookup.GetRegionOf(currentPick?.PickObject) as Priteza.Datamodel.Regions.VisibleRegion;
 
         if (region == null)
         {
@@ -1007,12 +1007,12 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
     }
     private void FitNearestJointsClick(object sender, System.EventArgs e)
     {
-        Priteza.Datamodel.Architect.Construction construction = (nh?.PickObject as Priteza.Datamodel.Regions.Region)?.Surface?.Construction;
-        Priteza.Datamodel.Architect.ConstructionFace face = (nh?.PickObject as Priteza.Datamodel.Regions.Region)?.Surface?.Face;
+        Priteza.Datamodel.Architect.Construction construction = (currentPick?.PickObject as Priteza.Datamodel.Regions.Region)?.Surface?.Construction;
+        Priteza.Datamodel.Architect.ConstructionFace face = (currentPick?.PickObject as Priteza.Datamodel.Regions.Region)?.Surface?.Face;
         if (construction == null)
         {
-            construction = (nh?.PickObject as Priteza.Datamodel.Regions.TileRegion)?.Surface?.Construction;
-            face = (nh?.PickObject as Priteza.Datamodel.Regions.TileRegion)?.Surface?.Face;
+            construction = (currentPick?.PickObject as Priteza.Datamodel.Regions.TileRegion)?.Surface?.Construction;
+            face = (currentPick?.PickObject as Priteza.Datamodel.Regions.TileRegion)?.Surface?.Face;
         }
 
         if (construction == null)
@@ -1034,10 +1034,10 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
     }
     private void FitAllJointsClick(object sender, System.EventArgs e)
     {
-        Priteza.Datamodel.Architect.Construction construction = (nh?.PickObject as Priteza.Datamodel.Regions.Region)?.Surface?.Construction;
+        Priteza.Datamodel.Architect.Construction construction = (currentPick?.PickObject as Priteza.Datamodel.Regions.Region)?.Surface?.Construction;
         if (construction == null)
         {
-            construction = (nh?.PickObject as Priteza.Datamodel.Regions.TileRegion)?.Surface?.Construction;
+            construction = (currentPick?.PickObject as Priteza.Datamodel.Regions.TileRegion)?.Surface?.Construction;
         }
 
         if (construction == null)
@@ -1053,7 +1053,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
     }
     private void FitOnFloorClick(object sender, System.EventArgs e)
     {
-        Priteza.Datamodel.Architect.Murals.StandardMural mural = ean() as Priteza.Datamodel.Architect.Murals.StandardMural;
+        Priteza.Datamodel.Architect.Murals.StandardMural mural = getSelectedMural() as Priteza.Datamodel.Architect.Murals.StandardMural;
 
         if (mural == null)
         {
@@ -1064,7 +1064,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
     }
     private void FitOnWallClick(object sender, System.EventArgs e)
     {
-        Priteza.Datamodel.Architect.Murals.StandardMural mural = ean() as Priteza.Datamodel.Architect.Murals.StandardMural;
+        Priteza.Datamodel.Architect.Murals.StandardMural mural = getSelectedMural() as Priteza.Datamodel.Architect.Murals.StandardMural;
 
         if (mural == null)
         {
@@ -1075,10 +1075,10 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
     }
     private void ShowerDrainPropertiesClick(object sender, System.EventArgs e)
     {
-        Priteza.Datamodel.Architect.RoomElement element = ean();
+        Priteza.Datamodel.Architect.RoomElement element = getSelectedMural();
         if (element == null)
         {
-            element = eai();
+            element = getSelectedElement();
         }
 
         if (element?.Group == null)

@@ -148,13 +148,7 @@ namespace App.RoomEditor
         private CustomGuiElement m_boundingBoxElement;
         private RoomElement m_boundingBoxOwner;
 
-        private PickInfo nh;
-
-        private PickInfo currentPick
-        {
-            get { return nh; }
-            set { nh = value; }
-        }
+        private PickInfo currentPick;
 
         public bool ViewerMode { get; set; }
 
@@ -178,7 +172,7 @@ namespace App.RoomEditor
 
         public void HighlightPick(PickInfo pick)
         {
-            nh = pick;
+            currentPick = pick;
             pickHighlighter.ClearHighlight();
             if (pick != null && Get.PritezaSettings.CurrentUserSettings.HighlightSelection)
                 pickHighlighter.HighlightPicked();
@@ -250,7 +244,7 @@ namespace App.RoomEditor
         #region The picked element
         private object PickObject
         {
-            get { return nh?.PickObject; }
+            get { return currentPick?.PickObject; }
         }
 
         private RoomObject getSelectedElement()
@@ -268,7 +262,7 @@ namespace App.RoomEditor
         {
             object pick = PickObject;
             return pick as Mural
-                ?? (nh != null ? SceneLookup.FindMuralAt(pick, nh.Point) : null)
+                ?? (currentPick != null ? SceneLookup.FindMuralAt(pick, currentPick.Point) : null)
                 ?? ((pick as Region)?.Surface ?? (pick as TileRegion)?.Surface)?.Construction as Mural
                 ?? SceneLookup.GetMuralOf(pick);
         }
@@ -276,16 +270,6 @@ namespace App.RoomEditor
         private RoomElement getSelectedPlacedItem()
         {
             return (RoomElement)getSelectedElement() ?? getSelectedMural();
-        }
-
-        private Mural ean()
-        {
-            return getSelectedMural();
-        }
-
-        private RoomElement eai()
-        {
-            return getSelectedElement();
         }
 
         private Mural GetPickedMural()
@@ -309,7 +293,7 @@ namespace App.RoomEditor
             return (PickObject as TileRegion)?.Surface ?? GetPickedRegion()?.Surface;
         }
 
-        private bool floorConstructorItemSettings()
+        private bool IsFloorConstructorAvailable()
         {
             return Get.CurRoom != null && Get.UIManager.WorkMode != WorkModes.FloorConstructor && ClickCommand.IsEditingAllowed();
         }
@@ -374,7 +358,7 @@ namespace App.RoomEditor
 
         private void OnContextMenuPopup(object sender, EventArgs e)
         {
-            HighlightPick(nh);
+            HighlightPick(currentPick);
             if (Get.UIManager.ConsultationMode)
                 return;
             bool editing = ClickCommand.IsEditingAllowed();
@@ -549,7 +533,7 @@ namespace App.RoomEditor
                 return;
             }
             pickHighlighter.ClearHighlight();
-            nh = null;
+            currentPick = null;
             Update(room ?? (object)Get.CurLevel, ChangeAspect.Structure);
         }
 
@@ -1102,7 +1086,7 @@ namespace App.RoomEditor
             if (m_boundingBoxElement != null)
             {
                 m_boundingBoxElement.RemoveAllPrimitives();
-                rp(m_boundingBoxElement);
+                RefreshGuiElement(m_boundingBoxElement);
                 m_boundingBoxElement = null;
             }
             else
@@ -1111,7 +1095,7 @@ namespace App.RoomEditor
                 m_boundingBoxElement = new CustomGuiElement("PickableView::BoundingBox");
                 RefreshBoundingBox();
             }
-            aA();
+            DrawScene();
             Invalidate();
         }
 
@@ -1126,11 +1110,11 @@ namespace App.RoomEditor
             {
                 foreach (GuiPrimitive primitive in App.Materials.RoomHighlighter.BuildBoundingBoxHighlight(box, ColorSchema.SnappingColor, ColorSchema.SnappingColor, ColorSchema.SnappingColor, element))
                     m_boundingBoxElement.AddPrimitive(primitive);
-                rg(m_boundingBoxElement);
+                AddGuiElement(m_boundingBoxElement);
             }
             else
             {
-                rp(m_boundingBoxElement);
+                RefreshGuiElement(m_boundingBoxElement);
                 m_boundingBoxElement = null;
             }
         }

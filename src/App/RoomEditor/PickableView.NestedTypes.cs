@@ -120,10 +120,10 @@ namespace App.RoomEditor
             private void Initialize()
             {
                 pickedElement = new Priteza.Geom3D.Gui.CustomGuiElement("HighlightPickedObjectsHelper::m_pickedObjectsGuiElement");
-                Owner.rg(pickedElement);
+                Owner.AddGuiElement(pickedElement);
 
                 // Добавляем элемент в рендер-управлятор.
-                Owner.aA();
+                Owner.DrawScene();
             }
 
             /// <summary>
@@ -136,8 +136,8 @@ namespace App.RoomEditor
             {
                 pickedElement.RemoveAllPrimitives();
 
-                Owner.rp(pickedElement);
-                Owner.aA();
+                Owner.RefreshGuiElement(pickedElement);
+                Owner.DrawScene();
                 Owner.Invalidate();
             }
 
@@ -156,7 +156,7 @@ namespace App.RoomEditor
                 try
                 {
                     // Выделение комнатных объектов, когда мы находимся в одном из режимов правки комнаты.
-                    var roomObject = Owner.nh?.PickObject as RoomObject;
+                    var roomObject = Owner.currentPick?.PickObject as RoomObject;
                     if (roomObject != null
                         && CanHighlightPicked())
                     {
@@ -167,7 +167,7 @@ namespace App.RoomEditor
                     }
 
                     // Выделение муралов.
-                    var mural = Owner.ean();
+                    var mural = Owner.getSelectedMural();
                     if (mural != null
                         && CanHighlightMural())
                     {
@@ -178,7 +178,7 @@ namespace App.RoomEditor
                     }
 
                     // Выделение окантовок.
-                    var region = SceneLookup.GetRegionOf(Owner.nh?.PickObject);
+                    var region = SceneLookup.GetRegionOf(Owner.currentPick?.PickObject);
                     if (region != null
                         && IsRegionMode())
                     {
@@ -189,7 +189,7 @@ namespace App.RoomEditor
                     }
 
                     // Выделение отверстий.
-                    var aperture = SceneLookup.GetApertureOf(Owner.nh?.PickObject);
+                    var aperture = SceneLookup.GetApertureOf(Owner.currentPick?.PickObject);
                     if (aperture != null
                         && CanHighlightAperture())
                     {
@@ -202,8 +202,8 @@ namespace App.RoomEditor
                 {
                     if (somethingChanged)
                     {
-                        Owner.rp(pickedElement);
-                        Owner.aA();
+                        Owner.RefreshGuiElement(pickedElement);
+                        Owner.DrawScene();
                         Updator.FireUpdate();
                     }
                 }
@@ -287,8 +287,8 @@ namespace App.RoomEditor
             {
                 ClearHighlight();
                 HighlightRegion(region);
-                Owner.rp(pickedElement);
-                Owner.aA();
+                Owner.RefreshGuiElement(pickedElement);
+                Owner.DrawScene();
                 Owner.Invalidate();
                 Updator.FireUpdate();
             }

@@ -576,7 +576,7 @@ namespace App.RoomEditor
 
 			menuItemDeleteRegion.Visible = itemStorage.IsDeleteSingleRegionOptionEnable();
             
-            menuItemFloorConstructor.Enabled = floorConstructorItemSettings();
+            menuItemFloorConstructor.Enabled = IsFloorConstructorAvailable();
 
             if (pickInfo?.PickObject is Edge)
             {

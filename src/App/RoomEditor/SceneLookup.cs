@@ -298,7 +298,7 @@ namespace App.RoomEditor
 
             var ignoreTypes = null as List<Type>;
 
-            var dragLight = toolManager.View.qw((int)point.X, (int)point.Y, restrictTo, requiredTypes, ignoreTypes) as Light;
+            var dragLight = toolManager.View.Pick((int)point.X, (int)point.Y, restrictTo, requiredTypes, ignoreTypes) as Light;
 
             return dragLight;
         }

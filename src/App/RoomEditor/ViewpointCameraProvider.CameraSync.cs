@@ -12,7 +12,7 @@ namespace App.RoomEditor
             get { return camera; }
         }
 
-        private void wk(object sender, EventArgs e)
+        private void OnCameraViewChanged(object sender, EventArgs e)
         {
             Camera target = Get.Camera;
             if (target == null || parentView.IsDisposed)

@@ -24,7 +24,7 @@ namespace App.RoomEditor
         public ViewpointCameraProvider(PickableView parent)
         {
             parentView = parent;
-            camera.CameraViewChanged += wk;
+            camera.CameraViewChanged += OnCameraViewChanged;
         }
     }
 }

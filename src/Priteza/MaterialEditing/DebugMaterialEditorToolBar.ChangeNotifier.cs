@@ -5,7 +5,7 @@ namespace Priteza.MaterialEditing
 {
     public partial class DebugMaterialEditorToolBar
     {
-        private static ChangeNotifier __nc6fc086d2b0200a097ff0e27()
+        private static ChangeNotifier CreateChangeNotifier()
         {
             return new ChangeNotifier();
         }

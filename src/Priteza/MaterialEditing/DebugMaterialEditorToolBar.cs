@@ -41,7 +41,7 @@ namespace Priteza.MaterialEditing
         {
             InitializeComponent();
             Get.DocumentManager.OnCloseMainDocument += new DocumentManager.MainDocumentHandler(m_documentManager_OnCloseMainDocument);
-            __nc6fc086d2b0200a097ff0e27().ObjectInvalidated += new EventHandler<ObjectInvalidatedEventArgs>(Viewer3DBrowserToolBar_ObjectInvalidated);
+            CreateChangeNotifier().ObjectInvalidated += new EventHandler<ObjectInvalidatedEventArgs>(Viewer3DBrowserToolBar_ObjectInvalidated);
         }
         #endregion
 

@@ -86,7 +86,7 @@ namespace Priteza.Tests
             Press(MouseButtons.Right, p.X, p.Y);
             Release(MouseButtons.Right, p.X, p.Y);
             Visible = visible;
-            var menu = (ContextMenu)typeof(PickableView).GetField("oz", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+            var menu = (ContextMenu)typeof(PickableView).GetField("m_contextMenu3dProperties", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
             typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { EventArgs.Empty });
             Func<Menu, MenuItem[]> items = null;
             items = m => m.MenuItems.Cast<MenuItem>().SelectMany(item => items(item).Prepend(item)).ToArray();

@@ -13,11 +13,11 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
     /// </summary>
     private void InitializeComponent()
     {
-        this.oz = new System.Windows.Forms.ContextMenu();
+        this.m_contextMenu3dProperties = new System.Windows.Forms.ContextMenu();
         this.os = new Priteza.Framework.UI.AdvancedMenuItem();
         this.w = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.V = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pd = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemCopy = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemPaste = new Priteza.Framework.UI.AdvancedMenuItem();
         this.pj = new Priteza.Framework.UI.AdvancedMenuItem();
         this.W = new Priteza.Framework.UI.AdvancedMenuItem();
         this.pm = new Priteza.Framework.UI.AdvancedMenuItem();
@@ -28,23 +28,23 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.pg = new Priteza.Framework.UI.AdvancedMenuItem();
         this.ph = new Priteza.Framework.UI.AdvancedMenuItem();
         this.pf = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qj = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemFitToTileGrid = new Priteza.Framework.UI.AdvancedMenuItem();
         this.qf = new Priteza.Framework.UI.AdvancedMenuItem();
         this.qg = new Priteza.Framework.UI.AdvancedMenuItem();
         this.qh = new Priteza.Framework.UI.AdvancedMenuItem();
         this.qi = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.po = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pp = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pq = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_separatorRegionFrontBack = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemBringRegionToFront = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSendRegionToBack = new Priteza.Framework.UI.AdvancedMenuItem();
         this.X = new Priteza.Framework.UI.AdvancedMenuItem();
         this.x = new Priteza.Framework.UI.AdvancedMenuItem();
         this.y = new Priteza.Framework.UI.AdvancedMenuItem();
         this.p = new Priteza.Framework.UI.AdvancedMenuItem();
         this.pc = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.N = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pb = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.O = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.t = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemGroup = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemUngroup = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSaveToLibrary = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSaveToDB = new Priteza.Framework.UI.AdvancedMenuItem();
         this.P = new Priteza.Framework.UI.AdvancedMenuItem();
         this.q = new Priteza.Framework.UI.AdvancedMenuItem();
         this.pr = new Priteza.Framework.UI.AdvancedMenuItem();
@@ -53,18 +53,18 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.pw = new Priteza.Framework.UI.AdvancedMenuItem();
         this.px = new Priteza.Framework.UI.AdvancedMenuItem();
         this.py = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.oy = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.ob = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.nx = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.nt = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.nu = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.nv = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.nw = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qa = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qb = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qc = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qd = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qe = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSeparatorViewpoints = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemTopViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemCenterViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemLeftViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemRightViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemBackViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemFrontViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSideViewWashbasinViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSideViewBathViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSideViewShowerViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSideViewToiletViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSideViewBidetViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
         this.ot = new Priteza.Framework.UI.AdvancedMenuItem();
         this.oc = new Priteza.Framework.UI.AdvancedMenuItem();
         this.ny = new Priteza.Framework.UI.AdvancedMenuItem();
@@ -81,35 +81,35 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.od = new Priteza.Framework.UI.AdvancedMenuItem();
         this.Y = new Priteza.Framework.UI.AdvancedMenuItem();
         this.Z = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pi = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.T = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemFlyAroundRoom = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemAnimate = new Priteza.Framework.UI.AdvancedMenuItem();
         this.og = new Priteza.Framework.UI.AdvancedMenuItem();
         this.oh = new Priteza.Framework.UI.AdvancedMenuItem();
         this.ok = new Priteza.Framework.UI.AdvancedMenuItem();
         this.oj = new Priteza.Framework.UI.AdvancedMenuItem();
         this.r = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.R = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.z = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.u = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSwitchOnObjectLight = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSeparatorShowInBrowser = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemExchangeObjectFromBrowser = new Priteza.Framework.UI.AdvancedMenuItem();
         this.ol = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.ov = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.Q = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemShowVariationsOfObject = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemShowVariations = new Priteza.Framework.UI.AdvancedMenuItem();
         this.om = new Priteza.Framework.UI.AdvancedMenuItem();
         this.oo = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.s = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSelectTile = new Priteza.Framework.UI.AdvancedMenuItem();
         this.pz = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pl = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.ps = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSelectModule = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSelectWallboard = new Priteza.Framework.UI.AdvancedMenuItem();
         this.oi = new Priteza.Framework.UI.AdvancedMenuItem();
         this.of = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m = new Priteza.Framework.UI.AdvancedMenuItem();
         this.M = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.n = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSeparatorProperties = new Priteza.Framework.UI.AdvancedMenuItem();
         this.qk = new Priteza.Framework.UI.AdvancedMenuItem();
         this.U = new Priteza.Framework.UI.AdvancedMenuItem();
         this.pk = new Priteza.Framework.UI.AdvancedMenuItem();
         this.pa = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.ql = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemAnimateOpenCloseAllObjects = new Priteza.Framework.UI.AdvancedMenuItem();
         this.qm = new Priteza.Framework.UI.AdvancedMenuItem();
         this.qo = new Priteza.Framework.UI.AdvancedMenuItem();
         this.qn = new Priteza.Framework.UI.AdvancedMenuItem();
@@ -120,11 +120,11 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_contextMenu3dProperties
         // 
-        this.oz.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+        this.m_contextMenu3dProperties.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
                                                                         this.os,
                                                                         this.w,
-                                                                        this.V,
-                                                                        this.pd,
+                                                                        this.m_menuItemCopy,
+                                                                        this.m_menuItemPaste,
                                                                         this.pj,
                                                                         this.W,
                                                                         this.pm,
@@ -133,35 +133,35 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
                                                                         this.op,
                                                                         this.pe,
                                                                         this.pf,
-                                                                        this.qj,
+                                                                        this.m_menuItemFitToTileGrid,
                                                                         this.qm,
                                                                         this.qp,
-                                                                        this.po,
-                                                                        this.pp,
-                                                                        this.pq,
+                                                                        this.m_separatorRegionFrontBack,
+                                                                        this.m_menuItemBringRegionToFront,
+                                                                        this.m_menuItemSendRegionToBack,
                                                                         this.X,
                                                                         this.x,
                                                                         this.y,
                                                                         this.p,
                                                                         this.pc,
-                                                                        this.O,
-                                                                        this.t,
+                                                                        this.m_menuItemSaveToLibrary,
+                                                                        this.m_menuItemSaveToDB,
                                                                         this.P,
                                                                         this.q,
                                                                         this.pr,
                                                                         this.pu,
-                                                                        this.oy,
-                                                                        this.ob,
-                                                                        this.nx,
-                                                                        this.nt,
-                                                                        this.nu,
-                                                                        this.nv,
-                                                                        this.nw,
-                                                                        this.qa,
-                                                                        this.qb,
-                                                                        this.qc,
-                                                                        this.qd,
-                                                                        this.qe,
+                                                                        this.m_menuItemSeparatorViewpoints,
+                                                                        this.m_menuItemTopViewpoint,
+                                                                        this.m_menuItemCenterViewpoint,
+                                                                        this.m_menuItemLeftViewpoint,
+                                                                        this.m_menuItemRightViewpoint,
+                                                                        this.m_menuItemBackViewpoint,
+                                                                        this.m_menuItemFrontViewpoint,
+                                                                        this.m_menuItemSideViewWashbasinViewpoint,
+                                                                        this.m_menuItemSideViewBathViewpoint,
+                                                                        this.m_menuItemSideViewShowerViewpoint,
+                                                                        this.m_menuItemSideViewToiletViewpoint,
+                                                                        this.m_menuItemSideViewBidetViewpoint,
                                                                         this.ot,
                                                                         this.oc,
                                                                         this.ny,
@@ -170,37 +170,37 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
                                                                         this.od,
                                                                         this.Y,
                                                                         this.Z,
-                                                                        this.pi,
-                                                                        this.T,
-                                                                        this.ql,
+                                                                        this.m_menuItemFlyAroundRoom,
+                                                                        this.m_menuItemAnimate,
+                                                                        this.m_menuItemAnimateOpenCloseAllObjects,
                                                                         this.og,
                                                                         this.ok,
                                                                         this.oj,
                                                                         this.oh,
                                                                         this.r,
-                                                                        this.R,
-                                                                        this.z,
-                                                                        this.u,
+                                                                        this.m_menuItemSwitchOnObjectLight,
+                                                                        this.m_menuItemSeparatorShowInBrowser,
+                                                                        this.m_menuItemExchangeObjectFromBrowser,
                                                                         this.ol,
-                                                                        this.ov,
-                                                                        this.Q,
+                                                                        this.m_menuItemShowVariationsOfObject,
+                                                                        this.m_menuItemShowVariations,
                                                                         this.om,
                                                                         this.oo,
-                                                                        this.s,
+                                                                        this.m_menuItemSelectTile,
                                                                         this.pz,
-                                                                        this.pl,
-                                                                        this.ps,
+                                                                        this.m_menuItemSelectModule,
+                                                                        this.m_menuItemSelectWallboard,
                                                                         this.oi,
                                                                         this.of,
                                                                         this.m,
                                                                         this.M,
-                                                                        this.n,
+                                                                        this.m_menuItemSeparatorProperties,
                                                                         this.qk,
                                                                         this.U,
                                                                         this.pk,
                                                                         this.pa});
-        this.oz.Name = "m_contextMenu3dProperties";
-        this.oz.Popup += new System.EventHandler(this.OnViewMenuPopup);
+        this.m_contextMenu3dProperties.Name = "m_contextMenu3dProperties";
+        this.m_contextMenu3dProperties.Popup += new System.EventHandler(this.OnViewMenuPopup);
         // 
         // m_menuItemVisualizationEffects
         // 
@@ -217,19 +217,19 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemCopy
         // 
-        this.V.Index = 2;
-        this.V.Shortcut = System.Windows.Forms.Shortcut.CtrlC;
-        this.V.Name = "m_menuItemCopy";
-        this.V.Text = "Copy";
-        this.V.Click += new System.EventHandler(this.OnCopyClick);
+        this.m_menuItemCopy.Index = 2;
+        this.m_menuItemCopy.Shortcut = System.Windows.Forms.Shortcut.CtrlC;
+        this.m_menuItemCopy.Name = "m_menuItemCopy";
+        this.m_menuItemCopy.Text = "Copy";
+        this.m_menuItemCopy.Click += new System.EventHandler(this.OnCopyClick);
         // 
         // m_menuItemPaste
         // 
-        this.pd.Index = 3;
-        this.pd.Shortcut = System.Windows.Forms.Shortcut.CtrlV;
-        this.pd.Name = "m_menuItemPaste";
-        this.pd.Text = "Paste";
-        this.pd.Click += new System.EventHandler(this.OnPasteClick);
+        this.m_menuItemPaste.Index = 3;
+        this.m_menuItemPaste.Shortcut = System.Windows.Forms.Shortcut.CtrlV;
+        this.m_menuItemPaste.Name = "m_menuItemPaste";
+        this.m_menuItemPaste.Text = "Paste";
+        this.m_menuItemPaste.Click += new System.EventHandler(this.OnPasteClick);
         // 
         // m_menuItemDeleteRegionTiles
         // 
@@ -305,14 +305,14 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemFitToTileGrid
         // 
-        this.qj.Index = 12;
-        this.qj.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+        this.m_menuItemFitToTileGrid.Index = 12;
+        this.m_menuItemFitToTileGrid.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
                                                                         this.qf,
                                                                         this.qg,
                                                                         this.qh,
                                                                         this.qi});
-        this.qj.Name = "m_menuItemFitToTileGrid";
-        this.qj.Text = "Fit to tile grid";
+        this.m_menuItemFitToTileGrid.Name = "m_menuItemFitToTileGrid";
+        this.m_menuItemFitToTileGrid.Text = "Fit to tile grid";
         // 
         // m_menuItemCreateContinuousImage
         // 
@@ -390,23 +390,23 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_separatorRegionFrontBack
         // 
-        this.po.Index = 15;
-        this.po.Name = "m_separatorRegionFrontBack";
-        this.po.Text = "-";
+        this.m_separatorRegionFrontBack.Index = 15;
+        this.m_separatorRegionFrontBack.Name = "m_separatorRegionFrontBack";
+        this.m_separatorRegionFrontBack.Text = "-";
         // 
         // m_menuItemBringRegionToFront
         // 
-        this.pp.Index = 16;
-        this.pp.Name = "m_menuItemBringRegionToFront";
-        this.pp.Text = "Bring to front";
-        this.pp.Click += new System.EventHandler(this.OnBringRegionToFrontClick);
+        this.m_menuItemBringRegionToFront.Index = 16;
+        this.m_menuItemBringRegionToFront.Name = "m_menuItemBringRegionToFront";
+        this.m_menuItemBringRegionToFront.Text = "Bring to front";
+        this.m_menuItemBringRegionToFront.Click += new System.EventHandler(this.OnBringRegionToFrontClick);
         // 
         // m_menuItemSendRegionToBack
         // 
-        this.pq.Index = 17;
-        this.pq.Name = "m_menuItemSendRegionToBack";
-        this.pq.Text = "Send to back";
-        this.pq.Click += new System.EventHandler(this.OnSendRegionToBackClick);
+        this.m_menuItemSendRegionToBack.Index = 17;
+        this.m_menuItemSendRegionToBack.Name = "m_menuItemSendRegionToBack";
+        this.m_menuItemSendRegionToBack.Text = "Send to back";
+        this.m_menuItemSendRegionToBack.Click += new System.EventHandler(this.OnSendRegionToBackClick);
         // 
         // m_menuItemSeparatorOnOff
         // 
@@ -438,39 +438,39 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         this.pc.Index = 22;
         this.pc.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-                                                                        this.N,
-                                                                        this.pb});
+                                                                        this.m_menuItemGroup,
+                                                                        this.m_menuItemUngroup});
         this.pc.Name = "m_menuItemGrouping";
         this.pc.Text = "Grouping";
         // 
         // m_menuItemGroup
         // 
-        this.N.Index = 0;
-        this.N.Shortcut = System.Windows.Forms.Shortcut.CtrlG;
-        this.N.Name = "m_menuItemGroup";
-        this.N.Text = "Group";
-        this.N.Click += new System.EventHandler(this.OnGroupClick);
+        this.m_menuItemGroup.Index = 0;
+        this.m_menuItemGroup.Shortcut = System.Windows.Forms.Shortcut.CtrlG;
+        this.m_menuItemGroup.Name = "m_menuItemGroup";
+        this.m_menuItemGroup.Text = "Group";
+        this.m_menuItemGroup.Click += new System.EventHandler(this.OnGroupClick);
         // 
         // m_menuItemUngroup
         // 
-        this.pb.Index = 1;
-        this.pb.Shortcut = System.Windows.Forms.Shortcut.CtrlU;
-        this.pb.Name = "m_menuItemUngroup";
-        this.pb.Text = "Ungroup";
-        this.pb.Click += new System.EventHandler(this.OnUngroupClick);
+        this.m_menuItemUngroup.Index = 1;
+        this.m_menuItemUngroup.Shortcut = System.Windows.Forms.Shortcut.CtrlU;
+        this.m_menuItemUngroup.Name = "m_menuItemUngroup";
+        this.m_menuItemUngroup.Text = "Ungroup";
+        this.m_menuItemUngroup.Click += new System.EventHandler(this.OnUngroupClick);
         // 
         // m_menuItemSaveToLibrary
         // 
-        this.O.Index = 23;
-        this.O.Name = "m_menuItemSaveToLibrary";
-        this.O.Text = "Save to library";
-        this.O.Click += new System.EventHandler(this.OnSaveToLibraryClick);
+        this.m_menuItemSaveToLibrary.Index = 23;
+        this.m_menuItemSaveToLibrary.Name = "m_menuItemSaveToLibrary";
+        this.m_menuItemSaveToLibrary.Text = "Save to library";
+        this.m_menuItemSaveToLibrary.Click += new System.EventHandler(this.OnSaveToLibraryClick);
         // 
         // m_menuItemSaveToDB
         // 
-        this.t.Index = 24;
-        this.t.Name = "m_menuItemSaveToDB";
-        this.t.Text = "Save to custom database";
+        this.m_menuItemSaveToDB.Index = 24;
+        this.m_menuItemSaveToDB.Name = "m_menuItemSaveToDB";
+        this.m_menuItemSaveToDB.Text = "Save to custom database";
         // 
         // m_menuItemDivideIntoParts
         // 
@@ -534,86 +534,86 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemSeparatorViewpoints
         // 
-        this.oy.Index = 29;
-        this.oy.Name = "m_menuItemSeparatorViewpoints";
-        this.oy.Text = "-";
+        this.m_menuItemSeparatorViewpoints.Index = 29;
+        this.m_menuItemSeparatorViewpoints.Name = "m_menuItemSeparatorViewpoints";
+        this.m_menuItemSeparatorViewpoints.Text = "-";
         // 
         // m_menuItemTopViewpoint
         // 
-        this.ob.Index = 30;
-        this.ob.Name = "m_menuItemTopViewpoint";
-        this.ob.Text = "Top";
-        this.ob.Click += new System.EventHandler(this.OnStandardViewpointClick);
+        this.m_menuItemTopViewpoint.Index = 30;
+        this.m_menuItemTopViewpoint.Name = "m_menuItemTopViewpoint";
+        this.m_menuItemTopViewpoint.Text = "Top";
+        this.m_menuItemTopViewpoint.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemCenterViewpoint
         // 
-        this.nx.Index = 31;
-        this.nx.Name = "m_menuItemCenterViewpoint";
-        this.nx.Text = "Center";
-        this.nx.Click += new System.EventHandler(this.OnStandardViewpointClick);
+        this.m_menuItemCenterViewpoint.Index = 31;
+        this.m_menuItemCenterViewpoint.Name = "m_menuItemCenterViewpoint";
+        this.m_menuItemCenterViewpoint.Text = "Center";
+        this.m_menuItemCenterViewpoint.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemLeftViewpoint
         // 
-        this.nt.Index = 32;
-        this.nt.Name = "m_menuItemLeftViewpoint";
-        this.nt.Text = "Left";
-        this.nt.Click += new System.EventHandler(this.OnStandardViewpointClick);
+        this.m_menuItemLeftViewpoint.Index = 32;
+        this.m_menuItemLeftViewpoint.Name = "m_menuItemLeftViewpoint";
+        this.m_menuItemLeftViewpoint.Text = "Left";
+        this.m_menuItemLeftViewpoint.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemRightViewpoint
         // 
-        this.nu.Index = 33;
-        this.nu.Name = "m_menuItemRightViewpoint";
-        this.nu.Text = "Right";
-        this.nu.Click += new System.EventHandler(this.OnStandardViewpointClick);
+        this.m_menuItemRightViewpoint.Index = 33;
+        this.m_menuItemRightViewpoint.Name = "m_menuItemRightViewpoint";
+        this.m_menuItemRightViewpoint.Text = "Right";
+        this.m_menuItemRightViewpoint.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemBackViewpoint
         // 
-        this.nv.Index = 34;
-        this.nv.Name = "m_menuItemBackViewpoint";
-        this.nv.Text = "Back";
-        this.nv.Click += new System.EventHandler(this.OnStandardViewpointClick);
+        this.m_menuItemBackViewpoint.Index = 34;
+        this.m_menuItemBackViewpoint.Name = "m_menuItemBackViewpoint";
+        this.m_menuItemBackViewpoint.Text = "Back";
+        this.m_menuItemBackViewpoint.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemFrontViewpoint
         // 
-        this.nw.Index = 35;
-        this.nw.Name = "m_menuItemFrontViewpoint";
-        this.nw.Text = "Front";
-        this.nw.Click += new System.EventHandler(this.OnStandardViewpointClick);
+        this.m_menuItemFrontViewpoint.Index = 35;
+        this.m_menuItemFrontViewpoint.Name = "m_menuItemFrontViewpoint";
+        this.m_menuItemFrontViewpoint.Text = "Front";
+        this.m_menuItemFrontViewpoint.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemSideViewWashbasinViewpoint
         // 
-        this.qa.Index = 36;
-        this.qa.Name = "m_menuItemSideViewWashbasinViewpoint";
-        this.qa.Text = "View washbasin";
-        this.qa.Click += new System.EventHandler(this.OnStandardViewpointClick);
+        this.m_menuItemSideViewWashbasinViewpoint.Index = 36;
+        this.m_menuItemSideViewWashbasinViewpoint.Name = "m_menuItemSideViewWashbasinViewpoint";
+        this.m_menuItemSideViewWashbasinViewpoint.Text = "View washbasin";
+        this.m_menuItemSideViewWashbasinViewpoint.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemSideViewBathViewpoint
         // 
-        this.qb.Index = 37;
-        this.qb.Name = "m_menuItemSideViewBathViewpoint";
-        this.qb.Text = "View bath";
-        this.qb.Click += new System.EventHandler(this.OnStandardViewpointClick);
+        this.m_menuItemSideViewBathViewpoint.Index = 37;
+        this.m_menuItemSideViewBathViewpoint.Name = "m_menuItemSideViewBathViewpoint";
+        this.m_menuItemSideViewBathViewpoint.Text = "View bath";
+        this.m_menuItemSideViewBathViewpoint.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemSideViewShowerViewpoint
         // 
-        this.qc.Index = 38;
-        this.qc.Name = "m_menuItemSideViewShowerViewpoint";
-        this.qc.Text = "View shower";
-        this.qc.Click += new System.EventHandler(this.OnStandardViewpointClick);
+        this.m_menuItemSideViewShowerViewpoint.Index = 38;
+        this.m_menuItemSideViewShowerViewpoint.Name = "m_menuItemSideViewShowerViewpoint";
+        this.m_menuItemSideViewShowerViewpoint.Text = "View shower";
+        this.m_menuItemSideViewShowerViewpoint.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemSideViewToiletViewpoint
         // 
-        this.qd.Index = 39;
-        this.qd.Name = "m_menuItemSideViewToiletViewpoint";
-        this.qd.Text = "View wc";
-        this.qd.Click += new System.EventHandler(this.OnStandardViewpointClick);
+        this.m_menuItemSideViewToiletViewpoint.Index = 39;
+        this.m_menuItemSideViewToiletViewpoint.Name = "m_menuItemSideViewToiletViewpoint";
+        this.m_menuItemSideViewToiletViewpoint.Text = "View wc";
+        this.m_menuItemSideViewToiletViewpoint.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemSideViewBidetViewpoint
         // 
-        this.qe.Index = 40;
-        this.qe.Name = "m_menuItemSideViewBidetViewpoint";
-        this.qe.Text = "View bidet";
-        this.qe.Click += new System.EventHandler(this.OnStandardViewpointClick);
+        this.m_menuItemSideViewBidetViewpoint.Index = 40;
+        this.m_menuItemSideViewBidetViewpoint.Name = "m_menuItemSideViewBidetViewpoint";
+        this.m_menuItemSideViewBidetViewpoint.Text = "View bidet";
+        this.m_menuItemSideViewBidetViewpoint.Click += new System.EventHandler(this.OnStandardViewpointClick);
         // 
         // m_menuItemOtherViewpoints
         // 
@@ -733,24 +733,24 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemFlyAroundRoom
         // 
-        this.pi.Index = 49;
-        this.pi.Name = "m_menuItemFlyAroundRoom";
-        this.pi.Text = "Fly around the room";
-        this.pi.Click += new System.EventHandler(this.OnFlyAroundRoomClick);
+        this.m_menuItemFlyAroundRoom.Index = 49;
+        this.m_menuItemFlyAroundRoom.Name = "m_menuItemFlyAroundRoom";
+        this.m_menuItemFlyAroundRoom.Text = "Fly around the room";
+        this.m_menuItemFlyAroundRoom.Click += new System.EventHandler(this.OnFlyAroundRoomClick);
         // 
         // m_menuItemAnimate
         // 
-        this.T.Index = 50;
-        this.T.Name = "m_menuItemAnimate";
-        this.T.Text = "Animate";
-        this.T.Click += new System.EventHandler(this.OnAnimateClick);
+        this.m_menuItemAnimate.Index = 50;
+        this.m_menuItemAnimate.Name = "m_menuItemAnimate";
+        this.m_menuItemAnimate.Text = "Animate";
+        this.m_menuItemAnimate.Click += new System.EventHandler(this.OnAnimateClick);
         // 
         // m_menuItemAnimateOpenCloseAllObjects
         // 
-        this.ql.Index = 51;
-        this.ql.Name = "m_menuItemAnimateOpenCloseAllObjects";
-        this.ql.Text = "Animate Open\\Close objects";
-        this.ql.Click += new System.EventHandler(this.OnAnimateAllObjectsClick);
+        this.m_menuItemAnimateOpenCloseAllObjects.Index = 51;
+        this.m_menuItemAnimateOpenCloseAllObjects.Name = "m_menuItemAnimateOpenCloseAllObjects";
+        this.m_menuItemAnimateOpenCloseAllObjects.Text = "Animate Open\\Close objects";
+        this.m_menuItemAnimateOpenCloseAllObjects.Click += new System.EventHandler(this.OnAnimateAllObjectsClick);
         // 
         // m_menuItemHideObject
         // 
@@ -788,23 +788,23 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemSwitchOnObjectLight
         // 
-        this.R.Index = 57;
-        this.R.Name = "m_menuItemSwitchOnObjectLight";
-        this.R.Text = "Switch on Light";
-        this.R.Click += new System.EventHandler(this.OnObjectLightClick);
+        this.m_menuItemSwitchOnObjectLight.Index = 57;
+        this.m_menuItemSwitchOnObjectLight.Name = "m_menuItemSwitchOnObjectLight";
+        this.m_menuItemSwitchOnObjectLight.Text = "Switch on Light";
+        this.m_menuItemSwitchOnObjectLight.Click += new System.EventHandler(this.OnObjectLightClick);
         // 
         // m_menuItemSeparatorShowInBrowser
         // 
-        this.z.Index = 58;
-        this.z.Name = "m_menuItemSeparatorShowInBrowser";
-        this.z.Text = "-";
+        this.m_menuItemSeparatorShowInBrowser.Index = 58;
+        this.m_menuItemSeparatorShowInBrowser.Name = "m_menuItemSeparatorShowInBrowser";
+        this.m_menuItemSeparatorShowInBrowser.Text = "-";
         // 
         // m_menuItemExchangeObjectFromBrowser
         // 
-        this.u.Index = 59;
-        this.u.Name = "m_menuItemExchangeObjectFromBrowser";
-        this.u.Text = "Exchange object with object from browser ";
-        this.u.Click += new System.EventHandler(this.OnExchangeObjectClick);
+        this.m_menuItemExchangeObjectFromBrowser.Index = 59;
+        this.m_menuItemExchangeObjectFromBrowser.Name = "m_menuItemExchangeObjectFromBrowser";
+        this.m_menuItemExchangeObjectFromBrowser.Text = "Exchange object with object from browser ";
+        this.m_menuItemExchangeObjectFromBrowser.Click += new System.EventHandler(this.OnExchangeObjectClick);
         // 
         // m_menuItemShowObjectInDatabase
         // 
@@ -816,18 +816,18 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemShowVariationsOfObject
         // 
-        this.ov.Index = 61;
-        this.ov.Name = "m_menuItemShowVariationsOfObject";
-        this.ov.Text = "Show variations of object";
-        this.ov.Visible = false;
-        this.ov.Click += new System.EventHandler(this.OnShowObjectVariationsClick);
+        this.m_menuItemShowVariationsOfObject.Index = 61;
+        this.m_menuItemShowVariationsOfObject.Name = "m_menuItemShowVariationsOfObject";
+        this.m_menuItemShowVariationsOfObject.Text = "Show variations of object";
+        this.m_menuItemShowVariationsOfObject.Visible = false;
+        this.m_menuItemShowVariationsOfObject.Click += new System.EventHandler(this.OnShowObjectVariationsClick);
         // 
         // m_menuItemShowVariations
         // 
-        this.Q.Index = 62;
-        this.Q.Name = "m_menuItemShowVariations";
-        this.Q.Text = "Show material variations";
-        this.Q.Click += new System.EventHandler(this.OnShowMaterialVariationsClick);
+        this.m_menuItemShowVariations.Index = 62;
+        this.m_menuItemShowVariations.Name = "m_menuItemShowVariations";
+        this.m_menuItemShowVariations.Text = "Show material variations";
+        this.m_menuItemShowVariations.Click += new System.EventHandler(this.OnShowMaterialVariationsClick);
         // 
         // m_menuSaveTileToDatabase
         // 
@@ -845,10 +845,10 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemSelectTile
         // 
-        this.s.Index = 65;
-        this.s.Name = "m_menuItemSelectTile";
-        this.s.Text = "Select tile";
-        this.s.Click += new System.EventHandler(this.OnSelectTileClick);
+        this.m_menuItemSelectTile.Index = 65;
+        this.m_menuItemSelectTile.Name = "m_menuItemSelectTile";
+        this.m_menuItemSelectTile.Text = "Select tile";
+        this.m_menuItemSelectTile.Click += new System.EventHandler(this.OnSelectTileClick);
         // 
         // m_menuItemReplaceTile
         // 
@@ -859,17 +859,17 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemSelectModule
         // 
-        this.pl.Index = 67;
-        this.pl.Name = "m_menuItemSelectModule";
-        this.pl.Text = "Select module";
-        this.pl.Click += new System.EventHandler(this.OnSelectModuleClick);
+        this.m_menuItemSelectModule.Index = 67;
+        this.m_menuItemSelectModule.Name = "m_menuItemSelectModule";
+        this.m_menuItemSelectModule.Text = "Select module";
+        this.m_menuItemSelectModule.Click += new System.EventHandler(this.OnSelectModuleClick);
         // 
         // m_menuItemSelectWallboard
         // 
-        this.ps.Index = 68;
-        this.ps.Name = "m_menuItemSelectWallboard";
-        this.ps.Text = "Select Wall Board";
-        this.ps.Click += new System.EventHandler(this.OnSelectWallboardClick);
+        this.m_menuItemSelectWallboard.Index = 68;
+        this.m_menuItemSelectWallboard.Name = "m_menuItemSelectWallboard";
+        this.m_menuItemSelectWallboard.Text = "Select Wall Board";
+        this.m_menuItemSelectWallboard.Click += new System.EventHandler(this.OnSelectWallboardClick);
         // 
         // m_menuItemSeparatorBasket
         // 
@@ -897,9 +897,9 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemSeparatorProperties
         // 
-        this.n.Index = 73;
-        this.n.Name = "m_menuItemSeparatorProperties";
-        this.n.Text = "-";
+        this.m_menuItemSeparatorProperties.Index = 73;
+        this.m_menuItemSeparatorProperties.Name = "m_menuItemSeparatorProperties";
+        this.m_menuItemSeparatorProperties.Text = "-";
         // 
         // m_menuItemShowerDrainSystemProperties
         // 

@@ -41,17 +41,23 @@ namespace App.RoomEditor
     public partial class PickableView
     {
         #region Menu items built by InitializeComponent (PickableView.Designer.cs)
-        private ContextMenu oz;
-        private AdvancedMenuItem os, w, V, pd, pj, W, pm, pn, oq, op, pe, pg, ph, pf, qj, qf, qg, qh, qi, qm, qn, qo, qp, qq, qr, po, pp, pq,
-            X, x, y, p, pc, N, pb, O, t, P, q, pr, pu, pv, pw, px, py, oy, ob, nx, nt, nu, nv, nw, qa, qb, qc, qd, qe, ot, oc, ny, ow, I,
-            pt, ou, nz, oa, H, oe, ox, i, od, Y, Z, pi, T, ql, og, oh, ok, oj, r, R, z, u, ol, ov, Q, om, oo, s, pz, pl, ps, oi, of, m, M,
-            n, qk, U, pk, pa;
+        private ContextMenu m_contextMenu3dProperties;
+        private AdvancedMenuItem os, w, m_menuItemCopy, m_menuItemPaste, pj, W, pm, pn, oq, op, pe, pg, ph, pf, m_menuItemFitToTileGrid, qf, qg, qh,
+            qi, qm, qn, qo, qp, qq, qr, m_separatorRegionFrontBack, m_menuItemBringRegionToFront, m_menuItemSendRegionToBack, X, x, y, p, pc,
+            m_menuItemGroup, m_menuItemUngroup, m_menuItemSaveToLibrary, m_menuItemSaveToDB, P, q, pr, pu, pv, pw, px, py,
+            m_menuItemSeparatorViewpoints, m_menuItemTopViewpoint, m_menuItemCenterViewpoint, m_menuItemLeftViewpoint, m_menuItemRightViewpoint,
+            m_menuItemBackViewpoint, m_menuItemFrontViewpoint, m_menuItemSideViewWashbasinViewpoint, m_menuItemSideViewBathViewpoint,
+            m_menuItemSideViewShowerViewpoint, m_menuItemSideViewToiletViewpoint, m_menuItemSideViewBidetViewpoint, ot, oc, ny, ow, I, pt, ou, nz, oa,
+            H, oe, ox, i, od, Y, Z, m_menuItemFlyAroundRoom, m_menuItemAnimate, m_menuItemAnimateOpenCloseAllObjects, og, oh, ok, oj, r,
+            m_menuItemSwitchOnObjectLight, m_menuItemSeparatorShowInBrowser, m_menuItemExchangeObjectFromBrowser, ol, m_menuItemShowVariationsOfObject,
+            m_menuItemShowVariations, om, oo, m_menuItemSelectTile, pz, m_menuItemSelectModule, m_menuItemSelectWallboard, oi, of, m, M,
+            m_menuItemSeparatorProperties, qk, U, pk, pa;
         #endregion
 
         #region The same items under the names of PickableView.cs and PickableView.ViewMenu.cs
-        private ContextMenu contextMenu => oz;
-        private Menu viewMenu => oz;
-        private Menu secondaryViewMenu => oz;
+        private ContextMenu contextMenu => m_contextMenu3dProperties;
+        private Menu viewMenu => m_contextMenu3dProperties;
+        private Menu secondaryViewMenu => m_contextMenu3dProperties;
         private MenuItem visualizationEffectsMenuItem => os;
         private MenuItem reflectionMenuItem => ow;
         private MenuItem shadowMenuItem => I;
@@ -61,19 +67,19 @@ namespace App.RoomEditor
         private MenuItem highlightSelectionMenuItem => oe;
         private MenuItem curtainsMenuItem => ox;
         private MenuItem fullScreenMenuItem => i;
-        private MenuItem topViewMenuItem => ob;
-        private MenuItem centerViewMenuItem => nx;
-        private MenuItem standardViewMenuItem1 => nt;
-        private MenuItem standardViewMenuItem2 => nu;
-        private MenuItem standardViewMenuItem3 => nv;
-        private MenuItem standardViewMenuItem4 => nw;
-        private MenuItem washBasinSideViewMenuItem => qa;
-        private MenuItem bathSideViewMenuItem => qb;
-        private MenuItem showerSideViewMenuItem => qc;
-        private MenuItem toiletSideViewMenuItem => qd;
-        private MenuItem bidetSideViewMenuItem => qe;
+        private MenuItem topViewMenuItem => m_menuItemTopViewpoint;
+        private MenuItem centerViewMenuItem => m_menuItemCenterViewpoint;
+        private MenuItem standardViewMenuItem1 => m_menuItemLeftViewpoint;
+        private MenuItem standardViewMenuItem2 => m_menuItemRightViewpoint;
+        private MenuItem standardViewMenuItem3 => m_menuItemBackViewpoint;
+        private MenuItem standardViewMenuItem4 => m_menuItemFrontViewpoint;
+        private MenuItem washBasinSideViewMenuItem => m_menuItemSideViewWashbasinViewpoint;
+        private MenuItem bathSideViewMenuItem => m_menuItemSideViewBathViewpoint;
+        private MenuItem showerSideViewMenuItem => m_menuItemSideViewShowerViewpoint;
+        private MenuItem toiletSideViewMenuItem => m_menuItemSideViewToiletViewpoint;
+        private MenuItem bidetSideViewMenuItem => m_menuItemSideViewBidetViewpoint;
         private MenuItem otherViewpointsMenuItem => ot;
-        private MenuItem saveToDatabaseMenuItem => t;
+        private MenuItem saveToDatabaseMenuItem => m_menuItemSaveToDB;
         private MenuItem customDatabaseMenuItem => om;
         private MenuItem addToBasketMenuItem => of;
         private MenuItem addAllToBasketMenuItem => m;
@@ -102,9 +108,9 @@ namespace App.RoomEditor
         private MenuItem menuItemHiddenObjects => ok;
         private MenuItem menuItemShowHidden => oj;
         private MenuItem menuItemObjectLightOff => r;
-        private MenuItem menuItemObjectLightOn => R;
+        private MenuItem menuItemObjectLightOn => m_menuItemSwitchOnObjectLight;
         private MenuItem menuItemShowInLibrary => ol;
-        private MenuItem menuItemItemVariations => ov;
+        private MenuItem menuItemItemVariations => m_menuItemShowVariationsOfObject;
         private MenuItem menuItemSaveToCustomDatabase => om;
         private MenuItem menuItemShowInBrowser => oo;
         private MenuItem menuItemShowerDrainGroup => qk;
@@ -117,19 +123,19 @@ namespace App.RoomEditor
         private MenuItem menuItemPartOption2 => pe;
         private MenuItem menuItemPartOption3 => P;
         private MenuItem menuItemPartOption4 => q;
-        private MenuItem menuItemPartOption5 => O;
-        private MenuItem menuItemSurfaceExtra => qj;
+        private MenuItem menuItemPartOption5 => m_menuItemSaveToLibrary;
+        private MenuItem menuItemSurfaceExtra => m_menuItemFitToTileGrid;
         private MenuItem menuItemRegionExtra => qp;
-        private MenuItem menuItemTileInfo => s;
+        private MenuItem menuItemTileInfo => m_menuItemSelectTile;
         private MenuItem menuItemTileOptions => pz;
-        private MenuItem menuItemTileExtra => Q;
-        private MenuItem menuItemObjectOptions => u;
-        private MenuItem menuItemConsultation1 => ob;
-        private MenuItem menuItemConsultation2 => nx;
+        private MenuItem menuItemTileExtra => m_menuItemShowVariations;
+        private MenuItem menuItemObjectOptions => m_menuItemExchangeObjectFromBrowser;
+        private MenuItem menuItemConsultation1 => m_menuItemTopViewpoint;
+        private MenuItem menuItemConsultation2 => m_menuItemCenterViewpoint;
         private MenuItem menuItemConsultation3 => ot;
-        private MenuItem menuItemConsultation4 => pi;
-        private MenuItem menuItemConsultation5 => T;
-        private MenuItem menuItemConsultation6 => ql;
+        private MenuItem menuItemConsultation4 => m_menuItemFlyAroundRoom;
+        private MenuItem menuItemConsultation5 => m_menuItemAnimate;
+        private MenuItem menuItemConsultation6 => m_menuItemAnimateOpenCloseAllObjects;
         private MenuItem menuItemConsultation7 => i;
         #endregion
 
@@ -203,15 +209,15 @@ namespace App.RoomEditor
             menuItemViewerExtra = NewItem("menuItemViewerExtra", "Export viewer file...", (sender, e) => Get.OperationManager.Execute("void ExportViewerFile()"));
             menuItemAdditional = NewItem("menuItemAdditional", "Additional");
             menuItemAdditional.MenuItems.AddRange(new MenuItem[] { menuItemCurrentRoom, menuItemRoomObjects, menuItemFloorConstructor, menuItemViewerExtra });
-            InsertBefore(qj, separatorFaces, menuItemFaces);
-            InsertBefore(O, menuItemSelectGroup, menuItemEditGroup);
-            InsertBefore(oy, menuItem3DObject, menuItemAddAvatar, menuItemConnect, menuItemHole, menuItemCornerConnector, menuItemShowerDrain,
+            InsertBefore(m_menuItemFitToTileGrid, separatorFaces, menuItemFaces);
+            InsertBefore(m_menuItemSaveToLibrary, menuItemSelectGroup, menuItemEditGroup);
+            InsertBefore(m_menuItemSeparatorViewpoints, menuItem3DObject, menuItemAddAvatar, menuItemConnect, menuItemHole, menuItemCornerConnector, menuItemShowerDrain,
                 separatorGeometry, menuItemRotateGeometry, menuItemShowBoundingBox);
-            InsertBefore(z, separatorObject, menuItemObjectInfo, menuItemObjectSettings);
-            InsertBefore(s, separatorTile);
-            InsertBefore(n, menuItemAdditional);
-            oz.Popup += OnContextMenuPopup;
-            oz.Collapse += (sender, e) => pickHighlighter.ClearHighlight();
+            InsertBefore(m_menuItemSeparatorShowInBrowser, separatorObject, menuItemObjectInfo, menuItemObjectSettings);
+            InsertBefore(m_menuItemSelectTile, separatorTile);
+            InsertBefore(m_menuItemSeparatorProperties, menuItemAdditional);
+            m_contextMenu3dProperties.Popup += OnContextMenuPopup;
+            m_contextMenu3dProperties.Collapse += (sender, e) => pickHighlighter.ClearHighlight();
 
             m_documentViewUpdator = new DocumentViewUpdator(this);
             ChangeManager.AddViewUpdator(m_documentViewUpdator);
@@ -236,9 +242,9 @@ namespace App.RoomEditor
 
         private void InsertBefore(MenuItem anchor, params MenuItem[] items)
         {
-            int index = oz.MenuItems.IndexOf(anchor);
+            int index = m_contextMenu3dProperties.MenuItems.IndexOf(anchor);
             foreach (MenuItem item in items)
-                oz.MenuItems.Add(index++, item);
+                m_contextMenu3dProperties.MenuItems.Add(index++, item);
         }
 
         #region The picked element
@@ -351,9 +357,9 @@ namespace App.RoomEditor
             otherViewpointsMenuItem.Enabled = hasRoom;
             curtainsMenuItem.Checked = Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains;
             fullScreenMenuItem.Checked = Get.UIManager.FullscreenView;
-            pi.Checked = Get.UIManager.StandardToolBar3D.IsFlyAroundRoomButtonChecked;
-            T.Checked = Get.UIManager.StandardToolBar3D.IsAnimateButtonChecked;
-            pi.Enabled = T.Enabled = ql.Enabled = hasRoom;
+            m_menuItemFlyAroundRoom.Checked = Get.UIManager.StandardToolBar3D.IsFlyAroundRoomButtonChecked;
+            m_menuItemAnimate.Checked = Get.UIManager.StandardToolBar3D.IsAnimateButtonChecked;
+            m_menuItemFlyAroundRoom.Enabled = m_menuItemAnimate.Enabled = m_menuItemAnimateOpenCloseAllObjects.Enabled = hasRoom;
         }
 
         private void OnContextMenuPopup(object sender, EventArgs e)
@@ -364,25 +370,29 @@ namespace App.RoomEditor
             bool editing = ClickCommand.IsEditingAllowed();
             RoomElement element = GetPickedElement();
             Region region = GetPickedRegion();
-            V.Enabled = editing && (element != null && !(element is Light) || element == null && (SceneLookup.GetTiledRegionOf(PickObject) != null || region is TexturedRegion));
-            pd.Enabled = editing && !Clipboard.IsEmpty;
-            po.Visible = pp.Visible = pq.Visible = editing && region?.ParentRegion != null;
-            pb.Enabled = GetPickedGroup() != null;
-            N.Enabled = editing && Get.CurRoom != null && Get.CurRoom.GetSelectedElements().Count(el => el.Group == null) + (element?.Group == null && element != null ? 1 : 0) >= 2;
-            u.Visible = ov.Visible;
-            Q.Visible = Q.Visible && ((PickObject as TileRegion)?.Tile?.Series != null);
-            ps.Visible = GetPickedSurface()?.Construction is Wall;
-            pl.Visible = GetPickedSurface()?.Construction is Mural;
+            m_menuItemCopy.Enabled = editing && (element != null && !(element is Light) || element == null && (SceneLookup.GetTiledRegionOf(PickObject) != null || region is TexturedRegion));
+            m_menuItemPaste.Enabled = editing && !Clipboard.IsEmpty;
+            m_separatorRegionFrontBack.Visible = m_menuItemBringRegionToFront.Visible = m_menuItemSendRegionToBack.Visible = editing && region?.ParentRegion != null;
+            m_menuItemUngroup.Enabled = GetPickedGroup() != null;
+            m_menuItemGroup.Enabled = editing && Get.CurRoom != null && Get.CurRoom.GetSelectedElements().Count(el => el.Group == null) + (element?.Group == null && element != null ? 1 : 0) >= 2;
+            m_menuItemExchangeObjectFromBrowser.Visible = m_menuItemShowVariationsOfObject.Visible;
+            m_menuItemShowVariations.Visible = m_menuItemShowVariations.Visible && ((PickObject as TileRegion)?.Tile?.Series != null);
+            m_menuItemSelectWallboard.Visible = GetPickedSurface()?.Construction is Wall;
+            m_menuItemSelectModule.Visible = GetPickedSurface()?.Construction is Mural;
             menuItemShowBoundingBox.Checked = m_boundingBoxElement != null;
-            t.Visible = t.Visible && getSelectedPlacedItem() != null;
+            m_menuItemSaveToDB.Visible = m_menuItemSaveToDB.Visible && getSelectedPlacedItem() != null;
         }
 
         private void OnStandardViewpointClick(object sender, EventArgs e)
         {
-            Viewpoint viewpoint = sender == ob ? new TopViewpoint() : sender == nx ? new CenterViewpoint() : sender == nt ? new LeftViewpoint()
-                : sender == nu ? new RightViewpoint() : sender == nv ? new BackViewpoint() : sender == nw ? new FrontViewpoint()
-                : sender == qa ? new SideViewOfWashBasin() : sender == qb ? new SideViewOfBathViewpoint() : sender == qc ? new SideViewOfShowerViewpoint()
-                : sender == qd ? new SideViewOfToiletViewpoint() : sender == qe ? (Viewpoint)new SideViewOfBidetViewpoint() : null;
+            Viewpoint viewpoint = sender == m_menuItemTopViewpoint ? new TopViewpoint() : sender == m_menuItemCenterViewpoint ? new CenterViewpoint()
+                : sender == m_menuItemLeftViewpoint ? new LeftViewpoint() : sender == m_menuItemRightViewpoint ? new RightViewpoint()
+                : sender == m_menuItemBackViewpoint ? new BackViewpoint() : sender == m_menuItemFrontViewpoint ? new FrontViewpoint()
+                : sender == m_menuItemSideViewWashbasinViewpoint ? new SideViewOfWashBasin()
+                : sender == m_menuItemSideViewBathViewpoint ? new SideViewOfBathViewpoint()
+                : sender == m_menuItemSideViewShowerViewpoint ? new SideViewOfShowerViewpoint()
+                : sender == m_menuItemSideViewToiletViewpoint ? new SideViewOfToiletViewpoint()
+                : sender == m_menuItemSideViewBidetViewpoint ? (Viewpoint)new SideViewOfBidetViewpoint() : null;
             if (viewpoint == null)
                 return;
             Viewpoint own = Get.Document?.Viewpoints.FirstOrDefault(v => v.GetType() == viewpoint.GetType());
@@ -708,7 +718,7 @@ namespace App.RoomEditor
         {
             RoomObject roomObject = getSelectedElement();
             if (roomObject != null && Get.Document != null)
-                LightCommands.SwitchOnOffLight(RoomObjectLight.GetRoomObjectLight(Get.Document.Lights, roomObject), sender == R);
+                LightCommands.SwitchOnOffLight(RoomObjectLight.GetRoomObjectLight(Get.Document.Lights, roomObject), sender == m_menuItemSwitchOnObjectLight);
         }
 
         private void OnExchangeObjectClick(object sender, EventArgs e)

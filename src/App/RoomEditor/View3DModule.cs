@@ -55,11 +55,9 @@ namespace App.RoomEditor
                     bool show)
         {
             ViewPanel3DWithCurtains panel = this.viewPanel3D;
-            bool flag = panel != null;
-            if (flag)
+            if (panel != null)
             {
-                bool flag2 = show;
-                if (flag2)
+                if (show)
                 {
                     this.ShowCurtains(panel, Get.PritezaSettings.CurrentUserSettings.GlobalPictureSize);
                 }
@@ -327,30 +325,26 @@ namespace App.RoomEditor
         private static object ExportToDxf3D(
                     params object[] args)
         {
-            bool length = args == null || args.Length != 2;
-            if (length)
+            if (args == null || args.Length != 2)
             {
                 ErrorManager.Report("3DView::ExportToDXF", "Wrong parameters specified", true, true, "");
                 return null;
             }
 
             string fileName = args[0] as string;
-            bool flag = fileName == null;
-            if (flag)
+            if (fileName == null)
             {
                 ErrorManager.Report("3DView::ExportToDXF", "First parameter must be a string which specifies a name of the file", true, true, "");
                 return null;
             }
 
-            bool flag2 = args[1] is MuralCollection;
-            if (flag2)
+            if (args[1] is MuralCollection)
             {
                 DxfExporter.Export(fileName, args[1] as MuralCollection);
                 return null;
             }
 
-            bool flag3 = args[1] is GroupObject;
-            if (flag3)
+            if (args[1] is GroupObject)
             {
                 DxfExporter.Export(fileName, args[1] as GroupObject);
                 return null;
@@ -363,8 +357,7 @@ namespace App.RoomEditor
         private static object ExportToVrml(
                     params object[] args)
         {
-            bool length = args.Length != 1;
-            if (length)
+            if (args.Length != 1)
             {
                 ErrorManager.Report("3DView::ExportToVRML", "Wrong parameters specified", true, true, "");
                 return null;
@@ -378,24 +371,21 @@ namespace App.RoomEditor
         private static object ImportVrmlObject(
                     params object[] args)
         {
-            bool length = args == null || args.Length != 1;
-            if (length)
+            if (args == null || args.Length != 1)
             {
                 ErrorManager.Report("3DView::ImportVRMLObject", "Wrong parameters specified", true, true, "");
                 return null;
             }
 
             string fileName = args[0] as string;
-            bool flag = fileName == null;
-            if (flag)
+            if (fileName == null)
             {
                 ErrorManager.Report("3DView::ImportVRMLObject", "First parameter must be file name (string)", true, true, "");
                 return null;
             }
 
             Object3D object3D = Vrml97Format.Import(fileName);
-            bool flag2 = object3D != null;
-            if (flag2)
+            if (object3D != null)
             {
                 Vrml97Format.PostProcess(object3D);
             }
@@ -406,24 +396,21 @@ namespace App.RoomEditor
         private object MoveCameraToViewpoint(
                     params object[] args)
         {
-            bool length = args == null || args.Length < 2;
-            if (length)
+            if (args == null || args.Length < 2)
             {
                 ErrorManager.Report("View3D::MoveToViewpoint", "Wrong parameters specified", true, true, "");
                 return null;
             }
 
             Viewpoint viewpoint = args[0] as Viewpoint;
-            bool flag = viewpoint == null;
-            if (flag)
+            if (viewpoint == null)
             {
                 ErrorManager.Report("View3D::MoveToViewpoint", "First parameter is not ViewpointCollection", true, true, "");
                 return null;
             }
 
             Viewpoint viewpoint2 = args[1] as Viewpoint;
-            bool flag2 = viewpoint2 == null;
-            if (flag2)
+            if (viewpoint2 == null)
             {
                 ErrorManager.Report("View3D::MoveToViewpoint", "First parameter is not ViewpointCollection", true, true, "");
                 return null;

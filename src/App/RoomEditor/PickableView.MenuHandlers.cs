@@ -40,18 +40,24 @@ namespace App.RoomEditor
 {
     public partial class PickableView
     {
-        #region Menu items built by InitializeComponent (.3)
-        private ContextMenu oz;
-        private AdvancedMenuItem os, w, V, pd, pj, W, pm, pn, oq, op, pe, pg, ph, pf, qj, qf, qg, qh, qi, qm, qn, qo, qp, qq, qr, po, pp, pq,
-            X, x, y, p, pc, N, pb, O, t, P, q, pr, pu, pv, pw, px, py, oy, ob, nx, nt, nu, nv, nw, qa, qb, qc, qd, qe, ot, oc, ny, ow, I,
-            pt, ou, nz, oa, H, oe, ox, i, od, Y, Z, pi, T, ql, og, oh, ok, oj, r, R, z, u, ol, ov, Q, om, oo, s, pz, pl, ps, oi, of, m, M,
-            n, qk, U, pk, pa;
+        #region Menu items built by InitializeComponent (PickableView.Designer.cs)
+        private ContextMenu m_contextMenu3dProperties;
+        private AdvancedMenuItem os, w, m_menuItemCopy, m_menuItemPaste, pj, W, pm, pn, oq, op, pe, pg, ph, pf, m_menuItemFitToTileGrid, qf, qg, qh,
+            qi, qm, qn, qo, qp, qq, qr, m_separatorRegionFrontBack, m_menuItemBringRegionToFront, m_menuItemSendRegionToBack, X, x, y, p, pc,
+            m_menuItemGroup, m_menuItemUngroup, m_menuItemSaveToLibrary, m_menuItemSaveToDB, P, q, pr, pu, pv, pw, px, py,
+            m_menuItemSeparatorViewpoints, m_menuItemTopViewpoint, m_menuItemCenterViewpoint, m_menuItemLeftViewpoint, m_menuItemRightViewpoint,
+            m_menuItemBackViewpoint, m_menuItemFrontViewpoint, m_menuItemSideViewWashbasinViewpoint, m_menuItemSideViewBathViewpoint,
+            m_menuItemSideViewShowerViewpoint, m_menuItemSideViewToiletViewpoint, m_menuItemSideViewBidetViewpoint, ot, oc, ny, ow, I, pt, ou, nz, oa,
+            H, oe, ox, i, od, Y, Z, m_menuItemFlyAroundRoom, m_menuItemAnimate, m_menuItemAnimateOpenCloseAllObjects, og, oh, ok, oj, r,
+            m_menuItemSwitchOnObjectLight, m_menuItemSeparatorShowInBrowser, m_menuItemExchangeObjectFromBrowser, ol, m_menuItemShowVariationsOfObject,
+            m_menuItemShowVariations, om, oo, m_menuItemSelectTile, pz, m_menuItemSelectModule, m_menuItemSelectWallboard, oi, of, m, M,
+            m_menuItemSeparatorProperties, qk, U, pk, pa;
         #endregion
 
-        #region The same items under the names of PickableView.cs and .2
-        private ContextMenu contextMenu => oz;
-        private Menu viewMenu => oz;
-        private Menu secondaryViewMenu => oz;
+        #region The same items under the names of PickableView.cs and PickableView.ViewMenu.cs
+        private ContextMenu contextMenu => m_contextMenu3dProperties;
+        private Menu viewMenu => m_contextMenu3dProperties;
+        private Menu secondaryViewMenu => m_contextMenu3dProperties;
         private MenuItem visualizationEffectsMenuItem => os;
         private MenuItem reflectionMenuItem => ow;
         private MenuItem shadowMenuItem => I;
@@ -61,19 +67,19 @@ namespace App.RoomEditor
         private MenuItem highlightSelectionMenuItem => oe;
         private MenuItem curtainsMenuItem => ox;
         private MenuItem fullScreenMenuItem => i;
-        private MenuItem topViewMenuItem => ob;
-        private MenuItem centerViewMenuItem => nx;
-        private MenuItem standardViewMenuItem1 => nt;
-        private MenuItem standardViewMenuItem2 => nu;
-        private MenuItem standardViewMenuItem3 => nv;
-        private MenuItem standardViewMenuItem4 => nw;
-        private MenuItem washBasinSideViewMenuItem => qa;
-        private MenuItem bathSideViewMenuItem => qb;
-        private MenuItem showerSideViewMenuItem => qc;
-        private MenuItem toiletSideViewMenuItem => qd;
-        private MenuItem bidetSideViewMenuItem => qe;
+        private MenuItem topViewMenuItem => m_menuItemTopViewpoint;
+        private MenuItem centerViewMenuItem => m_menuItemCenterViewpoint;
+        private MenuItem standardViewMenuItem1 => m_menuItemLeftViewpoint;
+        private MenuItem standardViewMenuItem2 => m_menuItemRightViewpoint;
+        private MenuItem standardViewMenuItem3 => m_menuItemBackViewpoint;
+        private MenuItem standardViewMenuItem4 => m_menuItemFrontViewpoint;
+        private MenuItem washBasinSideViewMenuItem => m_menuItemSideViewWashbasinViewpoint;
+        private MenuItem bathSideViewMenuItem => m_menuItemSideViewBathViewpoint;
+        private MenuItem showerSideViewMenuItem => m_menuItemSideViewShowerViewpoint;
+        private MenuItem toiletSideViewMenuItem => m_menuItemSideViewToiletViewpoint;
+        private MenuItem bidetSideViewMenuItem => m_menuItemSideViewBidetViewpoint;
         private MenuItem otherViewpointsMenuItem => ot;
-        private MenuItem saveToDatabaseMenuItem => t;
+        private MenuItem saveToDatabaseMenuItem => m_menuItemSaveToDB;
         private MenuItem customDatabaseMenuItem => om;
         private MenuItem addToBasketMenuItem => of;
         private MenuItem addAllToBasketMenuItem => m;
@@ -102,9 +108,9 @@ namespace App.RoomEditor
         private MenuItem menuItemHiddenObjects => ok;
         private MenuItem menuItemShowHidden => oj;
         private MenuItem menuItemObjectLightOff => r;
-        private MenuItem menuItemObjectLightOn => R;
+        private MenuItem menuItemObjectLightOn => m_menuItemSwitchOnObjectLight;
         private MenuItem menuItemShowInLibrary => ol;
-        private MenuItem menuItemItemVariations => ov;
+        private MenuItem menuItemItemVariations => m_menuItemShowVariationsOfObject;
         private MenuItem menuItemSaveToCustomDatabase => om;
         private MenuItem menuItemShowInBrowser => oo;
         private MenuItem menuItemShowerDrainGroup => qk;
@@ -117,19 +123,19 @@ namespace App.RoomEditor
         private MenuItem menuItemPartOption2 => pe;
         private MenuItem menuItemPartOption3 => P;
         private MenuItem menuItemPartOption4 => q;
-        private MenuItem menuItemPartOption5 => O;
-        private MenuItem menuItemSurfaceExtra => qj;
+        private MenuItem menuItemPartOption5 => m_menuItemSaveToLibrary;
+        private MenuItem menuItemSurfaceExtra => m_menuItemFitToTileGrid;
         private MenuItem menuItemRegionExtra => qp;
-        private MenuItem menuItemTileInfo => s;
+        private MenuItem menuItemTileInfo => m_menuItemSelectTile;
         private MenuItem menuItemTileOptions => pz;
-        private MenuItem menuItemTileExtra => Q;
-        private MenuItem menuItemObjectOptions => u;
-        private MenuItem menuItemConsultation1 => ob;
-        private MenuItem menuItemConsultation2 => nx;
+        private MenuItem menuItemTileExtra => m_menuItemShowVariations;
+        private MenuItem menuItemObjectOptions => m_menuItemExchangeObjectFromBrowser;
+        private MenuItem menuItemConsultation1 => m_menuItemTopViewpoint;
+        private MenuItem menuItemConsultation2 => m_menuItemCenterViewpoint;
         private MenuItem menuItemConsultation3 => ot;
-        private MenuItem menuItemConsultation4 => pi;
-        private MenuItem menuItemConsultation5 => T;
-        private MenuItem menuItemConsultation6 => ql;
+        private MenuItem menuItemConsultation4 => m_menuItemFlyAroundRoom;
+        private MenuItem menuItemConsultation5 => m_menuItemAnimate;
+        private MenuItem menuItemConsultation6 => m_menuItemAnimateOpenCloseAllObjects;
         private MenuItem menuItemConsultation7 => i;
         #endregion
 
@@ -148,13 +154,7 @@ namespace App.RoomEditor
         private CustomGuiElement m_boundingBoxElement;
         private RoomElement m_boundingBoxOwner;
 
-        private PickInfo nh;
-
-        private PickInfo currentPick
-        {
-            get { return nh; }
-            set { nh = value; }
-        }
+        private PickInfo currentPick;
 
         public bool ViewerMode { get; set; }
 
@@ -178,7 +178,7 @@ namespace App.RoomEditor
 
         public void HighlightPick(PickInfo pick)
         {
-            nh = pick;
+            currentPick = pick;
             pickHighlighter.ClearHighlight();
             if (pick != null && Get.PritezaSettings.CurrentUserSettings.HighlightSelection)
                 pickHighlighter.HighlightPicked();
@@ -209,15 +209,15 @@ namespace App.RoomEditor
             menuItemViewerExtra = NewItem("menuItemViewerExtra", "Export viewer file...", (sender, e) => Get.OperationManager.Execute("void ExportViewerFile()"));
             menuItemAdditional = NewItem("menuItemAdditional", "Additional");
             menuItemAdditional.MenuItems.AddRange(new MenuItem[] { menuItemCurrentRoom, menuItemRoomObjects, menuItemFloorConstructor, menuItemViewerExtra });
-            InsertBefore(qj, separatorFaces, menuItemFaces);
-            InsertBefore(O, menuItemSelectGroup, menuItemEditGroup);
-            InsertBefore(oy, menuItem3DObject, menuItemAddAvatar, menuItemConnect, menuItemHole, menuItemCornerConnector, menuItemShowerDrain,
+            InsertBefore(m_menuItemFitToTileGrid, separatorFaces, menuItemFaces);
+            InsertBefore(m_menuItemSaveToLibrary, menuItemSelectGroup, menuItemEditGroup);
+            InsertBefore(m_menuItemSeparatorViewpoints, menuItem3DObject, menuItemAddAvatar, menuItemConnect, menuItemHole, menuItemCornerConnector, menuItemShowerDrain,
                 separatorGeometry, menuItemRotateGeometry, menuItemShowBoundingBox);
-            InsertBefore(z, separatorObject, menuItemObjectInfo, menuItemObjectSettings);
-            InsertBefore(s, separatorTile);
-            InsertBefore(n, menuItemAdditional);
-            oz.Popup += OnContextMenuPopup;
-            oz.Collapse += (sender, e) => pickHighlighter.ClearHighlight();
+            InsertBefore(m_menuItemSeparatorShowInBrowser, separatorObject, menuItemObjectInfo, menuItemObjectSettings);
+            InsertBefore(m_menuItemSelectTile, separatorTile);
+            InsertBefore(m_menuItemSeparatorProperties, menuItemAdditional);
+            m_contextMenu3dProperties.Popup += OnContextMenuPopup;
+            m_contextMenu3dProperties.Collapse += (sender, e) => pickHighlighter.ClearHighlight();
 
             m_documentViewUpdator = new DocumentViewUpdator(this);
             ChangeManager.AddViewUpdator(m_documentViewUpdator);
@@ -242,15 +242,15 @@ namespace App.RoomEditor
 
         private void InsertBefore(MenuItem anchor, params MenuItem[] items)
         {
-            int index = oz.MenuItems.IndexOf(anchor);
+            int index = m_contextMenu3dProperties.MenuItems.IndexOf(anchor);
             foreach (MenuItem item in items)
-                oz.MenuItems.Add(index++, item);
+                m_contextMenu3dProperties.MenuItems.Add(index++, item);
         }
 
         #region The picked element
         private object PickObject
         {
-            get { return nh?.PickObject; }
+            get { return currentPick?.PickObject; }
         }
 
         private RoomObject getSelectedElement()
@@ -268,7 +268,7 @@ namespace App.RoomEditor
         {
             object pick = PickObject;
             return pick as Mural
-                ?? (nh != null ? SceneLookup.FindMuralAt(pick, nh.Point) : null)
+                ?? (currentPick != null ? SceneLookup.FindMuralAt(pick, currentPick.Point) : null)
                 ?? ((pick as Region)?.Surface ?? (pick as TileRegion)?.Surface)?.Construction as Mural
                 ?? SceneLookup.GetMuralOf(pick);
         }
@@ -276,16 +276,6 @@ namespace App.RoomEditor
         private RoomElement getSelectedPlacedItem()
         {
             return (RoomElement)getSelectedElement() ?? getSelectedMural();
-        }
-
-        private Mural ean()
-        {
-            return getSelectedMural();
-        }
-
-        private RoomElement eai()
-        {
-            return getSelectedElement();
         }
 
         private Mural GetPickedMural()
@@ -309,7 +299,7 @@ namespace App.RoomEditor
             return (PickObject as TileRegion)?.Surface ?? GetPickedRegion()?.Surface;
         }
 
-        private bool floorConstructorItemSettings()
+        private bool IsFloorConstructorAvailable()
         {
             return Get.CurRoom != null && Get.UIManager.WorkMode != WorkModes.FloorConstructor && ClickCommand.IsEditingAllowed();
         }
@@ -367,38 +357,42 @@ namespace App.RoomEditor
             otherViewpointsMenuItem.Enabled = hasRoom;
             curtainsMenuItem.Checked = Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains;
             fullScreenMenuItem.Checked = Get.UIManager.FullscreenView;
-            pi.Checked = Get.UIManager.StandardToolBar3D.IsFlyAroundRoomButtonChecked;
-            T.Checked = Get.UIManager.StandardToolBar3D.IsAnimateButtonChecked;
-            pi.Enabled = T.Enabled = ql.Enabled = hasRoom;
+            m_menuItemFlyAroundRoom.Checked = Get.UIManager.StandardToolBar3D.IsFlyAroundRoomButtonChecked;
+            m_menuItemAnimate.Checked = Get.UIManager.StandardToolBar3D.IsAnimateButtonChecked;
+            m_menuItemFlyAroundRoom.Enabled = m_menuItemAnimate.Enabled = m_menuItemAnimateOpenCloseAllObjects.Enabled = hasRoom;
         }
 
         private void OnContextMenuPopup(object sender, EventArgs e)
         {
-            HighlightPick(nh);
+            HighlightPick(currentPick);
             if (Get.UIManager.ConsultationMode)
                 return;
             bool editing = ClickCommand.IsEditingAllowed();
             RoomElement element = GetPickedElement();
             Region region = GetPickedRegion();
-            V.Enabled = editing && (element != null && !(element is Light) || element == null && (SceneLookup.GetTiledRegionOf(PickObject) != null || region is TexturedRegion));
-            pd.Enabled = editing && !Clipboard.IsEmpty;
-            po.Visible = pp.Visible = pq.Visible = editing && region?.ParentRegion != null;
-            pb.Enabled = GetPickedGroup() != null;
-            N.Enabled = editing && Get.CurRoom != null && Get.CurRoom.GetSelectedElements().Count(el => el.Group == null) + (element?.Group == null && element != null ? 1 : 0) >= 2;
-            u.Visible = ov.Visible;
-            Q.Visible = Q.Visible && ((PickObject as TileRegion)?.Tile?.Series != null);
-            ps.Visible = GetPickedSurface()?.Construction is Wall;
-            pl.Visible = GetPickedSurface()?.Construction is Mural;
+            m_menuItemCopy.Enabled = editing && (element != null && !(element is Light) || element == null && (SceneLookup.GetTiledRegionOf(PickObject) != null || region is TexturedRegion));
+            m_menuItemPaste.Enabled = editing && !Clipboard.IsEmpty;
+            m_separatorRegionFrontBack.Visible = m_menuItemBringRegionToFront.Visible = m_menuItemSendRegionToBack.Visible = editing && region?.ParentRegion != null;
+            m_menuItemUngroup.Enabled = GetPickedGroup() != null;
+            m_menuItemGroup.Enabled = editing && Get.CurRoom != null && Get.CurRoom.GetSelectedElements().Count(el => el.Group == null) + (element?.Group == null && element != null ? 1 : 0) >= 2;
+            m_menuItemExchangeObjectFromBrowser.Visible = m_menuItemShowVariationsOfObject.Visible;
+            m_menuItemShowVariations.Visible = m_menuItemShowVariations.Visible && ((PickObject as TileRegion)?.Tile?.Series != null);
+            m_menuItemSelectWallboard.Visible = GetPickedSurface()?.Construction is Wall;
+            m_menuItemSelectModule.Visible = GetPickedSurface()?.Construction is Mural;
             menuItemShowBoundingBox.Checked = m_boundingBoxElement != null;
-            t.Visible = t.Visible && getSelectedPlacedItem() != null;
+            m_menuItemSaveToDB.Visible = m_menuItemSaveToDB.Visible && getSelectedPlacedItem() != null;
         }
 
-        private void __n6a9426be6f781a897955309b(object sender, EventArgs e)
+        private void OnStandardViewpointClick(object sender, EventArgs e)
         {
-            Viewpoint viewpoint = sender == ob ? new TopViewpoint() : sender == nx ? new CenterViewpoint() : sender == nt ? new LeftViewpoint()
-                : sender == nu ? new RightViewpoint() : sender == nv ? new BackViewpoint() : sender == nw ? new FrontViewpoint()
-                : sender == qa ? new SideViewOfWashBasin() : sender == qb ? new SideViewOfBathViewpoint() : sender == qc ? new SideViewOfShowerViewpoint()
-                : sender == qd ? new SideViewOfToiletViewpoint() : sender == qe ? (Viewpoint)new SideViewOfBidetViewpoint() : null;
+            Viewpoint viewpoint = sender == m_menuItemTopViewpoint ? new TopViewpoint() : sender == m_menuItemCenterViewpoint ? new CenterViewpoint()
+                : sender == m_menuItemLeftViewpoint ? new LeftViewpoint() : sender == m_menuItemRightViewpoint ? new RightViewpoint()
+                : sender == m_menuItemBackViewpoint ? new BackViewpoint() : sender == m_menuItemFrontViewpoint ? new FrontViewpoint()
+                : sender == m_menuItemSideViewWashbasinViewpoint ? new SideViewOfWashBasin()
+                : sender == m_menuItemSideViewBathViewpoint ? new SideViewOfBathViewpoint()
+                : sender == m_menuItemSideViewShowerViewpoint ? new SideViewOfShowerViewpoint()
+                : sender == m_menuItemSideViewToiletViewpoint ? new SideViewOfToiletViewpoint()
+                : sender == m_menuItemSideViewBidetViewpoint ? (Viewpoint)new SideViewOfBidetViewpoint() : null;
             if (viewpoint == null)
                 return;
             Viewpoint own = Get.Document?.Viewpoints.FirstOrDefault(v => v.GetType() == viewpoint.GetType());
@@ -413,32 +407,32 @@ namespace App.RoomEditor
             Update(Get.Camera, ChangeAspect.Graphical);
         }
 
-        private void tv(object sender, EventArgs e)
+        private void OnVisualizationEffectsClick(object sender, EventArgs e)
         {
             SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.EnableVisualizationEffects = !visualizationEffectsMenuItem.Checked);
         }
 
-        private void tx(object sender, EventArgs e)
+        private void OnReflectionClick(object sender, EventArgs e)
         {
             SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsReflectionEnabled = !reflectionMenuItem.Checked);
         }
 
-        private void tz(object sender, EventArgs e)
+        private void OnShadowsClick(object sender, EventArgs e)
         {
             SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsShadowEnabled = !shadowMenuItem.Checked);
         }
 
-        private void ua(object sender, EventArgs e)
+        private void OnGlobalIlluminationClick(object sender, EventArgs e)
         {
             SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsGlobalIlluminationEnabled = !globalIlluminationMenuItem.Checked);
         }
 
-        private void ty(object sender, EventArgs e)
+        private void OnCurtainsClick(object sender, EventArgs e)
         {
             Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains = !curtainsMenuItem.Checked;
         }
 
-        private void tw(object sender, EventArgs e)
+        private void OnFullScreenClick(object sender, EventArgs e)
         {
             Get.UIManager.FullscreenView = !Get.UIManager.FullscreenView;
         }
@@ -453,22 +447,22 @@ namespace App.RoomEditor
             form.WindowState = full ? FormWindowState.Maximized : FormWindowState.Normal;
         }
 
-        private void sa(object sender, EventArgs e)
+        private void OnFlyAroundRoomClick(object sender, EventArgs e)
         {
             Get.OperationManager.Execute(StandardToolBar3D.FlyAroundRoomOperation);
         }
 
-        private void ry(object sender, EventArgs e)
+        private void OnAnimateClick(object sender, EventArgs e)
         {
             View3DResources.AdvancedPanel.ToggleViewpointTour();
         }
 
-        private void rz(object sender, EventArgs e)
+        private void OnAnimateAllObjectsClick(object sender, EventArgs e)
         {
             Get.OperationManager.Execute("void AnimateAllElements()");
         }
 
-        private void uv(object sender, EventArgs e)
+        private void OnShowIn2DClick(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
             var maker = Get.DocumentManager.ParallelProjectionThumbnailMaker3D;
@@ -488,7 +482,7 @@ namespace App.RoomEditor
         #endregion
 
         #region Element actions
-        private void ul(object sender, EventArgs e)
+        private void OnCopyClick(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
@@ -501,7 +495,7 @@ namespace App.RoomEditor
                 Clipboard.SetData(new Priteza.Framework.Clipboard.ClipboardTexture(new RegionMaterial(textured.Material), null));
         }
 
-        private void uk(object sender, EventArgs e)
+        private void OnPasteClick(object sender, EventArgs e)
         {
             Type type = Clipboard.GetObjectType();
             if (type == null)
@@ -511,7 +505,7 @@ namespace App.RoomEditor
                 : type == typeof(Priteza.Framework.Clipboard.ClipboardTexture) ? ToolTypes.PasteTexture : ToolTypes.PasteSanitary);
         }
 
-        private void un(object sender, EventArgs e)
+        private void OnDeleteClick(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
             Room room = element?.Room ?? Get.CurRoom;
@@ -549,11 +543,11 @@ namespace App.RoomEditor
                 return;
             }
             pickHighlighter.ClearHighlight();
-            nh = null;
+            currentPick = null;
             Update(room ?? (object)Get.CurLevel, ChangeAspect.Structure);
         }
 
-        private void tt(object sender, EventArgs e)
+        private void OnEditObjectClick(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
             if (element == null)
@@ -572,17 +566,17 @@ namespace App.RoomEditor
             Update(roomObject, ChangeAspect.Geometry);
         }
 
-        private void vg(object sender, EventArgs e)
+        private void OnMirrorXClick(object sender, EventArgs e)
         {
             Mirror(new Vector3D(1, 0, 0));
         }
 
-        private void vh(object sender, EventArgs e)
+        private void OnMirrorYClick(object sender, EventArgs e)
         {
             Mirror(new Vector3D(0, 1, 0));
         }
 
-        private void uz(object sender, EventArgs e)
+        private void OnGroupClick(object sender, EventArgs e)
         {
             RoomElement element = GetPickedElement();
             Room room = Get.CurRoom;
@@ -623,17 +617,17 @@ namespace App.RoomEditor
             Update(room, ChangeAspect.Structure);
         }
 
-        private void va(object sender, EventArgs e)
+        private void OnUngroupClick(object sender, EventArgs e)
         {
             Ungroup(false);
         }
 
-        private void vc(object sender, EventArgs e)
+        private void OnDivideIntoPartsClick(object sender, EventArgs e)
         {
             Ungroup(true);
         }
 
-        private void vb(object sender, EventArgs e)
+        private void OnSaveToLibraryClick(object sender, EventArgs e)
         {
             RoomElement element = getSelectedPlacedItem();
             element = element?.GetRootParentGroup() ?? element;
@@ -644,14 +638,14 @@ namespace App.RoomEditor
                 new BinaryFormatter().Serialize(stream, element.DeepClone());
         }
 
-        private void vd(object sender, EventArgs e)
+        private void OnReleaseWaterClick(object sender, EventArgs e)
         {
             RoomObject roomObject = getSelectedElement();
             if (roomObject != null)
                 Get.OperationManager.Execute("void AnimateElement(RoomElement roomElement)", roomObject);
         }
 
-        private void um(object sender, EventArgs e)
+        private void OnConvertIntoMuralClick(object sender, EventArgs e)
         {
             Region region = (Region)SceneLookup.GetTiledRegionOf(PickObject) ?? GetPickedRegion();
             WallFace face = region?.Surface?.Face as WallFace;
@@ -688,46 +682,46 @@ namespace App.RoomEditor
             LightCommands.SelectLight(light, false);
         }
 
-        private void vq(object sender, EventArgs e)
+        private void OnFocusLightClick(object sender, EventArgs e)
         {
             AddNicheLight(true, 0.5);
         }
 
-        private void vr(object sender, EventArgs e)
+        private void OnLedBackLightClick(object sender, EventArgs e)
         {
             AddNicheLight(false, 0.9);
         }
 
-        private void vs(object sender, EventArgs e)
+        private void OnLedCenterLightClick(object sender, EventArgs e)
         {
             AddNicheLight(false, 0.5);
         }
 
-        private void vt(object sender, EventArgs e)
+        private void OnLedFrontLightClick(object sender, EventArgs e)
         {
             AddNicheLight(false, 0.1);
         }
 
-        private void uq(object sender, EventArgs e)
+        private void OnLightOnOffClick(object sender, EventArgs e)
         {
             LightCommands.SelectLight(PickObject as Light, false);
             new LightEnabledRule().Execute(sender, e);
         }
 
-        private void ur(object sender, EventArgs e)
+        private void OnLightDropShadowClick(object sender, EventArgs e)
         {
             LightCommands.SelectLight(PickObject as Light, false);
             new LightCheckRule().Execute(sender, e);
         }
 
-        private void uj(object sender, EventArgs e)
+        private void OnObjectLightClick(object sender, EventArgs e)
         {
             RoomObject roomObject = getSelectedElement();
             if (roomObject != null && Get.Document != null)
-                LightCommands.SwitchOnOffLight(RoomObjectLight.GetRoomObjectLight(Get.Document.Lights, roomObject), sender == R);
+                LightCommands.SwitchOnOffLight(RoomObjectLight.GetRoomObjectLight(Get.Document.Lights, roomObject), sender == m_menuItemSwitchOnObjectLight);
         }
 
-        private void tp(object sender, EventArgs e)
+        private void OnExchangeObjectClick(object sender, EventArgs e)
         {
             RoomObject old = getSelectedElement();
             Room room = old?.Room;
@@ -762,21 +756,21 @@ namespace App.RoomEditor
             return new SanitaryDatabaseFilters { Name = FrameworkStrings.CUSTOM_FILTERS, Database = sanitary.Series?.Database, Series = sanitary.Series, SelectedSanitaryObjects = objects };
         }
 
-        private void to(object sender, EventArgs e)
+        private void OnShowObjectInBrowserClick(object sender, EventArgs e)
         {
             var filter = SeriesFilter(getSelectedElement(), false);
             if (filter != null)
                 Get.OperationManager.Execute("void ShowBaksetBrowser(object)", filter);
         }
 
-        private void ub(object sender, EventArgs e)
+        private void OnShowObjectVariationsClick(object sender, EventArgs e)
         {
             var filter = SeriesFilter(getSelectedElement(), true);
             if (filter != null)
                 Get.OperationManager.Execute("void ShowBaksetBrowser(object)", filter);
         }
 
-        private void tr(object sender, EventArgs e)
+        private void OnShowTileInBrowserClick(object sender, EventArgs e)
         {
             Tile tile = (PickObject as TileRegion)?.Tile;
             if (tile != null)
@@ -784,7 +778,7 @@ namespace App.RoomEditor
                     new TileDatabaseFilters { Name = FrameworkStrings.CUSTOM_FILTERS, Brand = tile.Brand, Series = tile.Series, SelectedTiles = new TileCollection { tile } });
         }
 
-        private void ue(object sender, EventArgs e)
+        private void OnShowMaterialVariationsClick(object sender, EventArgs e)
         {
             Tile tile = (PickObject as TileRegion)?.Tile;
             if (tile == null || Get.CurBuilding == null)
@@ -806,7 +800,7 @@ namespace App.RoomEditor
             return new SaniDatabase(info).GetSeries(true).FirstOrDefault();
         }
 
-        private void tq(object sender, EventArgs e)
+        private void OnSaveTileToDatabaseClick(object sender, EventArgs e)
         {
             Tile tile = (PickObject as TileRegion)?.Tile;
             if (tile != null)
@@ -820,7 +814,7 @@ namespace App.RoomEditor
                 ((sender as MenuItem)?.Tag as ISanitarySeries)?.SaveElement(element);
         }
 
-        private void ts(object sender, EventArgs e)
+        private void OnSelectTileClick(object sender, EventArgs e)
         {
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
             Tile tile = (PickObject as TileRegion)?.Tile ?? tiled?.TilingSchema?.MainTile;
@@ -828,7 +822,7 @@ namespace App.RoomEditor
                 Get.TileSelector.CurrentTilingSchema = new Priteza.Datamodel.Tiling.SimpleSchema(tile.Clone()) { JointWidth = tiled?.TilingSchema.JointWidth ?? 2 };
         }
 
-        private void vu(object sender, EventArgs e)
+        private void OnReplaceTileClick(object sender, EventArgs e)
         {
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
             Tile picked = (PickObject as TileRegion)?.Tile ?? tiled?.TilingSchema?.MainTile;
@@ -845,12 +839,12 @@ namespace App.RoomEditor
             Update(tiled.Surface?.Construction, ChangeAspect.Construction);
         }
 
-        private void vm(object sender, EventArgs e)
+        private void OnSelectModuleClick(object sender, EventArgs e)
         {
             SelectElement(GetPickedSurface()?.Construction as Mural ?? getSelectedMural());
         }
 
-        private void vn(object sender, EventArgs e)
+        private void OnSelectWallboardClick(object sender, EventArgs e)
         {
             Wall wall = GetPickedSurface()?.Construction as Wall;
             if (wall?.Level == null)
@@ -863,7 +857,7 @@ namespace App.RoomEditor
         #endregion
 
         #region Regions and surfaces
-        private void uo(object sender, EventArgs e)
+        private void OnDeleteRegionTilesClick(object sender, EventArgs e)
         {
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
             Region parent = tiled?.ParentRegion;
@@ -878,7 +872,7 @@ namespace App.RoomEditor
             Update(plain.Surface?.Construction, ChangeAspect.Construction);
         }
 
-        private void up(object sender, EventArgs e)
+        private void OnDeleteWallRegionsClick(object sender, EventArgs e)
         {
             Surface surface = GetPickedSurface();
             if (!(surface?.Construction is Wall))
@@ -888,7 +882,7 @@ namespace App.RoomEditor
             Update(surface.Construction, ChangeAspect.Construction);
         }
 
-        private void __n7c3180d2b8be768e432a0e55(object sender, EventArgs e)
+        private void OnMergeRegionsClick(object sender, EventArgs e)
         {
             Surface surface = GetPickedSurface();
             List<Region> selected = surface?.MainRegion.GetSelectedRegions().Where(r => r.ParentRegion != null).ToList();
@@ -911,7 +905,7 @@ namespace App.RoomEditor
             Update(surface.Construction, ChangeAspect.Construction);
         }
 
-        private void vj(object sender, EventArgs e)
+        private void OnUnjoinSurfacesClick(object sender, EventArgs e)
         {
             Surface surface = GetPickedSurface();
             if (surface == null)
@@ -944,21 +938,21 @@ namespace App.RoomEditor
             Update(region.Surface?.Construction, ChangeAspect.Construction);
         }
 
-        private void uw(object sender, EventArgs e)
+        private void OnBringRegionToFrontClick(object sender, EventArgs e)
         {
             MoveRegion(true);
         }
 
-        private void ux(object sender, EventArgs e)
+        private void OnSendRegionToBackClick(object sender, EventArgs e)
         {
             MoveRegion(false);
         }
 
-        private void ug(object sender, EventArgs e)
+        private void OnTileRegionPropertiesClick(object sender, EventArgs e)
         {
             TiledRegion tiled = SceneLookup.GetTiledRegionOf(PickObject);
             if (tiled == null)
-                vl(sender, e);
+                OnTexturedRegionPropertiesClick(sender, e);
             else if (PropertiesDialog.Edit("Tile region properties", tiled.TilingSchema, tiled.Surface?.Construction))
             {
                 tiled.UpdateTiles();
@@ -966,12 +960,12 @@ namespace App.RoomEditor
             }
         }
 
-        private void vl(object sender, EventArgs e)
+        private void OnTexturedRegionPropertiesClick(object sender, EventArgs e)
         {
             new RegionRule(PickObject as TexturedRegion).Execute(sender, e);
         }
 
-        private void ud(object sender, EventArgs e)
+        private void OnPropertiesClick(object sender, EventArgs e)
         {
             Aperture aperture = SceneLookup.GetApertureOf(PickObject);
             object target = (object)getSelectedElement() ?? aperture ?? (PickObject as TileRegion)?.Tile ?? PickObject as Light
@@ -1102,7 +1096,7 @@ namespace App.RoomEditor
             if (m_boundingBoxElement != null)
             {
                 m_boundingBoxElement.RemoveAllPrimitives();
-                rp(m_boundingBoxElement);
+                RefreshGuiElement(m_boundingBoxElement);
                 m_boundingBoxElement = null;
             }
             else
@@ -1111,7 +1105,7 @@ namespace App.RoomEditor
                 m_boundingBoxElement = new CustomGuiElement("PickableView::BoundingBox");
                 RefreshBoundingBox();
             }
-            aA();
+            DrawScene();
             Invalidate();
         }
 
@@ -1126,11 +1120,11 @@ namespace App.RoomEditor
             {
                 foreach (GuiPrimitive primitive in App.Materials.RoomHighlighter.BuildBoundingBoxHighlight(box, ColorSchema.SnappingColor, ColorSchema.SnappingColor, ColorSchema.SnappingColor, element))
                     m_boundingBoxElement.AddPrimitive(primitive);
-                rg(m_boundingBoxElement);
+                AddGuiElement(m_boundingBoxElement);
             }
             else
             {
-                rp(m_boundingBoxElement);
+                RefreshGuiElement(m_boundingBoxElement);
                 m_boundingBoxElement = null;
             }
         }

@@ -269,7 +269,7 @@ namespace Animation
         {
             m_tween = null;
             m_PathInterpolator = ticker;
-            ticker.daa += OnAnimationEnded;
+            ticker.AnimationEnded += OnAnimationEnded;
             ticker.ViewpointReached += OnViewpointReached;
             IsAnimating = true;
             IsPaused = false;

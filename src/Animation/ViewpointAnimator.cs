@@ -130,11 +130,11 @@ namespace Animation
         public void Advance()
         {
             if (this.m_PathInterpolator != null)
-                this.m_PathInterpolator.daa -= new EventHandler(this.OnAnimationEnded);
+                this.m_PathInterpolator.AnimationEnded -= new EventHandler(this.OnAnimationEnded);
 
             this.IsPaused = false;
             this.IsAnimating = false;
-            this.m_PathInterpolator?.ch();
+            this.m_PathInterpolator?.Stop();
 
             PickableView.HitTester.RoomElements = null;
             Priteza.Framework.Get.UIManager?.StandardToolBar3D?.UpdateAnimateButton(false);

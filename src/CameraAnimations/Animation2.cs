@@ -29,16 +29,6 @@ namespace CameraAnimations
             this.duration = duration;
         }
 
-        protected bool czg { get { return running; } set { running = value; } }
-        protected DateTime czf { get { return startingMoment; } set { startingMoment = value; } }
-        protected double czo { get { return duration; } set { duration = value; } }
-        protected TimeSpan czn { get { return internalDuration; } set { internalDuration = value; } }
-        protected AnimationEffectType czh { get { return sourceAnimationEffect; } set { sourceAnimationEffect = value; } }
-        protected AnimationEffectType czi { get { return targetAnimationEffect; } set { targetAnimationEffect = value; } }
-        protected Action<Camera> czl { get { return CameraStep; } set { CameraStep = value; } }
-        protected Action<Camera> czm { get { return CameraUpdated; } set { CameraUpdated = value; } }
-        protected Action czk { get { return AnimationEnded; } set { AnimationEnded = value; } }
-
         public virtual void Start()
         {
             running = true;
@@ -87,24 +77,14 @@ namespace CameraAnimations
             return (1 - progress) * Ease(source, progress) + progress * Ease(target, progress);
         }
 
-        protected double czq(AnimationEffectType effect, double progress)
-        {
-            return AnimationEffect(effect, progress);
-        }
-
-        protected double czq(AnimationEffectType source, AnimationEffectType target, double progress)
-        {
-            return AnimationEffect(source, target, progress);
-        }
-
-        protected double czq(double[] keyframes, double progress)
+        protected double SampleKeyframes(double[] keyframes, double progress)
         {
             return keyframes.Length == 1 ? keyframes[0] : Interpolation.CatmullRom(keyframes, Math.Max(0, Math.Min(1, progress)));
         }
 
-        protected double czq(IEnumerable<double> keyframes, double progress)
+        protected double SampleKeyframes(IEnumerable<double> keyframes, double progress)
         {
-            return czq(keyframes.ToArray(), progress);
+            return SampleKeyframes(keyframes.ToArray(), progress);
         }
 
         public static double Ease(AnimationEffectType effect, double x)

@@ -34,18 +34,6 @@ namespace CameraAnimations
         {
         }
 
-        public event EventHandler daa
-        {
-            add { AnimationEnded += value; }
-            remove { AnimationEnded -= value; }
-        }
-
-        public event EventHandler<Camera> czz
-        {
-            add { SceneCameraChanged += value; }
-            remove { SceneCameraChanged -= value; }
-        }
-
         public cw.ViewpointSource View { get; private set; }
 
         public TimeSpan Duration { get; private set; }
@@ -70,11 +58,6 @@ namespace CameraAnimations
             {
                 animation.Stop();
             }
-        }
-
-        public void ch()
-        {
-            Stop();
         }
 
         public void Pause()

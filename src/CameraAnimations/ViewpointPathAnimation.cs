@@ -106,25 +106,25 @@ namespace CameraAnimations
 
         public override void Start()
         {
-            czg = true;
-            czf = DateTime.Now;
-            if (czo != 0.0)
+            running = true;
+            startingMoment = DateTime.Now;
+            if (duration != 0.0)
             {
-                czn = GetPathDuration(czo);
+                internalDuration = GetPathDuration(duration);
             }
 
             if (parentAnimation != null)
             {
-                parentAnimation.czz += OnCameraChanged;
+                parentAnimation.SceneCameraChanged += OnCameraChanged;
             }
         }
 
         public override void Stop()
         {
-            czg = false;
+            running = false;
             if (parentAnimation != null)
             {
-                parentAnimation.czz -= OnCameraChanged;
+                parentAnimation.SceneCameraChanged -= OnCameraChanged;
             }
         }
 
@@ -135,25 +135,25 @@ namespace CameraAnimations
 
         protected override void UpdateCamera(Camera camera)
         {
-            if (!czg)
+            if (!running)
             {
                 return;
             }
 
             DateTime dateTime = DateTime.Now;
             double progress;
-            if (dateTime >= czf)
+            if (dateTime >= startingMoment)
             {
-                progress = (dateTime - czf).TotalMilliseconds / czn.TotalMilliseconds;
-                progress = ((czn.TotalMilliseconds == 0.0 || (progress > 1.0)) ? 1.0 : progress);
+                progress = (dateTime - startingMoment).TotalMilliseconds / internalDuration.TotalMilliseconds;
+                progress = ((internalDuration.TotalMilliseconds == 0.0 || (progress > 1.0)) ? 1.0 : progress);
                 double easedProgress;
-                if (czh == czi)
+                if (sourceAnimationEffect == targetAnimationEffect)
                 {
-                    easedProgress = czq(czh, progress);
+                    easedProgress = AnimationEffect(sourceAnimationEffect, progress);
                 }
                 else
                 {
-                    easedProgress = czq(czh, czi, progress);
+                    easedProgress = AnimationEffect(sourceAnimationEffect, targetAnimationEffect, progress);
                 }
                 
                 if (HasOrientations)
@@ -168,23 +168,23 @@ namespace CameraAnimations
                     if (AnglesOfView != null) ApplyAnglesOfView(AnglesOfView, easedProgress, camera);
                 }
 
-                if (czl != null)
+                if (CameraStep != null)
                 {
-                    czl(camera);
+                    CameraStep(camera);
                 }
 
                 RefreshView(camera);
-                if (czm != null)
+                if (CameraUpdated != null)
                 {
-                    czm(camera);
+                    CameraUpdated(camera);
                 }
 
                 if (progress == 1.0)
                 {
                     Stop();
-                    if (czk != null)
+                    if (AnimationEnded != null)
                     {
-                        czk();
+                        AnimationEnded();
                     }
                 }
                 
@@ -197,30 +197,30 @@ namespace CameraAnimations
             IEnumerable<double> enumerable = points.Select(p => p.X);
             IEnumerable<double> enumerable2 = points.Select(p => p.Y);
             IEnumerable<double> enumerable3 = points.Select(p => p.Z);
-            double x = czq(enumerable.ToArray(), progress);
-            double y = czq(enumerable2.ToArray(), progress);
-            double z = czq(enumerable3.ToArray(), progress);
+            double x = SampleKeyframes(enumerable.ToArray(), progress);
+            double y = SampleKeyframes(enumerable2.ToArray(), progress);
+            double z = SampleKeyframes(enumerable3.ToArray(), progress);
             camera.Location = new Point3D(x, y, z);
 
         }
 
         protected void ApplyOffsets(List<double> offsets, double progress, Camera camera)
         {
-            double offset = czq(offsets.ToArray(), progress);
+            double offset = SampleKeyframes(offsets.ToArray(), progress);
             camera.Offset = offset;
         }
 
         protected void ApplyAnglesOfView(List<double> anglesOfView, double progress, Camera camera)
         {
-            double angleOfView = czq(anglesOfView.ToArray(), progress);
+            double angleOfView = SampleKeyframes(anglesOfView.ToArray(), progress);
             camera.AngleOfView = angleOfView;
         }
 
         protected void ApplyOffsets(List<Vector3D> vectors, double progress, Camera camera)
         {
-            double x = czq(vectors.Select(v => v.X), progress);
-            double y = czq(vectors.Select(v => v.Y), progress);
-            double z = czq(vectors.Select(v => v.Z), progress);
+            double x = SampleKeyframes(vectors.Select(v => v.X), progress);
+            double y = SampleKeyframes(vectors.Select(v => v.Y), progress);
+            double z = SampleKeyframes(vectors.Select(v => v.Z), progress);
             Vector3D rotationRelativeToYAxis = new Vector3D(x, y, z);
             camera.LookAt(rotationRelativeToYAxis);
         }
@@ -339,20 +339,20 @@ namespace CameraAnimations
 
         public override void Start()
         {
-            czg = true;
-            czf = DateTime.Now;
+            running = true;
+            startingMoment = DateTime.Now;
             if (parentAnimation != null)
             {
-                parentAnimation.czz += OnCameraChanged;
+                parentAnimation.SceneCameraChanged += OnCameraChanged;
             }
         }
 
         public override void Stop()
         {
-            czg = false;
+            running = false;
             if (parentAnimation != null)
             {
-                parentAnimation.czz -= OnCameraChanged;
+                parentAnimation.SceneCameraChanged -= OnCameraChanged;
             }
         }
 
@@ -363,35 +363,35 @@ namespace CameraAnimations
 
         protected override void UpdateCamera(Camera camera)
         {
-            if (!czg)
+            if (!running)
             {
                 return;
             }
 
             DateTime dateTime = DateTime.Now;
             double progress;
-            if (dateTime >= czf)
+            if (dateTime >= startingMoment)
             {
-                progress = (dateTime - czf).TotalMilliseconds / czn.TotalMilliseconds;
-                progress = ((czn.TotalMilliseconds == 0.0 || (progress > 1.0)) ? 1.0 : progress);
+                progress = (dateTime - startingMoment).TotalMilliseconds / internalDuration.TotalMilliseconds;
+                progress = ((internalDuration.TotalMilliseconds == 0.0 || (progress > 1.0)) ? 1.0 : progress);
                 if (progress == 1.0)
                 {
                     ApplyViewpoint(SourceViewpoint, TargetViewpoint, camera);
-                    if (czl != null)
+                    if (CameraStep != null)
                     {
-                        czl(camera);
+                        CameraStep(camera);
                     }
 
                     RefreshView(camera);
-                    if (czm != null)
+                    if (CameraUpdated != null)
                     {
-                        czm(camera);
+                        CameraUpdated(camera);
                     }
 
                     Stop();
-                    if (czk != null)
+                    if (AnimationEnded != null)
                     {
-                        czk();
+                        AnimationEnded();
                     }
                 }
                 

@@ -16,7 +16,7 @@ namespace Animation
         void SetRoomObjects(List<RoomObject> objects);
         void Play();
         void Pause();
-        void Stop2();
+        void Stop();
         void Reset();
         void Advance();
         void Interpolate(Viewpoint from, Viewpoint to);

@@ -19,7 +19,7 @@ namespace CameraAnimations
 
         public event Action<Viewpoint> ViewpointReached;
 
-        public CameraAnimation(cw.ViewpointSource view, TimeSpan duration, ViewpointCollection vpColl, bool continousLoop)
+        public CameraAnimation(AnimatedView.ViewpointSource view, TimeSpan duration, ViewpointCollection vpColl, bool continousLoop)
         {
             View = view;
             Duration = duration;
@@ -29,12 +29,12 @@ namespace CameraAnimations
         }
 
         // duration: The duration in milliseconds.
-        public CameraAnimation(cw.ViewpointSource view, double duration, ViewpointCollection vpColl, bool continousLoop)
+        public CameraAnimation(AnimatedView.ViewpointSource view, double duration, ViewpointCollection vpColl, bool continousLoop)
             : this(view, TimeSpan.FromMilliseconds(duration), vpColl, continousLoop)
         {
         }
 
-        public cw.ViewpointSource View { get; private set; }
+        public AnimatedView.ViewpointSource View { get; private set; }
 
         public TimeSpan Duration { get; private set; }
 
@@ -54,7 +54,7 @@ namespace CameraAnimations
         {
             timer.Stop();
             IsPaused = false;
-            foreach (Animation2 animation in Animations())
+            foreach (AnimationBase animation in Animations())
             {
                 animation.Stop();
             }
@@ -75,7 +75,7 @@ namespace CameraAnimations
             if (IsPaused)
             {
                 TimeSpan pause = DateTime.Now - pausedAt;
-                foreach (Animation2 animation in Animations())
+                foreach (AnimationBase animation in Animations())
                 {
                     animation.Delay(pause);
                 }
@@ -88,10 +88,10 @@ namespace CameraAnimations
             View?.Adapter?.DrawScene(false);
         }
 
-        private Animation2[] Animations()
+        private AnimationBase[] Animations()
         {
             Delegate[] handlers = SceneCameraChanged?.GetInvocationList() ?? new Delegate[0];
-            return handlers.Select(h => h.Target).OfType<Animation2>().ToArray();
+            return handlers.Select(h => h.Target).OfType<AnimationBase>().ToArray();
         }
 
         private void OnTick(object sender, EventArgs e)

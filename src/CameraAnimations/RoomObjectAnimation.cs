@@ -20,7 +20,7 @@ using Priteza.Datamodel.Intervals;
 
 namespace CameraAnimations
 {
-    public class RoomObjectAnimation : Animation2
+    public class RoomObjectAnimation : AnimationBase
     {
         private CameraAnimation cameraAnimationManagement;
         private List<GeometryTransform> pathAnimations;

@@ -11,12 +11,12 @@ namespace CameraAnimations
     {
         private TimeSpan startDuration;
         
-        public SegmentedViewpointAnimation(cw.ViewpointSource view, TimeSpan duration, ViewpointCollection vpColl, bool continousLoop) : base(view, duration, vpColl, continousLoop)
+        public SegmentedViewpointAnimation(AnimatedView.ViewpointSource view, TimeSpan duration, ViewpointCollection vpColl, bool continousLoop) : base(view, duration, vpColl, continousLoop)
         {
             startDuration = TimeSpan.FromMilliseconds(Duration.TotalMilliseconds / 2);        
         }
        
-        public SegmentedViewpointAnimation(cw.ViewpointSource view, ViewpointCollection vpColl, bool continousLoop) : base(view, 0, vpColl, continousLoop)
+        public SegmentedViewpointAnimation(AnimatedView.ViewpointSource view, ViewpointCollection vpColl, bool continousLoop) : base(view, 0, vpColl, continousLoop)
         {
             
         }

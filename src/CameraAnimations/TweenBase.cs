@@ -5,7 +5,7 @@ using Priteza.View3D;
 
 namespace CameraAnimations
 {
-    public abstract class TweenBase : Animation2
+    public abstract class TweenBase : AnimationBase
     {
         protected Viewpoint sourceViewpoint;
         protected Viewpoint targetViewpoint;

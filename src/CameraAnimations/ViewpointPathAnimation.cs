@@ -12,7 +12,7 @@ using Priteza.View3D;
 
 namespace CameraAnimations
 {
-    public class ViewpointPathAnimation : Animation2
+    public class ViewpointPathAnimation : AnimationBase
     {
         protected List<Priteza.Datamodel.Viewpoints.Viewpoint> SourceViewpoints;
         protected List<Priteza.Geom3D.Point3D> PathPoints;
@@ -311,7 +311,7 @@ namespace CameraAnimations
         }
     }
 
-    public class ViewpointTransition : Animation2
+    public class ViewpointTransition : AnimationBase
     {
         protected Viewpoint SourceViewpoint;
         protected Viewpoint TargetViewpoint;

@@ -11,7 +11,7 @@ namespace EditorTools
     {
         public GroupPreviewTool(GroupObject groupObject, bool compileInPlace) : base(groupObject, compileInPlace)
         {
-            geometry = Object3DBuilder2.Instance.Build(roomElement);
+            geometry = Object3DBuilder.Instance.Build(roomElement);
             if (compileInPlace) geometry.CompileTransform();
             else geometry.CompileTransform(roomElement.GlobalConnector == null ? IdentityTransform.Instance : (ITransform3D)roomElement.GlobalConnector.InversedMatrix);
             geometry.Transform = roomElement.GlobalMatrix;

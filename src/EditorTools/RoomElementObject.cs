@@ -63,7 +63,7 @@ namespace EditorTools
         public RoomElementObject(RoomElement element) : base(element)
         {
             roomElement = element;
-            geometry = Object3DBuilder2.Instance.Build(roomElement);
+            geometry = Object3DBuilder.Instance.Build(roomElement);
             var inverseTransform = (ITransform3D)roomElement.GlobalConnector?.InversedMatrix ?? IdentityTransform.Instance;
             geometry.CompileTransform(inverseTransform);
             geometry.Transform = roomElement.GlobalMatrix;

@@ -8,7 +8,7 @@ namespace App.Materials
     {
         public static Object3D GetGeometry(RoomElement element)
         {
-            return Object3DBuilder2.Instance.Build(element);
+            return Object3DBuilder.Instance.Build(element);
         }
     }
 }

@@ -245,7 +245,7 @@ namespace App.RoomEditor
             Updator.FireUpdate();
         }
 
-        public void Stop2()
+        public void Stop()
         {
 
         }

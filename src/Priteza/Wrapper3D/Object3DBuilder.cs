@@ -7,20 +7,20 @@ using Model3D = Priteza.Geom3D.Objects3d.Object3D;
 
 namespace Priteza.Wrapper3D
 {
-    public sealed class Object3DBuilder2 : AbstractWrapperObjectAccepter
+    public sealed class Object3DBuilder : AbstractWrapperObjectAccepter
     {
-        private static readonly Object3DBuilder2 instance = new Object3DBuilder2();
+        private static readonly Object3DBuilder instance = new Object3DBuilder();
 
         private readonly LevelWrapper wrapper = new LevelWrapper();
         private Object3DGroup result;
 
-        private Object3DBuilder2()
+        private Object3DBuilder()
         {
             wrapper.Acceptor = this;
             wrapper.SurfaceProcessor.UseTessellation = false;
         }
 
-        public static Object3DBuilder2 Instance
+        public static Object3DBuilder Instance
         {
             get { return instance; }
         }

@@ -6,7 +6,7 @@ using Priteza.Geom3D;
 
 namespace CameraAnimations
 {
-    public abstract class Animation2
+    public abstract class AnimationBase
     {
         protected bool running;
         protected DateTime startingMoment;
@@ -19,12 +19,12 @@ namespace CameraAnimations
         public Action<Camera> CameraUpdated;
         public Action AnimationEnded;
 
-        protected Animation2(TimeSpan duration)
+        protected AnimationBase(TimeSpan duration)
         {
             internalDuration = duration;
         }
 
-        protected Animation2(double duration)
+        protected AnimationBase(double duration)
         {
             this.duration = duration;
         }
@@ -40,13 +40,13 @@ namespace CameraAnimations
             running = false;
         }
 
-        public Animation2 ChangeEffectAnimationEnded(Action animationEnded)
+        public AnimationBase ChangeEffectAnimationEnded(Action animationEnded)
         {
             AnimationEnded = animationEnded;
             return this;
         }
 
-        public Animation2 ChangeEffect(AnimationEffectType source, AnimationEffectType target)
+        public AnimationBase ChangeEffect(AnimationEffectType source, AnimationEffectType target)
         {
             sourceAnimationEffect = source;
             targetAnimationEffect = target;

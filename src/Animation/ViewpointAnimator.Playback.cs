@@ -147,7 +147,7 @@ namespace Animation
             Get.UIManager?.StandardToolBar3D?.UpdateAnimateButton(true);
         }
 
-        public void Stop2()
+        public void Stop()
         {
             Advance();
         }
@@ -254,9 +254,9 @@ namespace Animation
             return new ViewpointCollection(all.Any(v => v.IsChecked) ? all.Where(v => v.IsChecked) : all);
         }
 
-        private cw.ViewpointSource Source()
+        private AnimatedView.ViewpointSource Source()
         {
-            return new cw.ViewpointSource(AnimationData.Adapter, AnimationData.Wrapper);
+            return new AnimatedView.ViewpointSource(AnimationData.Adapter, AnimationData.Wrapper);
         }
 
         private CameraAnimation NewTicker()

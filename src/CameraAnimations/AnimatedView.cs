@@ -3,7 +3,7 @@ using Priteza3D.Exporter;
 
 namespace CameraAnimations
 {
-    public static class cw
+    public static class AnimatedView
     {
         public class ViewpointSource
         {

@@ -77,7 +77,7 @@ namespace Animation
             path.Add(path[0]);
             CameraAnimation ticker = NewTicker();
             ViewpointPathAnimation flight = new ViewpointPathAnimation(FlyAroundDuration, ticker);
-            flight.SetOrientations(path).SetOrientationsFromPaths(path).ChangeEffect(AnimationEffectType.Linear, AnimationEffectType.Linear);
+            flight.SetPathPoints(path).SetOrientations(path).ChangeEffect(AnimationEffectType.Linear, AnimationEffectType.Linear);
             flight.ChangeEffectAnimationEnded(() => { if (IsLooping) flight.Start(); });
             flight.Start();
             Run(ticker);

@@ -3,7 +3,7 @@ using System.Drawing;
 
 namespace CameraAnimations
 {
-    public enum LineStyle
+    public enum TransformationKind
     {
         Thin = 10,
         Thick = 20,

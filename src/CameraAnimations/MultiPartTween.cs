@@ -101,13 +101,13 @@ namespace CameraAnimations
             // 3.) newSceneCamera is updated by the orientations
             if (HasOrientations)
             {
-                ApplyOffsets(OrientationVectors, calculatedProgress, newSceneCamera);
+                ApplyOrientations(OrientationVectors, calculatedProgress, newSceneCamera);
 
             }
             // 4.) newSceneCamera is updated by the path points, offsets and angles of view
             if (HasPathPoints)
             {
-                ApplyOffsets(PathPoints, calculatedProgress, newSceneCamera);
+                ApplyLocations(PathPoints, calculatedProgress, newSceneCamera);
                 if (Offsets != null) ApplyOffsets(Offsets, calculatedProgress, newSceneCamera);
                 if (AnglesOfView != null) ApplyAnglesOfView(AnglesOfView, calculatedProgress, newSceneCamera);
             }

@@ -53,7 +53,7 @@ namespace CameraAnimations
             {
                 foreach (var partGeometry in group)
                 {
-                    LineStyle expectedTransformation = LineStyle.Rotation;
+                    TransformationKind expectedTransformation = TransformationKind.Rotation;
                     RotatableRoomObjectGeometry rotatablePart = partGeometry as RotatableRoomObjectGeometry;
                     if (rotatablePart != null)
                     {
@@ -90,11 +90,11 @@ namespace CameraAnimations
             {
                 if (countForClosed > countForOpened)
                 {
-                    anim.ExpectedTransformation = LineStyle.Rotation;
+                    anim.ExpectedTransformation = TransformationKind.Rotation;
                 }
                 else
                 {
-                    anim.ExpectedTransformation = LineStyle.Translation;
+                    anim.ExpectedTransformation = TransformationKind.Translation;
                 }
             }
 
@@ -207,7 +207,7 @@ namespace CameraAnimations
             if (animInfo.TransformableGeometry is Priteza.Geom3D.Objects3d.RotatableRoomObjectGeometry)
             {
                 var rotAnimInfo = (Priteza.Geom3D.Objects3d.RotatableRoomObjectGeometry)animInfo.TransformableGeometry;
-                if ((animInfo.ExpectedTransformation == LineStyle.Rotation))
+                if ((animInfo.ExpectedTransformation == TransformationKind.Rotation))
                 {
                     RotateClockwise(rotAnimInfo.TransformablePart, animInfo.OriginalAngle, effect);
                 }
@@ -221,7 +221,7 @@ namespace CameraAnimations
             if (animInfo.TransformableGeometry is Priteza.Geom3D.Objects3d.TranslatalbeRoomObjectGeometry)
             {
                 var trnsAnimInfo = (Priteza.Geom3D.Objects3d.TranslatalbeRoomObjectGeometry)animInfo.TransformableGeometry;
-                if (animInfo.ExpectedTransformation == LineStyle.Rotation)
+                if (animInfo.ExpectedTransformation == TransformationKind.Rotation)
                 {
                     Translate(trnsAnimInfo.TransformablePart, animInfo.OriginalShift, animInfo.MaxShiftIfNeeded, effect);
                 }

@@ -50,7 +50,7 @@ namespace CameraAnimations
         {
         }
 
-        public ViewpointPathAnimation SetOrientations(List<Viewpoint> viewpoints)
+        public ViewpointPathAnimation SetPathPoints(List<Viewpoint> viewpoints)
         {
             SourceViewpoints = viewpoints;
             PathPoints = SourceViewpoints.Select(x => new Point3D(x.X, x.Y, x.Z)).ToList();
@@ -60,14 +60,14 @@ namespace CameraAnimations
             return this;
         }
 
-        public ViewpointPathAnimation SetOrientations(List<Point3D> points)
+        public ViewpointPathAnimation SetPathPoints(List<Point3D> points)
         {
             PathPoints = points;
             HasPathPoints = true;
             return this;
         }
 
-        public ViewpointPathAnimation SetOrientations(List<Priteza.Geom2D.Shapes.GeneralPath> paths)
+        public ViewpointPathAnimation SetPathPoints(List<Priteza.Geom2D.Shapes.GeneralPath> paths)
         {
             foreach (Priteza.Geom2D.Shapes.GeneralPath path in paths)
             {
@@ -78,7 +78,7 @@ namespace CameraAnimations
             return this;
         }
 
-        public ViewpointPathAnimation SetOrientationsFromPaths(List<Priteza.Datamodel.Viewpoints.Viewpoint> viewpoints)
+        public ViewpointPathAnimation SetOrientations(List<Priteza.Datamodel.Viewpoints.Viewpoint> viewpoints)
         {
             ViewpointTargets = viewpoints;
             OrientationVectors = ViewpointTargets.Select(x => GetUpForward(x).Item2).ToList();
@@ -86,7 +86,7 @@ namespace CameraAnimations
             return this;
         }
 
-        public ViewpointPathAnimation SetOrientationsFromPaths(List<Priteza.Geom2D.Shapes.GeneralPath> paths)
+        public ViewpointPathAnimation SetOrientations(List<Priteza.Geom2D.Shapes.GeneralPath> paths)
         {
             foreach (Priteza.Geom2D.Shapes.GeneralPath path in paths)
             {
@@ -158,12 +158,12 @@ namespace CameraAnimations
                 
                 if (HasOrientations)
                 {
-                    ApplyOffsets(OrientationVectors, easedProgress, camera);
+                    ApplyOrientations(OrientationVectors, easedProgress, camera);
                 }
 
                 if (HasPathPoints)
                 {
-                    ApplyOffsets(PathPoints, easedProgress, camera);
+                    ApplyLocations(PathPoints, easedProgress, camera);
                     if (Offsets != null) ApplyOffsets(Offsets, easedProgress, camera);
                     if (AnglesOfView != null) ApplyAnglesOfView(AnglesOfView, easedProgress, camera);
                 }
@@ -192,37 +192,31 @@ namespace CameraAnimations
             }
         }
 
-        protected void ApplyOffsets(List<Point3D> points, double progress, Camera camera)
+        protected void ApplyLocations(List<Point3D> points, double progress, Camera camera)
         {
-            IEnumerable<double> enumerable = points.Select(p => p.X);
-            IEnumerable<double> enumerable2 = points.Select(p => p.Y);
-            IEnumerable<double> enumerable3 = points.Select(p => p.Z);
-            double x = SampleKeyframes(enumerable.ToArray(), progress);
-            double y = SampleKeyframes(enumerable2.ToArray(), progress);
-            double z = SampleKeyframes(enumerable3.ToArray(), progress);
+            double x = SampleKeyframes(points.Select(p => p.X), progress);
+            double y = SampleKeyframes(points.Select(p => p.Y), progress);
+            double z = SampleKeyframes(points.Select(p => p.Z), progress);
             camera.Location = new Point3D(x, y, z);
 
         }
 
         protected void ApplyOffsets(List<double> offsets, double progress, Camera camera)
         {
-            double offset = SampleKeyframes(offsets.ToArray(), progress);
-            camera.Offset = offset;
+            camera.Offset = SampleKeyframes(offsets.ToArray(), progress);
         }
 
         protected void ApplyAnglesOfView(List<double> anglesOfView, double progress, Camera camera)
         {
-            double angleOfView = SampleKeyframes(anglesOfView.ToArray(), progress);
-            camera.AngleOfView = angleOfView;
+            camera.AngleOfView = SampleKeyframes(anglesOfView.ToArray(), progress);
         }
 
-        protected void ApplyOffsets(List<Vector3D> vectors, double progress, Camera camera)
+        protected void ApplyOrientations(List<Vector3D> vectors, double progress, Camera camera)
         {
             double x = SampleKeyframes(vectors.Select(v => v.X), progress);
             double y = SampleKeyframes(vectors.Select(v => v.Y), progress);
             double z = SampleKeyframes(vectors.Select(v => v.Z), progress);
-            Vector3D rotationRelativeToYAxis = new Vector3D(x, y, z);
-            camera.LookAt(rotationRelativeToYAxis);
+            camera.LookAt(new Vector3D(x, y, z));
         }
 
         protected void RefreshView(Camera camera)
@@ -419,7 +413,7 @@ namespace CameraAnimations
     {
         public TransformableGeometry TransformableGeometry { get; set; }
 
-        public LineStyle ExpectedTransformation { get; set; }
+        public TransformationKind ExpectedTransformation { get; set; }
 
         public double MaxShiftIfNeeded { get; set; }
 
@@ -427,7 +421,7 @@ namespace CameraAnimations
 
         public double OriginalShift { get; set; }
 
-        public GeometryTransform(TransformableGeometry transformableGeometry, LineStyle expectedTransformation)
+        public GeometryTransform(TransformableGeometry transformableGeometry, TransformationKind expectedTransformation)
         {
             TransformableGeometry = transformableGeometry ?? throw new ArgumentNullException("transformableGeometry");
             ExpectedTransformation = expectedTransformation;

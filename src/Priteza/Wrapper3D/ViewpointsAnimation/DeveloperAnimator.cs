@@ -47,7 +47,7 @@ namespace Priteza.Wrapper3D.ViewpointsAnimation
             Stopwatch clock = Stopwatch.StartNew();
             int frame = 0;
             MultiPartTween tween = new MultiPartTween(TimeSpan.FromMilliseconds(Math.Max(1, ViewpointsSequenceDuration)), frameRate);
-            tween.SetOrientations(path).SetOrientationsFromPaths(path);
+            tween.SetPathPoints(path).SetOrientations(path);
             tween.CameraStep = camera =>
             {
                 CameraProvider.Camera.Assign(camera);

@@ -37,7 +37,7 @@ using Priteza.Resources;
 using Priteza.Wrapper3D;
 using Priteza.Wrapper3D.Commands;
 using Priteza.Wrapper3D.Object3D;
-using Priteza.Wrapper3D.Priteza.Wrapper3D.Commands.Move;
+using Priteza.Wrapper3D.Commands.Move;
 using Material = Priteza.Datamodel.Materials.Material;
 
 namespace EditorTools

@@ -12,7 +12,7 @@ using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Wrapper3D;
 using Priteza.Wrapper3D.Commands;
-using Priteza.Wrapper3D.Priteza.Wrapper3D.Commands.Move;
+using Priteza.Wrapper3D.Commands.Move;
 
 namespace EditorTools
 {

@@ -1,0 +1,6 @@
+namespace Priteza.Wrapper3D.Commands.Move
+{
+    internal static class NamespaceAnchor
+    {
+    }
+}

@@ -1,6 +1,0 @@
-namespace Priteza.Wrapper3D.Priteza.Wrapper3D.Commands.Move
-{
-    internal static class NamespaceAnchor
-    {
-    }
-}

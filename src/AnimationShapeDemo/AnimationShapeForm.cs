@@ -46,21 +46,21 @@ namespace AnimationShapeDemo
             m_comboBoxInterpolation.SelectedIndex = 0;
         }
 
-        public void SetScale(double i) { m_view.IfcScale = i; }
+        public void SetScale(double scale) { m_view.IfcScale = scale; }
 
         public void LoadLevelGeometry()
         {
             try
             {
-                var levePriteza3DBoundingBox = ViewpointFactory.GetLevelBounds(Priteza.Framework.Get.CurLevel);
+                var levelBounds = ViewpointFactory.GetLevelBounds(Priteza.Framework.Get.CurLevel);
 
                 m_roomPath = Priteza.Framework.Get.CurLevel.Rooms[0].GetShape().ToGeneralPath();
 
-                var p1 = new Point2D(levePriteza3DBoundingBox.MinX - levePriteza3DBoundingBox.SizeX, levePriteza3DBoundingBox.MinY - levePriteza3DBoundingBox.SizeY);
-                var p2 = new Point2D(levePriteza3DBoundingBox.MaxX + levePriteza3DBoundingBox.SizeX, levePriteza3DBoundingBox.MaxY + levePriteza3DBoundingBox.SizeY);
-                Area d1 = new Area(new Ellipse2D(p1, p2)); d1.GetPathIterator(null);
-                m_ellipsePath = d1.ToGeneralPath();
-                var viewpoints = ViewpointFactory.CreateViewpointsTight(levePriteza3DBoundingBox, 1);
+                var p1 = new Point2D(levelBounds.MinX - levelBounds.SizeX, levelBounds.MinY - levelBounds.SizeY);
+                var p2 = new Point2D(levelBounds.MaxX + levelBounds.SizeX, levelBounds.MaxY + levelBounds.SizeY);
+                Area ellipse = new Area(new Ellipse2D(p1, p2)); ellipse.GetPathIterator(null);
+                m_ellipsePath = ellipse.ToGeneralPath();
+                var viewpoints = ViewpointFactory.CreateViewpointsTight(levelBounds, 1);
                 m_viewpointPoints.Clear();
                 foreach (var viewpoint in viewpoints)
                 {
@@ -77,20 +77,20 @@ namespace AnimationShapeDemo
         {
             m_view.ClearData();
             m_view.AddLines(m_lines);
-            m_view.AddLines(m_viewpointPoints);
+            m_view.AddMarkers(m_viewpointPoints);
             DrawBoundaryEllipse();
-            m_view.AddLines(new GeneralPath[] { m_roomPath, m_ellipsePath });
+            m_view.AddPaths(new GeneralPath[] { m_roomPath, m_ellipsePath });
             m_view.HardInvalidate();
         }
 
         private void DrawBoundaryEllipse()
         {
-            var l = ViewpointFactory.GetLevelBounds(Priteza.Framework.Get.CurLevel);
+            var levelBounds = ViewpointFactory.GetLevelBounds(Priteza.Framework.Get.CurLevel);
 
-            var p1 = new Point2D(l.MinX - l.SizeX, l.MinY - l.SizeY);
-            var p2 = new Point2D(l.MaxX + l.SizeX, l.MaxY + l.SizeY);
-            Area d1 = new Area(new Ellipse2D(p1, p2));
-            var path = d1.ToGeneralPath();
+            var p1 = new Point2D(levelBounds.MinX - levelBounds.SizeX, levelBounds.MinY - levelBounds.SizeY);
+            var p2 = new Point2D(levelBounds.MaxX + levelBounds.SizeX, levelBounds.MaxY + levelBounds.SizeY);
+            Area ellipse = new Area(new Ellipse2D(p1, p2));
+            var path = ellipse.ToGeneralPath();
             var p = path.GetPathIterator(null);
 
             double x0 = 0, y0 = 0;
@@ -133,25 +133,25 @@ namespace AnimationShapeDemo
             }
         }
 
-        private void OnGridClick(object i, EventArgs j)
+        private void OnGridClick(object sender, EventArgs e)
         {
             m_view.EnableDrawGrid = !m_view.EnableDrawGrid;
             m_view.HardInvalidate();
         }
 
-        private void OnFitToAllClick(object i, EventArgs j)
+        private void OnFitToAllClick(object sender, EventArgs e)
         {
             m_view.FitToAll();
             m_view.HardInvalidate();
         }
 
-        private void OnDrawClick(object i, EventArgs j)
+        private void OnDrawClick(object sender, EventArgs e)
         {
             RefreshView();
             m_view.HardInvalidate();
         }
 
-        private void OnPointsClick(object i, EventArgs j)
+        private void OnPointsClick(object sender, EventArgs e)
         {
             m_buttonPoints.BackColor = Color.DarkRed;
 
@@ -159,7 +159,7 @@ namespace AnimationShapeDemo
             m_view.MouseDown += new MouseEventHandler(OnViewMouseDown);
         }
 
-        private void OnViewMouseDown(object i, MouseEventArgs j)
+        private void OnViewMouseDown(object sender, MouseEventArgs e)
         {
             System.Drawing.Point ptScreenCursor = m_view.PointToClient(Control.MousePosition);
             var p0 = m_view.GraphObject.TransformCursorPosition(ptScreenCursor.X, ptScreenCursor.Y);

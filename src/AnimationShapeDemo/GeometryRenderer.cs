@@ -178,7 +178,7 @@ namespace AnimationShapeDemo
                 Point2D point1 = new Point2D(facesets.Coords[facesets.Indexes[i]].X, facesets.Coords[facesets.Indexes[i]].Z);
                 Point2D point2 = new Point2D(facesets.Coords[facesets.Indexes[i + 1]].X, facesets.Coords[facesets.Indexes[i + 1]].Z);
                 Point2D point3 = new Point2D(facesets.Coords[facesets.Indexes[i + 2]].X, facesets.Coords[facesets.Indexes[i + 2]].Z);
-                FillTriangle((Brush)green, point1, point2, point3);
+                FillTriangle(green, point1, point2, point3);
                 DrawTriangleOutline(Pens.Blue, point1, point2, point3);
             }
         }

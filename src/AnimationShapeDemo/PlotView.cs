@@ -83,7 +83,7 @@ namespace AnimationShapeDemo
 
         public double IfcScale { get; set; }
 
-        public void AddLines(IEnumerable<GeneralPath> generalPaths)
+        public void AddPaths(IEnumerable<GeneralPath> generalPaths)
         {
             var bounds = Rectangle2D.FromPoints(generalPaths.SelectMany(p => p.GetBounds().GetBoundPoints()));
             bounds.Enlarge((bounds.Width + bounds.Height) / 2 * 0.1);
@@ -94,7 +94,7 @@ namespace AnimationShapeDemo
         public List<GeneralPath> Paths = new List<GeneralPath>();
 
         private List<PlotMarker> markers = new List<PlotMarker>();
-        public void AddLines(IEnumerable<Point2D> points)
+        public void AddMarkers(IEnumerable<Point2D> points)
         {
             foreach (var p in points)
             {
@@ -106,23 +106,23 @@ namespace AnimationShapeDemo
         {
             markers.Add(new PlotMarker(point, 10, Color.Orange));
         }
-        public void AddInterpolatedCurve(InterpolationMode dFilter, IEnumerable<Point2D> points)
+        public void AddInterpolatedCurve(InterpolationMode mode, IEnumerable<Point2D> points)
         {
             var x = points.Select(p => p.X).ToArray();
             var y = points.Select(p => p.Y).ToArray();
             for (double t = 0; t < 1; t += 0.01)
             {
-                var px = getValue(dFilter, x, t);
-                var py = getValue(dFilter, y, t);
+                var px = GetValue(mode, x, t);
+                var py = GetValue(mode, y, t);
                 var p = new Point2D(px, py);
                 markers.Add(new PlotMarker(p, 50, Color.Red));
             }
         }
 
-        private double getValue(InterpolationMode dFilter, double[] xs, double t)
+        private double GetValue(InterpolationMode mode, double[] xs, double t)
         {
             double result = 0;
-            switch (dFilter)
+            switch (mode)
             {
                 case InterpolationMode.Linear:
                     result = Interpolation.SampleSpline(xs, t);

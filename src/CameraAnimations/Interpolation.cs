@@ -42,8 +42,7 @@ namespace CameraAnimations
             var max = values.Length - 1;
             for (int i = 0; i <= max; i++)
             {
-                var a = BinomialTerm(max, i, t);
-                retVal += a * values[i];
+                retVal += BinomialTerm(max, i, t) * values[i];
             }
             return retVal;
         }

@@ -13,7 +13,7 @@ namespace Rendering
         /// </summary>
         public static List<Image> RenderThumbnails(Size thumbnailSize, List<Viewpoint> viewpoints, bool highQuality = true)
         {
-            List<Image> lisa = new List<Image>();
+            List<Image> thumbnails = new List<Image>();
             try
             {
                 ProjectThumbnailMaker.EnterOffscreenRenderMode(thumbnailSize.Width, thumbnailSize.Height);
@@ -28,7 +28,7 @@ namespace Rendering
                     Image im = ProjectThumbnailMaker.GetThumbnail(thumbnailSize, vp, false, highQuality, false);
                     if (im != null)
                     {
-                        lisa.Add(im);
+                        thumbnails.Add(im);
                     }
                 }
             }
@@ -36,7 +36,7 @@ namespace Rendering
             {
                 ProjectThumbnailMaker.ExitOffscreenRenderMode();
             }
-            return lisa;
+            return thumbnails;
         }
 
         public static Image RenderThumbnail(Size thumbnailSize, Viewpoint viewpoint, bool highQuality = true)

@@ -197,7 +197,7 @@ namespace Animation
         public void Complete()
         {
             Advance();
-            m_viewpointPlayer?.Close();
+            m_pathDemo?.Close();
             AnimationData = null;
         }
 
@@ -235,13 +235,13 @@ namespace Animation
 
         public void ShowPathDemo()
         {
-            if (m_viewpointPlayer == null || m_viewpointPlayer.IsDisposed)
+            if (m_pathDemo == null || m_pathDemo.IsDisposed)
             {
-                m_viewpointPlayer = new AnimationShapeForm();
+                m_pathDemo = new AnimationShapeForm();
             }
-            m_viewpointPlayer.LoadLevelGeometry();
-            m_viewpointPlayer.RefreshView();
-            m_viewpointPlayer.Show();
+            m_pathDemo.LoadLevelGeometry();
+            m_pathDemo.RefreshView();
+            m_pathDemo.Show();
         }
 
         private ViewpointCollection TourViewpoints()

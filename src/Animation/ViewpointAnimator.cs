@@ -25,7 +25,7 @@ namespace Animation
         private int m_currentFrame;
         private int m_lastFrame;
 
-        private AnimationShapeForm m_viewpointPlayer;
+        private AnimationShapeForm m_pathDemo;
 
 		#endregion
 
@@ -144,8 +144,7 @@ namespace Animation
         public void Rewind()
         {
             Get.Camera.Initialized = true;
-            var viewpoint = this.GetCurrentViewpoint();
-            viewpoint.Apply(Get.Camera);
+            this.GetCurrentViewpoint().Apply(Get.Camera);
 
             Priteza.Datamodel.Document.Updator.Invalidate(Get.Camera);
             Priteza.Datamodel.Document.Updator.FireUpdate();

@@ -50,13 +50,13 @@ namespace AnimationShapeDemo
         /// </summary>
         public void FillFaceSet(IndexedFaceSet facesets)
         {
-            using SolidBrush green = new SolidBrush(Color.FromArgb(50, Color.Blue));
+            using SolidBrush brush = new SolidBrush(Color.FromArgb(50, Color.Blue));
             for (int i = 0; i < facesets.Indexes.Count; i += 3)
             {
                 Point2D point1 = new Point2D(facesets.Coords[facesets.Indexes[i]].X, facesets.Coords[facesets.Indexes[i]].Y);
                 Point2D point2 = new Point2D(facesets.Coords[facesets.Indexes[i + 1]].X, facesets.Coords[facesets.Indexes[i + 1]].Y);
                 Point2D point3 = new Point2D(facesets.Coords[facesets.Indexes[i + 2]].X, facesets.Coords[facesets.Indexes[i + 2]].Y);
-                FillTriangle(green, point1, point2, point3);
+                FillTriangle(brush, point1, point2, point3);
                 DrawTriangleOutline(Pens.Blue, point1, point2, point3);
             }
         }
@@ -110,9 +110,9 @@ namespace AnimationShapeDemo
             DrawArrow(p, Endy, cross_l, Color.Green);
             DrawArrow(p, pEndz, cross_l, Color.Blue);
         }
-        public void DrawArrow(Point2D p4, Point2D pEndz, double cross_l, Color blue)
+        public void DrawArrow(Point2D p4, Point2D pEndz, double cross_l, Color color)
         {
-            using Pen pen = new Pen(blue, 3);
+            using Pen pen = new Pen(color, 3);
             DrawLine(pen, p4, pEndz);
             GeneralPath generalPath = new GeneralPath();
             generalPath.MoveTo(pEndz);
@@ -129,7 +129,7 @@ namespace AnimationShapeDemo
             generalPath.LineTo(pEndz + vec1);
             generalPath.LineTo(pEndz + vec2);
             generalPath.ClosePath();
-            using SolidBrush brush = new SolidBrush(blue);
+            using SolidBrush brush = new SolidBrush(color);
             DrawShape(generalPath, null, brush);
         }
         public void DrawVerticalLine(double mouseLocation, int high, int wide)
@@ -143,11 +143,10 @@ namespace AnimationShapeDemo
         #endregion
 
         #region ResultData
-        public void DrawCircle(Point2D dot, double height,Color color)
+        public void DrawCircle(Point2D center, double radius,Color color)
         {
             using SolidBrush brush=new SolidBrush(color);
-            Point2D origintransform = dot;
-            DrawShape(new Ellipse2D(origintransform.X - height, origintransform.Y - height, height * 2, height * 2), Pens.Green,brush);
+            DrawShape(new Ellipse2D(center.X - radius, center.Y - radius, radius * 2, radius * 2), Pens.Green,brush);
         }
 
         /// <summary>
@@ -172,13 +171,13 @@ namespace AnimationShapeDemo
         /// </summary>
         public void FillFaceSetXZ(IndexedFaceSet facesets)
         {
-            using SolidBrush green = new SolidBrush(Color.FromArgb(50, Color.Blue));
+            using SolidBrush brush = new SolidBrush(Color.FromArgb(50, Color.Blue));
             for (int i = 0; i < facesets.Indexes.Count; i += 3)
             {
                 Point2D point1 = new Point2D(facesets.Coords[facesets.Indexes[i]].X, facesets.Coords[facesets.Indexes[i]].Z);
                 Point2D point2 = new Point2D(facesets.Coords[facesets.Indexes[i + 1]].X, facesets.Coords[facesets.Indexes[i + 1]].Z);
                 Point2D point3 = new Point2D(facesets.Coords[facesets.Indexes[i + 2]].X, facesets.Coords[facesets.Indexes[i + 2]].Z);
-                FillTriangle(green, point1, point2, point3);
+                FillTriangle(brush, point1, point2, point3);
                 DrawTriangleOutline(Pens.Blue, point1, point2, point3);
             }
         }

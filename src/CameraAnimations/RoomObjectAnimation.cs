@@ -213,7 +213,7 @@ namespace CameraAnimations
                 }
                 else
                 {
-                    RotateCounterClockwize(rotAnimInfo.TransformablePart, animInfo.OriginalAngle, effect);
+                    RotateCounterClockwise(rotAnimInfo.TransformablePart, animInfo.OriginalAngle, effect);
                 }
                 return;
             }
@@ -246,7 +246,7 @@ namespace CameraAnimations
             part.Angle = originalAngle + (part.MaxAngle - originalAngle) * effect;
         }
 
-        private void RotateCounterClockwize(Priteza.Geom3D.Objects3d.TransformableObject3DPart part, double originalAngle, double effect)
+        private void RotateCounterClockwise(Priteza.Geom3D.Objects3d.TransformableObject3DPart part, double originalAngle, double effect)
         {
             part.Angle = originalAngle - (originalAngle - part.MinAngle) * effect;
         }

@@ -206,28 +206,28 @@ namespace CameraAnimations
         {
             if (animInfo.TransformableGeometry is Priteza.Geom3D.Objects3d.RotatableRoomObjectGeometry)
             {
-                var rotAnimInfo = (Priteza.Geom3D.Objects3d.RotatableRoomObjectGeometry)animInfo.TransformableGeometry;
+                var rotatablePart = (Priteza.Geom3D.Objects3d.RotatableRoomObjectGeometry)animInfo.TransformableGeometry;
                 if ((animInfo.ExpectedTransformation == TransformationKind.Rotation))
                 {
-                    RotateClockwise(rotAnimInfo.TransformablePart, animInfo.OriginalAngle, effect);
+                    RotateClockwise(rotatablePart.TransformablePart, animInfo.OriginalAngle, effect);
                 }
                 else
                 {
-                    RotateCounterClockwise(rotAnimInfo.TransformablePart, animInfo.OriginalAngle, effect);
+                    RotateCounterClockwise(rotatablePart.TransformablePart, animInfo.OriginalAngle, effect);
                 }
                 return;
             }
 
             if (animInfo.TransformableGeometry is Priteza.Geom3D.Objects3d.TranslatalbeRoomObjectGeometry)
             {
-                var trnsAnimInfo = (Priteza.Geom3D.Objects3d.TranslatalbeRoomObjectGeometry)animInfo.TransformableGeometry;
+                var translatablePart = (Priteza.Geom3D.Objects3d.TranslatalbeRoomObjectGeometry)animInfo.TransformableGeometry;
                 if (animInfo.ExpectedTransformation == TransformationKind.Rotation)
                 {
-                    Translate(trnsAnimInfo.TransformablePart, animInfo.OriginalShift, animInfo.MaxShiftIfNeeded, effect);
+                    Translate(translatablePart.TransformablePart, animInfo.OriginalShift, animInfo.MaxShiftIfNeeded, effect);
                 }
                 else
                 {
-                    TranslateBackToSource(trnsAnimInfo.TransformablePart, animInfo.OriginalShift, animInfo.MaxShiftIfNeeded, effect);
+                    TranslateBackToSource(translatablePart.TransformablePart, animInfo.OriginalShift, animInfo.MaxShiftIfNeeded, effect);
                 }
             }
         }

@@ -25,10 +25,10 @@ namespace Rendering
                     Priteza.Framework.Get.DocumentManager.ViewpointManager.ActivateViewpoint(vp, Priteza.Framework.Get.CurRoom);
 
                     //#2 generowanie miniatury
-                    Image im = ProjectThumbnailMaker.GetThumbnail(thumbnailSize, vp, false, highQuality, false);
-                    if (im != null)
+                    Image thumbnail = ProjectThumbnailMaker.GetThumbnail(thumbnailSize, vp, false, highQuality, false);
+                    if (thumbnail != null)
                     {
-                        thumbnails.Add(im);
+                        thumbnails.Add(thumbnail);
                     }
                 }
             }

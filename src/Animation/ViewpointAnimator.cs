@@ -25,7 +25,7 @@ namespace Animation
         private int m_currentFrame;
         private int m_lastFrame;
 
-        private AnimationShapeForm m_viewpointPlayer;
+        private AnimationShapeForm m_pathDemo;
 
 		#endregion
 
@@ -130,11 +130,11 @@ namespace Animation
         public void Advance()
         {
             if (this.m_PathInterpolator != null)
-                this.m_PathInterpolator.daa -= new EventHandler(this.OnAnimationEnded);
+                this.m_PathInterpolator.AnimationEnded -= new EventHandler(this.OnAnimationEnded);
 
             this.IsPaused = false;
             this.IsAnimating = false;
-            this.m_PathInterpolator?.ch();
+            this.m_PathInterpolator?.Stop();
 
             PickableView.HitTester.RoomElements = null;
             Priteza.Framework.Get.UIManager?.StandardToolBar3D?.UpdateAnimateButton(false);
@@ -144,8 +144,7 @@ namespace Animation
         public void Rewind()
         {
             Get.Camera.Initialized = true;
-            var viewpoint = this.GetCurrentViewpoint();
-            viewpoint.Apply(Get.Camera);
+            this.GetCurrentViewpoint().Apply(Get.Camera);
 
             Priteza.Datamodel.Document.Updator.Invalidate(Get.Camera);
             Priteza.Datamodel.Document.Updator.FireUpdate();

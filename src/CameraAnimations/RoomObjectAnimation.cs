@@ -20,7 +20,7 @@ using Priteza.Datamodel.Intervals;
 
 namespace CameraAnimations
 {
-    public class RoomObjectAnimation : Animation2
+    public class RoomObjectAnimation : AnimationBase
     {
         private CameraAnimation cameraAnimationManagement;
         private List<GeometryTransform> pathAnimations;
@@ -53,7 +53,7 @@ namespace CameraAnimations
             {
                 foreach (var partGeometry in group)
                 {
-                    LineStyle expectedTransformation = LineStyle.Rotation;
+                    TransformationKind expectedTransformation = TransformationKind.Rotation;
                     RotatableRoomObjectGeometry rotatablePart = partGeometry as RotatableRoomObjectGeometry;
                     if (rotatablePart != null)
                     {
@@ -90,11 +90,11 @@ namespace CameraAnimations
             {
                 if (countForClosed > countForOpened)
                 {
-                    anim.ExpectedTransformation = LineStyle.Rotation;
+                    anim.ExpectedTransformation = TransformationKind.Rotation;
                 }
                 else
                 {
-                    anim.ExpectedTransformation = LineStyle.Translation;
+                    anim.ExpectedTransformation = TransformationKind.Translation;
                 }
             }
 
@@ -206,28 +206,28 @@ namespace CameraAnimations
         {
             if (animInfo.TransformableGeometry is Priteza.Geom3D.Objects3d.RotatableRoomObjectGeometry)
             {
-                var rotAnimInfo = (Priteza.Geom3D.Objects3d.RotatableRoomObjectGeometry)animInfo.TransformableGeometry;
-                if ((animInfo.ExpectedTransformation == LineStyle.Rotation))
+                var rotatablePart = (Priteza.Geom3D.Objects3d.RotatableRoomObjectGeometry)animInfo.TransformableGeometry;
+                if ((animInfo.ExpectedTransformation == TransformationKind.Rotation))
                 {
-                    RotateClockwise(rotAnimInfo.TransformablePart, animInfo.OriginalAngle, effect);
+                    RotateClockwise(rotatablePart.TransformablePart, animInfo.OriginalAngle, effect);
                 }
                 else
                 {
-                    RotateCounterClockwize(rotAnimInfo.TransformablePart, animInfo.OriginalAngle, effect);
+                    RotateCounterClockwise(rotatablePart.TransformablePart, animInfo.OriginalAngle, effect);
                 }
                 return;
             }
 
             if (animInfo.TransformableGeometry is Priteza.Geom3D.Objects3d.TranslatalbeRoomObjectGeometry)
             {
-                var trnsAnimInfo = (Priteza.Geom3D.Objects3d.TranslatalbeRoomObjectGeometry)animInfo.TransformableGeometry;
-                if (animInfo.ExpectedTransformation == LineStyle.Rotation)
+                var translatablePart = (Priteza.Geom3D.Objects3d.TranslatalbeRoomObjectGeometry)animInfo.TransformableGeometry;
+                if (animInfo.ExpectedTransformation == TransformationKind.Rotation)
                 {
-                    Translate(trnsAnimInfo.TransformablePart, animInfo.OriginalShift, animInfo.MaxShiftIfNeeded, effect);
+                    Translate(translatablePart.TransformablePart, animInfo.OriginalShift, animInfo.MaxShiftIfNeeded, effect);
                 }
                 else
                 {
-                    TranslateBackToSource(trnsAnimInfo.TransformablePart, animInfo.OriginalShift, animInfo.MaxShiftIfNeeded, effect);
+                    TranslateBackToSource(translatablePart.TransformablePart, animInfo.OriginalShift, animInfo.MaxShiftIfNeeded, effect);
                 }
             }
         }
@@ -246,7 +246,7 @@ namespace CameraAnimations
             part.Angle = originalAngle + (part.MaxAngle - originalAngle) * effect;
         }
 
-        private void RotateCounterClockwize(Priteza.Geom3D.Objects3d.TransformableObject3DPart part, double originalAngle, double effect)
+        private void RotateCounterClockwise(Priteza.Geom3D.Objects3d.TransformableObject3DPart part, double originalAngle, double effect)
         {
             part.Angle = originalAngle - (originalAngle - part.MinAngle) * effect;
         }

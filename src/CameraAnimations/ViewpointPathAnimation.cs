@@ -12,7 +12,7 @@ using Priteza.View3D;
 
 namespace CameraAnimations
 {
-    public class ViewpointPathAnimation : Animation2
+    public class ViewpointPathAnimation : AnimationBase
     {
         protected List<Priteza.Datamodel.Viewpoints.Viewpoint> SourceViewpoints;
         protected List<Priteza.Geom3D.Point3D> PathPoints;
@@ -50,7 +50,7 @@ namespace CameraAnimations
         {
         }
 
-        public ViewpointPathAnimation SetOrientations(List<Viewpoint> viewpoints)
+        public ViewpointPathAnimation SetPathPoints(List<Viewpoint> viewpoints)
         {
             SourceViewpoints = viewpoints;
             PathPoints = SourceViewpoints.Select(x => new Point3D(x.X, x.Y, x.Z)).ToList();
@@ -60,14 +60,14 @@ namespace CameraAnimations
             return this;
         }
 
-        public ViewpointPathAnimation SetOrientations(List<Point3D> points)
+        public ViewpointPathAnimation SetPathPoints(List<Point3D> points)
         {
             PathPoints = points;
             HasPathPoints = true;
             return this;
         }
 
-        public ViewpointPathAnimation SetOrientations(List<Priteza.Geom2D.Shapes.GeneralPath> paths)
+        public ViewpointPathAnimation SetPathPoints(List<Priteza.Geom2D.Shapes.GeneralPath> paths)
         {
             foreach (Priteza.Geom2D.Shapes.GeneralPath path in paths)
             {
@@ -78,7 +78,7 @@ namespace CameraAnimations
             return this;
         }
 
-        public ViewpointPathAnimation SetOrientationsFromPaths(List<Priteza.Datamodel.Viewpoints.Viewpoint> viewpoints)
+        public ViewpointPathAnimation SetOrientations(List<Priteza.Datamodel.Viewpoints.Viewpoint> viewpoints)
         {
             ViewpointTargets = viewpoints;
             OrientationVectors = ViewpointTargets.Select(x => GetUpForward(x).Item2).ToList();
@@ -86,7 +86,7 @@ namespace CameraAnimations
             return this;
         }
 
-        public ViewpointPathAnimation SetOrientationsFromPaths(List<Priteza.Geom2D.Shapes.GeneralPath> paths)
+        public ViewpointPathAnimation SetOrientations(List<Priteza.Geom2D.Shapes.GeneralPath> paths)
         {
             foreach (Priteza.Geom2D.Shapes.GeneralPath path in paths)
             {
@@ -106,25 +106,25 @@ namespace CameraAnimations
 
         public override void Start()
         {
-            czg = true;
-            czf = DateTime.Now;
-            if (czo != 0.0)
+            running = true;
+            startingMoment = DateTime.Now;
+            if (duration != 0.0)
             {
-                czn = GetPathDuration(czo);
+                internalDuration = GetPathDuration(duration);
             }
 
             if (parentAnimation != null)
             {
-                parentAnimation.czz += OnCameraChanged;
+                parentAnimation.SceneCameraChanged += OnCameraChanged;
             }
         }
 
         public override void Stop()
         {
-            czg = false;
+            running = false;
             if (parentAnimation != null)
             {
-                parentAnimation.czz -= OnCameraChanged;
+                parentAnimation.SceneCameraChanged -= OnCameraChanged;
             }
         }
 
@@ -135,56 +135,56 @@ namespace CameraAnimations
 
         protected override void UpdateCamera(Camera camera)
         {
-            if (!czg)
+            if (!running)
             {
                 return;
             }
 
             DateTime dateTime = DateTime.Now;
             double progress;
-            if (dateTime >= czf)
+            if (dateTime >= startingMoment)
             {
-                progress = (dateTime - czf).TotalMilliseconds / czn.TotalMilliseconds;
-                progress = ((czn.TotalMilliseconds == 0.0 || (progress > 1.0)) ? 1.0 : progress);
+                progress = (dateTime - startingMoment).TotalMilliseconds / internalDuration.TotalMilliseconds;
+                progress = ((internalDuration.TotalMilliseconds == 0.0 || (progress > 1.0)) ? 1.0 : progress);
                 double easedProgress;
-                if (czh == czi)
+                if (sourceAnimationEffect == targetAnimationEffect)
                 {
-                    easedProgress = czq(czh, progress);
+                    easedProgress = AnimationEffect(sourceAnimationEffect, progress);
                 }
                 else
                 {
-                    easedProgress = czq(czh, czi, progress);
+                    easedProgress = AnimationEffect(sourceAnimationEffect, targetAnimationEffect, progress);
                 }
                 
                 if (HasOrientations)
                 {
-                    ApplyOffsets(OrientationVectors, easedProgress, camera);
+                    ApplyOrientations(OrientationVectors, easedProgress, camera);
                 }
 
                 if (HasPathPoints)
                 {
-                    ApplyOffsets(PathPoints, easedProgress, camera);
+                    ApplyLocations(PathPoints, easedProgress, camera);
                     if (Offsets != null) ApplyOffsets(Offsets, easedProgress, camera);
                     if (AnglesOfView != null) ApplyAnglesOfView(AnglesOfView, easedProgress, camera);
                 }
 
-                if (czl != null)
+                if (CameraStep != null)
                 {
-                    czl(camera);
+                    CameraStep(camera);
                 }
 
                 RefreshView(camera);
-                if (czm != null)
+                if (CameraUpdated != null)
                 {
-                    czm(camera);
+                    CameraUpdated(camera);
                 }
 
                 if (progress == 1.0)
                 {
                     Stop();
-                    if (czk != null)
+                    if (AnimationEnded != null)
                     {
-                        czk();
+                        AnimationEnded();
                     }
                 }
                 
@@ -192,37 +192,31 @@ namespace CameraAnimations
             }
         }
 
-        protected void ApplyOffsets(List<Point3D> points, double progress, Camera camera)
+        protected void ApplyLocations(List<Point3D> points, double progress, Camera camera)
         {
-            IEnumerable<double> enumerable = points.Select(p => p.X);
-            IEnumerable<double> enumerable2 = points.Select(p => p.Y);
-            IEnumerable<double> enumerable3 = points.Select(p => p.Z);
-            double x = czq(enumerable.ToArray(), progress);
-            double y = czq(enumerable2.ToArray(), progress);
-            double z = czq(enumerable3.ToArray(), progress);
+            double x = SampleKeyframes(points.Select(p => p.X), progress);
+            double y = SampleKeyframes(points.Select(p => p.Y), progress);
+            double z = SampleKeyframes(points.Select(p => p.Z), progress);
             camera.Location = new Point3D(x, y, z);
 
         }
 
         protected void ApplyOffsets(List<double> offsets, double progress, Camera camera)
         {
-            double offset = czq(offsets.ToArray(), progress);
-            camera.Offset = offset;
+            camera.Offset = SampleKeyframes(offsets.ToArray(), progress);
         }
 
         protected void ApplyAnglesOfView(List<double> anglesOfView, double progress, Camera camera)
         {
-            double angleOfView = czq(anglesOfView.ToArray(), progress);
-            camera.AngleOfView = angleOfView;
+            camera.AngleOfView = SampleKeyframes(anglesOfView.ToArray(), progress);
         }
 
-        protected void ApplyOffsets(List<Vector3D> vectors, double progress, Camera camera)
+        protected void ApplyOrientations(List<Vector3D> vectors, double progress, Camera camera)
         {
-            double x = czq(vectors.Select(v => v.X), progress);
-            double y = czq(vectors.Select(v => v.Y), progress);
-            double z = czq(vectors.Select(v => v.Z), progress);
-            Vector3D rotationRelativeToYAxis = new Vector3D(x, y, z);
-            camera.LookAt(rotationRelativeToYAxis);
+            double x = SampleKeyframes(vectors.Select(v => v.X), progress);
+            double y = SampleKeyframes(vectors.Select(v => v.Y), progress);
+            double z = SampleKeyframes(vectors.Select(v => v.Z), progress);
+            camera.LookAt(new Vector3D(x, y, z));
         }
 
         protected void RefreshView(Camera camera)
@@ -311,7 +305,7 @@ namespace CameraAnimations
         }
     }
 
-    public class ViewpointTransition : Animation2
+    public class ViewpointTransition : AnimationBase
     {
         protected Viewpoint SourceViewpoint;
         protected Viewpoint TargetViewpoint;
@@ -339,20 +333,20 @@ namespace CameraAnimations
 
         public override void Start()
         {
-            czg = true;
-            czf = DateTime.Now;
+            running = true;
+            startingMoment = DateTime.Now;
             if (parentAnimation != null)
             {
-                parentAnimation.czz += OnCameraChanged;
+                parentAnimation.SceneCameraChanged += OnCameraChanged;
             }
         }
 
         public override void Stop()
         {
-            czg = false;
+            running = false;
             if (parentAnimation != null)
             {
-                parentAnimation.czz -= OnCameraChanged;
+                parentAnimation.SceneCameraChanged -= OnCameraChanged;
             }
         }
 
@@ -363,35 +357,35 @@ namespace CameraAnimations
 
         protected override void UpdateCamera(Camera camera)
         {
-            if (!czg)
+            if (!running)
             {
                 return;
             }
 
             DateTime dateTime = DateTime.Now;
             double progress;
-            if (dateTime >= czf)
+            if (dateTime >= startingMoment)
             {
-                progress = (dateTime - czf).TotalMilliseconds / czn.TotalMilliseconds;
-                progress = ((czn.TotalMilliseconds == 0.0 || (progress > 1.0)) ? 1.0 : progress);
+                progress = (dateTime - startingMoment).TotalMilliseconds / internalDuration.TotalMilliseconds;
+                progress = ((internalDuration.TotalMilliseconds == 0.0 || (progress > 1.0)) ? 1.0 : progress);
                 if (progress == 1.0)
                 {
                     ApplyViewpoint(SourceViewpoint, TargetViewpoint, camera);
-                    if (czl != null)
+                    if (CameraStep != null)
                     {
-                        czl(camera);
+                        CameraStep(camera);
                     }
 
                     RefreshView(camera);
-                    if (czm != null)
+                    if (CameraUpdated != null)
                     {
-                        czm(camera);
+                        CameraUpdated(camera);
                     }
 
                     Stop();
-                    if (czk != null)
+                    if (AnimationEnded != null)
                     {
-                        czk();
+                        AnimationEnded();
                     }
                 }
                 
@@ -419,7 +413,7 @@ namespace CameraAnimations
     {
         public TransformableGeometry TransformableGeometry { get; set; }
 
-        public LineStyle ExpectedTransformation { get; set; }
+        public TransformationKind ExpectedTransformation { get; set; }
 
         public double MaxShiftIfNeeded { get; set; }
 
@@ -427,7 +421,7 @@ namespace CameraAnimations
 
         public double OriginalShift { get; set; }
 
-        public GeometryTransform(TransformableGeometry transformableGeometry, LineStyle expectedTransformation)
+        public GeometryTransform(TransformableGeometry transformableGeometry, TransformationKind expectedTransformation)
         {
             TransformableGeometry = transformableGeometry ?? throw new ArgumentNullException("transformableGeometry");
             ExpectedTransformation = expectedTransformation;

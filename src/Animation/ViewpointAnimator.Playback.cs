@@ -77,7 +77,7 @@ namespace Animation
             path.Add(path[0]);
             CameraAnimation ticker = NewTicker();
             ViewpointPathAnimation flight = new ViewpointPathAnimation(FlyAroundDuration, ticker);
-            flight.SetOrientations(path).SetOrientationsFromPaths(path).ChangeEffect(AnimationEffectType.Linear, AnimationEffectType.Linear);
+            flight.SetPathPoints(path).SetOrientations(path).ChangeEffect(AnimationEffectType.Linear, AnimationEffectType.Linear);
             flight.ChangeEffectAnimationEnded(() => { if (IsLooping) flight.Start(); });
             flight.Start();
             Run(ticker);
@@ -147,7 +147,7 @@ namespace Animation
             Get.UIManager?.StandardToolBar3D?.UpdateAnimateButton(true);
         }
 
-        public void Stop2()
+        public void Stop()
         {
             Advance();
         }
@@ -197,7 +197,7 @@ namespace Animation
         public void Complete()
         {
             Advance();
-            m_viewpointPlayer?.Close();
+            m_pathDemo?.Close();
             AnimationData = null;
         }
 
@@ -235,13 +235,13 @@ namespace Animation
 
         public void ShowPathDemo()
         {
-            if (m_viewpointPlayer == null || m_viewpointPlayer.IsDisposed)
+            if (m_pathDemo == null || m_pathDemo.IsDisposed)
             {
-                m_viewpointPlayer = new AnimationShapeForm();
+                m_pathDemo = new AnimationShapeForm();
             }
-            m_viewpointPlayer.LoadLevelGeometry();
-            m_viewpointPlayer.RefreshView();
-            m_viewpointPlayer.Show();
+            m_pathDemo.LoadLevelGeometry();
+            m_pathDemo.RefreshView();
+            m_pathDemo.Show();
         }
 
         private ViewpointCollection TourViewpoints()
@@ -254,9 +254,9 @@ namespace Animation
             return new ViewpointCollection(all.Any(v => v.IsChecked) ? all.Where(v => v.IsChecked) : all);
         }
 
-        private cw.ViewpointSource Source()
+        private AnimatedView.ViewpointSource Source()
         {
-            return new cw.ViewpointSource(AnimationData.Adapter, AnimationData.Wrapper);
+            return new AnimatedView.ViewpointSource(AnimationData.Adapter, AnimationData.Wrapper);
         }
 
         private CameraAnimation NewTicker()
@@ -269,7 +269,7 @@ namespace Animation
         {
             m_tween = null;
             m_PathInterpolator = ticker;
-            ticker.daa += OnAnimationEnded;
+            ticker.AnimationEnded += OnAnimationEnded;
             ticker.ViewpointReached += OnViewpointReached;
             IsAnimating = true;
             IsPaused = false;

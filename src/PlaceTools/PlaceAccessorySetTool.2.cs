@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using __n5feceb66ffc86f38d952786c;
+using EditCommands;
 using App.RoomEditor;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;

@@ -2,7 +2,7 @@ namespace PlaceTools
 {
     using System.Collections.Generic;
     using System.Windows.Forms;
-    using __n5feceb66ffc86f38d952786c;
+    using EditCommands;
     using EditorTools;
     using Priteza.Commands;
     using Priteza.Datamodel;

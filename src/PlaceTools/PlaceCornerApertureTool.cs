@@ -1,6 +1,6 @@
 namespace PlaceTools
 {
-    using __n5feceb66ffc86f38d952786c;
+    using EditCommands;
     using EditorTools;
     using Priteza.Commands;
     using Priteza.Datamodel;

@@ -2,7 +2,7 @@ namespace PlaceTools
 {
     using System;
     using System.Windows;
-    using __n5feceb66ffc86f38d952786c;
+    using EditCommands;
     using DistanceDimensions;
     using EditorTools;
     using Priteza.Datamodel.Architect.Connectors;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using __n5feceb66ffc86f38d952786c;
+using EditCommands;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
 using Priteza.Framework.HiddenElements;

@@ -1,4 +1,4 @@
-using __n5feceb66ffc86f38d952786c;
+using EditCommands;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
 using Priteza.Framework.HiddenElements;

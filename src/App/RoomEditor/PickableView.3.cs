@@ -971,7 +971,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
 
         if (region?.TiledRegion != null)
         {
-            ((__n5feceb66ffc86f38d952786c.IClickCommand)new __n5feceb66ffc86f38d952786c.TiledRegionHorizontalHandler(region?.TiledRegion)).d(this, System.EventArgs.Empty);
+            ((EditCommands.IClickCommand)new EditCommands.TiledRegionHorizontalHandler(region?.TiledRegion)).d(this, System.EventArgs.Empty);
         }
     }
     private void CreateContinuousImageVerticallyClick(object sender, System.EventArgs e)
@@ -980,7 +980,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
 
         if (region?.TiledRegion != null)
         {
-            ((__n5feceb66ffc86f38d952786c.IClickCommand)new __n5feceb66ffc86f38d952786c.TiledRegionFlagRule(region?.TiledRegion)).d(this, System.EventArgs.Empty);
+            ((EditCommands.IClickCommand)new EditCommands.TiledRegionFlagRule(region?.TiledRegion)).d(this, System.EventArgs.Empty);
         }
     }
     private void ConvertRegionToPlumbingClick(object sender, System.EventArgs e)
@@ -992,7 +992,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
             return;
         }
 
-        __n5feceb66ffc86f38d952786c.RegionRegistry.__n5feceb66ffc86f38d952786c(region, Priteza.Datamodel.Regions.TechnicalRegionTypes.Plumbing);
+        EditCommands.RegionRegistry.__n5feceb66ffc86f38d952786c(region, Priteza.Datamodel.Regions.TechnicalRegionTypes.Plumbing);
     }
     private void ConvertRegionToElectricalClick(object sender, System.EventArgs e)
     {
@@ -1003,7 +1003,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
             return;
         }
 
-        __n5feceb66ffc86f38d952786c.RegionRegistry.__n5feceb66ffc86f38d952786c(region, Priteza.Datamodel.Regions.TechnicalRegionTypes.Electrical);
+        EditCommands.RegionRegistry.__n5feceb66ffc86f38d952786c(region, Priteza.Datamodel.Regions.TechnicalRegionTypes.Electrical);
     }
     private void FitNearestJointsClick(object sender, System.EventArgs e)
     {
@@ -1022,13 +1022,13 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
 
         if (construction is Priteza.Datamodel.Architect.Apertures.HalfAperture)
         {
-            ((__n5feceb66ffc86f38d952786c.IClickCommand)new __n5feceb66ffc86f38d952786c.HalfApertureNearestJointsHandler((Priteza.Datamodel.Architect.Apertures.HalfAperture)construction)).d(this, System.EventArgs.Empty);
+            ((EditCommands.IClickCommand)new EditCommands.HalfApertureNearestJointsHandler((Priteza.Datamodel.Architect.Apertures.HalfAperture)construction)).d(this, System.EventArgs.Empty);
             return;
         }
 
         if (construction is Priteza.Datamodel.Architect.Murals.Mural)
         {
-            new __n5feceb66ffc86f38d952786c.MuralFaceFitCommand(face).Invoke(true);
+            new EditCommands.MuralFaceFitCommand(face).Invoke(true);
             return;
         }
     }
@@ -1047,7 +1047,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
 
         if (construction is Priteza.Datamodel.Architect.Apertures.HalfAperture)
         {
-            ((__n5feceb66ffc86f38d952786c.IClickCommand)new __n5feceb66ffc86f38d952786c.HalfApertureAllJointsHandler((Priteza.Datamodel.Architect.Apertures.HalfAperture)construction)).d(this, System.EventArgs.Empty);
+            ((EditCommands.IClickCommand)new EditCommands.HalfApertureAllJointsHandler((Priteza.Datamodel.Architect.Apertures.HalfAperture)construction)).d(this, System.EventArgs.Empty);
             return;
         }
     }
@@ -1060,7 +1060,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
             return;
         }
 
-        new __n5feceb66ffc86f38d952786c.MuralFloorFitCommand(mural).Invoke(true);
+        new EditCommands.MuralFloorFitCommand(mural).Invoke(true);
     }
     private void FitOnWallClick(object sender, System.EventArgs e)
     {
@@ -1071,7 +1071,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
             return;
         }
 
-        new __n5feceb66ffc86f38d952786c.MuralWallFitCommand(mural).Invoke(true);
+        new EditCommands.MuralWallFitCommand(mural).Invoke(true);
     }
     private void ShowerDrainPropertiesClick(object sender, System.EventArgs e)
     {
@@ -1093,6 +1093,6 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
             return;
         }
 
-        __n5feceb66ffc86f38d952786c.ShowerDrainHelper.__n5feceb66ffc86f38d952786c(drainGroup);
+        EditCommands.ShowerDrainHelper.__n5feceb66ffc86f38d952786c(drainGroup);
     }
 }

@@ -21,7 +21,7 @@ using Priteza.Commands;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Rendering;
 using Selection;
-using __n5feceb66ffc86f38d952786c;
+using EditCommands;
 
 namespace App.RoomEditor
 {

@@ -25,7 +25,7 @@ using Priteza.Geom3D.Objects3d;
 using Priteza.View3D;
 using Priteza.Wrapper3D;
 using Vrml.Formats;
-using __n5feceb66ffc86f38d952786c;
+using EditCommands;
 
 namespace App.RoomEditor
 {

@@ -56,7 +56,7 @@ namespace Priteza.MaterialEditing
 
         protected void UpdateMaterial()
         {
-            __n5feceb66ffc86f38d952786c.MaterialBindingHub.__n5feceb66ffc86f38d952786c(SourceMaterial, m_substanceTemplate);
+            EditCommands.MaterialBindingHub.__n5feceb66ffc86f38d952786c(SourceMaterial, m_substanceTemplate);
         }
 
         public Material SourceMaterial

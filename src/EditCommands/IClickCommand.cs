@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public interface IClickCommand
     {

@@ -5,7 +5,7 @@ using Priteza.Framework;
 using Priteza.Framework.Command;
 using Priteza.Geom2D;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public class MuralWallFitCommand : Command
     {

@@ -1,6 +1,6 @@
 using Priteza.Datamodel.Architect.Apertures;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public class HalfApertureNearestJointsHandler : ClickCommand
     {

@@ -2,7 +2,7 @@ using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public class WorkModeRule : ClickCommand
     {

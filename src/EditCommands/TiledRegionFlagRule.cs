@@ -2,36 +2,36 @@ using System.Linq;
 using Priteza.Datamodel.Regions;
 using Priteza.Framework.ModuleCommunications;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
-    public class TiledRegionHorizontalHandler : ClickCommand
+    public class TiledRegionFlagRule : ClickCommand
     {
         private readonly TiledRegion m_region;
 
-        public TiledRegionHorizontalHandler(TiledRegion region)
+        public TiledRegionFlagRule(TiledRegion region)
         {
             m_region = region;
         }
 
-        public static bool CanContainEquidistantTiles(TiledRegion region)
+        public static bool CanContainMirrorTiles(TiledRegion region)
         {
             var tiles = region?.TilingSchema?.Tiles;
-            return tiles != null && tiles.Count > 0 && tiles.All(t => t.Width == tiles[0].Width);
+            return tiles != null && tiles.Count > 0 && tiles.All(t => t.Height == tiles[0].Height);
         }
 
         public override bool CheckWorkMode()
         {
-            return IsEditingAllowed() && CanContainEquidistantTiles(m_region);
+            return IsEditingAllowed() && CanContainMirrorTiles(m_region);
         }
 
         public override bool Checked()
         {
-            return m_region.ContinuousImageHorizontally;
+            return m_region.ContinuousImageVertically;
         }
 
         protected override void Run()
         {
-            m_region.ContinuousImageHorizontally = !m_region.ContinuousImageHorizontally;
+            m_region.ContinuousImageVertically = !m_region.ContinuousImageVertically;
             ChangeManager.Invalidate(this, m_region.Surface?.Construction, ChangeAspect.Graphical);
         }
     }

@@ -2,7 +2,7 @@ using App.RoomEditor;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Framework.ModuleCommunications;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public static class ShowerDrainHelper
     {

@@ -8,7 +8,7 @@ using Priteza.Geom2D;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     internal static class TileGridFit
     {

@@ -1,6 +1,6 @@
 using Priteza.Framework.DB.Sani;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public class MenuSeriesEntry
     {

@@ -3,7 +3,7 @@ using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public static class __n8cdab2f70b4338b28240230c
     {

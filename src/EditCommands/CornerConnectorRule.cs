@@ -1,7 +1,7 @@
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Murals;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public static class CornerConnectorRule
     {

@@ -1,7 +1,7 @@
 using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public class LightCheckRule : ClickCommand
     {

@@ -1,7 +1,7 @@
 using App.RoomEditor;
 using Priteza.Datamodel.Regions;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public class RegionRule : ClickCommand
     {

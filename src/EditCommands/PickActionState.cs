@@ -8,7 +8,7 @@ using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Regions;
 using Priteza.Geom3D.Objects3d;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public class PickActionState
     {

@@ -4,7 +4,7 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Framework.ModuleCommunications;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public class EdgeClickCommand : ClickCommand
     {

@@ -6,7 +6,7 @@ using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public class GroupRule : ClickCommand
     {

@@ -7,7 +7,7 @@ using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework.Command;
 using Priteza.Framework.ModuleCommunications;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public class AK : Command
     {

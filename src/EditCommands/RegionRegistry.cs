@@ -3,7 +3,7 @@ using Priteza.Datamodel.Regions;
 using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public static class RegionRegistry
     {

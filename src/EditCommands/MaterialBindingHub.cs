@@ -1,7 +1,7 @@
 using Priteza.Datamodel.Materials;
 using Priteza.Framework.ModuleCommunications;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     internal static class MaterialBindingHub
     {

@@ -4,7 +4,7 @@ using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public abstract class ClickCommand : IClickCommand
     {

@@ -3,7 +3,7 @@ using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework.Command;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
     public class MuralFaceFitCommand : Command
     {

@@ -2,36 +2,36 @@ using System.Linq;
 using Priteza.Datamodel.Regions;
 using Priteza.Framework.ModuleCommunications;
 
-namespace __n5feceb66ffc86f38d952786c
+namespace EditCommands
 {
-    public class TiledRegionFlagRule : ClickCommand
+    public class TiledRegionHorizontalHandler : ClickCommand
     {
         private readonly TiledRegion m_region;
 
-        public TiledRegionFlagRule(TiledRegion region)
+        public TiledRegionHorizontalHandler(TiledRegion region)
         {
             m_region = region;
         }
 
-        public static bool CanContainMirrorTiles(TiledRegion region)
+        public static bool CanContainEquidistantTiles(TiledRegion region)
         {
             var tiles = region?.TilingSchema?.Tiles;
-            return tiles != null && tiles.Count > 0 && tiles.All(t => t.Height == tiles[0].Height);
+            return tiles != null && tiles.Count > 0 && tiles.All(t => t.Width == tiles[0].Width);
         }
 
         public override bool CheckWorkMode()
         {
-            return IsEditingAllowed() && CanContainMirrorTiles(m_region);
+            return IsEditingAllowed() && CanContainEquidistantTiles(m_region);
         }
 
         public override bool Checked()
         {
-            return m_region.ContinuousImageVertically;
+            return m_region.ContinuousImageHorizontally;
         }
 
         protected override void Run()
         {
-            m_region.ContinuousImageVertically = !m_region.ContinuousImageVertically;
+            m_region.ContinuousImageHorizontally = !m_region.ContinuousImageHorizontally;
             ChangeManager.Invalidate(this, m_region.Surface?.Construction, ChangeAspect.Graphical);
         }
     }

@@ -113,7 +113,7 @@ public static class ConnectorPlacer
         Done(aperture);
     }
 
-    public static List<RoomObject> __n5feceb66ffc86f38d952786c()
+    public static List<RoomObject> GetAvailableSanitaryObjects()
     {
         List<RoomObject> result = Get.CurRoom?.RoomObjects.Where(o => o.SanitaryObject != null && !o.Hidden && o.Group == null).ToList();
         return result != null && result.Count > 0 ? result : null;

@@ -5,7 +5,7 @@ namespace EditCommands
 {
     internal static class MaterialBindingHub
     {
-        public static void __n5feceb66ffc86f38d952786c(Material material, Material template)
+        public static void ApplyTemplate(Material material, Material template)
         {
             if (material == null || template == null)
             {

@@ -6,7 +6,7 @@ namespace EditCommands
 {
     public static class ShowerDrainHelper
     {
-        public static void __n5feceb66ffc86f38d952786c(ShowerDrainGroup group)
+        public static void EditProperties(ShowerDrainGroup group)
         {
             if (group != null && PropertiesDialog.Edit("Shower drain system properties", group.GetProperties(), group))
                 ChangeManager.PerformUpdate();

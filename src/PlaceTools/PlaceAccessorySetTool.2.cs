@@ -39,7 +39,7 @@ namespace PlaceTools
             }
             AccessorySetPlacement placement;
             if (!placementsByObject.TryGetValue(target, out placement))
-                placementsByObject[target] = placement = CreatePlacement(new AK(ObjectSetSelector.Instance.CurrentAccessorySet, target));
+                placementsByObject[target] = placement = CreatePlacement(new PlaceAccessoriesCommand(ObjectSetSelector.Instance.CurrentAccessorySet, target));
             if (placement == SelectedAccessorySet)
                 return;
             SelectedAccessorySet = placement;

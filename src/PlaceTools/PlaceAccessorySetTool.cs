@@ -48,7 +48,7 @@ namespace PlaceTools
             {
                 return false;
             }
-            this.AvailableSanitary = ConnectorPlacer.__n5feceb66ffc86f38d952786c();
+            this.AvailableSanitary = ConnectorPlacer.GetAvailableSanitaryObjects();
             if (this.AvailableSanitary == null)
             {
                 return false;
@@ -125,7 +125,7 @@ namespace PlaceTools
             return false;
         }
 
-        private PlaceAccessorySetTool.AccessorySetPlacement CreatePlacement(AK placeCommand)
+        private PlaceAccessorySetTool.AccessorySetPlacement CreatePlacement(PlaceAccessoriesCommand placeCommand)
         {
             if (placeCommand == null)
             {
@@ -138,10 +138,10 @@ namespace PlaceTools
             return result;
         }
 
-        private AD CreateApplyCommand()
+        private ApplyAccessorySetCommand CreateApplyCommand()
         {
             AccessorySet currentAccessorySet = ObjectSetSelector.Instance.CurrentAccessorySet;
-            return new AD(CommandsStrings.APPLY_ACCESSORY_SET, currentAccessorySet);
+            return new ApplyAccessorySetCommand(CommandsStrings.APPLY_ACCESSORY_SET, currentAccessorySet);
         }
 
         protected override AbstractConnector CreateConnector()

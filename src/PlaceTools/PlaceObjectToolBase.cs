@@ -66,7 +66,7 @@ namespace PlaceTools
             Priteza.Datamodel.Architect.RoomElement roomElement = (Priteza.Datamodel.Architect.RoomElement)this.LightObject.OriginalObject;
             Vector3D vector3D = connector.Matrix.Transform(Vector3D.OrtX);
             Point3D location = connector.Location;
-            Tuple<Point3D, double> tuple = __n8cdab2f70b4338b28240230c.__n5feceb66ffc86f38d952786c(roomElement.Width, roomElement.Thickness, connector, false);
+            Tuple<Point3D, double> tuple = CurvedFacePlacement.FitToCurvedFace(roomElement.Width, roomElement.Thickness, connector, false);
             if (tuple == null)
             {
                 connector.Location = location;

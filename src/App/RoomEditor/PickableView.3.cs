@@ -992,7 +992,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
             return;
         }
 
-        EditCommands.RegionRegistry.__n5feceb66ffc86f38d952786c(region, Priteza.Datamodel.Regions.TechnicalRegionTypes.Plumbing);
+        EditCommands.TechnicalRegionMaker.MakeTechnical(region, Priteza.Datamodel.Regions.TechnicalRegionTypes.Plumbing);
     }
     private void ConvertRegionToElectricalClick(object sender, System.EventArgs e)
     {
@@ -1003,7 +1003,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
             return;
         }
 
-        EditCommands.RegionRegistry.__n5feceb66ffc86f38d952786c(region, Priteza.Datamodel.Regions.TechnicalRegionTypes.Electrical);
+        EditCommands.TechnicalRegionMaker.MakeTechnical(region, Priteza.Datamodel.Regions.TechnicalRegionTypes.Electrical);
     }
     private void FitNearestJointsClick(object sender, System.EventArgs e)
     {
@@ -1093,6 +1093,6 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
             return;
         }
 
-        EditCommands.ShowerDrainHelper.__n5feceb66ffc86f38d952786c(drainGroup);
+        EditCommands.ShowerDrainHelper.EditProperties(drainGroup);
     }
 }

@@ -56,7 +56,7 @@ namespace Priteza.MaterialEditing
 
         protected void UpdateMaterial()
         {
-            EditCommands.MaterialBindingHub.__n5feceb66ffc86f38d952786c(SourceMaterial, m_substanceTemplate);
+            EditCommands.MaterialBindingHub.ApplyTemplate(SourceMaterial, m_substanceTemplate);
         }
 
         public Material SourceMaterial

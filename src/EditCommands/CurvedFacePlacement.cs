@@ -5,13 +5,13 @@ using Priteza.Geom3D;
 
 namespace EditCommands
 {
-    public static class __n8cdab2f70b4338b28240230c
+    public static class CurvedFacePlacement
     {
         // Where an element of width standing on the curved face of connector goes so that both ends of its back touch
         // the face: its origin (in the connector's frame) and the direction of its back in level coordinates (radians).
         // With inside the element is kept off the face by thickness on the bulging side. Null when the face is too
         // short.
-        public static Tuple<Point3D, double> __n5feceb66ffc86f38d952786c(double width, double thickness, SideFaceConnector connector, bool inside)
+        public static Tuple<Point3D, double> FitToCurvedFace(double width, double thickness, SideFaceConnector connector, bool inside)
         {
             var surface = connector.Face?.Surface;
             if (surface == null || width <= 0)

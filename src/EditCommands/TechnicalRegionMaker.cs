@@ -5,9 +5,9 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace EditCommands
 {
-    public static class RegionRegistry
+    public static class TechnicalRegionMaker
     {
-        public static TechnicalRegion __n5feceb66ffc86f38d952786c(VisibleRegion region, TechnicalRegionTypes type)
+        public static TechnicalRegion MakeTechnical(VisibleRegion region, TechnicalRegionTypes type)
         {
             Region parent = region?.ParentRegion;
             if (parent == null || (region as TechnicalRegion)?.TechnicalType == type)

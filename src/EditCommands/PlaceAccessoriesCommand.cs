@@ -9,12 +9,12 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace EditCommands
 {
-    public class AK : Command
+    public class PlaceAccessoriesCommand : Command
     {
         private readonly AccessorySet m_set;
         private readonly RoomObject m_sanitaryObject;
 
-        public AK(AccessorySet set, RoomObject sanitaryObject) : base(CommandsStrings.APPLY_ACCESSORY_SET)
+        public PlaceAccessoriesCommand(AccessorySet set, RoomObject sanitaryObject) : base(CommandsStrings.APPLY_ACCESSORY_SET)
         {
             m_set = set;
             m_sanitaryObject = sanitaryObject;

@@ -4,18 +4,18 @@ using Priteza.Framework.Command;
 
 namespace EditCommands
 {
-    public class AD : Command
+    public class ApplyAccessorySetCommand : Command
     {
         private readonly AccessorySet m_set;
 
-        public AD(string name, AccessorySet set) : base(name)
+        public ApplyAccessorySetCommand(string name, AccessorySet set) : base(name)
         {
             m_set = set;
         }
 
         protected override Command Execute()
         {
-            return Get.CurRoomObject == null ? null : new AK(m_set, Get.CurRoomObject).InvokeWithUndo(false);
+            return Get.CurRoomObject == null ? null : new PlaceAccessoriesCommand(m_set, Get.CurRoomObject).InvokeWithUndo(false);
         }
     }
 }

@@ -45,7 +45,7 @@ namespace EditorTools
         public override void Attach()
         {
             base.Attach();
-            Get.UIManager.StandardToolBar3D.LocateParamsChangeEvent += ani;
+            Get.UIManager.StandardToolBar3D.LocateParamsChangeEvent += OnLocateParamsChanged;
             Get.UIManager.StandardToolBar3D.LocateParamsWithViewUpdateChanged += OnLocateParamsWithViewUpdateChanged;
             ResetMovement();
             hasMoved = false;
@@ -221,7 +221,7 @@ namespace EditorTools
 
         #endregion
 
-        #region The connector changed (several names, one chain)
+        #region The connector changed
 
         protected virtual void HandleCurrentRoomObjectChanged(AbstractConnector connector)
         {
@@ -230,16 +230,16 @@ namespace EditorTools
 
         protected virtual void AlignShowerDrain(AbstractConnector connector)
         {
-            __n5feceb66ffc86f38d952786c(connector);
+            SetConnector(connector);
         }
 
-        protected virtual void __n5feceb66ffc86f38d952786c(AbstractConnector connector)
+        protected virtual void SetConnector(AbstractConnector connector)
         {
             if (connector == null || LightObject == null)
                 return;
             LightObject.Connector = connector;
             OnConnectorChanged(connector);
-            Ab();
+            OnConnectorSet();
         }
 
         #endregion
@@ -272,30 +272,30 @@ namespace EditorTools
             if (connector == null)
                 return;
             connector.Location = connector.Location + offset;
-            Ad();
+            OnPositionEdited();
         }
 
         #endregion
 
         #region Refresh
 
-        protected override void Ab()
+        protected override void OnConnectorSet()
         {
             ClampConnectorHeight();
             RefreshPreview();
         }
 
-        protected override void Ad()
+        protected override void OnPositionEdited()
         {
             RefreshPreview();
         }
 
-        protected override void AI()
+        protected override void OnViewUpdateModeChanged()
         {
             RefreshPreview();
         }
 
-        protected override void ani(object sender, EventArgs e)
+        protected override void OnLocateParamsChanged(object sender, EventArgs e)
         {
             AbstractConnector connector = LightObject?.Connector;
             if (connector == null)
@@ -305,7 +305,7 @@ namespace EditorTools
             if (bar.LocateAngleVisible)
                 connector.RotationZ = bar.LocateAngle;
             if (bar.LocateParamsWithViewUpdate)
-                Ad();
+                OnPositionEdited();
         }
 
         protected void RefreshPreview()

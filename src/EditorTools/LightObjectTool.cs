@@ -108,7 +108,7 @@ namespace EditorTools
 
         private void OnLocateParamsWithViewUpdateChanged(object sender, EventArgs e)
         {
-            AI();
+            OnViewUpdateModeChanged();
         }
 
         public override void Deactivate()
@@ -119,7 +119,7 @@ namespace EditorTools
                 isLocating = false;
             }
 
-            Get.UIManager.StandardToolBar3D.LocateParamsChangeEvent           -= ani;
+            Get.UIManager.StandardToolBar3D.LocateParamsChangeEvent           -= OnLocateParamsChanged;
             Get.UIManager.StandardToolBar3D.LocateParamsWithViewUpdateChanged -= OnLocateParamsWithViewUpdateChanged;
             ResetState();
         }
@@ -156,7 +156,7 @@ namespace EditorTools
 
         public override void Commit()
         {
-            var updateLocked = bfb();
+            var updateLocked = LockUpdates();
             try
             {
                 base.Commit();
@@ -165,41 +165,41 @@ namespace EditorTools
             {
                 if (updateLocked)
                 {
-                    bt();
+                    UnlockUpdates();
                 }
             }
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            var updateLocked = bfb();
+            var updateLocked = LockUpdates();
             try
             {
                 base.OnKeyDown(e);
-                Ad();
+                OnPositionEdited();
             }
             finally
             {
                 if (updateLocked)
                 {
-                    bt();
+                    UnlockUpdates();
                 }
             }
         }
 
-        protected override void __nef2d127de37b942baad06145(KeyEventArgs e)
+        protected override void HandleKeyUp(KeyEventArgs e)
         {
-            var updateLocked = bfb();
+            var updateLocked = LockUpdates();
             try
             {
-                base.__nef2d127de37b942baad06145(e);
-                Ad();
+                base.HandleKeyUp(e);
+                OnPositionEdited();
             }
             finally
             {
                 if (updateLocked)
                 {
-                    bt();
+                    UnlockUpdates();
                 }
             }
         }

@@ -42,13 +42,13 @@ namespace PlaceTools
 
         public override void OnCancel()
         {
-            this.AP();
+            this.ApplyAndFinish();
         }
 
         public override void OnActivate()
         {
             base.OnActivate();
-            this.bfb();
+            this.LockUpdates();
         }
 
         public override void OnDeactivate()
@@ -61,7 +61,7 @@ namespace PlaceTools
 
         private TiledRegion GetPickedTiledRegion()
         {
-            object obj = this.__n5feceb66ffc86f38d952786c(true);
+            object obj = this.PickAtMouse(true);
             TiledRegion tiledRegion = obj as TiledRegion;
             if (tiledRegion != null)
             {

@@ -33,7 +33,7 @@ namespace PlaceTools
             box.InvisibleCornerLinesColor = ColorSchema.PlaceObjectIn3DSemitransparentColor;
         }
 
-        protected override void __n5feceb66ffc86f38d952786c(AbstractConnector connector)
+        protected override void SetConnector(AbstractConnector connector)
         {
             if (connector != null)
             {
@@ -52,7 +52,7 @@ namespace PlaceTools
                         }
                     }
                     this.LightObject.Connector = connector;
-                    this.Ab();
+                    this.OnConnectorSet();
                 }
             }
         }
@@ -90,7 +90,7 @@ namespace PlaceTools
 
         public override void Commit()
         {
-            this.AP();
+            this.ApplyAndFinish();
         }
     }
 }

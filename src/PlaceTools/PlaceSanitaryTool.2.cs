@@ -37,7 +37,7 @@ namespace PlaceTools
 
         private void PanelOnCurrentChange(object sender, EventArgs e)
         {
-            Ad();
+            OnPositionEdited();
         }
     }
 }

@@ -45,7 +45,7 @@ namespace PlaceTools
 
         public virtual void Commit()
         {
-            AP();
+            ApplyAndFinish();
         }
 
         public override void OnAccept()
@@ -57,12 +57,12 @@ namespace PlaceTools
         {
             base.Deactivate();
             if (updateLocked)
-                bt();
+                UnlockUpdates();
         }
 
-        protected void AP()
+        protected void ApplyAndFinish()
         {
-            bool locked = bfb();
+            bool locked = LockUpdates();
             try
             {
                 ApplyTool();
@@ -70,7 +70,7 @@ namespace PlaceTools
             finally
             {
                 if (locked)
-                    bt();
+                    UnlockUpdates();
             }
             UserInteractionAnalyzer.Instance.RecordTool3DAccept(this, InternalDescription);
             if (IsContinuous)
@@ -88,7 +88,7 @@ namespace PlaceTools
         {
         }
 
-        protected bool bfb()
+        protected bool LockUpdates()
         {
             if (updateLocked)
                 return false;
@@ -96,42 +96,42 @@ namespace PlaceTools
             return true;
         }
 
-        protected void bt()
+        protected void UnlockUpdates()
         {
             updateLocked = false;
             ChangeManager.PerformUpdate();
         }
 
-        protected virtual void Ad()
+        protected virtual void OnPositionEdited()
         {
             Redraw();
         }
 
-        protected virtual void Ab()
+        protected virtual void OnConnectorSet()
         {
             Redraw();
         }
 
-        protected virtual void AI()
+        protected virtual void OnViewUpdateModeChanged()
         {
             Redraw();
         }
 
-        protected virtual void ani(object sender, EventArgs e)
+        protected virtual void OnLocateParamsChanged(object sender, EventArgs e)
         {
-            Ad();
+            OnPositionEdited();
         }
 
         protected override void OnKeyUp(KeyEventArgs args)
         {
-            __nef2d127de37b942baad06145(args);
+            HandleKeyUp(args);
         }
 
-        protected virtual void __nef2d127de37b942baad06145(KeyEventArgs e)
+        protected virtual void HandleKeyUp(KeyEventArgs e)
         {
         }
 
-        protected object __n5feceb66ffc86f38d952786c(bool restrict)
+        protected object PickAtMouse(bool restrict)
         {
             return View?.Pick(MouseX, MouseY, restrict);
         }

@@ -8,11 +8,6 @@ namespace EditCommands
 {
     public abstract class ClickCommand : IClickCommand
     {
-        public void d(object sender, EventArgs e)
-        {
-            Execute(sender, e);
-        }
-
         public void Click(object sender, EventArgs e)
         {
             Execute(sender, e);

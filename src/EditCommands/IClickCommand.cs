@@ -5,8 +5,6 @@ namespace EditCommands
 {
     public interface IClickCommand
     {
-        void d(object sender, EventArgs e);
-
         void Execute(object sender, EventArgs e);
 
         void Click(object sender, EventArgs e);

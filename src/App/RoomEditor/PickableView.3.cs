@@ -971,7 +971,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
 
         if (region?.TiledRegion != null)
         {
-            ((EditCommands.IClickCommand)new EditCommands.TiledRegionHorizontalHandler(region?.TiledRegion)).d(this, System.EventArgs.Empty);
+            ((EditCommands.IClickCommand)new EditCommands.TiledRegionHorizontalHandler(region?.TiledRegion)).Execute(this, System.EventArgs.Empty);
         }
     }
     private void CreateContinuousImageVerticallyClick(object sender, System.EventArgs e)
@@ -980,7 +980,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
 
         if (region?.TiledRegion != null)
         {
-            ((EditCommands.IClickCommand)new EditCommands.TiledRegionFlagRule(region?.TiledRegion)).d(this, System.EventArgs.Empty);
+            ((EditCommands.IClickCommand)new EditCommands.TiledRegionFlagRule(region?.TiledRegion)).Execute(this, System.EventArgs.Empty);
         }
     }
     private void ConvertRegionToPlumbingClick(object sender, System.EventArgs e)
@@ -1022,7 +1022,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
 
         if (construction is Priteza.Datamodel.Architect.Apertures.HalfAperture)
         {
-            ((EditCommands.IClickCommand)new EditCommands.HalfApertureNearestJointsHandler((Priteza.Datamodel.Architect.Apertures.HalfAperture)construction)).d(this, System.EventArgs.Empty);
+            ((EditCommands.IClickCommand)new EditCommands.HalfApertureNearestJointsHandler((Priteza.Datamodel.Architect.Apertures.HalfAperture)construction)).Execute(this, System.EventArgs.Empty);
             return;
         }
 
@@ -1047,7 +1047,7 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
 
         if (construction is Priteza.Datamodel.Architect.Apertures.HalfAperture)
         {
-            ((EditCommands.IClickCommand)new EditCommands.HalfApertureAllJointsHandler((Priteza.Datamodel.Architect.Apertures.HalfAperture)construction)).d(this, System.EventArgs.Empty);
+            ((EditCommands.IClickCommand)new EditCommands.HalfApertureAllJointsHandler((Priteza.Datamodel.Architect.Apertures.HalfAperture)construction)).Execute(this, System.EventArgs.Empty);
             return;
         }
     }

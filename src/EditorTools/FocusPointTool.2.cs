@@ -22,10 +22,10 @@ namespace EditorTools
             focusPointGui.AddPrimitive(focusPointBillboard);
             focusPointGui.AddPrimitive(new ColoredCircle3DPrimitive { Center = point, Radius = 20, NumberSegments = 24, IsCameraFaced = true, Color = Color.Red, IsEnabled = true, IsVisibleBehindObjectsInSpace = true });
             ShowGui(focusPointGui);
-            Aj();
+            RefreshFocusPoint();
         }
 
-        private void Aj()
+        private void RefreshFocusPoint()
         {
             Redraw();
         }

@@ -33,7 +33,7 @@ namespace EditorTools
         {
             base.Reset();
             ClearFocusPointGui();
-            Aj();
+            RefreshFocusPoint();
         }
     }
 }

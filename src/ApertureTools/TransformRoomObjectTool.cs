@@ -83,7 +83,7 @@ namespace ApertureTools
 
         protected override void OnSetupTool()
 		{
-			var roomObject = (RoomObject)Get.CurRoomObject;
+			var roomObject = Get.CurRoomObject;
 			this.LightObject = new RoomElementObject(roomObject);
 
 			m_wasLightOn = false;
@@ -98,7 +98,7 @@ namespace ApertureTools
 				}
 			}
 
-			((RoomElement)roomObject).Visible = false;
+			roomObject.Visible = false;
 			IsVisibleOriginalObject = true;
 			ChangeManager.Invalidate(roomObject, ChangeAspect.Gui);
 
@@ -233,12 +233,12 @@ namespace ApertureTools
 			if (obj == null)
 				return false;
 
-			if (((RoomElement)Get.CurRoomObject).Group != null)
+			if (Get.CurRoomObject.Group != null)
 			{
 				return false;
 			}
 
-			if (((RoomElement)Get.CurRoomObject).Hidden)
+			if (Get.CurRoomObject.Hidden)
 			{
 				return false;
 			}
@@ -255,7 +255,7 @@ namespace ApertureTools
 		{
 			var roomObject = Get.CurRoomObject;
 
-			IsVisibleOriginalObject = ((AbstractChild)roomObject).Visible;
+			IsVisibleOriginalObject = roomObject.Visible;
 
 			this.LightObject = new RoomElementObject(roomObject);
 
@@ -277,7 +277,7 @@ namespace ApertureTools
 				}
 			}
 
-			((RoomElement)roomObject).Visible = false;
+			roomObject.Visible = false;
 			ChangeManager.Invalidate(roomObject, ChangeAspect.Gui);
 
 			ChangeManager.PerformUpdate();

@@ -211,14 +211,14 @@ namespace EditorTools
 
         protected virtual double CalculateElevation(Point3D point, double offset)
         {
-            if (point.Z + offset >= 0.0 && (Get.CurWall == null || point.Z + offset + LightObject.Height <= ((RoomElement)Get.CurWall).Height))
+            if (point.Z + offset >= 0.0 && (Get.CurWall == null || point.Z + offset + LightObject.Height <= Get.CurWall.Height))
             {
                 return point.Z + offset;
             }
 
-            if (point.Z + offset + LightObject.Height > ((RoomElement)Get.CurWall).Height)
+            if (point.Z + offset + LightObject.Height > Get.CurWall.Height)
             {
-                return ((RoomElement)Get.CurWall).Height - 1.0 - LightObject.Height;
+                return Get.CurWall.Height - 1.0 - LightObject.Height;
             }
 
             return point.Z;
@@ -238,12 +238,12 @@ namespace EditorTools
 
             if (point.Z > room.Level.Height)
             {
-                result.Z = ((RoomElement)room.Ceil).MountingHeight;
+                result.Z = room.Ceil.MountingHeight;
             }
 
-            if (point.Z < ((RoomElement)room.Floor).MountingHeight)
+            if (point.Z < room.Floor.MountingHeight)
             {
-                result.Z = ((RoomElement)room.Floor).MountingHeight;
+                result.Z = room.Floor.MountingHeight;
             }
         }
 

@@ -177,7 +177,7 @@ namespace PlaceTools
                     groupObject.SetParent(Get.CurRoom);
                     foreach (RoomObject ro in this.CreatedObjects)
                     {
-                        groupObject.Add((RoomElement)ro);
+                        groupObject.Add(ro);
                     }
                 }
                 groupObject.SetupLocation(true);

@@ -107,7 +107,7 @@ namespace Snapping
             var rotatable = picked as RotatableGeometry;
             if (rotatable != null)
             {
-                var geometryBox = ((Object3D)rotatable.Geometry).CalculateBoundingBox();
+                var geometryBox = rotatable.Geometry.CalculateBoundingBox();
                 if (!geometryBox.IsEmpty)
                 {
                     rotationCenter = geometryBox.CenterPoint;
@@ -141,7 +141,7 @@ namespace Snapping
                 return new Point3D();
 
             var bounds = room.Floor.Surface.MainRegion.Area.GetBounds();
-            var height = ((LevelBounds)room.Level.Floor).MountingHeight + Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.DefaultCenterViewpointHeight;
+            var height = room.Level.Floor.MountingHeight + Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.DefaultCenterViewpointHeight;
 
             return new Point3D(bounds.CenterX, bounds.CenterY, height);
         }

@@ -73,11 +73,11 @@ namespace ApertureTools
 
         protected void UpdateIndicatorPosition(bool first)
         {
-            double x, y, gab;
-            GetDimensions(out x, out y, out gab);
+            double x, y, gap;
+            GetDimensions(out x, out y, out gap);
             System.Drawing.Point mouse = System.Windows.Forms.Control.MousePosition;
-            IndicationWindow.Left = mouse.X + gab / 10;
-            IndicationWindow.Top = mouse.Y + gab / 10;
+            IndicationWindow.Left = mouse.X + gap / 10;
+            IndicationWindow.Top = mouse.Y + gap / 10;
             UpdateState();
         }
 
@@ -91,12 +91,12 @@ namespace ApertureTools
                 : Math.Round(GetValue()).ToString(CultureInfo.CurrentCulture) + " mm";
         }
 
-        protected void GetPartDimensions(out double x, out double y, out double gab)
+        protected void GetPartDimensions(out double x, out double y, out double gap)
         {
             BoundingBox box = Aperture?.Geometry?.CalculateBoundingBox();
             x = box == null || box.IsEmpty ? DefaultSize : box.SizeX;
             y = box == null || box.IsEmpty ? DefaultSize : box.SizeZ;
-            gab = DefaultSize;
+            gap = DefaultSize;
         }
     }
 }

@@ -29,7 +29,7 @@ namespace ApertureTools {
         }
 
         protected abstract Point2D GetAnchorPoint();
-        protected abstract void GetDimensions(out double x, out double y, out double gab);
+        protected abstract void GetDimensions(out double x, out double y, out double gap);
         protected abstract Aperture CreateAperture();
 
         protected virtual void OnActivating() {

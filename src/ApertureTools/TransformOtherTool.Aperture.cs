@@ -10,9 +10,9 @@ namespace ApertureTools
             return InputState.MousePosition;
         }
 
-        protected override void GetDimensions(out double x, out double y, out double gab)
+        protected override void GetDimensions(out double x, out double y, out double gap)
         {
-            GetPartDimensions(out x, out y, out gab);
+            GetPartDimensions(out x, out y, out gap);
         }
 
         protected override Aperture CreateAperture()

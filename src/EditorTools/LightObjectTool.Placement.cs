@@ -156,16 +156,16 @@ namespace EditorTools
             Room room = face.Room ?? Get.CurRoom;
             if (Owner.IsSnappingEnabled && room != null)
             {
-                if (activeStep == null || activeStep.Room != room)
-                    activeStep = new Snapping.FaceConnectionMap(room, LightObject, InputState != null && InputState.ShiftKey);
+                if (faceConnectionMap == null || faceConnectionMap.Room != room)
+                    faceConnectionMap = new Snapping.FaceConnectionMap(room, LightObject, InputState != null && InputState.ShiftKey);
                 // the face's connections snap the object's centre
                 Point3D centre = frame.Transform(new Point3D(left + LightObject.Width / 2, local.Y, local.Z));
-                Point2D snapped = activeStep[face].ProjectPoint(centre, Owner);
+                Point2D snapped = faceConnectionMap[face].ProjectPoint(centre, Owner);
                 Point2D point = face.Surface.Project(centre);
                 isSnapped = !snapped.IsNaN() && snapped != point;
                 if (!snapped.IsNaN())
                     left = frame.Inverse.Transform(face.Surface.TransformTo3D(new Point2D(snapped.X, point.Y))).X - LightObject.Width / 2;
-                faceOverlay.ShowFaces(face, activeStep[face]);
+                faceOverlay.ShowFaces(face, faceConnectionMap[face]);
             }
             connector.Location = new Point3D(left, 0, Owner.DefaultMountingHeight);
             return connector;

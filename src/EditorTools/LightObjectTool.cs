@@ -58,7 +58,7 @@ namespace EditorTools
 
         private readonly List<Type> supportedTypes = new List<Type>();
 
-        protected Snapping.FaceConnectionMap activeStep = null;
+        protected Snapping.FaceConnectionMap faceConnectionMap = null;
 
         private readonly DistanceDimensions.FillingBoxDimension boxDimension = new DistanceDimensions.FillingBoxDimension(Color.FromArgb(200, 0, 133, 133), "geom");
 
@@ -132,7 +132,7 @@ namespace EditorTools
                 ChangeManager.Invalidate(LightObject.OriginalObject, ChangeAspect.VisibilityOfObject);
             }
 
-            activeStep        = null;
+            faceConnectionMap        = null;
             selectedConnector = null;
             LightObject = default(T);
             boxDimension.AssociatedObject = null;

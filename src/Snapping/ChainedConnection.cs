@@ -11,14 +11,14 @@ namespace Snapping {
             base(faceConnections, segment) {
         }
 
-        public override Point2D FindSnapPoint(Point2D point, RoomObjectBase lightObject, CreatingMode cm, PlacementSettings cord) {
-            var fc = GetFaceConnection(cm);
+        public override Point2D FindSnapPoint(Point2D point, RoomObjectBase lightObject, CreatingMode mode, PlacementSettings settings) {
+            var fc = GetFaceConnection(mode);
             if (fc == null)
                 return Point2D.NaN;
-            return fc.FindSnapPoint(point, lightObject, cm, cord);
+            return fc.FindSnapPoint(point, lightObject, mode, settings);
         }
 
-        public override Object3D BuildChildGeometry(PlacementSettings cord) {
+        public override Object3D BuildChildGeometry(PlacementSettings settings) {
             return null;
         }
     }

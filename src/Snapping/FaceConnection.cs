@@ -205,7 +205,7 @@ namespace Snapping {
             TileSnapLines = lines;
         }
 
-        public Point2D ProjectPoint(Priteza.Geom3D.Point3D point, PlacementSettings cord) {
+        public Point2D ProjectPoint(Priteza.Geom3D.Point3D point, PlacementSettings settings) {
             if (Segment == null || Face == null || Face.Surface == null)
                 return Point2D.NaN;
             var plocal = Face.Surface.Project(point);
@@ -218,12 +218,12 @@ namespace Snapping {
                     continue;
                 var l1 = pproj.DistanceSqr(l.GetP1());
                 var l2 = pproj.DistanceSqr(l.GetP2());
-                CreatingMode cm = l1 < l2 ? CreatingMode.Left : CreatingMode.Right;
-                var p1 = connection.FindSnapPoint(plocal, LightObject, CreatingMode.Left, cord);
-                if (!p1.IsNaN() && cm == CreatingMode.Left)
+                CreatingMode mode = l1 < l2 ? CreatingMode.Left : CreatingMode.Right;
+                var p1 = connection.FindSnapPoint(plocal, LightObject, CreatingMode.Left, settings);
+                if (!p1.IsNaN() && mode == CreatingMode.Left)
                     return p1;
-                var p2 = connection.FindSnapPoint(plocal, LightObject, CreatingMode.Right, cord);
-                if (!p2.IsNaN() && cm == CreatingMode.Right)
+                var p2 = connection.FindSnapPoint(plocal, LightObject, CreatingMode.Right, settings);
+                if (!p2.IsNaN() && mode == CreatingMode.Right)
                     return p2;
                 if (p1.IsNaN() && p2.IsNaN())
                     return plocal;
@@ -260,12 +260,12 @@ namespace Snapping {
 
         private Object3D CachedGeometry { get; set; }
 
-        public Object3D BuildGeometry(PlacementSettings cord) {
+        public Object3D BuildGeometry(PlacementSettings settings) {
             if (CachedGeometry != null)
                 return CachedGeometry;
             var group = new Object3DGroup();
             foreach (var connection in this) {
-                var subGeometry = connection.BuildChildGeometry(cord);
+                var subGeometry = connection.BuildChildGeometry(settings);
                 if (subGeometry != null)
                     group.Children.Add(subGeometry);
             }

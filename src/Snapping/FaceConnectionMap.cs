@@ -50,7 +50,7 @@ namespace Snapping {
             }
         }
 
-        public Object3D GetFaceGeometry(ConstructionFace face, PlacementSettings cord) {
+        public Object3D GetFaceGeometry(ConstructionFace face, PlacementSettings settings) {
             FaceConnection fcs = null;
             if (!ContainsKey(face)) {
                 Console.WriteLine(@"FaceConnection for face " + face + @"doesn't exist");
@@ -59,7 +59,7 @@ namespace Snapping {
             }
             if (fcs == null)
                 fcs = this[face];
-            return fcs.BuildGeometry(cord);
+            return fcs.BuildGeometry(settings);
         }
     }
 }

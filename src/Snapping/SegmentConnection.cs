@@ -28,11 +28,11 @@ namespace Snapping
             return mode == CreatingMode.Left ? FaceConnections.GetPreviousConnection(this) : FaceConnections.GetNextConnection(this);
         }
 
-        public virtual Point2D FindSnapPoint(Point2D point, RoomObjectBase lightObject, CreatingMode mode, PlacementSettings cord)
+        public virtual Point2D FindSnapPoint(Point2D point, RoomObjectBase lightObject, CreatingMode mode, PlacementSettings settings)
         {
-            if (cord != null && !cord.IsSnappingEnabled)
+            if (settings != null && !settings.IsSnappingEnabled)
                 return Point2D.NaN;
-            double distance = cord != null ? cord.ObjectSnapDistance : PlacementSettings.DefaultSnapDistance;
+            double distance = settings != null ? settings.ObjectSnapDistance : PlacementSettings.DefaultSnapDistance;
             double half = lightObject.Width / 2;
             double start = Math.Min(Segment.P1.X, Segment.P2.X), end = Math.Max(Segment.P1.X, Segment.P2.X);
             if (mode == CreatingMode.Left && Math.Abs(point.X - half - start) <= distance)
@@ -42,7 +42,7 @@ namespace Snapping
             return Point2D.NaN;
         }
 
-        public virtual Object3D BuildChildGeometry(PlacementSettings cord)
+        public virtual Object3D BuildChildGeometry(PlacementSettings settings)
         {
             return null;
         }

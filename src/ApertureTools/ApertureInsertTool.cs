@@ -163,7 +163,7 @@ namespace ApertureTools
 			Get.UIManager.SetCurrentToolType(ToolTypes.Selection);
 		}
 
-        protected override AbstractConnector GetConnector2()
+        protected override AbstractConnector GetConnectorUnderMouse()
         {
             Point2D point;
             ConstructionFace face;

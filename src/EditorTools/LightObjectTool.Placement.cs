@@ -102,7 +102,7 @@ namespace EditorTools
             base.OnMouseMove();
             if (LightObject == null || !FollowsMouse)
                 return;
-            AbstractConnector connector = GetConnector2();
+            AbstractConnector connector = GetConnectorUnderMouse();
             if (connector == null)
                 return;
             hasMoved = true;
@@ -121,7 +121,7 @@ namespace EditorTools
 
         #region The connector under the mouse
 
-        protected virtual AbstractConnector GetConnector2()
+        protected virtual AbstractConnector GetConnectorUnderMouse()
         {
             Point3D hit = PickPoint();
             if (hit.IsNaN())

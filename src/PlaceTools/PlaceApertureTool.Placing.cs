@@ -25,9 +25,9 @@ namespace PlaceTools
             Owner.DefaultMountingHeight = aperture.MountingHeight;
         }
 
-        protected override AbstractConnector GetConnector2()
+        protected override AbstractConnector GetConnectorUnderMouse()
         {
-            return base.GetConnector2() as SideFaceConnector;
+            return base.GetConnectorUnderMouse() as SideFaceConnector;
         }
 
         protected override void OnUpdateTool()

@@ -19,9 +19,9 @@ namespace PlaceTools
             return connector;
         }
 
-        protected override AbstractConnector GetConnector2()
+        protected override AbstractConnector GetConnectorUnderMouse()
         {
-            var connector = base.GetConnector2() as SideFaceConnector;
+            var connector = base.GetConnectorUnderMouse() as SideFaceConnector;
             var wall = connector?.Face?.Construction as Wall;
             if (GetNextWallAtEnd(wall) == null)
                 return null;

@@ -13,7 +13,7 @@ namespace EditorTools
         {
             geometry = Object3DBuilder2.Instance.Build(roomElement);
             if (compileInPlace) geometry.CompileTransform();
-            else geometry.CompileTransform(roomElement.GlobalConnector == null ? IdentityTransform.Instance : (ITransform3D)roomElement.GlobalConnector.InversedMatrix);
+            else geometry.CompileTransform(roomElement.GlobalConnector == null ? IdentityTransform.Instance : roomElement.GlobalConnector.InversedMatrix);
             geometry.Transform = roomElement.GlobalMatrix;
             foreach (var materialObject in Priteza.Framework.Util.Util.GetMaterialObjects(geometry))
             {

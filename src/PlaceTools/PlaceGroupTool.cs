@@ -73,7 +73,6 @@ namespace PlaceTools
 					var newGO = (ShowerDrainGroup)LightObject.OriginalObject;
 					var defaultConnector = new DefaultConnector();
 					var b = _newCon.Matrix;
-					double z0 = LightObject.Connector.Location.Z;
 					defaultConnector.Location = b.Transform(Point3D.Zero);
 					defaultConnector.Location = new Point3D(defaultConnector.Location.X, defaultConnector.Location.Y, 0.0);
 

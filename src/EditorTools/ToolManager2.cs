@@ -113,14 +113,14 @@ namespace EditorTools
                 case Code.Empty:
                     switch (Priteza.Framework.Get.UIManager.WorkMode)
                     {
-                        case (Priteza.Framework.UI.WorkModes)128:
-                        case (Priteza.Framework.UI.WorkModes)16384:
-                        case (Priteza.Framework.UI.WorkModes)32768:
-                        case (Priteza.Framework.UI.WorkModes)32769:
-                        case (Priteza.Framework.UI.WorkModes)16777216:
+                        case Priteza.Framework.UI.WorkModes.Room:
+                        case Priteza.Framework.UI.WorkModes.WallAperture:
+                        case Priteza.Framework.UI.WorkModes.WallSill:
+                        case Priteza.Framework.UI.WorkModes.WallSubaperture:
+                        case Priteza.Framework.UI.WorkModes.RoomCounterTop:
                             return this.SelectRegionTool;
 
-                        case (Priteza.Framework.UI.WorkModes)262144:
+                        case Priteza.Framework.UI.WorkModes.Light:
                             return lightSelectTool;
 
                         default:
@@ -367,15 +367,15 @@ namespace EditorTools
         {
             switch (type)
             {
-                case (ToolTypes)37:
+                case ToolTypes.Door:
                     return Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.DoorType;
-                case (ToolTypes)38:
+                case ToolTypes.Window:
                 case (ToolTypes)40:
                     return Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.WindowType;
                 case (ToolTypes)39:
-                    return (Priteza.Datamodel.Architect.Apertures.ApertureTypes)0;
+                    return Priteza.Datamodel.Architect.Apertures.ApertureTypes.Window;
                 case (ToolTypes)34:
-                    return (Priteza.Datamodel.Architect.Apertures.ApertureTypes)1;
+                    return Priteza.Datamodel.Architect.Apertures.ApertureTypes.Door;
                 default:
                     return (Priteza.Datamodel.Architect.Apertures.ApertureTypes)6;
             }

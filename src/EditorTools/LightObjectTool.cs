@@ -58,7 +58,7 @@ namespace EditorTools
 
         private readonly List<Type> supportedTypes = new List<Type>();
 
-        protected Snapping.FaceConnectionMap activeStep = null;
+        protected Snapping.FaceConnectionMap faceConnectionMap = null;
 
         private readonly DistanceDimensions.FillingBoxDimension boxDimension = new DistanceDimensions.FillingBoxDimension(Color.FromArgb(200, 0, 133, 133), "geom");
 
@@ -108,7 +108,7 @@ namespace EditorTools
 
         private void OnLocateParamsWithViewUpdateChanged(object sender, EventArgs e)
         {
-            AI();
+            OnViewUpdateModeChanged();
         }
 
         public override void Deactivate()
@@ -119,7 +119,7 @@ namespace EditorTools
                 isLocating = false;
             }
 
-            Get.UIManager.StandardToolBar3D.LocateParamsChangeEvent           -= ani;
+            Get.UIManager.StandardToolBar3D.LocateParamsChangeEvent           -= OnLocateParamsChanged;
             Get.UIManager.StandardToolBar3D.LocateParamsWithViewUpdateChanged -= OnLocateParamsWithViewUpdateChanged;
             ResetState();
         }
@@ -132,7 +132,7 @@ namespace EditorTools
                 ChangeManager.Invalidate(LightObject.OriginalObject, ChangeAspect.VisibilityOfObject);
             }
 
-            activeStep        = null;
+            faceConnectionMap        = null;
             selectedConnector = null;
             LightObject = default(T);
             boxDimension.AssociatedObject = null;
@@ -156,7 +156,7 @@ namespace EditorTools
 
         public override void Commit()
         {
-            var updateLocked = bfb();
+            var updateLocked = LockUpdates();
             try
             {
                 base.Commit();
@@ -165,41 +165,41 @@ namespace EditorTools
             {
                 if (updateLocked)
                 {
-                    bt();
+                    UnlockUpdates();
                 }
             }
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            var updateLocked = bfb();
+            var updateLocked = LockUpdates();
             try
             {
                 base.OnKeyDown(e);
-                Ad();
+                OnPositionEdited();
             }
             finally
             {
                 if (updateLocked)
                 {
-                    bt();
+                    UnlockUpdates();
                 }
             }
         }
 
-        protected override void __nef2d127de37b942baad06145(KeyEventArgs e)
+        protected override void HandleKeyUp(KeyEventArgs e)
         {
-            var updateLocked = bfb();
+            var updateLocked = LockUpdates();
             try
             {
-                base.__nef2d127de37b942baad06145(e);
-                Ad();
+                base.HandleKeyUp(e);
+                OnPositionEdited();
             }
             finally
             {
                 if (updateLocked)
                 {
-                    bt();
+                    UnlockUpdates();
                 }
             }
         }
@@ -211,14 +211,14 @@ namespace EditorTools
 
         protected virtual double CalculateElevation(Point3D point, double offset)
         {
-            if (point.Z + offset >= 0.0 && (Get.CurWall == null || point.Z + offset + LightObject.Height <= ((RoomElement)Get.CurWall).Height))
+            if (point.Z + offset >= 0.0 && (Get.CurWall == null || point.Z + offset + LightObject.Height <= Get.CurWall.Height))
             {
                 return point.Z + offset;
             }
 
-            if (point.Z + offset + LightObject.Height > ((RoomElement)Get.CurWall).Height)
+            if (point.Z + offset + LightObject.Height > Get.CurWall.Height)
             {
-                return ((RoomElement)Get.CurWall).Height - 1.0 - LightObject.Height;
+                return Get.CurWall.Height - 1.0 - LightObject.Height;
             }
 
             return point.Z;
@@ -238,12 +238,12 @@ namespace EditorTools
 
             if (point.Z > room.Level.Height)
             {
-                result.Z = ((RoomElement)room.Ceil).MountingHeight;
+                result.Z = room.Ceil.MountingHeight;
             }
 
-            if (point.Z < ((RoomElement)room.Floor).MountingHeight)
+            if (point.Z < room.Floor.MountingHeight)
             {
-                result.Z = ((RoomElement)room.Floor).MountingHeight;
+                result.Z = room.Floor.MountingHeight;
             }
         }
 

@@ -2,7 +2,7 @@ namespace PlaceTools
 {
     using System.Collections.Generic;
     using System.Windows.Forms;
-    using __n5feceb66ffc86f38d952786c;
+    using EditCommands;
     using EditorTools;
     using Priteza.Commands;
     using Priteza.Datamodel;
@@ -48,7 +48,7 @@ namespace PlaceTools
             {
                 return false;
             }
-            this.AvailableSanitary = ConnectorPlacer.__n5feceb66ffc86f38d952786c();
+            this.AvailableSanitary = ConnectorPlacer.GetAvailableSanitaryObjects();
             if (this.AvailableSanitary == null)
             {
                 return false;
@@ -125,7 +125,7 @@ namespace PlaceTools
             return false;
         }
 
-        private PlaceAccessorySetTool.AccessorySetPlacement CreatePlacement(AK placeCommand)
+        private PlaceAccessorySetTool.AccessorySetPlacement CreatePlacement(PlaceAccessoriesCommand placeCommand)
         {
             if (placeCommand == null)
             {
@@ -138,10 +138,10 @@ namespace PlaceTools
             return result;
         }
 
-        private AD CreateApplyCommand()
+        private ApplyAccessorySetCommand CreateApplyCommand()
         {
             AccessorySet currentAccessorySet = ObjectSetSelector.Instance.CurrentAccessorySet;
-            return new AD(CommandsStrings.APPLY_ACCESSORY_SET, currentAccessorySet);
+            return new ApplyAccessorySetCommand(CommandsStrings.APPLY_ACCESSORY_SET, currentAccessorySet);
         }
 
         protected override AbstractConnector CreateConnector()
@@ -177,7 +177,7 @@ namespace PlaceTools
                     groupObject.SetParent(Get.CurRoom);
                     foreach (RoomObject ro in this.CreatedObjects)
                     {
-                        groupObject.Add((RoomElement)ro);
+                        groupObject.Add(ro);
                     }
                 }
                 groupObject.SetupLocation(true);

@@ -2,7 +2,7 @@ namespace PlaceTools
 {
     using System;
     using System.Windows;
-    using __n5feceb66ffc86f38d952786c;
+    using EditCommands;
     using DistanceDimensions;
     using EditorTools;
     using Priteza.Datamodel.Architect.Connectors;
@@ -33,7 +33,7 @@ namespace PlaceTools
             box.InvisibleCornerLinesColor = ColorSchema.PlaceObjectIn3DSemitransparentColor;
         }
 
-        protected override void __n5feceb66ffc86f38d952786c(AbstractConnector connector)
+        protected override void SetConnector(AbstractConnector connector)
         {
             if (connector != null)
             {
@@ -52,7 +52,7 @@ namespace PlaceTools
                         }
                     }
                     this.LightObject.Connector = connector;
-                    this.Ab();
+                    this.OnConnectorSet();
                 }
             }
         }
@@ -66,7 +66,7 @@ namespace PlaceTools
             Priteza.Datamodel.Architect.RoomElement roomElement = (Priteza.Datamodel.Architect.RoomElement)this.LightObject.OriginalObject;
             Vector3D vector3D = connector.Matrix.Transform(Vector3D.OrtX);
             Point3D location = connector.Location;
-            Tuple<Point3D, double> tuple = __n8cdab2f70b4338b28240230c.__n5feceb66ffc86f38d952786c(roomElement.Width, roomElement.Thickness, connector, false);
+            Tuple<Point3D, double> tuple = CurvedFacePlacement.FitToCurvedFace(roomElement.Width, roomElement.Thickness, connector, false);
             if (tuple == null)
             {
                 connector.Location = location;
@@ -90,7 +90,7 @@ namespace PlaceTools
 
         public override void Commit()
         {
-            this.AP();
+            this.ApplyAndFinish();
         }
     }
 }

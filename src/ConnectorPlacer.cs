@@ -6,7 +6,7 @@ using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Lights;
-using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
+using Priteza.Geom3D.Objects3d;
 using Priteza.Framework;
 using Priteza.Framework.HiddenElements;
 using Priteza.Framework.ModuleCommunications;

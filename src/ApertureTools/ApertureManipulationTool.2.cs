@@ -46,7 +46,7 @@ namespace ApertureTools
             var rotatable = Aperture as RotatableGeometry;
             if (rotatable != null)
                 rotatable.Angle = startValue + dx * DegreesPerPixel * Math.PI / 180;
-            var translatable = Aperture as Priteza.Datamodel.Priteza.Geom3D.Objects3d.TranslatableGeometry;
+            var translatable = Aperture as Priteza.Geom3D.Objects3d.TranslatableGeometry;
             if (translatable != null)
                 translatable.Shift = startValue + (dx + dy) * MillimetresPerPixel;
             ChangeManager.Invalidate(this, CreateAperture() ?? (object)Aperture.Parent, ChangeAspect.Geometry);
@@ -67,7 +67,7 @@ namespace ApertureTools
             var rotatable = Aperture as RotatableGeometry;
             if (rotatable != null)
                 return rotatable.Angle;
-            var translatable = Aperture as Priteza.Datamodel.Priteza.Geom3D.Objects3d.TranslatableGeometry;
+            var translatable = Aperture as Priteza.Geom3D.Objects3d.TranslatableGeometry;
             return translatable != null ? translatable.Shift : 0;
         }
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.Util;

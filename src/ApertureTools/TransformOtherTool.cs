@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Geom3D.Objects3d;
 using EditorTools;
 using Priteza.Framework;

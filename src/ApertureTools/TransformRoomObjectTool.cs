@@ -7,7 +7,7 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
+using Priteza.Geom3D.Objects3d;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Gui;

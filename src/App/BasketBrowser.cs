@@ -7,7 +7,7 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.Priteza.Datamodel.Database;
+using Priteza.Datamodel.Database;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework;
 using Priteza.Framework.Document.Selectors;

@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
-using Priteza.Datamodel.Priteza.Datamodel.Database;
+using Priteza.Datamodel.Database;
 using Priteza.Framework;
 using Priteza.Framework.Module;
 using Priteza.Framework.Module.Operations;

@@ -6,7 +6,6 @@ using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Details.Controls.Nodes.DataModel;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Framework;
 using Priteza.Geom2D;
 using Priteza.Geom3D;

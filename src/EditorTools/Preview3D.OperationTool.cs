@@ -20,8 +20,7 @@ using Priteza.Datamodel.Details.Logic.Laydown.Melamin;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
-using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
-using Priteza.Datamodel.Priteza.RealTime3DExporter.Helpers;
+using Priteza.RealTime3DExporter.Helpers;
 using Priteza.Framework;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Navigation;
@@ -103,7 +102,7 @@ namespace EditorTools
         {
             Tile tile = region?.Tile;
             if (tile == null) return;
-            var filters = new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseFilters()
+            var filters = new Priteza.Datamodel.Database.TileDatabaseFilters()
             {
                 Name = FrameworkStrings.CUSTOM_FILTERS,
                 Brand = tile.Brand,
@@ -117,14 +116,14 @@ namespace EditorTools
         {
             if (roomObject?.SanitaryObject == null) return;
             if (Get.UIManager.ConsultationMode && Get.UIManager.SidePanelWorkMode != SidePanelWorkModes.Layers) return;
-            var filters = new Priteza.Datamodel.Priteza.Datamodel.Database.SanitaryDatabaseFilters()
+            var filters = new Priteza.Datamodel.Database.SanitaryDatabaseFilters()
             {
                 Name = FrameworkStrings.CUSTOM_FILTERS,
                 Database = roomObject.SanitaryObject.Series.Database,
                 Series = roomObject.SanitaryObject.Series,
                 SelectedSanitaryObjects = new List<ISanitary>(new []{roomObject.SanitaryObject})
             };
-            if (roomObject.SanitaryObject != null && roomObject.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.OnlineOrder) filters.SetDBType(Priteza.Datamodel.Priteza.Datamodel.Database.DatabaseTypes.Online);
+            if (roomObject.SanitaryObject != null && roomObject.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.OnlineOrder) filters.SetDBType(Priteza.Datamodel.Database.DatabaseTypes.Online);
             Get.OperationManager.Execute("void ShowBaksetBrowser(object)", new object[] { filters });
         }
 

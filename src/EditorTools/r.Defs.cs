@@ -4,7 +4,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Details.Controls.Nodes.DataModel;
-using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Util;
 using Priteza.Geom2D;

@@ -88,7 +88,7 @@ namespace PlaceTools
 
 					aperture.SetForcedParams(forced_plane, forced_area);
 					aperture.ConstructGeometry();
-					Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.ISupportTransformableParts forceTransformable = aperture as Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.ISupportTransformableParts;
+					Priteza.Datamodel.Architect.Apertures.ISupportTransformableParts forceTransformable = aperture as Priteza.Datamodel.Architect.Apertures.ISupportTransformableParts;
 					if (forceTransformable != null)
 					{
 						forceTransformable.UpdateTransformableParts();

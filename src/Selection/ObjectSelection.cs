@@ -6,7 +6,6 @@ namespace Selection
     using Priteza.Datamodel.Architect;
     using Priteza.Datamodel.Architect.Apertures;
     using Priteza.Datamodel.Architect.Murals;
-    using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
     using Priteza.Geom3D.Objects3d;
     using Priteza.Datamodel.Document;
     using Priteza.Datamodel.Regions;

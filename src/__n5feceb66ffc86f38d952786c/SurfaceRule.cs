@@ -1,6 +1,5 @@
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Priteza.Datamodel.Architect;
 
 namespace __n5feceb66ffc86f38d952786c
 {

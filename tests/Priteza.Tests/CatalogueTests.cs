@@ -7,7 +7,6 @@ using App;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Priteza.Datamodel.Architect;
 using Priteza.Framework;
 using Priteza.Framework.UI.Tools;
 using Priteza.Geom3D;

@@ -10,7 +10,6 @@ using App.RoomEditor;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;

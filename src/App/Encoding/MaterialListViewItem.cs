@@ -5,11 +5,11 @@ namespace App.Encoding
     using System.IO;
     using System.Text;
     using System.Windows.Forms;
-    using Priteza.Datamodel.Priteza.Datamodel.Advanced.Image;
-    using Priteza.Datamodel.Priteza.Datamodel.Materials;
-    using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
-    using Priteza.Datamodel.Priteza.Datamodel.Storage;
-    using Priteza.Datamodel.Priteza.Datamodel.Tools;
+    using Priteza.Datamodel.Advanced.Image;
+    using Priteza.Datamodel.Materials;
+    using Priteza.Datamodel.Materials.MaterilaLibrary;
+    using Priteza.Datamodel.Storage;
+    using Priteza.Datamodel.Tools;
     using Priteza.Framework;
     using Priteza.Framework.Controls;
     using static Priteza.Framework.Get;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Priteza.Geom3D;
+using Priteza.Geom3D;
 using Priteza.Framework.Diagnostics;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;

@@ -13,8 +13,6 @@ using Priteza.Framework.Util;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
-using Priteza.Datamodel.Priteza.Geom3D.GUI;
-using Priteza.Datamodel.Priteza.Datamodel.Architect;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Gui;
 using Priteza.Geom3D.Objects3d;

@@ -76,7 +76,7 @@ namespace App.Materials
             {
                 return ((TransformableGeometry)ms.AssociatedObject).Geometry;
             }
-            Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.CounterTopMural m = ms.AssociatedObject as Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.CounterTopMural;
+            Priteza.Datamodel.Architect.Murals.CounterTopMural m = ms.AssociatedObject as Priteza.Datamodel.Architect.Murals.CounterTopMural;
             if (m != null)
             {
                 var ctg = Priteza.Geom3D.CountertopGeometryBuilder.CreateCountertopGeometry(m, 45.3, 350);

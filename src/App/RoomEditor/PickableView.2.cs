@@ -15,7 +15,6 @@ using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Document.Basket;
 using Priteza.Datamodel.Sani;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
 using Priteza.Framework.DB.Sani;

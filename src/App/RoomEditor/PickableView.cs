@@ -185,11 +185,11 @@ namespace App.RoomEditor
                 menuItemShowerDrainGroup.Visible = isDrainGroup;
                 menuItemAddAvatar.Enabled = SurfaceRule.CanAddAvatar(getSelectedPlacedItem());
 
-                menuItemAddAvatar.Enabled = menuItemAddAvatar.Enabled && !(pickInfo.PickObject is Priteza.Datamodel.Priteza.Datamodel.Architect.Billboard);
+                menuItemAddAvatar.Enabled = menuItemAddAvatar.Enabled && !(pickInfo.PickObject is Priteza.Datamodel.Architect.Billboard);
 
                 separatorSelection.Visible = true;
             }
-            else if (pickInfo?.PickObject is Aperture || pickInfo?.PickObject is RotatableGeometry || pickInfo?.PickObject is Priteza.Datamodel.Priteza.Geom3D.Objects3d.TranslatableGeometry)
+            else if (pickInfo?.PickObject is Aperture || pickInfo?.PickObject is RotatableGeometry || pickInfo?.PickObject is Priteza.Geom3D.Objects3d.TranslatableGeometry)
             {
                 menuItemTiledRegionGroup.Visible = menuItemTiledRegionGroup.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
 				menuItemProperties.Enabled = true;
@@ -474,7 +474,7 @@ namespace App.RoomEditor
                     (pickInfo?.PickObject is TileRegion && ((TileRegion)pickInfo?.PickObject).Surface.Construction is Wall));
 
             bool weCanDeleteMural = pickInfo?.PickObject is RoomObject || pickInfo?.PickObject is TransformableRoomObjectGeometry ||
-                                    pickInfo?.PickObject is GroupObject || surfaceIsMural || regionIsSurfaceMural || isWallDeleteEnable || pickInfo?.PickObject is Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.CounterTopMural;
+                                    pickInfo?.PickObject is GroupObject || surfaceIsMural || regionIsSurfaceMural || isWallDeleteEnable || pickInfo?.PickObject is Priteza.Datamodel.Architect.Murals.CounterTopMural;
             menuItemHide.Visible = weCanDeleteMural;
             menuItemHide.Text = isWallDeleteEnable ? CommandsStrings.HIDE_WALL : FrameworkStrings.HIDE;
             separatorHide.Visible = (menuItemShowHidden.Visible || menuItemHide.Visible || menuItemObjectView.Visible);

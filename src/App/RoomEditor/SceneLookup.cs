@@ -9,8 +9,7 @@ using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Regions;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.Texture;
+using Priteza.Datamodel.Architect.Texture;
 using Priteza.Framework;
 using Priteza.Framework.UI;
 using Priteza.Geom2D;
@@ -382,7 +381,7 @@ namespace App.RoomEditor
 
             if (aperture == null)
             {
-                var translatableGeometry = pickObject as Priteza.Datamodel.Priteza.Geom3D.Objects3d.TranslatableGeometry;
+                var translatableGeometry = pickObject as Priteza.Geom3D.Objects3d.TranslatableGeometry;
 
                 if (translatableGeometry != null)
                 {

@@ -1,7 +1,7 @@
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Decorations;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.Decorations;
+using Priteza.Datamodel.Architect.Decorations;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Gui;

@@ -1,5 +1,5 @@
 using System;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Architect.Murals;
 using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Geom3D

@@ -7,7 +7,6 @@ using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using DocumentModel = Priteza.Datamodel.Document.Document;

@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 

@@ -1,8 +1,8 @@
 using System;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
-using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework.ModuleCommunications;
 
 namespace Priteza.Framework.Command

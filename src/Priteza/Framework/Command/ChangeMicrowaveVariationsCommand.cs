@@ -1,7 +1,7 @@
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
-using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.IDM.Enums;
 
 namespace Priteza.Framework.Command
 {

@@ -4,7 +4,7 @@ using System.Drawing;
 using Priteza.Datamodel.Architect.Apertures.Elements;
 using Priteza.Datamodel.Architect.Apertures.Util;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 

@@ -1,4 +1,4 @@
-using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 
 namespace Priteza.Datamodel.Architect.SanitaryObjects
 {

@@ -1,5 +1,5 @@
 using System;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 
 namespace Priteza.Datamodel.Architect.SanitaryObjects
 {

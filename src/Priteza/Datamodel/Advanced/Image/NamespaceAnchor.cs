@@ -1,0 +1,6 @@
+namespace Priteza.Datamodel.Advanced.Image
+{
+    internal static class NamespaceAnchor
+    {
+    }
+}

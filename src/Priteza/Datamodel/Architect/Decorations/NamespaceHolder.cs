@@ -1,0 +1,6 @@
+namespace Priteza.Datamodel.Architect.Decorations
+{
+    internal static class NamespaceHolder
+    {
+    }
+}

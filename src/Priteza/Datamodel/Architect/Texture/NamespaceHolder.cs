@@ -1,0 +1,6 @@
+namespace Priteza.Datamodel.Architect.Texture
+{
+    internal static class NamespaceHolder
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Priteza.Datamodel.Database
+{
+    public enum DatabaseTypes
+    {
+        Local,
+        Online
+    }
+}

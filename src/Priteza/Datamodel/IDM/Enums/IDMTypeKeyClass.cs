@@ -1,0 +1,11 @@
+namespace Priteza.Datamodel.IDM.Enums
+{
+    public enum IDMTypeKeyClass
+    {
+        None,
+        Cabinet,
+        Panel,
+        Furniture,
+        Appliance
+    }
+}

@@ -1,0 +1,7 @@
+namespace Priteza.Datamodel.Materials.MaterilaLibrary
+{
+    public interface IMaterialLibraryListItem
+    {
+        string Name { get; }
+    }
+}

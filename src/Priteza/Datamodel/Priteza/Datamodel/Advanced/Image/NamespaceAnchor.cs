@@ -1,6 +1,0 @@
-namespace Priteza.Datamodel.Priteza.Datamodel.Advanced.Image
-{
-    internal static class NamespaceAnchor
-    {
-    }
-}

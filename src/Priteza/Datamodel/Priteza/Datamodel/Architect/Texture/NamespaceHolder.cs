@@ -1,6 +1,0 @@
-namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Texture
-{
-    internal static class NamespaceHolder
-    {
-    }
-}

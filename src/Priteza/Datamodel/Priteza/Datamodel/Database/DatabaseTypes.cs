@@ -1,8 +1,0 @@
-namespace Priteza.Datamodel.Priteza.Datamodel.Database
-{
-    public enum DatabaseTypes
-    {
-        Local,
-        Online
-    }
-}

@@ -1,7 +1,0 @@
-namespace Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary
-{
-    public interface IMaterialLibraryListItem
-    {
-        string Name { get; }
-    }
-}

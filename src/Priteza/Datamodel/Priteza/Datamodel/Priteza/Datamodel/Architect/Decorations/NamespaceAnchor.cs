@@ -1,6 +1,0 @@
-namespace Priteza.Datamodel.Priteza.Datamodel.Priteza.Datamodel.Architect.Decorations
-{
-    internal static class NamespaceAnchor
-    {
-    }
-}

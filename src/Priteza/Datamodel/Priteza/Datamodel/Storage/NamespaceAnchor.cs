@@ -1,6 +1,0 @@
-namespace Priteza.Datamodel.Priteza.Datamodel.Storage
-{
-    internal static class NamespaceAnchor
-    {
-    }
-}

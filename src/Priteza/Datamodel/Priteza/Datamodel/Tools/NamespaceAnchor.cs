@@ -1,6 +1,0 @@
-namespace Priteza.Datamodel.Priteza.Datamodel.Tools
-{
-    internal static class NamespaceAnchor
-    {
-    }
-}

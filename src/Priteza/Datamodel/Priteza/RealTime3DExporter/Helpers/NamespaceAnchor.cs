@@ -1,6 +1,0 @@
-namespace Priteza.Datamodel.Priteza.RealTime3DExporter.Helpers
-{
-    internal static class NamespaceAnchor
-    {
-    }
-}

@@ -1,0 +1,6 @@
+namespace Priteza.Datamodel.Storage
+{
+    internal static class NamespaceAnchor
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Priteza.Datamodel.Tools
+{
+    internal static class NamespaceAnchor
+    {
+    }
+}

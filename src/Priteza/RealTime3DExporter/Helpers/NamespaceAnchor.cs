@@ -1,0 +1,6 @@
+namespace Priteza.RealTime3DExporter.Helpers
+{
+    internal static class NamespaceAnchor
+    {
+    }
+}

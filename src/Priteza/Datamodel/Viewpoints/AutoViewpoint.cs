@@ -255,14 +255,14 @@ namespace Priteza.Datamodel.Viewpoints
 
         protected static double GetFloorHeight(Room room)
         {
-            RoomElement floor = (object)room.Floor as RoomElement;
+            RoomElement floor = room.Floor;
             return floor != null ? floor.MountingHeight : 0;
         }
 
         protected static double GetCeilingHeight(Room room)
         {
             double floor = GetFloorHeight(room);
-            RoomElement ceil = (object)room.Ceil as RoomElement;
+            RoomElement ceil = room.Ceil;
             return ceil != null && ceil.MountingHeight > floor + 1000 ? ceil.MountingHeight : floor + DefaultRoomHeight;
         }
 
@@ -282,7 +282,7 @@ namespace Priteza.Datamodel.Viewpoints
             }
             foreach (var aperture in room.Level.Apertures)
             {
-                if (!((object)aperture is DoorAperture))
+                if (!(aperture is DoorAperture))
                 {
                     continue;
                 }

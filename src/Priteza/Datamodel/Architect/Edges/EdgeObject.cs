@@ -2,7 +2,7 @@ using System;
 
 namespace Priteza.Datamodel.Architect.Edges
 {
-    // The catalogue data of an edge profile: its name and the width (mm) of one of its legs.
+    // The catalogue data of an edge profile: the width (mm) of one of its legs.
     [Serializable]
     public class EdgeObject
     {

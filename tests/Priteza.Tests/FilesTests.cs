@@ -1,7 +1,7 @@
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using a;
+using Priteza.View3D.VRML.Export;
 using App;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;

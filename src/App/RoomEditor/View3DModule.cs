@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using a;
+using Priteza.View3D.VRML.Export;
 using App.Commands;
 using App.Materials;
 using Priteza.Datamodel.Architect.GroupObjects;

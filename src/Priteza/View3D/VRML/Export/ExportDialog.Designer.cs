@@ -18,7 +18,7 @@ using Priteza.View3D.VRML.Library.Functionality;
 
 #endregion
 
-namespace a
+namespace Priteza.View3D.VRML.Export
 {
 	/// <summary>
 	/// Summary description for ExportDialog.

@@ -3,7 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using Priteza.View3D.VRML.Properties;
 
-namespace a
+namespace Priteza.View3D.VRML.Export
 {
 	public partial class ExportDialog
 	{

@@ -21,7 +21,7 @@ using VrmlExport;
 
 
 
-namespace a
+namespace Priteza.View3D.VRML.Export
 {
 	public partial class ExportController: AbstractWrapperObjectAccepter
 	{

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using Priteza.View3D.VRML.Properties;
 
-namespace a
+namespace Priteza.View3D.VRML.Export
 {
 	public partial class ExportController
 	{

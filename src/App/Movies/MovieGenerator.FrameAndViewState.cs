@@ -17,13 +17,13 @@ namespace App.Movies
 
         private static void OnFrameDrawing(object sender, EventArgs e)
         {
-            if (extendedMessageDisplayer == null || _videoCreator == null || _photoTeaseForVideo == null)
+            if (_movieWriter == null || _videoCreator == null || _photoTeaseForVideo == null)
             {
                 return;
             }
             _photoTeaseForVideo.Camera = _videoCreator.CameraProvider.Camera;
-            Bitmap frame = _photoTeaseForVideo.GetBitmap(extendedMessageDisplayer.Width, extendedMessageDisplayer.Height);
-            extendedMessageDisplayer.WriteFrame(frame);
+            Bitmap frame = _photoTeaseForVideo.GetBitmap(_movieWriter.Width, _movieWriter.Height);
+            _movieWriter.WriteFrame(frame);
             CountFrameRendered++;
             FrameRenderedEventArgs args = new FrameRenderedEventArgs(frame);
             _processesFramesHandler?.Invoke(null, args);

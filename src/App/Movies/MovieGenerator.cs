@@ -76,7 +76,7 @@ namespace App.Movies
 
         private static IViewpointsAnimator _videoCreator;
         private static IImageProvider imageProvider;
-        private static MovieWriter extendedMessageDisplayer;
+        private static MovieWriter _movieWriter;
 
         private static Level _activeLevel;
         private static PickableView _control;
@@ -107,7 +107,7 @@ namespace App.Movies
                                      ViewProperties viewProperties,
                                      bool generate3DStereo,
                                      OffscreenFrameRefiningMode offscreenFrameRefiningMode,
-                                     MovieWriter newExtendedMessageDisplayer)
+                                     MovieWriter movieWriter)
         {
             if (RealTime3DExportersFactory.Instance.EngineType == RealTime3DEngines.PhotoTease && generate3DStereo)
             {
@@ -127,7 +127,7 @@ namespace App.Movies
             _viewControl = ctrlForEmbeddingInForm;
             try
             {
-                extendedMessageDisplayer = newExtendedMessageDisplayer;
+                _movieWriter = movieWriter;
                 
                 _control = PrepareCtrl(ctrlForEmbeddingInForm, activeLevel, offscreenFrameRefiningMode);
 
@@ -149,16 +149,16 @@ namespace App.Movies
 
                 imageProvider.StartImageGeneration(finalImageSize.Width, finalImageSize.Height, null);
 
-                if (!extendedMessageDisplayer.Prepare(ctrlForEmbeddingInForm,
-                                                      fileName,
-                                                      finalImageSize.Width,
-                                                      finalImageSize.Height,
-                                                      frameRate,
-                                                      videoCodec,
-                                                      videoBitRate,
-                                                      imageProvider))
+                if (!_movieWriter.Prepare(ctrlForEmbeddingInForm,
+                                          fileName,
+                                          finalImageSize.Width,
+                                          finalImageSize.Height,
+                                          frameRate,
+                                          videoCodec,
+                                          videoBitRate,
+                                          imageProvider))
                 {
-                    extendedMessageDisplayer.EndProcedure();
+                    _movieWriter.EndProcedure();
 
                     return false;
                 }
@@ -181,23 +181,23 @@ namespace App.Movies
                 Updator.VisibilityUpdate += UpdateVisibility;
 
                 _videoCreator.DrawController = drawController;
-                _videoCreator.TimeController = extendedMessageDisplayer;
+                _videoCreator.TimeController = _movieWriter;
                 _videoCreator.ViewpointsSequenceDuration = viewpointsSequenceDuration;
                 _videoCreator.ViewpointStopDuration = viewpointStopDuration;
 
                 _videoCreator.BeginAnimationForVideo();
 
                 if (!ctrlForEmbeddingInForm.imageGenerationIsCanceled)
-                    extendedMessageDisplayer.FinishMovie();
+                    _movieWriter.FinishMovie();
 
                 
-                extendedMessageDisplayer.EndProcedure();
+                _movieWriter.EndProcedure();
                 animationEndedHandler?.Invoke(null, EventArgs.Empty);
             }
             catch (Exception Ex)
             {
-                if (extendedMessageDisplayer != null)
-                    extendedMessageDisplayer.EndProcedure();
+                if (_movieWriter != null)
+                    _movieWriter.EndProcedure();
 
                 ErrorManager.Report("MoviGenerator::SaveMovie", "", Ex, "", true);
                 throw;
@@ -226,7 +226,7 @@ namespace App.Movies
                                                       ViewProperties viewProperties,
                                                       bool generate3DStereo,
                                                       OffscreenFrameRefiningMode offscreenFrameRefiningMode,
-                                                      MovieWriter newExtendedMessageDisplayer)
+                                                      MovieWriter movieWriter)
         {
             if( RealTime3DExportersFactory.Instance.EngineType == RealTime3DEngines.PhotoTease && generate3DStereo)
             {
@@ -255,7 +255,7 @@ namespace App.Movies
                     _videoCreator.BreakAnimation();
                 }
             
-                extendedMessageDisplayer = newExtendedMessageDisplayer;
+                _movieWriter = movieWriter;
 
 
                 _control = PrepareCtrl(ctrlForEmbeddingInForm, activeLevel, offscreenFrameRefiningMode);
@@ -278,9 +278,9 @@ namespace App.Movies
                 
                 imageProvider.StartImageGeneration(finalImageSize.Width, finalImageSize.Height, null);
 
-                if (!extendedMessageDisplayer.Prepare(ctrlForEmbeddingInForm, string.Empty, finalImageSize.Width, finalImageSize.Height, frameRate, VideoCodec.MSR_Lossless, 0, imageProvider))
+                if (!_movieWriter.Prepare(ctrlForEmbeddingInForm, string.Empty, finalImageSize.Width, finalImageSize.Height, frameRate, VideoCodec.MSR_Lossless, 0, imageProvider))
                 {
-                    extendedMessageDisplayer.EndProcedure();
+                    _movieWriter.EndProcedure();
                     RemoveTemporaryEvents();
 
                     return;
@@ -303,7 +303,7 @@ namespace App.Movies
                 _videoCreator.AnimationEnded += PreviewAnimationEnded;
 
                 _videoCreator.DrawController = drawController;
-                _videoCreator.TimeController = extendedMessageDisplayer;
+                _videoCreator.TimeController = _movieWriter;
                 _videoCreator.ViewpointsSequenceDuration = viewpointsSequenceDuration;
                 _videoCreator.ViewpointStopDuration = viewpointStopDuration;
 
@@ -315,8 +315,8 @@ namespace App.Movies
                 if (_videoCreator != null)
                     _videoCreator.BreakAnimation();
 
-                if(newExtendedMessageDisplayer != null)
-                    newExtendedMessageDisplayer.EndProcedure();
+                if(movieWriter != null)
+                    movieWriter.EndProcedure();
                 RemoveTemporaryEvents();
 
                 ErrorManager.Report("MoviGenerator::SaveMovie", "", Ex, "", true);
@@ -374,7 +374,7 @@ namespace App.Movies
                 Get.OperationManager.Execute("void MentalRayExporter::ReleaseImageProvider(ImageProvider imageProvider)", imageProvider);
             }
 
-            extendedMessageDisplayer = null;
+            _movieWriter = null;
             _videoCreator = null;
             _photoTeaseForVideo = null;
             imageProvider = null;

@@ -27,7 +27,7 @@ namespace App.Encoding
         private Panel m_panelTop;
         private Object3D m_object3DOrg;
         private Object3D m_object3DToApply;
-        private bool IsToApllyMapping = true;
+        private bool m_applyMapping = true;
 
         private Priteza.Framework.Skin.Controls.AdvancedButton m_buttonFitMapping;
         private Priteza.Framework.Skin.Controls.AdvancedButton m_buttonLock;
@@ -69,7 +69,7 @@ namespace App.Encoding
         /// </summary>
         public void SetObject(Object3D object3D, bool ToApplyMapping = true)
         {
-            IsToApllyMapping = ToApplyMapping;
+            m_applyMapping = ToApplyMapping;
             m_object3DOrg = object3D;
             m_object3DToApply = object3D.Clone();
         }
@@ -121,7 +121,7 @@ namespace App.Encoding
         /// </summary>
         private void m_buttonOk_Click(object sender, EventArgs e)
         {
-            ApplyMapping(m_object3DOrg, IsToApllyMapping);
+            ApplyMapping(m_object3DOrg, m_applyMapping);
         }
 
         /// <summary>
@@ -159,8 +159,8 @@ namespace App.Encoding
         private void InitializePreviewHost()
         {
             m_previewHost = new Object3DViewerHost(true);
-            m_panelTop.Controls.Add((Control)m_previewHost);
-            ((Control)m_previewHost).Dock = DockStyle.Fill;
+            m_panelTop.Controls.Add(m_previewHost);
+            m_previewHost.Dock = DockStyle.Fill;
         }
 
 
@@ -1255,7 +1255,7 @@ namespace App.Encoding
         /// </summary>
         private void UpdatePreview(Object3D object3D)
         {
-            ((MappingPreviewControl)m_previewHost).SetObjectToRender(object3D.Clone());
+            m_previewHost.SetObjectToRender(object3D.Clone());
         }
 
         private void m_buttonFitMapping_Click(object sender, EventArgs e)

@@ -128,7 +128,7 @@ namespace App.Encoding
                 Get.OperationManager.Execute("DialogResult View3D::ShowPictureWatermarkForm(Image)", preview);
         }
 
-        private void SavePicturesForm_Closing(object sender, FormClosingEventArgs e)
+        private void SavePictureForm_Closing(object sender, FormClosingEventArgs e)
         {
             if (!m_exportInProgress)
                 return;

@@ -745,9 +745,9 @@ namespace App.Encoding
             m_checkedListBoxViewpoints.Name = "m_checkedListBoxViewpoints";
             m_checkedListBoxViewpoints.Size = new Size(181, 349);
             m_checkedListBoxViewpoints.TabIndex = 0;
-            m_checkedListBoxViewpoints.ItemCheck += new ItemCheckEventHandler(listBox1_ItemCheck);
-            m_checkedListBoxViewpoints.SelectedIndexChanged += new EventHandler(listBox1_SelectedIndexChanged);
-            m_checkedListBoxViewpoints.MouseDown += new MouseEventHandler(listBox1_MouseDown);
+            m_checkedListBoxViewpoints.ItemCheck += new ItemCheckEventHandler(m_checkedListBoxViewpoints_ItemCheck);
+            m_checkedListBoxViewpoints.SelectedIndexChanged += new EventHandler(m_checkedListBoxViewpoints_SelectedIndexChanged);
+            m_checkedListBoxViewpoints.MouseDown += new MouseEventHandler(m_checkedListBoxViewpoints_MouseDown);
             // 
             // m_contextMenuStripViewpointsList
             // 
@@ -1046,7 +1046,7 @@ namespace App.Encoding
             FormBorderStyle = FormBorderStyle.FixedSingle;
             Name = "SavePictureForm";
             Text = "Save Picture";
-            FormClosing += new FormClosingEventHandler(SavePicturesForm_Closing);
+            FormClosing += new FormClosingEventHandler(SavePictureForm_Closing);
             KeyDown += new KeyEventHandler(SavePictureForm_KeyDown);
             m_groupBoxPictureSize.ResumeLayout(false);
             m_groupBoxAA.ResumeLayout(false);
@@ -1258,7 +1258,7 @@ namespace App.Encoding
             
         }
 
-        private void listBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void m_checkedListBoxViewpoints_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (m_exportInProgress) return;
             Viewpoint vp = m_checkedListBoxViewpoints.SelectedItem as Viewpoint;
@@ -1278,7 +1278,7 @@ namespace App.Encoding
             set;
         }
 
-        private void listBox1_MouseDown(object sender, MouseEventArgs e)
+        private void m_checkedListBoxViewpoints_MouseDown(object sender, MouseEventArgs e)
         {
             Point pt = m_checkedListBoxViewpoints.PointToClient(Cursor.Position);
 
@@ -1298,7 +1298,7 @@ namespace App.Encoding
             }
         }
 
-        private void listBox1_ItemCheck(object sender, ItemCheckEventArgs e)
+        private void m_checkedListBoxViewpoints_ItemCheck(object sender, ItemCheckEventArgs e)
         {
             if (!m_authorizeCheck)
             {

@@ -12,7 +12,7 @@ namespace App.Encoding
 
         // Takes the frame once the "Taking Ultra Frame" text is on the screen: the current 3D view rendered at twice
         // the size of the picture box (at most MaxFrameSide pixels a side), then shown.
-        private void UltraFrameTaken()
+        private void TakeUltraFrame()
         {
             m_buttonSavePicture.Enabled = false;
             BeginInvoke(new Action(() =>

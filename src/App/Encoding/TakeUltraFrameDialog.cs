@@ -22,7 +22,7 @@ namespace App.Encoding
     {
         #region Fields 
 
-        private bool m_bDocumentLoaded = false;
+        private bool m_frameTakingStarted = false;
         private System.ComponentModel.IContainer components; 
 
         private AdvancedPanel m_panelBottom;
@@ -72,7 +72,7 @@ namespace App.Encoding
             m_labelTakingUltraFrame.ForeColor = Color.White;
             m_labelTakingUltraFrame.Text = FrameworkStrings.TAKING_ULTRA_FRAME;
 
-            m_bDocumentLoaded = false;
+            m_frameTakingStarted = false;
 
             m_buttonPublishToPriteza360.Visible = false;
 
@@ -85,15 +85,15 @@ namespace App.Encoding
 
             UpdateSkinIcons();
 
-            Rectangle r = Screen.GetWorkingArea( this );
-            int scrw = r.Width;
-            int scrh = r.Height;
-            int w1 = 50;
-            int w2 = 150;
+            Rectangle workingArea = Screen.GetWorkingArea( this );
+            int screenWidth = workingArea.Width;
+            int screenHeight = workingArea.Height;
+            int verticalMargin = 50;
+            int horizontalMargin = 150;
 
-            Width = scrw - w2;
-            Height = scrh - w1;
-            Location = new Point( r.Location.X + w2 / 2, r.Location.Y + w1 / 2 );
+            Width = screenWidth - horizontalMargin;
+            Height = screenHeight - verticalMargin;
+            Location = new Point( workingArea.Location.X + horizontalMargin / 2, workingArea.Location.Y + verticalMargin / 2 );
 
             Get.SkinManager.SkinThemeChanged -= m_skinManager_SkinThemeChanged;
             Get.SkinManager.SkinThemeChanged += m_skinManager_SkinThemeChanged;
@@ -103,13 +103,13 @@ namespace App.Encoding
         {
             base.OnPaint(e);
 
-            if (!m_bDocumentLoaded)
+            if (!m_frameTakingStarted)
             {
                 m_pictureBox.Visible = false;
                 m_labelTakingUltraFrame.Visible = true;
-                m_bDocumentLoaded = true;
+                m_frameTakingStarted = true;
 
-                UltraFrameTaken();
+                TakeUltraFrame();
             }
         }
 

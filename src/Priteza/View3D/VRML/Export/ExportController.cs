@@ -27,7 +27,7 @@ namespace Priteza.View3D.VRML.Export
 	{
 		#region Construction / Destruction
 
-		private static ExportController _mCore;
+		private static ExportController _instance;
 		private LevelWrapper _levelWrapper;
 
 		private ExportController()
@@ -43,40 +43,40 @@ namespace Priteza.View3D.VRML.Export
 		{
 			get
 			{
-				if (_mCore == null)
+				if (_instance == null)
 				{
-					_mCore = new ExportController();
+					_instance = new ExportController();
 				}
-				return _mCore;
+				return _instance;
 			}
 		}
 
 		#endregion
 
 
-		System.IO.StreamWriter urStream;
+		System.IO.StreamWriter _writer;
 		public System.IO.StreamWriter Writer
 		{
 			get
 			{
-				return urStream;
+				return _writer;
 			}
 			set
 			{
-				urStream = value;
+				_writer = value;
 			}
 		}
 
-		VrmlExport2 urFile;
+		VrmlExport2 _exporter;
 		public VrmlExport2 Exporter
 		{
 			get
 			{
-				return urFile;
+				return _exporter;
 			}
 			set
 			{
-				urFile = value;
+				_exporter = value;
 			}
 		}
 

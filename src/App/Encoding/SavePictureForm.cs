@@ -155,7 +155,7 @@ namespace App.Encoding
             m_checkedListBoxViewpoints.SetItemChecked(0, true);
             m_authorizeCheck = false;
 
-            foreach (Viewpoint vp in (List<Viewpoint>)Get.Document.Viewpoints)
+            foreach (Viewpoint vp in Get.Document.Viewpoints)
             {
                 if (!(vp is EmptyViewpoint))
                 {
@@ -1364,7 +1364,7 @@ namespace App.Encoding
         
         private void checkFavoriteViewpoints(bool check)
         {           
-            foreach (Viewpoint vp in (List<Viewpoint>)Get.Document.Viewpoints)
+            foreach (Viewpoint vp in Get.Document.Viewpoints)
             {
                 if (vp.Favorite)
                 {

@@ -146,7 +146,7 @@ namespace Priteza.View3D.VRML.Export
 			if (!association.Visible)
 				return;
 
-			foreach (var wrapperObject in (List<WrapperObject>)geometry)
+			foreach (var wrapperObject in geometry)
 			{
 
 				Exporter.AddObject(wrapperObject, geometry.Transform);
@@ -167,7 +167,7 @@ namespace Priteza.View3D.VRML.Export
 			Matrix4D transform = geometry.Transform.BuildMatrix();
 			transform = transform * initialTransform.BuildMatrix();
 
-			foreach (var wrapperObject in (List<WrapperObject>)geometry)
+			foreach (var wrapperObject in geometry)
 			{
 
 				Exporter.AddObject(wrapperObject,transform );

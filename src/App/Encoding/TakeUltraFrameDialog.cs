@@ -152,9 +152,7 @@ namespace App.Encoding
 
                 ImageUtil.SaveJpeg( file, UltraFrame, 80 );
 
-                object[] parametres = new object[]{this, file};
-
-                Get.OperationManager.Execute( "void ShowOnlineFileUploadingDialog(Form, List<object>)", parametres );
+                Get.OperationManager.Execute( "void ShowOnlineFileUploadingDialog(Form, List<object>)", new object[]{this, file} );
             }
             catch ( Exception ex )
             {

@@ -38,8 +38,7 @@ namespace App.Encoding
         {
             base.InitForm();
             string initialDirectory = this.FillFileNames();
-            string filter = "PriteZa Scene Viewer file (*.vprz)|*.vprz";
-            this.m_saveFileDialog.Filter = filter;
+            this.m_saveFileDialog.Filter = "PriteZa Scene Viewer file (*.vprz)|*.vprz";
             this.m_saveFileDialog.InitialDirectory = Path.GetDirectoryName(initialDirectory);
         }
 
@@ -77,8 +76,7 @@ namespace App.Encoding
             this.FileWasExported = ExportScene(
                 this.m_textBoxFileName.Text,
                 this);
-            string initialDir = Path.GetDirectoryName(m_textBoxFileName.Text);
-            m_saveFileDialog.InitialDirectory = initialDir;
+            m_saveFileDialog.InitialDirectory = Path.GetDirectoryName(m_textBoxFileName.Text);
         }
 
         internal static bool ConfirmSaveProject(System.Windows.Forms.Form parentForm)
@@ -116,7 +114,6 @@ namespace App.Encoding
                         string name = Path.GetFileNameWithoutExtension(fileName);
                         tempFolder = Path.Combine(Path.Combine(Get.PritezaSettings.TempPath, "ViewerExport"), Guid.NewGuid().ToString());
                         string tempDirectory = Path.Combine(tempFolder, name);
-                        string saveFileName = fileName;
 
                         if (!Directory.Exists(tempDirectory))
                             Directory.CreateDirectory(tempDirectory);
@@ -143,7 +140,7 @@ namespace App.Encoding
                         File.Copy(projectRecord.ProjectFileName,
                             Path.Combine(tempDirectory, Path.GetFileName(projectRecord.ProjectFileName)), true);
 
-                        SaveZipFile(saveFileName, tempDirectory);
+                        SaveZipFile(fileName, tempDirectory);
                         return true;
                     }
                     catch (Exception exc)

@@ -454,9 +454,9 @@ namespace App.Movies
         /// Generuje eksporter.
         /// </summary>
         /// <returns></returns>
-        private static LevelViewAdapter PreparePtsViewAdapter(PickableView ctrlForEmbeddingInForm, ViewProperties viewProperties, bool generate3DStereo)
+        private static LevelViewAdapter PreparePtsViewAdapter(PickableView control, ViewProperties viewProperties, bool generate3DStereo)
         {
-            LevelViewAdapter photoTeaseForVideo = ctrlForEmbeddingInForm.Adapter;
+            LevelViewAdapter photoTeaseForVideo = control.Adapter;
 
             if (generate3DStereo)
             {
@@ -498,41 +498,41 @@ namespace App.Movies
         {
             PickableView.HitTester.RoomElements = null;
 
-            ArrayList ro1 = currentViewpoint.GetInvisibleObjects(_activeLevel.CurrentRoom);
-            ArrayList ro2 = nextViewpoint.GetInvisibleObjects(_activeLevel.CurrentRoom);
+            ArrayList invisibleAtCurrent = currentViewpoint.GetInvisibleObjects(_activeLevel.CurrentRoom);
+            ArrayList invisibleAtNext = nextViewpoint.GetInvisibleObjects(_activeLevel.CurrentRoom);
 
-            for (int i = ro1.Count - 1; i >= 0; i--)
+            for (int i = invisibleAtCurrent.Count - 1; i >= 0; i--)
             {
-                if (ro2.Contains(ro1[i]))
+                if (invisibleAtNext.Contains(invisibleAtCurrent[i]))
                 {
-                    ro1.RemoveAt(i);
+                    invisibleAtCurrent.RemoveAt(i);
                 }
             }
-            MakeObjectVisibleOrInvisibleAsTheirHiddenState(ro1, true);
+            MakeObjectVisibleOrInvisibleAsTheirHiddenState(invisibleAtCurrent, true);
         }
 
         private static void MakeObjectsInvisibleAfterFlyingToNextViewpoint(Viewpoint viewpointFrom, Viewpoint viewpointTo)
         {
-            ArrayList ro1 = viewpointFrom.GetInvisibleObjects(_activeLevel.CurrentRoom);
-            ArrayList ro2 = viewpointTo.GetInvisibleObjects(_activeLevel.CurrentRoom);
+            ArrayList invisibleAtFrom = viewpointFrom.GetInvisibleObjects(_activeLevel.CurrentRoom);
+            ArrayList invisibleAtTo = viewpointTo.GetInvisibleObjects(_activeLevel.CurrentRoom);
 
             PickableView.HitTester.RoomElements = new List<RoomElement>();
 
-            for (int i = ro2.Count - 1; i >= 0; i--)
+            for (int i = invisibleAtTo.Count - 1; i >= 0; i--)
             {
-                RoomElement re = ro2[i] as RoomElement;
+                RoomElement re = invisibleAtTo[i] as RoomElement;
                 if (re != null)
                 {
                     PickableView.HitTester.RoomElements.Add(re);
                 }
 
-                if (ro1.Contains(ro2[i]))
+                if (invisibleAtFrom.Contains(invisibleAtTo[i]))
                 {
-                    ro2.RemoveAt(i);
+                    invisibleAtTo.RemoveAt(i);
                 }
             }
 
-            MakeObjectVisibleOrInvisibleAsTheirHiddenState(ro2, false);
+            MakeObjectVisibleOrInvisibleAsTheirHiddenState(invisibleAtTo, false);
         }
 
         private static void MakeObjectsInvisibleWhenFirstViewpointSwitchesOn(Viewpoint viewpointFrom)

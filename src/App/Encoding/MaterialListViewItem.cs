@@ -23,20 +23,20 @@ namespace App.Encoding
 
     internal class MaterialListViewItem : Priteza.Framework.Skin.Controls.ImageListViewItem
     {
-		public MaterialListViewItem(IMaterialLibraryListItem x)
+		public MaterialListViewItem(IMaterialLibraryListItem item)
         {
-            base.Text = x.Name;
+            base.Text = item.Name;
             
-            if (x is MaterialObject)
+            if (item is MaterialObject)
             {
-                MaterialObject lmMaterialObject = x as MaterialObject;
-                if (!string.IsNullOrEmpty(lmMaterialObject.ThumbnailFileName))
+                MaterialObject materialObject = item as MaterialObject;
+                if (!string.IsNullOrEmpty(materialObject.ThumbnailFileName))
                 {
-                    previewFilename = lmMaterialObject.ThumbnailFileName;
+                    previewFilename = materialObject.ThumbnailFileName;
                 }
-                else if (lmMaterialObject.Material.DiffuseMap != null)
+                else if (materialObject.Material.DiffuseMap != null)
                 {
-                    previewFilename = Path.Combine(PritezaSettings.MaterialLibraryPath, lmMaterialObject.Material.DiffuseMap.GetPreferredExportFilename());
+                    previewFilename = Path.Combine(PritezaSettings.MaterialLibraryPath, materialObject.Material.DiffuseMap.GetPreferredExportFilename());
                 }
             }
 
@@ -45,7 +45,7 @@ namespace App.Encoding
                 previewFilename = string.Empty;
             }
 
-            base.Tag = x;
+            base.Tag = item;
         }
 
         public override Image GetImage()
@@ -54,10 +54,10 @@ namespace App.Encoding
 
             if (returnValue == null)
             {
-                MaterialObject lmMaterialObject = base.Tag as MaterialObject;
-                if (lmMaterialObject != null)
+                MaterialObject materialObject = base.Tag as MaterialObject;
+                if (materialObject != null)
                 {
-                    base.ThumbnailImage = returnValue = LoadDiffuseImage(lmMaterialObject);
+                    base.ThumbnailImage = returnValue = LoadDiffuseImage(materialObject);
                 }
             }
 
@@ -69,13 +69,13 @@ namespace App.Encoding
             return returnValue;
         }
 
-        public static Image LoadDiffuseImage(MaterialObject x)
+        public static Image LoadDiffuseImage(MaterialObject materialObject)
         {
             Image imgRet = null;
 
-            if (x.Material.DiffuseMap != null)
+            if (materialObject.Material.DiffuseMap != null)
             {
-                Stream diffuseImageStreamOrginal = x.Material.DiffuseMap.GetStream();
+                Stream diffuseImageStreamOrginal = materialObject.Material.DiffuseMap.GetStream();
                 Image tmpImg = null;
                 Stream streamDecoded = ImageUtil.DecodeStream(diffuseImageStreamOrginal);
                 bool disposed = streamDecoded != null;
@@ -107,19 +107,19 @@ namespace App.Encoding
         public void RefreshThumbnail()
         {
             ThumbnailImage = null;
-            MaterialObject lmMaterialObject = base.Tag as MaterialObject;
-            if (lmMaterialObject == null)
+            MaterialObject materialObject = base.Tag as MaterialObject;
+            if (materialObject == null)
             {
                 return;
             }
             // Update preview filename
-            if (!string.IsNullOrEmpty(lmMaterialObject.ThumbnailFileName))
+            if (!string.IsNullOrEmpty(materialObject.ThumbnailFileName))
             {
-                previewFilename = lmMaterialObject.ThumbnailFileName;
+                previewFilename = materialObject.ThumbnailFileName;
             }
-            else if (lmMaterialObject.Material.DiffuseMap != null)
+            else if (materialObject.Material.DiffuseMap != null)
             {
-                previewFilename = Path.Combine(PritezaSettings.MaterialLibraryPath, lmMaterialObject.Material.DiffuseMap.GetPreferredExportFilename());
+                previewFilename = Path.Combine(PritezaSettings.MaterialLibraryPath, materialObject.Material.DiffuseMap.GetPreferredExportFilename());
             }
             if (!File.Exists(previewFilename))
             {

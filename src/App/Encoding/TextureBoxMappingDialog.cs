@@ -129,7 +129,7 @@ namespace App.Encoding
         /// </summary>
         private void TextureBoxMappingDialog_Shown(object sender, EventArgs e)
         {
-            ResetUserIntefaceButons("Start");
+            ResetUserInterfaceButtons("Start");
 
             CreateTextureBoxMappingPreview(m_object3DToApply);
 
@@ -137,10 +137,10 @@ namespace App.Encoding
         }
 
         /// <summary>
-        /// Resets the user intefaceButons.
+        /// Resets the user interface buttons.
         /// </summary>
         /// <param name="measurement">The measurement.</param>
-        private void ResetUserIntefaceButons(string measurement)
+        private void ResetUserInterfaceButtons(string measurement)
         {
             if (measurement == "Start")
             {
@@ -1194,8 +1194,8 @@ namespace App.Encoding
         /// </summary>
         private void ApplyMapping(Object3D object3DToApply, bool ToApplyMapping)
         {
-            double lenghtOfMap = (double)m_numericMapLenght.Value;
-            double widghtOfMap = (double)m_numericMapWidght.Value;
+            double lengthOfMap = (double)m_numericMapLenght.Value;
+            double widthOfMap = (double)m_numericMapWidght.Value;
             double heightOfMap = (double)m_numericMapHeight.Value;
 
             // Rotate Angles as Radians
@@ -1206,8 +1206,8 @@ namespace App.Encoding
             double translationY = (double)m_numericTranslationY.Value;
             double translationZ = (double)m_numericTranslationZ.Value;
 
-            TextureBoxMappingParams = new TextureMappingInfo(lenghtOfMap,
-                                                             widghtOfMap,
+            TextureBoxMappingParams = new TextureMappingInfo(lengthOfMap,
+                                                             widthOfMap,
                                                              heightOfMap,
                                                              rotationX,
                                                              rotationY,
@@ -1219,7 +1219,7 @@ namespace App.Encoding
             if (ToApplyMapping)
             {
                 ApplyMappingCommand applyMappingCommand = new ApplyMappingCommand(object3DToApply,
-                    lenghtOfMap, widghtOfMap,
+                    lengthOfMap, widthOfMap,
                     heightOfMap, rotationX,
                     rotationY, rotationZ,
                     translationX, translationY,
@@ -1228,13 +1228,13 @@ namespace App.Encoding
             }
             else
             {
-                object3DToApply.ForeachMaterialObject<object>(delegate(MaterialObejct3D materailObject3D,
+                object3DToApply.ForeachMaterialObject<object>(delegate(MaterialObejct3D materialObject3D,
                     object o)
                 {
-                    IndexedFaceSet _indexedFaceSet = materailObject3D.Geometry as IndexedFaceSet;
-                    if (_indexedFaceSet != null)
-                        TextureCoordinateBuilder.ApplyBoxMapping(_indexedFaceSet, lenghtOfMap,
-                            widghtOfMap,
+                    IndexedFaceSet indexedFaceSet = materialObject3D.Geometry as IndexedFaceSet;
+                    if (indexedFaceSet != null)
+                        TextureCoordinateBuilder.ApplyBoxMapping(indexedFaceSet, lengthOfMap,
+                            widthOfMap,
                             heightOfMap, rotationX,
                             rotationY, rotationZ,
                             translationX,

@@ -137,7 +137,7 @@ namespace App.Encoding
             e.Cancel = true;
         }
 
-        private bool IsSystemEnough()
+        private bool CanExportPictures()
         {
             string problem = null;
             if (!IsAnyViewpointChecked)

@@ -1125,7 +1125,7 @@ namespace App.Encoding
 
         private void m_buttonSavePicture_Click(object sender, EventArgs e)
         {
-            if (IsSystemEnough())
+            if (CanExportPictures())
             {
                 m_cancelPressed = false;
                 try

@@ -27,7 +27,7 @@ namespace App.Encoding
         private Panel m_panelTop;
         private Object3D m_object3DOrg;
         private Object3D m_object3DToApply;
-        private bool IsToApllyMapping = true;
+        private bool m_applyMapping = true;
 
         private Priteza.Framework.Skin.Controls.AdvancedButton m_buttonFitMapping;
         private Priteza.Framework.Skin.Controls.AdvancedButton m_buttonLock;
@@ -69,7 +69,7 @@ namespace App.Encoding
         /// </summary>
         public void SetObject(Object3D object3D, bool ToApplyMapping = true)
         {
-            IsToApllyMapping = ToApplyMapping;
+            m_applyMapping = ToApplyMapping;
             m_object3DOrg = object3D;
             m_object3DToApply = object3D.Clone();
         }
@@ -121,7 +121,7 @@ namespace App.Encoding
         /// </summary>
         private void m_buttonOk_Click(object sender, EventArgs e)
         {
-            ApplyMapping(m_object3DOrg, IsToApllyMapping);
+            ApplyMapping(m_object3DOrg, m_applyMapping);
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace App.Encoding
         /// </summary>
         private void TextureBoxMappingDialog_Shown(object sender, EventArgs e)
         {
-            ResetUserIntefaceButons("Start");
+            ResetUserInterfaceButtons("Start");
 
             CreateTextureBoxMappingPreview(m_object3DToApply);
 
@@ -137,10 +137,10 @@ namespace App.Encoding
         }
 
         /// <summary>
-        /// Resets the user intefaceButons.
+        /// Resets the user interface buttons.
         /// </summary>
         /// <param name="measurement">The measurement.</param>
-        private void ResetUserIntefaceButons(string measurement)
+        private void ResetUserInterfaceButtons(string measurement)
         {
             if (measurement == "Start")
             {
@@ -159,8 +159,8 @@ namespace App.Encoding
         private void InitializePreviewHost()
         {
             m_previewHost = new Object3DViewerHost(true);
-            m_panelTop.Controls.Add((Control)m_previewHost);
-            ((Control)m_previewHost).Dock = DockStyle.Fill;
+            m_panelTop.Controls.Add(m_previewHost);
+            m_previewHost.Dock = DockStyle.Fill;
         }
 
 
@@ -1194,8 +1194,8 @@ namespace App.Encoding
         /// </summary>
         private void ApplyMapping(Object3D object3DToApply, bool ToApplyMapping)
         {
-            double lenghtOfMap = (double)m_numericMapLenght.Value;
-            double widghtOfMap = (double)m_numericMapWidght.Value;
+            double lengthOfMap = (double)m_numericMapLenght.Value;
+            double widthOfMap = (double)m_numericMapWidght.Value;
             double heightOfMap = (double)m_numericMapHeight.Value;
 
             // Rotate Angles as Radians
@@ -1206,8 +1206,8 @@ namespace App.Encoding
             double translationY = (double)m_numericTranslationY.Value;
             double translationZ = (double)m_numericTranslationZ.Value;
 
-            TextureBoxMappingParams = new TextureMappingInfo(lenghtOfMap,
-                                                             widghtOfMap,
+            TextureBoxMappingParams = new TextureMappingInfo(lengthOfMap,
+                                                             widthOfMap,
                                                              heightOfMap,
                                                              rotationX,
                                                              rotationY,
@@ -1219,7 +1219,7 @@ namespace App.Encoding
             if (ToApplyMapping)
             {
                 ApplyMappingCommand applyMappingCommand = new ApplyMappingCommand(object3DToApply,
-                    lenghtOfMap, widghtOfMap,
+                    lengthOfMap, widthOfMap,
                     heightOfMap, rotationX,
                     rotationY, rotationZ,
                     translationX, translationY,
@@ -1228,13 +1228,13 @@ namespace App.Encoding
             }
             else
             {
-                object3DToApply.ForeachMaterialObject<object>(delegate(MaterialObejct3D materailObject3D,
+                object3DToApply.ForeachMaterialObject<object>(delegate(MaterialObejct3D materialObject3D,
                     object o)
                 {
-                    IndexedFaceSet _indexedFaceSet = materailObject3D.Geometry as IndexedFaceSet;
-                    if (_indexedFaceSet != null)
-                        TextureCoordinateBuilder.ApplyBoxMapping(_indexedFaceSet, lenghtOfMap,
-                            widghtOfMap,
+                    IndexedFaceSet indexedFaceSet = materialObject3D.Geometry as IndexedFaceSet;
+                    if (indexedFaceSet != null)
+                        TextureCoordinateBuilder.ApplyBoxMapping(indexedFaceSet, lengthOfMap,
+                            widthOfMap,
                             heightOfMap, rotationX,
                             rotationY, rotationZ,
                             translationX,
@@ -1255,7 +1255,7 @@ namespace App.Encoding
         /// </summary>
         private void UpdatePreview(Object3D object3D)
         {
-            ((MappingPreviewControl)m_previewHost).SetObjectToRender(object3D.Clone());
+            m_previewHost.SetObjectToRender(object3D.Clone());
         }
 
         private void m_buttonFitMapping_Click(object sender, EventArgs e)

@@ -76,7 +76,7 @@ namespace App.Movies
 
         private static IViewpointsAnimator _videoCreator;
         private static IImageProvider imageProvider;
-        private static MovieWriter extendedMessageDisplayer;
+        private static MovieWriter _movieWriter;
 
         private static Level _activeLevel;
         private static PickableView _control;
@@ -107,7 +107,7 @@ namespace App.Movies
                                      ViewProperties viewProperties,
                                      bool generate3DStereo,
                                      OffscreenFrameRefiningMode offscreenFrameRefiningMode,
-                                     MovieWriter newExtendedMessageDisplayer)
+                                     MovieWriter movieWriter)
         {
             if (RealTime3DExportersFactory.Instance.EngineType == RealTime3DEngines.PhotoTease && generate3DStereo)
             {
@@ -127,7 +127,7 @@ namespace App.Movies
             _viewControl = ctrlForEmbeddingInForm;
             try
             {
-                extendedMessageDisplayer = newExtendedMessageDisplayer;
+                _movieWriter = movieWriter;
                 
                 _control = PrepareCtrl(ctrlForEmbeddingInForm, activeLevel, offscreenFrameRefiningMode);
 
@@ -149,16 +149,16 @@ namespace App.Movies
 
                 imageProvider.StartImageGeneration(finalImageSize.Width, finalImageSize.Height, null);
 
-                if (!extendedMessageDisplayer.Prepare(ctrlForEmbeddingInForm,
-                                                      fileName,
-                                                      finalImageSize.Width,
-                                                      finalImageSize.Height,
-                                                      frameRate,
-                                                      videoCodec,
-                                                      videoBitRate,
-                                                      imageProvider))
+                if (!_movieWriter.Prepare(ctrlForEmbeddingInForm,
+                                          fileName,
+                                          finalImageSize.Width,
+                                          finalImageSize.Height,
+                                          frameRate,
+                                          videoCodec,
+                                          videoBitRate,
+                                          imageProvider))
                 {
-                    extendedMessageDisplayer.EndProcedure();
+                    _movieWriter.EndProcedure();
 
                     return false;
                 }
@@ -181,23 +181,23 @@ namespace App.Movies
                 Updator.VisibilityUpdate += UpdateVisibility;
 
                 _videoCreator.DrawController = drawController;
-                _videoCreator.TimeController = extendedMessageDisplayer;
+                _videoCreator.TimeController = _movieWriter;
                 _videoCreator.ViewpointsSequenceDuration = viewpointsSequenceDuration;
                 _videoCreator.ViewpointStopDuration = viewpointStopDuration;
 
                 _videoCreator.BeginAnimationForVideo();
 
                 if (!ctrlForEmbeddingInForm.imageGenerationIsCanceled)
-                    extendedMessageDisplayer.FinishMovie();
+                    _movieWriter.FinishMovie();
 
                 
-                extendedMessageDisplayer.EndProcedure();
+                _movieWriter.EndProcedure();
                 animationEndedHandler?.Invoke(null, EventArgs.Empty);
             }
             catch (Exception Ex)
             {
-                if (extendedMessageDisplayer != null)
-                    extendedMessageDisplayer.EndProcedure();
+                if (_movieWriter != null)
+                    _movieWriter.EndProcedure();
 
                 ErrorManager.Report("MoviGenerator::SaveMovie", "", Ex, "", true);
                 throw;
@@ -226,7 +226,7 @@ namespace App.Movies
                                                       ViewProperties viewProperties,
                                                       bool generate3DStereo,
                                                       OffscreenFrameRefiningMode offscreenFrameRefiningMode,
-                                                      MovieWriter newExtendedMessageDisplayer)
+                                                      MovieWriter movieWriter)
         {
             if( RealTime3DExportersFactory.Instance.EngineType == RealTime3DEngines.PhotoTease && generate3DStereo)
             {
@@ -255,7 +255,7 @@ namespace App.Movies
                     _videoCreator.BreakAnimation();
                 }
             
-                extendedMessageDisplayer = newExtendedMessageDisplayer;
+                _movieWriter = movieWriter;
 
 
                 _control = PrepareCtrl(ctrlForEmbeddingInForm, activeLevel, offscreenFrameRefiningMode);
@@ -278,9 +278,9 @@ namespace App.Movies
                 
                 imageProvider.StartImageGeneration(finalImageSize.Width, finalImageSize.Height, null);
 
-                if (!extendedMessageDisplayer.Prepare(ctrlForEmbeddingInForm, string.Empty, finalImageSize.Width, finalImageSize.Height, frameRate, VideoCodec.MSR_Lossless, 0, imageProvider))
+                if (!_movieWriter.Prepare(ctrlForEmbeddingInForm, string.Empty, finalImageSize.Width, finalImageSize.Height, frameRate, VideoCodec.MSR_Lossless, 0, imageProvider))
                 {
-                    extendedMessageDisplayer.EndProcedure();
+                    _movieWriter.EndProcedure();
                     RemoveTemporaryEvents();
 
                     return;
@@ -303,7 +303,7 @@ namespace App.Movies
                 _videoCreator.AnimationEnded += PreviewAnimationEnded;
 
                 _videoCreator.DrawController = drawController;
-                _videoCreator.TimeController = extendedMessageDisplayer;
+                _videoCreator.TimeController = _movieWriter;
                 _videoCreator.ViewpointsSequenceDuration = viewpointsSequenceDuration;
                 _videoCreator.ViewpointStopDuration = viewpointStopDuration;
 
@@ -315,8 +315,8 @@ namespace App.Movies
                 if (_videoCreator != null)
                     _videoCreator.BreakAnimation();
 
-                if(newExtendedMessageDisplayer != null)
-                    newExtendedMessageDisplayer.EndProcedure();
+                if(movieWriter != null)
+                    movieWriter.EndProcedure();
                 RemoveTemporaryEvents();
 
                 ErrorManager.Report("MoviGenerator::SaveMovie", "", Ex, "", true);
@@ -374,7 +374,7 @@ namespace App.Movies
                 Get.OperationManager.Execute("void MentalRayExporter::ReleaseImageProvider(ImageProvider imageProvider)", imageProvider);
             }
 
-            extendedMessageDisplayer = null;
+            _movieWriter = null;
             _videoCreator = null;
             _photoTeaseForVideo = null;
             imageProvider = null;
@@ -454,9 +454,9 @@ namespace App.Movies
         /// Generuje eksporter.
         /// </summary>
         /// <returns></returns>
-        private static LevelViewAdapter PreparePtsViewAdapter(PickableView ctrlForEmbeddingInForm, ViewProperties viewProperties, bool generate3DStereo)
+        private static LevelViewAdapter PreparePtsViewAdapter(PickableView control, ViewProperties viewProperties, bool generate3DStereo)
         {
-            LevelViewAdapter photoTeaseForVideo = ctrlForEmbeddingInForm.Adapter;
+            LevelViewAdapter photoTeaseForVideo = control.Adapter;
 
             if (generate3DStereo)
             {
@@ -498,41 +498,41 @@ namespace App.Movies
         {
             PickableView.HitTester.RoomElements = null;
 
-            ArrayList ro1 = currentViewpoint.GetInvisibleObjects(_activeLevel.CurrentRoom);
-            ArrayList ro2 = nextViewpoint.GetInvisibleObjects(_activeLevel.CurrentRoom);
+            ArrayList invisibleAtCurrent = currentViewpoint.GetInvisibleObjects(_activeLevel.CurrentRoom);
+            ArrayList invisibleAtNext = nextViewpoint.GetInvisibleObjects(_activeLevel.CurrentRoom);
 
-            for (int i = ro1.Count - 1; i >= 0; i--)
+            for (int i = invisibleAtCurrent.Count - 1; i >= 0; i--)
             {
-                if (ro2.Contains(ro1[i]))
+                if (invisibleAtNext.Contains(invisibleAtCurrent[i]))
                 {
-                    ro1.RemoveAt(i);
+                    invisibleAtCurrent.RemoveAt(i);
                 }
             }
-            MakeObjectVisibleOrInvisibleAsTheirHiddenState(ro1, true);
+            MakeObjectVisibleOrInvisibleAsTheirHiddenState(invisibleAtCurrent, true);
         }
 
         private static void MakeObjectsInvisibleAfterFlyingToNextViewpoint(Viewpoint viewpointFrom, Viewpoint viewpointTo)
         {
-            ArrayList ro1 = viewpointFrom.GetInvisibleObjects(_activeLevel.CurrentRoom);
-            ArrayList ro2 = viewpointTo.GetInvisibleObjects(_activeLevel.CurrentRoom);
+            ArrayList invisibleAtFrom = viewpointFrom.GetInvisibleObjects(_activeLevel.CurrentRoom);
+            ArrayList invisibleAtTo = viewpointTo.GetInvisibleObjects(_activeLevel.CurrentRoom);
 
             PickableView.HitTester.RoomElements = new List<RoomElement>();
 
-            for (int i = ro2.Count - 1; i >= 0; i--)
+            for (int i = invisibleAtTo.Count - 1; i >= 0; i--)
             {
-                RoomElement re = ro2[i] as RoomElement;
+                RoomElement re = invisibleAtTo[i] as RoomElement;
                 if (re != null)
                 {
                     PickableView.HitTester.RoomElements.Add(re);
                 }
 
-                if (ro1.Contains(ro2[i]))
+                if (invisibleAtFrom.Contains(invisibleAtTo[i]))
                 {
-                    ro2.RemoveAt(i);
+                    invisibleAtTo.RemoveAt(i);
                 }
             }
 
-            MakeObjectVisibleOrInvisibleAsTheirHiddenState(ro2, false);
+            MakeObjectVisibleOrInvisibleAsTheirHiddenState(invisibleAtTo, false);
         }
 
         private static void MakeObjectsInvisibleWhenFirstViewpointSwitchesOn(Viewpoint viewpointFrom)

@@ -21,13 +21,13 @@ using VrmlExport;
 
 
 
-namespace a
+namespace Priteza.View3D.VRML.Export
 {
 	public partial class ExportController: AbstractWrapperObjectAccepter
 	{
 		#region Construction / Destruction
 
-		private static ExportController _mCore;
+		private static ExportController _instance;
 		private LevelWrapper _levelWrapper;
 
 		private ExportController()
@@ -43,40 +43,40 @@ namespace a
 		{
 			get
 			{
-				if (_mCore == null)
+				if (_instance == null)
 				{
-					_mCore = new ExportController();
+					_instance = new ExportController();
 				}
-				return _mCore;
+				return _instance;
 			}
 		}
 
 		#endregion
 
 
-		System.IO.StreamWriter urStream;
+		System.IO.StreamWriter _writer;
 		public System.IO.StreamWriter Writer
 		{
 			get
 			{
-				return urStream;
+				return _writer;
 			}
 			set
 			{
-				urStream = value;
+				_writer = value;
 			}
 		}
 
-		VrmlExport2 urFile;
+		VrmlExport2 _exporter;
 		public VrmlExport2 Exporter
 		{
 			get
 			{
-				return urFile;
+				return _exporter;
 			}
 			set
 			{
-				urFile = value;
+				_exporter = value;
 			}
 		}
 
@@ -146,7 +146,7 @@ namespace a
 			if (!association.Visible)
 				return;
 
-			foreach (var wrapperObject in (List<WrapperObject>)geometry)
+			foreach (var wrapperObject in geometry)
 			{
 
 				Exporter.AddObject(wrapperObject, geometry.Transform);
@@ -167,7 +167,7 @@ namespace a
 			Matrix4D transform = geometry.Transform.BuildMatrix();
 			transform = transform * initialTransform.BuildMatrix();
 
-			foreach (var wrapperObject in (List<WrapperObject>)geometry)
+			foreach (var wrapperObject in geometry)
 			{
 
 				Exporter.AddObject(wrapperObject,transform );

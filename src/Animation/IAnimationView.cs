@@ -18,7 +18,6 @@ namespace Animation
         void Pause();
         void Stop();
         void Reset();
-        void Advance();
         void Interpolate(Viewpoint from, Viewpoint to);
         void Rewind();
         void Restart();

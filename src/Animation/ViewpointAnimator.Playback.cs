@@ -140,21 +140,16 @@ namespace Animation
             {
                 return;
             }
-            Advance();
+            Stop();
             CurrentFrame = 0;
             LastFrame = tour.Count - 1;
             Run(new SegmentedViewpointAnimation(Source(), SegmentDuration, tour, IsLooping));
             Get.UIManager?.StandardToolBar3D?.UpdateAnimateButton(true);
         }
 
-        public void Stop()
-        {
-            Advance();
-        }
-
         public void Reset()
         {
-            Advance();
+            Stop();
             CurrentFrame = 0;
             Rewind();
         }
@@ -167,7 +162,7 @@ namespace Animation
 
         public void ClearRoomObjects()
         {
-            Advance();
+            Stop();
         }
 
         public void Tick()
@@ -182,21 +177,21 @@ namespace Animation
 
         public void Prepare()
         {
-            Advance();
+            Stop();
             CurrentFrame = 0;
             LastFrame = TourViewpoints().Count - 1;
         }
 
         public void Finish()
         {
-            Advance();
+            Stop();
             CurrentFrame = Math.Max(0, TourViewpoints().Count - 1);
             Rewind();
         }
 
         public void Complete()
         {
-            Advance();
+            Stop();
             m_pathDemo?.Close();
             AnimationData = null;
         }
@@ -207,7 +202,7 @@ namespace Animation
             {
                 return;
             }
-            Advance();
+            Stop();
             const int rate = 30;
             Stopwatch clock = Stopwatch.StartNew();
             int steps = 0;
@@ -261,7 +256,7 @@ namespace Animation
 
         private CameraAnimation NewTicker()
         {
-            Advance();
+            Stop();
             return new CameraAnimation(Source(), FlyAroundDuration, null, IsLooping);
         }
 

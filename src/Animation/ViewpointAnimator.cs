@@ -112,7 +112,7 @@ namespace Animation
 
         private void OnAnimationEnded(object sender, EventArgs e)
         {
-            this.Advance();
+            this.Stop();
             if (this.AnimationEnded != null)
             {
                 this.AnimationEnded(this, e);
@@ -125,9 +125,9 @@ namespace Animation
         }
 
         ///<summary>
-        /// Resets internal state of the animation.
+        /// Stops the animation and resets its internal state.
         /// </summary>
-        public void Advance()
+        public void Stop()
         {
             if (this.m_PathInterpolator != null)
                 this.m_PathInterpolator.AnimationEnded -= new EventHandler(this.OnAnimationEnded);

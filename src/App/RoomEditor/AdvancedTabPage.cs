@@ -72,18 +72,18 @@ namespace App.RoomEditor
 
         public void StopAnimator(object sender, EventArgs e)
         {
-            m_tour?.Advance();
-            m_animator?.Advance();
+            m_tour?.Stop();
+            m_animator?.Stop();
         }
 
         public void ToggleViewpointTour()
         {
             if (Tour.IsAnimating)
             {
-                Tour.Advance();
+                Tour.Stop();
                 return;
             }
-            m_animator?.Advance();
+            m_animator?.Stop();
             Tour.Loop = m_checkBoxLoop.Checked;
             Tour.RandomOrder = m_checkBoxRandom.Checked;
             Tour.StopDuration = (int)m_numericStop.Value * 1000;

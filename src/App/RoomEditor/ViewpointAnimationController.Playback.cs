@@ -31,7 +31,7 @@ namespace App.RoomEditor
             ViewpointsAnimator.ShowFirstVP += viewpointsAnimator_ShowFirstVP;
             ViewpointsAnimator.AnimationBreak += viewpointsAnimator_AnimationBreak;
             ViewpointsAnimator.AnimationEnded += viewpointsAnimator_AnimationEnded;
-            ViewpointsAnimator.AnimationEnded += (sender, e) => Advance();
+            ViewpointsAnimator.AnimationEnded += (sender, e) => Stop();
         }
 
         public bool IsAnimating

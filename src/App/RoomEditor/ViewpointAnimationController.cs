@@ -109,7 +109,7 @@ namespace App.RoomEditor
             set { ViewpointsAnimator.Loop = value; }
         }
 
-        public void Advance()
+        public void Stop()
         {
             PickableView.HitTester.RoomElements = null;
 
@@ -243,11 +243,6 @@ namespace App.RoomEditor
             GetCurrentViewpoint().Apply(Priteza.Framework.Get.Camera);
             Updator.Invalidate(Priteza.Framework.Get.Camera);
             Updator.FireUpdate();
-        }
-
-        public void Stop()
-        {
-
         }
 
         public void Reset()

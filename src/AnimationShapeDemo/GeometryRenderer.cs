@@ -21,13 +21,13 @@ namespace AnimationShapeDemo
             DrawLine(pen1, o1, o2);
             DrawLine(pen1, o, o2);
         }
-        public void FillTriangle(Brush v, Point2D point2D, Point2D center, Point2D point3)
+        public void FillTriangle(Brush brush, Point2D point1, Point2D point2, Point2D point3)
         {
-            PointF pointF = new PointF((float)point2D.X, (float)point2D.Y);
-            PointF pointF1 = new PointF((float)center.X, (float)center.Y);
+            PointF pointF = new PointF((float)point1.X, (float)point1.Y);
+            PointF pointF1 = new PointF((float)point2.X, (float)point2.Y);
             PointF pointF2 = new PointF((float)point3.X, (float)point3.Y);
             PointF[] pointFs = { pointF, pointF1, pointF2};
-            FillPolygon(v, pointFs, FillMode.Alternate);
+            FillPolygon(brush, pointFs, FillMode.Alternate);
         }
         /// <summary>
         ///xy
@@ -38,10 +38,10 @@ namespace AnimationShapeDemo
             {
                 for (int i = 0; i < geometry3D.Indexes.Count; i += 3)
                 {
-                    Point2D point2D = new Point2D(geometry3D.Coords[geometry3D.Indexes[i]].X, geometry3D.Coords[geometry3D.Indexes[i]].Y);
-                    Point2D center = new Point2D(geometry3D.Coords[geometry3D.Indexes[i + 1]].X, geometry3D.Coords[geometry3D.Indexes[i + 1]].Y);
+                    Point2D point1 = new Point2D(geometry3D.Coords[geometry3D.Indexes[i]].X, geometry3D.Coords[geometry3D.Indexes[i]].Y);
+                    Point2D point2 = new Point2D(geometry3D.Coords[geometry3D.Indexes[i + 1]].X, geometry3D.Coords[geometry3D.Indexes[i + 1]].Y);
                     Point2D point3 = new Point2D(geometry3D.Coords[geometry3D.Indexes[i + 2]].X, geometry3D.Coords[geometry3D.Indexes[i + 2]].Y);
-                    DrawTriangleOutline(Pens.Black, point2D, center, point3);
+                    DrawTriangleOutline(Pens.Black, point1, point2, point3);
                 }
             }
         }
@@ -110,24 +110,24 @@ namespace AnimationShapeDemo
             DrawArrow(p, Endy, cross_l, Color.Green);
             DrawArrow(p, pEndz, cross_l, Color.Blue);
         }
-        public void DrawArrow(Point2D p4, Point2D pEndz, double cross_l, Color color)
+        public void DrawArrow(Point2D start, Point2D end, double arrowLength, Color color)
         {
             using Pen pen = new Pen(color, 3);
-            DrawLine(pen, p4, pEndz);
+            DrawLine(pen, start, end);
             GeneralPath generalPath = new GeneralPath();
-            generalPath.MoveTo(pEndz);
+            generalPath.MoveTo(end);
             double length = 0.5;
             double angle = 0.3;
-            Priteza.Geom2D.Vector2D vec1 = new Vector2D(p4, pEndz);
-            Priteza.Geom2D.Vector2D vec2 = new Vector2D(p4, pEndz);
+            Priteza.Geom2D.Vector2D vec1 = new Vector2D(start, end);
+            Priteza.Geom2D.Vector2D vec2 = new Vector2D(start, end);
             vec1.Normal();
             vec2.Normal();
             vec1 = -vec1 * length;
             vec1 = vec1.Rotate(angle);
             vec2= -vec2 * length;
             vec2 = vec2.Rotate(-angle);
-            generalPath.LineTo(pEndz + vec1);
-            generalPath.LineTo(pEndz + vec2);
+            generalPath.LineTo(end + vec1);
+            generalPath.LineTo(end + vec2);
             generalPath.ClosePath();
             using SolidBrush brush = new SolidBrush(color);
             DrawShape(generalPath, null, brush);
@@ -158,10 +158,10 @@ namespace AnimationShapeDemo
             {
                 for (int i = 0; i < geometry3D.Indexes.Count; i += 3)
                 {
-                    Point2D point2D = new Point2D(geometry3D.Coords[geometry3D.Indexes[i]].X, geometry3D.Coords[geometry3D.Indexes[i]].Z);
-                    Point2D center = new Point2D(geometry3D.Coords[geometry3D.Indexes[i + 1]].X, geometry3D.Coords[geometry3D.Indexes[i + 1]].Z);
+                    Point2D point1 = new Point2D(geometry3D.Coords[geometry3D.Indexes[i]].X, geometry3D.Coords[geometry3D.Indexes[i]].Z);
+                    Point2D point2 = new Point2D(geometry3D.Coords[geometry3D.Indexes[i + 1]].X, geometry3D.Coords[geometry3D.Indexes[i + 1]].Z);
                     Point2D point3 = new Point2D(geometry3D.Coords[geometry3D.Indexes[i + 2]].X, geometry3D.Coords[geometry3D.Indexes[i + 2]].Z);
-                    DrawTriangleOutline(Pens.Black, point2D, center, point3);
+                    DrawTriangleOutline(Pens.Black, point1, point2, point3);
                 }
             }
         }

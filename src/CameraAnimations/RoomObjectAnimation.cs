@@ -296,52 +296,28 @@ namespace CameraAnimations
         {
             //0
             Viewpoint vp1 = new Viewpoint("Left_Viewpoint");
-            double vp1X = bBox.CenterPoint.X + mult * ((-1 * bBox.SizeX / 2) - bBox.SizeX);
-            double vp1Y = bBox.CenterPoint.Y;
-            double vp1Z = bBox.CenterPoint.Z;
-            vp1.Location = new Point3D(vp1X, vp1Y, vp1Z);
+            vp1.Location = new Point3D(bBox.CenterPoint.X + mult * ((-1 * bBox.SizeX / 2) - bBox.SizeX), bBox.CenterPoint.Y, bBox.CenterPoint.Z);
             //45
             Viewpoint vp2 = new Viewpoint("Left_Top_Viewpoint");
-            double vp2X = bBox.CenterPoint.X + mult * ((-1 * bBox.SizeX / 2) - bBox.SizeX);
-            double vp2Y = bBox.CenterPoint.Y + mult * ((-1 * bBox.SizeY / 2) - bBox.SizeY); ;
-            double vp2Z = bBox.CenterPoint.Z;
-            vp2.Location = new Point3D(vp2X, vp2Y, vp2Z);
+            vp2.Location = new Point3D(bBox.CenterPoint.X + mult * ((-1 * bBox.SizeX / 2) - bBox.SizeX), bBox.CenterPoint.Y + mult * ((-1 * bBox.SizeY / 2) - bBox.SizeY), bBox.CenterPoint.Z);
             //90
             Viewpoint vp3 = new Viewpoint("Top_Viewpoint");
-            double vp3X = bBox.CenterPoint.X;
-            double vp3Y = bBox.CenterPoint.Y + mult * ((-1 * bBox.SizeY / 2) - bBox.SizeY);
-            double vp3Z = bBox.CenterPoint.Z;
-            vp3.Location = new Point3D(vp3X, vp3Y, vp3Z);
+            vp3.Location = new Point3D(bBox.CenterPoint.X, bBox.CenterPoint.Y + mult * ((-1 * bBox.SizeY / 2) - bBox.SizeY), bBox.CenterPoint.Z);
             //135
             Viewpoint vp4 = new Viewpoint("Top_Right_Viewpoint");
-            double vp4X = bBox.CenterPoint.X + mult * (bBox.SizeX / 2 + bBox.SizeX);
-            double vp4Y = bBox.CenterPoint.Y + mult * ((-1 * bBox.SizeY / 2) - bBox.SizeY);
-            double vp4Z = bBox.CenterPoint.Z;
-            vp4.Location = new Point3D(vp4X, vp4Y, vp4Z);
+            vp4.Location = new Point3D(bBox.CenterPoint.X + mult * (bBox.SizeX / 2 + bBox.SizeX), bBox.CenterPoint.Y + mult * ((-1 * bBox.SizeY / 2) - bBox.SizeY), bBox.CenterPoint.Z);
             //180
             Viewpoint vp5 = new Viewpoint("Right_Viewpoint");
-            double vp5X = bBox.CenterPoint.X + mult * (bBox.SizeX / 2 + bBox.SizeX);
-            double vp5Y = bBox.CenterPoint.Y;
-            double vp5Z = bBox.CenterPoint.Z;
-            vp5.Location = new Point3D(vp5X, vp5Y, vp5Z);
+            vp5.Location = new Point3D(bBox.CenterPoint.X + mult * (bBox.SizeX / 2 + bBox.SizeX), bBox.CenterPoint.Y, bBox.CenterPoint.Z);
             //225
             Viewpoint vp6 = new Viewpoint("Right_Bottom_Viewpoint");
-            double vp6X = bBox.CenterPoint.X + mult * (bBox.SizeX / 2 + bBox.SizeX);
-            double vp6Y = bBox.CenterPoint.Y + mult * (bBox.SizeY / 2 + bBox.SizeY);
-            double vp6Z = bBox.CenterPoint.Z;
-            vp6.Location = new Point3D(vp6X, vp6Y, vp6Z);
+            vp6.Location = new Point3D(bBox.CenterPoint.X + mult * (bBox.SizeX / 2 + bBox.SizeX), bBox.CenterPoint.Y + mult * (bBox.SizeY / 2 + bBox.SizeY), bBox.CenterPoint.Z);
             //270
             Viewpoint vp7 = new Viewpoint("Bottom_Viewpoint");
-            double vp7X = bBox.CenterPoint.X;
-            double vp7Y = bBox.CenterPoint.Y + mult * (bBox.SizeY / 2 + bBox.SizeY);
-            double vp7Z = bBox.CenterPoint.Z;
-            vp7.Location = new Point3D(vp7X, vp7Y, vp7Z);
+            vp7.Location = new Point3D(bBox.CenterPoint.X, bBox.CenterPoint.Y + mult * (bBox.SizeY / 2 + bBox.SizeY), bBox.CenterPoint.Z);
             // 315
             Viewpoint vp8 = new Viewpoint("Bottom_Left_Viewpoint");
-            double vp8X = bBox.CenterPoint.X + mult * ((-1 * bBox.SizeX / 2) - bBox.SizeX);
-            double vp8Y = bBox.CenterPoint.Y + mult * (bBox.SizeY / 2 + bBox.SizeY);
-            double vp8Z = bBox.CenterPoint.Z;
-            vp8.Location = new Point3D(vp8X, vp8Y, vp8Z);
+            vp8.Location = new Point3D(bBox.CenterPoint.X + mult * ((-1 * bBox.SizeX / 2) - bBox.SizeX), bBox.CenterPoint.Y + mult * (bBox.SizeY / 2 + bBox.SizeY), bBox.CenterPoint.Z);
             return new List<Viewpoint> { vp1, vp2, vp3, vp4, vp5, vp6, vp7, vp8 };
         }
 
@@ -349,52 +325,28 @@ namespace CameraAnimations
         {
             //0
             Viewpoint vp1 = new Viewpoint("Left_Viewpoint");
-            double vp1X = bBox.CenterPoint.X + mult * (-1 * bBox.SizeX / 2);
-            double vp1Y = bBox.CenterPoint.Y;
-            double vp1Z = bBox.CenterPoint.Z;
-            vp1.Location = new Point3D(vp1X, vp1Y, vp1Z);
+            vp1.Location = new Point3D(bBox.CenterPoint.X + mult * (-1 * bBox.SizeX / 2), bBox.CenterPoint.Y, bBox.CenterPoint.Z);
             //45
             Viewpoint vp2 = new Viewpoint("Left_Top_Viewpoint");
-            double vp2X = bBox.CenterPoint.X + mult * (-1 * bBox.SizeX / 2);
-            double vp2Y = bBox.CenterPoint.Y + mult * (-1 * bBox.SizeY / 2);
-            double vp2Z = bBox.CenterPoint.Z;
-            vp2.Location = new Point3D(vp2X, vp2Y, vp2Z);
+            vp2.Location = new Point3D(bBox.CenterPoint.X + mult * (-1 * bBox.SizeX / 2), bBox.CenterPoint.Y + mult * (-1 * bBox.SizeY / 2), bBox.CenterPoint.Z);
             //90
             Viewpoint vp3 = new Viewpoint("Top_Viewpoint");
-            double vp3X = bBox.CenterPoint.X;
-            double vp3Y = bBox.CenterPoint.Y + mult * (-1 * bBox.SizeY / 2);
-            double vp3Z = bBox.CenterPoint.Z;
-            vp3.Location = new Point3D(vp3X, vp3Y, vp3Z);
+            vp3.Location = new Point3D(bBox.CenterPoint.X, bBox.CenterPoint.Y + mult * (-1 * bBox.SizeY / 2), bBox.CenterPoint.Z);
             //135
             Viewpoint vp4 = new Viewpoint("Top_Right_Viewpoint");
-            double vp4X = bBox.CenterPoint.X + mult * (bBox.SizeX / 2);
-            double vp4Y = bBox.CenterPoint.Y + mult * (-1 * bBox.SizeY / 2);
-            double vp4Z = bBox.CenterPoint.Z;
-            vp4.Location = new Point3D(vp4X, vp4Y, vp4Z);
+            vp4.Location = new Point3D(bBox.CenterPoint.X + mult * (bBox.SizeX / 2), bBox.CenterPoint.Y + mult * (-1 * bBox.SizeY / 2), bBox.CenterPoint.Z);
             //180
             Viewpoint vp5 = new Viewpoint("Right_Viewpoint");
-            double vp5X = bBox.CenterPoint.X + mult * (bBox.SizeX / 2);
-            double vp5Y = bBox.CenterPoint.Y;
-            double vp5Z = bBox.CenterPoint.Z;
-            vp5.Location = new Point3D(vp5X, vp5Y, vp5Z);
+            vp5.Location = new Point3D(bBox.CenterPoint.X + mult * (bBox.SizeX / 2), bBox.CenterPoint.Y, bBox.CenterPoint.Z);
             //225
             Viewpoint vp6 = new Viewpoint("Right_Bottom_Viewpoint");
-            double vp6X = bBox.CenterPoint.X + mult * (bBox.SizeX / 2);
-            double vp6Y = bBox.CenterPoint.Y + mult * (bBox.SizeY / 2);
-            double vp6Z = bBox.CenterPoint.Z;
-            vp6.Location = new Point3D(vp6X, vp6Y, vp6Z);
+            vp6.Location = new Point3D(bBox.CenterPoint.X + mult * (bBox.SizeX / 2), bBox.CenterPoint.Y + mult * (bBox.SizeY / 2), bBox.CenterPoint.Z);
             //270
             Viewpoint vp7 = new Viewpoint("Bottom_Viewpoint");
-            double vp7X = bBox.CenterPoint.X;
-            double vp7Y = bBox.CenterPoint.Y + mult * (bBox.SizeY / 2);
-            double vp7Z = bBox.CenterPoint.Z;
-            vp7.Location = new Point3D(vp7X, vp7Y, vp7Z);
+            vp7.Location = new Point3D(bBox.CenterPoint.X, bBox.CenterPoint.Y + mult * (bBox.SizeY / 2), bBox.CenterPoint.Z);
             // 315
             Viewpoint vp8 = new Viewpoint("Bottom_Left_Viewpoint");
-            double vp8X = bBox.CenterPoint.X + mult * (-1 * bBox.SizeX / 2);
-            double vp8Y = bBox.CenterPoint.Y + mult * (bBox.SizeY / 2);
-            double vp8Z = bBox.CenterPoint.Z;
-            vp8.Location = new Point3D(vp8X, vp8Y, vp8Z);
+            vp8.Location = new Point3D(bBox.CenterPoint.X + mult * (-1 * bBox.SizeX / 2), bBox.CenterPoint.Y + mult * (bBox.SizeY / 2), bBox.CenterPoint.Z);
             return new List<Viewpoint> { vp1, vp2, vp3, vp4, vp5, vp6, vp7, vp8 };
         }
     }

@@ -15,11 +15,11 @@ namespace AnimationShapeDemo
         {
         }
         #region 3dVector
-        public void DrawTriangleOutline(Pen pen1, Point2D o, Point2D o1, Point2D o2)
+        public void DrawTriangleOutline(Pen pen, Point2D point1, Point2D point2, Point2D point3)
         {
-            DrawLine(pen1, o, o1);
-            DrawLine(pen1, o1, o2);
-            DrawLine(pen1, o, o2);
+            DrawLine(pen, point1, point2);
+            DrawLine(pen, point2, point3);
+            DrawLine(pen, point1, point3);
         }
         public void FillTriangle(Brush brush, Point2D point1, Point2D point2, Point2D point3)
         {

@@ -14,45 +14,45 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
     private void InitializeComponent()
     {
         this.m_contextMenu3dProperties = new System.Windows.Forms.ContextMenu();
-        this.os = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.w = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemVisualizationEffects = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSeparatorCopyPaste = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemCopy = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemPaste = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pj = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.W = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pm = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pn = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.oq = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.op = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pe = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pg = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.ph = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pf = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemDeleteRegionTiles = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemDelete = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemDeleteWallRegions = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemMergeRegions = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_separatorEditing = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemEditObject = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemMirrorObject = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemMirrorX = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemMirrorY = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemUnjoinSurfaces = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemFitToTileGrid = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qf = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qg = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qh = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qi = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemFitToTileGridNearestSides = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemFitObjectToTileGrid = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemFitToFloorTileGrid = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemFitToWallTileGrid = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_separatorRegionFrontBack = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemBringRegionToFront = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemSendRegionToBack = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.X = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.x = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.y = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.p = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pc = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSeparatorOnOff = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemOnOffLight = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemLightDropShadow = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSeparatorGroup = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemGrouping = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemGroup = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemUngroup = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemSaveToLibrary = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemSaveToDB = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.P = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.q = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pr = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pu = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pv = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pw = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.px = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.py = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemDivideIntoParts = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemReleaseWater = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemConvertIntoMural = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemCreateLightInsideAperture = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemCreateFocusLightInsideAperture = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemCreateLedBackLightInsideAperture = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemCreateLedCenterLightInsideAperture = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemCreateLedFrontLightInsideAperture = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemSeparatorViewpoints = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemTopViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemCenterViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
@@ -65,91 +65,91 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         this.m_menuItemSideViewShowerViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemSideViewToiletViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemSideViewBidetViewpoint = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.ot = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.oc = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.ny = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.ow = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.I = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pt = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.ou = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.nz = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.oa = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.H = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.oe = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.ox = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.i = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.od = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.Y = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.Z = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemOtherViewpoints = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSeparator3DSettings = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItem3DSettings = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemReflection = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemShadows = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemGI = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItem3DSettingsSeparator1 = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItem3DTiles = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemBumpedBorders = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItem3DSettingsSeparator2 = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemHighlightSelection = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemIsCurtainsEnabled = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemFullScreen = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSeparatorHideObject = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemShowIn2D = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemChangeOverlapType = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemFlyAroundRoom = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemAnimate = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.og = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.oh = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.ok = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.oj = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.r = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemHideObject = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemDisableAutohideObject = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemShowHiddenObjectsList = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemShowHiddenObjects = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSwitchOffObjectLight = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemSwitchOnObjectLight = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemSeparatorShowInBrowser = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemExchangeObjectFromBrowser = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.ol = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemShowObjectInDatabase = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemShowVariationsOfObject = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemShowVariations = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.om = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.oo = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuSaveTileToDatabase = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemShowTileParquetInBrowser = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemSelectTile = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pz = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemReplaceTile = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemSelectModule = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemSelectWallboard = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.oi = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.of = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.m = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.M = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemSeparatorBasket = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemAddToBasket = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemAddAllToBasket = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemAddAllTilesToBasket = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemSeparatorProperties = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qk = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.U = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pk = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.pa = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemShowerDrainSystemProperties = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemTileRegionProperties = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemTexturedRegionProperties = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemProperties = new Priteza.Framework.UI.AdvancedMenuItem();
         this.m_menuItemAnimateOpenCloseAllObjects = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qm = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qo = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qn = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qp = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qq = new Priteza.Framework.UI.AdvancedMenuItem();
-        this.qr = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemCreateContinuousImage = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemCreateContinuousImageVertically = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemCreateContinuousImageHorizontally = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemConvertRegionToTechnical = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemConvertRegionToElectrical = new Priteza.Framework.UI.AdvancedMenuItem();
+        this.m_menuItemConvertRegionToPlumbing = new Priteza.Framework.UI.AdvancedMenuItem();
         this.SuspendLayout();
         // 
         // m_contextMenu3dProperties
         // 
         this.m_contextMenu3dProperties.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-                                                                        this.os,
-                                                                        this.w,
+                                                                        this.m_menuItemVisualizationEffects,
+                                                                        this.m_menuItemSeparatorCopyPaste,
                                                                         this.m_menuItemCopy,
                                                                         this.m_menuItemPaste,
-                                                                        this.pj,
-                                                                        this.W,
-                                                                        this.pm,
-                                                                        this.pn,
-                                                                        this.oq,
-                                                                        this.op,
-                                                                        this.pe,
-                                                                        this.pf,
+                                                                        this.m_menuItemDeleteRegionTiles,
+                                                                        this.m_menuItemDelete,
+                                                                        this.m_menuItemDeleteWallRegions,
+                                                                        this.m_menuItemMergeRegions,
+                                                                        this.m_separatorEditing,
+                                                                        this.m_menuItemEditObject,
+                                                                        this.m_menuItemMirrorObject,
+                                                                        this.m_menuItemUnjoinSurfaces,
                                                                         this.m_menuItemFitToTileGrid,
-                                                                        this.qm,
-                                                                        this.qp,
+                                                                        this.m_menuItemCreateContinuousImage,
+                                                                        this.m_menuItemConvertRegionToTechnical,
                                                                         this.m_separatorRegionFrontBack,
                                                                         this.m_menuItemBringRegionToFront,
                                                                         this.m_menuItemSendRegionToBack,
-                                                                        this.X,
-                                                                        this.x,
-                                                                        this.y,
-                                                                        this.p,
-                                                                        this.pc,
+                                                                        this.m_menuItemSeparatorOnOff,
+                                                                        this.m_menuItemOnOffLight,
+                                                                        this.m_menuItemLightDropShadow,
+                                                                        this.m_menuItemSeparatorGroup,
+                                                                        this.m_menuItemGrouping,
                                                                         this.m_menuItemSaveToLibrary,
                                                                         this.m_menuItemSaveToDB,
-                                                                        this.P,
-                                                                        this.q,
-                                                                        this.pr,
-                                                                        this.pu,
+                                                                        this.m_menuItemDivideIntoParts,
+                                                                        this.m_menuItemReleaseWater,
+                                                                        this.m_menuItemConvertIntoMural,
+                                                                        this.m_menuItemCreateLightInsideAperture,
                                                                         this.m_menuItemSeparatorViewpoints,
                                                                         this.m_menuItemTopViewpoint,
                                                                         this.m_menuItemCenterViewpoint,
@@ -162,58 +162,58 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
                                                                         this.m_menuItemSideViewShowerViewpoint,
                                                                         this.m_menuItemSideViewToiletViewpoint,
                                                                         this.m_menuItemSideViewBidetViewpoint,
-                                                                        this.ot,
-                                                                        this.oc,
-                                                                        this.ny,
-                                                                        this.ox,
-                                                                        this.i,
-                                                                        this.od,
-                                                                        this.Y,
-                                                                        this.Z,
+                                                                        this.m_menuItemOtherViewpoints,
+                                                                        this.m_menuItemSeparator3DSettings,
+                                                                        this.m_menuItem3DSettings,
+                                                                        this.m_menuItemIsCurtainsEnabled,
+                                                                        this.m_menuItemFullScreen,
+                                                                        this.m_menuItemSeparatorHideObject,
+                                                                        this.m_menuItemShowIn2D,
+                                                                        this.m_menuItemChangeOverlapType,
                                                                         this.m_menuItemFlyAroundRoom,
                                                                         this.m_menuItemAnimate,
                                                                         this.m_menuItemAnimateOpenCloseAllObjects,
-                                                                        this.og,
-                                                                        this.ok,
-                                                                        this.oj,
-                                                                        this.oh,
-                                                                        this.r,
+                                                                        this.m_menuItemHideObject,
+                                                                        this.m_menuItemShowHiddenObjectsList,
+                                                                        this.m_menuItemShowHiddenObjects,
+                                                                        this.m_menuItemDisableAutohideObject,
+                                                                        this.m_menuItemSwitchOffObjectLight,
                                                                         this.m_menuItemSwitchOnObjectLight,
                                                                         this.m_menuItemSeparatorShowInBrowser,
                                                                         this.m_menuItemExchangeObjectFromBrowser,
-                                                                        this.ol,
+                                                                        this.m_menuItemShowObjectInDatabase,
                                                                         this.m_menuItemShowVariationsOfObject,
                                                                         this.m_menuItemShowVariations,
-                                                                        this.om,
-                                                                        this.oo,
+                                                                        this.m_menuSaveTileToDatabase,
+                                                                        this.m_menuItemShowTileParquetInBrowser,
                                                                         this.m_menuItemSelectTile,
-                                                                        this.pz,
+                                                                        this.m_menuItemReplaceTile,
                                                                         this.m_menuItemSelectModule,
                                                                         this.m_menuItemSelectWallboard,
-                                                                        this.oi,
-                                                                        this.of,
-                                                                        this.m,
-                                                                        this.M,
+                                                                        this.m_menuItemSeparatorBasket,
+                                                                        this.m_menuItemAddToBasket,
+                                                                        this.m_menuItemAddAllToBasket,
+                                                                        this.m_menuItemAddAllTilesToBasket,
                                                                         this.m_menuItemSeparatorProperties,
-                                                                        this.qk,
-                                                                        this.U,
-                                                                        this.pk,
-                                                                        this.pa});
+                                                                        this.m_menuItemShowerDrainSystemProperties,
+                                                                        this.m_menuItemTileRegionProperties,
+                                                                        this.m_menuItemTexturedRegionProperties,
+                                                                        this.m_menuItemProperties});
         this.m_contextMenu3dProperties.Name = "m_contextMenu3dProperties";
         this.m_contextMenu3dProperties.Popup += new System.EventHandler(this.OnViewMenuPopup);
         // 
         // m_menuItemVisualizationEffects
         // 
-        this.os.Index = 0;
-        this.os.Name = "m_menuItemVisualizationEffects";
-        this.os.Text = "Visualization Effects";
-        this.os.Click += new System.EventHandler(this.OnVisualizationEffectsClick);
+        this.m_menuItemVisualizationEffects.Index = 0;
+        this.m_menuItemVisualizationEffects.Name = "m_menuItemVisualizationEffects";
+        this.m_menuItemVisualizationEffects.Text = "Visualization Effects";
+        this.m_menuItemVisualizationEffects.Click += new System.EventHandler(this.OnVisualizationEffectsClick);
         // 
         // m_menuItemSeparatorCopyPaste
         // 
-        this.w.Index = 1;
-        this.w.Name = "m_menuItemSeparatorCopyPaste";
-        this.w.Text = "-";
+        this.m_menuItemSeparatorCopyPaste.Index = 1;
+        this.m_menuItemSeparatorCopyPaste.Name = "m_menuItemSeparatorCopyPaste";
+        this.m_menuItemSeparatorCopyPaste.Text = "-";
         // 
         // m_menuItemCopy
         // 
@@ -233,160 +233,160 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemDeleteRegionTiles
         // 
-        this.pj.Index = 4;
-        this.pj.Shortcut = System.Windows.Forms.Shortcut.Del;
-        this.pj.Name = "m_menuItemDeleteRegionTiles";
-        this.pj.Text = "Delete tiles from region";
-        this.pj.Click += new System.EventHandler(this.OnDeleteRegionTilesClick);
+        this.m_menuItemDeleteRegionTiles.Index = 4;
+        this.m_menuItemDeleteRegionTiles.Shortcut = System.Windows.Forms.Shortcut.Del;
+        this.m_menuItemDeleteRegionTiles.Name = "m_menuItemDeleteRegionTiles";
+        this.m_menuItemDeleteRegionTiles.Text = "Delete tiles from region";
+        this.m_menuItemDeleteRegionTiles.Click += new System.EventHandler(this.OnDeleteRegionTilesClick);
         // 
         // m_menuItemDelete
         // 
-        this.W.Index = 5;
-        this.W.Shortcut = System.Windows.Forms.Shortcut.Del;
-        this.W.Name = "m_menuItemDelete";
-        this.W.Text = "Delete";
-        this.W.Click += new System.EventHandler(this.OnDeleteClick);
+        this.m_menuItemDelete.Index = 5;
+        this.m_menuItemDelete.Shortcut = System.Windows.Forms.Shortcut.Del;
+        this.m_menuItemDelete.Name = "m_menuItemDelete";
+        this.m_menuItemDelete.Text = "Delete";
+        this.m_menuItemDelete.Click += new System.EventHandler(this.OnDeleteClick);
         // 
         // m_menuItemDeleteWallRegions
         // 
-        this.pm.Index = 6;
-        this.pm.Name = "m_menuItemDeleteWallRegions";
-        this.pm.Text = "Delete wall`s regions";
-        this.pm.Click += new System.EventHandler(this.OnDeleteWallRegionsClick);
+        this.m_menuItemDeleteWallRegions.Index = 6;
+        this.m_menuItemDeleteWallRegions.Name = "m_menuItemDeleteWallRegions";
+        this.m_menuItemDeleteWallRegions.Text = "Delete wall`s regions";
+        this.m_menuItemDeleteWallRegions.Click += new System.EventHandler(this.OnDeleteWallRegionsClick);
         //                     
         // m_menuItemMergeRegions
         //                     
-        this.pn.Index = 7;
-        this.pn.Name = "m_menuItemMergeRegions";
-        this.pn.Text = "Merge regions";
-        this.pn.Click += new System.EventHandler(this.OnMergeRegionsClick);
+        this.m_menuItemMergeRegions.Index = 7;
+        this.m_menuItemMergeRegions.Name = "m_menuItemMergeRegions";
+        this.m_menuItemMergeRegions.Text = "Merge regions";
+        this.m_menuItemMergeRegions.Click += new System.EventHandler(this.OnMergeRegionsClick);
         // 
         // m_separatorEditing
         // 
-        this.oq.Index = 8;
-        this.oq.Text = "-";
+        this.m_separatorEditing.Index = 8;
+        this.m_separatorEditing.Text = "-";
         // 
         // m_menuItemEditObject
         // 
-        this.op.Index = 9;
-        this.op.Name = "m_menuItemEditObject";
-        this.op.Text = "Edit";
-        this.op.Click += new System.EventHandler(this.OnEditObjectClick);
+        this.m_menuItemEditObject.Index = 9;
+        this.m_menuItemEditObject.Name = "m_menuItemEditObject";
+        this.m_menuItemEditObject.Text = "Edit";
+        this.m_menuItemEditObject.Click += new System.EventHandler(this.OnEditObjectClick);
         // 
         // m_menuItemMirrorObject
         // 
-        this.pe.Index = 10;
-        this.pe.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-                                                                        this.pg,
-                                                                        this.ph});
-        this.pe.Name = "m_menuItemMirrorObject";
-        this.pe.Text = "Mirror";
+        this.m_menuItemMirrorObject.Index = 10;
+        this.m_menuItemMirrorObject.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                                                                        this.m_menuItemMirrorX,
+                                                                        this.m_menuItemMirrorY});
+        this.m_menuItemMirrorObject.Name = "m_menuItemMirrorObject";
+        this.m_menuItemMirrorObject.Text = "Mirror";
         // 
         // m_menuItemMirrorX
         // 
-        this.pg.Index = 0;
-        this.pg.Name = "m_menuItemMirrorX";
-        this.pg.Text = "X";
-        this.pg.Click += new System.EventHandler(this.OnMirrorXClick);
+        this.m_menuItemMirrorX.Index = 0;
+        this.m_menuItemMirrorX.Name = "m_menuItemMirrorX";
+        this.m_menuItemMirrorX.Text = "X";
+        this.m_menuItemMirrorX.Click += new System.EventHandler(this.OnMirrorXClick);
         // 
         // m_menuItemMirrorY
         // 
-        this.ph.Index = 1;
-        this.ph.Name = "m_menuItemMirrorY";
-        this.ph.Text = "Y";
-        this.ph.Click += new System.EventHandler(this.OnMirrorYClick);
+        this.m_menuItemMirrorY.Index = 1;
+        this.m_menuItemMirrorY.Name = "m_menuItemMirrorY";
+        this.m_menuItemMirrorY.Text = "Y";
+        this.m_menuItemMirrorY.Click += new System.EventHandler(this.OnMirrorYClick);
         // 
         // m_menuItemUnjoinSurfaces
         // 
-        this.pf.Index = 11;
-        this.pf.Name = "m_menuItemUnjoinSurfaces";
-        this.pf.Text = "Unjoin surfaces";
-        this.pf.Click += new System.EventHandler(this.OnUnjoinSurfacesClick);
+        this.m_menuItemUnjoinSurfaces.Index = 11;
+        this.m_menuItemUnjoinSurfaces.Name = "m_menuItemUnjoinSurfaces";
+        this.m_menuItemUnjoinSurfaces.Text = "Unjoin surfaces";
+        this.m_menuItemUnjoinSurfaces.Click += new System.EventHandler(this.OnUnjoinSurfacesClick);
         // 
         // m_menuItemFitToTileGrid
         // 
         this.m_menuItemFitToTileGrid.Index = 12;
         this.m_menuItemFitToTileGrid.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-                                                                        this.qf,
-                                                                        this.qg,
-                                                                        this.qh,
-                                                                        this.qi});
+                                                                        this.m_menuItemFitToTileGridNearestSides,
+                                                                        this.m_menuItemFitObjectToTileGrid,
+                                                                        this.m_menuItemFitToFloorTileGrid,
+                                                                        this.m_menuItemFitToWallTileGrid});
         this.m_menuItemFitToTileGrid.Name = "m_menuItemFitToTileGrid";
         this.m_menuItemFitToTileGrid.Text = "Fit to tile grid";
         // 
         // m_menuItemCreateContinuousImage
         // 
-        this.qm.Index = 13;
-        this.qm.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-                                                                        this.qn,
-                                                                        this.qo});
-        this.qm.Name = "m_menuItemCreateContinuousImage";
-        this.qm.Text = "Create continuous image";
+        this.m_menuItemCreateContinuousImage.Index = 13;
+        this.m_menuItemCreateContinuousImage.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                                                                        this.m_menuItemCreateContinuousImageHorizontally,
+                                                                        this.m_menuItemCreateContinuousImageVertically});
+        this.m_menuItemCreateContinuousImage.Name = "m_menuItemCreateContinuousImage";
+        this.m_menuItemCreateContinuousImage.Text = "Create continuous image";
         // 
         // m_menuItemCreateContinuousImageHorizontally
         // 
-        this.qn.Index = 0;
-        this.qn.Name = "m_menuItemCreateContinuousImageHorizontally";
-        this.qn.Text = "Horizontally";
-        this.qn.Click += new System.EventHandler(this.CreateContinuousImageHorizontallyClick);
+        this.m_menuItemCreateContinuousImageHorizontally.Index = 0;
+        this.m_menuItemCreateContinuousImageHorizontally.Name = "m_menuItemCreateContinuousImageHorizontally";
+        this.m_menuItemCreateContinuousImageHorizontally.Text = "Horizontally";
+        this.m_menuItemCreateContinuousImageHorizontally.Click += new System.EventHandler(this.CreateContinuousImageHorizontallyClick);
         // 
         // m_menuItemCreateContinuousImageVertically
         // 
-        this.qo.Index = 1;
-        this.qo.Name = "m_menuItemCreateContinuousImageVertically";
-        this.qo.Text = "Vertically";
-        this.qo.Click += new System.EventHandler(this.CreateContinuousImageVerticallyClick);
+        this.m_menuItemCreateContinuousImageVertically.Index = 1;
+        this.m_menuItemCreateContinuousImageVertically.Name = "m_menuItemCreateContinuousImageVertically";
+        this.m_menuItemCreateContinuousImageVertically.Text = "Vertically";
+        this.m_menuItemCreateContinuousImageVertically.Click += new System.EventHandler(this.CreateContinuousImageVerticallyClick);
         // 
         // m_menuItemConvertRegionToTechnical
         // 
-        this.qp.Index = 14;
-        this.qp.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-                                                                        this.qq,
-                                                                        this.qr});
-        this.qp.Name = "m_menuItemConvertRegionToTechnical";
-        this.qp.Text = "Convert to technical";
+        this.m_menuItemConvertRegionToTechnical.Index = 14;
+        this.m_menuItemConvertRegionToTechnical.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                                                                        this.m_menuItemConvertRegionToElectrical,
+                                                                        this.m_menuItemConvertRegionToPlumbing});
+        this.m_menuItemConvertRegionToTechnical.Name = "m_menuItemConvertRegionToTechnical";
+        this.m_menuItemConvertRegionToTechnical.Text = "Convert to technical";
         // 
         // m_menuItemConvertRegionToElectrical
         // 
-        this.qq.Index = 0;
-        this.qq.Name = "m_menuItemConvertRegionToElectrical";
-        this.qq.Text = "Electrical";
-        this.qq.Click += new System.EventHandler(this.ConvertRegionToElectricalClick);
+        this.m_menuItemConvertRegionToElectrical.Index = 0;
+        this.m_menuItemConvertRegionToElectrical.Name = "m_menuItemConvertRegionToElectrical";
+        this.m_menuItemConvertRegionToElectrical.Text = "Electrical";
+        this.m_menuItemConvertRegionToElectrical.Click += new System.EventHandler(this.ConvertRegionToElectricalClick);
         // 
         // m_menuItemConvertRegionToPlumbing
         // 
-        this.qr.Index = 1;
-        this.qr.Name = "m_menuItemConvertRegionToPlumbing";
-        this.qr.Text = "Plumbing";
-        this.qr.Click += new System.EventHandler(this.ConvertRegionToPlumbingClick);
+        this.m_menuItemConvertRegionToPlumbing.Index = 1;
+        this.m_menuItemConvertRegionToPlumbing.Name = "m_menuItemConvertRegionToPlumbing";
+        this.m_menuItemConvertRegionToPlumbing.Text = "Plumbing";
+        this.m_menuItemConvertRegionToPlumbing.Click += new System.EventHandler(this.ConvertRegionToPlumbingClick);
         // 
         // m_menuItemFitToTileGridNearestSides
         // 
-        this.qf.Index = 0;
-        this.qf.Name = "m_menuItemFitToTileGridNearestSides";
-        this.qf.Text = "Nearest joints";
-        this.qf.Click += new System.EventHandler(this.FitNearestJointsClick);
+        this.m_menuItemFitToTileGridNearestSides.Index = 0;
+        this.m_menuItemFitToTileGridNearestSides.Name = "m_menuItemFitToTileGridNearestSides";
+        this.m_menuItemFitToTileGridNearestSides.Text = "Nearest joints";
+        this.m_menuItemFitToTileGridNearestSides.Click += new System.EventHandler(this.FitNearestJointsClick);
         // 
         // m_menuItemFitObjectToTileGrid
         // 
-        this.qg.Index = 1;
-        this.qg.Name = "m_menuItemFitObjectToTileGrid";
-        this.qg.Text = "All joints";
-        this.qg.Click += new System.EventHandler(this.FitAllJointsClick);
+        this.m_menuItemFitObjectToTileGrid.Index = 1;
+        this.m_menuItemFitObjectToTileGrid.Name = "m_menuItemFitObjectToTileGrid";
+        this.m_menuItemFitObjectToTileGrid.Text = "All joints";
+        this.m_menuItemFitObjectToTileGrid.Click += new System.EventHandler(this.FitAllJointsClick);
         // 
         // m_menuItemFitToFloorTileGrid
         // 
-        this.qh.Index = 2;
-        this.qh.Name = "m_menuItemFitToFloorTileGrid";
-        this.qh.Text = "On floor";
-        this.qh.Click += new System.EventHandler(this.FitOnFloorClick);
+        this.m_menuItemFitToFloorTileGrid.Index = 2;
+        this.m_menuItemFitToFloorTileGrid.Name = "m_menuItemFitToFloorTileGrid";
+        this.m_menuItemFitToFloorTileGrid.Text = "On floor";
+        this.m_menuItemFitToFloorTileGrid.Click += new System.EventHandler(this.FitOnFloorClick);
         // 
         // m_menuItemFitToWallTileGrid
         // 
-        this.qi.Index = 3;
-        this.qi.Name = "m_menuItemFitToWallTileGrid";
-        this.qi.Text = "On wall";
-        this.qi.Click += new System.EventHandler(this.FitOnWallClick);
+        this.m_menuItemFitToWallTileGrid.Index = 3;
+        this.m_menuItemFitToWallTileGrid.Name = "m_menuItemFitToWallTileGrid";
+        this.m_menuItemFitToWallTileGrid.Text = "On wall";
+        this.m_menuItemFitToWallTileGrid.Click += new System.EventHandler(this.FitOnWallClick);
         // 
         // m_separatorRegionFrontBack
         // 
@@ -410,38 +410,38 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemSeparatorOnOff
         // 
-        this.X.Index = 18;
-        this.X.Name = "m_menuItemSeparatorOnOff";
-        this.X.Text = "-";
+        this.m_menuItemSeparatorOnOff.Index = 18;
+        this.m_menuItemSeparatorOnOff.Name = "m_menuItemSeparatorOnOff";
+        this.m_menuItemSeparatorOnOff.Text = "-";
         // 
         // m_menuItemOnOffLight
         // 
-        this.x.Index = 19;
-        this.x.Name = "m_menuItemOnOffLight";
-        this.x.Text = "On/Off";
-        this.x.Click += new System.EventHandler(this.OnLightOnOffClick);
+        this.m_menuItemOnOffLight.Index = 19;
+        this.m_menuItemOnOffLight.Name = "m_menuItemOnOffLight";
+        this.m_menuItemOnOffLight.Text = "On/Off";
+        this.m_menuItemOnOffLight.Click += new System.EventHandler(this.OnLightOnOffClick);
         // 
         // m_menuItemLightDropShadow
         // 
-        this.y.Index = 20;
-        this.y.Name = "m_menuItemLightDropShadow";
-        this.y.Text = "Drop shadow";
-        this.y.Click += new System.EventHandler(this.OnLightDropShadowClick);
+        this.m_menuItemLightDropShadow.Index = 20;
+        this.m_menuItemLightDropShadow.Name = "m_menuItemLightDropShadow";
+        this.m_menuItemLightDropShadow.Text = "Drop shadow";
+        this.m_menuItemLightDropShadow.Click += new System.EventHandler(this.OnLightDropShadowClick);
         // 
         // m_menuItemSeparatorGroup
         // 
-        this.p.Index = 21;
-        this.p.Name = "m_menuItemSeparatorGroup";
-        this.p.Text = "-";
+        this.m_menuItemSeparatorGroup.Index = 21;
+        this.m_menuItemSeparatorGroup.Name = "m_menuItemSeparatorGroup";
+        this.m_menuItemSeparatorGroup.Text = "-";
         // 
         // m_menuItemGrouping
         // 
-        this.pc.Index = 22;
-        this.pc.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+        this.m_menuItemGrouping.Index = 22;
+        this.m_menuItemGrouping.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
                                                                         this.m_menuItemGroup,
                                                                         this.m_menuItemUngroup});
-        this.pc.Name = "m_menuItemGrouping";
-        this.pc.Text = "Grouping";
+        this.m_menuItemGrouping.Name = "m_menuItemGrouping";
+        this.m_menuItemGrouping.Text = "Grouping";
         // 
         // m_menuItemGroup
         // 
@@ -474,63 +474,63 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemDivideIntoParts
         // 
-        this.P.Index = 25;
-        this.P.Name = "m_menuItemDivideIntoParts";
-        this.P.Text = "Divide into parts";
-        this.P.Click += new System.EventHandler(this.OnDivideIntoPartsClick);
+        this.m_menuItemDivideIntoParts.Index = 25;
+        this.m_menuItemDivideIntoParts.Name = "m_menuItemDivideIntoParts";
+        this.m_menuItemDivideIntoParts.Text = "Divide into parts";
+        this.m_menuItemDivideIntoParts.Click += new System.EventHandler(this.OnDivideIntoPartsClick);
         // 
         // m_menuItemReleaseWater
         // 
-        this.q.Index = 26;
-        this.q.Name = "m_menuItemReleaseWater";
-        this.q.Text = "Release water";
-        this.q.Click += new System.EventHandler(this.OnReleaseWaterClick);
+        this.m_menuItemReleaseWater.Index = 26;
+        this.m_menuItemReleaseWater.Name = "m_menuItemReleaseWater";
+        this.m_menuItemReleaseWater.Text = "Release water";
+        this.m_menuItemReleaseWater.Click += new System.EventHandler(this.OnReleaseWaterClick);
         // 
         // m_menuItemConvertIntoMural
         // 
-        this.pr.Index = 27;
-        this.pr.Name = "m_menuItemConvertIntoMural";
-        this.pr.Text = "Convert into mural";
-        this.pr.Click += new System.EventHandler(this.OnConvertIntoMuralClick);
+        this.m_menuItemConvertIntoMural.Index = 27;
+        this.m_menuItemConvertIntoMural.Name = "m_menuItemConvertIntoMural";
+        this.m_menuItemConvertIntoMural.Text = "Convert into mural";
+        this.m_menuItemConvertIntoMural.Click += new System.EventHandler(this.OnConvertIntoMuralClick);
         // 
         // m_menuItemCreateLightInsideAperture
         // 
-        this.pu.Index = 28;
-        this.pu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-                                                                        this.pv,
-                                                                        this.pw,
-                                                                        this.px,
-                                                                        this.py});
-        this.pu.Name = "m_menuItemCreateLightInsideAperture";
-        this.pu.Text = "Create light inside the niche/hole";
+        this.m_menuItemCreateLightInsideAperture.Index = 28;
+        this.m_menuItemCreateLightInsideAperture.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                                                                        this.m_menuItemCreateFocusLightInsideAperture,
+                                                                        this.m_menuItemCreateLedBackLightInsideAperture,
+                                                                        this.m_menuItemCreateLedCenterLightInsideAperture,
+                                                                        this.m_menuItemCreateLedFrontLightInsideAperture});
+        this.m_menuItemCreateLightInsideAperture.Name = "m_menuItemCreateLightInsideAperture";
+        this.m_menuItemCreateLightInsideAperture.Text = "Create light inside the niche/hole";
         // 
         // m_menuItemCreateFocusLightInsideAperture
         // 
-        this.pv.Index = 0;
-        this.pv.Name = "m_menuItemCreateFocusLightInsideAperture";
-        this.pv.Text = "Focus light";
-        this.pv.Click += new System.EventHandler(this.OnFocusLightClick);
+        this.m_menuItemCreateFocusLightInsideAperture.Index = 0;
+        this.m_menuItemCreateFocusLightInsideAperture.Name = "m_menuItemCreateFocusLightInsideAperture";
+        this.m_menuItemCreateFocusLightInsideAperture.Text = "Focus light";
+        this.m_menuItemCreateFocusLightInsideAperture.Click += new System.EventHandler(this.OnFocusLightClick);
         // 
         // m_menuItemCreateLedBackLightInsideAperture
         // 
-        this.pw.Index = 1;
-        this.pw.Name = "m_menuItemCreateLedBackLightInsideAperture";
-        this.pw.Text = "LED back";
-        this.pw.Click += new System.EventHandler(this.OnLedBackLightClick);
+        this.m_menuItemCreateLedBackLightInsideAperture.Index = 1;
+        this.m_menuItemCreateLedBackLightInsideAperture.Name = "m_menuItemCreateLedBackLightInsideAperture";
+        this.m_menuItemCreateLedBackLightInsideAperture.Text = "LED back";
+        this.m_menuItemCreateLedBackLightInsideAperture.Click += new System.EventHandler(this.OnLedBackLightClick);
         // 
         // m_menuItemCreateLedCenterLightInsideAperture
         // 
-        this.px.Index = 2;
-        this.px.Name = "m_menuItemCreateLedCenterLightInsideAperture";
-        this.px.Text = "LED center";
-        this.px.Click += new System.EventHandler(this.OnLedCenterLightClick);
+        this.m_menuItemCreateLedCenterLightInsideAperture.Index = 2;
+        this.m_menuItemCreateLedCenterLightInsideAperture.Name = "m_menuItemCreateLedCenterLightInsideAperture";
+        this.m_menuItemCreateLedCenterLightInsideAperture.Text = "LED center";
+        this.m_menuItemCreateLedCenterLightInsideAperture.Click += new System.EventHandler(this.OnLedCenterLightClick);
         // 
         // m_menuItemCreateLedFrontLightInsideAperture
         // 
-        this.py.Index = 3;
-        this.py.Name = "m_menuItemCreateLedFrontLightInsideAperture";
-        this.py.Text = "LED front";
-        this.py.Click += new System.EventHandler(this.OnLedFrontLightClick);
+        this.m_menuItemCreateLedFrontLightInsideAperture.Index = 3;
+        this.m_menuItemCreateLedFrontLightInsideAperture.Name = "m_menuItemCreateLedFrontLightInsideAperture";
+        this.m_menuItemCreateLedFrontLightInsideAperture.Text = "LED front";
+        this.m_menuItemCreateLedFrontLightInsideAperture.Click += new System.EventHandler(this.OnLedFrontLightClick);
         // 
         // m_menuItemSeparatorViewpoints
         // 
@@ -617,119 +617,119 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemOtherViewpoints
         // 
-        this.ot.Index = 41;
-        this.ot.Name = "m_menuItemOtherViewpoints";
-        this.ot.Text = "Other";
+        this.m_menuItemOtherViewpoints.Index = 41;
+        this.m_menuItemOtherViewpoints.Name = "m_menuItemOtherViewpoints";
+        this.m_menuItemOtherViewpoints.Text = "Other";
         // 
         // m_menuItemSeparator3DSettings
         // 
-        this.oc.Index = 42;
-        this.oc.Name = "m_menuItemSeparator3DSettings";
-        this.oc.Text = "-";
+        this.m_menuItemSeparator3DSettings.Index = 42;
+        this.m_menuItemSeparator3DSettings.Name = "m_menuItemSeparator3DSettings";
+        this.m_menuItemSeparator3DSettings.Text = "-";
         // 
         // m_menuItem3DSettings
         // 
-        this.ny.Index = 43;
-        this.ny.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-                                                                        this.ow,
-                                                                        this.I,
-                                                                        this.pt,
-                                                                        this.ou,
-                                                                        this.nz,
-                                                                        this.oa,
-                                                                        this.H,
-                                                                        this.oe});
-        this.ny.Name = "m_menuItem3DSettings";
-        this.ny.Text = "3D Settings";
+        this.m_menuItem3DSettings.Index = 43;
+        this.m_menuItem3DSettings.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                                                                        this.m_menuItemReflection,
+                                                                        this.m_menuItemShadows,
+                                                                        this.m_menuItemGI,
+                                                                        this.m_menuItem3DSettingsSeparator1,
+                                                                        this.m_menuItem3DTiles,
+                                                                        this.m_menuItemBumpedBorders,
+                                                                        this.m_menuItem3DSettingsSeparator2,
+                                                                        this.m_menuItemHighlightSelection});
+        this.m_menuItem3DSettings.Name = "m_menuItem3DSettings";
+        this.m_menuItem3DSettings.Text = "3D Settings";
         // 
         // m_menuItemReflection
         // 
-        this.ow.Index = 0;
-        this.ow.Name = "m_menuItemReflection";
-        this.ow.Text = "Reflection";
-        this.ow.Click += new System.EventHandler(this.OnReflectionClick);
+        this.m_menuItemReflection.Index = 0;
+        this.m_menuItemReflection.Name = "m_menuItemReflection";
+        this.m_menuItemReflection.Text = "Reflection";
+        this.m_menuItemReflection.Click += new System.EventHandler(this.OnReflectionClick);
         // 
         // m_menuItemShadows
         // 
-        this.I.Index = 1;
-        this.I.Name = "m_menuItemShadows";
-        this.I.Text = "Shadows";
-        this.I.Click += new System.EventHandler(this.OnShadowsClick);
+        this.m_menuItemShadows.Index = 1;
+        this.m_menuItemShadows.Name = "m_menuItemShadows";
+        this.m_menuItemShadows.Text = "Shadows";
+        this.m_menuItemShadows.Click += new System.EventHandler(this.OnShadowsClick);
         // 
         // m_menuItemGI
         // 
-        this.pt.Index = 2;
-        this.pt.Name = "m_menuItemGI";
-        this.pt.Text = "Global illumination";
-        this.pt.Click += new System.EventHandler(this.OnGlobalIlluminationClick);
+        this.m_menuItemGI.Index = 2;
+        this.m_menuItemGI.Name = "m_menuItemGI";
+        this.m_menuItemGI.Text = "Global illumination";
+        this.m_menuItemGI.Click += new System.EventHandler(this.OnGlobalIlluminationClick);
         // 
         // m_menuItem3DSettingsSeparator1
         // 
-        this.ou.Index = 3;
-        this.ou.Name = "m_menuItem3DSettingsSeparator1";
-        this.ou.Text = "-";
+        this.m_menuItem3DSettingsSeparator1.Index = 3;
+        this.m_menuItem3DSettingsSeparator1.Name = "m_menuItem3DSettingsSeparator1";
+        this.m_menuItem3DSettingsSeparator1.Text = "-";
         // 
         // m_menuItem3DTiles
         // 
-        this.nz.Index = 4;
-        this.nz.Name = "m_menuItem3DTiles";
-        this.nz.Text = "3D Tiles";
-        this.nz.Click += new System.EventHandler(this.Toggle3DTiles);
+        this.m_menuItem3DTiles.Index = 4;
+        this.m_menuItem3DTiles.Name = "m_menuItem3DTiles";
+        this.m_menuItem3DTiles.Text = "3D Tiles";
+        this.m_menuItem3DTiles.Click += new System.EventHandler(this.Toggle3DTiles);
         // 
         // m_menuItemBumpedBorders
         // 
-        this.oa.Index = 5;
-        this.oa.Name = "m_menuItemBumpedBorders";
-        this.oa.Text = "3D Borders";
-        this.oa.Click += new System.EventHandler(this.ToggleBumpedBorders);
+        this.m_menuItemBumpedBorders.Index = 5;
+        this.m_menuItemBumpedBorders.Name = "m_menuItemBumpedBorders";
+        this.m_menuItemBumpedBorders.Text = "3D Borders";
+        this.m_menuItemBumpedBorders.Click += new System.EventHandler(this.ToggleBumpedBorders);
         // 
         // m_menuItem3DSettingsSeparator2
         // 
-        this.H.Index = 6;
-        this.H.Name = "m_menuItem3DSettingsSeparator2";
-        this.H.Text = "-";
+        this.m_menuItem3DSettingsSeparator2.Index = 6;
+        this.m_menuItem3DSettingsSeparator2.Name = "m_menuItem3DSettingsSeparator2";
+        this.m_menuItem3DSettingsSeparator2.Text = "-";
         // 
         // m_menuItemHighlightSelection
         // 
-        this.oe.Index = 7;
-        this.oe.Name = "m_menuItemHighlightSelection";
-        this.oe.Text = "Highlight Selection";
-        this.oe.Click += new System.EventHandler(this.ToggleHighlightSelection);
+        this.m_menuItemHighlightSelection.Index = 7;
+        this.m_menuItemHighlightSelection.Name = "m_menuItemHighlightSelection";
+        this.m_menuItemHighlightSelection.Text = "Highlight Selection";
+        this.m_menuItemHighlightSelection.Click += new System.EventHandler(this.ToggleHighlightSelection);
         // 
         // m_menuItemIsCurtainsEnabled
         // 
-        this.ox.Index = 44;
-        this.ox.Name = "m_menuItemIsCurtainsEnabled";
-        this.ox.Text = "Enable Curtains";
-        this.ox.Click += new System.EventHandler(this.OnCurtainsClick);
+        this.m_menuItemIsCurtainsEnabled.Index = 44;
+        this.m_menuItemIsCurtainsEnabled.Name = "m_menuItemIsCurtainsEnabled";
+        this.m_menuItemIsCurtainsEnabled.Text = "Enable Curtains";
+        this.m_menuItemIsCurtainsEnabled.Click += new System.EventHandler(this.OnCurtainsClick);
         // 
         // m_menuItemFullScreen
         // 
-        this.i.Index = 45;
-        this.i.Shortcut = System.Windows.Forms.Shortcut.F11;
-        this.i.Name = "m_menuItemFullScreen";
-        this.i.Text = "Full Screen";
-        this.i.Click += new System.EventHandler(this.OnFullScreenClick);
+        this.m_menuItemFullScreen.Index = 45;
+        this.m_menuItemFullScreen.Shortcut = System.Windows.Forms.Shortcut.F11;
+        this.m_menuItemFullScreen.Name = "m_menuItemFullScreen";
+        this.m_menuItemFullScreen.Text = "Full Screen";
+        this.m_menuItemFullScreen.Click += new System.EventHandler(this.OnFullScreenClick);
         // 
         // m_menuItemSeparatorHideObject
         // 
-        this.od.Index = 46;
-        this.od.Name = "m_menuItemSeparatorHideObject";
-        this.od.Text = "-";
+        this.m_menuItemSeparatorHideObject.Index = 46;
+        this.m_menuItemSeparatorHideObject.Name = "m_menuItemSeparatorHideObject";
+        this.m_menuItemSeparatorHideObject.Text = "-";
         // 
         // m_menuItemShowIn2D
         // 
-        this.Y.Index = 47;
-        this.Y.Name = "m_menuItemShowIn2D";
-        this.Y.Text = "Show in 2D";
-        this.Y.Click += new System.EventHandler(this.OnShowIn2DClick);
+        this.m_menuItemShowIn2D.Index = 47;
+        this.m_menuItemShowIn2D.Name = "m_menuItemShowIn2D";
+        this.m_menuItemShowIn2D.Text = "Show in 2D";
+        this.m_menuItemShowIn2D.Click += new System.EventHandler(this.OnShowIn2DClick);
         // 
         // m_menuItemChangeOverlapType
         // 
-        this.Z.Index = 48;
-        this.Z.Name = "m_menuItemChangeOverlapType";
-        this.Z.Text = "Change overlap type";
-        this.Z.Click += new System.EventHandler(this.OnEdgeOverlapClick);
+        this.m_menuItemChangeOverlapType.Index = 48;
+        this.m_menuItemChangeOverlapType.Name = "m_menuItemChangeOverlapType";
+        this.m_menuItemChangeOverlapType.Text = "Change overlap type";
+        this.m_menuItemChangeOverlapType.Click += new System.EventHandler(this.OnEdgeOverlapClick);
         // 
         // m_menuItemFlyAroundRoom
         // 
@@ -754,37 +754,37 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemHideObject
         // 
-        this.og.Index = 52;
-        this.og.Name = "m_menuItemHideObject";
-        this.og.Text = "Hide object";
-        this.og.Click += new System.EventHandler(this.OnShowElementClick);
+        this.m_menuItemHideObject.Index = 52;
+        this.m_menuItemHideObject.Name = "m_menuItemHideObject";
+        this.m_menuItemHideObject.Text = "Hide object";
+        this.m_menuItemHideObject.Click += new System.EventHandler(this.OnShowElementClick);
         // 
         // m_menuItemShowHiddenObjectsList
         // 
-        this.ok.Index = 53;
-        this.ok.Name = "m_menuItemShowHiddenObjectsList";
-        this.ok.Text = "Show hidden object";
+        this.m_menuItemShowHiddenObjectsList.Index = 53;
+        this.m_menuItemShowHiddenObjectsList.Name = "m_menuItemShowHiddenObjectsList";
+        this.m_menuItemShowHiddenObjectsList.Text = "Show hidden object";
         // 
         // m_menuItemShowHiddenObjects
         // 
-        this.oj.Index = 54;
-        this.oj.Name = "m_menuItemShowHiddenObjects";
-        this.oj.Text = "Show all hidden objects";
-        this.oj.Click += new System.EventHandler(this.OnShowAllHiddenClick);
+        this.m_menuItemShowHiddenObjects.Index = 54;
+        this.m_menuItemShowHiddenObjects.Name = "m_menuItemShowHiddenObjects";
+        this.m_menuItemShowHiddenObjects.Text = "Show all hidden objects";
+        this.m_menuItemShowHiddenObjects.Click += new System.EventHandler(this.OnShowAllHiddenClick);
         // 
         // m_menuItemDisableAutohideObject
         // 
-        this.oh.Index = 55;
-        this.oh.Name = "m_menuItemDisableAutohideObject";
-        this.oh.Text = "Disable auto-hide object";
-        this.oh.Click += new System.EventHandler(this.OnAutohideToggleClick);
+        this.m_menuItemDisableAutohideObject.Index = 55;
+        this.m_menuItemDisableAutohideObject.Name = "m_menuItemDisableAutohideObject";
+        this.m_menuItemDisableAutohideObject.Text = "Disable auto-hide object";
+        this.m_menuItemDisableAutohideObject.Click += new System.EventHandler(this.OnAutohideToggleClick);
         // 
         // m_menuItemSwitchOffObjectLight
         // 
-        this.r.Index = 56;
-        this.r.Name = "m_menuItemSwitchOffObjectLight";
-        this.r.Text = "Switch off Light";
-        this.r.Click += new System.EventHandler(this.OnObjectLightClick);
+        this.m_menuItemSwitchOffObjectLight.Index = 56;
+        this.m_menuItemSwitchOffObjectLight.Name = "m_menuItemSwitchOffObjectLight";
+        this.m_menuItemSwitchOffObjectLight.Text = "Switch off Light";
+        this.m_menuItemSwitchOffObjectLight.Click += new System.EventHandler(this.OnObjectLightClick);
         // 
         // m_menuItemSwitchOnObjectLight
         // 
@@ -808,11 +808,11 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemShowObjectInDatabase
         // 
-        this.ol.Index = 60;
-        this.ol.Name = "m_menuItemShowObjectInDatabase";
-        this.ol.Text = "Show object in Browser";
-        this.ol.Visible = false;
-        this.ol.Click += new System.EventHandler(this.OnShowObjectInBrowserClick);
+        this.m_menuItemShowObjectInDatabase.Index = 60;
+        this.m_menuItemShowObjectInDatabase.Name = "m_menuItemShowObjectInDatabase";
+        this.m_menuItemShowObjectInDatabase.Text = "Show object in Browser";
+        this.m_menuItemShowObjectInDatabase.Visible = false;
+        this.m_menuItemShowObjectInDatabase.Click += new System.EventHandler(this.OnShowObjectInBrowserClick);
         // 
         // m_menuItemShowVariationsOfObject
         // 
@@ -831,17 +831,17 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuSaveTileToDatabase
         // 
-        this.om.Index = 63;
-        this.om.Name = "m_menuSaveTileToDatabase";
-        this.om.Text = "Save to database";
-        this.om.Click += new System.EventHandler(this.OnSaveTileToDatabaseClick);
+        this.m_menuSaveTileToDatabase.Index = 63;
+        this.m_menuSaveTileToDatabase.Name = "m_menuSaveTileToDatabase";
+        this.m_menuSaveTileToDatabase.Text = "Save to database";
+        this.m_menuSaveTileToDatabase.Click += new System.EventHandler(this.OnSaveTileToDatabaseClick);
         // 
         // m_menuItemShowTileParquetInBrowser
         // 
-        this.oo.Index = 64;
-        this.oo.Name = "m_menuItemShowTileParquetInBrowser";
-        this.oo.Text = "Show tile in Browser";
-        this.oo.Click += new System.EventHandler(this.OnShowTileInBrowserClick);
+        this.m_menuItemShowTileParquetInBrowser.Index = 64;
+        this.m_menuItemShowTileParquetInBrowser.Name = "m_menuItemShowTileParquetInBrowser";
+        this.m_menuItemShowTileParquetInBrowser.Text = "Show tile in Browser";
+        this.m_menuItemShowTileParquetInBrowser.Click += new System.EventHandler(this.OnShowTileInBrowserClick);
         // 
         // m_menuItemSelectTile
         // 
@@ -852,10 +852,10 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemReplaceTile
         // 
-        this.pz.Index = 66;
-        this.pz.Name = "m_menuItemReplaceTile";
-        this.pz.Text = "Replace tile";
-        this.pz.Click += new System.EventHandler(this.OnReplaceTileClick);
+        this.m_menuItemReplaceTile.Index = 66;
+        this.m_menuItemReplaceTile.Name = "m_menuItemReplaceTile";
+        this.m_menuItemReplaceTile.Text = "Replace tile";
+        this.m_menuItemReplaceTile.Click += new System.EventHandler(this.OnReplaceTileClick);
         // 
         // m_menuItemSelectModule
         // 
@@ -873,27 +873,27 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemSeparatorBasket
         // 
-        this.oi.Index = 69;
-        this.oi.Name = "m_menuItemSeparatorBasket";
-        this.oi.Text = "-";
+        this.m_menuItemSeparatorBasket.Index = 69;
+        this.m_menuItemSeparatorBasket.Name = "m_menuItemSeparatorBasket";
+        this.m_menuItemSeparatorBasket.Text = "-";
         // 
         // m_menuItemAddToBasket
         // 
-        this.of.Index = 70;
-        this.of.Name = "m_menuItemAddToBasket";
-        this.of.Text = "Add to Basket";
+        this.m_menuItemAddToBasket.Index = 70;
+        this.m_menuItemAddToBasket.Name = "m_menuItemAddToBasket";
+        this.m_menuItemAddToBasket.Text = "Add to Basket";
         // 
         // m_menuItemAddAllToBasket
         // 
-        this.m.Index = 71;
-        this.m.Name = "m_menuItemAddAllToBasket";
-        this.m.Text = "Add All Objects to Basket";
+        this.m_menuItemAddAllToBasket.Index = 71;
+        this.m_menuItemAddAllToBasket.Name = "m_menuItemAddAllToBasket";
+        this.m_menuItemAddAllToBasket.Text = "Add All Objects to Basket";
         // 
         // m_menuItemAddAllTilesToBasket
         // 
-        this.M.Index = 72;
-        this.M.Name = "m_menuItemAddAllTilesToBasket";
-        this.M.Text = "Add All Tiles to Basket";
+        this.m_menuItemAddAllTilesToBasket.Index = 72;
+        this.m_menuItemAddAllTilesToBasket.Name = "m_menuItemAddAllTilesToBasket";
+        this.m_menuItemAddAllTilesToBasket.Text = "Add All Tiles to Basket";
         // 
         // m_menuItemSeparatorProperties
         // 
@@ -903,32 +903,32 @@ public partial class PickableView : System.Windows.Forms.UserControl, Priteza.Fr
         // 
         // m_menuItemShowerDrainSystemProperties
         // 
-        this.qk.Index = 74;
-        this.qk.Name = "m_menuItemShowerDrainSystemProperties";
-        this.qk.Text = "Shower drain system properties";
-        this.qk.Click += new System.EventHandler(this.ShowerDrainPropertiesClick);
+        this.m_menuItemShowerDrainSystemProperties.Index = 74;
+        this.m_menuItemShowerDrainSystemProperties.Name = "m_menuItemShowerDrainSystemProperties";
+        this.m_menuItemShowerDrainSystemProperties.Text = "Shower drain system properties";
+        this.m_menuItemShowerDrainSystemProperties.Click += new System.EventHandler(this.ShowerDrainPropertiesClick);
         // 
         // m_menuItemTileRegionProperties
         // 
-        this.U.Index = 75;
-        this.U.Name = "m_menuItemTileRegionProperties";
-        this.U.Text = "Tile region properties";
-        this.U.Click += new System.EventHandler(this.OnTileRegionPropertiesClick);
+        this.m_menuItemTileRegionProperties.Index = 75;
+        this.m_menuItemTileRegionProperties.Name = "m_menuItemTileRegionProperties";
+        this.m_menuItemTileRegionProperties.Text = "Tile region properties";
+        this.m_menuItemTileRegionProperties.Click += new System.EventHandler(this.OnTileRegionPropertiesClick);
         // 
         // m_menuItemTexturedRegionProperties
         // 
-        this.pk.Index = 76;
-        this.pk.Name = "m_menuItemTexturedRegionProperties";
-        this.pk.Text = "Show textured region\'s properties";
-        this.pk.Click += new System.EventHandler(this.OnTexturedRegionPropertiesClick);
+        this.m_menuItemTexturedRegionProperties.Index = 76;
+        this.m_menuItemTexturedRegionProperties.Name = "m_menuItemTexturedRegionProperties";
+        this.m_menuItemTexturedRegionProperties.Text = "Show textured region\'s properties";
+        this.m_menuItemTexturedRegionProperties.Click += new System.EventHandler(this.OnTexturedRegionPropertiesClick);
         // 
         // m_menuItemProperties
         // 
-        this.pa.Enabled = false;
-        this.pa.Index = 77;
-        this.pa.Name = "m_menuItemProperties";
-        this.pa.Text = "Properties";
-        this.pa.Click += new System.EventHandler(this.OnPropertiesClick);
+        this.m_menuItemProperties.Enabled = false;
+        this.m_menuItemProperties.Index = 77;
+        this.m_menuItemProperties.Name = "m_menuItemProperties";
+        this.m_menuItemProperties.Text = "Properties";
+        this.m_menuItemProperties.Click += new System.EventHandler(this.OnPropertiesClick);
 
         // 
         // View3D

@@ -42,31 +42,45 @@ namespace App.RoomEditor
     {
         #region Menu items built by InitializeComponent (PickableView.Designer.cs)
         private ContextMenu m_contextMenu3dProperties;
-        private AdvancedMenuItem os, w, m_menuItemCopy, m_menuItemPaste, pj, W, pm, pn, oq, op, pe, pg, ph, pf, m_menuItemFitToTileGrid, qf, qg, qh,
-            qi, qm, qn, qo, qp, qq, qr, m_separatorRegionFrontBack, m_menuItemBringRegionToFront, m_menuItemSendRegionToBack, X, x, y, p, pc,
-            m_menuItemGroup, m_menuItemUngroup, m_menuItemSaveToLibrary, m_menuItemSaveToDB, P, q, pr, pu, pv, pw, px, py,
-            m_menuItemSeparatorViewpoints, m_menuItemTopViewpoint, m_menuItemCenterViewpoint, m_menuItemLeftViewpoint, m_menuItemRightViewpoint,
-            m_menuItemBackViewpoint, m_menuItemFrontViewpoint, m_menuItemSideViewWashbasinViewpoint, m_menuItemSideViewBathViewpoint,
-            m_menuItemSideViewShowerViewpoint, m_menuItemSideViewToiletViewpoint, m_menuItemSideViewBidetViewpoint, ot, oc, ny, ow, I, pt, ou, nz, oa,
-            H, oe, ox, i, od, Y, Z, m_menuItemFlyAroundRoom, m_menuItemAnimate, m_menuItemAnimateOpenCloseAllObjects, og, oh, ok, oj, r,
-            m_menuItemSwitchOnObjectLight, m_menuItemSeparatorShowInBrowser, m_menuItemExchangeObjectFromBrowser, ol, m_menuItemShowVariationsOfObject,
-            m_menuItemShowVariations, om, oo, m_menuItemSelectTile, pz, m_menuItemSelectModule, m_menuItemSelectWallboard, oi, of, m, M,
-            m_menuItemSeparatorProperties, qk, U, pk, pa;
+        private AdvancedMenuItem m_menuItemVisualizationEffects, m_menuItemSeparatorCopyPaste, m_menuItemCopy, m_menuItemPaste,
+            m_menuItemDeleteRegionTiles, m_menuItemDelete, m_menuItemDeleteWallRegions, m_menuItemMergeRegions, m_separatorEditing,
+            m_menuItemEditObject, m_menuItemMirrorObject, m_menuItemMirrorX, m_menuItemMirrorY, m_menuItemUnjoinSurfaces, m_menuItemFitToTileGrid,
+            m_menuItemFitToTileGridNearestSides, m_menuItemFitObjectToTileGrid, m_menuItemFitToFloorTileGrid, m_menuItemFitToWallTileGrid,
+            m_menuItemCreateContinuousImage, m_menuItemCreateContinuousImageHorizontally, m_menuItemCreateContinuousImageVertically,
+            m_menuItemConvertRegionToTechnical, m_menuItemConvertRegionToElectrical, m_menuItemConvertRegionToPlumbing, m_separatorRegionFrontBack,
+            m_menuItemBringRegionToFront, m_menuItemSendRegionToBack, m_menuItemSeparatorOnOff, m_menuItemOnOffLight, m_menuItemLightDropShadow,
+            m_menuItemSeparatorGroup, m_menuItemGrouping, m_menuItemGroup, m_menuItemUngroup, m_menuItemSaveToLibrary, m_menuItemSaveToDB,
+            m_menuItemDivideIntoParts, m_menuItemReleaseWater, m_menuItemConvertIntoMural, m_menuItemCreateLightInsideAperture,
+            m_menuItemCreateFocusLightInsideAperture, m_menuItemCreateLedBackLightInsideAperture, m_menuItemCreateLedCenterLightInsideAperture,
+            m_menuItemCreateLedFrontLightInsideAperture, m_menuItemSeparatorViewpoints, m_menuItemTopViewpoint, m_menuItemCenterViewpoint,
+            m_menuItemLeftViewpoint, m_menuItemRightViewpoint, m_menuItemBackViewpoint, m_menuItemFrontViewpoint,
+            m_menuItemSideViewWashbasinViewpoint, m_menuItemSideViewBathViewpoint, m_menuItemSideViewShowerViewpoint,
+            m_menuItemSideViewToiletViewpoint, m_menuItemSideViewBidetViewpoint, m_menuItemOtherViewpoints, m_menuItemSeparator3DSettings,
+            m_menuItem3DSettings, m_menuItemReflection, m_menuItemShadows, m_menuItemGI, m_menuItem3DSettingsSeparator1, m_menuItem3DTiles,
+            m_menuItemBumpedBorders, m_menuItem3DSettingsSeparator2, m_menuItemHighlightSelection, m_menuItemIsCurtainsEnabled, m_menuItemFullScreen,
+            m_menuItemSeparatorHideObject, m_menuItemShowIn2D, m_menuItemChangeOverlapType, m_menuItemFlyAroundRoom, m_menuItemAnimate,
+            m_menuItemAnimateOpenCloseAllObjects, m_menuItemHideObject, m_menuItemDisableAutohideObject, m_menuItemShowHiddenObjectsList,
+            m_menuItemShowHiddenObjects, m_menuItemSwitchOffObjectLight, m_menuItemSwitchOnObjectLight, m_menuItemSeparatorShowInBrowser,
+            m_menuItemExchangeObjectFromBrowser, m_menuItemShowObjectInDatabase, m_menuItemShowVariationsOfObject, m_menuItemShowVariations,
+            m_menuSaveTileToDatabase, m_menuItemShowTileParquetInBrowser, m_menuItemSelectTile, m_menuItemReplaceTile, m_menuItemSelectModule,
+            m_menuItemSelectWallboard, m_menuItemSeparatorBasket, m_menuItemAddToBasket, m_menuItemAddAllToBasket, m_menuItemAddAllTilesToBasket,
+            m_menuItemSeparatorProperties, m_menuItemShowerDrainSystemProperties, m_menuItemTileRegionProperties, m_menuItemTexturedRegionProperties,
+            m_menuItemProperties;
         #endregion
 
         #region The same items under the names of PickableView.cs and PickableView.ViewMenu.cs
         private ContextMenu contextMenu => m_contextMenu3dProperties;
         private Menu viewMenu => m_contextMenu3dProperties;
         private Menu secondaryViewMenu => m_contextMenu3dProperties;
-        private MenuItem visualizationEffectsMenuItem => os;
-        private MenuItem reflectionMenuItem => ow;
-        private MenuItem shadowMenuItem => I;
-        private MenuItem globalIlluminationMenuItem => pt;
-        private MenuItem tiles3DMenuItem => nz;
-        private MenuItem bumpedBordersMenuItem => oa;
-        private MenuItem highlightSelectionMenuItem => oe;
-        private MenuItem curtainsMenuItem => ox;
-        private MenuItem fullScreenMenuItem => i;
+        private MenuItem visualizationEffectsMenuItem => m_menuItemVisualizationEffects;
+        private MenuItem reflectionMenuItem => m_menuItemReflection;
+        private MenuItem shadowMenuItem => m_menuItemShadows;
+        private MenuItem globalIlluminationMenuItem => m_menuItemGI;
+        private MenuItem tiles3DMenuItem => m_menuItem3DTiles;
+        private MenuItem bumpedBordersMenuItem => m_menuItemBumpedBorders;
+        private MenuItem highlightSelectionMenuItem => m_menuItemHighlightSelection;
+        private MenuItem curtainsMenuItem => m_menuItemIsCurtainsEnabled;
+        private MenuItem fullScreenMenuItem => m_menuItemFullScreen;
         private MenuItem topViewMenuItem => m_menuItemTopViewpoint;
         private MenuItem centerViewMenuItem => m_menuItemCenterViewpoint;
         private MenuItem standardViewMenuItem1 => m_menuItemLeftViewpoint;
@@ -78,65 +92,65 @@ namespace App.RoomEditor
         private MenuItem showerSideViewMenuItem => m_menuItemSideViewShowerViewpoint;
         private MenuItem toiletSideViewMenuItem => m_menuItemSideViewToiletViewpoint;
         private MenuItem bidetSideViewMenuItem => m_menuItemSideViewBidetViewpoint;
-        private MenuItem otherViewpointsMenuItem => ot;
+        private MenuItem otherViewpointsMenuItem => m_menuItemOtherViewpoints;
         private MenuItem saveToDatabaseMenuItem => m_menuItemSaveToDB;
-        private MenuItem customDatabaseMenuItem => om;
-        private MenuItem addToBasketMenuItem => of;
-        private MenuItem addAllToBasketMenuItem => m;
-        private MenuItem addAllTilesToBasketMenuItem => M;
-        private MenuItem autohideMenuItem => oh;
-        private MenuItem menuItemDisableAutohide => oh;
-        private MenuItem menuItemDelete => W;
-        private MenuItem menuItemDeleteRegion => pj;
-        private MenuItem menuItemDeleteWallRegions => pm;
-        private MenuItem menuItemMergeRegions => pn;
-        private MenuItem menuItemJoinSurface => pf;
-        private MenuItem menuItemTiledRegionOptions => qm;
-        private MenuItem menuItemEquidistantTiles => qn;
-        private MenuItem menuItemMirrorTiles => qo;
-        private MenuItem separatorLight => X;
-        private MenuItem menuItemSwitchOnLight => x;
-        private MenuItem menuItemSwitchOffLight => y;
-        private MenuItem separatorGroup => p;
-        private MenuItem menuItemTiledRegionGroup => pc;
-        private MenuItem menuItemMural => pr;
-        private MenuItem menuItemPlumePipe => pu;
-        private MenuItem separatorHide => od;
-        private MenuItem menuItemObjectView => Y;
-        private MenuItem menuItemEdgeOverlap => Z;
-        private MenuItem menuItemHide => og;
-        private MenuItem menuItemHiddenObjects => ok;
-        private MenuItem menuItemShowHidden => oj;
-        private MenuItem menuItemObjectLightOff => r;
+        private MenuItem customDatabaseMenuItem => m_menuSaveTileToDatabase;
+        private MenuItem addToBasketMenuItem => m_menuItemAddToBasket;
+        private MenuItem addAllToBasketMenuItem => m_menuItemAddAllToBasket;
+        private MenuItem addAllTilesToBasketMenuItem => m_menuItemAddAllTilesToBasket;
+        private MenuItem autohideMenuItem => m_menuItemDisableAutohideObject;
+        private MenuItem menuItemDisableAutohide => m_menuItemDisableAutohideObject;
+        private MenuItem menuItemDelete => m_menuItemDelete;
+        private MenuItem menuItemDeleteRegion => m_menuItemDeleteRegionTiles;
+        private MenuItem menuItemDeleteWallRegions => m_menuItemDeleteWallRegions;
+        private MenuItem menuItemMergeRegions => m_menuItemMergeRegions;
+        private MenuItem menuItemJoinSurface => m_menuItemUnjoinSurfaces;
+        private MenuItem menuItemTiledRegionOptions => m_menuItemCreateContinuousImage;
+        private MenuItem menuItemEquidistantTiles => m_menuItemCreateContinuousImageHorizontally;
+        private MenuItem menuItemMirrorTiles => m_menuItemCreateContinuousImageVertically;
+        private MenuItem separatorLight => m_menuItemSeparatorOnOff;
+        private MenuItem menuItemSwitchOnLight => m_menuItemOnOffLight;
+        private MenuItem menuItemSwitchOffLight => m_menuItemLightDropShadow;
+        private MenuItem separatorGroup => m_menuItemSeparatorGroup;
+        private MenuItem menuItemTiledRegionGroup => m_menuItemGrouping;
+        private MenuItem menuItemMural => m_menuItemConvertIntoMural;
+        private MenuItem menuItemPlumePipe => m_menuItemCreateLightInsideAperture;
+        private MenuItem separatorHide => m_menuItemSeparatorHideObject;
+        private MenuItem menuItemObjectView => m_menuItemShowIn2D;
+        private MenuItem menuItemEdgeOverlap => m_menuItemChangeOverlapType;
+        private MenuItem menuItemHide => m_menuItemHideObject;
+        private MenuItem menuItemHiddenObjects => m_menuItemShowHiddenObjectsList;
+        private MenuItem menuItemShowHidden => m_menuItemShowHiddenObjects;
+        private MenuItem menuItemObjectLightOff => m_menuItemSwitchOffObjectLight;
         private MenuItem menuItemObjectLightOn => m_menuItemSwitchOnObjectLight;
-        private MenuItem menuItemShowInLibrary => ol;
+        private MenuItem menuItemShowInLibrary => m_menuItemShowObjectInDatabase;
         private MenuItem menuItemItemVariations => m_menuItemShowVariationsOfObject;
-        private MenuItem menuItemSaveToCustomDatabase => om;
-        private MenuItem menuItemShowInBrowser => oo;
-        private MenuItem menuItemShowerDrainGroup => qk;
-        private MenuItem menuItemRegionSettings => U;
-        private MenuItem menuItemRegionRule => pk;
-        private MenuItem menuItemProperties => pa;
-        private MenuItem separatorSelection => w;
-        private MenuItem separatorGroupParts => oq;
-        private MenuItem menuItemPartOption1 => op;
-        private MenuItem menuItemPartOption2 => pe;
-        private MenuItem menuItemPartOption3 => P;
-        private MenuItem menuItemPartOption4 => q;
+        private MenuItem menuItemSaveToCustomDatabase => m_menuSaveTileToDatabase;
+        private MenuItem menuItemShowInBrowser => m_menuItemShowTileParquetInBrowser;
+        private MenuItem menuItemShowerDrainGroup => m_menuItemShowerDrainSystemProperties;
+        private MenuItem menuItemRegionSettings => m_menuItemTileRegionProperties;
+        private MenuItem menuItemRegionRule => m_menuItemTexturedRegionProperties;
+        private MenuItem menuItemProperties => m_menuItemProperties;
+        private MenuItem separatorSelection => m_menuItemSeparatorCopyPaste;
+        private MenuItem separatorGroupParts => m_separatorEditing;
+        private MenuItem menuItemPartOption1 => m_menuItemEditObject;
+        private MenuItem menuItemPartOption2 => m_menuItemMirrorObject;
+        private MenuItem menuItemPartOption3 => m_menuItemDivideIntoParts;
+        private MenuItem menuItemPartOption4 => m_menuItemReleaseWater;
         private MenuItem menuItemPartOption5 => m_menuItemSaveToLibrary;
         private MenuItem menuItemSurfaceExtra => m_menuItemFitToTileGrid;
-        private MenuItem menuItemRegionExtra => qp;
+        private MenuItem menuItemRegionExtra => m_menuItemConvertRegionToTechnical;
         private MenuItem menuItemTileInfo => m_menuItemSelectTile;
-        private MenuItem menuItemTileOptions => pz;
+        private MenuItem menuItemTileOptions => m_menuItemReplaceTile;
         private MenuItem menuItemTileExtra => m_menuItemShowVariations;
         private MenuItem menuItemObjectOptions => m_menuItemExchangeObjectFromBrowser;
         private MenuItem menuItemConsultation1 => m_menuItemTopViewpoint;
         private MenuItem menuItemConsultation2 => m_menuItemCenterViewpoint;
-        private MenuItem menuItemConsultation3 => ot;
+        private MenuItem menuItemConsultation3 => m_menuItemOtherViewpoints;
         private MenuItem menuItemConsultation4 => m_menuItemFlyAroundRoom;
         private MenuItem menuItemConsultation5 => m_menuItemAnimate;
         private MenuItem menuItemConsultation6 => m_menuItemAnimateOpenCloseAllObjects;
-        private MenuItem menuItemConsultation7 => i;
+        private MenuItem menuItemConsultation7 => m_menuItemFullScreen;
         #endregion
 
         #region Items only PickableView.cs names (added by InitializeMenus)

@@ -72,8 +72,7 @@ namespace App.RoomEditor
         {
             Get.ViewPanelManager.RegisterViewPanel("MAINVIEW/3DVIEW", this.viewPanel3D);
             Get.ViewPanelManager.RegisterViewPanel("FUNCPANEL/VIEW/VIEW", View3DResources.ViewFunctionPanel);
-            bool flag = !Get.UIManager.IsLiteMode;
-            if (flag)
+            if (!Get.UIManager.IsLiteMode)
             {
                 Get.ViewPanelManager.RegisterViewPanel("FUNCPANEL/VIEW/ADVANCED", View3DResources.AdvancedFunctionPanel);
             }
@@ -237,8 +236,7 @@ namespace App.RoomEditor
         private static object GenerateNormalMapWithChamfer(
                     object[] args)
         {
-            bool length = args.Length != 4;
-            if (length)
+            if (args.Length != 4)
             {
                 ErrorManager.Report("3DView::ModuleImpl::GenerateTileNormalMapWithChamfer", "wrong lenght of parameters", true, true, "");
                 return null;
@@ -443,12 +441,10 @@ namespace App.RoomEditor
 
         protected virtual void EnsureSupportedToolType()
         {
-            bool isCurrent = this.viewPanel3D.IsCurrent;
-            if (isCurrent)
+            if (this.viewPanel3D.IsCurrent)
             {
                 ToolTypes currentToolType = Get.UIManager.CurrentToolType;
-                bool flag = currentToolType != ToolTypes.V2S && currentToolType != ToolTypes.None && currentToolType != ToolTypes.AreaPlacing && currentToolType != ToolTypes.EditorSelect && currentToolType != ToolTypes.EditorSelect2 && currentToolType != ToolTypes.EditorSelectAll && currentToolType != ToolTypes.EditorSelectWall && currentToolType != ToolTypes.EditorSelectBottomWall && currentToolType != ToolTypes.EditorSelectLevelBottomWall && currentToolType != ToolTypes.EditorSelectWallsChildren && currentToolType != ToolTypes.EditorSelectThroughClosedLevels && currentToolType != ToolTypes.EditorDeleteSelect && currentToolType != ToolTypes.EditorSelectThroughClosedLevelsDelete && currentToolType != ToolTypes.OOMPickOffTopSide && currentToolType != ToolTypes.OOMColorPicker && currentToolType != ToolTypes.OOMMotor && currentToolType != ToolTypes.OOMMotorWithCatalogDialog && currentToolType != ToolTypes.OOMDockItem && currentToolType != ToolTypes.OOMObjectPipe && currentToolType != ToolTypes.OOMObjectPipeWithCatalogDialog && currentToolType != ToolTypes.OOMObjectMover && currentToolType != ToolTypes.OOMObjectCopy && currentToolType != ToolTypes.OOMObject && currentToolType != ToolTypes.Object && currentToolType != ToolTypes.Arc && currentToolType != ToolTypes.Spline && currentToolType != ToolTypes.Text && currentToolType != ToolTypes.Dimension && currentToolType != ToolTypes.Breakline && currentToolType != ToolTypes.ElementInArchitect && currentToolType != ToolTypes.Line && currentToolType != ToolTypes.Group && currentToolType != ToolTypes.Door && currentToolType != ToolTypes.Window && currentToolType != ToolTypes.Dock && currentToolType != ToolTypes.DockGroup && currentToolType != ToolTypes.PickOffTopFace && currentToolType != ToolTypes.ColorPicker && currentToolType != ToolTypes.ColorPicker2 && currentToolType != ToolTypes.UVDefiner && currentToolType != ToolTypes.LightPlacing && currentToolType != ToolTypes.AreaModify && currentToolType != ToolTypes.PictureFrame && currentToolType != ToolTypes.LightSourceMover && currentToolType != ToolTypes.DockWithCatalog && currentToolType != ToolTypes.CatalogFilter && currentToolType != ToolTypes.EADSubmenuCalculator && currentToolType != ToolTypes.Station && currentToolType != ToolTypes.Helper && currentToolType != ToolTypes.circularSelection && currentToolType != ToolTypes.Loupe;
-                if (flag)
+                if (currentToolType != ToolTypes.V2S && currentToolType != ToolTypes.None && currentToolType != ToolTypes.AreaPlacing && currentToolType != ToolTypes.EditorSelect && currentToolType != ToolTypes.EditorSelect2 && currentToolType != ToolTypes.EditorSelectAll && currentToolType != ToolTypes.EditorSelectWall && currentToolType != ToolTypes.EditorSelectBottomWall && currentToolType != ToolTypes.EditorSelectLevelBottomWall && currentToolType != ToolTypes.EditorSelectWallsChildren && currentToolType != ToolTypes.EditorSelectThroughClosedLevels && currentToolType != ToolTypes.EditorDeleteSelect && currentToolType != ToolTypes.EditorSelectThroughClosedLevelsDelete && currentToolType != ToolTypes.OOMPickOffTopSide && currentToolType != ToolTypes.OOMColorPicker && currentToolType != ToolTypes.OOMMotor && currentToolType != ToolTypes.OOMMotorWithCatalogDialog && currentToolType != ToolTypes.OOMDockItem && currentToolType != ToolTypes.OOMObjectPipe && currentToolType != ToolTypes.OOMObjectPipeWithCatalogDialog && currentToolType != ToolTypes.OOMObjectMover && currentToolType != ToolTypes.OOMObjectCopy && currentToolType != ToolTypes.OOMObject && currentToolType != ToolTypes.Object && currentToolType != ToolTypes.Arc && currentToolType != ToolTypes.Spline && currentToolType != ToolTypes.Text && currentToolType != ToolTypes.Dimension && currentToolType != ToolTypes.Breakline && currentToolType != ToolTypes.ElementInArchitect && currentToolType != ToolTypes.Line && currentToolType != ToolTypes.Group && currentToolType != ToolTypes.Door && currentToolType != ToolTypes.Window && currentToolType != ToolTypes.Dock && currentToolType != ToolTypes.DockGroup && currentToolType != ToolTypes.PickOffTopFace && currentToolType != ToolTypes.ColorPicker && currentToolType != ToolTypes.ColorPicker2 && currentToolType != ToolTypes.UVDefiner && currentToolType != ToolTypes.LightPlacing && currentToolType != ToolTypes.AreaModify && currentToolType != ToolTypes.PictureFrame && currentToolType != ToolTypes.LightSourceMover && currentToolType != ToolTypes.DockWithCatalog && currentToolType != ToolTypes.CatalogFilter && currentToolType != ToolTypes.EADSubmenuCalculator && currentToolType != ToolTypes.Station && currentToolType != ToolTypes.Helper && currentToolType != ToolTypes.circularSelection && currentToolType != ToolTypes.Loupe)
                 {
                     Get.UIManager.SetCurrentToolType(ToolTypes.V2S);
                 }
@@ -465,8 +461,7 @@ namespace App.RoomEditor
         private static object ShowPictureWatermarkForm(
                     params object[] args)
         {
-            bool length = args == null || args.Length != 1;
-            if (length)
+            if (args == null || args.Length != 1)
             {
                 ErrorManager.Report("3DView::ShowPictureWatermarkForm", "Wrong parameters specified", true, true, "");
                 return null;
@@ -479,16 +474,14 @@ namespace App.RoomEditor
         private static object SetEnvironment(
                     object[] args)
         {
-            bool length = args == null || args.Length != 1;
-            if (length)
+            if (args == null || args.Length != 1)
             {
                 ErrorManager.Report("3DView.Controls::SetEnvironment", "Wrong parameters specified", true, true, "");
                 return null;
             }
 
             Sky sky = args[0] as Sky;
-            bool flag = sky != null;
-            if (flag)
+            if (sky != null)
             {
                 View3DResources.SunSkyTabPage.SetEnvironment(sky);
             }
@@ -499,8 +492,7 @@ namespace App.RoomEditor
         private static object SaveVideo(
                     object[] args)
         {
-            bool length = args == null || args.Length != 1;
-            if (length)
+            if (args == null || args.Length != 1)
             {
                 ErrorManager.Report("3DView.Controls::SaveVideo", "Wrong parameters specified", true, true, "");
                 return null;
@@ -509,8 +501,7 @@ namespace App.RoomEditor
             string text = Get.PritezaSettings.UseCustomOutputPictureFolder ? Get.PritezaSettings.CustomOutputPictureFolder : DocumentUtils.VideoFolder(Get.Document);
             try
             {
-                bool flag = !Directory.Exists(text);
-                if (flag)
+                if (!Directory.Exists(text))
                 {
                     Directory.CreateDirectory(text);
                 }
@@ -521,8 +512,7 @@ namespace App.RoomEditor
                 text = null;
             }
 
-            bool flag2 = text != null && !text.StartsWith("\\\\") && Path.DirectorySeparatorChar == '\\';
-            if (flag2)
+            if (text != null && !text.StartsWith("\\\\") && Path.DirectorySeparatorChar == '\\')
             {
                 text = "\\\\?\\" + text;
             }

@@ -598,17 +598,17 @@ namespace App.RoomEditor
 
 				if (rotateFlipType != RotateFlipType.RotateNoneFlipNone)
 					result.RotateFlip(rotateFlipType);
-				QualitateReductionBackgroundSurface3D(result, thumbnailBounds.Width, path);
+				ClearReplacedArea(result, thumbnailBounds.Width, path);
 
 				return result;
 			}
 		}
 
-		private static void QualitateReductionBackgroundSurface3D(Image bitmap, double width, GraphicsPath path)
+		private static void ClearReplacedArea(Image bitmap, double width, GraphicsPath path)
 		{
-			double rwf = bitmap.Width / width;
-			if (Math.Abs(rwf - 1) > 1e-5)
-				path.Flatten(AffineTransform.GetScaleInstance(rwf, rwf).GetMatrix());
+			double scale = bitmap.Width / width;
+			if (Math.Abs(scale - 1) > 1e-5)
+				path.Flatten(AffineTransform.GetScaleInstance(scale, scale).GetMatrix());
 
 			if (path.PointCount > 0)
 			{

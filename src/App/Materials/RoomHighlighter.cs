@@ -1570,13 +1570,13 @@ namespace App.Materials
                 return billboard;
             }
 
-            var ios = GeometryBuilder.BuildBox(box, false, true);
+            var geometry = GeometryBuilder.BuildBox(box, false, true);
             return new GeometryPrimitive
             {
                 IsEnabled = true,
                 AssociatedObject = child,
                 Color = color,
-                Geometry = ios,
+                Geometry = geometry,
                 IsVisibleBehindObjectsInSpace = false,
                 UnoccludableAssociatedObjects = child == null ? null : child.GetAllItemsInTree().ToArray(),
                 Pool = GuiRenderPool.TransparentObjects,

@@ -243,10 +243,10 @@ namespace App.RoomEditor
             }
 
             SizeF sizeF = (SizeF)args[0];
-            double num = (double)args[1];
-            SizeF value = (SizeF)args[2];
+            double chamfer = (double)args[1];
+            SizeF joint = (SizeF)args[2];
             Area area = args[3] as Area;
-            return SurfaceProcessor.CreateNormalMapWithRoundChamferForTile((double)sizeF.Width, (double)sizeF.Height, num, 1.0, new Size((int)Math.Round((double)sizeF.Width), (int)Math.Round((double)sizeF.Height)), new SizeF?(value), area);
+            return SurfaceProcessor.CreateNormalMapWithRoundChamferForTile(sizeF.Width, sizeF.Height, chamfer, 1.0, new Size((int)Math.Round(sizeF.Width), (int)Math.Round(sizeF.Height)), joint, area);
         }
 
         private static object SetCurLevelCeilVisibility(

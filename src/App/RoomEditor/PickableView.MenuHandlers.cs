@@ -81,10 +81,6 @@ namespace App.RoomEditor
         private MenuItem fullScreenMenuItem => m_menuItemFullScreen;
         private MenuItem topViewMenuItem => m_menuItemTopViewpoint;
         private MenuItem centerViewMenuItem => m_menuItemCenterViewpoint;
-        private MenuItem standardViewMenuItem1 => m_menuItemLeftViewpoint;
-        private MenuItem standardViewMenuItem2 => m_menuItemRightViewpoint;
-        private MenuItem standardViewMenuItem3 => m_menuItemBackViewpoint;
-        private MenuItem standardViewMenuItem4 => m_menuItemFrontViewpoint;
         private MenuItem washBasinSideViewMenuItem => m_menuItemSideViewWashbasinViewpoint;
         private MenuItem bathSideViewMenuItem => m_menuItemSideViewBathViewpoint;
         private MenuItem showerSideViewMenuItem => m_menuItemSideViewShowerViewpoint;
@@ -131,24 +127,12 @@ namespace App.RoomEditor
         private MenuItem menuItemProperties => m_menuItemProperties;
         private MenuItem separatorSelection => m_menuItemSeparatorCopyPaste;
         private MenuItem separatorGroupParts => m_separatorEditing;
-        private MenuItem menuItemPartOption1 => m_menuItemEditObject;
-        private MenuItem menuItemPartOption2 => m_menuItemMirrorObject;
-        private MenuItem menuItemPartOption3 => m_menuItemDivideIntoParts;
-        private MenuItem menuItemPartOption4 => m_menuItemReleaseWater;
-        private MenuItem menuItemPartOption5 => m_menuItemSaveToLibrary;
         private MenuItem menuItemSurfaceExtra => m_menuItemFitToTileGrid;
         private MenuItem menuItemRegionExtra => m_menuItemConvertRegionToTechnical;
         private MenuItem menuItemTileInfo => m_menuItemSelectTile;
         private MenuItem menuItemTileOptions => m_menuItemReplaceTile;
         private MenuItem menuItemTileExtra => m_menuItemShowVariations;
         private MenuItem menuItemObjectOptions => m_menuItemExchangeObjectFromBrowser;
-        private MenuItem menuItemConsultation1 => m_menuItemTopViewpoint;
-        private MenuItem menuItemConsultation2 => m_menuItemCenterViewpoint;
-        private MenuItem menuItemConsultation3 => m_menuItemOtherViewpoints;
-        private MenuItem menuItemConsultation4 => m_menuItemFlyAroundRoom;
-        private MenuItem menuItemConsultation5 => m_menuItemAnimate;
-        private MenuItem menuItemConsultation6 => m_menuItemAnimateOpenCloseAllObjects;
-        private MenuItem menuItemConsultation7 => m_menuItemFullScreen;
         #endregion
 
         #region Items only PickableView.cs names (added by InitializeMenus)

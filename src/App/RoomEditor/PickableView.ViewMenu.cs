@@ -52,10 +52,10 @@ namespace App.RoomEditor
 			{
 				visible = false;
 			}
-			standardViewMenuItem1.Visible = visible;
-			standardViewMenuItem2.Visible = visible;
-			standardViewMenuItem3.Visible = visible;
-			standardViewMenuItem4.Visible = visible;
+			m_menuItemLeftViewpoint.Visible = visible;
+			m_menuItemRightViewpoint.Visible = visible;
+			m_menuItemBackViewpoint.Visible = visible;
+			m_menuItemFrontViewpoint.Visible = visible;
 			washBasinSideViewMenuItem.Visible = (visible && new SideViewOfWashBasin().IsEnabled(curRoom));
 			bathSideViewMenuItem.Visible = (visible && new SideViewOfBathViewpoint().IsEnabled(curRoom));
 			showerSideViewMenuItem.Visible = (visible && new SideViewOfShowerViewpoint().IsEnabled(curRoom));

@@ -176,7 +176,7 @@ namespace App.RoomEditor
                 SetToolsVisible(true);
 
                 RebuildCustomDatabaseMenu();
-                menuItemPartOption3.Enabled = !isDrainGroup;
+                m_menuItemDivideIntoParts.Enabled = !isDrainGroup;
 
                 var isElementForConnectionFound = roomObject != null && ConnectorPlacer.ElementForConnectionFound(roomObject);
                 menuItemConnect.Enabled = isElementForConnectionFound;
@@ -350,7 +350,7 @@ namespace App.RoomEditor
                     separatorGroup.Visible = true;
                     menuItemTiledRegionGroup.Visible = true;
                     var drainGroup = specializedMuralObject.Group != null && specializedMuralObject.Group is ShowerDrainGroup;
-                    menuItemPartOption3.Enabled = specializedMuralObject.Group != null && !drainGroup;
+                    m_menuItemDivideIntoParts.Enabled = specializedMuralObject.Group != null && !drainGroup;
                     menuItemShowerDrainGroup.Visible = drainGroup;
                     menuItemObjectView.Enabled = true;
                     menuItemDelete.Visible = true;
@@ -645,14 +645,14 @@ namespace App.RoomEditor
 
         private void ShowConsultationItems()
         {
-            menuItemConsultation1.Visible = true;
-            menuItemConsultation2.Visible = true;
-            menuItemConsultation3.Visible = true;
-            menuItemConsultation4.Visible = true;
-            menuItemConsultation5.Visible = true;
-            menuItemConsultation6.Visible = true;
+            m_menuItemTopViewpoint.Visible = true;
+            m_menuItemCenterViewpoint.Visible = true;
+            m_menuItemOtherViewpoints.Visible = true;
+            m_menuItemFlyAroundRoom.Visible = true;
+            m_menuItemAnimate.Visible = true;
+            m_menuItemAnimateOpenCloseAllObjects.Visible = true;
 
-            menuItemConsultation7.Visible = true;
+            m_menuItemFullScreen.Visible = true;
             if (currentPick?.PickObject is TileRegion)
             {
                 menuItemShowInLibrary.Visible = true;
@@ -663,16 +663,16 @@ namespace App.RoomEditor
         private void SetToolsVisible(bool vis)
         {
             separatorGroupParts.Visible = vis;
-            menuItemPartOption1.Visible = vis;
-            menuItemPartOption1.Enabled = vis;
-            menuItemPartOption2.Visible = vis;
-            menuItemPartOption2.Enabled = vis;
-            menuItemPartOption3.Visible = vis;
-            menuItemPartOption3.Enabled = vis;
-            menuItemPartOption4.Visible = vis;
-            menuItemPartOption4.Enabled = vis;
-            menuItemPartOption5.Visible = vis;
-            menuItemPartOption5.Enabled = vis;
+            m_menuItemEditObject.Visible = vis;
+            m_menuItemEditObject.Enabled = vis;
+            m_menuItemMirrorObject.Visible = vis;
+            m_menuItemMirrorObject.Enabled = vis;
+            m_menuItemDivideIntoParts.Visible = vis;
+            m_menuItemDivideIntoParts.Enabled = vis;
+            m_menuItemReleaseWater.Visible = vis;
+            m_menuItemReleaseWater.Enabled = vis;
+            m_menuItemSaveToLibrary.Visible = vis;
+            m_menuItemSaveToLibrary.Enabled = vis;
             menuItemConnect.Visible = vis;
             menuItemConnect.Enabled = vis;
             menuItemAddAvatar.Visible = vis;

@@ -67,9 +67,6 @@ namespace App.RoomEditor
         #endregion
 
         #region The same items under the names of PickableView.cs and PickableView.ViewMenu.cs
-        private ContextMenu contextMenu => m_contextMenu3dProperties;
-        private Menu viewMenu => m_contextMenu3dProperties;
-        private Menu secondaryViewMenu => m_contextMenu3dProperties;
         private MenuItem visualizationEffectsMenuItem => m_menuItemVisualizationEffects;
         private MenuItem reflectionMenuItem => m_menuItemReflection;
         private MenuItem shadowMenuItem => m_menuItemShadows;

@@ -188,15 +188,15 @@ namespace App.RoomEditor
 			{
 				if (menuItem != null)
 				{
-					int index = viewMenu.MenuItems.IndexOf(menuItem);
+					int index = m_contextMenu3dProperties.MenuItems.IndexOf(menuItem);
 					if (index >= 0)
 					{
-						viewMenu.MenuItems.RemoveAt(index);
+						m_contextMenu3dProperties.MenuItems.RemoveAt(index);
 					}
-					index = secondaryViewMenu.MenuItems.IndexOf(menuItem);
+					index = m_contextMenu3dProperties.MenuItems.IndexOf(menuItem);
 					if (index > 0)
 					{
-						secondaryViewMenu.MenuItems.RemoveAt(index);
+						m_contextMenu3dProperties.MenuItems.RemoveAt(index);
 					}
 					menuItem.Click -= OnViewpointClick;
 					menuItem.Tag = null;
@@ -297,8 +297,8 @@ namespace App.RoomEditor
 			}
 			topViewMenuItem.Enabled = true;
 			centerViewMenuItem.Enabled = true;
-			int insertIndex = viewMenu.MenuItems.IndexOf(topViewMenuItem);
-			int centerIndex = viewMenu.MenuItems.IndexOf(centerViewMenuItem);
+			int insertIndex = m_contextMenu3dProperties.MenuItems.IndexOf(topViewMenuItem);
+			int centerIndex = m_contextMenu3dProperties.MenuItems.IndexOf(centerViewMenuItem);
 			if (centerIndex > insertIndex)
 			{
 				insertIndex = centerIndex;
@@ -334,7 +334,7 @@ namespace App.RoomEditor
 					advancedMenuItem.Tag = viewpoint2;
 					advancedMenuItem.Name = "menuItemMainViewpoint";
 					advancedMenuItem.AccessibleDescription = "View3D";
-					viewMenu.MenuItems.Add(insertIndex + i + 1, advancedMenuItem);
+					m_contextMenu3dProperties.MenuItems.Add(insertIndex + i + 1, advancedMenuItem);
 					mainViewpointMenuItems.Add(advancedMenuItem);
 				}
 				int count = Math.Min(pendingCheckedViewpoints.Count, 8);

@@ -34,16 +34,16 @@ namespace App.RoomEditor
                 return;
             }
 
-			for(int i=0; i<contextMenu.MenuItems.Count; i++)
+			for(int i=0; i<m_contextMenu3dProperties.MenuItems.Count; i++)
 			{
-				contextMenu.MenuItems[i].Visible = ! Get.UIManager.ConsultationMode;
+				m_contextMenu3dProperties.MenuItems[i].Visible = ! Get.UIManager.ConsultationMode;
 			}
 
 			if (Get.UIManager.ConsultationMode)
 			{
                 ShowConsultationItems();
 				OnViewMenuPopup(this, EventArgs.Empty);
-				contextMenu.Show(this, location);
+				m_contextMenu3dProperties.Show(this, location);
 				return;
 			}
 
@@ -626,7 +626,7 @@ namespace App.RoomEditor
 
             UpdateMenuCheckStates();
 			OnViewMenuPopup(this, EventArgs.Empty);
-			contextMenu.Show(this,location);
+			m_contextMenu3dProperties.Show(this,location);
 		}
 
         private void ClearHiddenItems()

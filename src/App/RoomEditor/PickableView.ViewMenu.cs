@@ -99,14 +99,14 @@ namespace App.RoomEditor
 			}
 			if (Get.UIManager.IsLiteMode)
 			{
-				saveToDatabaseMenuItem.Visible = false;
-				customDatabaseMenuItem.Visible = false;
+				m_menuItemSaveToDB.Visible = false;
+				m_menuSaveTileToDatabase.Visible = false;
 			}
 		}
 
 		private void RebuildCustomDatabaseMenu()
 		{
-			foreach (MenuItem menuItem in new System.Collections.ArrayList(saveToDatabaseMenuItem.MenuItems))
+			foreach (MenuItem menuItem in new System.Collections.ArrayList(m_menuItemSaveToDB.MenuItems))
 			{
 				if (menuItem != null)
 				{
@@ -115,7 +115,7 @@ namespace App.RoomEditor
 					menuItem.Dispose();
 				}
 			}
-			saveToDatabaseMenuItem.MenuItems.Clear();
+			m_menuItemSaveToDB.MenuItems.Clear();
 			foreach (ISanitarySeries sanitarySeries in ((ISanitaryDatabase)new SaniDatabase(SaniDBManager.Instance.GetManufacturerDBManager(SaniDBInfo.CUSTOM_DATABASE_ID.ToUpper()).DBInfo)).GetSeries(true))
 			{
 				new MenuSeriesEntry(sanitarySeries.Name, sanitarySeries);
@@ -123,7 +123,7 @@ namespace App.RoomEditor
 				advancedMenuItem.Tag = sanitarySeries;
 				advancedMenuItem.Name = "menuItemSaveToDB";
 				advancedMenuItem.AccessibleDescription = "View3D";
-				saveToDatabaseMenuItem.MenuItems.Add(advancedMenuItem);
+				m_menuItemSaveToDB.MenuItems.Add(advancedMenuItem);
 			}
 		}
 
@@ -380,7 +380,7 @@ namespace App.RoomEditor
 
 		private void OnAutohideToggleClick(object sender, EventArgs e)
 		{
-			bool hideShadows = autohideMenuItem.Checked;
+			bool hideShadows = m_menuItemDisableAutohideObject.Checked;
 			if (currentPick?.PickObject is RoomObject || currentPick?.PickObject is TransformableGeometry)
 			{
 				RoomObject candidate = currentPick?.PickObject as RoomObject;

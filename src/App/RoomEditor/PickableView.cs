@@ -55,58 +55,58 @@ namespace App.RoomEditor
                 case WorkModes.ModuleSurfaceConstructor:
                 case WorkModes.MirrorRegionConstructor:
                     {
-                        separatorSelection.Visible = true;
-                        menuItemJoinSurface.Visible = true;
-                        menuItemJoinSurface.Enabled = true;
+                        m_menuItemSeparatorCopyPaste.Visible = true;
+                        m_menuItemUnjoinSurfaces.Visible = true;
+                        m_menuItemUnjoinSurfaces.Enabled = true;
                     }
                     break;
                 default:
                     {
-                        separatorSelection.Visible = false;
-                        menuItemJoinSurface.Visible = false;
-                        menuItemJoinSurface.Enabled = false;
+                        m_menuItemSeparatorCopyPaste.Visible = false;
+                        m_menuItemUnjoinSurfaces.Visible = false;
+                        m_menuItemUnjoinSurfaces.Enabled = false;
                     }
                     break;
             }
             PickInfo pickInfo = currentPick;
             separatorGroup.Visible = false;
 
-            menuItemTiledRegionGroup.Visible = false;
-            menuItemTiledRegionGroup.Enabled = false;
+            m_menuItemGrouping.Visible = false;
+            m_menuItemGrouping.Enabled = false;
 
 			separatorFaces.Visible=false;
 			menuItemAdditional.Visible=false;
 			menuItemFaces.Visible=false;
 			menuItemShowerDrain.Visible=false;
 			menuItemCornerConnector.Visible=false;
-			menuItemTiledRegionOptions.Visible=false;
-            menuItemRegionSettings.Visible = false;
+			m_menuItemCreateContinuousImage.Visible=false;
+            m_menuItemTileRegionProperties.Visible = false;
 			menuItemSelectGroup.Visible=false;
 			menuItemEditGroup.Visible=false;
 			separatorObject.Visible = false;
 			separatorTile.Visible = false;
-			menuItemShowInLibrary.Visible = false;
+			m_menuItemShowObjectInDatabase.Visible = false;
 			menuItemObjectInfo.Visible=false;
-			menuItemObjectOptions.Visible=false;
-			menuItemTileOptions.Visible=false;
-			menuItemTileInfo.Visible=false;
+			m_menuItemExchangeObjectFromBrowser.Visible=false;
+			m_menuItemReplaceTile.Visible=false;
+			m_menuItemSelectTile.Visible=false;
 			menuItemObjectSettings.Visible=false;
-			menuItemSaveToCustomDatabase.Visible=false;
-			menuItemShowInBrowser.Visible=false;
-			menuItemItemVariations.Visible=false;
-			menuItemObjectLightOn.Visible=false;
-			menuItemObjectLightOff.Visible=false;
-			menuItemTileExtra.Visible=false;
-			menuItemSurfaceExtra.Visible=false;
-			menuItemRegionExtra.Visible=false;
-			menuItemRegionRule.Visible=false;
+			m_menuSaveTileToDatabase.Visible=false;
+			m_menuItemShowTileParquetInBrowser.Visible=false;
+			m_menuItemShowVariationsOfObject.Visible=false;
+			m_menuItemSwitchOnObjectLight.Visible=false;
+			m_menuItemSwitchOffObjectLight.Visible=false;
+			m_menuItemShowVariations.Visible=false;
+			m_menuItemFitToTileGrid.Visible=false;
+			m_menuItemConvertRegionToTechnical.Visible=false;
+			m_menuItemTexturedRegionProperties.Visible=false;
             SetToolsVisible(false);
 
             menuItemDelete.Text = FrameworkStrings.DELETE;
             menuItemDelete.Visible = false;
             menuItemDelete.Shortcut = Shortcut.Del;
-            menuItemDeleteRegion.Visible = false;
-            menuItemDeleteRegion.Shortcut = Shortcut.Del;
+            m_menuItemDeleteRegionTiles.Visible = false;
+            m_menuItemDeleteRegionTiles.Shortcut = Shortcut.Del;
 
             menuItemDeleteWallRegions.Text = CommandsStrings.DELETE_WALL_REGIONS;
             menuItemDeleteWallRegions.Visible = false;
@@ -114,17 +114,17 @@ namespace App.RoomEditor
             menuItemMergeRegions.Text = CommandsStrings.MERGE_REGIONS;
             menuItemMergeRegions.Visible = false;
 
-            menuItemEdgeOverlap.Visible=false;
-            menuItemObjectView.Enabled = false;
+            m_menuItemChangeOverlapType.Visible=false;
+            m_menuItemShowIn2D.Enabled = false;
             menuItemRoomObjects.Enabled = false;
-            menuItemPlumePipe.Visible = false;
-			menuItemShowerDrainGroup.Visible = false;
+            m_menuItemCreateLightInsideAperture.Visible = false;
+			m_menuItemShowerDrainSystemProperties.Visible = false;
             if (ViewerMode)
             {
-                menuItemMural.Visible = false;
+                m_menuItemConvertIntoMural.Visible = false;
                 menuItemFloorConstructor.Visible = false;
                 menuItemViewerExtra.Visible = false;
-                menuItemObjectView.Enabled = (pickInfo != null && pickInfo.PickObject is RoomObject);
+                m_menuItemShowIn2D.Enabled = (pickInfo != null && pickInfo.PickObject is RoomObject);
                 pickInfo = null;
             }
 
@@ -134,7 +134,7 @@ namespace App.RoomEditor
             {
                 menuItemProperties.Enabled = true;
                 menuItemProperties.Text = CommandsStrings.PROPERTIES;
-                menuItemObjectView.Enabled = true;
+                m_menuItemShowIn2D.Enabled = true;
                 menuItemRoomObjects.Enabled = true;
 
                 menuItemSelectGroup.Visible = true;
@@ -147,19 +147,19 @@ namespace App.RoomEditor
                 RoomObject roomObject = getSelectedRoomObject();
                 if (roomObject != null)
                 {
-                    menuItemShowInLibrary.Visible = true;
+                    m_menuItemShowObjectInDatabase.Visible = true;
                     menuItemObjectInfo.Visible = true;
-                    menuItemObjectOptions.Visible = true;
+                    m_menuItemExchangeObjectFromBrowser.Visible = true;
                     menuItemObjectSettings.Visible = true;
-                    menuItemItemVariations.Visible = true;
-                    menuItemItemVariations.Text = FrameworkStrings.CM_ARGE_ITEM_VARIATIONS;
+                    m_menuItemShowVariationsOfObject.Visible = true;
+                    m_menuItemShowVariationsOfObject.Text = FrameworkStrings.CM_ARGE_ITEM_VARIATIONS;
                     if (roomObject.HasObjectLight())
                     {
                         RoomObjectLight objectLitght = RoomObjectLight.GetRoomObjectLight(Get.Document.Lights, roomObject);
                         if (objectLitght != null)
                         {
-                            menuItemObjectLightOff.Visible = objectLitght.IsEnabled;
-                            menuItemObjectLightOn.Visible = !menuItemObjectLightOff.Visible;
+                            m_menuItemSwitchOffObjectLight.Visible = objectLitght.IsEnabled;
+                            m_menuItemSwitchOnObjectLight.Visible = !m_menuItemSwitchOffObjectLight.Visible;
                         }
                     }
                 }
@@ -168,9 +168,9 @@ namespace App.RoomEditor
                     roomObject = getSelectedElement();
                 }
                 separatorGroup.Visible = true;
-                menuItemTiledRegionGroup.Visible = true;
+                m_menuItemGrouping.Visible = true;
                 var group = roomObject?.Group != null;
-                menuItemTiledRegionGroup.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
+                m_menuItemGrouping.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
                 bool isDrainGroup = group && roomObject.Group is ShowerDrainGroup;
 
                 SetToolsVisible(true);
@@ -182,19 +182,19 @@ namespace App.RoomEditor
                 menuItemConnect.Enabled = isElementForConnectionFound;
                 menuItemHole.Visible = roomObject != null && (ConnectorPlacer.FloorHasWalls(roomObject) || ConnectorPlacer.FloorHasCeiling(roomObject));
 
-                menuItemShowerDrainGroup.Visible = isDrainGroup;
+                m_menuItemShowerDrainSystemProperties.Visible = isDrainGroup;
                 menuItemAddAvatar.Enabled = SurfaceRule.CanAddAvatar(getSelectedPlacedItem());
 
                 menuItemAddAvatar.Enabled = menuItemAddAvatar.Enabled && !(pickInfo.PickObject is Priteza.Datamodel.Architect.Billboard);
 
-                separatorSelection.Visible = true;
+                m_menuItemSeparatorCopyPaste.Visible = true;
             }
             else if (pickInfo?.PickObject is Aperture || pickInfo?.PickObject is RotatableGeometry || pickInfo?.PickObject is Priteza.Geom3D.Objects3d.TranslatableGeometry)
             {
-                menuItemTiledRegionGroup.Visible = menuItemTiledRegionGroup.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
+                m_menuItemGrouping.Visible = m_menuItemGrouping.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
 				menuItemProperties.Enabled = true;
                 menuItemProperties.Text = ViewerStrings.CM_DOOR_WINDOW_CONSTRUCTOR;
-                separatorSelection.Visible = true;
+                m_menuItemSeparatorCopyPaste.Visible = true;
                 menuItemDelete.Visible = ((IClickCommand)new WorkModeRule()).CheckWorkMode();
 
                 Mural muralObject = SceneLookup.GetMuralOf(pickInfo?.PickObject);
@@ -218,35 +218,35 @@ namespace App.RoomEditor
 					if(correctParrent)
 					{
                         menuItemProperties.Text = CommandsStrings.TILE_PROPERTIES;
-                        menuItemSaveToCustomDatabase.Text = CommandsStrings.SAVE_TO_CUSTOM_DATABASE;
-                        menuItemShowInLibrary.Visible = true;
+                        m_menuSaveTileToDatabase.Text = CommandsStrings.SAVE_TO_CUSTOM_DATABASE;
+                        m_menuItemShowObjectInDatabase.Visible = true;
                         menuItemSelectGroup.Visible = true;
-                        menuItemSaveToCustomDatabase.Visible = true;
-                        menuItemShowInBrowser.Visible = true;
-                        menuItemTileOptions.Visible = true;
-                        menuItemTileInfo.Visible = true;
+                        m_menuSaveTileToDatabase.Visible = true;
+                        m_menuItemShowTileParquetInBrowser.Visible = true;
+                        m_menuItemReplaceTile.Visible = true;
+                        m_menuItemSelectTile.Visible = true;
                         menuItemEditGroup.Visible = true;
                         separatorTile.Visible = true;
                         RebuildBasketMenus();
-                        menuItemTileExtra.Visible = true;
+                        m_menuItemShowVariations.Visible = true;
                         if ((pickInfo?.PickObject as TileRegion).Tile is Parquet)
                         {
-                            menuItemShowInBrowser.Text = FrameworkStrings.SHOW_PARQUET_IN_BROWSER;
+                            m_menuItemShowTileParquetInBrowser.Text = FrameworkStrings.SHOW_PARQUET_IN_BROWSER;
                         }
                         else
                         {
-                            menuItemShowInBrowser.Text = FrameworkStrings.SHOW_TILE_IN_BROWSER;
+                            m_menuItemShowTileParquetInBrowser.Text = FrameworkStrings.SHOW_TILE_IN_BROWSER;
                             menuItemProperties.Enabled = true;
                         }
                     }
 					TileRegion tileRegion = (TileRegion)pickInfo?.PickObject;
 					if (tileRegion.TiledRegion != null)
 					{
-						menuItemEquidistantTiles.Visible=TiledRegionHorizontalHandler.CanContainEquidistantTiles(tileRegion.TiledRegion);
-						menuItemMirrorTiles.Visible=TiledRegionFlagRule.CanContainMirrorTiles(tileRegion.TiledRegion);
-						menuItemTiledRegionOptions.Visible=(menuItemEquidistantTiles.Visible || menuItemMirrorTiles.Visible);
+						m_menuItemCreateContinuousImageHorizontally.Visible=TiledRegionHorizontalHandler.CanContainEquidistantTiles(tileRegion.TiledRegion);
+						m_menuItemCreateContinuousImageVertically.Visible=TiledRegionFlagRule.CanContainMirrorTiles(tileRegion.TiledRegion);
+						m_menuItemCreateContinuousImage.Visible=(m_menuItemCreateContinuousImageHorizontally.Visible || m_menuItemCreateContinuousImageVertically.Visible);
 
-                        menuItemRegionSettings.Visible = true;
+                        m_menuItemTileRegionProperties.Visible = true;
 
                         separatorGroup.Visible = true;
                         if (tileRegion.TiledRegion.ParentRegion is FreeBorderRegion)
@@ -275,13 +275,13 @@ namespace App.RoomEditor
 					{
 						if (parentGroup is ShowerDrainGroup)
 						{
-							menuItemShowerDrainGroup.Visible = true;
+							m_menuItemShowerDrainSystemProperties.Visible = true;
 						}
 					}
                 }
 
-                menuItemRegionExtra.Visible = itemStorage.IsRegionExtraOptionEnable();
-                menuItemSurfaceExtra.Visible = itemStorage.IsSurfaceExtraOptionEnable();
+                m_menuItemConvertRegionToTechnical.Visible = itemStorage.IsRegionExtraOptionEnable();
+                m_menuItemFitToTileGrid.Visible = itemStorage.IsSurfaceExtraOptionEnable();
 
 				if (pickInfo?.PickObject is TexturedRegion || pickInfo?.PickObject is TileRegion)
 				{
@@ -289,7 +289,7 @@ namespace App.RoomEditor
 					var texturedRegion = pickInfo?.PickObject as TexturedRegion;
 					if (texturedRegion != null)
 					{
-						menuItemRegionSettings.Visible = true;
+						m_menuItemTileRegionProperties.Visible = true;
                         HalfAperture aperture = texturedRegion.Surface?.Construction as HalfAperture;
                         menuItemFaces.Visible = (aperture?.Aperture != null && aperture.Aperture.IsOnesided);
                         if (menuItemFaces.Visible)
@@ -303,7 +303,7 @@ namespace App.RoomEditor
 						{
 							if (parentGroup is ShowerDrainGroup)
 							{
-								menuItemShowerDrainGroup.Visible = true;
+								m_menuItemShowerDrainSystemProperties.Visible = true;
 							}
 						}
 
@@ -313,9 +313,9 @@ namespace App.RoomEditor
 						RebuildBasketMenus();
 					}
 
-                    menuItemRegionRule.Visible = texturedRegion != null && ((IClickCommand)new RegionRule(texturedRegion)).CheckWorkMode();
+                    m_menuItemTexturedRegionProperties.Visible = texturedRegion != null && ((IClickCommand)new RegionRule(texturedRegion)).CheckWorkMode();
                     
-                    if (menuItemJoinSurface.Visible)
+                    if (m_menuItemUnjoinSurfaces.Visible)
                     {
                         Surface surface = texturedRegion != null ? texturedRegion.Surface : ((TileRegion)pickInfo?.PickObject).Surface;
 
@@ -323,16 +323,16 @@ namespace App.RoomEditor
 						{
                             if (!surface.CanJoin)
                             {
-                                menuItemJoinSurface.Text = Priteza.Commands.CommandsStrings.CAN_JOIN_OTHER_SURFACE;
+                                m_menuItemUnjoinSurfaces.Text = Priteza.Commands.CommandsStrings.CAN_JOIN_OTHER_SURFACE;
                             }
                             else
                             {
-                                menuItemJoinSurface.Visible = false;
+                                m_menuItemUnjoinSurfaces.Visible = false;
                             }
 						}
 						else
 						{
-                            menuItemJoinSurface.Text = CommandsStrings.UNJOIN_SURFACE;
+                            m_menuItemUnjoinSurfaces.Text = CommandsStrings.UNJOIN_SURFACE;
                         }
 					}
 				}
@@ -348,14 +348,14 @@ namespace App.RoomEditor
                     menuItemConnect.Enabled = false;
 
                     separatorGroup.Visible = true;
-                    menuItemTiledRegionGroup.Visible = true;
+                    m_menuItemGrouping.Visible = true;
                     var drainGroup = specializedMuralObject.Group != null && specializedMuralObject.Group is ShowerDrainGroup;
                     m_menuItemDivideIntoParts.Enabled = specializedMuralObject.Group != null && !drainGroup;
-                    menuItemShowerDrainGroup.Visible = drainGroup;
-                    menuItemObjectView.Enabled = true;
+                    m_menuItemShowerDrainSystemProperties.Visible = drainGroup;
+                    m_menuItemShowIn2D.Enabled = true;
                     menuItemDelete.Visible = true;
-                    menuItemTiledRegionGroup.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
-                    separatorSelection.Visible = true;
+                    m_menuItemGrouping.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
+                    m_menuItemSeparatorCopyPaste.Visible = true;
                     menuItemCornerConnector.Visible = CornerConnectorRule.CheckWorkMode(specializedMuralObject);
                     menuItemShowerDrain.Visible = ShowerDrainRule.CheckWorkMode(specializedMuralObject);
                     switch (Get.UIManager.WorkMode)
@@ -382,49 +382,49 @@ namespace App.RoomEditor
 
             if (pickInfo?.PickObject is Light)
             {
-                separatorLight.Visible = true;
-                menuItemSwitchOnLight.Visible = true;
+                m_menuItemSeparatorOnOff.Visible = true;
+                m_menuItemOnOffLight.Visible = true;
                 IClickCommand switchOnLight = new LightEnabledRule();
-                menuItemSwitchOnLight.Enabled = switchOnLight.CheckWorkMode();
-                menuItemSwitchOnLight.Checked = switchOnLight.Checked();
+                m_menuItemOnOffLight.Enabled = switchOnLight.CheckWorkMode();
+                m_menuItemOnOffLight.Checked = switchOnLight.Checked();
 
-                menuItemSwitchOffLight.Visible = true;
+                m_menuItemLightDropShadow.Visible = true;
                 IClickCommand switchOfLight = new LightCheckRule();
-                menuItemSwitchOffLight.Enabled = switchOfLight.CheckWorkMode();
-                menuItemSwitchOffLight.Checked = switchOfLight.Checked();
+                m_menuItemLightDropShadow.Enabled = switchOfLight.CheckWorkMode();
+                m_menuItemLightDropShadow.Checked = switchOfLight.Checked();
 
-                menuItemTiledRegionGroup.Visible = separatorGroup.Visible = menuItemTiledRegionGroup.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
+                m_menuItemGrouping.Visible = separatorGroup.Visible = m_menuItemGrouping.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
 				menuItemDelete.Visible=true;
 				menuItemDelete.Enabled=LightCommands.IsActivated(pickInfo?.PickObject as Light, false);
 				menuItemProperties.Enabled=true;
 			}
 			else
 			{
-				separatorLight.Visible = false;
-				menuItemSwitchOnLight.Visible = false;
-				menuItemSwitchOffLight.Visible = false;
+				m_menuItemSeparatorOnOff.Visible = false;
+				m_menuItemOnOffLight.Visible = false;
+				m_menuItemLightDropShadow.Visible = false;
 			}
 
-			menuItemHiddenObjects.Visible = false;
+			m_menuItemShowHiddenObjectsList.Visible = false;
             ClearHiddenItems();
             switch(Get.UIManager.WorkMode)
             {
                 case WorkModes.FloorConstructor:
                     {
                         int count = HiddenWallsManager.Instance.HiddenWallsCount();
-                        menuItemShowHidden.Text = count == 0 ? ViewerStrings.SHOW_HIDDEN_WALLS : string.Format("{0} ({1})", ViewerStrings.SHOW_HIDDEN_WALLS, count);
-                        menuItemShowHidden.Visible = count > 0;
+                        m_menuItemShowHiddenObjects.Text = count == 0 ? ViewerStrings.SHOW_HIDDEN_WALLS : string.Format("{0} ({1})", ViewerStrings.SHOW_HIDDEN_WALLS, count);
+                        m_menuItemShowHiddenObjects.Visible = count > 0;
                     }
                     break;
                 default:
                     {
                         int count = HiddenElementsManager.Instance.HiddenObjectsCount(false);
                         int countForAll = HiddenElementsManager.Instance.HiddenObjectsCount(true);
-                        menuItemShowHidden.Text = count == 0 ? ViewerStrings.SHOW_HIDDEN_OBJECTS : ViewerStrings.SHOW_HIDDEN_OBJECTS + " (" + count + ")";
-                        menuItemShowHidden.Visible = count > 0;
+                        m_menuItemShowHiddenObjects.Text = count == 0 ? ViewerStrings.SHOW_HIDDEN_OBJECTS : ViewerStrings.SHOW_HIDDEN_OBJECTS + " (" + count + ")";
+                        m_menuItemShowHiddenObjects.Visible = count > 0;
                         if (count > 0 || countForAll > 0 )
                         {
-                            menuItemHiddenObjects.Visible = true;
+                            m_menuItemShowHiddenObjectsList.Visible = true;
                             foreach(Level level in Get.CurBuilding.Levels)
                             {
                                 foreach(Room room in level.Rooms)
@@ -437,7 +437,7 @@ namespace App.RoomEditor
                                             menuItem.Tag = roomObject;
                                             menuItem.Name = "menuItemShowHiddenObject";
                                             menuItem.AccessibleDescription = "View3D";
-                                            menuItemHiddenObjects.MenuItems.Add(menuItem);
+                                            m_menuItemShowHiddenObjectsList.MenuItems.Add(menuItem);
                                         }
                                     }
                                     foreach(Mural mural in room.Murals)
@@ -449,7 +449,7 @@ namespace App.RoomEditor
                                             menuItemMural.Tag = mural;
                                             menuItemMural.Name = "menuItemShowHiddenMurals";
                                             menuItemMural.AccessibleDescription = "View3D";
-                                            menuItemHiddenObjects.MenuItems.Add(menuItemMural);
+                                            m_menuItemShowHiddenObjectsList.MenuItems.Add(menuItemMural);
                                         }
                                     }
                                 }
@@ -477,7 +477,7 @@ namespace App.RoomEditor
                                     pickInfo?.PickObject is GroupObject || surfaceIsMural || regionIsSurfaceMural || isWallDeleteEnable || pickInfo?.PickObject is Priteza.Datamodel.Architect.Murals.CounterTopMural;
             menuItemHide.Visible = weCanDeleteMural;
             menuItemHide.Text = isWallDeleteEnable ? CommandsStrings.HIDE_WALL : FrameworkStrings.HIDE;
-            separatorHide.Visible = (menuItemShowHidden.Visible || menuItemHide.Visible || menuItemObjectView.Visible);
+            separatorHide.Visible = (m_menuItemShowHiddenObjects.Visible || menuItemHide.Visible || m_menuItemShowIn2D.Visible);
 
             menuItemRotateGeometry.Visible = itemStorage.IsRotateGeometryOptionEnable();
             menuItemShowBoundingBox.Visible = itemStorage.IsShowBoundingBoxOptionEnable();
@@ -511,9 +511,9 @@ namespace App.RoomEditor
                         {
                             Aperture aperture = half.Aperture;
                             bool addPlumeOption = aperture != null && !aperture.IsHorizontal() && aperture is EmptyAperture;
-                            menuItemPlumePipe.Visible = addPlumeOption;
-                            if (addPlumeOption) separatorGroupParts.Visible = true;
-                            menuItemPlumePipe.Enabled = ApertureRule.CheckWorkMode(aperture);
+                            m_menuItemCreateLightInsideAperture.Visible = addPlumeOption;
+                            if (addPlumeOption) m_separatorEditing.Visible = true;
+                            m_menuItemCreateLightInsideAperture.Enabled = ApertureRule.CheckWorkMode(aperture);
                         }
                     }
                 }
@@ -523,7 +523,7 @@ namespace App.RoomEditor
 
 			Edge edge = pickInfo?.PickObject as Edge;
 			if(edge!=null)
-				menuItemEdgeOverlap.Visible=(edge.Overlap!=null);
+				m_menuItemChangeOverlapType.Visible=(edge.Overlap!=null);
 
             if (Get.UIManager.WorkMode == WorkModes.ModuleSurfaceConstructor || Get.UIManager.WorkMode == WorkModes.MirrorRegionConstructor 
                 || Get.UIManager.WorkMode == WorkModes.ConstructionConstructor || Get.UIManager.WorkMode == WorkModes.RoomObjectConstructor || Get.UIManager.WorkMode == WorkModes.FloorPlanGroupConstructor)
@@ -548,7 +548,7 @@ namespace App.RoomEditor
 
                 if (Get.UIManager.WorkMode == WorkModes.RoomObjectConstructor || Get.UIManager.WorkMode == WorkModes.ConstructionConstructor)
                 {
-                    menuItemDeleteRegion.Shortcut = Shortcut.ShiftDel;
+                    m_menuItemDeleteRegionTiles.Shortcut = Shortcut.ShiftDel;
                 }
             }
             else if (Get.UIManager.WorkMode == WorkModes.RegionConstructor)
@@ -571,23 +571,23 @@ namespace App.RoomEditor
                 }
             }
 
-			menuItemMural.Enabled = itemStorage.IsTiledRegionMuralOptionEnable(new Func<Mural>(getSelectedMural), out string message);
-			menuItemMural.Text = message;
+			m_menuItemConvertIntoMural.Enabled = itemStorage.IsTiledRegionMuralOptionEnable(new Func<Mural>(getSelectedMural), out string message);
+			m_menuItemConvertIntoMural.Text = message;
 
-			menuItemDeleteRegion.Visible = itemStorage.IsDeleteSingleRegionOptionEnable();
+			m_menuItemDeleteRegionTiles.Visible = itemStorage.IsDeleteSingleRegionOptionEnable();
             
             menuItemFloorConstructor.Enabled = IsFloorConstructorAvailable();
 
             if (pickInfo?.PickObject is Edge)
             {
-                separatorSelection.Visible = true;
+                m_menuItemSeparatorCopyPaste.Visible = true;
 			}
 
             if ( Get.UIManager.WorkMode == WorkModes.FurnitureViewOnlyMode)
 			{
                 ApertureSelection hitObject = new ApertureSelection(pickInfo?.PickObject, false);
                 if (hitObject.ObjectToSelect != null)
-                    separatorSelection.Visible = true;
+                    m_menuItemSeparatorCopyPaste.Visible = true;
             }
 
             RoomObject roomObjToCheck = pickInfo?.PickObject as RoomObject;
@@ -631,7 +631,7 @@ namespace App.RoomEditor
 
         private void ClearHiddenItems()
         {
-            foreach (MenuItem menuItem in new System.Collections.ArrayList(menuItemHiddenObjects.MenuItems))
+            foreach (MenuItem menuItem in new System.Collections.ArrayList(m_menuItemShowHiddenObjectsList.MenuItems))
             {
                 if (menuItem != null)
                 {
@@ -640,7 +640,7 @@ namespace App.RoomEditor
                     menuItem.Dispose();
                 }
             }
-            menuItemHiddenObjects.MenuItems.Clear();
+            m_menuItemShowHiddenObjectsList.MenuItems.Clear();
         }
 
         private void ShowConsultationItems()
@@ -655,14 +655,14 @@ namespace App.RoomEditor
             m_menuItemFullScreen.Visible = true;
             if (currentPick?.PickObject is TileRegion)
             {
-                menuItemShowInLibrary.Visible = true;
-                menuItemTileInfo.Visible = true;
+                m_menuItemShowObjectInDatabase.Visible = true;
+                m_menuItemSelectTile.Visible = true;
             }
         }
 
         private void SetToolsVisible(bool vis)
         {
-            separatorGroupParts.Visible = vis;
+            m_separatorEditing.Visible = vis;
             m_menuItemEditObject.Visible = vis;
             m_menuItemEditObject.Enabled = vis;
             m_menuItemMirrorObject.Visible = vis;

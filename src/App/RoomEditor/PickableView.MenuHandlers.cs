@@ -66,37 +66,6 @@ namespace App.RoomEditor
             m_menuItemProperties;
         #endregion
 
-        #region The same items under the names of PickableView.cs and PickableView.ViewMenu.cs
-        private MenuItem visualizationEffectsMenuItem => m_menuItemVisualizationEffects;
-        private MenuItem reflectionMenuItem => m_menuItemReflection;
-        private MenuItem shadowMenuItem => m_menuItemShadows;
-        private MenuItem globalIlluminationMenuItem => m_menuItemGI;
-        private MenuItem tiles3DMenuItem => m_menuItem3DTiles;
-        private MenuItem bumpedBordersMenuItem => m_menuItemBumpedBorders;
-        private MenuItem highlightSelectionMenuItem => m_menuItemHighlightSelection;
-        private MenuItem curtainsMenuItem => m_menuItemIsCurtainsEnabled;
-        private MenuItem fullScreenMenuItem => m_menuItemFullScreen;
-        private MenuItem topViewMenuItem => m_menuItemTopViewpoint;
-        private MenuItem centerViewMenuItem => m_menuItemCenterViewpoint;
-        private MenuItem washBasinSideViewMenuItem => m_menuItemSideViewWashbasinViewpoint;
-        private MenuItem bathSideViewMenuItem => m_menuItemSideViewBathViewpoint;
-        private MenuItem showerSideViewMenuItem => m_menuItemSideViewShowerViewpoint;
-        private MenuItem toiletSideViewMenuItem => m_menuItemSideViewToiletViewpoint;
-        private MenuItem bidetSideViewMenuItem => m_menuItemSideViewBidetViewpoint;
-        private MenuItem otherViewpointsMenuItem => m_menuItemOtherViewpoints;
-        private MenuItem addToBasketMenuItem => m_menuItemAddToBasket;
-        private MenuItem addAllToBasketMenuItem => m_menuItemAddAllToBasket;
-        private MenuItem addAllTilesToBasketMenuItem => m_menuItemAddAllTilesToBasket;
-        private MenuItem menuItemDisableAutohide => m_menuItemDisableAutohideObject;
-        private MenuItem menuItemDelete => m_menuItemDelete;
-        private MenuItem menuItemDeleteWallRegions => m_menuItemDeleteWallRegions;
-        private MenuItem menuItemMergeRegions => m_menuItemMergeRegions;
-        private MenuItem separatorGroup => m_menuItemSeparatorGroup;
-        private MenuItem separatorHide => m_menuItemSeparatorHideObject;
-        private MenuItem menuItemHide => m_menuItemHideObject;
-        private MenuItem menuItemProperties => m_menuItemProperties;
-        #endregion
-
         #region Items only PickableView.cs names (added by InitializeMenus)
         private AdvancedMenuItem separatorFaces, menuItemFaces, separatorObject, menuItemObjectInfo, menuItemObjectSettings, separatorTile,
             menuItemSelectGroup, menuItemEditGroup, menuItem3DObject, menuItemAddAvatar, menuItemConnect, menuItemHole, menuItemCornerConnector,
@@ -312,9 +281,9 @@ namespace App.RoomEditor
         private void UpdateViewMenuItems()
         {
             bool hasRoom = Get.CurRoom != null;
-            otherViewpointsMenuItem.Enabled = hasRoom;
-            curtainsMenuItem.Checked = Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains;
-            fullScreenMenuItem.Checked = Get.UIManager.FullscreenView;
+            m_menuItemOtherViewpoints.Enabled = hasRoom;
+            m_menuItemIsCurtainsEnabled.Checked = Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains;
+            m_menuItemFullScreen.Checked = Get.UIManager.FullscreenView;
             m_menuItemFlyAroundRoom.Checked = Get.UIManager.StandardToolBar3D.IsFlyAroundRoomButtonChecked;
             m_menuItemAnimate.Checked = Get.UIManager.StandardToolBar3D.IsAnimateButtonChecked;
             m_menuItemFlyAroundRoom.Enabled = m_menuItemAnimate.Enabled = m_menuItemAnimateOpenCloseAllObjects.Enabled = hasRoom;
@@ -367,27 +336,27 @@ namespace App.RoomEditor
 
         private void OnVisualizationEffectsClick(object sender, EventArgs e)
         {
-            SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.EnableVisualizationEffects = !visualizationEffectsMenuItem.Checked);
+            SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.EnableVisualizationEffects = !m_menuItemVisualizationEffects.Checked);
         }
 
         private void OnReflectionClick(object sender, EventArgs e)
         {
-            SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsReflectionEnabled = !reflectionMenuItem.Checked);
+            SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsReflectionEnabled = !m_menuItemReflection.Checked);
         }
 
         private void OnShadowsClick(object sender, EventArgs e)
         {
-            SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsShadowEnabled = !shadowMenuItem.Checked);
+            SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsShadowEnabled = !m_menuItemShadows.Checked);
         }
 
         private void OnGlobalIlluminationClick(object sender, EventArgs e)
         {
-            SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsGlobalIlluminationEnabled = !globalIlluminationMenuItem.Checked);
+            SetUserSetting(() => Get.PritezaSettings.CurrentUserSettings.IsGlobalIlluminationEnabled = !m_menuItemGI.Checked);
         }
 
         private void OnCurtainsClick(object sender, EventArgs e)
         {
-            Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains = !curtainsMenuItem.Checked;
+            Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains = !m_menuItemIsCurtainsEnabled.Checked;
         }
 
         private void OnFullScreenClick(object sender, EventArgs e)
@@ -928,7 +897,7 @@ namespace App.RoomEditor
             Aperture aperture = SceneLookup.GetApertureOf(PickObject);
             object target = (object)getSelectedElement() ?? aperture ?? (PickObject as TileRegion)?.Tile ?? PickObject as Light
                 ?? (PickObject as VisibleRegion)?.Material ?? (object)getSelectedMural();
-            if (target != null && PropertiesDialog.Edit(menuItemProperties.Text.Replace("&", ""), target, (object)aperture?.Owner ?? GetPickedSurface()?.Construction ?? target) && aperture != null)
+            if (target != null && PropertiesDialog.Edit(m_menuItemProperties.Text.Replace("&", ""), target, (object)aperture?.Owner ?? GetPickedSurface()?.Construction ?? target) && aperture != null)
             {
                 // The dialog redrew the wall before the opening was rebuilt: cut the hole where the door now stands.
                 aperture.ConstructGeometry();

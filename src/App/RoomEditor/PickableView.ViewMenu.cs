@@ -34,15 +34,15 @@ namespace App.RoomEditor
 	{
 		private void UpdateMenuCheckStates()
 		{
-			reflectionMenuItem.Checked = Get.PritezaSettings.CurrentUserSettings.IsReflectionEnabled;
-			shadowMenuItem.Checked = Get.PritezaSettings.CurrentUserSettings.IsShadowEnabled;
-			globalIlluminationMenuItem.Checked = Get.PritezaSettings.CurrentUserSettings.RenderingMode > PritezaSettings.RealtimeRenderingMethod.Realtime &&
+			m_menuItemReflection.Checked = Get.PritezaSettings.CurrentUserSettings.IsReflectionEnabled;
+			m_menuItemShadows.Checked = Get.PritezaSettings.CurrentUserSettings.IsShadowEnabled;
+			m_menuItemGI.Checked = Get.PritezaSettings.CurrentUserSettings.RenderingMode > PritezaSettings.RealtimeRenderingMethod.Realtime &&
 			             Get.PritezaSettings.CurrentUserSettings.IsGlobalIlluminationEnabled &&
 			             Get.PritezaSettings.CurrentUserSettings.IsGlobalIlluminationAvailable == true;
-			curtainsMenuItem.Checked = Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains;
-			tiles3DMenuItem.Checked = Get.PritezaSettings.Use3DTiles;
-			bumpedBordersMenuItem.Checked = Get.PritezaSettings.UseBumpedBorders;
-			highlightSelectionMenuItem.Checked = Get.PritezaSettings.CurrentUserSettings.HighlightSelection;
+			m_menuItemIsCurtainsEnabled.Checked = Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains;
+			m_menuItem3DTiles.Checked = Get.PritezaSettings.Use3DTiles;
+			m_menuItemBumpedBorders.Checked = Get.PritezaSettings.UseBumpedBorders;
+			m_menuItemHighlightSelection.Checked = Get.PritezaSettings.CurrentUserSettings.HighlightSelection;
 		}
 
 		private void SetViewpointItemsVisible(bool visible)
@@ -56,11 +56,11 @@ namespace App.RoomEditor
 			m_menuItemRightViewpoint.Visible = visible;
 			m_menuItemBackViewpoint.Visible = visible;
 			m_menuItemFrontViewpoint.Visible = visible;
-			washBasinSideViewMenuItem.Visible = (visible && new SideViewOfWashBasin().IsEnabled(curRoom));
-			bathSideViewMenuItem.Visible = (visible && new SideViewOfBathViewpoint().IsEnabled(curRoom));
-			showerSideViewMenuItem.Visible = (visible && new SideViewOfShowerViewpoint().IsEnabled(curRoom));
-			toiletSideViewMenuItem.Visible = (visible && new SideViewOfToiletViewpoint().IsEnabled(curRoom));
-			bidetSideViewMenuItem.Visible = (visible && new SideViewOfBidetViewpoint().IsEnabled(curRoom));
+			m_menuItemSideViewWashbasinViewpoint.Visible = (visible && new SideViewOfWashBasin().IsEnabled(curRoom));
+			m_menuItemSideViewBathViewpoint.Visible = (visible && new SideViewOfBathViewpoint().IsEnabled(curRoom));
+			m_menuItemSideViewShowerViewpoint.Visible = (visible && new SideViewOfShowerViewpoint().IsEnabled(curRoom));
+			m_menuItemSideViewToiletViewpoint.Visible = (visible && new SideViewOfToiletViewpoint().IsEnabled(curRoom));
+			m_menuItemSideViewBidetViewpoint.Visible = (visible && new SideViewOfBidetViewpoint().IsEnabled(curRoom));
 		}
 
 		private void OnViewMenuPopup(object sender, EventArgs e)
@@ -76,24 +76,24 @@ namespace App.RoomEditor
 			{
 				bool enableVisualizationEffects = Get.PritezaSettings.CurrentUserSettings.EnableVisualizationEffects;
 				bool advancedRendering = Get.PritezaSettings.CurrentUserSettings.RenderingMode > PritezaSettings.RealtimeRenderingMethod.Realtime;
-				visualizationEffectsMenuItem.Checked = enableVisualizationEffects;
-				reflectionMenuItem.Checked = Get.PritezaSettings.CurrentUserSettings.IsReflectionEnabled;
-				reflectionMenuItem.Enabled = enableVisualizationEffects;
-				shadowMenuItem.Checked = Get.PritezaSettings.CurrentUserSettings.IsShadowEnabled;
-				shadowMenuItem.Enabled = enableVisualizationEffects;
-				globalIlluminationMenuItem.Checked = (advancedRendering && Get.PritezaSettings.CurrentUserSettings.IsGlobalIlluminationEnabled);
-				globalIlluminationMenuItem.Enabled = (advancedRendering && enableVisualizationEffects);
-				fullScreenMenuItem.Visible = (ParentForm != null && ParentForm.Name == "MainPritezaForm");
-				fullScreenMenuItem.Text = (Get.UIManager.FullscreenView ? ViewerStrings.EXIT_FULL_SCREEN : ViewerStrings.FULL_SCREEN);
+				m_menuItemVisualizationEffects.Checked = enableVisualizationEffects;
+				m_menuItemReflection.Checked = Get.PritezaSettings.CurrentUserSettings.IsReflectionEnabled;
+				m_menuItemReflection.Enabled = enableVisualizationEffects;
+				m_menuItemShadows.Checked = Get.PritezaSettings.CurrentUserSettings.IsShadowEnabled;
+				m_menuItemShadows.Enabled = enableVisualizationEffects;
+				m_menuItemGI.Checked = (advancedRendering && Get.PritezaSettings.CurrentUserSettings.IsGlobalIlluminationEnabled);
+				m_menuItemGI.Enabled = (advancedRendering && enableVisualizationEffects);
+				m_menuItemFullScreen.Visible = (ParentForm != null && ParentForm.Name == "MainPritezaForm");
+				m_menuItemFullScreen.Text = (Get.UIManager.FullscreenView ? ViewerStrings.EXIT_FULL_SCREEN : ViewerStrings.FULL_SCREEN);
 			}
-			topViewMenuItem.Enabled = hasRoom;
-			centerViewMenuItem.Enabled = hasRoom;
+			m_menuItemTopViewpoint.Enabled = hasRoom;
+			m_menuItemCenterViewpoint.Enabled = hasRoom;
 			SetViewpointItemsVisible(true);
 			if (hasRoom)
 			{
 				RebuildMainViewpointMenu(curRoom);
 			}
-			if (otherViewpointsMenuItem.Enabled)
+			if (m_menuItemOtherViewpoints.Enabled)
 			{
 				RebuildViewpointMenu(curRoom);
 			}
@@ -129,14 +129,14 @@ namespace App.RoomEditor
 
 		private void RebuildBasketMenus()
 		{
-			addToBasketMenuItem.MenuItems.Clear();
-			addAllToBasketMenuItem.MenuItems.Clear();
-			addAllTilesToBasketMenuItem.MenuItems.Clear();
+			m_menuItemAddToBasket.MenuItems.Clear();
+			m_menuItemAddAllToBasket.MenuItems.Clear();
+			m_menuItemAddAllTilesToBasket.MenuItems.Clear();
 			if (SelectionBasketManager.Instance.ActiveBasket == null)
 			{
-				addToBasketMenuItem.Visible = false;
-				addAllToBasketMenuItem.Visible = false;
-				addAllTilesToBasketMenuItem.Visible = false;
+				m_menuItemAddToBasket.Visible = false;
+				m_menuItemAddAllToBasket.Visible = false;
+				m_menuItemAddAllTilesToBasket.Visible = false;
 				return;
 			}
 			List<SelectionBasketItems> list = new List<SelectionBasketItems>();
@@ -149,7 +149,7 @@ namespace App.RoomEditor
 				advancedMenuItem.Name = "menuItemBasket";
 				advancedMenuItem.AccessibleDescription = "View3D";
 				ContextMenuFunctionality.AddIcon(advancedMenuItem, Get.SkinManager.GetIconById("Menu\\AddToBasket.ico", 32));
-				addToBasketMenuItem.MenuItems.Add(advancedMenuItem);
+				m_menuItemAddToBasket.MenuItems.Add(advancedMenuItem);
 				AdvancedMenuItem advancedMenuItem2 = new AdvancedMenuItem(selectionBasketItems.Name, OnAddAllToBasketClick)
 				{
 					Tag = selectionBasketItems
@@ -158,19 +158,19 @@ namespace App.RoomEditor
 				advancedMenuItem2.Name = "menuItemAddAllToBasket";
 				advancedMenuItem2.AccessibleDescription = "View3D";
 				ContextMenuFunctionality.AddIcon(advancedMenuItem2, Get.SkinManager.GetIconById("Menu\\AddAllToBasket.ico", 32));
-				addAllToBasketMenuItem.MenuItems.Add(advancedMenuItem2);
+				m_menuItemAddAllToBasket.MenuItems.Add(advancedMenuItem2);
 				AdvancedMenuItem advancedMenuItem3 = new AdvancedMenuItem(selectionBasketItems.Name, OnAddAllTilesToBasketClick);
 				advancedMenuItem3.Tag = selectionBasketItems;
 				advancedMenuItem3.Name = "menuItemAddAllTilesToBasket";
 				advancedMenuItem3.AccessibleDescription = "View3D";
 				ContextMenuFunctionality.AddIcon(advancedMenuItem3, Get.SkinManager.GetIconById("Menu\\AddAllToBasket.ico", 32));
-				addAllTilesToBasketMenuItem.MenuItems.Add(advancedMenuItem3);
+				m_menuItemAddAllTilesToBasket.MenuItems.Add(advancedMenuItem3);
 			}
 		}
 
 		private void ClearViewpointMenu()
 		{
-			foreach (MenuItem menuItem in new System.Collections.ArrayList(otherViewpointsMenuItem.MenuItems))
+			foreach (MenuItem menuItem in new System.Collections.ArrayList(m_menuItemOtherViewpoints.MenuItems))
 			{
 				if (menuItem != null)
 				{
@@ -179,7 +179,7 @@ namespace App.RoomEditor
 					menuItem.Dispose();
 				}
 			}
-			otherViewpointsMenuItem.MenuItems.Clear();
+			m_menuItemOtherViewpoints.MenuItems.Clear();
 		}
 
 		private void ClearMainViewpointMenu()
@@ -211,7 +211,7 @@ namespace App.RoomEditor
 			ClearViewpointMenu();
 			if (room == null)
 			{
-				otherViewpointsMenuItem.Visible = false;
+				m_menuItemOtherViewpoints.Visible = false;
 				return;
 			}
 			if (mainViewpointMenuItems.Count == 0 || room.Document == null)
@@ -223,11 +223,11 @@ namespace App.RoomEditor
 					advancedMenuItem.Tag = viewpoint;
 					advancedMenuItem.Name = "menuItemCustomViewpoint";
 					advancedMenuItem.AccessibleDescription = "View3D";
-					otherViewpointsMenuItem.MenuItems.Add(advancedMenuItem);
+					m_menuItemOtherViewpoints.MenuItems.Add(advancedMenuItem);
 				}
 				if (customViewpoints.Count > 0)
 				{
-					otherViewpointsMenuItem.MenuItems.Add(new AdvancedMenuItem("-"));
+					m_menuItemOtherViewpoints.MenuItems.Add(new AdvancedMenuItem("-"));
 				}
 				foreach (AutoViewpointEx autoViewpointEx in AutoViewpointEx.GetOtherViewpoints())
 				{
@@ -242,7 +242,7 @@ namespace App.RoomEditor
 						advancedMenuItem2.Tag = autoViewpointEx;
 						advancedMenuItem2.Name = "menuItemOtherViewpoint";
 						advancedMenuItem2.AccessibleDescription = "View3D";
-						otherViewpointsMenuItem.MenuItems.Add(advancedMenuItem2);
+						m_menuItemOtherViewpoints.MenuItems.Add(advancedMenuItem2);
 					}
 				}
 			}
@@ -275,17 +275,17 @@ namespace App.RoomEditor
 						advancedMenuItem3.AccessibleDescription = "View3D";
 						if (isChecked)
 						{
-							otherViewpointsMenuItem.MenuItems.Add(checkedIndex, advancedMenuItem3);
+							m_menuItemOtherViewpoints.MenuItems.Add(checkedIndex, advancedMenuItem3);
 						}
 						else
 						{
-							otherViewpointsMenuItem.MenuItems.Add(advancedMenuItem3);
+							m_menuItemOtherViewpoints.MenuItems.Add(advancedMenuItem3);
 						}
 					}
 				}
 				pendingCheckedViewpoints.Clear();
 			}
-			otherViewpointsMenuItem.Visible = (otherViewpointsMenuItem.MenuItems.Count > 0);
+			m_menuItemOtherViewpoints.Visible = (m_menuItemOtherViewpoints.MenuItems.Count > 0);
 		}
 
 		private void RebuildMainViewpointMenu(Room room)
@@ -295,10 +295,10 @@ namespace App.RoomEditor
 			{
 				return;
 			}
-			topViewMenuItem.Enabled = true;
-			centerViewMenuItem.Enabled = true;
-			int insertIndex = m_contextMenu3dProperties.MenuItems.IndexOf(topViewMenuItem);
-			int centerIndex = m_contextMenu3dProperties.MenuItems.IndexOf(centerViewMenuItem);
+			m_menuItemTopViewpoint.Enabled = true;
+			m_menuItemCenterViewpoint.Enabled = true;
+			int insertIndex = m_contextMenu3dProperties.MenuItems.IndexOf(m_menuItemTopViewpoint);
+			int centerIndex = m_contextMenu3dProperties.MenuItems.IndexOf(m_menuItemCenterViewpoint);
 			if (centerIndex > insertIndex)
 			{
 				insertIndex = centerIndex;
@@ -345,28 +345,28 @@ namespace App.RoomEditor
 
 		private void ToggleBumpedBorders(object sender, EventArgs e)
 		{
-			bumpedBordersMenuItem.Checked = !bumpedBordersMenuItem.Checked;
+			m_menuItemBumpedBorders.Checked = !m_menuItemBumpedBorders.Checked;
 			using (new WaitCursor())
 			{
-				Get.PritezaSettings.UseBumpedBorders = bumpedBordersMenuItem.Checked;
+				Get.PritezaSettings.UseBumpedBorders = m_menuItemBumpedBorders.Checked;
 				ChangeManager.Invalidate(Get.Document, ChangeAspect.Construction);
 			}
 		}
 
 		private void Toggle3DTiles(object sender, EventArgs e)
 		{
-			tiles3DMenuItem.Checked = !tiles3DMenuItem.Checked;
+			m_menuItem3DTiles.Checked = !m_menuItem3DTiles.Checked;
 			using (new WaitCursor())
 			{
-				Get.PritezaSettings.Use3DTiles = tiles3DMenuItem.Checked;
+				Get.PritezaSettings.Use3DTiles = m_menuItem3DTiles.Checked;
 				ChangeManager.Invalidate(Get.Document, ChangeAspect.Construction);
 			}
 		}
 
 		private void ToggleHighlightSelection(object sender, EventArgs e)
 		{
-			highlightSelectionMenuItem.Checked = !highlightSelectionMenuItem.Checked;
-			Get.PritezaSettings.CurrentUserSettings.HighlightSelection = highlightSelectionMenuItem.Checked;
+			m_menuItemHighlightSelection.Checked = !m_menuItemHighlightSelection.Checked;
+			Get.PritezaSettings.CurrentUserSettings.HighlightSelection = m_menuItemHighlightSelection.Checked;
 		}
 
 		private void OnEdgeOverlapClick(object sender, EventArgs e)

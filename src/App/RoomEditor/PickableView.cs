@@ -69,7 +69,7 @@ namespace App.RoomEditor
                     break;
             }
             PickInfo pickInfo = currentPick;
-            separatorGroup.Visible = false;
+            m_menuItemSeparatorGroup.Visible = false;
 
             m_menuItemGrouping.Visible = false;
             m_menuItemGrouping.Enabled = false;
@@ -102,17 +102,17 @@ namespace App.RoomEditor
 			m_menuItemTexturedRegionProperties.Visible=false;
             SetToolsVisible(false);
 
-            menuItemDelete.Text = FrameworkStrings.DELETE;
-            menuItemDelete.Visible = false;
-            menuItemDelete.Shortcut = Shortcut.Del;
+            m_menuItemDelete.Text = FrameworkStrings.DELETE;
+            m_menuItemDelete.Visible = false;
+            m_menuItemDelete.Shortcut = Shortcut.Del;
             m_menuItemDeleteRegionTiles.Visible = false;
             m_menuItemDeleteRegionTiles.Shortcut = Shortcut.Del;
 
-            menuItemDeleteWallRegions.Text = CommandsStrings.DELETE_WALL_REGIONS;
-            menuItemDeleteWallRegions.Visible = false;
+            m_menuItemDeleteWallRegions.Text = CommandsStrings.DELETE_WALL_REGIONS;
+            m_menuItemDeleteWallRegions.Visible = false;
 
-            menuItemMergeRegions.Text = CommandsStrings.MERGE_REGIONS;
-            menuItemMergeRegions.Visible = false;
+            m_menuItemMergeRegions.Text = CommandsStrings.MERGE_REGIONS;
+            m_menuItemMergeRegions.Visible = false;
 
             m_menuItemChangeOverlapType.Visible=false;
             m_menuItemShowIn2D.Enabled = false;
@@ -132,8 +132,8 @@ namespace App.RoomEditor
             menuItem3DObject.Visible = itemStorage.Has3DObject((pickInfo?.PickObject as RoomObject));
             if (pickInfo?.PickObject is RoomObject || pickInfo?.PickObject is TransformableRoomObjectGeometry)
             {
-                menuItemProperties.Enabled = true;
-                menuItemProperties.Text = CommandsStrings.PROPERTIES;
+                m_menuItemProperties.Enabled = true;
+                m_menuItemProperties.Text = CommandsStrings.PROPERTIES;
                 m_menuItemShowIn2D.Enabled = true;
                 menuItemRoomObjects.Enabled = true;
 
@@ -142,7 +142,7 @@ namespace App.RoomEditor
                 separatorObject.Visible = true;
                 RebuildBasketMenus();
 
-                menuItemDelete.Visible = getSelectedElement() != null;
+                m_menuItemDelete.Visible = getSelectedElement() != null;
 
                 RoomObject roomObject = getSelectedRoomObject();
                 if (roomObject != null)
@@ -167,7 +167,7 @@ namespace App.RoomEditor
                 {
                     roomObject = getSelectedElement();
                 }
-                separatorGroup.Visible = true;
+                m_menuItemSeparatorGroup.Visible = true;
                 m_menuItemGrouping.Visible = true;
                 var group = roomObject?.Group != null;
                 m_menuItemGrouping.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
@@ -192,18 +192,18 @@ namespace App.RoomEditor
             else if (pickInfo?.PickObject is Aperture || pickInfo?.PickObject is RotatableGeometry || pickInfo?.PickObject is Priteza.Geom3D.Objects3d.TranslatableGeometry)
             {
                 m_menuItemGrouping.Visible = m_menuItemGrouping.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
-				menuItemProperties.Enabled = true;
-                menuItemProperties.Text = ViewerStrings.CM_DOOR_WINDOW_CONSTRUCTOR;
+				m_menuItemProperties.Enabled = true;
+                m_menuItemProperties.Text = ViewerStrings.CM_DOOR_WINDOW_CONSTRUCTOR;
                 m_menuItemSeparatorCopyPaste.Visible = true;
-                menuItemDelete.Visible = ((IClickCommand)new WorkModeRule()).CheckWorkMode();
+                m_menuItemDelete.Visible = ((IClickCommand)new WorkModeRule()).CheckWorkMode();
 
                 Mural muralObject = SceneLookup.GetMuralOf(pickInfo?.PickObject);
                 menuItemSelectGroup.Visible = menuItemEditGroup.Visible = muralObject != null && muralObject.Group != null;
             }
             else
             {
-                menuItemProperties.Enabled = false;
-				menuItemProperties.Text = ViewerStrings.CM_PROPERTIES;
+                m_menuItemProperties.Enabled = false;
+				m_menuItemProperties.Text = ViewerStrings.CM_PROPERTIES;
 
                 if (pickInfo?.PickObject is TileRegion)
                 {
@@ -217,7 +217,7 @@ namespace App.RoomEditor
 
 					if(correctParrent)
 					{
-                        menuItemProperties.Text = CommandsStrings.TILE_PROPERTIES;
+                        m_menuItemProperties.Text = CommandsStrings.TILE_PROPERTIES;
                         m_menuSaveTileToDatabase.Text = CommandsStrings.SAVE_TO_CUSTOM_DATABASE;
                         m_menuItemShowObjectInDatabase.Visible = true;
                         menuItemSelectGroup.Visible = true;
@@ -236,7 +236,7 @@ namespace App.RoomEditor
                         else
                         {
                             m_menuItemShowTileParquetInBrowser.Text = FrameworkStrings.SHOW_TILE_IN_BROWSER;
-                            menuItemProperties.Enabled = true;
+                            m_menuItemProperties.Enabled = true;
                         }
                     }
 					TileRegion tileRegion = (TileRegion)pickInfo?.PickObject;
@@ -248,12 +248,12 @@ namespace App.RoomEditor
 
                         m_menuItemTileRegionProperties.Visible = true;
 
-                        separatorGroup.Visible = true;
+                        m_menuItemSeparatorGroup.Visible = true;
                         if (tileRegion.TiledRegion.ParentRegion is FreeBorderRegion)
                         {
                             menuItemAddAvatar.Visible = true;
                             menuItemAddAvatar.Enabled = true;
-                            separatorGroup.Visible = true;
+                            m_menuItemSeparatorGroup.Visible = true;
                         }
 					}
 
@@ -285,7 +285,7 @@ namespace App.RoomEditor
 
 				if (pickInfo?.PickObject is TexturedRegion || pickInfo?.PickObject is TileRegion)
 				{
-					menuItemProperties.Enabled = true;
+					m_menuItemProperties.Enabled = true;
 					var texturedRegion = pickInfo?.PickObject as TexturedRegion;
 					if (texturedRegion != null)
 					{
@@ -347,13 +347,13 @@ namespace App.RoomEditor
                     menuItemConnect.Visible = false;
                     menuItemConnect.Enabled = false;
 
-                    separatorGroup.Visible = true;
+                    m_menuItemSeparatorGroup.Visible = true;
                     m_menuItemGrouping.Visible = true;
                     var drainGroup = specializedMuralObject.Group != null && specializedMuralObject.Group is ShowerDrainGroup;
                     m_menuItemDivideIntoParts.Enabled = specializedMuralObject.Group != null && !drainGroup;
                     m_menuItemShowerDrainSystemProperties.Visible = drainGroup;
                     m_menuItemShowIn2D.Enabled = true;
-                    menuItemDelete.Visible = true;
+                    m_menuItemDelete.Visible = true;
                     m_menuItemGrouping.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
                     m_menuItemSeparatorCopyPaste.Visible = true;
                     menuItemCornerConnector.Visible = CornerConnectorRule.CheckWorkMode(specializedMuralObject);
@@ -368,12 +368,12 @@ namespace App.RoomEditor
                         case WorkModes.FreeBorderRegionConstructor:
                         case WorkModes.FloorPlanGroupConstructor:
                             {
-                                menuItemDelete.Visible = false;
+                                m_menuItemDelete.Visible = false;
                             }
                             break;
                         default:
                             {
-                                menuItemProperties.Enabled = (specializedMuralObject.Group == null && ((IClickCommand)new GroupRule()).CheckWorkMode());
+                                m_menuItemProperties.Enabled = (specializedMuralObject.Group == null && ((IClickCommand)new GroupRule()).CheckWorkMode());
                             }
                             break;
                     }
@@ -393,10 +393,10 @@ namespace App.RoomEditor
                 m_menuItemLightDropShadow.Enabled = switchOfLight.CheckWorkMode();
                 m_menuItemLightDropShadow.Checked = switchOfLight.Checked();
 
-                m_menuItemGrouping.Visible = separatorGroup.Visible = m_menuItemGrouping.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
-				menuItemDelete.Visible=true;
-				menuItemDelete.Enabled=LightCommands.IsActivated(pickInfo?.PickObject as Light, false);
-				menuItemProperties.Enabled=true;
+                m_menuItemGrouping.Visible = m_menuItemSeparatorGroup.Visible = m_menuItemGrouping.Enabled = itemStorage.IsTiledRegionGroupOptionEnable();
+				m_menuItemDelete.Visible=true;
+				m_menuItemDelete.Enabled=LightCommands.IsActivated(pickInfo?.PickObject as Light, false);
+				m_menuItemProperties.Enabled=true;
 			}
 			else
 			{
@@ -475,9 +475,9 @@ namespace App.RoomEditor
 
             bool weCanDeleteMural = pickInfo?.PickObject is RoomObject || pickInfo?.PickObject is TransformableRoomObjectGeometry ||
                                     pickInfo?.PickObject is GroupObject || surfaceIsMural || regionIsSurfaceMural || isWallDeleteEnable || pickInfo?.PickObject is Priteza.Datamodel.Architect.Murals.CounterTopMural;
-            menuItemHide.Visible = weCanDeleteMural;
-            menuItemHide.Text = isWallDeleteEnable ? CommandsStrings.HIDE_WALL : FrameworkStrings.HIDE;
-            separatorHide.Visible = (m_menuItemShowHiddenObjects.Visible || menuItemHide.Visible || m_menuItemShowIn2D.Visible);
+            m_menuItemHideObject.Visible = weCanDeleteMural;
+            m_menuItemHideObject.Text = isWallDeleteEnable ? CommandsStrings.HIDE_WALL : FrameworkStrings.HIDE;
+            m_menuItemSeparatorHideObject.Visible = (m_menuItemShowHiddenObjects.Visible || m_menuItemHideObject.Visible || m_menuItemShowIn2D.Visible);
 
             menuItemRotateGeometry.Visible = itemStorage.IsRotateGeometryOptionEnable();
             menuItemShowBoundingBox.Visible = itemStorage.IsShowBoundingBoxOptionEnable();
@@ -518,8 +518,8 @@ namespace App.RoomEditor
                     }
                 }
 			}
-			menuItemDeleteWallRegions.Visible=itemStorage.IsDeleteRegionOptionEnable();
-			menuItemMergeRegions.Visible=itemStorage.IsMergeRegionOptionEnable();
+			m_menuItemDeleteWallRegions.Visible=itemStorage.IsDeleteRegionOptionEnable();
+			m_menuItemMergeRegions.Visible=itemStorage.IsMergeRegionOptionEnable();
 
 			Edge edge = pickInfo?.PickObject as Edge;
 			if(edge!=null)
@@ -530,9 +530,9 @@ namespace App.RoomEditor
             {
                 if (pickInfo?.PickObject is RoomObject || pickInfo?.PickObject is Aperture || pickInfo?.PickObject is RotatableGeometry || pickInfo?.PickObject is TransformableGeometry)
                 {
-                    menuItemDelete.Visible = true;
-                    menuItemDelete.Text=Priteza.Framework.FrameworkStrings.DELETE;
-                    menuItemDelete.Shortcut = Shortcut.Del;
+                    m_menuItemDelete.Visible = true;
+                    m_menuItemDelete.Text=Priteza.Framework.FrameworkStrings.DELETE;
+                    m_menuItemDelete.Shortcut = Shortcut.Del;
                 }
                 else
                 {
@@ -540,9 +540,9 @@ namespace App.RoomEditor
 
 			        if(deleteRegionDescriptor.CheckWorkMode())
 			        {
-                        menuItemDelete.Visible=true;
-				        menuItemDelete.Text=deleteRegionDescriptor.DisplayName();
-				        menuItemDelete.Shortcut=deleteRegionDescriptor.Shortcut();
+                        m_menuItemDelete.Visible=true;
+				        m_menuItemDelete.Text=deleteRegionDescriptor.DisplayName();
+				        m_menuItemDelete.Shortcut=deleteRegionDescriptor.Shortcut();
 			        }
                 }
 
@@ -555,18 +555,18 @@ namespace App.RoomEditor
             {
                 if (pickInfo?.PickObject is RoomObject || pickInfo?.PickObject is Aperture || pickInfo?.PickObject is RotatableGeometry || pickInfo?.PickObject is TransformableGeometry)
                 {
-                    menuItemDelete.Visible = true;
-                    menuItemDelete.Text=Priteza.Framework.FrameworkStrings.DELETE;
-                    menuItemDelete.Shortcut = Shortcut.Del;
+                    m_menuItemDelete.Visible = true;
+                    m_menuItemDelete.Text=Priteza.Framework.FrameworkStrings.DELETE;
+                    m_menuItemDelete.Shortcut = Shortcut.Del;
                 }
                 else
                 {
                     IClickCommand deleteRegionDescriptor = new DeleteRuleAlt();
 			        if(deleteRegionDescriptor.CheckWorkMode())
 			        {
-                        menuItemDelete.Visible = true;
-				        menuItemDelete.Text=deleteRegionDescriptor.DisplayName();
-				        menuItemDelete.Shortcut=deleteRegionDescriptor.Shortcut();
+                        m_menuItemDelete.Visible = true;
+				        m_menuItemDelete.Text=deleteRegionDescriptor.DisplayName();
+				        m_menuItemDelete.Shortcut=deleteRegionDescriptor.Shortcut();
 			        }
                 }
             }
@@ -605,12 +605,12 @@ namespace App.RoomEditor
             {
                 res = getSelectedMural();
             }
-            menuItemDisableAutohide.Visible = (res != null);
+            m_menuItemDisableAutohideObject.Visible = (res != null);
             if (res != null)
             {
-                menuItemDisableAutohide.Checked = res.DisabledAutohide;
+                m_menuItemDisableAutohideObject.Checked = res.DisabledAutohide;
             }
-            menuItemDisableAutohide.Text = Priteza.Framework.FrameworkStrings.DISABLE_AUTOHIDE;
+            m_menuItemDisableAutohideObject.Text = Priteza.Framework.FrameworkStrings.DISABLE_AUTOHIDE;
 
             menuItemCurrentRoom.Enabled = Get.CurRoom != null ;
             menuItemRoomObjects.Enabled = Get.CurRoom != null && Get.CurRoom.RoomObjects.Count > 0;

@@ -612,9 +612,8 @@ namespace App.RoomEditor
         private static object TranslateDocumentViewpointNames(
                     params object[] args)
         {
-            bool flag = Get.Document?.Viewpoints == null;
             object result;
-            if (flag)
+            if (Get.Document?.Viewpoints == null)
             {
                 result = null;
             }
@@ -622,183 +621,152 @@ namespace App.RoomEditor
             {
                 foreach (Viewpoint viewpoint in Get.Document.Viewpoints)
                 {
-                    bool flag2 = viewpoint is CenterViewpoint;
-                    if (flag2)
+                    if (viewpoint is CenterViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_CENTER;
                     }
 
-                    bool flag3 = viewpoint is TopViewpoint;
-                    if (flag3)
+                    if (viewpoint is TopViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_TOP;
                     }
 
-                    bool flag4 = viewpoint is FromBestAngleViewpoint;
-                    if (flag4)
+                    if (viewpoint is FromBestAngleViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_FROM_BEST_ANGLE;
                     }
 
-                    bool flag5 = viewpoint is ToBestAngleViewpoint;
-                    if (flag5)
+                    if (viewpoint is ToBestAngleViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_TO_BEST_ANGLE;
                     }
 
-                    bool flag6 = viewpoint is ToLargestWallViewpoint;
-                    if (flag6)
+                    if (viewpoint is ToLargestWallViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_TO_LARGEST_WALL;
                     }
 
-                    bool flag7 = viewpoint is FromLeastWallViewpoint;
-                    if (flag7)
+                    if (viewpoint is FromLeastWallViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_FROM_LEAST_WALL;
                     }
 
-                    bool flag8 = viewpoint is FromDoorViewpoint;
-                    if (flag8)
+                    if (viewpoint is FromDoorViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_FROM_DOOR;
                     }
 
-                    bool flag9 = viewpoint is CatViewFromDoorViewpoint;
-                    if (flag9)
+                    if (viewpoint is CatViewFromDoorViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_CAT_VIEW_FROM_DOOR;
                     }
 
-                    bool flag10 = viewpoint is ToDoorViewpoint;
-                    if (flag10)
+                    if (viewpoint is ToDoorViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_TO_DOOR;
                     }
 
-                    bool flag11 = viewpoint is SideViewOfWashBasin;
-                    if (flag11)
+                    if (viewpoint is SideViewOfWashBasin)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_SIDE_VIEW_OF_WASH_BASIN;
                     }
 
-                    bool flag12 = viewpoint is SideViewOfWashbasinArmatureViewpoint;
-                    if (flag12)
+                    if (viewpoint is SideViewOfWashbasinArmatureViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_SIDE_VIEW_OF_WASH_BASIN_ARMATURE;
                     }
 
-                    bool flag13 = viewpoint is WashbasinTopViewpoint;
-                    if (flag13)
+                    if (viewpoint is WashbasinTopViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_TOP_VIEW_OF_WASHBASIN;
                     }
 
-                    bool flag14 = viewpoint is SideViewOfToiletViewpoint;
-                    if (flag14)
+                    if (viewpoint is SideViewOfToiletViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_SIDE_VIEW_OF_TOILET;
                     }
 
-                    bool flag15 = viewpoint is SittingOnToiletViewpoint;
-                    if (flag15)
+                    if (viewpoint is SittingOnToiletViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_SITTING_ON_TOILET;
                     }
 
-                    bool flag16 = viewpoint is ToiletTopViewpoint;
-                    if (flag16)
+                    if (viewpoint is ToiletTopViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_TOP_VIEW_OF_TOILET;
                     }
 
-                    bool flag17 = viewpoint is SideViewOfFlushViewpoint;
-                    if (flag17)
+                    if (viewpoint is SideViewOfFlushViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_SIDE_VIEW_OF_FLUSH;
                     }
 
-                    bool flag18 = viewpoint is SideViewOfBidetViewpoint;
-                    if (flag18)
+                    if (viewpoint is SideViewOfBidetViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_SIDE_VIEW_OF_BIDET;
                     }
 
-                    bool flag19 = viewpoint is SideViewOfBidetArmatureViewpoint;
-                    if (flag19)
+                    if (viewpoint is SideViewOfBidetArmatureViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_SIDE_VIEW_OF_BIDET_ARMATURE;
                     }
 
-                    bool flag20 = viewpoint is SideViewOfBathViewpoint;
-                    if (flag20)
+                    if (viewpoint is SideViewOfBathViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_SIDE_VIEW_OF_BATH;
                     }
 
-                    bool flag21 = viewpoint is SittingInBathViewpoint;
-                    if (flag21)
+                    if (viewpoint is SittingInBathViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_SITTING_IN_BATH;
                     }
 
-                    bool flag22 = viewpoint is BathTopViewpoint;
-                    if (flag22)
+                    if (viewpoint is BathTopViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_TOP_VIEW_OF_BATH;
                     }
 
-                    bool flag23 = viewpoint is SideViewOfBathArmatureViewpoint;
-                    if (flag23)
+                    if (viewpoint is SideViewOfBathArmatureViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_SIDE_VIEW_OF_BATH_ARMATURE;
                     }
 
-                    bool flag24 = viewpoint is SideViewOfShowerViewpoint;
-                    if (flag24)
+                    if (viewpoint is SideViewOfShowerViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_SIDE_VIEW_OF_SHOWER;
                     }
 
-                    bool flag25 = viewpoint is SideViewOfShowerArmatureViewpoint;
-                    if (flag25)
+                    if (viewpoint is SideViewOfShowerArmatureViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_SIDE_VIEW_OF_SHOWER_ARMATURE;
                     }
 
-                    bool flag26 = viewpoint is FrontViewpoint;
-                    if (flag26)
+                    if (viewpoint is FrontViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_FRONT;
                     }
 
-                    bool flag27 = viewpoint is BackViewpoint;
-                    if (flag27)
+                    if (viewpoint is BackViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_BACK;
                     }
 
-                    bool flag28 = viewpoint is LeftViewpoint;
-                    if (flag28)
+                    if (viewpoint is LeftViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_LEFT;
                     }
 
-                    bool flag29 = viewpoint is RightViewpoint;
-                    if (flag29)
+                    if (viewpoint is RightViewpoint)
                     {
                         viewpoint.Description = ViewerStrings.VIEWPOINT_RIGHT;
                     }
 
-                    bool flag30 = viewpoint is CustomViewpoint;
-                    if (flag30)
+                    if (viewpoint is CustomViewpoint)
                     {
                         CustomViewpoint customViewpoint = (CustomViewpoint)viewpoint;
-                        bool flag31 = string.IsNullOrEmpty(viewpoint.CustomName);
-                        if (flag31)
+                        if (string.IsNullOrEmpty(viewpoint.CustomName))
                         {
-                            bool flag32 = customViewpoint.CustomViewpointIndex >= 0;
-                            if (flag32)
+                            if (customViewpoint.CustomViewpointIndex >= 0)
                             {
                                 viewpoint.Description = ViewpointShell.GetName(customViewpoint.CustomViewpointIndex);
                             }

@@ -20,10 +20,6 @@ namespace Animation
         void Reset();
         void Interpolate(Viewpoint from, Viewpoint to);
         void Rewind();
-        void Restart();
-        void ClearRoomObjects();
-        void Tick();
-        void Prepare();
         void Finish();
         void Complete();
         event EventHandler AnimationEnded;

@@ -38,8 +38,8 @@ namespace App.RoomEditor
             AddButton("Open / close objects", (sender, e) => AnimateAllElements());
             AddButton("Viewpoint tour: play", (sender, e) => ToggleViewpointTour());
             AddButton("Pause / resume", (sender, e) => Tour.Pause());
-            AddButton("Previous viewpoint", (sender, e) => Tour.Prepare());
-            AddButton("Next viewpoint", (sender, e) => Tour.ClearRoomObjects());
+            AddButton("Previous viewpoint", (sender, e) => Tour.SetPreviousViewpoint());
+            AddButton("Next viewpoint", (sender, e) => Tour.SetNextViewpoint());
             AddButton("Stop", StopAnimator);
             m_panel.Controls.Add(m_checkBoxLoop);
             m_panel.Controls.Add(m_checkBoxRandom);

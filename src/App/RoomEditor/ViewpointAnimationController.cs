@@ -71,18 +71,18 @@ namespace App.RoomEditor
             synchronizationContext.Send(
                 (object state) =>
                 {
-                    ClearRoomObjects();
+                    SetNextViewpoint();
                 }
 
                 , null);
 
         }
-        public void ClearRoomObjects()
+        public void SetNextViewpoint()
         {
             ViewpointsAnimator.SetNextViewpoint();
         }
 
-        public void Prepare()
+        public void SetPreviousViewpoint()
         {
             ViewpointsAnimator.SetPreviousViewpoint();
         }
@@ -93,12 +93,12 @@ namespace App.RoomEditor
             set { ViewpointsAnimator.ShowRandomViewpoint = value; }
         }
 
-        public void Restart()
+        public void GotoNextViewpoint()
         {
             ViewpointsAnimator.GotoNextViewpoint();
         }
 
-        public void Tick()
+        public void GotoPreviousViewpoint()
         {
             ViewpointsAnimator.GotoPrevViewpoint();
         }

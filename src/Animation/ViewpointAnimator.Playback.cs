@@ -160,12 +160,7 @@ namespace Animation
             Play();
         }
 
-        public void ClearRoomObjects()
-        {
-            Stop();
-        }
-
-        public void Tick()
+        public void SetNextViewpoint()
         {
             int count = TourViewpoints().Count;
             if (count > 0)
@@ -175,7 +170,7 @@ namespace Animation
             }
         }
 
-        public void Prepare()
+        public void StopAndResetFrames()
         {
             Stop();
             CurrentFrame = 0;

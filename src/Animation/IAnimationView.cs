@@ -12,8 +12,6 @@ namespace Animation
         bool IsAnimating { get; }
         bool IsPaused { get; }
         bool IsLooping { get; }
-        void FaceElement(RoomElement element);
-        void SetRoomObjects(List<RoomObject> objects);
         void Play();
         void Pause();
         void Stop();

@@ -93,21 +93,16 @@ namespace Animation
             RoomObject roomObject = element as RoomObject;
             if (roomObject != null)
             {
-                SetRoomObjects(new List<RoomObject> { roomObject });
+                AnimateRoomObjects(new List<RoomObject> { roomObject });
             }
         }
 
         public void AnimateAllElements()
         {
-            SetRoomObjects(Get.CurRoom?.RoomObjects.ToList() ?? new List<RoomObject>());
+            AnimateRoomObjects(Get.CurRoom?.RoomObjects.ToList() ?? new List<RoomObject>());
         }
 
-        public void FaceElement(RoomElement element)
-        {
-            AnimateElement(element);
-        }
-
-        public void SetRoomObjects(List<RoomObject> objects)
+        public void AnimateRoomObjects(List<RoomObject> objects)
         {
             objects = objects.Where(o => o.GetTransformableGeometries().Count > 0).ToList();
             if (!EnableAnimation || objects.Count == 0)

@@ -249,10 +249,6 @@ namespace App.RoomEditor
         {
 
         }
-
-        public void SetRoomObjects(List<RoomObject> roomObjects)
-        {
-        }
         #endregion
     }
 }

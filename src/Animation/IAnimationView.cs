@@ -17,7 +17,7 @@ namespace Animation
         void Stop();
         void Reset();
         void Interpolate(Viewpoint from, Viewpoint to);
-        void Rewind();
+        void ApplyCurrentViewpoint();
         void Finish();
         void Complete();
         event EventHandler AnimationEnded;

@@ -146,7 +146,7 @@ namespace Animation
         {
             Stop();
             CurrentFrame = 0;
-            Rewind();
+            ApplyCurrentViewpoint();
         }
 
         public void Restart()
@@ -161,7 +161,7 @@ namespace Animation
             if (count > 0)
             {
                 CurrentFrame = (CurrentFrame + 1) % count;
-                Rewind();
+                ApplyCurrentViewpoint();
             }
         }
 
@@ -176,7 +176,7 @@ namespace Animation
         {
             Stop();
             CurrentFrame = Math.Max(0, TourViewpoints().Count - 1);
-            Rewind();
+            ApplyCurrentViewpoint();
         }
 
         public void Complete()

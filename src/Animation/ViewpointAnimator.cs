@@ -141,7 +141,7 @@ namespace Animation
             Priteza.Framework.Get.UIManager?.StandardToolBar3D?.UpdateFlyAroundRoomButton(false);
         }
 
-        public void Rewind()
+        public void ApplyCurrentViewpoint()
         {
             Get.Camera.Initialized = true;
             this.GetCurrentViewpoint().Apply(Get.Camera);

@@ -237,7 +237,7 @@ namespace App.RoomEditor
             MainView = null;
         }
 
-        public void Rewind()
+        public void ApplyCurrentViewpoint()
         {
             Priteza.Framework.Get.Camera.Initialized = true;
             GetCurrentViewpoint().Apply(Priteza.Framework.Get.Camera);

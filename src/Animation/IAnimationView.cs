@@ -19,7 +19,7 @@ namespace Animation
         void Interpolate(Viewpoint from, Viewpoint to);
         void ApplyCurrentViewpoint();
         void Finish();
-        void Complete();
+        void Detach();
         event EventHandler AnimationEnded;
         event ViewpointAnimationController.ViewpointReachedHandler PriteZaViewpointReached;
     }

@@ -179,7 +179,7 @@ namespace Animation
             ApplyCurrentViewpoint();
         }
 
-        public void Complete()
+        public void Detach()
         {
             Stop();
             m_pathDemo?.Close();

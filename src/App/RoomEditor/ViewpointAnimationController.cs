@@ -225,7 +225,7 @@ namespace App.RoomEditor
             }
         }
 
-        public void Complete()
+        public void Detach()
         {
             ViewpointsAnimator.ViewpointReached -= new Action<Viewpoint>(viewpointsAnimator_ViewpointReached);
             ViewpointsAnimator.ViewpointShowEnd -= new Action<Viewpoint>(viewpointsAnimator_ViewpointShowEnd);

@@ -16,7 +16,7 @@ namespace Animation
         void Pause();
         void Stop();
         void Reset();
-        void Interpolate(Viewpoint from, Viewpoint to);
+        void MoveCamera(Viewpoint from, Viewpoint to);
         void ApplyCurrentViewpoint();
         void Finish();
         void Detach();

@@ -186,7 +186,7 @@ namespace Animation
             AnimationData = null;
         }
 
-        public void Interpolate(Viewpoint from, Viewpoint to)
+        public void MoveCamera(Viewpoint from, Viewpoint to)
         {
             if (from == null || to == null)
             {

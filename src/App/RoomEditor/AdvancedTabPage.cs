@@ -67,7 +67,7 @@ namespace App.RoomEditor
 
         public void MoveCameraToViewpoint(Viewpoint from, Viewpoint to)
         {
-            Animator.Interpolate(from, to);
+            Animator.MoveCamera(from, to);
         }
 
         public void StopAnimator(object sender, EventArgs e)

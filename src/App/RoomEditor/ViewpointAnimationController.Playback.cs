@@ -101,7 +101,7 @@ namespace App.RoomEditor
             }
         }
 
-        public void Interpolate(Viewpoint from, Viewpoint to)
+        public void MoveCamera(Viewpoint from, Viewpoint to)
         {
             ViewpointsAnimator.LoadViewpoints(new[] { from, to });
             ViewpointsAnimator.ViewpointsSequenceDuration = 1500;
@@ -120,7 +120,7 @@ namespace App.RoomEditor
             camera.LookAt(center - camera.Location);
             var target = new Viewpoint("Element");
             target.Assign(camera);
-            Interpolate(ViewpointsUtil.GetCurrentViewpoint(), target);
+            MoveCamera(ViewpointsUtil.GetCurrentViewpoint(), target);
         }
 
         public void Finish()

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using Priteza.Datamodel.Viewpoints;
-using Priteza.Datamodel.Architect;
 using App.RoomEditor;
 
 namespace Animation

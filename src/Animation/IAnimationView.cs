@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using Priteza.Datamodel.Viewpoints;
-using Priteza.Datamodel.Architect;
 using App.RoomEditor;
 
 namespace Animation
@@ -12,20 +10,14 @@ namespace Animation
         bool IsAnimating { get; }
         bool IsPaused { get; }
         bool IsLooping { get; }
-        void FaceElement(RoomElement element);
-        void SetRoomObjects(List<RoomObject> objects);
         void Play();
         void Pause();
         void Stop();
         void Reset();
-        void Interpolate(Viewpoint from, Viewpoint to);
-        void Rewind();
-        void Restart();
-        void ClearRoomObjects();
-        void Tick();
-        void Prepare();
+        void MoveCamera(Viewpoint from, Viewpoint to);
+        void ApplyCurrentViewpoint();
         void Finish();
-        void Complete();
+        void Detach();
         event EventHandler AnimationEnded;
         event ViewpointAnimationController.ViewpointReachedHandler PriteZaViewpointReached;
     }

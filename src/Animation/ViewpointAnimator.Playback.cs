@@ -93,21 +93,16 @@ namespace Animation
             RoomObject roomObject = element as RoomObject;
             if (roomObject != null)
             {
-                SetRoomObjects(new List<RoomObject> { roomObject });
+                AnimateRoomObjects(new List<RoomObject> { roomObject });
             }
         }
 
         public void AnimateAllElements()
         {
-            SetRoomObjects(Get.CurRoom?.RoomObjects.ToList() ?? new List<RoomObject>());
+            AnimateRoomObjects(Get.CurRoom?.RoomObjects.ToList() ?? new List<RoomObject>());
         }
 
-        public void FaceElement(RoomElement element)
-        {
-            AnimateElement(element);
-        }
-
-        public void SetRoomObjects(List<RoomObject> objects)
+        public void AnimateRoomObjects(List<RoomObject> objects)
         {
             objects = objects.Where(o => o.GetTransformableGeometries().Count > 0).ToList();
             if (!EnableAnimation || objects.Count == 0)
@@ -151,7 +146,7 @@ namespace Animation
         {
             Stop();
             CurrentFrame = 0;
-            Rewind();
+            ApplyCurrentViewpoint();
         }
 
         public void Restart()
@@ -160,22 +155,17 @@ namespace Animation
             Play();
         }
 
-        public void ClearRoomObjects()
-        {
-            Stop();
-        }
-
-        public void Tick()
+        public void SetNextViewpoint()
         {
             int count = TourViewpoints().Count;
             if (count > 0)
             {
                 CurrentFrame = (CurrentFrame + 1) % count;
-                Rewind();
+                ApplyCurrentViewpoint();
             }
         }
 
-        public void Prepare()
+        public void StopAndResetFrames()
         {
             Stop();
             CurrentFrame = 0;
@@ -186,17 +176,17 @@ namespace Animation
         {
             Stop();
             CurrentFrame = Math.Max(0, TourViewpoints().Count - 1);
-            Rewind();
+            ApplyCurrentViewpoint();
         }
 
-        public void Complete()
+        public void Detach()
         {
             Stop();
             m_pathDemo?.Close();
             AnimationData = null;
         }
 
-        public void Interpolate(Viewpoint from, Viewpoint to)
+        public void MoveCamera(Viewpoint from, Viewpoint to)
         {
             if (from == null || to == null)
             {

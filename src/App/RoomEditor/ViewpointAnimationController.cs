@@ -71,18 +71,18 @@ namespace App.RoomEditor
             synchronizationContext.Send(
                 (object state) =>
                 {
-                    ClearRoomObjects();
+                    SetNextViewpoint();
                 }
 
                 , null);
 
         }
-        public void ClearRoomObjects()
+        public void SetNextViewpoint()
         {
             ViewpointsAnimator.SetNextViewpoint();
         }
 
-        public void Prepare()
+        public void SetPreviousViewpoint()
         {
             ViewpointsAnimator.SetPreviousViewpoint();
         }
@@ -93,12 +93,12 @@ namespace App.RoomEditor
             set { ViewpointsAnimator.ShowRandomViewpoint = value; }
         }
 
-        public void Restart()
+        public void GotoNextViewpoint()
         {
             ViewpointsAnimator.GotoNextViewpoint();
         }
 
-        public void Tick()
+        public void GotoPreviousViewpoint()
         {
             ViewpointsAnimator.GotoPrevViewpoint();
         }
@@ -225,7 +225,7 @@ namespace App.RoomEditor
             }
         }
 
-        public void Complete()
+        public void Detach()
         {
             ViewpointsAnimator.ViewpointReached -= new Action<Viewpoint>(viewpointsAnimator_ViewpointReached);
             ViewpointsAnimator.ViewpointShowEnd -= new Action<Viewpoint>(viewpointsAnimator_ViewpointShowEnd);
@@ -237,7 +237,7 @@ namespace App.RoomEditor
             MainView = null;
         }
 
-        public void Rewind()
+        public void ApplyCurrentViewpoint()
         {
             Priteza.Framework.Get.Camera.Initialized = true;
             GetCurrentViewpoint().Apply(Priteza.Framework.Get.Camera);
@@ -248,10 +248,6 @@ namespace App.RoomEditor
         public void Reset()
         {
 
-        }
-
-        public void SetRoomObjects(List<RoomObject> roomObjects)
-        {
         }
         #endregion
     }

@@ -22,7 +22,7 @@ namespace App.RoomEditor
             activeController = ViewMode2.Primary;
             synchronizationContext = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
             timer = new System.Timers.Timer { AutoReset = true };
-            timer.Elapsed += testTimer_Elapsed;
+            timer.Elapsed += timer_Elapsed;
             ViewpointsAnimator = new ViewpointsAnimator(new ViewpointCameraProvider(view)) { DrawController = this };
             ViewpointsAnimator.ViewpointReached += viewpointsAnimator_ViewpointReached;
             ViewpointsAnimator.ViewpointShowEnd += viewpointsAnimator_ViewpointShowEnd;

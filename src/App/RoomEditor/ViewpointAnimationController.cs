@@ -66,7 +66,7 @@ namespace App.RoomEditor
 
         private readonly ViewpointCollection viewpoints;
 
-        void testTimer_Elapsed(object sender, ElapsedEventArgs e)
+        void timer_Elapsed(object sender, ElapsedEventArgs e)
         {
             synchronizationContext.Send(
                 (object state) =>
